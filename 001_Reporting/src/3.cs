@@ -1,0 +1,7 @@
+namespace Reporting
+{
+    /// <summary>
+    /// Returns how many items there are.
+    /// </summary>
+    public delegate int ItemCounter();
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace Reporting
+{
+    /// <summary>
+    /// Holds the rows of one page, in order.
+    /// </summary>
+    public sealed class ReportPage
+    {
+        public List<ReportRow> Rows;
+
+        public ReportPage()
+        {
+	        Rows = new List<ReportRow>();
+        }
+    }
+}

@@ -1,0 +1,532 @@
+namespace App {
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Sequential layout keeps the fields in declaration order in memory, so reordering, inserting
+    /// or removing a field changes the struct's layout for any code that copies it as a block.
+    /// </summary>
+    [Serializable, StructLayout(LayoutKind.Sequential)]
+    public struct GpsFixRecord
+    {
+        public short SatellitesTracked;
+        public short SatellitesUsed;
+        public short Epoch;
+        public bool IsValid;
+        public bool HasPosition;
+        public bool HasHeight;
+        public bool HasVelocity;
+        public bool HasTime;
+        public short Interval;
+        public ReminderType Reminder;
+        public QualityKind Quality;
+        public bool IsRecording;
+        public double HorizontalAccuracy;
+        public double VerticalAccuracy;
+    }
+
+    /// <summary>
+    /// Every field is a short and the layout is sequential, so reordering or inserting a field
+    /// shifts the position of every later field.
+    /// </summary>
+    [Serializable, StructLayout(LayoutKind.Sequential)]
+    public struct ChannelSettings
+    {
+        public short Channel;
+        public short Frequency;
+        public short Protocol;
+        public short Power;
+        public short Bandwidth;
+        public short StationId;
+        public short Retries;
+        public short Timeout;
+        public short Delay;
+    }
+
+    /// <summary>
+    /// Numbering starts at 1, so a zero-initialised AntennaType field or cast from 0 holds no named
+    /// member.
+    /// </summary>
+    public enum AntennaType
+    {
+        Unspecified = 1,
+        Standard = 2,
+        Choke = 3,
+        Geodetic = 4,
+        Custom = 5
+    }
+
+    public delegate void EpochCallback(short iEpoch);
+
+    internal enum InternalLevel
+    {
+        Low = 0,
+        Medium = 1,
+        High = 2
+    }
+
+    public delegate void ModeChangedHandler(ReductionMode mode, bool bReduced);
+
+    public enum OnOffSetting
+    {
+        Off = 0,
+        On = 1
+    }
+
+    public enum MessageCode
+    {
+        Auto,
+        Custom = 1,
+        Status = 2,
+        Position = 3,
+        Velocity = 4,
+        Time = 5,
+        Satellite = 6,
+        Edit = 7,
+        Raw = 8,
+        Target = 9,
+        Error = 10
+    }
+
+    /// <summary>
+    /// Every out parameter must be assigned before the implementation returns, including when it
+    /// returns false, so callers always receive defined values.
+    /// </summary>
+    public delegate bool GpsReadingCallback(out double dHAgps, out double dVAgps, out Point2D posENZ, out RecordHeader quality, out bool bGoodAccuracy, out bool bGpsHardware, out bool bGoodDistance, out double dSearchWinAngleHA, out double dSearchWinAngleVA);
+
+    public enum SurveyMethod
+    {
+        Static,
+        Kinematic = 1,
+        Rapid = 2,
+        StopAndGo = 3
+    }
+
+    public enum ReceiverState
+    {
+        Hidden = 0,
+        Ready = 1,
+        Busy = 2,
+        Connected = 3,
+        Closed = 4
+    }
+
+    public enum DataRate
+    {
+        None,
+        Rate1 = 1,
+        Rate2 = 2,
+        Rate3 = 3,
+        Rate4 = 4,
+        Rate5 = 5,
+        Rate6 = 6
+    }
+
+    [Serializable, StructLayout(LayoutKind.Sequential)]
+    public struct Distance
+    {
+        public double Value;
+    }
+
+    /// <summary>
+    /// The flag values are single bits and can be OR-ed together, so a field of this type may hold
+    /// several bits at once. None (0) means no bit is set.
+    /// </summary>
+    [Flags]
+    public enum StatusFlags
+    {
+        None,
+        Bit0 = 1,
+        Bit1 = 2,
+        Bit2 = 4,
+        Bit3 = 8,
+        Bit4 = 0x10,
+        Bit5 = 0x20,
+        Bit6 = 0x40,
+        Bit7 = 0x80,
+        Bit8 = 0x100,
+        Bit9 = 0x200,
+        Bit10 = 0x400,
+        Bit11 = 0x800,
+        Bit12 = 0x1000,
+        Bit13 = 0x2000,
+        Bit14 = 0x4000,
+        Bit15 = 0x8000
+    }
+
+    public enum PointType
+    {
+        Unknown,
+        Measured = 1,
+        Stakeout = 2,
+        Control = 3,
+        Reference = 4,
+        Computed = 5,
+        Imported = 6
+    }
+
+    public delegate void SurfaceCallback(uint iIDSurface);
+
+    internal delegate void TimerCallback(IntPtr lpParameter, int TimerOrWaitFired);
+
+    /// <summary>
+    /// Backed by short, so a value stored or passed as a short converts directly to this enum.
+    /// Values outside 0 to 3 still cast without error but have no name.
+    /// </summary>
+    public enum ConnectionKind : short
+    {
+        Undefined = 0,
+        Cable = 1,
+        Radio = 2,
+        Empty = 3
+    }
+
+    /// <summary>
+    /// Bit5 is not defined. Setting 0x20 still compiles through a cast, but it has no name and
+    /// prints as a number.
+    /// </summary>
+    [Flags]
+    public enum OptionFlags
+    {
+        None,
+        Bit0 = 1,
+        Bit1 = 2,
+        Bit2 = 4,
+        Bit3 = 8,
+        Bit4 = 0x10,
+        Bit6 = 0x40,
+        Bit7 = 0x80
+    }
+
+    public enum EnabledSetting
+    {
+        Disabled,
+        Enabled = 1
+    }
+
+    public delegate void ReceiverCallback(string sReceiver);
+
+    public delegate void SurfaceLookupCallback(string sName, out uint iIDSurface);
+
+    /// <summary>
+    /// This struct holds a string reference, so it is not blittable. Any marshalling of it has to
+    /// handle Name as a string and cannot copy the struct as raw bytes.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct ReceiverOptions
+    {
+        public string Name;
+        public bool UseTracking;
+        public bool UseCorrections;
+        public bool UseLogging;
+        public bool UseFilter;
+        public bool UseSmoothing;
+        public bool UseAveraging;
+        public bool UseTilt;
+    }
+
+    public enum TransmitMode
+    {
+        Off = 0,
+        Time = 1,
+        Distance = 2
+    }
+
+    public enum QualityKind
+    {
+        Low = 0,
+        High = 1
+    }
+
+    /// <summary>
+    /// The bool return tells the caller whether the conversion succeeded. The out values must still
+    /// be assigned on a false return.
+    /// </summary>
+    public delegate bool GeodeticToNeuConverter(double dLat, double dLong, double dHeight, out double dE, out double dN, out double dZ);
+
+    public enum ErrorCode
+    {
+        None = 0,
+        Warning = 1,
+        Timeout = 2,
+        Standard = 3,
+        Secondary = 4
+    }
+
+    public delegate string StringProvider();
+
+    public enum ReceiverMessage
+    {
+        None = 0,
+        Message1 = 1,
+        Message2 = 2,
+        Message3 = 3,
+        Message4 = 4,
+        Message5 = 5,
+        Message6 = 6,
+        Message7 = 7,
+        Message8 = 8,
+        Message9 = 9,
+        Message10 = 10
+    }
+
+    public delegate bool HourAngleFilter(double dHA);
+
+    public enum DeviceStatus
+    {
+        Disconnected = 0,
+        Connecting = 1,
+        Connected = 2,
+        Busy = 3,
+        Error = 4
+    }
+
+    /// <summary>
+    /// The index selects one entry. All out values must be assigned even when the method returns
+    /// false for an index with no entry.
+    /// </summary>
+    public delegate bool PointLookupCallback(int index, out string sGPSPointName, out Vector3 pECEF, out string sXYZPointName, out Point2D pXYZ, out double dHres, out double dVres, out bool bUseHoriz, out bool bUseVert);
+
+    public enum ToggleSetting
+    {
+        Off = 0,
+        On = 1
+    }
+
+    public delegate void SurfaceCallback3D(ArrayList X, ArrayList Y, ArrayList Z, bool bClosed);
+
+    public delegate void ReceiverNameCallback(string sReceiver);
+
+    public enum SatelliteSystem
+    {
+        None = 0,
+        Gps = 1,
+        Glonass = 2
+    }
+
+    public delegate void DataReceivedCallback(byte[] data);
+
+    [Flags]
+    public enum ChannelFlags
+    {
+        None = 0,
+        Bit0 = 1,
+        Bit1 = 2,
+        Bit2 = 4,
+        Bit3 = 8,
+        Bit4 = 0x10,
+        Bit5 = 0x20,
+        Bit6 = 0x40,
+        Bit7 = 0x80,
+        Bit8 = 0x100
+    }
+
+    /// <summary>
+    /// IsSet records whether the other fields have been filled. A default instance has IsSet false
+    /// and null strings.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct StationInfo
+    {
+        public bool IsSet;
+        public string Name;
+        public string Code;
+        public string Description;
+        public PlotUnit Unit;
+    }
+
+    /// <summary>
+    /// On is the only non-zero value, so only bit 0 is ever set through named members.
+    /// </summary>
+    [Flags]
+    public enum ToggleFlags
+    {
+        Off = 0,
+        On = 1
+    }
+
+    /// <summary>
+    /// Manual, Automatic and Unknown are slotted between the numbered levels at 5 to 7, so ordering
+    /// or comparing by numeric value mixes them into the level sequence.
+    /// </summary>
+    public enum ErrorLevel
+    {
+        Level0 = 0,
+        Level1 = 1,
+        Level2 = 2,
+        Level3 = 3,
+        Level4 = 4,
+        Manual = 5,
+        Automatic = 6,
+        Unknown = 7,
+        Level8 = 8,
+        Level9 = 9
+    }
+
+    public delegate void ObservationCallback(double dHorizAngle, double dVertAngle, Measurement dSlopeDist);
+
+    [Serializable, StructLayout(LayoutKind.Sequential)]
+    public struct NamedValue
+    {
+        public double Ordinal;
+        public string Text2;
+    }
+
+    [Flags]
+    public enum RecordFlags
+    {
+        None = 0,
+        Marked = 1
+    }
+
+    public enum UnitKind
+    {
+        Meter = 0,
+        Foot = 1,
+        UsFoot = 2,
+        Kilometer = 3,
+        Mile = 4,
+        Inch = 5
+    }
+
+    public delegate void AntennaHeightCallback(double dAntennaHeight);
+
+    /// <summary>
+    /// Stored as short. Members are codes rather than baud values, so Rate2 is code 2 and not a
+    /// speed of 2.
+    /// </summary>
+    public enum BaudRate : short
+    {
+        Auto = 0,
+        Custom = 1,
+        Rate2 = 2,
+        Rate3 = 3,
+        Rate4 = 4,
+        Rate5 = 5,
+        Manual = 6,
+        Rate7 = 7,
+        Rate8 = 8
+    }
+
+    public enum TrackingStatus
+    {
+        None,
+        Status1 = 1,
+        Status2 = 2,
+        Status3 = 3,
+        Status4 = 4,
+        Status5 = 5,
+        Status6 = 6,
+        Status7 = 7,
+        Status8 = 8,
+        Status9 = 9,
+        Status10 = 10
+    }
+
+    /// <summary>
+    /// The arrays are plain references with no fixed size declared here, so every instance must
+    /// allocate Text2 and Reserved itself. A default struct has both null.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct SurveyRecord
+    {
+        public char[] Text2;
+        public int Id;
+        public short Type;
+        public double Latitude;
+        public double Longitude;
+        public int Flags;
+        public int Count;
+        public double Easting;
+        public double Northing;
+        public double Height;
+        public double Accuracy;
+        public bool IsFixed;
+        public bool IsValid;
+        public short Limits;
+        public bool IsDeleted;
+        public bool IsSelected;
+        public byte[] Reserved;
+    }
+
+    public enum RangeUnit
+    {
+        None,
+        Unit1 = 1,
+        Unit2 = 2,
+        Unit3 = 3,
+        Unit4 = 4,
+        Unit5 = 5,
+        Unit6 = 6,
+        Empty = 7,
+        Unit8 = 8
+    }
+
+    public enum DirectionKind
+    {
+        None = 0,
+        Alpha = 1,
+        Beta = 2,
+        Gamma = 3,
+        Delta = 4
+    }
+
+    public delegate void ReceiverNameHandler(string sReceiver);
+
+    public delegate void SelectedPointCallback(EntryEventArgs pSelPoint);
+
+    public enum ReductionMode
+    {
+        Normal = 0,
+        Reduced = 1
+    }
+
+    public enum FixQuality
+    {
+        Invalid = 0,
+        Gps = 1,
+        Dgps = 2
+    }
+
+    public enum AlarmLevel
+    {
+        None = 0,
+        Warning = 1,
+        Error = 2,
+        Critical = 3
+    }
+
+    [Serializable, StructLayout(LayoutKind.Sequential)]
+    public struct AzimuthRecord
+    {
+        public double Offset;
+        public Measurement Length;
+    }
+
+    public delegate void ModeInfoCallback(out int iHorizMode, out int iVertMode, out string HorizMode, out string HorizModeDesc, out string VertMode, out string VertModeDesc, out string Geoid);
+
+    /// <summary>
+    /// All lookups are static fields with no initialiser shown here. Each one stays null until some
+    /// code assigns a dictionary to it.
+    /// </summary>
+    internal sealed class LookupTables
+    {
+        internal static Dictionary<string, int> HorizModeLookup;
+        internal static Dictionary<string, int> VertModeLookup;
+        internal static Dictionary<string, int> GeoidLookup;
+        internal static Dictionary<string, int> StatusLookup;
+        internal static Dictionary<string, int> MessageLookup;
+        internal static Dictionary<string, int> UnitLookup;
+        internal static Dictionary<string, int> ErrorLookup;
+        internal static Dictionary<string, int> ChannelLookup;
+        internal static Dictionary<string, int> CommandLookup;
+        internal static Dictionary<string, int> RecordLookup;
+        internal static Dictionary<string, int> PortLookup;
+        internal static Dictionary<string, int> ParityLookup;
+        internal static Dictionary<string, int> SatelliteLookup;
+        internal static Dictionary<string, int> FormatLookup;
+        internal static Dictionary<string, int> StateLookup;
+    }
+}

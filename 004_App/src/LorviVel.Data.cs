@@ -1,0 +1,171 @@
+namespace App {
+    using System;
+    using System.Collections;
+
+    public enum FixState
+    {
+        None,
+        Autonomous = 1,
+        Float = 2,
+        Fixed = 3
+    }
+
+    /// <summary>
+    /// The Z argument is a Measurement rather than a double, unlike the reverse converter, so
+    /// callers must wrap the height value before calling.
+    /// </summary>
+    public delegate bool NeuToGeodeticConverter(double dE, double dN, Measurement dZ, out double dLat, out double dLong, out double dHeight);
+
+    /// <summary>
+    /// There is no zero member, so default(SolutionMode) is 0 and matches neither Primary nor
+    /// Secondary.
+    /// </summary>
+    public enum SolutionMode
+    {
+        Primary = 1,
+        Secondary = 2
+    }
+
+    public enum BinaryTextSetting
+    {
+        Binary = 0,
+        Text = 1
+    }
+
+    /// <summary>
+    /// Each of the three vertices is passed as a separate X, Y, Z triple, in the order 1, 2, 3.
+    /// Swapping any two vertices reverses the triangle's winding.
+    /// </summary>
+    public delegate void TriangleCallback(uint iIDSurface, double dX1, double dY1, double dZ1, double dX2, double dY2, double dZ2, double dX3, double dY3, double dZ3);
+
+    public delegate void PolylineCallback(ArrayList X, ArrayList Y, bool bClosed);
+
+    /// <summary>
+    /// Backed by short, so casting from a stored short gives First, Second or Third for 0, 1 and 2.
+    /// </summary>
+    public enum ShortCode : short
+    {
+        First = 0,
+        Second = 1,
+        Third = 2
+    }
+
+    public delegate void EventHandlerDelegate(object sender, FailureEventArgs e);
+
+    internal enum LogLevel
+    {
+        None = 0,
+        Info = 1,
+        Verbose = 2
+    }
+
+    public delegate void ActionCallback();
+
+    public enum PortKind : short
+    {
+        Serial = 0,
+        Bluetooth = 1,
+        Network = 2
+    }
+
+    internal enum InternalState
+    {
+        Primary = 0,
+        Graph = 1,
+        Secondary = 2
+    }
+
+    public enum PositionMode
+    {
+        Single = 0,
+        Differential = 1,
+        Rtk = 2
+    }
+
+    public enum CorrectionSource
+    {
+        Preview = 0,
+        Edit = 1,
+        Candle = 2,
+        Bar = 3,
+        Area = 4
+    }
+
+    public enum FileFormat
+    {
+        Text = 0,
+        MeasureSpan = 1,
+        Binary = 2,
+        Csv = 3
+    }
+
+    public enum ReceiverModel
+    {
+        None = 0,
+        Model1 = 1,
+        Model2 = 2,
+        Model3 = 3,
+        Model4 = 4,
+        Model5 = 5,
+        Auto = 6,
+        Custom = 7
+    }
+
+    public enum CommandCode
+    {
+        Auto = 0,
+        Custom = 1,
+        Command2 = 2,
+        Command3 = 3,
+        Command4 = 4,
+        Command5 = 5,
+        Command6 = 6,
+        Command7 = 7,
+        Command8 = 8,
+        Command9 = 9,
+        Command10 = 10,
+        Command11 = 11,
+        Command12 = 12,
+        Command13 = 13,
+        Command14 = 14
+    }
+
+    public enum ParityKind
+    {
+        None = 0,
+        Odd = 1,
+        Even = 2,
+        Mark = 3,
+        Space = 4
+    }
+
+    public enum ConnectionState2
+    {
+        Disconnected = 0,
+        Connecting = 1,
+        Connected = 2
+    }
+
+    /// <summary>
+    /// The numeric values may be persisted or exchanged as codes, so new formats must be added
+    /// after RTCM3MSM = 9 rather than renumbering existing entries.
+    /// </summary>
+    public enum CorrectionFormat
+    {
+        RTCM3 = 0,
+        RTCM2 = 1,
+        RTCA = 2,
+        CMRPLUS = 3,
+        CMR = 4,
+        DGPS = 5,
+        AlrinorProprietary = 6,
+        NOVATELX = 7,
+        GeoMaxX = 8,
+        RTCM3MSM = 9
+    }
+
+    internal enum DefaultKind
+    {
+        None = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Leadtools
+{
+   /// <summary>
+   /// Handles notification that an image has changed.
+   /// </summary>
+   public delegate void RasterImageChangedEventHandler(object sender, RasterImageChangedEventArgs e);
+}

@@ -1,0 +1,5 @@
+using Privitix.BlueTools;
+
+namespace App.Resources {
+    public delegate void PointDisplayHandler(double dX, double dY);
+}

@@ -208,7 +208,7 @@ namespace App.Layout
         /// </summary>
         public ListStyle()
         {
-            ColorDefaults.Color = System.Drawing.Color.White;
+            Caption.Color = System.Drawing.Color.White;
         }
         public override void WriteXml(System.Xml.XmlTextWriter writer)
         {

@@ -131,7 +131,7 @@ namespace HxClStorage.Api
             {
                 return ApiResultFactory.ErrorClient<FileUploadResponse>(-10001, "Invalid parameters");
             }
-            return this.DoPOSTFile<FileUploadResponse>(this.ApiBaseUrl, PATH_FILE_API, oParams.Content, 1, -1L, oParams.Name, oParams.Form(), oParams.UploadCallback, oParams.CancellationToken, true, null, null);
+            return this.DoPOSTFile<FileUploadResponse>(this.ApiBaseUrl, PATH_FILE_API, oParams.Content, 1, -1, oParams.Name, oParams.Form(), oParams.UploadCallback, oParams.CancellationToken, true, null, null);
         }
 
         public ApiResult<IList<PartialUpload>> UploadSessionListPending()
@@ -546,8 +546,8 @@ namespace HxClStorage.Api
                     }
                     long end = 0x800000L * i + rangeStart;
                     // Every chunk ends 8 MiB after its start, except the last, which ends at
-                    // rangeEnd.
-                    long? nullable = new long?(((double) i) == (num2 - 1.0) ? rangeEnd : (end + 0x800000));
+                    // rangeEnd; an HTTP range names its last byte, hence the - 1.
+                    long? nullable = new long?((((double) i) == (num2 - 1.0) ? rangeEnd : (end + 0x800000)) - 1);
                     bool flag = false;
                     int num5 = 0;
                     while (true)

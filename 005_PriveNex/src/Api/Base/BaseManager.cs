@@ -518,7 +518,7 @@ namespace PriveNex.Api.Base
                 }
  
             
-            }, sRemoteFileName);
+            }, sRemoteFileName, totalBytesToRead);
 
             {
 
@@ -633,7 +633,7 @@ namespace PriveNex.Api.Base
                     {
                         // The header is URL-decoded first so an encoded UTF-8 name comes back
                         // readable.
-                        string s = RestSharp.Contrib.HttpUtility.UrlDecode(oHeader.Value.ToString());
+                        string s = System.Net.WebUtility.UrlDecode(oHeader.Value.ToString());
                         string sStrFileName = "filename=";
                         int iStart = s.IndexOf(sStrFileName, StringComparison.OrdinalIgnoreCase);
                         // The plain "filename=" form is tried first; the RFC 6266 "filename*="

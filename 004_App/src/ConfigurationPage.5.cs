@@ -62,41 +62,41 @@ namespace App
             nameCell = new LabelCell();
             nameCell.Alignment = Alignment.MiddleLeft;
             nameCell.CellSource.ColumnIndex = 0;
-            nameCell.Location = new Point(4 * LayoutMetrics.Factor, 0);
-            nameCell.Size = new Size(100 * LayoutMetrics.Factor, 26 * LayoutMetrics.Factor);
-            nameCell.TextFont = LayoutMetrics.RegularFont;
+            nameCell.Location = new Point(4 * DisplayMetrics.Factor, 0);
+            nameCell.Size = new Size(100 * DisplayMetrics.Factor, 26 * DisplayMetrics.Factor);
+            nameCell.TextFont = DisplayMetrics.RegularFont;
             codeCell = new LabelCell();
             codeCell.Alignment = Alignment.MiddleCenter;
             codeCell.CellSource.ColumnIndex = 1;
-            codeCell.Location = new Point(104 * LayoutMetrics.Factor, 0);
-            codeCell.Size = new Size(20 * LayoutMetrics.Factor, 26 * LayoutMetrics.Factor);
-            codeCell.TextFont = LayoutMetrics.RegularFont;
+            codeCell.Location = new Point(104 * DisplayMetrics.Factor, 0);
+            codeCell.Size = new Size(20 * DisplayMetrics.Factor, 26 * DisplayMetrics.Factor);
+            codeCell.TextFont = DisplayMetrics.RegularFont;
             codeCell.ForeColor = AdvancedListHost.ValueForeColor;
             valueCell = new LabelCell();
             valueCell.Alignment = Alignment.MiddleLeft;
             valueCell.CellSource.ColumnIndex = 2;
-            valueCell.Location = new Point(124 * LayoutMetrics.Factor, 0);
-            valueCell.Size = new Size(lineRect.Width - 124 * LayoutMetrics.Factor, 26 * LayoutMetrics.Factor);
-            valueCell.TextFont = LayoutMetrics.RegularFont;
+            valueCell.Location = new Point(124 * DisplayMetrics.Factor, 0);
+            valueCell.Size = new Size(lineRect.Width - 124 * DisplayMetrics.Factor, 26 * DisplayMetrics.Factor);
+            valueCell.TextFont = DisplayMetrics.RegularFont;
             valueCell.ForeColor = AdvancedListHost.ValueForeColor;
             statusCell = new LabelCell();
             statusCell.Alignment = Alignment.MiddleRight;
             statusCell.CellSource.ColumnIndex = 3;
             // The status cell shares the value cell's rectangle. Right alignment keeps its text
             // apart from the left-aligned value.
-            statusCell.Location = new Point(124 * LayoutMetrics.Factor, 0);
-            statusCell.Size = new Size(lineRect.Width - 124 * LayoutMetrics.Factor, 26 * LayoutMetrics.Factor);
-            statusCell.TextFont = LayoutMetrics.RegularFont;
+            statusCell.Location = new Point(124 * DisplayMetrics.Factor, 0);
+            statusCell.Size = new Size(lineRect.Width - 124 * DisplayMetrics.Factor, 26 * DisplayMetrics.Factor);
+            statusCell.TextFont = DisplayMetrics.RegularFont;
             statusCell.ForeColor = AdvancedListHost.ValueForeColor;
-            if (!LayoutMetrics.IsLandscape)
+            if (!DisplayMetrics.IsLandscape)
             {
                 // In portrait the code cell moves to the left edge, where it lies over the start
                 // of the name cell. Value and status then share half the width.
-                codeCell.Location = new Point(4 * LayoutMetrics.Factor, 0);
-                valueCell.Location = new Point(24 * LayoutMetrics.Factor, 0);
-                valueCell.Size = new Size(lineRect.Width / 2 - 24 * LayoutMetrics.Factor, 26 * LayoutMetrics.Factor);
-                statusCell.Location = new Point(24 * LayoutMetrics.Factor, 0);
-                statusCell.Size = new Size(lineRect.Width / 2 - 24 * LayoutMetrics.Factor, 26 * LayoutMetrics.Factor);
+                codeCell.Location = new Point(4 * DisplayMetrics.Factor, 0);
+                valueCell.Location = new Point(24 * DisplayMetrics.Factor, 0);
+                valueCell.Size = new Size(lineRect.Width / 2 - 24 * DisplayMetrics.Factor, 26 * DisplayMetrics.Factor);
+                statusCell.Location = new Point(24 * DisplayMetrics.Factor, 0);
+                statusCell.Size = new Size(lineRect.Width / 2 - 24 * DisplayMetrics.Factor, 26 * DisplayMetrics.Factor);
             }
             mainTemplate = new ListRowTemplate();
             int headeri0 = mainTemplate.CellTemplates.Add(nameCell);
@@ -104,11 +104,11 @@ namespace App
             int headeri2 = mainTemplate.CellTemplates.Add(valueCell);
             int headeri3 = mainTemplate.CellTemplates.Add(statusCell);
             mainTemplate.GradientBackColor = AdvancedListHost.HeaderGradient;
-            mainTemplate.Height = 26 * LayoutMetrics.Factor;
+            mainTemplate.Height = 26 * DisplayMetrics.Factor;
             // The clones are taken after the four cells are added and the height is set, so every
             // row style shares the same cell layout and a 26-unit height unless it is overridden.
             spacerTemplate = mainTemplate.CloneTemplate();
-            spacerTemplate.Height = 10 * LayoutMetrics.Factor;
+            spacerTemplate.Height = 10 * DisplayMetrics.Factor;
             // The gradient is cleared so the spacer's plain BackColor shows instead of the header
             // gradient.
             spacerTemplate.ResetGradientBackColor();
@@ -120,9 +120,9 @@ namespace App
             accentTemplate.GradientBackColor = AdvancedListHost.AccentGradient;
             summaryCell = new LabelCell();
             summaryCell.Alignment = Alignment.MiddleCenter;
-            summaryCell.Location = new Point(0 * LayoutMetrics.Factor, 0);
-            summaryCell.Size = new Size(-1, 20 * LayoutMetrics.Factor);
-            summaryCell.TextFont = LayoutMetrics.HeaderFont;
+            summaryCell.Location = new Point(0 * DisplayMetrics.Factor, 0);
+            summaryCell.Size = new Size(-1, 20 * DisplayMetrics.Factor);
+            summaryCell.TextFont = DisplayMetrics.HeaderFont;
             summaryCell.ForeColor = Color.White;
             saveButton = new ButtonCell();
             saveButton.Name = Strings.Get(6515);
@@ -131,27 +131,27 @@ namespace App
             // Spaces the two buttons with three equal gaps across the row. For example, a width of
             // 240 and buttons 60 wide give a gap of 40: save starts at 40 and cancel at 140,
             // leaving 40 after it.
-            saveButton.Location = new Point((lineRect.Width - 2 * saveButton.Size.Width) / 3, 4 * LayoutMetrics.Factor);
+            saveButton.Location = new Point((lineRect.Width - 2 * saveButton.Size.Width) / 3, 4 * DisplayMetrics.Factor);
             cancelButton = new ButtonCell();
             cancelButton.Name = Strings.Get(6555);
             cancelButton.Text = texts[50];
             AdvancedListHost.StyleButtonCell(cancelButton);
             // Cancel starts after the first gap, the save button and a second gap, so it depends
             // on saveButton's X being set first.
-            cancelButton.Location = new Point(saveButton.Location.X * 2 + saveButton.Size.Width, 4 * LayoutMetrics.Factor);
+            cancelButton.Location = new Point(saveButton.Location.X * 2 + saveButton.Size.Width, 4 * DisplayMetrics.Factor);
             buttonTemplate = new ListRowTemplate();
             int optionIndex0 = buttonTemplate.CellTemplates.Add(saveButton);
             int optionIndex1 = buttonTemplate.CellTemplates.Add(cancelButton);
             AdvancedListHost.StyleRowTemplate(buttonTemplate);
-            buttonTemplate.Height = 32 * LayoutMetrics.Factor;
+            buttonTemplate.Height = 32 * DisplayMetrics.Factor;
             summaryTemplate = new ListRowTemplate();
             int summaryCellIndex = summaryTemplate.CellTemplates.Add(summaryCell);
             AdvancedListHost.StyleRowTemplate(summaryTemplate);
-            summaryTemplate.Height = 20 * LayoutMetrics.Factor;
+            summaryTemplate.Height = 20 * DisplayMetrics.Factor;
             list = new AdvancedListHost();
             list.Location = new Point(0, topPos);
             // Leaves 107 scaled units below the list for the controls under it.
-            list.Size = new Size(lineRect.Width, lineRect.Height - 107 * LayoutMetrics.Factor);
+            list.Size = new Size(lineRect.Width, lineRect.Height - 107 * DisplayMetrics.Factor);
             int mainRow = list.Templates.Add(mainTemplate);
             int row1 = list.Templates.Add(gradientTemplate);
             int row2 = list.Templates.Add(accentTemplate);
@@ -173,12 +173,12 @@ namespace App
             list.FooterRow.TemplateIndex = 4;
             list.ShowFooter = true;
             list.ButtonClick += new ButtonEventHandler(OnCellClick);
-            if (!LayoutMetrics.IsLandscape)
+            if (!DisplayMetrics.IsLandscape)
             {
                 // Portrait repeats the spacing within half the row width. For example, 240 / 2 =
                 // 120 with buttons 30 wide gives a gap of 20, with save at 20 and cancel at 70.
-                saveButton.Location = new Point((lineRect.Width / 2 - 2 * saveButton.Size.Width) / 3, 4 * LayoutMetrics.Factor);
-                cancelButton.Location = new Point(saveButton.Location.X * 2 + saveButton.Size.Width, 4 * LayoutMetrics.Factor);
+                saveButton.Location = new Point((lineRect.Width / 2 - 2 * saveButton.Size.Width) / 3, 4 * DisplayMetrics.Factor);
+                cancelButton.Location = new Point(saveButton.Location.X * 2 + saveButton.Size.Width, 4 * DisplayMetrics.Factor);
             }
             tabPage.Controls.Add(list);
         }

@@ -175,7 +175,7 @@ namespace App
 		public ItemDetailsView(DataImporter b, AppContext2 c)
 		{
 			// Loaded before InitializeComponent, which reads LabelTexts[0] for the caption.
-			this.LabelTexts = StringTable.GetTexts(99);
+			this.LabelTexts = ResourceStrings.GetTexts(99);
 			this.AppContext = b;
 			this.Readings = c;
 			this.currentMode = RangeUnit.Meters;
@@ -235,7 +235,7 @@ namespace App
 		}
 		/// <summary>
 		/// Pages are added in field order, and a tab index follows that order, so index 5 is
-		/// secondTabPage. With a status bar the tabs lose 18 pixels times LayoutMetrics.Factor of
+		/// secondTabPage. With a status bar the tabs lose 18 pixels times DisplayMetrics.Factor of
 		/// height. mainTabsHeight keeps the resulting height.
 		/// </summary>
 		private void InitializeComponent()
@@ -263,9 +263,9 @@ namespace App
 			((System.ComponentModel.ISupportInitialize)this.mainTabs).BeginInit();
 			this.mainTabs.Location = new Point(0, b.Top);
 			this.mainTabs.ToolbarSize = new Size(226, 0);
-			if (LayoutMetrics.HasStatusBar)
+			if (DisplayMetrics.HasStatusBar)
 			{
-				this.mainTabs.Size = new Size(b.Width, b.Height - 18 * LayoutMetrics.Factor);
+				this.mainTabs.Size = new Size(b.Width, b.Height - 18 * DisplayMetrics.Factor);
 			}
 			else
 			{

@@ -309,11 +309,11 @@ namespace App
                         // Only one of Item1 and Item2 is added, depending on layout. Item1 is for
                         // Landscape and Item2 for Square. In any other mode neither is added, but
                         // Item3 and Item4 still follow.
-                        if (LayoutMetrics.Mode == LayoutMode.Landscape)
+                        if (DisplayMetrics.Mode == DeviceModel.Landscape)
                         {
                             c__Xml_AddIndex = items.Add(Category1Item1);
                         }
-                        else if (LayoutMetrics.Mode == LayoutMode.Square)
+                        else if (DisplayMetrics.Mode == DeviceModel.SquareScreen)
                         {
                             c__Xml_AddIndex = items.Add(Category1Item2);
                         }

@@ -11,28 +11,28 @@ namespace App
 			this.FirstTab.BackColor = Color.White;
 			this.LayoutEngine = new LayoutEngine(this.Host.Profile, this.Controller, this.Configuration, 1000);
 			this.LayoutEngine.Location = new Point(clientRectangle.Left, clientRectangle.Top);
-			this.LayoutEngine.Size = new Size(clientRectangle.Width, 32 * LayoutMetrics.Factor);
+			this.LayoutEngine.Size = new Size(clientRectangle.Width, 32 * DisplayMetrics.Factor);
 			this.LayoutEngine.DataChanged += this.OnRefreshRequested;
 			this.FirstTab.Controls.Add(this.LayoutEngine);
 			this.ExtentRange = new CaptionLabel(false);
 			this.ExtentRange.Text = this.Labels[10];
 			this.PreviewImage = new PictureBox();
-			this.PreviewImage.Location = new Point(122 * LayoutMetrics.Factor, this.LayoutEngine.Bottom + 4 * LayoutMetrics.Factor);
-			this.PreviewImage.Size = new Size(24 * LayoutMetrics.Factor, 24 * LayoutMetrics.Factor);
+			this.PreviewImage.Location = new Point(122 * DisplayMetrics.Factor, this.LayoutEngine.Bottom + 4 * DisplayMetrics.Factor);
+			this.PreviewImage.Size = new Size(24 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
 			this.PreviewImage.SizeMode = PictureBoxSizeMode.StretchImage;
 			this.PreviewImage.Image = ImageResources4.LocationIcon;
 			// ExtentRange is passed into this constructor, so it has to be created first.
 			this.PreviewHost = new ExportOptions(this.Configuration, this.Controller, null, this.ExtentRange);
 			// Right-aligned 92 units from the edge with a 90-unit width, which leaves a 2-unit
 			// margin on the right.
-			this.PreviewHost.Location = new Point(clientRectangle.Width - 92 * LayoutMetrics.Factor, this.LayoutEngine.Bottom + 2 * LayoutMetrics.Factor);
-			this.PreviewHost.Size = new Size(90 * LayoutMetrics.Factor, 24 * LayoutMetrics.Factor);
+			this.PreviewHost.Location = new Point(clientRectangle.Width - 92 * DisplayMetrics.Factor, this.LayoutEngine.Bottom + 2 * DisplayMetrics.Factor);
+			this.PreviewHost.Size = new Size(90 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
 			this.PreviewHost.DisplayCoordSysId = NavigationForm.Instance.Context.Profile.Headings.DisplayCoordSysId;
 			((AmountInput)this.PreviewHost).ExtendedFormat = (int)NavigationForm.Instance.Context.Profile.StatusDisplay.ExtendedFormat;
 			((AmountInput)this.PreviewHost).Value = this.Configuration.DisplayFormat;
 			this.Scroller = new DetailList(this.Host.Profile.Headings.DisplayCoordSysId, this.Host.Profile.Translations.Active);
-			this.Scroller.Location = new Point(0, this.LayoutEngine.Bottom + 28 * LayoutMetrics.Factor);
-			this.Scroller.Size = new Size(150 * LayoutMetrics.Factor, 164 * LayoutMetrics.Factor);
+			this.Scroller.Location = new Point(0, this.LayoutEngine.Bottom + 28 * DisplayMetrics.Factor);
+			this.Scroller.Size = new Size(150 * DisplayMetrics.Factor, 164 * DisplayMetrics.Factor);
 			this.Scroller.SelectionChanged += this.OnScrollerSelectionChanged;
 			this.Scroller.ValueChanged += this.OnScrollerValueChanged;
 			this.Scroller.SplitMoved += this.OnScrollerSplitMoved;
@@ -46,8 +46,8 @@ namespace App
 			this.Scroller.Visible = this.ActiveTheme == InternalState.Graph || this.ActiveTheme == InternalState.Secondary;
 			this.Selector = new ToggleButton();
 			this.Selector.Checked = this.Mode == CorrectionSource.Preview;
-			this.Selector.Location = new Point(0, this.LayoutEngine.Bottom + 28 * LayoutMetrics.Factor);
-			this.Selector.Size = new Size(150 * LayoutMetrics.Factor, 164 * LayoutMetrics.Factor);
+			this.Selector.Location = new Point(0, this.LayoutEngine.Bottom + 28 * DisplayMetrics.Factor);
+			this.Selector.Size = new Size(150 * DisplayMetrics.Factor, 164 * DisplayMetrics.Factor);
 			this.Selector.DataSource = this.Host.UserSession.Records;
 			this.Selector.DoubleClick += this.OnSelectorDoubleClick;
 			this.Selector.Visible = this.ActiveTheme == InternalState.Geo;
@@ -71,7 +71,7 @@ namespace App
 			{
 				this.Selector.ReceiverMode = ReceiverModel.Manual;
 			}
-			if (LayoutMetrics.IsHighResolution)
+			if (DisplayMetrics.IsHighResolution)
 			{
 				this.Selector.OnImage = ImageResources4.ToggleOnLarge;
 				this.Selector.OffImage = ImageResources4.ToggleOffLarge;
@@ -87,20 +87,20 @@ namespace App
 			this.TitleLine.Location = new Point(this.Scroller.Right, this.Scroller.Top);
 			// The three navigation buttons are 30F-1, 30F and 30F-1 wide with 1-pixel gaps, which
 			// totals exactly 90F. For example, with Factor 1 that is 29 + 1 + 30 + 1 + 29 = 90.
-			this.TitleLine.Size = new Size(30 * LayoutMetrics.Factor - 1, 24 * LayoutMetrics.Factor);
+			this.TitleLine.Size = new Size(30 * DisplayMetrics.Factor - 1, 24 * DisplayMetrics.Factor);
 			this.TitleLine.Click += this.OnTitleLineClick;
 			this.CreateDataTypeView();
 			this.SubtitleLine = new NavButton();
 			this.SubtitleLine.Location = new Point(this.TitleLine.Right + 1, this.Scroller.Top);
-			this.SubtitleLine.Size = new Size(30 * LayoutMetrics.Factor, 24 * LayoutMetrics.Factor);
+			this.SubtitleLine.Size = new Size(30 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
 			this.SubtitleLine.Click += this.OnSubtitleLineClick;
 			this.CreatePointTypeView();
 			this.FooterLine = new NavButton();
 			this.FooterLine.Location = new Point(this.SubtitleLine.Right + 1, this.Scroller.Top);
-			this.FooterLine.Size = new Size(30 * LayoutMetrics.Factor - 1, 24 * LayoutMetrics.Factor);
+			this.FooterLine.Size = new Size(30 * DisplayMetrics.Factor - 1, 24 * DisplayMetrics.Factor);
 			this.FooterLine.Click += this.OnFooterLineClick;
 			this.CreateObjectTypeView();
-			if (LayoutMetrics.IsHighResolution)
+			if (DisplayMetrics.IsHighResolution)
 			{
 				this.CenterVector = new ActionButton3(this.Host.UserSession.Records, ImageResources4.CenterIconLarge, ImageResources4.CenterIconPressedLarge, ImageResources4.CenterIconDisabledLarge);
 				this.ScrollVector = new ActionButton3(this.Host.UserSession.Records, ImageResources4.ScrollIconLarge, ImageResources4.ScrollIconPressedLarge, ImageResources4.ScrollIconDisabledLarge);
@@ -115,37 +115,37 @@ namespace App
 			this.ScrollVector.Location = new Point(this.Scroller.Right - 1, this.CenterVector.Bottom - 1);
 			this.DragVector.Location = new Point(this.Scroller.Right - 1, this.ScrollVector.Bottom - 1);
 			this.Clock = new ActionButton2(1);
-			this.Clock.Size = new Size(50 * LayoutMetrics.Factor, 50 * LayoutMetrics.Factor);
+			this.Clock.Size = new Size(50 * DisplayMetrics.Factor, 50 * DisplayMetrics.Factor);
 			this.Clock.Click += this.OnClockClick;
 			// Anchored 2 units above the Selector's bottom edge. This depends on the Selector's
 			// size being set first.
-			this.Clock.Location = new Point(2 * LayoutMetrics.Factor, this.Selector.Bottom - this.Clock.Size.Height - 2 * LayoutMetrics.Factor);
+			this.Clock.Location = new Point(2 * DisplayMetrics.Factor, this.Selector.Bottom - this.Clock.Size.Height - 2 * DisplayMetrics.Factor);
 			this.Clock.Visible = this.Host.UserSession.HasImage && this.Controller.ShowImages;
 			this.Clock.DataSource = this.Host.UserSession.ThumbnailSource;
 			this.Clock.ImagePath = this.Host.UserSession.ImagePath;
 			this.TextMetrics = new ProgressStrip();
 			this.TextMetrics.Location = new Point(0, this.Scroller.Bottom);
-			this.TextMetrics.Size = new Size(clientRectangle.Width, 15 * LayoutMetrics.Factor);
+			this.TextMetrics.Size = new Size(clientRectangle.Width, 15 * DisplayMetrics.Factor);
 			((Resco.Controls.ProgressBar.ProgressBar)this.TextMetrics).Value = 0;
 			this.TextMetrics.Visible = false;
 			this.ScrollRange = new CaptionLabel(false);
-			this.ScrollRange.Location = new Point(2 * LayoutMetrics.Factor, this.Scroller.Bottom);
-			this.ScrollRange.Size = new Size(40 * LayoutMetrics.Factor, 16 * LayoutMetrics.Factor);
+			this.ScrollRange.Location = new Point(2 * DisplayMetrics.Factor, this.Scroller.Bottom);
+			this.ScrollRange.Size = new Size(40 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
 			this.ScrollRange.Text = this.Labels[29];
 			this.ScrollRange.BackColor = Color.Transparent;
 			this.ZoomRange = new CaptionLabel(true);
-			this.ZoomRange.Location = new Point(42 * LayoutMetrics.Factor, this.Scroller.Bottom);
-			this.ZoomRange.Size = new Size(80 * LayoutMetrics.Factor, 16 * LayoutMetrics.Factor);
+			this.ZoomRange.Location = new Point(42 * DisplayMetrics.Factor, this.Scroller.Bottom);
+			this.ZoomRange.Size = new Size(80 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
 			((Label)this.ZoomRange).TextAlign = ContentAlignment.TopRight;
 			this.ZoomRange.BackColor = Color.Transparent;
 			this.OffsetRange = new CaptionLabel(false);
-			this.OffsetRange.Location = new Point(clientRectangle.Width / 2 + 8 * LayoutMetrics.Factor, this.Scroller.Bottom);
-			this.OffsetRange.Size = new Size(40 * LayoutMetrics.Factor, 16 * LayoutMetrics.Factor);
+			this.OffsetRange.Location = new Point(clientRectangle.Width / 2 + 8 * DisplayMetrics.Factor, this.Scroller.Bottom);
+			this.OffsetRange.Size = new Size(40 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
 			this.OffsetRange.Text = this.Labels[30];
 			this.OffsetRange.BackColor = Color.Transparent;
 			this.AngleRange = new CaptionLabel(true);
-			this.AngleRange.Location = new Point(clientRectangle.Width - 72 * LayoutMetrics.Factor, this.Scroller.Bottom);
-			this.AngleRange.Size = new Size(70 * LayoutMetrics.Factor, 16 * LayoutMetrics.Factor);
+			this.AngleRange.Location = new Point(clientRectangle.Width - 72 * DisplayMetrics.Factor, this.Scroller.Bottom);
+			this.AngleRange.Size = new Size(70 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
 			((Label)this.AngleRange).TextAlign = ContentAlignment.TopRight;
 			this.AngleRange.BackColor = Color.Transparent;
 			this.FirstTab.Controls.Add(this.LayoutEngine);
@@ -169,7 +169,7 @@ namespace App
 			// list and toggle selector fill the middle, the layout engine takes a 50-unit strip on
 			// the right, and the labels move into a footer panel. Every position set above is
 			// overwritten here, so the earlier values only apply on tablets.
-			if (!LayoutMetrics.IsTablet)
+			if (!DisplayMetrics.IsTablet)
 			{
 				this.TitleLine.Location = new Point(0, clientRectangle.Top);
 				this.SubtitleLine.Location = new Point(this.TitleLine.Right + 1, clientRectangle.Top);
@@ -181,36 +181,36 @@ namespace App
 				// Width is the client width minus the button column and the 50-unit layout engine
 				// strip, plus 2 units so the 1-pixel borders overlap. For example, with Factor 2,
 				// a width of 480 and a 60-pixel button, the result is 480 - 60 - 100 + 4 = 324.
-				this.Selector.Size = new Size(clientRectangle.Width - this.ScrollVector.Width - 50 * LayoutMetrics.Factor + 2 * LayoutMetrics.Factor, this.DragVector.Bottom - this.Selector.Top);
-				this.LayoutEngine.Location = new Point(clientRectangle.Right - 50 * LayoutMetrics.Factor, clientRectangle.Top);
-				this.LayoutEngine.Size = new Size(50 * LayoutMetrics.Factor, this.DragVector.Bottom - this.LayoutEngine.Top);
+				this.Selector.Size = new Size(clientRectangle.Width - this.ScrollVector.Width - 50 * DisplayMetrics.Factor + 2 * DisplayMetrics.Factor, this.DragVector.Bottom - this.Selector.Top);
+				this.LayoutEngine.Location = new Point(clientRectangle.Right - 50 * DisplayMetrics.Factor, clientRectangle.Top);
+				this.LayoutEngine.Size = new Size(50 * DisplayMetrics.Factor, this.DragVector.Bottom - this.LayoutEngine.Top);
 				// Selector and Scroller get identical bounds on purpose. Only one of them is
 				// visible, depending on ActiveTheme, so they share the slot.
 				this.Scroller.Location = new Point(this.CenterVector.Right - 1, clientRectangle.Top);
-				this.Scroller.Size = new Size(clientRectangle.Width - this.ScrollVector.Width - 50 * LayoutMetrics.Factor + 2 * LayoutMetrics.Factor, this.DragVector.Bottom - this.Scroller.Top);
+				this.Scroller.Size = new Size(clientRectangle.Width - this.ScrollVector.Width - 50 * DisplayMetrics.Factor + 2 * DisplayMetrics.Factor, this.DragVector.Bottom - this.Scroller.Top);
 				// Recomputed because the Clock is anchored to the Selector's bottom edge. It must
 				// come after the Selector resize above, or it keeps the tablet position.
-				this.Clock.Location = new Point(this.ScrollVector.Right + 2 * LayoutMetrics.Factor, this.Selector.Bottom - this.Clock.Size.Height - 2 * LayoutMetrics.Factor);
-				this.TextMetrics.Size = new Size(clientRectangle.Width - 4 * LayoutMetrics.Factor, 24 * LayoutMetrics.Factor);
-				this.TextMetrics.Location = new Point(2 * LayoutMetrics.Factor, 4 * LayoutMetrics.Factor);
+				this.Clock.Location = new Point(this.ScrollVector.Right + 2 * DisplayMetrics.Factor, this.Selector.Bottom - this.Clock.Size.Height - 2 * DisplayMetrics.Factor);
+				this.TextMetrics.Size = new Size(clientRectangle.Width - 4 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
+				this.TextMetrics.Location = new Point(2 * DisplayMetrics.Factor, 4 * DisplayMetrics.Factor);
 				this.ViewMetrics = new FooterPanel();
 				// Placed below the Scroller only after the Scroller has its final narrow-screen
 				// height.
 				this.ViewMetrics.Location = new Point(0, this.Scroller.Bottom);
-				this.ViewMetrics.Size = new Size(clientRectangle.Width, 90 * LayoutMetrics.Factor);
+				this.ViewMetrics.Size = new Size(clientRectangle.Width, 90 * DisplayMetrics.Factor);
 				this.ViewMetrics.BackColor = Color.FromArgb(255, 255, 255);
 				((Resco.Controls.CommonControls.TouchPanel)this.ViewMetrics).GradientBackColor = null;
-				this.PreviewImage.Location = new Point(clientRectangle.Width - 122 * LayoutMetrics.Factor, 3 * LayoutMetrics.Factor);
+				this.PreviewImage.Location = new Point(clientRectangle.Width - 122 * DisplayMetrics.Factor, 3 * DisplayMetrics.Factor);
 				this.PreviewImage.BackColor = Color.Transparent;
-				this.PreviewHost.Location = new Point(clientRectangle.Width - 93 * LayoutMetrics.Factor, 3 * LayoutMetrics.Factor);
-				this.ScrollRange.Location = new Point(2 * LayoutMetrics.Factor, LayoutMetrics.Factor);
-				this.ScrollRange.Size = new Size(24 * LayoutMetrics.Factor, 14 * LayoutMetrics.Factor);
-				this.ZoomRange.Size = new Size(90 * LayoutMetrics.Factor, 16 * LayoutMetrics.Factor);
-				this.ZoomRange.Location = new Point(this.ScrollRange.Right + 2 * LayoutMetrics.Factor, LayoutMetrics.Factor);
-				this.OffsetRange.Size = new Size(24 * LayoutMetrics.Factor, 14 * LayoutMetrics.Factor);
-				this.OffsetRange.Location = new Point(2 * LayoutMetrics.Factor, this.ScrollRange.Bottom);
-				this.AngleRange.Size = new Size(90 * LayoutMetrics.Factor, 16 * LayoutMetrics.Factor);
-				this.AngleRange.Location = new Point(this.OffsetRange.Right + 2 * LayoutMetrics.Factor, this.ScrollRange.Bottom);
+				this.PreviewHost.Location = new Point(clientRectangle.Width - 93 * DisplayMetrics.Factor, 3 * DisplayMetrics.Factor);
+				this.ScrollRange.Location = new Point(2 * DisplayMetrics.Factor, DisplayMetrics.Factor);
+				this.ScrollRange.Size = new Size(24 * DisplayMetrics.Factor, 14 * DisplayMetrics.Factor);
+				this.ZoomRange.Size = new Size(90 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
+				this.ZoomRange.Location = new Point(this.ScrollRange.Right + 2 * DisplayMetrics.Factor, DisplayMetrics.Factor);
+				this.OffsetRange.Size = new Size(24 * DisplayMetrics.Factor, 14 * DisplayMetrics.Factor);
+				this.OffsetRange.Location = new Point(2 * DisplayMetrics.Factor, this.ScrollRange.Bottom);
+				this.AngleRange.Size = new Size(90 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
+				this.AngleRange.Location = new Point(this.OffsetRange.Right + 2 * DisplayMetrics.Factor, this.ScrollRange.Bottom);
 				((Resco.Controls.CommonControls.TouchPanel)this.ViewMetrics).Controls.Add(this.ScrollRange);
 				((Resco.Controls.CommonControls.TouchPanel)this.ViewMetrics).Controls.Add(this.ZoomRange);
 				((Resco.Controls.CommonControls.TouchPanel)this.ViewMetrics).Controls.Add(this.OffsetRange);

@@ -7,7 +7,7 @@ namespace Geodesy
     /// radius at the origin latitude, then projected stereographically. Inputs are radians. Each
     /// call overwrites w, so an instance must not be shared across threads.
     /// </summary>
-    sealed class ObliqueConformalProjection
+    sealed partial class ObliqueConformalProjection
 	{
 		private double semiMajorAxis;
 

@@ -6,7 +6,7 @@ namespace Reporting
     public delegate bool PointRecordProvider(
         int index, 
         out string sGPSPointName, 
-        out GpsSolution pECEF, 
+        out PointXYZ pECEF, 
         out GpsPosition pGPS, 
         out string sXYZPointName, 
         out Point3D pXYZ, 

@@ -875,11 +875,11 @@ namespace Reporting {
 		}
 		/// <summary>
 		/// Each pair of neighbouring points becomes one segment that starts at the earlier point.
-		/// So n points give n - 1 callbacks, and a single point gives none. The helpers receive Top
-		/// before Left.
+		/// So n points give n - 1 callbacks, and a single point gives none. The helpers receive Y
+		/// before X.
 		/// </summary>
 		private void ReadPolyline(uint alignmentId, XmlNode a, StationValue sticky, ref double cumLength) {
-			List<CoordinatePair> latLonArray=ParseCoordinateList(a.InnerText);
+			List<PointXY> latLonArray=ParseCoordinateList(a.InnerText);
 			if (latLonArray.Count > 1) {
 				double lastLeft = 0;
 				double lastTop = 0;
@@ -890,20 +890,20 @@ namespace Reporting {
 						double offset1;
 						double offset2;
 						double line1Angle;
-						AngleFormatter.ComputeOffsets(lastTop,lastLeft,latLonArray[i].Top,latLonArray[i].Left,out dPN1,out dPN2,out offset1,out offset2,out line1Angle);
+						AngleFormatter.ComputeOffsets(lastTop,lastLeft,latLonArray[i].Y,latLonArray[i].X,out dPN1,out dPN2,out offset1,out offset2,out line1Angle);
 						double calcLatlonLength;
 						stationDeviationCallback(alignmentId, sticky, lastTop,lastLeft,AngleFormatter.Bearing(dPN1,dPN2),line1Angle,0,0,0, out calcLatlonLength);
 						sticky.IsSet=false;
 						cumLength+=calcLatlonLength;
 					}
-					lastLeft = latLonArray[i].Left;
-					lastTop = latLonArray[i].Top;
+					lastLeft = latLonArray[i].X;
+					lastTop = latLonArray[i].Y;
 				}
 			}
 		}
 		/// <summary>
 		/// Each vertex group starts from an empty list. Plain vertices carry no distance. Distance
-		/// and angle vertices store their distance in Right with IsSet true, and they are dropped
+		/// and angle vertices store their distance in Z with IsSet true, and they are dropped
 		/// when their attribute is missing. The four flag is decided by the last distance or angle
 		/// vertex: a distance vertex sets it, an angle vertex clears it, and plain vertices leave
 		/// it alone.
@@ -923,21 +923,21 @@ namespace Reporting {
 					pt.Clear();
 					for (int j = 0; j < group.ChildNodes.Count; ++j) {
 						if (group.ChildNodes[j].Name==EmbeddedStrings.GetString(8396)) {
-							ReadVertex(group.ChildNodes[j],out vertex.Left,out vertex.Top);
-							vertex.Right.Value=0;
-							vertex.Right.IsSet=false;
+							ReadVertex(group.ChildNodes[j],out vertex.X,out vertex.Y);
+							vertex.Z.Value=0;
+							vertex.Z.IsSet=false;
 							pt.Add(vertex);
 						}else if (group.ChildNodes[j].Name==EmbeddedStrings.GetString(8403)) {
-							if (ReadVertexWithDistance(group.ChildNodes[j],out distance,out vertex.Left,out vertex.Top)) {
-								vertex.Right.Value=distance;
-								vertex.Right.IsSet=true;
+							if (ReadVertexWithDistance(group.ChildNodes[j],out distance,out vertex.X,out vertex.Y)) {
+								vertex.Z.Value=distance;
+								vertex.Z.IsSet=true;
 								pt.Add(vertex);
 								four=true;
 							}
 						}else if (group.ChildNodes[j].Name==EmbeddedStrings.GetString(8422)) {
-							if (ReadVertexWithAngle(group.ChildNodes[j],out distance,out angle,out vertex.Left,out vertex.Top)) {
-								vertex.Right.Value=distance;
-								vertex.Right.IsSet=true;
+							if (ReadVertexWithAngle(group.ChildNodes[j],out distance,out angle,out vertex.X,out vertex.Y)) {
+								vertex.Z.Value=distance;
+								vertex.Z.IsSet=true;
 								pt.Add(vertex);
 								four=false;
 							}
@@ -948,14 +948,14 @@ namespace Reporting {
 					lineGroup = a.ChildNodes[jj];
 					for (int j = 0; j < lineGroup.ChildNodes.Count; ++j) {
 						if (lineGroup.ChildNodes[j].Name==EmbeddedStrings.GetString(8358)) {		
-							List<CoordinatePair> coordinates=ParseCoordinateList(lineGroup.ChildNodes[j].InnerText);
+							List<PointXY> coordinates=ParseCoordinateList(lineGroup.ChildNodes[j].InnerText);
 							// Polylines with fewer than two points add nothing to the list.
 							if (coordinates.Count > 1) {
-								foreach(CoordinatePair curCoord in coordinates) {
-									linePoint.Left = curCoord.Left;
-									linePoint.Top = curCoord.Top;
-									linePoint.Right.Value=0;
-									linePoint.Right.IsSet=false;
+								foreach(PointXY curCoord in coordinates) {
+									linePoint.X = curCoord.X;
+									linePoint.Y = curCoord.Y;
+									linePoint.Z.Value=0;
+									linePoint.Z.IsSet=false;
 									pt.Add(linePoint);
 								}
 							}
@@ -967,7 +967,7 @@ namespace Reporting {
 		}
 		/// <summary>
 		/// The first token goes to b, the second to c and the third is dropped, the same
-		/// Left-then-Top order as ParseCoordinateList.
+		/// X-then-Y order as ParseCoordinateList.
 		/// </summary>
 		private bool ReadVertex(XmlNode a, out double b,out double c) {
 			double dummy;
@@ -1092,10 +1092,10 @@ namespace Reporting {
 			}
 		}
 		private void ReadSurfaceLine(object pt, XmlNode a) {
-			List<CoordinatePair> latLonArr = ParseCoordinateList(a.InnerText);
+			List<PointXY> latLonArr = ParseCoordinateList(a.InnerText);
 			if (latLonArr.Count > 1) {
 				for (int i = 0; i < latLonArr.Count; ++i) {
-					surfacePointCallback(pt,latLonArr[i].Left,latLonArr[i].Top,"",false);
+					surfacePointCallback(pt,latLonArr[i].X,latLonArr[i].Y,"",false);
 				}
 				surfaceCallback(pt);
 			}
@@ -1242,19 +1242,19 @@ namespace Reporting {
 		}
 		
 		/// <summary>
-		/// Tokens are taken in pairs, the first of each pair as Left and the second as Top. This is
+		/// Tokens are taken in pairs, the first of each pair as X and the second as Y. This is
 		/// the same order ParseCoordinates and ReadVertex give the first two tokens. Example: "1 2
-		/// 3 4" gives (Left 1, Top 2) and (Left 3, Top 4).
+		/// 3 4" gives (X 1, Y 2) and (X 3, Y 4).
 		/// </summary>
-		private List<CoordinatePair> ParseCoordinateList(string a){
+		private List<PointXY> ParseCoordinateList(string a){
 			a=a.Trim();
-			List<CoordinatePair> upL=new List<CoordinatePair>();
+			List<PointXY> upL=new List<PointXY>();
 			string[] array=a.Trim().Split(' ');
-			CoordinatePair pt;
+			PointXY pt;
 			for (int i = 0; i < array.Length; ) {
-				pt=new CoordinatePair();
-				pt.Left=ParseValue(array[i++]);
-				pt.Top=ParseValue(array[i++]);
+				pt=new PointXY();
+				pt.X=ParseValue(array[i++]);
+				pt.Y=ParseValue(array[i++]);
 				upL.Add(pt);
 			}
 			return upL;
@@ -1424,12 +1424,12 @@ namespace Reporting {
 							}else {
 								segment = xmlDoc.CreateElement(RouteSegmentElement);
 								start = xmlDoc.CreateElement(SegmentStartElement);
-								// Segment ends use the same Top, Left, Right order as track
+								// Segment ends use Y, X, Z, the same order as Top, Left, Right of track
 								// points.
-								start.InnerText = Convert.ToString(previous.Top) + EmbeddedStrings.GetString(15) + Convert.ToString(previous.Left) + EmbeddedStrings.GetString(15) + Convert.ToString(previous.Right.Value);
+								start.InnerText = Convert.ToString(previous.Y) + EmbeddedStrings.GetString(15) + Convert.ToString(previous.X) + EmbeddedStrings.GetString(15) + Convert.ToString(previous.Z.Value);
 								segment.AppendChild(start);
 								end = xmlDoc.CreateElement(SegmentEndElement);
-								end.InnerText = Convert.ToString(xy[j].Top) + EmbeddedStrings.GetString(15) + Convert.ToString(xy[j].Left) + EmbeddedStrings.GetString(15) + Convert.ToString(xy[j].Right.Value);
+								end.InnerText = Convert.ToString(xy[j].Y) + EmbeddedStrings.GetString(15) + Convert.ToString(xy[j].X) + EmbeddedStrings.GetString(15) + Convert.ToString(xy[j].Z.Value);
 								segment.AppendChild(end);
 								previous = xy[j];
 								xmlElement3.AppendChild(segment);

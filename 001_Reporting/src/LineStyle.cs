@@ -7,14 +7,14 @@ namespace Reporting
     /// </summary>
     public sealed class LineStyle
     {
-        public bool IsBold;
+        public bool Bold;
         public string ColorHex;
         public int FontSize;
 
         public LineStyle()
         {
             FontSize = 11;
-            IsBold = false;
+            Bold = false;
             // Only red, green and blue are kept, so the stored colour is always fully opaque.
             ColorHex = Reporting.ColorHex.ToHexString(Color.FromArgb(Color.Black.R, Color.Black.G, Color.Black.B));
         }
@@ -22,7 +22,7 @@ namespace Reporting
         public LineStyle(Color color, bool bold)
         {
             FontSize = 11;
-            IsBold = bold;
+            Bold = bold;
             // Any alpha in the given colour is dropped before it is turned into hex text.
             ColorHex = Reporting.ColorHex.ToHexString(Color.FromArgb(color.R, color.G, color.B));
         }
@@ -30,7 +30,7 @@ namespace Reporting
         public LineStyle(int fontSize, Color color, bool bold)
         {
             FontSize = fontSize;
-            IsBold = bold;
+            Bold = bold;
             ColorHex = Reporting.ColorHex.ToHexString(Color.FromArgb(color.R, color.G, color.B));
         }
     }

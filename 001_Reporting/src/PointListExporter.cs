@@ -12,8 +12,8 @@ namespace Reporting
       myFileName;
     ScaleGetter 
       myScaleGetter;
-    RowReader 
-      myRowReader;
+    PointRecordProvider 
+      myPointRecordProvider;
 
     /// <summary>
     /// The getters remain null until ExportPointList supplies them.
@@ -29,17 +29,17 @@ namespace Reporting
     /// </summary>
     public bool 
       ExportPointList(
-      ScaleGetter aScaleGetter, RowReader aRowReader)
+      ScaleGetter aScaleGetter, PointRecordProvider aPointRecordProvider)
     {
       bool bRes = 
         false;
       myScaleGetter = 
         aScaleGetter;
-      myRowReader = 
-        aRowReader;
+      myPointRecordProvider = 
+        aPointRecordProvider;
       if (myScaleGetter != null)
       {
-        if (myRowReader != null)
+        if (myPointRecordProvider != null)
         {
           System.Windows.Forms.Cursor OldCursor = 
             System.Windows.Forms.Cursor.Current;
@@ -67,7 +67,7 @@ namespace Reporting
               string secondValueText;
               string firstStateText;
               string secondStateText;
-              GpsSolution solution;
+              PointXYZ solution;
               GpsPosition geoPos;
               Point3D gridPos;
               double firstValue;
@@ -90,14 +90,14 @@ namespace Reporting
                 str = 
                   string.Format(EmbeddedStrings.GetString(19595), (Idx + 1).ToString());
                 myStreamWriter.WriteLine(str);
-                myRowReader(Idx, out pointName, out solution, out geoPos, out pointCode, out gridPos, out firstValue, out secondValue, 
+                myPointRecordProvider(Idx, out pointName, out solution, out geoPos, out pointCode, out gridPos, out firstValue, out secondValue, 
                   out firstState, out secondState);
                 // Latitude and longitude use degree-minute-second formatting with 13 as the
                 // precision argument and differ only in the first flag.
                 latitudeText = 
-                  AngleFormatter.FormatAngle(geoPos.Latitude, AngleUnit.DegMinSec, 13, true, false);
+                  AngleFormatter.Format(geoPos.Latitude, AngleUnit.DegreesMinutesSeconds, 13, true, false);
                 longitudeText = 
-                  AngleFormatter.FormatAngle(geoPos.Longitude, AngleUnit.DegMinSec, 13, false, false);
+                  AngleFormatter.Format(geoPos.Longitude, AngleUnit.DegreesMinutesSeconds, 13, false, false);
                 heightText = 
                   AngleFormatter.FormatNumber(geoPos.Height, ExportFormat.Default, 4, false);
                 str = 

@@ -155,6 +155,7 @@ namespace Reporting
     Value0 = 0,
     Value1 = 1, Value3 = 3,
     Value5 = 5, Value8 = 8,
+    Value2 = 2, Value4 = 4, Value12 = 12, Value14 = 14,
     Value11 = 11, Value13 = 13,
     Value15 = 15, Value18 = 18,
     Value21 = 21, Value23 = 23,

@@ -218,11 +218,11 @@ namespace Reporting
 			// records, that column holds the message.
 			_ = sb.Append( "" );
 			_ = sb.Append( EmbeddedStrings.GetString( 1 ) );
-			_ = sb.Append( AngleFormatter.LCFormat( tdist, AngleUnit.Decimal, 5, true, true ) );
+			_ = sb.Append( AngleFormatter.Format( tdist, AngleUnit.Decimal, 5, true, true ) );
 			_ = sb.Append( EmbeddedStrings.GetString( 1 ) );
-			_ = sb.Append( AngleFormatter.LCFormat( perdist, AngleUnit.Decimal, 5, false, true ) );
+			_ = sb.Append( AngleFormatter.Format( perdist, AngleUnit.Decimal, 5, false, true ) );
 			_ = sb.Append( EmbeddedStrings.GetString( 1 ) );
-			_ = sb.Append( AngleFormatter.LatFormat( perbrg, ExportFormat.Default, 4, false ) );
+			_ = sb.Append( AngleFormatter.FormatNumber( perbrg, ExportFormat.Default, 4, false ) );
 			sw.WriteLine( sb.ToString() );
 		}
 

@@ -38,7 +38,7 @@ namespace Reporting {
 			// The document is created once per instance, so a second Export call appends another
 			// report below the first.
 			this.document=new ReportDocument2(EmbeddedStrings.GetString(14454));
-			this.document.Title=this.title;
+			this.document.FileName=this.title;
 			this.SetupColumns();
 		}
 		
@@ -126,8 +126,8 @@ namespace Reporting {
 		/// its own breaks.
 		/// </summary>
 		private void WriteHeader(string section1,string section2,string section3) {
-			ReportItem firstColumn=this.document.Columns.Items[0];
-			ReportItem secondColumn=this.document.Columns.Items[1];
+			ReportItem firstColumn=this.document.Catalog.Pages[0];
+			ReportItem secondColumn=this.document.Catalog.Pages[1];
 			this.document.AddRow();
 			this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13203),firstColumn,200);
 			this.document.AddRow();
@@ -140,15 +140,15 @@ namespace Reporting {
 		}
 		
 		private void WriteHeaderSection1(string text) {
-			ReportItem firstColumn=this.document.Columns.Items[0];
+			ReportItem firstColumn=this.document.Catalog.Pages[0];
 			this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13293)+text,firstColumn,200);
 			this.document.AddRow();
 			this.document.AddRow();
 		}
 		
 		private void WriteHeaderSection2(string text) {
-			ReportItem firstColumn=this.document.Columns.Items[0];
-			ReportItem secondColumn=this.document.Columns.Items[1];
+			ReportItem firstColumn=this.document.Catalog.Pages[0];
+			ReportItem secondColumn=this.document.Catalog.Pages[1];
 			this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13326),firstColumn,200);
 			this.document.AddRow();
 			this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13367),secondColumn,200);
@@ -159,8 +159,8 @@ namespace Reporting {
 		}
 		
 		private void WriteHeaderSection3(string text) {
-			ReportItem firstColumn=this.document.Columns.Items[0];
-			ReportItem secondColumn=this.document.Columns.Items[1];
+			ReportItem firstColumn=this.document.Catalog.Pages[0];
+			ReportItem secondColumn=this.document.Catalog.Pages[1];
 			this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13437),firstColumn,200);
 			this.document.AddRow();
 			this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13474),secondColumn,200);
@@ -172,8 +172,8 @@ namespace Reporting {
 		/// Opens with two blank rows, separating each model group from the table before it.
 		/// </summary>
 		private void WriteModelHeader(string modelText1,string modelText2,string modelText3) {
-			ReportItem firstColumn=this.document.Columns.Items[0];
-			ReportItem secondColumn=this.document.Columns.Items[1];
+			ReportItem firstColumn=this.document.Catalog.Pages[0];
+			ReportItem secondColumn=this.document.Catalog.Pages[1];
 			this.document.AddRow();
 			this.document.AddRow();
 			this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13566),firstColumn,200);
@@ -285,12 +285,12 @@ namespace Reporting {
 		/// </summary>
 		private void WriteStationHeader(string stationName,System.DateTime time,double x,double y,double z) {
 			try {
-				ReportItem titleColumn=this.document.Columns.Items[0];
-				ReportItem column2=this.document.Columns.Items[1];
-				ReportItem column3=this.document.Columns.Items[2];
-				ReportItem labelColumn=this.document.Columns.Items[3];
-				ReportItem textColumn=this.document.Columns.Items[4];
-				ReportItem numberColumn=this.document.Columns.Items[5];
+				ReportItem titleColumn=this.document.Catalog.Pages[0];
+				ReportItem column2=this.document.Catalog.Pages[1];
+				ReportItem column3=this.document.Catalog.Pages[2];
+				ReportItem labelColumn=this.document.Catalog.Pages[3];
+				ReportItem textColumn=this.document.Catalog.Pages[4];
+				ReportItem numberColumn=this.document.Catalog.Pages[5];
 				this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13706),titleColumn,17);
 				this.document.AddRow();
 				this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13745),labelColumn,21);
@@ -309,8 +309,8 @@ namespace Reporting {
 				this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13768),labelColumn,21);
 				this.document.AddRow();
 				this.document.AddCell(ValueKind.String,stationName,textColumn,21);
-				this.document.AddCell(ValueKind.Date,time.ToLocalTime().ToString(EmbeddedStrings.GetString(5876)),textColumn,17);
-				this.document.AddCell(ValueKind.Date,time.ToLocalTime().ToString(EmbeddedStrings.GetString(5897)),textColumn,14);
+				this.document.AddCell(ValueKind.DateTime,time.ToLocalTime().ToString(EmbeddedStrings.GetString(5876)),textColumn,17);
+				this.document.AddCell(ValueKind.DateTime,time.ToLocalTime().ToString(EmbeddedStrings.GetString(5897)),textColumn,14);
 				if(this.xFirst) {
 					// All coordinates in the report share format string 4, so changing it changes
 					// every numeric column together.
@@ -366,12 +366,12 @@ namespace Reporting {
 		/// </summary>
 		private void WriteMeasurementRow(string pointName,System.DateTime time,int solutionType,double deltaX,double deltaY,double deltaZ,double x,double y,double z,int modelValue,int satelliteCount,double quality1,double quality2,double quality3,double quality4,string remark) {
 			try {
-				ReportItem column1=this.document.Columns.Items[0];
-				ReportItem column2=this.document.Columns.Items[1];
-				ReportItem column3=this.document.Columns.Items[2];
-				ReportItem textColumn=this.document.Columns.Items[4];
-				ReportItem numberColumn=this.document.Columns.Items[5];
-				ReportItem countColumn=this.document.Columns.Items[6];
+				ReportItem column1=this.document.Catalog.Pages[0];
+				ReportItem column2=this.document.Catalog.Pages[1];
+				ReportItem column3=this.document.Catalog.Pages[2];
+				ReportItem textColumn=this.document.Catalog.Pages[4];
+				ReportItem numberColumn=this.document.Catalog.Pages[5];
+				ReportItem countColumn=this.document.Catalog.Pages[6];
 				// Solution types 1, 2, 4 and 5 get their own label. Any other value, including 3,
 				// keeps this default.
 				string solutionText=EmbeddedStrings.GetString(13912);
@@ -397,8 +397,8 @@ namespace Reporting {
 				this.document.AddCell(ValueKind.String,pointName,textColumn,35);
 				// ToLocalTime treats a DateTime of unspecified kind as UTC and leaves a local one
 				// unchanged.
-				this.document.AddCell(ValueKind.Date,time.ToLocalTime().ToString(EmbeddedStrings.GetString(5876)),textColumn,17);
-				this.document.AddCell(ValueKind.Date,time.ToLocalTime().ToString(EmbeddedStrings.GetString(5897)),textColumn,14);
+				this.document.AddCell(ValueKind.DateTime,time.ToLocalTime().ToString(EmbeddedStrings.GetString(5876)),textColumn,17);
+				this.document.AddCell(ValueKind.DateTime,time.ToLocalTime().ToString(EmbeddedStrings.GetString(5897)),textColumn,14);
 				// Unlike the two cells before it, this one formats the time as stored, without
 				// converting it to local time.
 				this.document.AddCell(ValueKind.String,time.ToString(EmbeddedStrings.GetString(5897)),textColumn,14);
@@ -434,7 +434,7 @@ namespace Reporting {
 		
 		private void WriteReferencedPoints() {
 			try {
-				ReportItem firstColumn=this.document.Columns.Items[0];
+				ReportItem firstColumn=this.document.Catalog.Pages[0];
 				uint pointId;
 				short pointType;
 				string pointName;
@@ -491,13 +491,13 @@ namespace Reporting {
 		/// </summary>
 		private void WritePointTableHeader() {
 			try {
-				ReportItem column1=this.document.Columns.Items[0];
-				ReportItem column2=this.document.Columns.Items[1];
-				ReportItem column3=this.document.Columns.Items[2];
-				ReportItem labelColumn=this.document.Columns.Items[3];
-				ReportItem column5=this.document.Columns.Items[4];
-				ReportItem column6=this.document.Columns.Items[5];
-				ReportItem column7=this.document.Columns.Items[6];
+				ReportItem column1=this.document.Catalog.Pages[0];
+				ReportItem column2=this.document.Catalog.Pages[1];
+				ReportItem column3=this.document.Catalog.Pages[2];
+				ReportItem labelColumn=this.document.Catalog.Pages[3];
+				ReportItem column5=this.document.Catalog.Pages[4];
+				ReportItem column6=this.document.Catalog.Pages[5];
+				ReportItem column7=this.document.Catalog.Pages[6];
 				this.document.AddRow();
 				this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(13745),labelColumn,35);
 				if(this.xFirst) {
@@ -528,13 +528,13 @@ namespace Reporting {
 		/// </summary>
 		private void WritePointReferences(string pointName,double x,double y,double z,System.Collections.ArrayList references) {
 			try {
-				ReportItem column1=this.document.Columns.Items[0];
-				ReportItem column2=this.document.Columns.Items[1];
-				ReportItem column3=this.document.Columns.Items[2];
-				ReportItem column4=this.document.Columns.Items[3];
-				ReportItem textColumn=this.document.Columns.Items[4];
-				ReportItem numberColumn=this.document.Columns.Items[5];
-				ReportItem column7=this.document.Columns.Items[6];
+				ReportItem column1=this.document.Catalog.Pages[0];
+				ReportItem column2=this.document.Catalog.Pages[1];
+				ReportItem column3=this.document.Catalog.Pages[2];
+				ReportItem column4=this.document.Catalog.Pages[3];
+				ReportItem textColumn=this.document.Catalog.Pages[4];
+				ReportItem numberColumn=this.document.Catalog.Pages[5];
+				ReportItem column7=this.document.Catalog.Pages[6];
 				int index=0;
 				bool flag;
 				bool deleted;
@@ -636,9 +636,9 @@ namespace Reporting {
 		/// </summary>
 		private void WriteDatumComparison() {
 			try {
-				ReportItem titleColumn=this.document.Columns.Items[0];
-				ReportItem textColumn=this.document.Columns.Items[1];
-				ReportItem numberColumn=this.document.Columns.Items[2];
+				ReportItem titleColumn=this.document.Catalog.Pages[0];
+				ReportItem textColumn=this.document.Catalog.Pages[1];
+				ReportItem numberColumn=this.document.Catalog.Pages[2];
 				uint pointId;
 				short pointType;
 				string pointName;
@@ -738,12 +738,12 @@ namespace Reporting {
 		
 		private void WritePointList() {
 			try {
-				ReportItem titleColumn=this.document.Columns.Items[0];
-				ReportItem subtitleColumn=this.document.Columns.Items[1];
-				ReportItem column3=this.document.Columns.Items[2];
-				ReportItem labelColumn=this.document.Columns.Items[3];
-				ReportItem textColumn=this.document.Columns.Items[4];
-				ReportItem numberColumn=this.document.Columns.Items[5];
+				ReportItem titleColumn=this.document.Catalog.Pages[0];
+				ReportItem subtitleColumn=this.document.Catalog.Pages[1];
+				ReportItem column3=this.document.Catalog.Pages[2];
+				ReportItem labelColumn=this.document.Catalog.Pages[3];
+				ReportItem textColumn=this.document.Catalog.Pages[4];
+				ReportItem numberColumn=this.document.Catalog.Pages[5];
 				uint pointId;
 				short pointType;
 				string pointName;

@@ -7,11 +7,11 @@ namespace Reporting
     /// </summary>
     public sealed class ReportPage
     {
-        public List<ReportRow> Rows;
+        public List<PageRequest> Rows;
 
         public ReportPage()
         {
-	        Rows = new List<ReportRow>();
+	        Rows = new List<PageRequest>();
         }
     }
 }

@@ -83,7 +83,7 @@ namespace Reporting
 
         /// <summary>
         /// Adds the ten column styles in a fixed order. The write methods fetch styles by position
-        /// from Layout.Columns (0, 1, 4, 5, 6, 7, 8, 9), so inserting, removing or reordering an
+        /// from Catalog.Pages (0, 1, 4, 5, 6, 7, 8, 9), so inserting, removing or reordering an
         /// AddColumn call shifts the style every one of those calls gets.
         /// </summary>
         private void CreateStyles()
@@ -259,8 +259,8 @@ namespace Reporting
         /// </summary>
         private void WriteIdentification(string project, string client, string location, string surveyor, string instrument)
         {
-            ReportItem aStyle = this.document.Layout.Columns[0];
-            ReportItem aStyle2 = this.document.Layout.Columns[1];
+            ReportItem aStyle = this.document.Catalog.Pages[0];
+            ReportItem aStyle2 = this.document.Catalog.Pages[1];
 
             this.document.AddRow();
             this.document.AddCell(ValueKind.String, EmbeddedStrings.GetString(14467), aStyle, 200);
@@ -347,11 +347,11 @@ namespace Reporting
         /// </summary>
         private void WriteCharacteristics(short code)
         {
-            ReportItem aStyle = this.document.Layout.Columns[0];
-            ReportItem aStyle2 = this.document.Layout.Columns[1];
-            ReportItem aStyle3 = this.document.Layout.Columns[4];
-            ReportItem aStyle4 = this.document.Layout.Columns[5];
-            ReportItem aStyle5 = this.document.Layout.Columns[6];
+            ReportItem aStyle = this.document.Catalog.Pages[0];
+            ReportItem aStyle2 = this.document.Catalog.Pages[1];
+            ReportItem aStyle3 = this.document.Catalog.Pages[4];
+            ReportItem aStyle4 = this.document.Catalog.Pages[5];
+            ReportItem aStyle5 = this.document.Catalog.Pages[6];
 
             int zoneCount; int mode; int variant;
             string modeName = "";
@@ -474,7 +474,7 @@ namespace Reporting
 
                     bool hasFirst; bool hasSecond;
                     double firstValue; double secondValue;
-                    GpsSolution solution;
+                    PointXYZ solution;
                     GpsPosition position;
                     Point3D reference;
                     string pointName; string referenceName;
@@ -559,9 +559,9 @@ namespace Reporting
                 this.document.AddRow();
                 this.document.AddCell(ValueKind.String, EmbeddedStrings.GetString(16363) + valueB.ToString(EmbeddedStrings.GetString(2330)), aStyle2, 200);
                 this.document.AddRow();
-                this.document.AddCell(ValueKind.String, EmbeddedStrings.GetString(16402) + AngleFormatter.Format(angleB, AngleUnit.Dms, 0, true, true), aStyle2, 200);
+                this.document.AddCell(ValueKind.String, EmbeddedStrings.GetString(16402) + AngleFormatter.Format(angleB, AngleUnit.DegreesMinutesSeconds, 0, true, true), aStyle2, 200);
                 this.document.AddRow();
-                this.document.AddCell(ValueKind.String, EmbeddedStrings.GetString(16439) + AngleFormatter.Format(angleA, AngleUnit.Dms, 0, true, true), aStyle2, 200);
+                this.document.AddCell(ValueKind.String, EmbeddedStrings.GetString(16439) + AngleFormatter.Format(angleA, AngleUnit.DegreesMinutesSeconds, 0, true, true), aStyle2, 200);
                 this.document.AddRow();
                 this.document.AddCell(ValueKind.String, EmbeddedStrings.GetString(16478), aStyle2, 200);
                 this.document.AddRow();
@@ -581,8 +581,8 @@ namespace Reporting
         /// </summary>
         private void WriteDate(DateTime date, string dateText)
         {
-            ReportItem aStyle = this.document.Layout.Columns[0];
-            ReportItem aStyle2 = this.document.Layout.Columns[1];
+            ReportItem aStyle = this.document.Catalog.Pages[0];
+            ReportItem aStyle2 = this.document.Catalog.Pages[1];
 
             this.document.AddRow();
             this.document.AddRow();
@@ -600,8 +600,8 @@ namespace Reporting
         /// </summary>
         private void WriteExplanation()
         {
-            ReportItem aStyle = this.document.Layout.Columns[0];
-            ReportItem aStyle2 = this.document.Layout.Columns[1];
+            ReportItem aStyle = this.document.Catalog.Pages[0];
+            ReportItem aStyle2 = this.document.Catalog.Pages[1];
 
             this.document.AddRow();
             this.document.AddRow();
@@ -882,9 +882,9 @@ namespace Reporting
         {
             try
             {
-                ReportItem aStyle = this.document.Layout.Columns[0];
-                ReportItem aStyle2 = this.document.Layout.Columns[1];
-                ReportItem aStyle3 = this.document.Layout.Columns[6];
+                ReportItem aStyle = this.document.Catalog.Pages[0];
+                ReportItem aStyle2 = this.document.Catalog.Pages[1];
+                ReportItem aStyle3 = this.document.Catalog.Pages[6];
 
                 this.document.AddRow();
                 this.document.AddRow();
@@ -926,9 +926,9 @@ namespace Reporting
         {
             try
             {
-                ReportItem aStyle4 = this.document.Layout.Columns[4];
-                ReportItem aStyle5 = this.document.Layout.Columns[5];
-                ReportItem aStyle6 = this.document.Layout.Columns[7];
+                ReportItem aStyle4 = this.document.Catalog.Pages[4];
+                ReportItem aStyle5 = this.document.Catalog.Pages[5];
+                ReportItem aStyle6 = this.document.Catalog.Pages[7];
 
                 this.document.AddRow();
                 if (name.Length > 16)
@@ -976,8 +976,8 @@ namespace Reporting
 
                 this.document.AddCell(ValueKind.Number, pointZ.ToString(EmbeddedStrings.GetString(4)), aStyle5, 14);
                 // Precision values are multiplied by 1000 before formatting, so 0.008 becomes 8.
-                this.document.AddCell(ValueKind.General, (horizontal * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle6, 12);
-                this.document.AddCell(ValueKind.General, (vertical * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle6, 12);
+                this.document.AddCell(ValueKind.Number, (horizontal * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle6, 12);
+                this.document.AddCell(ValueKind.Number, (vertical * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle6, 12);
             }
             catch
             {
@@ -1044,9 +1044,9 @@ namespace Reporting
         {
             try
             {
-                ReportItem aStyle = this.document.Layout.Columns[0];
-                ReportItem aStyle2 = this.document.Layout.Columns[1];
-                ReportItem aStyle6 = this.document.Layout.Columns[6];
+                ReportItem aStyle = this.document.Catalog.Pages[0];
+                ReportItem aStyle2 = this.document.Catalog.Pages[1];
+                ReportItem aStyle6 = this.document.Catalog.Pages[6];
 
                 this.document.AddRow();
                 this.document.AddRow();
@@ -1091,9 +1091,9 @@ namespace Reporting
         {
             try
             {
-                ReportItem aStyle4 = this.document.Layout.Columns[4];
-                ReportItem aStyle5 = this.document.Layout.Columns[5];
-                ReportItem aStyle7 = this.document.Layout.Columns[7];
+                ReportItem aStyle4 = this.document.Catalog.Pages[4];
+                ReportItem aStyle5 = this.document.Catalog.Pages[5];
+                ReportItem aStyle7 = this.document.Catalog.Pages[7];
 
                 this.document.AddRow();
                 if (name.Length > 16)
@@ -1128,10 +1128,9 @@ namespace Reporting
                 }
 
                 this.document.AddCell(ValueKind.Number, pointZ.ToString(EmbeddedStrings.GetString(4)), aStyle5, 14);
-                // These cells use ValueKind.Decimal, where detail rows use General. The cells keep
-                // the same width of 12.
-                this.document.AddCell(ValueKind.Decimal, (horizontal * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle7, 12);
-                this.document.AddCell(ValueKind.Decimal, (vertical * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle7, 12);
+                // These cells keep the same width of 12 as the detail rows.
+                this.document.AddCell(ValueKind.Number, (horizontal * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle7, 12);
+                this.document.AddCell(ValueKind.Number, (vertical * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle7, 12);
             }
             catch
             {
@@ -1283,9 +1282,9 @@ namespace Reporting
         {
             try
             {
-                ReportItem aStyle = this.document.Layout.Columns[0];
-                ReportItem aStyle2 = this.document.Layout.Columns[1];
-                ReportItem aStyle3 = this.document.Layout.Columns[6];
+                ReportItem aStyle = this.document.Catalog.Pages[0];
+                ReportItem aStyle2 = this.document.Catalog.Pages[1];
+                ReportItem aStyle3 = this.document.Catalog.Pages[6];
 
                 this.document.AddRow();
                 this.document.AddRow();
@@ -1295,14 +1294,14 @@ namespace Reporting
                 // appended last.
                 if (this.xFirst)
                 {
-                    this.document.AddCell(ValueKind.Decimal,
+                    this.document.AddCell(ValueKind.Number,
                         EmbeddedStrings.GetString(18665) + this.xLabel + EmbeddedStrings.GetString(18720) + baseX.ToString(EmbeddedStrings.GetString(4)) +
                         EmbeddedStrings.GetString(15) + this.yLabel + EmbeddedStrings.GetString(18720) + baseY.ToString(EmbeddedStrings.GetString(4)) +
                         EmbeddedStrings.GetString(18723) + baseZ.ToString(EmbeddedStrings.GetString(4)), aStyle2, 200);
                 }
                 else
                 {
-                    this.document.AddCell(ValueKind.Decimal,
+                    this.document.AddCell(ValueKind.Number,
                         EmbeddedStrings.GetString(18665) + this.yLabel + EmbeddedStrings.GetString(18720) + baseY.ToString(EmbeddedStrings.GetString(4)) +
                         EmbeddedStrings.GetString(15) + this.xLabel + EmbeddedStrings.GetString(18720) + baseX.ToString(EmbeddedStrings.GetString(4)) +
                         EmbeddedStrings.GetString(18723) + baseZ.ToString(EmbeddedStrings.GetString(4)), aStyle2, 200);
@@ -1403,11 +1402,11 @@ namespace Reporting
         {
             try
             {
-                ReportItem aStyle3 = this.document.Layout.Columns[4];
-                ReportItem aStyle5 = this.document.Layout.Columns[5];
-                ReportItem aStyle6 = this.document.Layout.Columns[7];
-                ReportItem aStyle7 = this.document.Layout.Columns[8];
-                ReportItem aStyle8 = this.document.Layout.Columns[9];
+                ReportItem aStyle3 = this.document.Catalog.Pages[4];
+                ReportItem aStyle5 = this.document.Catalog.Pages[5];
+                ReportItem aStyle6 = this.document.Catalog.Pages[7];
+                ReportItem aStyle7 = this.document.Catalog.Pages[8];
+                ReportItem aStyle8 = this.document.Catalog.Pages[9];
 
                 // For a linked measurement two rows are written. First comes a row for the
                 // stakeout target with its copied data and start point. Then comes the row for the
@@ -1509,8 +1508,8 @@ namespace Reporting
                                 entry.Extent.ToString(EmbeddedStrings.GetString(18516)), aStyle5, 9);
                             // The offsets are multiplied by 1000 before formatting, so 0.0123
                             // becomes 12.3.
-                            this.document.AddCell(ValueKind.Decimal, (entry.OffsetX * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle5, 12);
-                            this.document.AddCell(ValueKind.Decimal, (entry.OffsetY * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle5, 12);
+                            this.document.AddCell(ValueKind.Number, (entry.OffsetX * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle5, 12);
+                            this.document.AddCell(ValueKind.Number, (entry.OffsetY * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle5, 12);
                         }
                         else
                         {
@@ -1585,25 +1584,25 @@ namespace Reporting
                         // measured point. For example, start X 100.000 and end X 99.980 print
                         // 0.020.
                         double differenceX = entry.StartPoint.X - entry.EndPoint.X;
-                        this.document.AddCell(ValueKind.General, differenceX.ToString(EmbeddedStrings.GetString(4)), aStyle5, 19);
+                        this.document.AddCell(ValueKind.Number, differenceX.ToString(EmbeddedStrings.GetString(4)), aStyle5, 19);
                         double differenceY = entry.StartPoint.Y - entry.EndPoint.Y;
-                        this.document.AddCell(ValueKind.General, differenceY.ToString(EmbeddedStrings.GetString(4)), aStyle5, 19);
+                        this.document.AddCell(ValueKind.Number, differenceY.ToString(EmbeddedStrings.GetString(4)), aStyle5, 19);
                     }
                     else
                     {
                         double differenceY = entry.StartPoint.Y - entry.EndPoint.Y;
-                        this.document.AddCell(ValueKind.General, differenceY.ToString(EmbeddedStrings.GetString(4)), aStyle5, 19);
+                        this.document.AddCell(ValueKind.Number, differenceY.ToString(EmbeddedStrings.GetString(4)), aStyle5, 19);
                         double differenceX = entry.StartPoint.X - entry.EndPoint.X;
-                        this.document.AddCell(ValueKind.General, differenceX.ToString(EmbeddedStrings.GetString(4)), aStyle5, 19);
+                        this.document.AddCell(ValueKind.Number, differenceX.ToString(EmbeddedStrings.GetString(4)), aStyle5, 19);
                     }
                     double differenceZ = entry.StartPoint.Z.Value - entry.EndPoint.Z.Value;
-                    this.document.AddCell(ValueKind.General, differenceZ.ToString(EmbeddedStrings.GetString(4)), aStyle5, 14);
+                    this.document.AddCell(ValueKind.Number, differenceZ.ToString(EmbeddedStrings.GetString(4)), aStyle5, 14);
                 }
                 this.document.AddCell(ValueKind.Number, category.ToString(), aStyle8, 6);
                 this.document.AddCell(ValueKind.Number, pageNumber.ToString(), aStyle8, 6);
                 this.document.AddCell(ValueKind.Number, extent.ToString(EmbeddedStrings.GetString(18516)), aStyle6, 9);
-                this.document.AddCell(ValueKind.General, (offsetX * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle6, 12);
-                this.document.AddCell(ValueKind.General, (offsetY * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle6, 12);
+                this.document.AddCell(ValueKind.Number, (offsetX * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle6, 12);
+                this.document.AddCell(ValueKind.Number, (offsetY * 1000.0).ToString(EmbeddedStrings.GetString(18516)), aStyle6, 12);
             }
             catch
             {
@@ -1619,8 +1618,8 @@ namespace Reporting
         {
             try
             {
-                ReportItem aStyle = this.document.Layout.Columns[0];
-                ReportItem aStyle2 = this.document.Layout.Columns[1];
+                ReportItem aStyle = this.document.Catalog.Pages[0];
+                ReportItem aStyle2 = this.document.Catalog.Pages[1];
 
                 uint id;
                 short pointType;
@@ -1676,7 +1675,7 @@ namespace Reporting
         {
             try
             {
-                ReportItem aStyle6 = this.document.Layout.Columns[6];
+                ReportItem aStyle6 = this.document.Catalog.Pages[6];
 
                 this.document.AddRow();
                 this.document.AddCell(ValueKind.String, EmbeddedStrings.GetString(13745), aStyle6, 25);
@@ -1719,8 +1718,8 @@ namespace Reporting
         {
             try
             {
-                ReportItem aStyle3 = this.document.Layout.Columns[4];
-                ReportItem aStyle5 = this.document.Layout.Columns[5];
+                ReportItem aStyle3 = this.document.Catalog.Pages[4];
+                ReportItem aStyle5 = this.document.Catalog.Pages[5];
 
                 // Each measurement row ends with AddRow, so the control point's own cells go into
                 // the row opened last. If every reference is deleted, that is this row.

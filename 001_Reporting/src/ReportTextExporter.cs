@@ -47,7 +47,7 @@ namespace Reporting
         private MeasurementCountGetter measurementCountGetter = null;
         private MeasurementStateGetter measurementStateGetter = null;
         private MeasurementDetailsGetter measurementDetailsGetter = null;
-        private IItemDetailReader itemDetailReader = null;
+        private GnssMeasurementCallback itemDetailReader = null;
         private FileNameResolver fileNameResolver = null;
         private MeasurementNoteGetter measurementNoteGetter = null;
         private IdValueProvider idValueProvider = null;
@@ -73,7 +73,7 @@ namespace Reporting
         /// <param name="sourceName">Name of file that data is from.</param>
         /// <param name="date">Date that this file is being saved.</param>
         /// <returns>True if successfull, false if there is a problem.</returns>
-        public bool Export(string sourceName, DateTime date, bool includeHistory, AngleUnit unit, PointCountGetter pointCounts, PointDetailedCallback pointDetails, DatumCountGetter datumCounts, PointRecordCallback pointRecords, MeasurementCountGetter measurementCounts, MeasurementStateGetter measurementStates, MeasurementDetailsGetter measurementDetails, IItemDetailReader itemDetails, FileNameResolver fileNames, MeasurementNoteGetter measurementNotes, IdValueProvider idValues, MeasurementRecordCallback measurementRecords, PointLineInfoGetter pointLineInfo)
+        public bool Export(string sourceName, DateTime date, bool includeHistory, AngleUnit unit, PointCountGetter pointCounts, PointDetailedCallback pointDetails, DatumCountGetter datumCounts, PointRecordCallback pointRecords, MeasurementCountGetter measurementCounts, MeasurementStateGetter measurementStates, MeasurementDetailsGetter measurementDetails, GnssMeasurementCallback itemDetails, FileNameResolver fileNames, MeasurementNoteGetter measurementNotes, IdValueProvider idValues, MeasurementRecordCallback measurementRecords, PointLineInfoGetter pointLineInfo)
         {
             //Make delegates available to the class as a whole.
             pointCountGetter = pointCounts;
@@ -219,7 +219,7 @@ namespace Reporting
                                     // Altitude is read through Value. If it is null this throws,
                                     // and the exception ends the report through the catch in
                                     // Export.
-                                    writer.Write(EmbeddedStrings.GetString(1914) + key + EmbeddedStrings.GetString(1909) + boundaryPoint.Latitude.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + boundaryPoint.Longitude.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + boundaryPoint.Altitude.Value.ToString(EmbeddedStrings.GetString(4)) + LineBreaks.NewLine);
+                                    writer.Write(EmbeddedStrings.GetString(1914) + key + EmbeddedStrings.GetString(1909) + boundaryPoint.X.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + boundaryPoint.Y.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + boundaryPoint.Z.Value.ToString(EmbeddedStrings.GetString(4)) + LineBreaks.NewLine);
 
                                     // A null member list still writes the boundary line and the
                                     // summary line, just with no member lines.
@@ -236,7 +236,7 @@ namespace Reporting
                                             // no members.
                                             measurementDetailsGetter(member, true, out itemId, out parentId, out label, out title, out key, out description, out angleA, out angleB, out valueA, out valueB, out measure, out measureExtra, out closed, out hidden, out timestamp, out boundaryPoint, out memberPoint, out group, out level, out moveX, out moveY, out moveZ, out extraId);
 
-                                            writer.Write(EmbeddedStrings.GetString(1914) + label + EmbeddedStrings.GetString(1909) + memberPoint.Latitude.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1921) + memberPoint.Longitude.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + memberPoint.Altitude.Value.ToString(EmbeddedStrings.GetString(4)) + LineBreaks.NewLine);
+                                            writer.Write(EmbeddedStrings.GetString(1914) + label + EmbeddedStrings.GetString(1909) + memberPoint.X.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1921) + memberPoint.Y.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + memberPoint.Z.Value.ToString(EmbeddedStrings.GetString(4)) + LineBreaks.NewLine);
                                         }//End of for.
                                     }
 
@@ -477,7 +477,7 @@ namespace Reporting
             {
                 double degrees, minutes, seconds;
 
-                AngleFormatter.Split(value, 0, out degrees, out minutes, out seconds);
+                AngleFormatter.SplitAngle(value, 0, out degrees, out minutes, out seconds);
                 // Each part is zero-padded, so degrees 5 and minutes 7 become "005" and "07".
                 // Padding only adds digits and never truncates, so a longer value stays as it is.
                 result = degrees.ToString().PadLeft(3, '0') + EmbeddedStrings.GetString(1623) + minutes.ToString().PadLeft(2, '0') + EmbeddedStrings.GetString(1623) + seconds.ToString().PadLeft(2, '0');

@@ -69,7 +69,7 @@ namespace Reporting
 
                                         // Each point of a point set is sent as its own call, so
                                         // the handler cannot tell set members from single points.
-                                        for (int i = 0; i < multiPointRecord.NumPoints; i++)
+                                        for (int i = 0; i < multiPointRecord.PointCount; i++)
                                         {
                                             pointHandler("", "", "", multiPointRecord.Points[i].X, multiPointRecord.Points[i].Y, 0.0f, 0.0f, 0.0f, 0.0f);
                                         }

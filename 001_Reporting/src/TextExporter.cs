@@ -12,7 +12,7 @@ namespace Reporting
         #region フィールド
         private string m_savePath;
         private ScaleGetter m_scaleGetter;
-        private RowReader m_rowReader;
+        private PointRecordProvider m_rowReader;
         #endregion
 
         #region コンストラクタ
@@ -30,7 +30,7 @@ namespace Reporting
         /// <summary>
         /// 経路情報を出力する; Export route information
         /// </summary>
-        public bool Export(ScaleGetter scaleGetter, RowReader rowReader)
+        public bool Export(ScaleGetter scaleGetter, PointRecordProvider rowReader)
         {
             // Stays false when either delegate is null, and in that case no file is created or
             // touched.
@@ -53,7 +53,7 @@ namespace Reporting
                     {
                         string stringName;
                         string stringLine = "";
-                        GpsSolution objectSector;
+                        PointXYZ objectSector;
                         GpsPosition objectPosition;
                         Point3D objectAero;
                         string stringType;
@@ -85,9 +85,9 @@ namespace Reporting
                             // table entry 4 formats the numbers.
                             stringLine = stringType + EmbeddedStrings.GetString(1) + objectAero.X.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1)
                                         + objectAero.Y.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1)
-                                        + objectAero.Height.Value.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1)
+                                        + objectAero.Z.Value.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1)
                                         + stringPosY + EmbeddedStrings.GetString(1) + stringPosX + EmbeddedStrings.GetString(1)
-                                        + objectPosition.Altitude.ToString(EmbeddedStrings.GetString(4));
+                                        + objectPosition.Height.ToString(EmbeddedStrings.GetString(4));
 
                             //テキストをFLTファイルに出力する
                             writer.WriteLine(stringLine);

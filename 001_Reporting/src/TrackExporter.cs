@@ -9,7 +9,7 @@ namespace Reporting
 	{
 		private MeasurementCountGetter countGetter;
 		private MeasurementStateGetter stateGetter;
-		private IItemDetailReader detailReader;
+		private GnssMeasurementCallback detailReader;
 
 		public TrackExporter()
 		{
@@ -19,7 +19,7 @@ namespace Reporting
 		}
 
 		public bool ExportTrack(String fileName,
-			MeasurementCountGetter countSource, MeasurementStateGetter stateSource, IItemDetailReader detailSource)
+			MeasurementCountGetter countSource, MeasurementStateGetter stateSource, GnssMeasurementCallback detailSource)
 		{
 			bool ok = false;
 			this.countGetter = countSource;
@@ -90,7 +90,7 @@ namespace Reporting
 						double degrees;
 						double minutes;
 						double seconds;
-						AngleFormatter.ToDegreesMinutesSeconds(latitude, 5, out degrees, out minutes, out seconds);
+						AngleFormatter.SplitAngle(latitude, 5, out degrees, out minutes, out seconds);
 						// Minutes are padded to two digits and seconds to eight characters so the
 						// fields line up, for example 7 minutes becoming 07.
 						line.Append(EmbeddedStrings.GetString(3093)).Append(Math.Abs(degrees).ToString(EmbeddedStrings.GetString(4783))).Append(EmbeddedStrings.GetString(19126)).Append(Math.Abs(minutes).ToString(EmbeddedStrings.GetString(4783)).PadLeft(2, '0')).Append(EmbeddedStrings.GetString(19131)).Append(Math.Abs(seconds).ToString(EmbeddedStrings.GetString(4753)).PadLeft(8, '0')).Append(EmbeddedStrings.GetString(3093)).Append(EmbeddedStrings.GetString(3093)).Append(EmbeddedStrings.GetString(15));
@@ -106,7 +106,7 @@ namespace Reporting
 							line.Append(EmbeddedStrings.GetString(19139));
 						}
 						line.Append(EmbeddedStrings.GetString(3093)).Append(EmbeddedStrings.GetString(1));
-						AngleFormatter.ToDegreesMinutesSeconds(longitude, 5, out degrees, out minutes, out seconds);
+						AngleFormatter.SplitAngle(longitude, 5, out degrees, out minutes, out seconds);
 						line.Append(EmbeddedStrings.GetString(3093)).Append(Math.Abs(degrees).ToString(EmbeddedStrings.GetString(4783))).Append(EmbeddedStrings.GetString(19126)).Append(Math.Abs(minutes).ToString(EmbeddedStrings.GetString(4783)).PadLeft(2, '0')).Append(EmbeddedStrings.GetString(19131)).Append(Math.Abs(seconds).ToString(EmbeddedStrings.GetString(4753)).PadLeft(8, '0')).Append(EmbeddedStrings.GetString(3093)).Append(EmbeddedStrings.GetString(3093)).Append(EmbeddedStrings.GetString(15));
 						if (degrees > 0)
 						{

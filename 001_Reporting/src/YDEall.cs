@@ -567,11 +567,11 @@ namespace Reporting
                                         // two zero coordinates, zero depth, then height. Values
                                         // longer than 10 characters are not cut, so columns can
                                         // run together.
-                                        stormy.Append(holeName.PadLeft(10)).Append(ZeroValue.ToString(EmbeddedStrings.GetString(18)).PadLeft(10)).Append(ZeroValue.ToString(EmbeddedStrings.GetString(18)).PadLeft(10)).Append(ZeroValue.ToString(EmbeddedStrings.GetString(4)).PadLeft(10)).Append(AngleFormatter.FormatLength(dHeight, exportFormat, 3, false).PadLeft(10) + LineBreaks.NewLine);
+                                        stormy.Append(holeName.PadLeft(10)).Append(ZeroValue.ToString(EmbeddedStrings.GetString(18)).PadLeft(10)).Append(ZeroValue.ToString(EmbeddedStrings.GetString(18)).PadLeft(10)).Append(ZeroValue.ToString(EmbeddedStrings.GetString(4)).PadLeft(10)).Append(AngleFormatter.FormatNumber(dHeight, exportFormat, 3, false).PadLeft(10) + LineBreaks.NewLine);
                                     }
                                     // Station line with each field padded to width 10: name,
                                     // northing, easting, elevation, depth.
-                                    stormy.Append(pointName.PadLeft(10) + AngleFormatter.FormatCoordinate(dNorthing, angleUnit, decimalFormat, 4, true, false).PadLeft(10) + AngleFormatter.FormatCoordinate(dEasting, angleUnit, decimalFormat, 4, true, false).PadLeft(10) + AngleFormatter.FormatLength(dElevation, exportFormat, 3, false).PadLeft(10) + AngleFormatter.FormatLength(dDepth, exportFormat, 3, false).PadLeft(10) + LineBreaks.NewLine);
+                                    stormy.Append(pointName.PadLeft(10) + AngleFormatter.FormatCoordinate(dNorthing, angleUnit, decimalFormat, 4, true, false).PadLeft(10) + AngleFormatter.FormatCoordinate(dEasting, angleUnit, decimalFormat, 4, true, false).PadLeft(10) + AngleFormatter.FormatNumber(dElevation, exportFormat, 3, false).PadLeft(10) + AngleFormatter.FormatNumber(dDepth, exportFormat, 3, false).PadLeft(10) + LineBreaks.NewLine);
                                     sw.Write(stormy);
                                 }
                             }

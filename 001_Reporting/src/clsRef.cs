@@ -173,9 +173,9 @@ namespace Reporting
             StrBld.Append(EmbeddedStrings.GetString(19331));
             // Both degree-minute-second units share one packed layout of three-digit degrees
             // followed by two-digit minutes and seconds.
-            if (aAngleUnit == AngleUnit.DegMinSec || aAngleUnit == AngleUnit.DegMinSecSymbols)
+            if (aAngleUnit == AngleUnit.DegreesMinutesSeconds || aAngleUnit == AngleUnit.DegMinSecSymbols)
             {
-              AngleFormatter.RadiansToDms(AngleFormatter.ToRadians(VertAngle), 4, out DecDegrees, out DecMinutes, out DecSeconds);
+              AngleFormatter.SplitAngle(AngleFormatter.ToRadians(VertAngle), 4, out DecDegrees, out DecMinutes, out DecSeconds);
               // The sign of the degrees is dropped, so negative angles print the same as positive
               // ones.
               double rest = System.Math.Abs(DecDegrees);
@@ -183,7 +183,7 @@ namespace Reporting
               StrBld.Append(DecMinutes.ToString(EmbeddedStrings.GetString(4783)).PadLeft(2, '0'));
               StrBld.Append(DecSeconds.ToString(EmbeddedStrings.GetString(4783)).PadLeft(2, '0'));
               StrBld.Append(EmbeddedStrings.GetString(12850));
-              AngleFormatter.RadiansToDms(AngleFormatter.ToRadians(HorizAngle), 4, out DecDegrees, out DecMinutes, out DecSeconds);
+              AngleFormatter.SplitAngle(AngleFormatter.ToRadians(HorizAngle), 4, out DecDegrees, out DecMinutes, out DecSeconds);
               rest = System.Math.Abs(DecDegrees);
               StrBld.Append(rest.ToString(EmbeddedStrings.GetString(4783)).PadLeft(3, '0'));
               StrBld.Append(DecMinutes.ToString(EmbeddedStrings.GetString(4783)).PadLeft(2, '0'));

@@ -216,7 +216,7 @@ namespace Reporting
                                 // members.
                                 if (!closed)
                                 {
-                                    // Altitude is read through Value. If it is null this throws,
+                                    // The height is read through Z.Value. If it is not set this throws,
                                     // and the exception ends the report through the catch in
                                     // Export.
                                     writer.Write(EmbeddedStrings.GetString(1914) + key + EmbeddedStrings.GetString(1909) + boundaryPoint.X.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + boundaryPoint.Y.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + boundaryPoint.Z.Value.ToString(EmbeddedStrings.GetString(4)) + LineBreaks.NewLine);

@@ -41,7 +41,7 @@ namespace Tests.Reporting
             Assert.Equal(12.5125, AngleFormatter.ParseNumber("12.3045", ExportFormat.Sexagesimal, out ok), 9);
             Assert.Equal(-1.5, AngleFormatter.ParseNumber("-1.5", ExportFormat.Default, out ok));
             Assert.Equal("+2.50", AngleFormatter.FormatNumber(2.5, ExportFormat.Default, 2, true));
-            Assert.Equal(0, AngleFormatter.ParseNumber("INF", ExportFormat.Decimal, out ok));
+            Assert.Equal(0, AngleFormatter.ParseNumber("n/a", ExportFormat.Decimal, out ok));
             Assert.False(ok);
         }
 

@@ -1,10 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using LSECore;
-using LSEExt;
 using Resco.Controls.AdvancedList;
-using LSECoordSys;
-using LSEModelling;
 
 namespace App
 {

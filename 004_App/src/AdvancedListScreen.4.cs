@@ -1,10 +1,9 @@
 using System.Drawing;
 using Resco.Controls.AdvancedList;
-using Resco.Controls.LocationComponents;
+using Alignment = Resco.Controls.AdvancedList.Alignment;
+using SelectionMode = Resco.Controls.AdvancedList.SelectionMode;
 using System.Windows.Forms;
-using Resco.CommonControls;
 using GpsToolsNET;
-using dxf;
 using OpenNETCF;
 using Leadtools.Codecs;
 using Leadtools.ImageProcessing;
@@ -12,13 +11,8 @@ using Resco.Controls.OutlookControls;
 using Leadtools;
 using OpenNETCF.Drawing;
 using Leadtools.WinForms;
-using Microsoft.WindowsMobile;
-using Resco.SDKAddition.Helpers;
-using OpenNETCF.IO;
-using OpenNETCF.Net;
 using Resco.Controls.AdvancedComboBox;
 using System.Xml.Serialization;
-using Resco.Graphics.Display.Deflate;
 using System.Net.Sockets;
 
 

@@ -1,7 +1,5 @@
 using System.Windows.Forms;
-using LSERoads;
 using System.Runtime.CompilerServices;
-using LSECore;
 
 namespace App
 {

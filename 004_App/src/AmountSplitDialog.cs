@@ -7,7 +7,6 @@ using Resco.Controls.AdvancedComboBox;
 using Resco.Controls.AdvancedList;
 using Resco.Controls.CommonControls;
 using Resco.Controls.OutlookControls;
-using Resco.Controls.AdvancedTree;
 
 using OpenNETCF.Drawing.Imaging;
 #endregion

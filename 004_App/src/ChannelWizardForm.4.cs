@@ -2,15 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Resco.Controls.OutlookControls;
-using Resco.Controls.AdvancedTree;
 using Resco.Controls.AdvancedList;
-using Microsoft.WindowsMobile.Forms;
 using Microsoft.Win32;
 using Resco.Controls.CommonControls;
-using LandSurveyor.LSEXMLSettings;
 using System.IO.Ports;
-using LandSurveyor;
-using LandSurveyor.LSEGPSServices;
 
 namespace App
 {

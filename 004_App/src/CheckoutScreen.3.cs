@@ -4,20 +4,7 @@ using System.Drawing;
 using Resco.Controls.CommonControls;
 using Resco.Controls.AdvancedList;
 using Resco.Controls.ProgressBar;
-using LSE.Ext.Diag;
-using LSE.Ext.Forms;
-using LSE.Ext.TruTrack;
-using LSE.Ext.GPS;
-using LSE.Data.Items;
-using LSE.Ext.Media;
-using LSE.Ext.XML;
-using LSE.Resources;
-using LSE.Val.Data;
-using LSE.Val.Form;
-using App.Ext;
-using App.Inet;
 using App;
-using LSEr = LSE.RoadsTA.Resources.Resources;
 
 namespace App
 {

@@ -5,7 +5,6 @@
 //
 /////////////////////////////////////////////////////////////
 
-using LSEXT;
 using Resco.Controls.AdvancedList;
 using System;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using LSE.COORDSYS;
 using Resco.Controls.AdvancedComboBox;
 using Resco.Controls.CommonControls;
 using Resco.Controls.OutlookControls;

@@ -1,10 +1,6 @@
 #pragma warning restore 1591
 using System;
 using System.Collections.Generic;
-using LSEXT;
-using LSERP;
-using LSERS;
-using LSEKG;
 namespace App {
     #region 符号Symbol类型
     /// <summary>

@@ -9,13 +9,8 @@ using Resco.Controls.CommonControls;
 using Resco.Controls.OutlookControls;
 using Resco.Controls.AdvancedComboBox;
 using Resco.Controls.AdvancedList;
-using Resco.Controls.AdvancedTree;
-using LSE;
-using LSE.ControlsEx;
-using Microsoft.WindowsMobile.PocketOutlook;
  
 using GpsToolsNET;
-using LSE.LowerApp;
 
 
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using LSE;
 
 namespace App
 {

@@ -2,6 +2,7 @@ namespace App
 {
     using Resco.Controls.CommonControls;
     using Resco.Controls.OutlookControls;
+    using Alignment = Resco.Controls.CommonControls.Alignment;
     using System;
     using System.Drawing;
     using System.Windows.Forms;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Resco.Controls.AdvancedComboBox;
 using Resco.Controls.CommonControls;
 
-using LSE;
 
 namespace App
 {

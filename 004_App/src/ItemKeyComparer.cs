@@ -1,16 +1,11 @@
 using System;
 using OpenNETCF.Drawing;
-using LSE;
 using System.Collections.Generic;
-using OpenNETCF.IO;
 using System.Xml.Serialization;
-using Resco.Location;
 using Geodesy;
 using Resco.Controls.OutlookControls;
-using Converter;
 using Resco.Controls.AdvancedList;
 using System.Windows.Forms;
-using LSE.Xml;
 
 namespace App
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.WindowsMobile.PocketOutlook;
 using System.Drawing;
-using Resco.Controls.AdvancedTree;
 using Resco.Controls.OutlookControls;
 
 namespace App

@@ -1,4 +1,3 @@
-using LSE;
 using System;
 using System.Collections;
 using System.Drawing;

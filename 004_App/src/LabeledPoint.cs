@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 using App;
-using LSE;
 
 namespace App
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.WindowsMobile.PocketOutlook;
-using LSECore;
 namespace App
 {
 internal sealed partial class ListPage : ScreenBase

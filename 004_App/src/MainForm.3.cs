@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Resco.Controls;
 using Resco.Controls.CommonControls;
 using Resco.Controls.OutlookControls;
+using Alignment = Resco.Controls.CommonControls.Alignment;
 
 namespace App
 {

@@ -9,8 +9,6 @@ using Resco.Controls.CommonControls;
 using Resco.Controls.AdvancedList;
 using Resco.Controls.OutlookControls;
 using Resco.Controls.AdvancedComboBox;
-using Resco.Controls.AdvancedTree;
-using Microsoft.WindowsMobile.PocketOutlook.MessageInterception;
 
 
 namespace App

@@ -8,7 +8,6 @@ using ArrayList = System.Collections.ArrayList;
 using OpenNETCF.Drawing;
 using Resco.Controls.AdvancedComboBox;
 using GpsToolsNET;
-using Microsoft.WindowsMobile;
 
 namespace App
 {

@@ -6,6 +6,7 @@
 /////////////////////////////////////////////////////////////
 
 using Resco.Controls.RichTextBox;
+using RichTextBox = Resco.Controls.RichTextBox.RichTextBox;
 using System;
 using System.Drawing;
 using System.IO;

@@ -1,4 +1,3 @@
-using LSERoads;
 using System;
 using System.Collections.Generic;
 using System.Threading;

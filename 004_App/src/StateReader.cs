@@ -1,8 +1,5 @@
 #pragma warning restore 1591
 using System.Windows.Forms;
-using LSEXT;
-using LSERP;
-using LSERS;
 using OpenNETCF.Drawing;
 using MIL = Leadtools.MIL;
 using RasterPaintProperties = Leadtools.RasterPaintProperties;

@@ -1,4 +1,3 @@
-using LSEKbRUS;
 using Resco.Controls.OutlookControls;
 
 namespace App.Resources {

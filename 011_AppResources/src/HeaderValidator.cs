@@ -1,5 +1,4 @@
 using Resco.Controls.AdvancedList;
-using Resco.Controls.AdvancedTree;
 using Resco.Controls.CommonControls;
 using Resco.Controls.OutlookControls;
 using Privitix.BlueTools;

@@ -1,5 +1,4 @@
 using Resco.Controls.OutlookControls;
-using LSEKbRUS;
 using Privitix.BlueTools;
 
 namespace App.Resources {

@@ -84,13 +84,12 @@ namespace Resco.Controls.CommonControls
             return imageDefaultVGA ?? imageDefault;
         }
 
-        internal Size Measure(Graphics g, int height)
+        internal Size Measure(int height)
         {
             if (itemSizeType == ToolbarItemSizeType.Custom || itemSizeType == ToolbarItemSizeType.ByCustomSize) return customSize;
             if (itemSizeType == ToolbarItemSizeType.CustomSizeFit) return new Size(customSize.Width, height);
             Image image = ImageFor(false);
-            Size textSize = Size.Ceiling(g.MeasureString(text ?? "", font));
-            return new Size(Math.Max(image?.Width ?? 0, textSize.Width) + 8, height);
+            return new Size(Math.Max(image?.Width ?? 0, TextRenderer.MeasureText(text ?? "", font).Width) + 8, height);
         }
 
         internal void Paint(Graphics g, Rectangle r, bool focused, bool pressed)
@@ -117,7 +116,8 @@ namespace Resco.Controls.CommonControls
     /// fit are scrolled with arrows at both ends.</summary>
     public class ToolbarControl : Control
     {
-        int selectedIndex = -1, pressedIndex = -1, firstShown;
+        int selectedIndex = -1, pressedIndex = -1, firstShown, itemSpacing;
+        Alignment itemsAlignment = Alignment.MiddleLeft;
         Rectangle[] bounds = new Rectangle[0];
         Rectangle previousArrow, nextArrow;
         readonly Timer repeatTimer = new Timer { Interval = 300 };
@@ -130,8 +130,8 @@ namespace Resco.Controls.CommonControls
         }
 
         public ToolbarItemCollection Items { get; }
-        public int ItemSpacing { get; set; }
-        public Alignment ItemsAlignment { get; set; } = Alignment.MiddleLeft;
+        public int ItemSpacing { get => itemSpacing; set { itemSpacing = value; LayoutItems(); } }
+        public Alignment ItemsAlignment { get => itemsAlignment; set { itemsAlignment = value; LayoutItems(); } }
         public int ArrowsTransparency { get; set; } = 255;
         public Bitmap BmpArrowNext { get; set; }
         public Bitmap BmpArrowPrevious { get; set; }
@@ -165,32 +165,27 @@ namespace Resco.Controls.CommonControls
         internal void LayoutItems()
         {
             bounds = new Rectangle[Items.Count];
-            if (!IsHandleCreated && Width == 0) return;
-            using (Graphics g = CreateGraphics())
+            var sizes = new Size[Items.Count];
+            int total = 0, shown = 0;
+            for (int i = 0; i < Items.Count; i++)
+                if (Items[i].Visible) { sizes[i] = Items[i].Measure(Height); total += sizes[i].Width + (shown++ > 0 ? ItemSpacing : 0); }
+            bool overflow = total > Width;
+            int arrow = overflow ? Math.Max(BmpArrowNext?.Width ?? 0, 12) : 0;
+            previousArrow = overflow ? new Rectangle(0, 0, arrow, Height) : Rectangle.Empty;
+            nextArrow = overflow ? new Rectangle(Width - arrow, 0, arrow, Height) : Rectangle.Empty;
+            if (!overflow) firstShown = 0;
+            int x = overflow ? arrow : (Width - total) * ((int)ItemsAlignment & 3) / 2;
+            for (int i = firstShown; i < Items.Count; i++)
             {
-                var sizes = new Size[Items.Count];
-                int total = 0, shown = 0;
-                for (int i = 0; i < Items.Count; i++)
-                    if (Items[i].Visible) { sizes[i] = Items[i].Measure(g, Height); total += sizes[i].Width + (shown++ > 0 ? ItemSpacing : 0); }
-                bool overflow = total > Width;
-                int arrow = overflow ? Math.Max(BmpArrowNext?.Width ?? 0, 12) : 0;
-                previousArrow = overflow ? new Rectangle(0, 0, arrow, Height) : Rectangle.Empty;
-                nextArrow = overflow ? new Rectangle(Width - arrow, 0, arrow, Height) : Rectangle.Empty;
-                if (!overflow) firstShown = 0;
-                int x = overflow ? arrow : (Width - total) * ((int)ItemsAlignment & 3) / 2;
-                for (int i = firstShown; i < Items.Count; i++)
-                {
-                    if (!Items[i].Visible) continue;
-                    int y = (Height - sizes[i].Height) * ((int)ItemsAlignment >> 2) / 2;
-                    bounds[i] = new Rectangle(x, y, sizes[i].Width, sizes[i].Height);
-                    x += sizes[i].Width + ItemSpacing;
-                }
+                if (!Items[i].Visible) continue;
+                int y = (Height - sizes[i].Height) * ((int)ItemsAlignment >> 2) / 2;
+                bounds[i] = new Rectangle(x, y, sizes[i].Width, sizes[i].Height);
+                x += sizes[i].Width + ItemSpacing;
             }
             Invalidate();
         }
 
         protected override void OnResize(EventArgs e) { base.OnResize(e); LayoutItems(); }
-        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); LayoutItems(); }
 
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -319,12 +314,11 @@ namespace Resco.Controls.CommonControls
             get => selectedIndex;
             set
             {
-                if (value < -1 || value >= TabPages.Count) throw new ArgumentOutOfRangeException(nameof(value));
+                if (value < -1) throw new ArgumentOutOfRangeException(nameof(value));
                 if (value == selectedIndex) return;
                 selectedIndex = value;
-                for (int i = 0; i < TabPages.Count; i++) TabPages[i].Visible = i == value;
-                strip.SelectedIndex = value;
-                OnSelectedIndexChanged(EventArgs.Empty);
+                ShowSelected();
+                if (value < TabPages.Count) OnSelectedIndexChanged(EventArgs.Empty);
             }
         }
 
@@ -338,11 +332,16 @@ namespace Resco.Controls.CommonControls
                 strip.Items.Add(page.TabItem);
                 if (page.Parent != this) Controls.Add(page);
             }
-            if (selectedIndex >= TabPages.Count) selectedIndex = -1;
-            if (selectedIndex < 0 && TabPages.Count > 0) SelectedIndex = 0;
-            else for (int i = 0; i < TabPages.Count; i++) TabPages[i].Visible = i == selectedIndex;
-            strip.SelectedIndex = selectedIndex;
+            if (selectedIndex < 0 && TabPages.Count > 0) selectedIndex = 0;
+            ShowSelected();
             LayoutPages();
+        }
+
+        // An index set before its page is added takes effect when the page comes.
+        void ShowSelected()
+        {
+            for (int i = 0; i < TabPages.Count; i++) TabPages[i].Visible = i == selectedIndex;
+            strip.SelectedIndex = selectedIndex < TabPages.Count ? selectedIndex : -1;
         }
 
         void LayoutPages()
@@ -395,7 +394,7 @@ namespace Resco.Controls.CommonControls
     /// <summary>A text box with an optional button at its right edge that raises ButtonClick.</summary>
     public class TouchTextBox : TextBox
     {
-        readonly Button button = new Button { Dock = DockStyle.Right, Visible = false, Cursor = Cursors.Default, FlatStyle = FlatStyle.Flat };
+        readonly Label button = new Label { Dock = DockStyle.Right, Visible = false, Cursor = Cursors.Default, BackColor = SystemColors.Control, BorderStyle = BorderStyle.FixedSingle, TextAlign = ContentAlignment.MiddleCenter };
         ButtonDisplayMode buttonType;
         int buttonSpace;
 

@@ -202,8 +202,6 @@ namespace Resco.Controls.AdvancedList
 
         public Row this[int index] { get => (Row)List[index]; set => List[index] = value; }
         public int Add(Row row) { return List.Add(row); }
-        public void Insert(int index, Row row) { List.Insert(index, row); }
-        public void Remove(Row row) { List.Remove(row); }
         public int IndexOf(Row row) { return List.IndexOf(row); }
 
         protected override void OnValidate(object value) { if (!(value is Row)) throw new ArgumentException("Row expected"); }

@@ -49,7 +49,6 @@ namespace Resco.Controls.CommonControls
 
         public string Text { get => text; set => text = Set(value); }
         public string Name { get => name; set => name = Set(value); }
-        public object Tag { get; set; }
         public Font Font { get => font; set => font = Set(value); }
         public Font FocusedFont { get => focusedFont; set => focusedFont = Set(value); }
         public Color ForeColor { get => foreColor; set => foreColor = Set(value); }
@@ -270,8 +269,6 @@ namespace Resco.Controls.CommonControls
     public class TabPage : Panel
     {
         public ToolbarItem TabItem { get; } = new ToolbarItem { ToolbarItemBehavior = ToolbarItemBehaviorType.Tab };
-
-        public override string Text { get => base.Text; set { base.Text = value; TabItem.Text = value; } }
     }
 
     public class TabPageCollection : Collection<TabPage>

@@ -69,18 +69,16 @@ namespace Resco.Controls.MessageBox
 
 namespace Resco.Controls.ProgressBar
 {
-    /// <summary>A bar filled by Value between Minimum and Maximum, with the percentage written on it
-    /// while ShowText.</summary>
+    /// <summary>A bar filled by Value up to Maximum, with the percentage written on it while ShowText.</summary>
     public class ProgressBar : Control
     {
-        int value, minimum, maximum = 100;
+        int value, maximum = 100;
 
         public ProgressBar()
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
         }
 
-        public int Minimum { get => minimum; set { minimum = value; Invalidate(); } }
         public int Maximum { get => maximum; set { maximum = value; Invalidate(); } }
         public bool ShowText { get; set; } = true;
 
@@ -89,7 +87,7 @@ namespace Resco.Controls.ProgressBar
             get => value;
             set
             {
-                if (value < minimum || value > maximum) throw new ArgumentOutOfRangeException(nameof(value));
+                if (value < 0 || value > maximum) throw new ArgumentOutOfRangeException(nameof(value));
                 this.value = value;
                 Invalidate();
             }
@@ -98,10 +96,10 @@ namespace Resco.Controls.ProgressBar
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            int span = Math.Max(1, maximum - minimum);
-            Draw.Fill(e.Graphics, SystemColors.Highlight, new Rectangle(0, 0, Width * (value - minimum) / span, Height));
+            int span = Math.Max(1, maximum);
+            Draw.Fill(e.Graphics, SystemColors.Highlight, new Rectangle(0, 0, Width * value / span, Height));
             e.Graphics.DrawRectangle(SystemPens.ControlDark, 0, 0, Width - 1, Height - 1);
-            if (ShowText) Draw.Text(e.Graphics, (100 * (value - minimum) / span) + "%", Font, ForeColor, ClientRectangle, 5);
+            if (ShowText) Draw.Text(e.Graphics, (100 * value / span) + "%", Font, ForeColor, ClientRectangle, 5);
         }
     }
 }

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Resco.Controls
 {
-    public enum RescoBorderStyle { None, FixedSingle, Rounded, Gradient, VistaButton }
+    public enum RescoBorderStyle { FixedSingle, Rounded, Gradient, VistaButton }
 }
 
 namespace Resco.Controls.OutlookControls
@@ -74,7 +74,7 @@ namespace Resco.Controls.OutlookControls
             if (image != null && !ImageLocation.IsEmpty && !StretchImage) g.DrawImage(image, new Rectangle(ImageLocation, image.Size));
             else Draw.Image(g, image, r, (int)ImageAlignment, StretchImage, false);
             Draw.Text(g, Text, Font, !Enabled ? SystemColors.GrayText : Down ? PressedForeColor : ForeColor, r, (int)TextAlignment);
-            if (ButtonStyle == ButtonType.NoBorder || BorderStyle == RescoBorderStyle.None || border.A == 0) return;
+            if (ButtonStyle == ButtonType.NoBorder || border.A == 0) return;
             using (var pen = new Pen(border))
             {
                 Rectangle edge = new Rectangle(0, 0, Width - 1, Height - 1);

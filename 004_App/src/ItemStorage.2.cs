@@ -323,17 +323,16 @@ namespace App
 			attribute.Value = item.Type.ToString();
 			element.Attributes.Append(attribute);
 			attribute = document.CreateAttribute(Strings.Get(82265));
-			attribute.Value = item.Version.ToString();
-			element.Attributes.Append(attribute);
-			attribute = document.CreateAttribute(Strings.Get(2847));
 			attribute.Value = item.Width.ToString();
 			element.Attributes.Append(attribute);
-			attribute = document.CreateAttribute(Strings.Get(30739));
+			attribute = document.CreateAttribute(Strings.Get(2847));
 			attribute.Value = item.Height.ToString();
 			element.Attributes.Append(attribute);
+			attribute = document.CreateAttribute(Strings.Get(30739));
+			attribute.Value = item.Interval.ToString();
+			element.Attributes.Append(attribute);
 			attribute = document.CreateAttribute(Strings.Get(82278));
-			// Created and Modified use the default ToString, which follows the current culture, so
-			// the stored date text is read back reliably only under the same culture.
+			// Created and Modified are the path and format texts that ReadSettings reads back.
 			attribute.Value = item.Created.ToString();
 			element.Attributes.Append(attribute);
 			attribute = document.CreateAttribute(Strings.Get(82297));

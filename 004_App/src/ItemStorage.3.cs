@@ -146,7 +146,7 @@ namespace App
 
             c__Xml_AppendAttr = c__Xml_CreateElement.Attributes.Append(c__Xml_CreateAttribute);
             c__Xml_CreateAttribute = __TempXmlDocument.CreateAttribute(Strings.Get(83039));
-            c__Xml_CreateAttribute.Value = ((Int32)__Wrapper.Source).ToString();
+            c__Xml_CreateAttribute.Value = ((Int32)__Wrapper.Mode).ToString();
             c__Xml_AppendAttr = c__Xml_CreateElement.Attributes.Append(c__Xml_CreateAttribute);
             c__Xml_CreateAttribute = __TempXmlDocument.CreateAttribute(Strings.Get(83060));
             if (__Wrapper.IsReadOnly)

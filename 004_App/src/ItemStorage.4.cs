@@ -633,9 +633,9 @@ namespace App
 			}
 			// Only the text field comes from the code. Both numeric fields are always zero.
 			BindingData item = default(BindingData);
-			item.c236b456c65c94b696631b0328797c147 = Strings.c34411597271e32c89fa5d352818c5e6d(textId);
-			item.c0cd009732f317798e2c0eeaf54e98182 = 0;
-			item.c3eb4b28d86e6808bccf13418cf619f51 = 0;
+			item.Name = Strings.c34411597271e32c89fa5d352818c5e6d(textId);
+			item.MinValue = 0;
+			item.MaxValue = 0;
 			items.Add(item);
 		}
 		/// <summary>

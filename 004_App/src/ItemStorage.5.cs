@@ -18,20 +18,20 @@ System.Xml.XmlDocument document = new System.Xml.XmlDocument();
 document.XmlResolver = null;
 try {
 document.Load(folder + Strings.Get(80711));
-System.Xml.XmlNodeList nodes = document.GetElementsByTagName(Strings.Get(83446));
+System.Xml.XmlNodeList nodes = document.GetElementsByTagName(XmlName(83446));
 if (nodes != null) {
 ItemRecord item;
 System.Xml.XmlNode node, attribute;
 for (int index = 0; index < nodes.Count; index++) {
 node = nodes.Item(index);
 item = new ItemRecord();
-attribute = node.Attributes.GetNamedItem(Strings.Get(13839));
+attribute = node.Attributes.GetNamedItem(XmlName(13839));
 if (attribute != null) item.Name = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83451));
+attribute = node.Attributes.GetNamedItem(XmlName(83451));
 if (attribute != null) item.Description = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(80789));
+attribute = node.Attributes.GetNamedItem(XmlName(80789));
 if (attribute != null) item.Path = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83458));
+attribute = node.Attributes.GetNamedItem(XmlName(83458));
 if (attribute != null) item.Value = attribute.Value;
 // Entries with an empty name or an empty value are skipped. This relies on Name and Value starting
 // as non-null strings, since a missing attribute leaves the default in place.
@@ -64,7 +64,7 @@ System.Xml.XmlDocument document = new System.Xml.XmlDocument();
 document.XmlResolver = null;
 try {
 document.Load(folder + Strings.Get(80711));
-System.Xml.XmlNodeList nodes = document.GetElementsByTagName(Strings.Get(83536));
+System.Xml.XmlNodeList nodes = document.GetElementsByTagName(XmlName(83536));
 if (nodes != null) {
 System.Xml.XmlNode parent;
 System.Xml.XmlElement element;
@@ -82,17 +82,17 @@ parent = nodes.Item(0);
 ItemRecord item;
 for (int position = 0; position < items.Count; position++) {
 item = (ItemRecord)items[position];
-element = document.CreateElement(Strings.Get(83446));
-attribute = document.CreateAttribute(Strings.Get(13839));
+element = document.CreateElement(XmlName(83446));
+attribute = document.CreateAttribute(XmlName(13839));
 attribute.Value = item.Name;
 element.Attributes.Append(attribute);
-attribute = document.CreateAttribute(Strings.Get(83451));
+attribute = document.CreateAttribute(XmlName(83451));
 attribute.Value = item.Description;
 element.Attributes.Append(attribute);
-attribute = document.CreateAttribute(Strings.Get(80789));
+attribute = document.CreateAttribute(XmlName(80789));
 attribute.Value = item.Path;
 element.Attributes.Append(attribute);
-attribute = document.CreateAttribute(Strings.Get(83458));
+attribute = document.CreateAttribute(XmlName(83458));
 attribute.Value = item.Value;
 element.Attributes.Append(attribute);
 parent.AppendChild(element);
@@ -120,24 +120,24 @@ System.Xml.XmlDocument document = new System.Xml.XmlDocument();
 document.XmlResolver = null;
 try {
 document.Load(folder + Strings.Get(80711));
-System.Xml.XmlNodeList nodes = document.GetElementsByTagName(Strings.Get(83606));
+System.Xml.XmlNodeList nodes = document.GetElementsByTagName(XmlName(83606));
 if (nodes != null) {
 FlagItemRecord item;
 System.Xml.XmlNode node, attribute;
 for (int index = 0; index < nodes.Count; index++) {
 node = nodes.Item(index);
 item = new FlagItemRecord();
-attribute = node.Attributes.GetNamedItem(Strings.Get(13839));
+attribute = node.Attributes.GetNamedItem(XmlName(13839));
 if (attribute != null) item.Name = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83623));
+attribute = node.Attributes.GetNamedItem(XmlName(83623));
 if (attribute != null) item.Title = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83630));
+attribute = node.Attributes.GetNamedItem(XmlName(83630));
 if (attribute != null) item.FileName = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83643));
+attribute = node.Attributes.GetNamedItem(XmlName(83643));
 if (attribute != null) item.Folder = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83451));
+attribute = node.Attributes.GetNamedItem(XmlName(83451));
 if (attribute != null) item.Description = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83650));
+attribute = node.Attributes.GetNamedItem(XmlName(83650));
 // Only an exact match with the "on" string enables the item; any other text, including differently
 // cased text, reads as off.
 if (attribute != null) item.Enabled = (attribute.Value == Strings.Get(81244));
@@ -168,7 +168,7 @@ System.Xml.XmlDocument document = new System.Xml.XmlDocument();
 document.XmlResolver = null;
 try {
 document.Load(folder + Strings.Get(80711));
-System.Xml.XmlNodeList nodes = document.GetElementsByTagName(Strings.Get(83738));
+System.Xml.XmlNodeList nodes = document.GetElementsByTagName(XmlName(83738));
 if (nodes != null) {
 System.Xml.XmlNode parent;
 System.Xml.XmlElement element;
@@ -186,23 +186,23 @@ parent = nodes.Item(0);
 FlagItemRecord item;
 for (int position = 0; position < items.Count; position++) {
 item = (FlagItemRecord)items[position];
-element = document.CreateElement(Strings.Get(83606));
-attribute = document.CreateAttribute(Strings.Get(13839));
+element = document.CreateElement(XmlName(83606));
+attribute = document.CreateAttribute(XmlName(13839));
 attribute.Value = item.Name;
 element.Attributes.Append(attribute);
-attribute = document.CreateAttribute(Strings.Get(83623));
+attribute = document.CreateAttribute(XmlName(83623));
 attribute.Value = item.Title;
 element.Attributes.Append(attribute);
-attribute = document.CreateAttribute(Strings.Get(83630));
+attribute = document.CreateAttribute(XmlName(83630));
 attribute.Value = item.FileName;
 element.Attributes.Append(attribute);
-attribute = document.CreateAttribute(Strings.Get(83643));
+attribute = document.CreateAttribute(XmlName(83643));
 attribute.Value = item.Folder;
 element.Attributes.Append(attribute);
-attribute = document.CreateAttribute(Strings.Get(83451));
+attribute = document.CreateAttribute(XmlName(83451));
 attribute.Value = item.Description;
 element.Attributes.Append(attribute);
-attribute = document.CreateAttribute(Strings.Get(83650));
+attribute = document.CreateAttribute(XmlName(83650));
 if (item.Enabled) {
 attribute.Value = Strings.Get(81244);
 }
@@ -235,36 +235,36 @@ System.Xml.XmlDocument document = new System.Xml.XmlDocument();
 document.XmlResolver = null;
 try {
 document.Load(folder + Strings.Get(80711));
-System.Xml.XmlNodeList nodes = document.GetElementsByTagName(Strings.Get(83820));
+System.Xml.XmlNodeList nodes = document.GetElementsByTagName(XmlName(83820));
 if (nodes != null) {
 PageEntry item;
 System.Xml.XmlNode node, attribute;
 for (int index = 0; index < nodes.Count; index++) {
 node = nodes.Item(index);
 item = new PageEntry();
-attribute = node.Attributes.GetNamedItem(Strings.Get(13839));
+attribute = node.Attributes.GetNamedItem(XmlName(13839));
 if (attribute != null) item.Name = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83843));
+attribute = node.Attributes.GetNamedItem(XmlName(83843));
 if (attribute != null) item.Caption = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83848));
+attribute = node.Attributes.GetNamedItem(XmlName(83848));
 if (attribute != null) item.Target = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83630));
+attribute = node.Attributes.GetNamedItem(XmlName(83630));
 if (attribute != null) item.FileName = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83643));
+attribute = node.Attributes.GetNamedItem(XmlName(83643));
 if (attribute != null) item.Folder = attribute.Value;
-attribute = node.Attributes.GetNamedItem(Strings.Get(83857));
+attribute = node.Attributes.GetNamedItem(XmlName(83857));
 // The parsed integer is cast to the enum without a range check, so numbers outside the defined
 // kinds pass through unchanged.
 if (attribute != null) item.Kind = ((EntryKind)DisplayMetrics.ParseInt(attribute.Value));
-attribute = node.Attributes.GetNamedItem(Strings.Get(83866));
+attribute = node.Attributes.GetNamedItem(XmlName(83866));
 // The cast to short keeps only the low 16 bits, so 70000 becomes 4464. The same applies to Y and
 // Size below.
 if (attribute != null) item.X = ((short)DisplayMetrics.ParseInt(attribute.Value));
-attribute = node.Attributes.GetNamedItem(Strings.Get(83875));
+attribute = node.Attributes.GetNamedItem(XmlName(83875));
 if (attribute != null) item.Y = ((short)DisplayMetrics.ParseInt(attribute.Value));
-attribute = node.Attributes.GetNamedItem(Strings.Get(83886));
+attribute = node.Attributes.GetNamedItem(XmlName(83886));
 if (attribute != null) item.Size = ((short)DisplayMetrics.ParseInt(attribute.Value));
-attribute = node.Attributes.GetNamedItem(Strings.Get(83895));
+attribute = node.Attributes.GetNamedItem(XmlName(83895));
 if (attribute != null) item.Extra = attribute.Value;
 // Only a non-empty name is required here; a missing attribute keeps the record's default value.
 if (item.Name.Length > 0) items.Add(item);

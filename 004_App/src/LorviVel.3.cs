@@ -5,29 +5,6 @@ namespace App {
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Sequential layout keeps the fields in declaration order in memory, so reordering, inserting
-    /// or removing a field changes the struct's layout for any code that copies it as a block.
-    /// </summary>
-    [Serializable, StructLayout(LayoutKind.Sequential)]
-    public struct GpsFixRecord
-    {
-        public short SatellitesTracked;
-        public short SatellitesUsed;
-        public short Epoch;
-        public bool IsValid;
-        public bool HasPosition;
-        public bool HasHeight;
-        public bool HasVelocity;
-        public bool HasTime;
-        public short Interval;
-        public ReminderType Reminder;
-        public QualityKind Quality;
-        public bool IsRecording;
-        public double HorizontalAccuracy;
-        public double VerticalAccuracy;
-    }
-
-    /// <summary>
     /// Every field is a short and the layout is sequential, so reordering or inserting a field
     /// shifts the position of every later field.
     /// </summary>
@@ -122,12 +99,6 @@ namespace App {
         Rate4 = 4,
         Rate5 = 5,
         Rate6 = 6
-    }
-
-    [Serializable, StructLayout(LayoutKind.Sequential)]
-    public struct Distance
-    {
-        public double Value;
     }
 
     /// <summary>
@@ -234,12 +205,6 @@ namespace App {
         Distance = 2
     }
 
-    public enum QualityKind
-    {
-        Low = 0,
-        High = 1
-    }
-
     /// <summary>
     /// The bool return tells the caller whether the conversion succeeded. The out values must still
     /// be assigned on a false return.
@@ -273,15 +238,6 @@ namespace App {
     }
 
     public delegate bool HourAngleFilter(double dHA);
-
-    public enum DeviceStatus
-    {
-        Disconnected = 0,
-        Connecting = 1,
-        Connected = 2,
-        Busy = 3,
-        Error = 4
-    }
 
     /// <summary>
     /// The index selects one entry. All out values must be assigned even when the method returns
@@ -410,21 +366,6 @@ namespace App {
         Rate8 = 8
     }
 
-    public enum TrackingStatus
-    {
-        None,
-        Status1 = 1,
-        Status2 = 2,
-        Status3 = 3,
-        Status4 = 4,
-        Status5 = 5,
-        Status6 = 6,
-        Status7 = 7,
-        Status8 = 8,
-        Status9 = 9,
-        Status10 = 10
-    }
-
     /// <summary>
     /// The arrays are plain references with no fixed size declared here, so every instance must
     /// allocate Text2 and Reserved itself. A default struct has both null.
@@ -462,15 +403,6 @@ namespace App {
         Unit6 = 6,
         Empty = 7,
         Unit8 = 8
-    }
-
-    public enum DirectionKind
-    {
-        None = 0,
-        Alpha = 1,
-        Beta = 2,
-        Gamma = 3,
-        Delta = 4
     }
 
     public delegate void ReceiverNameHandler(string sReceiver);

@@ -146,24 +146,6 @@ namespace App {
         Connected = 2
     }
 
-    /// <summary>
-    /// The numeric values may be persisted or exchanged as codes, so new formats must be added
-    /// after RTCM3MSM = 9 rather than renumbering existing entries.
-    /// </summary>
-    public enum CorrectionFormat
-    {
-        RTCM3 = 0,
-        RTCM2 = 1,
-        RTCA = 2,
-        CMRPLUS = 3,
-        CMR = 4,
-        DGPS = 5,
-        AlrinorProprietary = 6,
-        NOVATELX = 7,
-        GeoMaxX = 8,
-        RTCM3MSM = 9
-    }
-
     internal enum DefaultKind
     {
         None = 0

@@ -1,0 +1,11 @@
+namespace App
+{
+    /// <summary>The kind of a typed entry (PageEntry.Kind, TargetSettings.Kind), stored as its number.</summary>
+    internal enum EntryKind
+    {
+        Default,
+        Secondary,
+        Tertiary,
+        Extended
+    }
+}

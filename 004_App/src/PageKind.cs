@@ -1,0 +1,19 @@
+namespace App
+{
+    /// <summary>
+    /// The kind of page a settings record is for (DetailedSettings.Page, stored as its number),
+    /// with the kinds the channel wizard tells apart.
+    /// </summary>
+    public enum PageKind
+    {
+        None,
+        ChannelList,
+        ChannelRange,
+        SetupDefault,
+        SetupCustom,
+        Serial,
+        Modem,
+        Radio,
+        Internet
+    }
+}

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 namespace Leadtools
 {
    using Internal;
-   using External;
 
    /// <summary>
    /// This class is a static holder for the native display entry points. The private constructor

@@ -23,6 +23,8 @@ namespace Leadtools
 		/// retry, ignore marker) have to read ret themselves, because this method does not tell the
 		/// variants apart.
 		/// </summary>
+		public const int SUCCESS = (int)Errors.SUCCESS;
+
 		public static void CheckError (int ret)
 		{
 			// The test is ret < 1, so FAILURE (0) throws as well, even though its own comment

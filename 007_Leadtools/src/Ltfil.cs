@@ -8,7 +8,7 @@ namespace Leadtools
 	/// <summary>
 	/// Summary description for Ltfil.
 	/// </summary>
-	internal sealed class Ltfil
+	internal sealed partial class Ltfil
 	{
         public const int J2K_MAX_COMPONENTS_NUM = 3;
         public const int J2K_MAX_DECOMP_LEVEL = 20;
@@ -525,6 +525,7 @@ namespace Leadtools
         {
             None = 0,
             FILEINFO_TOTALPAGES = 0x00000001,   // fill TotalPages (you don't need to call L_GetTotalPage after L_FileInfo)
+            FILEINFO_USEFORMAT = (int)ImageInfoFlags.FILEINFO_FORMATVALID,   // set in the file info Flags: load with its Format instead of detecting it
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using Leadtools.Internal;
 
-using RECT = Windows.RECT;
+using RECT = Leadtools.Windows.RECT;
 
 namespace Leadtools
 {

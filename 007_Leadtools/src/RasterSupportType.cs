@@ -9,6 +9,7 @@ namespace Leadtools
       /// The values are neither ordered nor contiguous. Mobile (30) is the highest.
       /// </summary>
       Mobile = 30,
+      CadViewPro = (int)Ltkrn.SupportType.L_SUPPORT_VECTOR, // vector (CAD) formats such as DXF and PDF
       Barcodes1d = 7,
       Barcodes2dRead = 8,
       Barcodes2dWrite = 9,

@@ -1,5 +1,5 @@
 using System;
-using Ltfil = Leadtools.LeadtoolsFileSupportType;
+using Ltfil = Leadtools.Ltfil;
 
 namespace Leadtools.Codecs
 {

@@ -4,7 +4,7 @@ namespace Leadtools.Codecs
    /// Every call reads and writes the one shared options object, so page numbers and flags set by
    /// one call remain for the next. At most one feed load is tracked at a time.
    /// </summary>
-   public class RasterCodecs
+   public partial class RasterCodecs
    {
       #region Constructors ................................................
 

@@ -9,7 +9,7 @@ namespace Leadtools
    /// This class is a static holder for the native display entry points. The private constructor
    /// prevents instances from being created.
    /// </summary>
-   internal sealed class Ltdis
+   internal sealed partial class Ltdis
    {
       private Ltdis()
       {
@@ -40,6 +40,7 @@ namespace Leadtools
       }
 
 
+#if !LEADTOOLS_MANAGED
       [DllImport("ltdisu.dll", CharSet = CharSet.Unicode)]
 	   public extern static uint L_GetPaintGamma([In, Out] BitmapHandle pBitmap);
       [DllImport("ltdisu.dll", CharSet = CharSet.Unicode)]
@@ -72,5 +73,6 @@ namespace Leadtools
       /// </summary>
       [DllImport("ltdisu.dll", CharSet = CharSet.Unicode)]
 	   public extern static uint L_SetDisplayMode(uint uFlagPos, uint uFlagSet);
+#endif
    }
 }

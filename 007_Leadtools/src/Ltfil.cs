@@ -17,6 +17,7 @@ namespace Leadtools
         public const int FILEINFO_PALETTE_SIZE = 1024;
         public const int FILEINFO_PASSWORD_SIZE = 255;
 
+#if !LEADTOOLS_MANAGED
 		/// <summary>
 		/// Every entry point here returns an int status code from the native library, and nothing
 		/// in this class checks it, so each caller must test the result itself.
@@ -210,6 +211,7 @@ namespace Leadtools
 
 		[DllImport("ltfilu.dll", EntryPoint = "L_GetLoadStatus", CharSet = CharSet.Unicode)]
         public static extern int L_GetLoadStatus ();
+#endif
 
         /// <summary>
         /// The private constructor keeps this class from being created; it only groups the static

@@ -12,7 +12,7 @@ namespace Leadtools
    /// enum value must match the native side's numbering exactly, because the values cross the
    /// boundary as plain integers.
    /// </summary>
-   internal sealed class Ltkrn
+   internal sealed partial class Ltkrn
    {
       /// <summary>
       /// This constant is not referenced by the DllImport attributes below. Each of those names the
@@ -21,6 +21,7 @@ namespace Leadtools
       /// </summary>
       internal const string LEAD_DLL_VERSION = "u.dll";
 
+#if !LEADTOOLS_MANAGED
       #region L_IsSupportLocked
 
       /// <summary>
@@ -594,6 +595,7 @@ namespace Leadtools
       [DllImport("ltkrnu.dll", EntryPoint = "L_ReverseBitmap", CharSet = CharSet.Unicode)]
       public static extern int L_ReverseBitmap([In, Out] BitmapHandle pBitmap);
       #endregion
+#endif
 
       /// <summary>
       /// The private constructor prevents instances. All members are static externs or nested

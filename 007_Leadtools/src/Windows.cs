@@ -7,7 +7,7 @@ namespace Leadtools
    /// <summary>
    /// Native device API declarations.
    /// </summary>
-   internal sealed class Windows
+   internal sealed partial class Windows
    {
       /// <summary>
       /// Every import in this class binds to the device's core library.
@@ -22,6 +22,7 @@ namespace Leadtools
       /// </summary>
       public const uint LPTR = 64u;
 
+#if !LEADTOOLS_MANAGED
       [DllImport(CORE_DLL, EntryPoint = "LocalAlloc", CharSet = CharSet.Unicode)]
       public static extern IntPtr LocalAlloc(uint uFlags, uint dwBytes);
 
@@ -58,6 +59,7 @@ namespace Leadtools
 
       [DllImport(CORE_DLL, EntryPoint = "SetFocus", CharSet = CharSet.Unicode)]
       public static extern IntPtr SetFocus(IntPtr hWnd);
+#endif
 
       /// <summary>
       /// The private constructor blocks instances, because the class holds only static members and

@@ -16,6 +16,8 @@ namespace Leadtools
 
 		}
 
+		public const int SUCCESS = (int)Errors.SUCCESS;
+
 		/// <summary>
 		/// Turns a native return code into an exception. The raw int is passed unchanged to
 		/// RasterException, so a code that has no name in Errors is still reported as its number
@@ -23,8 +25,6 @@ namespace Leadtools
 		/// retry, ignore marker) have to read ret themselves, because this method does not tell the
 		/// variants apart.
 		/// </summary>
-		public const int SUCCESS = (int)Errors.SUCCESS;
-
 		public static void CheckError (int ret)
 		{
 			// The test is ret < 1, so FAILURE (0) throws as well, even though its own comment

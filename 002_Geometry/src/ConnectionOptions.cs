@@ -18,7 +18,7 @@ namespace Geometry
             // Reserved only when the name equals the default's name, ignoring case.
             this.isReserved = name.Equals(TextResources.GetText(1453), System.StringComparison.InvariantCultureIgnoreCase);
             this.source = DataSource.Default;
-            this.filter = DiscreteFilter.Standard;
+            this.filter = DiscreteFilter.Continuous;
             this.isVisible = true;
             this.isEnabled = true;
             this.margin = Margin.Default;

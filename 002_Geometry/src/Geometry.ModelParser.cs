@@ -4,7 +4,7 @@ namespace Geometry
     {
         /// <summary>
         /// Reads one block reference from the token stream. When isBundleEntity is true, the bundle
-        /// is not looked up, and the insert is registered in keyNames instead of being added to its
+        /// is not looked up, and the insert is registered in blockInsertNames instead of being added to its
         /// bundle's list. The loop stops on the next code 0 token and leaves it in currentToken for
         /// the caller.
         /// </summary>
@@ -20,7 +20,7 @@ namespace Geometry
             ResourceBundle bundle = null;
             System.Collections.Generic.List<BlockInstance> records = new System.Collections.Generic.List<BlockInstance>();
             System.Collections.Generic.Dictionary<string, NodeGroup> groups = new System.Collections.Generic.Dictionary<string, NodeGroup>();
-            currentToken = NextToken();
+            currentToken = ReadToken();
             while (currentToken.Code != 0)
             {
                 switch (currentToken.Code)
@@ -34,47 +34,47 @@ namespace Geometry
                             bundle = GetBundle(bundleName);
                         }
 
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 10:
                         position.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 20:
                         position.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 30:
                         position.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 41:
                         scale.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 42:
                         scale.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 43:
                         scale.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 50:
                         rotation = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 210:
                         normal.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 220:
                         normal.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 230:
                         normal.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     // This case does not advance currentToken. The next pass of the loop sees
                     // whatever token ReadExtendedData left current.
@@ -101,13 +101,13 @@ namespace Geometry
                         }
 
                         // Unrecognised codes below 1000 or above 1071 are skipped.
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                 }
             }
 
             string endHandle = string.Empty;
-            ConnectionOptions endOptions = ConnectionOptions.Default;
+            ConnectionOptions endOptions = Geometry.ConnectionOptions.Default;
             // Attribute records and the end marker are read only when the token that ended the
             // first loop matches this text. Otherwise the insert has no records and an empty end
             // handle.
@@ -129,7 +129,7 @@ namespace Geometry
 
                 // Steps past the token that ended the record loop, so the end marker's own codes
                 // are read next.
-                currentToken = NextToken();
+                currentToken = ReadToken();
                 while (currentToken.Code != 0)
                 {
                     switch (currentToken.Code)
@@ -138,14 +138,14 @@ namespace Geometry
                             // Code 5 is stored as the end marker handle. Any other code apart from
                             // 8 is ignored.
                             endHandle = currentToken.Value;
-                            currentToken = NextToken();
+                            currentToken = ReadToken();
                             break;
                         case 8:
-                            endOptions = GetConnectionOptions(currentToken.Value);
-                            currentToken = NextToken();
+                            endOptions = ResolveOptions(currentToken.Value);
+                            currentToken = ReadToken();
                             break;
                         default:
-                            currentToken = NextToken();
+                            currentToken = ReadToken();
                             break;
                     }
                 }
@@ -156,19 +156,19 @@ namespace Geometry
             Vector3 insertionPoint = Geometry2.Transform(position, normal, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
             BlockInsert insert = new BlockInsert
             {
-                Bundle = bundle,
+                Block = bundle,
                 Position = insertionPoint,
                 Rotation = rotation,
                 Scale = scale,
                 Normal = normal
             };
-            insert.EndMarker.Handle = endHandle;
-            insert.EndMarker.Options = endOptions;
+            insert.EndSequence.Handle = endHandle;
+            insert.EndSequence.Layer = endOptions;
             // Clears whatever the BlockInsert constructor may have put in Records, so only the
             // records parsed here remain.
-            insert.Records.Clear();
-            insert.Records.AddRange(records);
-            insert.Groups = groups;
+            insert.Attributes.Clear();
+            insert.Attributes.AddRange(records);
+            insert.ExtendedData = groups;
             // The name check comes after the insert is built. Without a code 2 token the read
             // fails here, and the insert is never registered or returned.
             if (bundleName == null)
@@ -180,13 +180,13 @@ namespace Geometry
             {
                 // Bundle-definition inserts are keyed by the insert object itself, so each
                 // instance adds its own entry.
-                keyNames.Add(insert, bundleName);
+                blockInsertNames.Add(insert, bundleName);
             }
             else
             {
-                // bundleRecordsByKey must already hold an entry for bundleName, because the
+                // resourceBundleUsers must already hold an entry for bundleName, because the
                 // indexer reads it before Add is called.
-                bundleRecordsByKey[bundleName].Add(insert);
+                resourceBundleUsers[bundleName].Add(insert);
             }
 
             return insert;
@@ -205,50 +205,50 @@ namespace Geometry
             // A thickness of 0 is kept when code 39 is absent.
             double thickness = 0d;
             System.Collections.Generic.Dictionary<string, NodeGroup> groups = new System.Collections.Generic.Dictionary<string, NodeGroup>();
-            currentToken = NextToken();
+            currentToken = ReadToken();
             while (currentToken.Code != 0)
             {
                 switch (currentToken.Code)
                 {
                     case 10:
                         startPoint.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 20:
                         startPoint.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 30:
                         startPoint.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 11:
                         endPoint.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 21:
                         endPoint.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 31:
                         endPoint.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 39:
                         thickness = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 210:
                         normal.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 220:
                         normal.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 230:
                         normal.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     // Same rule as in ReadMesh: currentToken is not advanced here, and groups
                     // sharing an application name are merged into the first one read.
@@ -271,7 +271,7 @@ namespace Geometry
                             throw new ModelParseException(currentToken.Code, currentToken.Value, TextResources.GetText(3456));
                         }
 
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                 }
             }
@@ -282,7 +282,7 @@ namespace Geometry
                 EndPoint = endPoint,
                 Normal = normal,
                 Thickness = thickness,
-                Groups = groups
+                ExtendedData = groups
             };
             return line;
         }
@@ -298,34 +298,34 @@ namespace Geometry
             // The direction is not normalised, so the stored length is whatever the file gave.
             Vector3 direction = Vector3.UnitX;
             System.Collections.Generic.Dictionary<string, NodeGroup> groups = new System.Collections.Generic.Dictionary<string, NodeGroup>();
-            currentToken = NextToken();
+            currentToken = ReadToken();
             while (currentToken.Code != 0)
             {
                 switch (currentToken.Code)
                 {
                     case 10:
                         origin.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 20:
                         origin.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 30:
                         origin.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 11:
                         direction.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 21:
                         direction.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 31:
                         direction.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     // The group is merged by application name, and the token is not advanced here,
                     // matching the other readers.
@@ -348,7 +348,7 @@ namespace Geometry
                             throw new ModelParseException(currentToken.Code, currentToken.Value, TextResources.GetText(3456));
                         }
 
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                 }
             }
@@ -357,7 +357,7 @@ namespace Geometry
             {
                 Origin = origin,
                 Direction = direction,
-                Groups = groups
+                ExtendedData = groups
             };
             return anchor;
         }
@@ -373,34 +373,34 @@ namespace Geometry
             // 0, 2).
             Vector3 direction = Vector3.UnitX;
             System.Collections.Generic.Dictionary<string, NodeGroup> groups = new System.Collections.Generic.Dictionary<string, NodeGroup>();
-            currentToken = NextToken();
+            currentToken = ReadToken();
             while (currentToken.Code != 0)
             {
                 switch (currentToken.Code)
                 {
                     case 10:
                         origin.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 20:
                         origin.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 30:
                         origin.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 11:
                         direction.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 21:
                         direction.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 31:
                         direction.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     // Groups that repeat an application name are appended to the first group with
                     // that name. The current token is left as ReadExtendedData set it.
@@ -423,7 +423,7 @@ namespace Geometry
                             throw new ModelParseException(currentToken.Code, currentToken.Value, TextResources.GetText(3456));
                         }
 
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                 }
             }
@@ -432,7 +432,7 @@ namespace Geometry
             {
                 Origin = origin,
                 Direction = direction,
-                Groups = groups
+                ExtendedData = groups
             };
             return collider;
         }

@@ -30,10 +30,10 @@ namespace Geometry
             // The owner is attached through the owner cache first, so an already registered owner
             // with the same name replaces the one on this item and the Referrers entry below is
             // sure to exist.
-            a.Owner = Context.OwnerCache.Attach(a.Owner);
+            a.Filter = Context.OwnerCache.Attach(a.Filter);
             // The owner's Referrers list records this item. Remove2 takes it out again, and that
             // record is what stops the owner being removed while this item still uses it.
-            Context.OwnerCache.Referrers[a.Owner.Name].Add(a);
+            Context.OwnerCache.DependencyTable[a.Filter.Name].Add(a);
             return a;
         }
         public override bool Remove2(string a)
@@ -46,7 +46,7 @@ namespace Geometry
                 return false;
             }
             // A locked item is never removed, even when nothing depends on it.
-            if (b.IsLocked)
+            if (b.IsReserved)
             {
                 return false;
             }
@@ -58,7 +58,7 @@ namespace Geometry
             }
             // This uses the owner on the item as it is now. If Owner were reassigned after Attach,
             // the Referrers lookup would use the new owner's name.
-            bool n = Context.OwnerCache.Referrers[b.Owner.Name].Remove(b);
+            bool n = Context.OwnerCache.DependencyTable[b.Filter.Name].Remove(b);
             bool q = Dependencies.Remove(b.Name);
             // The result reports only whether the entry itself was removed. The outcome of
             // removing the referrer and the dependency entry is not returned.
@@ -102,7 +102,7 @@ namespace Geometry
             {
                 return false;
             }
-            if (b.IsLocked)
+            if (b.IsReserved)
             {
                 return false;
             }
@@ -142,8 +142,8 @@ namespace Geometry
             // owner's Referrers once per child.
             foreach (ChildNode c in a.Children)
             {
-                c.Owner = Context.OwnerCache.Attach(c.Owner);
-                Context.OwnerCache.Referrers[c.Owner.Name].Add(a);
+                c.Filter = Context.OwnerCache.Attach(c.Filter);
+                Context.OwnerCache.DependencyTable[c.Filter.Name].Add(a);
             }
             return a;
         }
@@ -154,7 +154,7 @@ namespace Geometry
             {
                 return false;
             }
-            if (b.IsLocked)
+            if (b.IsReserved)
             {
                 return false;
             }
@@ -166,7 +166,7 @@ namespace Geometry
             {
                 // Each child removes one matching referrer entry for this converter. This balances
                 // the one entry per child that Attach added.
-                bool s = Context.OwnerCache.Referrers[c.Owner.Name].Remove(b);
+                bool s = Context.OwnerCache.DependencyTable[c.Filter.Name].Remove(b);
             }
             bool w = Dependencies.Remove(b.Name);
             return Entries.Remove(b.Name);
@@ -204,7 +204,7 @@ namespace Geometry
             {
                 return false;
             }
-            if (b.IsLocked)
+            if (b.IsReserved)
             {
                 return false;
             }
@@ -248,7 +248,7 @@ namespace Geometry
             {
                 return false;
             }
-            if (b.IsLocked)
+            if (b.IsReserved)
             {
                 return false;
             }

@@ -39,7 +39,7 @@ namespace Geometry {
         }
     }
 
-    public sealed class Marker : Entity {
+    public sealed partial class Marker : Entity {
         private Vector3 position;
         private double width;
         private double height;

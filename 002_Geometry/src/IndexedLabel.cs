@@ -16,12 +16,12 @@ namespace Geometry
             this.text = text;
         }
 
-        public int Index
+        public int Code
         {
             get { return this.index; }
         }
 
-        public string Text
+        public string Value
         {
             get { return this.text; }
         }

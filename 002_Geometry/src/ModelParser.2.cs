@@ -25,34 +25,34 @@ namespace Geometry
             {
                 throw new ConfigException(TextResources.GetText(1910), e);
             }
-            sectionsByName = new System.Collections.Generic.Dictionary<string, Entity>();
-            comments = new System.Collections.Generic.List<string>();
-            parseState = new ParseState();
-            pagesByName = new System.Collections.Generic.Dictionary<string, CaseInsensitiveTag>(System.StringComparer.InvariantCultureIgnoreCase);
-            pageRecordsByKey = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
-            templatesByName = new System.Collections.Generic.Dictionary<string, ConnectionOptions>(System.StringComparer.InvariantCultureIgnoreCase);
-            itemsByKind = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
-            profilesByName = new System.Collections.Generic.Dictionary<string, DiscreteFilter>(System.StringComparer.InvariantCultureIgnoreCase);
-            itemsByType = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
-            dependenciesByName = new System.Collections.Generic.Dictionary<string, FileSettings>(System.StringComparer.InvariantCultureIgnoreCase);
-            dependencyRecordsByKey = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
-            bindingsByName = new System.Collections.Generic.Dictionary<string, RateSettings>(System.StringComparer.InvariantCultureIgnoreCase);
-            bindingRecordsByKey = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
-            resourcesByName = new System.Collections.Generic.Dictionary<string, Transform2D>(System.StringComparer.InvariantCultureIgnoreCase);
-            resourceRecordsByKey = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
-            keyNames = new System.Collections.Generic.Dictionary<BlockInsert, string>();
-            slotNames = new System.Collections.Generic.Dictionary<PlotEntity, string>();
-            scopeNames = new System.Collections.Generic.Dictionary<BlockInstance, string>();
-            routesByName = new System.Collections.Generic.Dictionary<string, NodeHandle>(System.StringComparer.InvariantCultureIgnoreCase);
-            bundlesByName = new System.Collections.Generic.Dictionary<string, ResourceBundle>(System.StringComparer.InvariantCultureIgnoreCase);
-            bundleRecordsByKey = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
+            entities = new System.Collections.Generic.Dictionary<string, Entity>();
+            messages = new System.Collections.Generic.List<string>();
+            state = new ParseState();
+            caseInsensitiveTags = new System.Collections.Generic.Dictionary<string, CaseInsensitiveTag>(System.StringComparer.InvariantCultureIgnoreCase);
+            caseInsensitiveTagUsers = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
+            connectionOptions = new System.Collections.Generic.Dictionary<string, ConnectionOptions>(System.StringComparer.InvariantCultureIgnoreCase);
+            connectionOptionUsers = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
+            discreteFilters = new System.Collections.Generic.Dictionary<string, DiscreteFilter>(System.StringComparer.InvariantCultureIgnoreCase);
+            discreteFilterUsers = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
+            fileSettings = new System.Collections.Generic.Dictionary<string, FileSettings>(System.StringComparer.InvariantCultureIgnoreCase);
+            fileSettingUsers = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
+            rateSettings = new System.Collections.Generic.Dictionary<string, RateSettings>(System.StringComparer.InvariantCultureIgnoreCase);
+            rateSettingUsers = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
+            transforms = new System.Collections.Generic.Dictionary<string, Transform2D>(System.StringComparer.InvariantCultureIgnoreCase);
+            transformUsers = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
+            blockInsertNames = new System.Collections.Generic.Dictionary<BlockInsert, string>();
+            plotEntityNames = new System.Collections.Generic.Dictionary<PlotEntity, string>();
+            blockInstanceNames = new System.Collections.Generic.Dictionary<BlockInstance, string>();
+            nodeHandles = new System.Collections.Generic.Dictionary<string, NodeHandle>(System.StringComparer.InvariantCultureIgnoreCase);
+            resourceBundles = new System.Collections.Generic.Dictionary<string, ResourceBundle>(System.StringComparer.InvariantCultureIgnoreCase);
+            resourceBundleUsers = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
             blocks = new System.Collections.Generic.List<Block>();
             includes = new System.Collections.Generic.List<Include>();
             rules = new System.Collections.Generic.List<Rule>();
             settings = new System.Collections.Generic.List<Setting>();
             tags = new System.Collections.Generic.List<Tag>();
-            optionKeys = new System.Collections.Generic.List<BlockInsert>();
-            options = new System.Collections.Generic.List<LineEntity>();
+            blockInserts = new System.Collections.Generic.List<BlockInsert>();
+            lines = new System.Collections.Generic.List<LineEntity>();
             macros = new System.Collections.Generic.List<Macro>();
             aliases = new System.Collections.Generic.List<Alias>();
             attributes = new System.Collections.Generic.List<Attribute2>();
@@ -60,31 +60,31 @@ namespace Geometry
             constants = new System.Collections.Generic.List<Constant>();
             references = new System.Collections.Generic.List<Reference>();
             mappings = new System.Collections.Generic.List<Mapping>();
-            slots = new System.Collections.Generic.List<PlotEntity>();
-            markers = new System.Collections.Generic.List<Marker2>();
-            labels = new System.Collections.Generic.List<Marker>();
+            plotEntities = new System.Collections.Generic.List<PlotEntity>();
+            secondaryMarkers = new System.Collections.Generic.List<Marker2>();
+            markers = new System.Collections.Generic.List<Marker>();
             variables = new System.Collections.Generic.List<Variable>();
             anchors = new System.Collections.Generic.List<Anchor>();
-            patterns = new System.Collections.Generic.List<Collider>();
-            filtersByName = new System.Collections.Generic.Dictionary<string, ContentSettings>(System.StringComparer.InvariantCultureIgnoreCase);
-            handlersByName = new System.Collections.Generic.Dictionary<string, Handler>(System.StringComparer.InvariantCultureIgnoreCase);
-            handlerRecordsByKey = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
-            providersByName = new System.Collections.Generic.Dictionary<string, Provider>(System.StringComparer.InvariantCultureIgnoreCase);
-            fallbackHandlersByName = new System.Collections.Generic.Dictionary<string, Handler>(System.StringComparer.InvariantCultureIgnoreCase);
-            labelNames = new System.Collections.Generic.Dictionary<Marker, string>();
-            convertersByName = new System.Collections.Generic.Dictionary<string, Converter>(System.StringComparer.InvariantCultureIgnoreCase);
-            converterRecordsByKey = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
-            recordNames = new System.Collections.Generic.Dictionary<Variable, string>();
-            formattersByName = new System.Collections.Generic.Dictionary<string, Formatter>(System.StringComparer.InvariantCultureIgnoreCase);
+            colliders = new System.Collections.Generic.List<Collider>();
+            contentSettings = new System.Collections.Generic.Dictionary<string, ContentSettings>(System.StringComparer.InvariantCultureIgnoreCase);
+            handlers = new System.Collections.Generic.Dictionary<string, Handler>(System.StringComparer.InvariantCultureIgnoreCase);
+            handlerUsers = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
+            providers = new System.Collections.Generic.Dictionary<string, Provider>(System.StringComparer.InvariantCultureIgnoreCase);
+            extraHandlers = new System.Collections.Generic.Dictionary<string, Handler>(System.StringComparer.InvariantCultureIgnoreCase);
+            markerNames = new System.Collections.Generic.Dictionary<Marker, string>();
+            converters = new System.Collections.Generic.Dictionary<string, Converter>(System.StringComparer.InvariantCultureIgnoreCase);
+            converterUsers = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>(System.StringComparer.InvariantCultureIgnoreCase);
+            variableNames = new System.Collections.Generic.Dictionary<Variable, string>();
+            formatters = new System.Collections.Generic.Dictionary<string, Formatter>(System.StringComparer.InvariantCultureIgnoreCase);
             // This one table is built without a comparer, so its keys match case-sensitively,
             // unlike the other name-keyed tables here.
-            formatterRecordsByKey = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>();
+            formatterUsers = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<NamedEntity>>();
             // Leading group-code 999 tokens are comments; they are kept in order and may only
             // appear before the first section.
             currentToken = ReadToken();
             while (currentToken.Code == 999)
             {
-                comments.Add(currentToken.Value);
+                messages.Add(currentToken.Value);
                 currentToken = ReadToken();
             }
             // Tokens outside a section start are skipped one at a time, so the section readers
@@ -136,25 +136,25 @@ namespace Geometry
             // The stream is rewound before linking; the links below work only on the tables
             // already filled, not on the stream.
             stream.Position = 0L;
-            foreach (System.Collections.Generic.KeyValuePair<Marker, string> pair in labelNames)
+            foreach (System.Collections.Generic.KeyValuePair<Marker, string> pair in markerNames)
             {
                 Marker label = pair.Key;
                 // Each label gets its handler from the fallback table by the name recorded during
-                // parsing. A name absent from fallbackHandlersByName, handlerRecordsByKey or
-                // providersByName throws KeyNotFoundException, and Providers.Add throws if that
+                // parsing. A name absent from extraHandlers, handlerUsers or
+                // providers throws KeyNotFoundException, and Providers.Add throws if that
                 // handler already holds the same provider name.
-                label.Handler = fallbackHandlersByName[pair.Value];
-                handlerRecordsByKey[label.Handler.Name].Add(label);
-                label.Handler.Providers.Add(label.ProviderName, providersByName[label.ProviderName]);
+                label.Definition = extraHandlers[pair.Value];
+                handlerUsers[label.Definition.Name].Add(label);
+                label.Definition.Providers.Add(label.ProviderName, providers[label.ProviderName]);
             }
-            foreach (System.Collections.Generic.KeyValuePair<Variable, string> pair in recordNames)
+            foreach (System.Collections.Generic.KeyValuePair<Variable, string> pair in variableNames)
             {
                 Variable variable = pair.Key;
                 // Converters are resolved through GetConverter, while the record list is keyed by
-                // the raw name; the name must already have an entry in converterRecordsByKey or
+                // the raw name; the name must already have an entry in converterUsers or
                 // the indexer throws.
                 variable.Converter = GetConverter(pair.Value);
-                converterRecordsByKey[pair.Value].Add(variable);
+                converterUsers[pair.Value].Add(variable);
             }
         }
         /// <summary>

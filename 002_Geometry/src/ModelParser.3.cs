@@ -48,15 +48,15 @@ namespace Geometry
 		private BlockInstance ReadRecord(ResourceBundle bundle, bool deferResolve)
 		{
 			string text = null;
-			ConnectionOptions options = ConnectionOptions.Default;
+			ConnectionOptions options = Geometry.ConnectionOptions.Default;
 			DataSource source = DataSource.Inherited;
-			DiscreteFilter filter = DiscreteFilter.Inherited;
+			DiscreteFilter filter = DiscreteFilter.ByLayer;
 			Margin margin = Margin.Inherited;
 			double scale = 1.0;
 			Mode mode = Mode.None;
 			Vector3 firstPoint = Vector3.Zero;
 			Vector3 secondPoint = Vector3.Zero;
-			FileSettings settings = FileSettings.Default;
+			FileSettings settings = Geometry.FileSettings.Default;
 			double height = 0.0;
 			double widthFactor = 0.0;
 			int horizontalCode = 0;
@@ -65,7 +65,7 @@ namespace Geometry
 			Vector3 normal = Vector3.UnitZ;
 			// Reads the first token here, so the first loop sees the token after the one that
 			// started the record.
-			currentToken = ReadNextToken();
+			currentToken = ReadToken();
 			// The first subclass marker (code 100) ends the common header; a code 0 before it
 			// means the record ended early and is rejected.
 			while (currentToken.Code != 100)
@@ -78,9 +78,9 @@ namespace Geometry
 				{
 					text = currentToken.Value;
 				}
-				currentToken = ReadNextToken();
+				currentToken = ReadToken();
 			}
-			currentToken = ReadNextToken();
+			currentToken = ReadToken();
 			// The second block runs up to the next code 100 and holds the shared display
 			// properties; codes not listed are skipped.
 			while (currentToken.Code != 100)
@@ -127,12 +127,12 @@ namespace Geometry
 					scale = double.Parse(currentToken.Value);
 					break;
 				}
-				currentToken = ReadNextToken();
+				currentToken = ReadToken();
 			}
 			string definitionName = null;
 			BlockDefinition definition = null;
 			object value = null;
-			currentToken = ReadNextToken();
+			currentToken = ReadToken();
 			// The record-specific fields run until the next code 0, which starts the following
 			// item and is left in currentToken for the caller.
 			while (currentToken.Code != 0)
@@ -200,7 +200,7 @@ namespace Geometry
 					widthFactor = double.Parse(currentToken.Value);
 					break;
 				}
-				currentToken = ReadNextToken();
+				currentToken = ReadToken();
 			}
 			Alignment alignment = ResolveAlignment(horizontalCode, verticalCode);
 			// The alignment decides which point is the insertion: horizontal alignment uses the
@@ -209,11 +209,11 @@ namespace Geometry
 			Vector3 position = ((alignment == Alignment.Horizontal) ? firstPoint : secondPoint);
 			BlockInstance record = new BlockInstance();
 			record.Handle = text;
-			record.Source = source;
-			record.Options = options;
-			record.Filter = filter;
-			record.Margin = margin;
-			record.Scale = scale;
+			record.Color = source;
+			record.Layer = options;
+			record.Linetype = filter;
+			record.Lineweight = margin;
+			record.LinetypeScale = scale;
 			record.Definition = definition;
 			record.DefinitionName = definitionName;
 			record.Position = position;
@@ -232,29 +232,29 @@ namespace Geometry
 			{
 				// Deferred records remember their definition name so it can be bound once all
 				// definitions are loaded.
-				scopeNames.Add(result, definitionName);
+				blockInstanceNames.Add(result, definitionName);
 			}
 			// These indexers assume a list already exists for every layer, filter and settings
 			// name; an unknown name throws instead of creating an entry.
-			itemsByKind[result.Options.Name].Add(result);
-			itemsByType[result.Filter.Name].Add(result);
-			dependencyRecordsByKey[result.Settings.Name].Add(result);
+			connectionOptionUsers[result.Layer.Name].Add(result);
+			discreteFilterUsers[result.Linetype.Name].Add(result);
+			fileSettingUsers[result.Settings.Name].Add(result);
 			return result;
 		}
 
 		private Entity ReadSymbol(bool deferResolve)
 		{
 			string name = null;
-			ConnectionOptions options = ConnectionOptions.Default;
+			ConnectionOptions options = Geometry.ConnectionOptions.Default;
 			DataSource source = DataSource.Inherited;
-			DiscreteFilter filter = DiscreteFilter.Inherited;
+			DiscreteFilter filter = DiscreteFilter.ByLayer;
 			Margin margin = Margin.Inherited;
 			double scale = 1.0;
 			bool isVisible = true;
 			// The current token is the item's type name, read before advancing, and is used both
 			// for errors and for the kind lookup below.
 			string text = currentToken.Value;
-			currentToken = ReadNextToken();
+			currentToken = ReadToken();
 			while (currentToken.Code != 100)
 			{
 				if (currentToken.Code == 0)
@@ -265,9 +265,9 @@ namespace Geometry
 				{
 					name = currentToken.Value;
 				}
-				currentToken = ReadNextToken();
+				currentToken = ReadToken();
 			}
-			currentToken = ReadNextToken();
+			currentToken = ReadToken();
 			while (currentToken.Code != 100)
 			{
 				switch (currentToken.Code)
@@ -314,7 +314,7 @@ namespace Geometry
 					scale = double.Parse(currentToken.Value);
 					break;
 				}
-				currentToken = ReadNextToken();
+				currentToken = ReadToken();
 			}
 			int symbolKind;
 			// Unknown or missing type names are reported and yield null after the header is
@@ -394,23 +394,23 @@ namespace Geometry
 			// Common properties are applied after the kind-specific reader so they overwrite
 			// whatever it set.
 			symbol.Handle = name;
-			symbol.Options = options;
-			symbol.Source = source;
-			symbol.Filter = filter;
-			symbol.Margin = margin;
-			symbol.Scale = scale;
+			symbol.Layer = options;
+			symbol.Color = source;
+			symbol.Linetype = filter;
+			symbol.Lineweight = margin;
+			symbol.LinetypeScale = scale;
 			symbol.IsVisible = isVisible;
 			// Add throws on a duplicate or null handle, so handles are expected to be unique and
 			// present.
-			sectionsByName.Add(symbol.Handle, symbol);
-			itemsByKind[options.Name].Add(symbol);
-			itemsByType[symbol.Filter.Name].Add(symbol);
-			if (symbol.Groups != null)
+			entities.Add(symbol.Handle, symbol);
+			connectionOptionUsers[options.Name].Add(symbol);
+			discreteFilterUsers[symbol.Linetype.Name].Add(symbol);
+			if (symbol.ExtendedData != null)
 			{
-				foreach (string key in symbol.Groups.Keys)
+				foreach (string key in symbol.ExtendedData.Keys)
 				{
 					// Every group key must already have a list, or the indexer throws.
-					pageRecordsByKey[key].Add(symbol);
+					caseInsensitiveTagUsers[key].Add(symbol);
 				}
 			}
 			return symbol;

@@ -26,22 +26,22 @@ namespace Geometry
                         // Parsing uses the current culture and throws on malformed numbers rather
                         // than defaulting them.
                         secondPoint.X = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 25:
                         secondPoint.Y = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 35:
                         secondPoint.Z = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     // This value is read past and ignored.
                     case 40:
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 1001:
@@ -50,12 +50,12 @@ namespace Geometry
                             // for the same application is appended to the first instead of
                             // replacing it, so no elements are lost when one application appears
                             // twice.
-                            var group = this.ReadGroup(this.currentToken.Value);
+                            var group = this.ReadExtendedData(this.currentToken.Value);
 
                             if (xData.ContainsKey(group.Application.Name))
                                 xData[group.Application.Name]
-                                    .Elements
-                                    .AddRange(group.Elements);
+                                    .Items
+                                    .AddRange(group.Items);
                             else
                                 xData.Add(group.Application.Name, group);
                         }
@@ -71,7 +71,7 @@ namespace Geometry
                                 throw new ModelParseException(this.currentToken.Code,
                                     this.currentToken.Value, TextResources.GetText(3456));
 
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
 
                         break;
                 }
@@ -98,7 +98,7 @@ namespace Geometry
             // (4,0,0) is centred on (2,0,0) with length 4.
             var result = new DonutEntity(Vector3.Midpoint(firstPoint, secondPoint), num, num2);
 
-            result.XData = xData;
+            result.ExtendedData = xData;
 
             return result;
         }
@@ -123,57 +123,57 @@ namespace Geometry
                 {
                     case 13:
                         firstPoint.X = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 23:
                         firstPoint.Y = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 33:
                         firstPoint.Z = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 14:
                         secondPoint.X = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 24:
                         secondPoint.Y = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 34:
                         secondPoint.Z = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 15:
                         basePoint.X = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 25:
                         basePoint.Y = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 35:
                         basePoint.Z = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 1001:
                         {
-                            var group = this.ReadGroup(this.currentToken.Value);
+                            var group = this.ReadExtendedData(this.currentToken.Value);
 
                             if (dictionary.ContainsKey(group.Application.Name))
                                 dictionary[group.Application.Name]
-                                    .Elements
-                                    .AddRange(group.Elements);
+                                    .Items
+                                    .AddRange(group.Items);
                             else
                                 dictionary.Add(group.Application.Name, group);
                         }
@@ -185,7 +185,7 @@ namespace Geometry
                             if (code <= 1071)
                                 throw new ModelParseException(this.currentToken.Code,
                                     this.currentToken.Value, TextResources.GetText(3456));
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
                 }
             }
@@ -217,72 +217,72 @@ namespace Geometry
                 {
                     case 13:
                         firstPoint.X = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 23:
                         firstPoint.Y = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 33:
                         firstPoint.Z = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 14:
                         secondPoint.X = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 24:
                         secondPoint.Y = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 34:
                         secondPoint.Z = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 15:
                         thirdPoint.X = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 25:
                         thirdPoint.Y = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 35:
                         thirdPoint.Z = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 16:
                         fourthPoint.X = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 26:
                         fourthPoint.Y = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 36:
                         fourthPoint.Z = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 1001:
                         {
-                            var group = this.ReadGroup(this.currentToken.Value);
+                            var group = this.ReadExtendedData(this.currentToken.Value);
 
                             if (dictionary.ContainsKey(group.Application.Name))
                                 dictionary[group.Application.Name]
-                                    .Elements
-                                    .AddRange(group.Elements);
+                                    .Items
+                                    .AddRange(group.Items);
                             else
                                 dictionary.Add(group.Application.Name, group);
                         }
@@ -294,7 +294,7 @@ namespace Geometry
                             if (code <= 1071)
                                 throw new ModelParseException(this.currentToken.Code,
                                     this.currentToken.Value, TextResources.GetText(3456));
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
                 }
             }
@@ -326,42 +326,42 @@ namespace Geometry
                 {
                     case 13:
                         firstPoint.X = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 23:
                         firstPoint.Y = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 33:
                         firstPoint.Z = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 14:
                         secondPoint.X = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 24:
                         secondPoint.Y = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 34:
                         secondPoint.Z = double.Parse(this.currentToken.Value);
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
 
                     case 1001:
                         {
-                            var group = this.ReadGroup(this.currentToken.Value);
+                            var group = this.ReadExtendedData(this.currentToken.Value);
 
                             if (dictionary.ContainsKey(group.Application.Name))
                                 dictionary[group.Application.Name]
-                                    .Elements
-                                    .AddRange(group.Elements);
+                                    .Items
+                                    .AddRange(group.Items);
                             else
                                 dictionary.Add(group.Application.Name, group);
                         }
@@ -373,7 +373,7 @@ namespace Geometry
                             if (code <= 1071)
                                 throw new ModelParseException(this.currentToken.Code,
                                     this.currentToken.Value, TextResources.GetText(3456));
-                        this.currentToken = this.ReadNextToken();
+                        this.currentToken = this.ReadToken();
                         break;
                 }
             }

@@ -22,23 +22,23 @@ namespace Geometry
             List<Face> localVertices = new List<Face>();
             // Create XRecord dictionary
             Dictionary<string, NodeGroup> extendedData = new Dictionary<string, NodeGroup>();
-            currentToken = NextToken();
+            currentToken = ReadToken();
             while (currentToken.Code != 0)
             {
                 switch (currentToken.Code)
                 {
                     case 2:
                         localName = currentToken.Value;
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 40:
                         localElevation = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 10:
                     case 20:
                     case 30:
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 11:
                         // No NextToken here: ReadEntries consumes the vertex block itself,
@@ -49,40 +49,40 @@ namespace Geometry
                         break;
                     case 70:
                         localFlag = (ElementKind)(int.Parse(currentToken.Value));
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 71:
                         statusFlag = (RecordFlags)(int.Parse(currentToken.Value));
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 72:
                         numVertices = int.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 73:
                         numFaces = int.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 210:
                         localExtrusion.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 220:
                         localExtrusion.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 230:
                         localExtrusion.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 38:
-                        currentToken = NextToken(); // local elevation
+                        currentToken = ReadToken(); // local elevation
                         break;
                     case 42:
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 43:
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 1001:
                         // ReadExtendedData advances the tokens itself, so this case does not call
@@ -91,7 +91,7 @@ namespace Geometry
                         // Several application blocks with the same name merge into one entry,
                         // values appended in file order.
                         if (extendedData.ContainsKey(tempXrecord.Application.Name))
-                            extendedData[tempXrecord.Application.Name].Values.AddRange(tempXrecord.Values);
+                            extendedData[tempXrecord.Application.Name].Items.AddRange(tempXrecord.Items);
                         else
                             extendedData.Add(tempXrecord.Application.Name, tempXrecord);
                         break;
@@ -100,7 +100,7 @@ namespace Geometry
                         // Meeting one here means the stream is out of order.
                         if ((currentToken.Code >= 1000) && (currentToken.Code <= 1071))
                             throw new ModelParseException(currentToken.Code, currentToken.Value, TextResources.GetText(3456));
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                 }
             }
@@ -126,13 +126,13 @@ namespace Geometry
             // Scale comes from code 40, defaulting to 1.0 when it is absent.
             result.Scale = localElevation;
             result.Kind = localFlag;
-            result.Extrusion = localExtrusion;
+            result.Normal = localExtrusion;
             result.Vertices = localVertices;
             result.ExtendedData = extendedData;
 
-            // recordNames is keyed by the Variable instance, so each new result adds its own
+            // variableNames is keyed by the Variable instance, so each new result adds its own
             // entry. The name is null when no code 2 was read.
-            recordNames.Add(result, localName);
+            variableNames.Add(result, localName);
 
             return result;
         }
@@ -155,27 +155,27 @@ namespace Geometry
             {
                 var P = default(Vector3);
                 P.X = double.Parse(currentToken.Value);
-                currentToken = NextToken();
+                currentToken = ReadToken();
                 P.Y = double.Parse(currentToken.Value);
-                currentToken = NextToken();
+                currentToken = ReadToken();
                 P.Z = double.Parse(currentToken.Value);
-                currentToken = NextToken();
+                currentToken = ReadToken();
 
                 var lineColor = default(Vector3);
                 lineColor.X = double.Parse(currentToken.Value);
-                currentToken = NextToken();
+                currentToken = ReadToken();
                 lineColor.Y = double.Parse(currentToken.Value);
-                currentToken = NextToken();
+                currentToken = ReadToken();
                 lineColor.Z = double.Parse(currentToken.Value);
-                currentToken = NextToken();
+                currentToken = ReadToken();
 
                 var fillColor = default(Vector3);
                 fillColor.X = double.Parse(currentToken.Value);
-                currentToken = NextToken();
+                currentToken = ReadToken();
                 fillColor.Y = double.Parse(currentToken.Value);
-                currentToken = NextToken();
+                currentToken = ReadToken();
                 fillColor.Z = double.Parse(currentToken.Value);
-                currentToken = NextToken();
+                currentToken = ReadToken();
 
 
                 var faceList = new List<List<double>>();
@@ -187,19 +187,19 @@ namespace Geometry
                     // Each face group is a count followed by that many edge values. With a count
                     // of 0 the face list stays empty.
                     var numEdges = int.Parse(currentToken.Value);
-                    currentToken = NextToken();
+                    currentToken = ReadToken();
                     for (var k = 0; k < numEdges; k++)
                     {
                         edges.Add(double.Parse(currentToken.Value));
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                     }
                     // Ignored values
                     var magicNumber = int.Parse(currentToken.Value);
-                    currentToken = NextToken();
+                    currentToken = ReadToken();
                     for (var k = 0; k < magicNumber; k++)
                     {
                         var magicDouble = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                     }
                 }
                 var faces = faceList.ToArray();
@@ -237,13 +237,13 @@ namespace Geometry
             var cLocalStartWidth = 0.0; // 43
             var localExtrusion = Vector3.UnitZ; // 210/220/230
             var extendedData = new System.Collections.Generic.Dictionary<string, NodeGroup>();
-            currentToken = NextToken();
+            currentToken = ReadToken();
             while (currentToken.Code != 0)
             {
                 switch (currentToken.Code)
                 {
                     case 90:
-                        currentToken = NextToken(); // Num vertices
+                        currentToken = ReadToken(); // Num vertices
                         break;
                     case 10:
                         // A new segment takes the current default width from code 43 for both
@@ -254,7 +254,7 @@ namespace Geometry
                         localBulge2.EndWidth = cLocalStartWidth;
                         localBulge = localBulge2;
                         localNumVerts = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 20:
                         var localY = double.Parse(currentToken.Value);
@@ -262,69 +262,69 @@ namespace Geometry
                         // following 20 is never added.
                         localBulge.Position = new Vector2(localNumVerts, localY);
                         result.Vertices.Add(localBulge);
-                        currentToken = NextToken(); // y
+                        currentToken = ReadToken(); // y
                         break;
                     case 40:
                         // Width and bulge codes change the segment already added, since Segment is
                         // a reference object. Before any 10 they change a placeholder segment that
                         // never reaches the list.
                         localBulge.StartWidth = double.Parse(currentToken.Value);
-                        currentToken = NextToken(); // start width for vertex
+                        currentToken = ReadToken(); // start width for vertex
                         break;
                     case 41:
                         localBulge.EndWidth = double.Parse(currentToken.Value);
-                        currentToken = NextToken(); // end width for vertex
+                        currentToken = ReadToken(); // end width for vertex
                         break;
                     case 42:
                         localBulge.Bulge = double.Parse(currentToken.Value);
-                        currentToken = NextToken();   // bulge
+                        currentToken = ReadToken();   // bulge
                         break;
                     case 210:
                         localExtrusion.X = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 220:
                         localExtrusion.Y = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 230:
                         localExtrusion.Z = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 38:
                         result.Elevation = double.Parse(currentToken.Value);
-                        currentToken = NextToken();   // local elevation
+                        currentToken = ReadToken();   // local elevation
                         break;
                     case 39:
                         result.Thickness = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 43:
                         cLocalStartWidth = double.Parse(currentToken.Value);
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                     case 70:
                         var statusFlag = (HeaderOptions)(int.Parse(currentToken.Value));
                         // Only the closed bit is kept; other bits of code 70 are ignored.
                         result.IsClosed = (statusFlag & HeaderOptions.Closed) == HeaderOptions.Closed;
-                        currentToken = NextToken(); // flag
+                        currentToken = ReadToken(); // flag
                         break;
                     case 1001:
                         var tempXrecord = ReadExtendedData(currentToken.Value);
                         if (extendedData.ContainsKey(tempXrecord.Application.Name))
-                            extendedData[tempXrecord.Application.Name].Values.AddRange(tempXrecord.Values);
+                            extendedData[tempXrecord.Application.Name].Items.AddRange(tempXrecord.Items);
                         else
                             extendedData.Add(tempXrecord.Application.Name, tempXrecord);
                         break;
                     default:
                         if ((currentToken.Code >= 1000) && (currentToken.Code <= 1071))
                             throw new ModelParseException(currentToken.Code, currentToken.Value, TextResources.GetText(3456));
-                        currentToken = NextToken();
+                        currentToken = ReadToken();
                         break;
                 }
             }
 
-            result.Extrusion = localExtrusion;
+            result.Normal = localExtrusion;
             result.ExtendedData = extendedData;
             return result;
         }

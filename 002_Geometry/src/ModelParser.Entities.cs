@@ -29,7 +29,7 @@ namespace Geometry
 			double flags = 0;
 			Geometry.Vector3 normal = Geometry.Vector3.UnitZ;
 			System.Collections.Generic.Dictionary<string, Geometry.NodeGroup> extendedData = new System.Collections.Generic.Dictionary<string, Geometry.NodeGroup>();
-			this.currentToken = this.ReadNextToken();
+			this.currentToken = this.ReadToken();
 			while ((this.currentToken.Code != 0))
 			{
 				int code = this.currentToken.Code;
@@ -38,79 +38,79 @@ namespace Geometry
 					if ((code == 10))
 					{
 						first.X = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 20))
 					{
 						first.Y = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 30))
 					{
 						first.Z = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 11))
 					{
 						second.X = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 21))
 					{
 						second.Y = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 31))
 					{
 						second.Z = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 12))
 					{
 						third.X = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 22))
 					{
 						third.Y = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 32))
 					{
 						third.Z = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 13))
 					{
 						fourth.X = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 23))
 					{
 						fourth.Y = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 33))
 					{
 						fourth.Z = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 70))
 					{
 						flags = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 				}
@@ -119,26 +119,26 @@ namespace Geometry
 					if ((code == 210))
 					{
 						normal.X = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 220))
 					{
 						normal.Y = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 230))
 					{
 						normal.Z = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 1001))
 					{
 						// ReadNodeGroup advances the cursor itself, so this branch continues
 						// without reading the next token.
-						Geometry.NodeGroup group = this.ReadNodeGroup(this.currentToken.Value);
+						Geometry.NodeGroup group = this.ReadExtendedData(this.currentToken.Value);
 						// Repeated groups for the same application name are merged by appending
 						// their items, so a second 1001 with the same name never throws on a
 						// duplicate key.
@@ -161,7 +161,7 @@ namespace Geometry
 					throw new Geometry.ModelParseException(this.currentToken.Code, this.currentToken.Value, Geometry.TextResources.GetText(3456));
 				}
 				// Any other unrecognised code is skipped.
-				this.currentToken = this.ReadNextToken();
+				this.currentToken = this.ReadToken();
 			}
 			Geometry.Tag result = new Geometry.Tag();
 			result.FirstVertex = first;
@@ -203,7 +203,7 @@ namespace Geometry
 			double fitY = 0;
 			double fitZ = 0;
 			System.Collections.Generic.Dictionary<string, Geometry.NodeGroup> extendedData = new System.Collections.Generic.Dictionary<string, Geometry.NodeGroup>();
-			this.currentToken = this.ReadNextToken();
+			this.currentToken = this.ReadToken();
 			while ((this.currentToken.Code != 0))
 			{
 				int code = this.currentToken.Code;
@@ -212,13 +212,13 @@ namespace Geometry
 					if ((code == 10))
 					{
 						x = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 20))
 					{
 						y = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 30))
@@ -238,7 +238,7 @@ namespace Geometry
 							// next point and must not overwrite this one.
 							lastPointIndex = -1;
 						}
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 40))
@@ -263,19 +263,19 @@ namespace Geometry
 							controlPoints[lastPointIndex].Weight = double.Parse(this.currentToken.Value);
 							weight = -1;
 						}
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 11))
 					{
 						fitX = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 21))
 					{
 						fitY = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 31))
@@ -283,93 +283,93 @@ namespace Geometry
 						fitZ = double.Parse(this.currentToken.Value);
 						// Like a control point, a fit point is added when its Z arrives.
 						fitPoints.Add(new Geometry.Vector3(fitX, fitY, fitZ));
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 12))
 					{
 						tangentX = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 22))
 					{
 						tangentY = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 32))
 					{
 						tangentZ = double.Parse(this.currentToken.Value);
 						Geometry.Vector3? startTangent = new Geometry.Vector3(tangentX, tangentY, tangentZ);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 13))
 					{
 						double endTangentX = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 23))
 					{
 						double endTangentY = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 33))
 					{
 						double endTangentZ = double.Parse(this.currentToken.Value);
 						Geometry.Vector3? endTangent = new Geometry.Vector3(tangentX, tangentY, tangentZ);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 42))
 					{
 						double knotTolerance = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 43))
 					{
 						double controlPointTolerance = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 44))
 					{
 						double fitTolerance = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 70))
 					{
 						int flags = int.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 71))
 					{
 						degree = short.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 72))
 					{
 						knotCount = int.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 73))
 					{
 						int controlPointCount = int.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 74))
 					{
 						int fitPointCount = int.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 				}
@@ -378,24 +378,24 @@ namespace Geometry
 					if ((code == 210))
 					{
 						normal.X = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 220))
 					{
 						normal.Y = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 230))
 					{
 						normal.Z = double.Parse(this.currentToken.Value);
-						this.currentToken = this.ReadNextToken();
+						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 1001))
 					{
-						Geometry.NodeGroup group = this.ReadNodeGroup(this.currentToken.Value);
+						Geometry.NodeGroup group = this.ReadExtendedData(this.currentToken.Value);
 						if (extendedData.ContainsKey(group.Application.Name))
 						{
 							extendedData[group.Application.Name].Items.AddRange(group.Items);
@@ -412,7 +412,7 @@ namespace Geometry
 				{
 					throw new Geometry.ModelParseException(this.currentToken.Code, this.currentToken.Value, Geometry.TextResources.GetText(3456));
 				}
-				this.currentToken = this.ReadNextToken();
+				this.currentToken = this.ReadToken();
 			}
 			// knots stays null when no code 40 was seen.
 			return new Geometry.Marker2(controlPoints, knots, degree);
@@ -438,7 +438,7 @@ namespace Geometry
 					throw new Geometry.ConfigException(string.Concat(Geometry.TextResources.GetText(3925), count, Geometry.TextResources.GetText(3978)));
 				}
 				values.Add(double.Parse(this.currentToken.Value));
-				this.currentToken = this.ReadNextToken();
+				this.currentToken = this.ReadToken();
 			}
 			return values.ToArray();
 		}

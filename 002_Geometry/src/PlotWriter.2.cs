@@ -30,7 +30,7 @@ namespace Geometry
                     // this line rather than the drawing as a whole.
                     double offsetSin = Math.Sin((angle * 3.1415926535897931) / 180.0);
                     double offsetCos = Math.Cos((angle * 3.1415926535897931) / 180.0);
-                    Vector2 offset = new Vector2(((offsetCos * line.Offset.X) * scale) - ((offsetSin * line.Offset.Y) * scale), ((offsetSin * line.Offset.X) * scale) + ((offsetCos * line.Offset.Y) * scale));
+                    Vector2 offset = new Vector2(((offsetCos * line.Delta.X) * scale) - ((offsetSin * line.Delta.Y) * scale), ((offsetSin * line.Delta.X) * scale) + ((offsetCos * line.Delta.Y) * scale));
                     this.Emit(0x2d, offset.X);
                     this.Emit(0x2e, offset.Y);
                     // The count is written before the dash values, so it must equal the number of
@@ -223,22 +223,22 @@ namespace Geometry
             // The u vector is the size of one pixel across: width divided by image width, rotated
             // by the marker angle in degrees, then taken into the plane of the normal. Example:
             // width 10 over 100 pixels at angle 0 gives (0.1, 0).
-            Vector2 uDirection = Geometry2.Transform(new Vector2(marker.Width / ((double) marker.Image.Width), 0.0), (marker.Angle * 3.1415926535897931) / 180.0, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
+            Vector2 uDirection = Geometry2.Transform(new Vector2(marker.Width / ((double) marker.Definition.Width), 0.0), (marker.Rotation * 3.1415926535897931) / 180.0, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
             Vector3 uVector = Geometry2.Transform(new Vector3(uDirection.X, uDirection.Y, 0.0), marker.Normal, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
             this.Emit(11, uVector.X);
             this.Emit(0x15, uVector.Y);
             this.Emit(0x1f, uVector.Z);
             // The v vector is built the same way from height divided by image height, so a zero
             // pixel count gives an infinite or NaN vector.
-            Vector2 vDirection = Geometry2.Transform(new Vector2(0.0, marker.Height / ((double) marker.Image.Height)), (marker.Angle * 3.1415926535897931) / 180.0, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
+            Vector2 vDirection = Geometry2.Transform(new Vector2(0.0, marker.Height / ((double) marker.Definition.Height)), (marker.Rotation * 3.1415926535897931) / 180.0, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
             Vector3 vVector = Geometry2.Transform(new Vector3(vDirection.X, vDirection.Y, 0.0), marker.Normal, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
             this.Emit(12, vVector.X);
             this.Emit(0x16, vVector.Y);
             this.Emit(0x20, vVector.Z);
             // Codes 13 and 0x17 hold the pixel size of the image here, not a point.
-            this.Emit(13, marker.Image.Width);
-            this.Emit(0x17, marker.Image.Height);
-            this.Emit(340, marker.Image.Handle);
+            this.Emit(13, marker.Definition.Width);
+            this.Emit(0x17, marker.Definition.Height);
+            this.Emit(340, marker.Definition.Handle);
             this.Emit(70, (int) marker.DisplayOptions);
             int clippingCode = 280;
             bool clipping = marker.Clipping == true;
@@ -249,12 +249,12 @@ namespace Geometry
             this.Emit(0x11b, marker.Fade);
             // Looks up this marker's handle among the image's reactors; a marker not in that
             // collection cannot be written this way.
-            this.Emit(360, marker.Image.Reactors[marker.Handle].Handle);
-            this.Emit(0x47, (int) marker.ClipBoundary.Type);
+            this.Emit(360, marker.Definition.Providers[marker.Handle].Handle);
+            this.Emit(0x47, (int) marker.ClippingBoundary.Type);
             // The vertex count comes before the vertex pairs, so it must equal the number of
             // 14/0x18 pairs written below.
-            this.Emit(0x5b, marker.ClipBoundary.Vertices.Count);
-            using (List<Vector2>.Enumerator enumerator = marker.ClipBoundary.Vertices.GetEnumerator())
+            this.Emit(0x5b, marker.ClippingBoundary.Vertexes.Count);
+            using (List<Vector2>.Enumerator enumerator = marker.ClippingBoundary.Vertexes.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {

@@ -41,10 +41,10 @@ namespace Geometry
         private void WriteSession(BlockInsert a)
         {
             Emit(100, TextResources.GetText(5540));
-            Emit(2, a.Name);
+            Emit(2, a.Block.Name);
             // The insertion point is passed through Geometry2.Transform with the insert's normal
             // before writing, while the normal itself is written unchanged below.
-            Vector3 location = Geometry2.Transform(a.InsertionPoint, a.Normal, Geometry2.Defaults.DefaultOffset, Geometry2.Defaults.DefaultScale);
+            Vector3 location = Geometry2.Transform(a.Position, a.Normal, Geometry2.Defaults.DefaultOffset, Geometry2.Defaults.DefaultScale);
             Emit(10, location.X);
             Emit(20, location.Y);
             Emit(30, location.Z);
@@ -74,7 +74,7 @@ namespace Geometry
                 }
                 // The closing sequence takes its handle and layer from EndSequence, not from the
                 // insert.
-                Emit(0, a.EndSequence.TypeName);
+                Emit(0, a.EndSequence.CodeName);
                 Emit(5, a.EndSequence.Handle);
                 Emit(100, TextResources.GetText(5318));
                 Emit(8, a.EndSequence.Layer);
@@ -166,7 +166,7 @@ namespace Geometry
             // true colour group is added only when the parent colour is a true colour.
             foreach (Block item in a.Vertices)
             {
-                Emit(0, item.TypeName);
+                Emit(0, item.CodeName);
                 Emit(5, item.Handle);
                 Emit(100, TextResources.GetText(5318));
                 Emit(8, a.Layer);
@@ -184,7 +184,7 @@ namespace Geometry
             }
             // The closing sequence record must follow the last vertex so that readers know where
             // the vertex list ends.
-            Emit(0, a.EndSequence.TypeName);
+            Emit(0, a.EndSequence.CodeName);
             Emit(5, a.EndSequence.Handle);
             Emit(100, TextResources.GetText(5318));
             Emit(8, a.EndSequence.Layer);
@@ -212,7 +212,7 @@ namespace Geometry
             // vertices by index.
             foreach (CurvePoint item in a.Vertices)
             {
-                Emit(0, item.TypeName);
+                Emit(0, item.CodeName);
                 Emit(5, item.Handle);
                 Emit(100, TextResources.GetText(5318));
                 Emit(8, a.Layer);
@@ -230,7 +230,7 @@ namespace Geometry
             }
             foreach (LinePoint item2 in a.Faces)
             {
-                Emit(0, item2.TypeName);
+                Emit(0, item2.CodeName);
                 Emit(5, item2.Handle);
                 Emit(100, TextResources.GetText(5318));
                 Emit(8, a.Layer);
@@ -262,7 +262,7 @@ namespace Geometry
                     Emit(74, item2.Indexes[3]);
                 }
             }
-            Emit(0, a.EndSequence.TypeName);
+            Emit(0, a.EndSequence.CodeName);
             Emit(5, a.EndSequence.Handle);
             Emit(100, TextResources.GetText(5318));
             Emit(8, a.EndSequence.Layer);

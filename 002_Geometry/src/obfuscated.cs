@@ -44,13 +44,13 @@ namespace Geometry
             endSequence = new AttributeSet();
             attributes = new System.Collections.Generic.List<BlockInstance>();
 
-            foreach (BlockDefinition definition in block.Attributes.Values)
+            foreach (BlockDefinition definition in block.Definitions.Values)
             {
                 BlockInstance attribute = new BlockInstance(definition);
                 // Places each attribute at the same distance from the insertion point as its
                 // definition has from the block's base point. For example, a definition at
                 // (5,0,0), a base point at (1,0,0) and an insert at (10,10,0) give (14,10,0).
-                attribute.Position = definition.Position + this.position - this.block.Position;
+                attribute.Position = definition.Position + this.position - this.block.Origin;
                 attributes.Add(attribute);
             }
         }
@@ -141,8 +141,8 @@ namespace Geometry
                     Vector3 insertionPoint = Geometry2.Transform(position, Normal, Geometry2.Defaults.DefaultOffset, Geometry2.Defaults.DefaultScale);
                     // Converts the rotation from degrees to radians.
                     double sine = System.Math.Sin(rotation * 0.017453292519943295), cosine = System.Math.Cos(rotation * 0.017453292519943295);
-                    double dx = block.Position.X - definition.Position.X;
-                    double dy = block.Position.Y - definition.Position.Y;
+                    double dx = block.Origin.X - definition.Position.X;
+                    double dy = block.Origin.Y - definition.Position.Y;
 
                     // Rotates the vector from the definition to the block's base point by the
                     // insert rotation, leaving Z unrotated. At 90 degrees, dx=2 and dy=0 become
@@ -150,7 +150,7 @@ namespace Geometry
                     Vector3 offset =
                         new Vector3(
                             dx * cosine - dy * sine, dx * sine + dy * cosine,
-                            block.Position.Z - definition.Position.Z);
+                            block.Origin.Z - definition.Position.Z);
                     attribute.Position = insertionPoint - offset;
                     attribute.Rotation = definition.Rotation + rotation;
                     // Text height follows the Y scale and the width factor follows the X scale, so

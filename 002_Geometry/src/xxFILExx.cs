@@ -308,10 +308,10 @@ namespace Geometry
 				// The bundle's settings are swapped for the table's own instance with the same
 				// name. That way the dependency is recorded against the entry that is actually
 				// stored, not against a duplicate object.
-				item.Settings = Context.SettingsTable.Attach(item.Settings);
+				item.Options = Context.SettingsTable.Attach(item.Options);
 				// This link is what blocks removal of the settings entry while this bundle still
 				// uses it, and Remove2 undoes it.
-				Context.SettingsTable.DependencyTable[item.Settings.Name].Add(item);
+				Context.SettingsTable.DependencyTable[item.Options.Name].Add(item);
 				using (System.Collections.Generic.List<Entity>.Enumerator entities = item.Entities.GetEnumerator())
 				{
 					while (entities.MoveNext())
@@ -333,8 +333,8 @@ namespace Geometry
 						// unlinks all three.
 						definition.Settings = Context.SettingsTable.Attach(definition.Settings);
 						Context.SettingsTable.DependencyTable[definition.Settings.Name].Add(definition);
-						definition.Style = Context.StyleTable.Attach(definition.Style);
-						Context.StyleTable.DependencyTable[definition.Style.Name].Add(definition);
+						definition.Style = Context.OwnerCache.Attach(definition.Style);
+						Context.OwnerCache.DependencyTable[definition.Style.Name].Add(definition);
 						definition.Pattern = Context.PatternTable.Attach(definition.Pattern);
 						Context.PatternTable.DependencyTable[definition.Pattern.Name].Add(definition);
 					}
@@ -367,7 +367,7 @@ namespace Geometry
 			}
 			// Links are undone in the reverse order from Attach, so the tables this bundle used no
 			// longer count it as a user.
-			bool unlinked = Context.SettingsTable.DependencyTable[entry.Settings.Name].Remove(entry);
+			bool unlinked = Context.SettingsTable.DependencyTable[entry.Options.Name].Remove(entry);
 			using (System.Collections.Generic.List<Entity>.Enumerator entities = entry.Entities.GetEnumerator())
 			{
 				while (entities.MoveNext())
@@ -382,7 +382,7 @@ namespace Geometry
 				{
 					BlockDefinition definition = definitions.Current;
 					bool settingsUnlinked = Context.SettingsTable.DependencyTable[definition.Settings.Name].Remove(definition);
-					bool styleUnlinked = Context.StyleTable.DependencyTable[definition.Style.Name].Remove(definition);
+					bool styleUnlinked = Context.OwnerCache.DependencyTable[definition.Style.Name].Remove(definition);
 					bool patternUnlinked = Context.PatternTable.DependencyTable[definition.Pattern.Name].Remove(definition);
 				}
 			}
@@ -418,10 +418,10 @@ namespace Geometry
 				Context.HandleSeed = item.Advance(Context.HandleSeed);
 				Entries.Add(item.Name, item);
 				Dependencies.Add(item.Name, new System.Collections.Generic.List<NamedEntity>());
-				item.Pattern = Context.PatternTable.Attach(item.Pattern);
+				item.Settings = Context.PatternTable.Attach(item.Settings);
 				// The settings entry is recorded as a user of its pattern, which keeps that
 				// pattern from being removed while the settings exist.
-				Context.PatternTable.DependencyTable[item.Pattern.Name].Add(item);
+				Context.PatternTable.DependencyTable[item.Settings.Name].Add(item);
 				result = item;
 			}
 			else
@@ -447,7 +447,7 @@ namespace Geometry
 				return false;
 			}
 			// The settings entry stops counting as a user of its pattern before it is dropped.
-			bool unlinked = Context.PatternTable.DependencyTable[entry.Pattern.Name].Remove(entry);
+			bool unlinked = Context.PatternTable.DependencyTable[entry.Settings.Name].Remove(entry);
 			bool dropped = Dependencies.Remove(entry.Name);
 			return Entries.Remove(entry.Name);
 		}

@@ -2,6 +2,8 @@ namespace Geometry
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
+    using System.Text;
 
     /// <summary>
     /// A drawing: its tables, blocks and drawing objects, and the running handle number that
@@ -30,6 +32,99 @@ namespace Geometry
             this.ImageTable = new PlainEntryCollection(this);
             this.BlockTable = new LinkedEntryCollection(this);
             this.GroupTable = new GeneratedNameCollection(this);
+            this.Header = new ParseState();
+        }
+
+        /// <summary>
+        /// Reads a drawing file. Nothing is returned unless the whole file is read.
+        /// </summary>
+        public static CacheHost Load(string fileName)
+        {
+            using (FileStream stream = File.OpenRead(fileName))
+            {
+                return Load(stream);
+            }
+        }
+
+        /// <summary>
+        /// Reads a drawing, then attaches what was read to a new drawing: the tables, the blocks
+        /// with their objects, then the objects outside blocks, type by type.
+        /// </summary>
+        public static CacheHost Load(Stream stream)
+        {
+            ModelParser parser = new ModelParser();
+            parser.Load(stream);
+            CacheHost drawing = new CacheHost();
+            drawing.Header = parser.State;
+            foreach (CaseInsensitiveTag application in parser.CaseInsensitiveTags.Values)
+            {
+                drawing.ApplicationTable.Attach(application);
+            }
+            foreach (DiscreteFilter linetype in parser.DiscreteFilters.Values)
+            {
+                drawing.OwnerCache.Attach(linetype);
+            }
+            foreach (FileSettings style in parser.FileSettings.Values)
+            {
+                drawing.PatternTable.Attach(style);
+            }
+            foreach (ConnectionOptions layer in parser.ConnectionOptions.Values)
+            {
+                drawing.SettingsTable.Attach(layer);
+            }
+            foreach (RateSettings style in parser.RateSettings.Values)
+            {
+                drawing.DimensionStyleTable.Attach(style);
+            }
+            foreach (Transform2D system in parser.Transforms.Values)
+            {
+                drawing.CoordinateTable.Attach(system);
+            }
+            foreach (Converter style in parser.Converters.Values)
+            {
+                drawing.MultilineStyleTable.Attach(style);
+            }
+            foreach (Handler image in parser.Handlers.Values)
+            {
+                drawing.ImageTable.Attach(image);
+            }
+            foreach (ResourceBundle block in parser.ResourceBundles.Values)
+            {
+                drawing.BlockTable.Attach(block);
+            }
+            foreach (IEnumerable<Entity> list in new IEnumerable<Entity>[]
+            {
+                parser.Includes, parser.Settings, parser.PlotEntities, parser.Rules, parser.Constants, parser.References,
+                parser.BlockInserts, parser.Lines, parser.Aliases, parser.Mappings, parser.Groups, parser.Attributes,
+                parser.Tags, parser.SecondaryMarkers, parser.Markers, parser.Variables, parser.Anchors, parser.Colliders, parser.Macros
+            })
+            {
+                foreach (Entity entity in list)
+                {
+                    drawing.AddEntity(entity);
+                }
+            }
+            foreach (Formatter group in parser.Formatters.Values)
+            {
+                drawing.GroupTable.Attach(group);
+            }
+            return drawing;
+        }
+
+        /// <summary>
+        /// The header variables as they were read.
+        /// </summary>
+        internal ParseState Header { get; private set; }
+
+        /// <summary>
+        /// Writes the drawing to a file. The whole text is made first, so a failure leaves an
+        /// earlier file of that name as it was.
+        /// </summary>
+        public void Save(string fileName)
+        {
+            StringWriter text = new StringWriter(System.Globalization.CultureInfo.InvariantCulture);
+            new PlotWriter(text).Write(this);
+            File.WriteAllText(fileName, text.ToString(), new UTF8Encoding(false));
         }
 
         /// <summary>

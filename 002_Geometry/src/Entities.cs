@@ -152,16 +152,25 @@ namespace Geometry
     }
 
     /// <summary>
-    /// A vertex record of a polyline; written with its polyline's layer and colour.
+    /// A vertex record of a polyline, or one read on its own; a polyline writes its vertices with
+    /// its own layer and colour.
     /// </summary>
-    public sealed class Block : NamedEntity
+    public sealed class Block : Entity
     {
-        public Block() : base(TextResources.GetText(3381))
+        public Block() : base(EntityKind.Vertex, TextResources.GetText(3381))
         {
         }
 
         public Vector3 Position { get; set; }
         public int Flags { get; set; }
+
+        public override object Clone()
+        {
+            Block copy = this.CopyCommon(new Block());
+            copy.Position = this.Position;
+            copy.Flags = this.Flags;
+            return copy;
+        }
     }
 
     /// <summary>
@@ -190,7 +199,7 @@ namespace Geometry
             handle = this.endSequence.AssignHandles(handle);
             foreach (Block vertex in this.vertices)
             {
-                handle = vertex.Advance(handle);
+                handle = vertex.AssignHandles(handle);
             }
             return base.AssignHandles(handle);
         }

@@ -164,7 +164,7 @@ namespace Geometry
             };
             insert.EndSequence.Handle = endHandle;
             insert.EndSequence.Layer = endOptions;
-            // Clears whatever the BlockInsert constructor may have put in Records, so only the
+            // Clears whatever the BlockInsert constructor may have put in Attributes, so only the
             // records parsed here remain.
             insert.Attributes.Clear();
             insert.Attributes.AddRange(records);

@@ -28,10 +28,10 @@ namespace Geometry
             // Dependencies by name without checking first.
             Dependencies.Add(a.Name, new System.Collections.Generic.List<NamedEntity>());
             // The owner is attached through the owner cache first, so an already registered owner
-            // with the same name replaces the one on this item and the Referrers entry below is
+            // with the same name replaces the one on this item and the dependency entry below is
             // sure to exist.
             a.Filter = Context.OwnerCache.Attach(a.Filter);
-            // The owner's Referrers list records this item. Remove2 takes it out again, and that
+            // The owner's dependency list records this item. Remove2 takes it out again, and that
             // record is what stops the owner being removed while this item still uses it.
             Context.OwnerCache.DependencyTable[a.Filter.Name].Add(a);
             return a;
@@ -57,7 +57,7 @@ namespace Geometry
                 return false;
             }
             // This uses the owner on the item as it is now. If Owner were reassigned after Attach,
-            // the Referrers lookup would use the new owner's name.
+            // the dependency lookup would use the new owner's name.
             bool n = Context.OwnerCache.DependencyTable[b.Filter.Name].Remove(b);
             bool q = Dependencies.Remove(b.Name);
             // The result reports only whether the entry itself was removed. The outcome of
@@ -139,7 +139,7 @@ namespace Geometry
             Dependencies.Add(a.Name, new System.Collections.Generic.List<NamedEntity>());
             // Each child's owner is attached and then records the converter itself, not the child,
             // as a referrer. A converter with several children under one owner is added to that
-            // owner's Referrers once per child.
+            // owner's dependency list once per child.
             foreach (ChildNode c in a.Children)
             {
                 c.Filter = Context.OwnerCache.Attach(c.Filter);

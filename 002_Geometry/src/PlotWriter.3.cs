@@ -10,8 +10,9 @@ namespace Geometry
     /// culture, doubles with enough digits to read back the same value and whole ones with a
     /// decimal point. Records and subclass markers whose names the first commit does not give
     /// are not written: the wrappers around each table, the objects section, and the drawing
-    /// objects whose writers it does not hold (3D faces, multilines and the kinds read by
-    /// ModelParser.7.cs); attributes go without their subclass markers.
+    /// objects the first commit holds no writer for (arcs, circles, ellipses, solids, texts,
+    /// paragraph texts, lone vertices, 3D faces, multilines); attributes go without their
+    /// subclass markers.
     /// </summary>
     internal sealed partial class PlotWriter
     {

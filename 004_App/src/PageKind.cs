@@ -2,7 +2,7 @@ namespace App
 {
     /// <summary>
     /// The kind of page a settings record is for (DetailedSettings.Page, stored as its number),
-    /// with the kinds the channel wizard tells apart.
+    /// with the kinds the channel wizard tells apart and the selection pages of CoordinateEditor.
     /// </summary>
     public enum PageKind
     {
@@ -14,6 +14,16 @@ namespace App
         Serial,
         Modem,
         Radio,
-        Internet
+        Internet,
+        Point,
+        Feature,
+        PointOrFeature,
+        Location,
+        MultiplePoints,
+        Candidates,
+        CandidatesStrict,
+        Step,
+        TwoPoints,
+        Navigate
     }
 }

@@ -2,7 +2,8 @@ namespace App
 {
     /// <summary>
     /// How a device port talks (DetailedSettings.Mode, stored as its number): Standard or Extended
-    /// output, or one of the wizard's numbered ports.
+    /// output, one of the wizard's numbered ports, or the receiver's power-save settings NONE, ON
+    /// and STATIC (ChannelWizardForm).
     /// </summary>
     internal enum PortMode
     {
@@ -11,6 +12,9 @@ namespace App
         Extended,
         Port1,
         Port2,
-        Port3
+        Port3,
+        NONE,
+        ON,
+        STATIC
     }
 }

@@ -1,5 +1,5 @@
 namespace App {
-    [System.Runtime.CompilerServices.CompilerGeneratedAttribute(), System.Diagnostics.DebuggerNonUserCodeAttribute(), System.Resources.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
+    [System.Runtime.CompilerServices.CompilerGeneratedAttribute(), System.Diagnostics.DebuggerNonUserCodeAttribute(), System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
     internal sealed class LSEResources {
 
         private static System.Resources.ResourceManager resourceMan;

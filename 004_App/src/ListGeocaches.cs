@@ -93,6 +93,12 @@ namespace App {
                 return (System.Drawing.Bitmap)obj;
             }
         }
+        internal static System.Drawing.Bitmap CheckIcon { get { return (System.Drawing.Bitmap)ResourceManager.GetObject("CheckIcon", resourceCulture); } }
+        internal static System.Drawing.Bitmap CheckIconMono { get { return (System.Drawing.Bitmap)ResourceManager.GetObject("CheckIconMono", resourceCulture); } }
+        internal static System.Drawing.Bitmap FilterIcon { get { return (System.Drawing.Bitmap)ResourceManager.GetObject("FilterIcon", resourceCulture); } }
+        internal static System.Drawing.Bitmap FilterIconMono { get { return (System.Drawing.Bitmap)ResourceManager.GetObject("FilterIconMono", resourceCulture); } }
+        internal static System.Drawing.Bitmap SortIcon { get { return (System.Drawing.Bitmap)ResourceManager.GetObject("SortIcon", resourceCulture); } }
+        internal static System.Drawing.Bitmap SortIconMono { get { return (System.Drawing.Bitmap)ResourceManager.GetObject("SortIconMono", resourceCulture); } }
     }
     /// <summary>
     /// Group of widgets held in the base collection; painting and refreshing walk every member in

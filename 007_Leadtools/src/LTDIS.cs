@@ -4,13 +4,12 @@ using System.Runtime.InteropServices;
 namespace Leadtools
 {
    using Internal;
-   using External;
 
    /// <summary>
    /// This class is a static holder for the native display entry points. The private constructor
    /// prevents instances from being created.
    /// </summary>
-   internal sealed class Ltdis
+   internal sealed partial class Ltdis
    {
       private Ltdis()
       {
@@ -41,6 +40,7 @@ namespace Leadtools
       }
 
 
+#if !LEADTOOLS_MANAGED
       [DllImport("ltdisu.dll", CharSet = CharSet.Unicode)]
 	   public extern static uint L_GetPaintGamma([In, Out] BitmapHandle pBitmap);
       [DllImport("ltdisu.dll", CharSet = CharSet.Unicode)]
@@ -73,5 +73,6 @@ namespace Leadtools
       /// </summary>
       [DllImport("ltdisu.dll", CharSet = CharSet.Unicode)]
 	   public extern static uint L_SetDisplayMode(uint uFlagPos, uint uFlagSet);
+#endif
    }
 }

@@ -28,6 +28,7 @@ namespace App
         private DividerLine dividerLine;
         private int rowIndex;
         private DataImporter context;
+        private DataImporter AppContext { get { return this.context; } }
         private ItemModel selectedItem;
         private string[] itemLabels;
         /// <summary>

@@ -24,6 +24,7 @@ namespace App
 		private ItemListView host;
 
 		private DataImporter context;
+		private DataImporter AppContext { get { return this.context; } }
 
 		private bool headerEnabled;
 

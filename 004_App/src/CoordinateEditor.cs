@@ -10,6 +10,7 @@ namespace App
 {
     public sealed partial class CoordinateEditor : ScreenBase
     {
+        private DataImporter AppContext { get { return this.session; } }
         /// <summary>
         /// Builds every control of the screen in code and picks sizes by screen class. Each size
         /// below is a logical unit multiplied by DisplayMetrics.Factor. On the wide VGA class with

@@ -42,6 +42,7 @@ namespace App
         private Clock preview;
         private System.Windows.Forms.Timer refreshTimer;
         private DataImporter appContext;
+        private DataImporter AppContext { get { return this.appContext; } }
         private ConnectionState connectionState;
         private DataSource controller;
         private RenderMode deviceInfo;

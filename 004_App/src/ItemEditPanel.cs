@@ -7,6 +7,7 @@ namespace App
 {
     internal sealed partial class ItemEditPanel : ScreenBase
     {
+        private DataImporter AppContext { get { return NavigationForm.Instance.Importer; } }
         /// <summary>
         /// Builds the data-sources group box and its children inside ClientPanel. Rows are spaced
         /// 28 units apart below a mode-dependent header of height "top". Every size and offset is

@@ -51,6 +51,7 @@ namespace App
         private System.Windows.Forms.Timer refreshTimer;
 
         private DataImporter context;
+        private DataImporter AppContext { get { return this.context; } }
         private AppContext2 Context;
         private RenderMode itemSource;
         private Toggle unitSystem;

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using GestureKind = App.CommandKind;
 namespace App
 {
 internal sealed partial class ListPage : ScreenBase

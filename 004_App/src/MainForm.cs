@@ -22,6 +22,7 @@ namespace App {
         private ColorScheme bindingSource;
         private Clock settingsStore;
         private DataImporter appContext;
+        private DataImporter AppContext { get { return this.appContext; } }
         private ConnectionState pageLoader;
         private DataSource locationService;
         private AppContext2 messageBus;

@@ -71,6 +71,7 @@ namespace App
         private System.Windows.Forms.Timer blinkTimer;
         private System.Windows.Forms.Keys heldKey;
         private DataImporter appHost;
+        private DataImporter AppContext { get { return this.appHost; } }
         private AppContext2 session;
         private DocumentModel localeInfo;
         private ChatHandler numberFormat;

@@ -28,6 +28,7 @@ namespace App
         private int pageIndex;
         private string pageTitle;
         private DataImporter appContext;
+        private DataImporter AppContext { get { return this.appContext; } }
         private ConnectionState dataModel;
         private DataSource document;
         private DocumentModel formatter;

@@ -86,6 +86,7 @@ namespace App
         private string pageTitle;
 
         private DataImporter presenter;
+        private DataImporter AppContext { get { return this.presenter; } }
 
         private ConnectionState session;
 

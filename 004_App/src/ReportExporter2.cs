@@ -7,6 +7,7 @@ namespace App
 
     internal sealed partial class ReportExporter2 : ScreenBase
     {
+        private DataImporter AppContext { get { return this.context; } }
         /// <summary>
         /// Rows are 34*f apart; each label sits 4*f below its editor's top so the text lines up.
         /// </summary>

@@ -4,6 +4,7 @@ namespace App
 {
     internal sealed partial class RouteInfoPanel : ScreenBase
     {
+        private DataImporter AppContext { get { return NavigationForm.Instance.Importer; } }
         private void RefreshValues()
         {
             // Every row rebuild happens between BeginUpdate and EndUpdate, so the list is redrawn

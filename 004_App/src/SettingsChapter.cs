@@ -1,0 +1,175 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Xml;
+
+namespace App
+{
+    /// <summary>
+    /// A chapter of the settings file in the data folder: one XML element named after the
+    /// chapter's class, holding its public read-write values (text, numbers, flags, enums) as
+    /// attributes and its option groups as child elements. Saving one chapter keeps the others in
+    /// the file; loading leaves a value that the file does not hold at its default.
+    /// </summary>
+    public abstract class SettingsChapter
+    {
+        private const string RootName = "Settings";
+
+        /// <summary>Writes this chapter into the settings file at path.</summary>
+        public void Save(string path)
+        {
+            XmlDocument document = ReadDocument(path);
+            XmlElement root = document.DocumentElement;
+            if (root == null)
+            {
+                root = document.CreateElement(RootName);
+                document.AppendChild(root);
+            }
+            XmlElement old = root[this.GetType().Name];
+            XmlElement element = document.CreateElement(this.GetType().Name);
+            WriteValues(element, this, new System.Collections.ArrayList());
+            if (old != null)
+            {
+                root.ReplaceChild(element, old);
+            }
+            else
+            {
+                root.AppendChild(element);
+            }
+            document.Save(path);
+        }
+
+        /// <summary>Reads this chapter from the settings file at path; false when the file or
+        /// the chapter is not there, which leaves every value as it was.</summary>
+        public bool Load(string path)
+        {
+            XmlElement root = ReadDocument(path).DocumentElement;
+            XmlElement element = root == null ? null : root[this.GetType().Name];
+            if (element == null)
+            {
+                return false;
+            }
+            ReadValues(element, this);
+            return true;
+        }
+
+        /// <summary>A missing or unreadable file gives an empty document, so a damaged settings
+        /// file starts the program with its defaults instead of stopping it.</summary>
+        private static XmlDocument ReadDocument(string path)
+        {
+            XmlDocument document = new XmlDocument();
+            if (File.Exists(path))
+            {
+                try
+                {
+                    document.Load(path);
+                }
+                catch (XmlException ex)
+                {
+                    Logger.Write(path + DisplayMetrics.ErrorSeparator + ex.Message);
+                    document = new XmlDocument();
+                }
+            }
+            return document;
+        }
+
+        private static bool IsValue(Type type)
+        {
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime);
+        }
+
+        /// <summary>Option groups are the chapter's own classes (not controls or drawing
+        /// objects), reached through read-only or read-write properties.</summary>
+        private static bool IsGroup(Type type)
+        {
+            return type.IsClass && type.Namespace == typeof(SettingsChapter).Namespace && !typeof(System.ComponentModel.Component).IsAssignableFrom(type);
+        }
+
+        private static PropertyInfo[] Properties(object owner)
+        {
+            return owner.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
+        }
+
+        private static void WriteValues(XmlElement element, object owner, System.Collections.ArrayList written)
+        {
+            foreach (PropertyInfo property in Properties(owner))
+            {
+                if (!property.CanRead || property.GetIndexParameters().Length > 0)
+                {
+                    continue;
+                }
+                if (IsValue(property.PropertyType) && property.CanWrite)
+                {
+                    object value = property.GetValue(owner, null);
+                    if (value != null)
+                    {
+                        element.SetAttribute(property.Name, Convert.ToString(value, CultureInfo.InvariantCulture));
+                    }
+                }
+                else if (IsGroup(property.PropertyType))
+                {
+                    object group = property.GetValue(owner, null);
+                    // A group reached under several names is written once, under the first.
+                    if (group != null && group != owner && !written.Contains(group))
+                    {
+                        written.Add(group);
+                        XmlElement child = element.OwnerDocument.CreateElement(property.Name);
+                        WriteValues(child, group, written);
+                        element.AppendChild(child);
+                    }
+                }
+            }
+        }
+
+        private static void ReadValues(XmlElement element, object owner)
+        {
+            foreach (PropertyInfo property in Properties(owner))
+            {
+                if (!property.CanRead || property.GetIndexParameters().Length > 0)
+                {
+                    continue;
+                }
+                if (IsValue(property.PropertyType) && property.CanWrite)
+                {
+                    XmlAttribute attribute = element.Attributes[property.Name];
+                    if (attribute != null)
+                    {
+                        try
+                        {
+                            property.SetValue(owner, ParseValue(property.PropertyType, attribute.Value), null);
+                        }
+                        catch (FormatException)
+                        {
+                            // A value edited into something unreadable keeps its default.
+                        }
+                        catch (ArgumentException)
+                        {
+                        }
+                        catch (OverflowException)
+                        {
+                        }
+                    }
+                }
+                else if (IsGroup(property.PropertyType))
+                {
+                    XmlElement child = element[property.Name];
+                    object group = property.GetValue(owner, null);
+                    if (child != null && group != null && group != owner)
+                    {
+                        ReadValues(child, group);
+                    }
+                }
+            }
+        }
+
+        private static object ParseValue(Type type, string text)
+        {
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, text);
+            }
+            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+    }
+}

@@ -1,19 +1,116 @@
+using System;
+using System.Windows.Forms;
+
 namespace App
 {
     /// <summary>
-    /// Stand-in for the sign-in to the maker's account service (DataImporter.Auth), which is not
-    /// rebuilt: nobody is ever signed in and no account is cached, so the screens show their
-    /// plain captions. Suspend, Resume and Refresh, which hold and renew that state, have
-    /// nothing to do.
+    /// The map view's session (DataImporter.Auth): the view, back button and route field it is
+    /// bound to, the route in use, the user's last activity, and the account signed in. The
+    /// sign-in to the maker's account service is not rebuilt: nobody is ever signed in and no
+    /// account is cached, so the screens show their plain captions.
     /// </summary>
     public sealed class Auth
     {
         private readonly AccountInfo account = new AccountInfo();
+        private Control view;
+        private Control backButton;
+        private Control routeField;
+        private EventHandler backHandler;
+
+        public Auth()
+        {
+            this.CurrentRoute = "";
+            this.LastActivity = DateTime.Now;
+        }
 
         public bool IsSignedIn { get { return false; } }
         public bool IsCached { get { return false; } }
+        public bool HasUser { get { return this.IsSignedIn; } }
+        public bool HasCachedUser { get { return this.IsCached; } }
         public AccountInfo Account { get { return this.account; } }
 
+        /// <summary>The route followed; in real-time mode it comes from the session, not the
+        /// route picker.</summary>
+        public string CurrentRoute { get; set; }
+        public bool IsRealTime { get; set; }
+
+        /// <summary>The session's state code (SetState), and when the user acted last.</summary>
+        public int State { get; private set; }
+        public DateTime LastActivity { get; private set; }
+
+        public string GetRouteName()
+        {
+            return this.CurrentRoute;
+        }
+
+        /// <summary>Binds the session to a view, its back button and the route field; the
+        /// back button runs onBack.</summary>
+        public void AttachView(Control view, Control backButton, Control routeField, EventHandler onBack)
+        {
+            if (this.backButton != null && this.backHandler != null)
+            {
+                this.backButton.Click -= this.backHandler;
+            }
+            this.view = view;
+            this.backButton = backButton;
+            this.routeField = routeField;
+            this.backHandler = onBack;
+            if (backButton != null && onBack != null)
+            {
+                backButton.Click += onBack;
+            }
+        }
+
+        public void BindView(Control view, Control backButton, Control routeField, EventHandler onBack)
+        {
+            this.AttachView(view, backButton, routeField, onBack);
+        }
+
+        /// <summary>Holds the bound view's layout while it is filled; EndUpdate lays it out.</summary>
+        public void BeginUpdate()
+        {
+            if (this.view != null)
+            {
+                this.view.SuspendLayout();
+            }
+        }
+
+        public void EndUpdate()
+        {
+            if (this.view != null)
+            {
+                this.view.ResumeLayout();
+            }
+        }
+
+        /// <summary>Puts the input focus on the route field.</summary>
+        public void Activate()
+        {
+            if (this.routeField != null)
+            {
+                this.routeField.Focus();
+            }
+        }
+
+        public void SetState(int state)
+        {
+            this.State = state;
+        }
+
+        /// <summary>Leaves the route and unbinds the view.</summary>
+        public void Reset()
+        {
+            this.AttachView(null, null, null, null);
+            this.CurrentRoute = "";
+        }
+
+        public void ResetIdleTimer()
+        {
+            this.LastActivity = DateTime.Now;
+        }
+
+        // Suspend, Resume and Refresh hold and renew the sign-in state, which the stand-in
+        // never changes.
         public void Suspend()
         {
         }

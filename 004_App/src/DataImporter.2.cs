@@ -20,12 +20,15 @@ namespace App
         private readonly Customer customer = new Customer();
         private readonly DrawingHeader clock = new DrawingHeader();
         private readonly UserSession userSession;
+        private readonly SecurityLock security;
         private readonly ChatHandler chat;
         private readonly ExportColumns exportColumns = new ExportColumns();
         private DocumentModel items2 = new DocumentModel();
         private FrameDecoder channel = new FrameDecoder();
         private FirstStage firstStage = new FirstStage();
         private Guild guild = new Guild();
+        private readonly Project project = new Project();
+        private readonly Project aggregator = new Project();
 
         /// <summary>
         /// Makes the context over dataFolder and reads the settings file there; a setting the
@@ -36,6 +39,7 @@ namespace App
             this.dataFolder = dataFolder;
             this.chat = new ChatHandler(this);
             this.userSession = new UserSession(this);
+            this.security = new SecurityLock(this.userSession);
             this.FilePath = "";
             this.items2.Load(this.SettingsFile);
             this.chat.Load(this.SettingsFile);
@@ -58,6 +62,10 @@ namespace App
         public DocumentModel Profile { get { return this.items2; } }
         public DocumentModel SessionData { get { return this.items2; } }
 
+        /// <summary>The open drawing's records, and those still to be written.</summary>
+        public Project Project { get { return this.project; } }
+        public Project Aggregator { get { return this.aggregator; } }
+
         /// <summary>The program's options.</summary>
         public ChatHandler Chat { get { return this.chat; } }
 
@@ -73,6 +81,7 @@ namespace App
         public Customer Customer { get { return this.customer; } }
         public Auth Auth { get { return this.auth; } }
         public DisplayState Display { get { return this.display; } }
+        public SecurityLock Security { get { return this.security; } }
         public ExportColumns ExportColumns { get { return this.exportColumns; } }
         public ValueCycler ValueCycler { get { return this.valueCycler; } }
 
@@ -82,6 +91,12 @@ namespace App
         /// <summary>The user new records are made and changed by.</summary>
         public string CurrentUser { get { return this.chat.UserName ?? ""; } }
         public string Owner { get { return this.CurrentUser; } }
+
+        /// <summary>The drawing's file name.</summary>
+        public string GetFileName()
+        {
+            return Path.GetFileName(this.FilePath);
+        }
 
         /// <summary>The drawing's title: its file name without the extension.</summary>
         public string GetTitle()

@@ -263,6 +263,7 @@ namespace App
             public FlagState Datum { get; set; }
 
             // The list kind of each screen's item list.
+            public OptionLimit Format { get; set; }
             public OptionLimit Default { get; set; }
             public OptionLimit Current { get; set; }
             public OptionLimit PageList { get; set; }

@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace App
 {
     /// <summary>
@@ -59,6 +61,7 @@ namespace App
 
         // The receiver connection and the position shown on the map.
         public ReceiverModel Receiver { get; set; }
+        [XmlIgnore]
         public ReceiverModel cbd50de609bc8b86ee95bf13c449761f6 { get { return this.Receiver; } set { this.Receiver = value; } }
         public string PortName { get; set; }
         public int BaudRate { get; set; }
@@ -106,16 +109,21 @@ namespace App
         public double Pressure { get; set; }
         public double Humidity { get; set; }
         public double Atmosphere { get; set; }
+        [XmlIgnore]
         public double Atmospheric { get { return this.Atmosphere; } set { this.Atmosphere = value; } }
         public double Refraction { get; set; }
+        [XmlIgnore]
         public double RefractionCorrection { get { return this.Refraction; } set { this.Refraction = value; } }
         public double ScaleFactor { get; set; }
+        [XmlIgnore]
         public double ScaleCorrection { get { return this.ScaleFactor; } set { this.ScaleFactor = value; } }
 
         /// <summary>Set while the grid scale is applied to lengths shown (Start, Suspend).</summary>
+        [XmlIgnore]
         public bool IsActive { get; set; }
 
         /// <summary>The drawing record's time stamp when the options are kept in a drawing.</summary>
+        [XmlIgnore]
         public long Timestamp { get; set; }
 
         public void Start()

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Xml.Serialization;
 
 namespace App
 {
@@ -72,9 +73,11 @@ namespace App
         public SymbolStatus Status { get { return this.status; } }
 
         /// <summary>Where the record was read from in the drawing file.</summary>
+        [XmlIgnore]
         public long Address { get; set; }
 
         /// <summary>The drawing record's time stamp.</summary>
+        [XmlIgnore]
         public long Timestamp { get; set; }
 
         // Lengths between the display unit and metres.
@@ -256,7 +259,9 @@ namespace App
             public EditMode AngleFormat { get; set; }
             public int AngleOrigin { get; set; }
             public int SlopeUnit { get; set; }
+            [XmlIgnore]
             public int metric_unit_Index { get { return this.AngleUnit; } set { this.AngleUnit = value; } }
+            [XmlIgnore]
             public int metric_decorticule_Index { get { return this.SlopeUnit; } set { this.SlopeUnit = value; } }
             public ExponentKind DisplayUnits { get; set; }
             public ExponentKind ProjectionUnits { get; set; }

@@ -8,8 +8,8 @@ namespace App
 {
     /// <summary>
     /// A chapter of the settings file in the data folder: one XML element named after the
-    /// chapter's class, holding its public read-write values (text, numbers, flags, enums) as
-    /// attributes and its option groups as child elements. Saving one chapter keeps the others in
+    /// chapter's class, holding its public read-write fields and properties (text, numbers, flags,
+    /// enums) as attributes and its option groups as child elements. Saving one chapter keeps the others in
     /// the file; loading leaves a value that the file does not hold at its default.
     /// </summary>
     public abstract class SettingsChapter
@@ -86,35 +86,78 @@ namespace App
             return type.IsClass && type.Namespace == typeof(SettingsChapter).Namespace && !typeof(System.ComponentModel.Component).IsAssignableFrom(type);
         }
 
-        private static PropertyInfo[] Properties(object owner)
+        /// <summary>The public fields and readable, unindexed properties of owner, less those
+        /// marked XmlIgnore (other names of a value, and state that is not a setting).</summary>
+        private static System.Collections.Generic.List<MemberInfo> Members(object owner)
         {
-            return owner.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
+            System.Collections.Generic.List<MemberInfo> members = new System.Collections.Generic.List<MemberInfo>();
+            foreach (MemberInfo member in owner.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance))
+            {
+                PropertyInfo property = member as PropertyInfo;
+                if (member.IsDefined(typeof(System.Xml.Serialization.XmlIgnoreAttribute), true))
+                {
+                    continue;
+                }
+                if (member is FieldInfo || (property != null && property.CanRead && property.GetIndexParameters().Length == 0))
+                {
+                    members.Add(member);
+                }
+            }
+            return members;
+        }
+
+        private static Type TypeOf(MemberInfo member)
+        {
+            PropertyInfo property = member as PropertyInfo;
+            return property != null ? property.PropertyType : ((FieldInfo)member).FieldType;
+        }
+
+        private static bool CanWrite(MemberInfo member)
+        {
+            PropertyInfo property = member as PropertyInfo;
+            return property != null ? property.CanWrite : !((FieldInfo)member).IsInitOnly;
+        }
+
+        private static object GetValue(MemberInfo member, object owner)
+        {
+            PropertyInfo property = member as PropertyInfo;
+            return property != null ? property.GetValue(owner, null) : ((FieldInfo)member).GetValue(owner);
+        }
+
+        private static void SetValue(MemberInfo member, object owner, object value)
+        {
+            PropertyInfo property = member as PropertyInfo;
+            if (property != null)
+            {
+                property.SetValue(owner, value, null);
+            }
+            else
+            {
+                ((FieldInfo)member).SetValue(owner, value);
+            }
         }
 
         private static void WriteValues(XmlElement element, object owner, System.Collections.ArrayList written)
         {
-            foreach (PropertyInfo property in Properties(owner))
+            foreach (MemberInfo member in Members(owner))
             {
-                if (!property.CanRead || property.GetIndexParameters().Length > 0)
+                Type type = TypeOf(member);
+                if (IsValue(type) && CanWrite(member))
                 {
-                    continue;
-                }
-                if (IsValue(property.PropertyType) && property.CanWrite)
-                {
-                    object value = property.GetValue(owner, null);
+                    object value = GetValue(member, owner);
                     if (value != null)
                     {
-                        element.SetAttribute(property.Name, Convert.ToString(value, CultureInfo.InvariantCulture));
+                        element.SetAttribute(member.Name, Convert.ToString(value, CultureInfo.InvariantCulture));
                     }
                 }
-                else if (IsGroup(property.PropertyType))
+                else if (IsGroup(type))
                 {
-                    object group = property.GetValue(owner, null);
+                    object group = GetValue(member, owner);
                     // A group reached under several names is written once, under the first.
                     if (group != null && group != owner && !written.Contains(group))
                     {
                         written.Add(group);
-                        XmlElement child = element.OwnerDocument.CreateElement(property.Name);
+                        XmlElement child = element.OwnerDocument.CreateElement(member.Name);
                         WriteValues(child, group, written);
                         element.AppendChild(child);
                     }
@@ -124,20 +167,17 @@ namespace App
 
         private static void ReadValues(XmlElement element, object owner)
         {
-            foreach (PropertyInfo property in Properties(owner))
+            foreach (MemberInfo member in Members(owner))
             {
-                if (!property.CanRead || property.GetIndexParameters().Length > 0)
+                Type type = TypeOf(member);
+                if (IsValue(type) && CanWrite(member))
                 {
-                    continue;
-                }
-                if (IsValue(property.PropertyType) && property.CanWrite)
-                {
-                    XmlAttribute attribute = element.Attributes[property.Name];
+                    XmlAttribute attribute = element.Attributes[member.Name];
                     if (attribute != null)
                     {
                         try
                         {
-                            property.SetValue(owner, ParseValue(property.PropertyType, attribute.Value), null);
+                            SetValue(member, owner, ParseValue(type, attribute.Value));
                         }
                         catch (FormatException)
                         {
@@ -151,10 +191,10 @@ namespace App
                         }
                     }
                 }
-                else if (IsGroup(property.PropertyType))
+                else if (IsGroup(type))
                 {
-                    XmlElement child = element[property.Name];
-                    object group = property.GetValue(owner, null);
+                    XmlElement child = element[member.Name];
+                    object group = GetValue(member, owner);
                     if (child != null && group != null && group != owner)
                     {
                         ReadValues(child, group);

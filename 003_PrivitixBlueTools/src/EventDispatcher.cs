@@ -12,9 +12,10 @@ namespace Privitix.BlueTools
 	/// from the native BlueTools event queue. Events are then dispatched to 
 	/// registered event receivers.
 	/// </summary>
-	internal class EventDispatcher : IDisposable
+	internal partial class EventDispatcher : IDisposable
 	{
 		#region Native method declarations
+#if !BLUETOOLS_MANAGED
 
 		[DllImport("BlueTools.dll")]
 		private extern static void EventDispatcher_Destroy(IntPtr nativeDispatcher);
@@ -24,6 +25,7 @@ namespace Privitix.BlueTools
     
 		[DllImport("BlueTools.dll")]
 		private extern static bool EventDispatcher_IsOpened(IntPtr nativeDispatcher);
+#endif
 
 		#endregion
 

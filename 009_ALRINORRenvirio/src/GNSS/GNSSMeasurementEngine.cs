@@ -37,7 +37,7 @@ namespace ALRINOR.Renvirio.GNSS
 	/// <summary>
 	/// This class defines the external interface of the mincom.GNSS engine.
 	/// </summary>
-	internal static class GNSSMeasurementEngine
+	internal static partial class GNSSMeasurementEngine
 	{
 		#region Internal Version information
 
@@ -1578,7 +1578,7 @@ namespace ALRINOR.Renvirio.GNSS
 		#region Events
 
 		private static ALRINOR.Renvirio.GNSS.Devices.GNSSDeviceEvents.OnConnectedEventHandler m_evhOnDeviceConnected;
-		private static ALRINOR.Renvirio.GNSS.Devices.GNSSDeviceEvents.OnDisconnectEventHandler m_evhOnDeviceDisconnect;
+		private static ALRINOR.Renvirio.GNSS.Devices.GNSSDeviceEvents.OnDisconnectedEventHandler m_evhOnDeviceDisconnect;
 
 		private static void RegisterDeviceEvents(IGNSSDevice gnssDevice)
 		{
@@ -1594,10 +1594,10 @@ namespace ALRINOR.Renvirio.GNSS
 						m_evhOnDeviceConnected = new ALRINOR.Renvirio.GNSS.Devices.GNSSDeviceEvents.OnConnectedEventHandler(GNSSDevice_OnConnected);
 
 					if (m_evhOnDeviceDisconnect == null)
-						m_evhOnDeviceDisconnect = new ALRINOR.Renvirio.GNSS.Devices.GNSSDeviceEvents.OnDisconnectEventHandler(GNSSDevice_OnDisconnect);
+						m_evhOnDeviceDisconnect = new ALRINOR.Renvirio.GNSS.Devices.GNSSDeviceEvents.OnDisconnectedEventHandler(GNSSDevice_OnDisconnect);
 
 					gnssDeviceEvents.OnConnected += m_evhOnDeviceConnected;
-					gnssDeviceEvents.OnDisconnect += m_evhOnDeviceDisconnect;
+					gnssDeviceEvents.OnDisconnected += m_evhOnDeviceDisconnect;
 				}
 			}
 			catch (Exception e) { AppUtilities.LogError(log, e); }
@@ -1615,7 +1615,7 @@ namespace ALRINOR.Renvirio.GNSS
 						gnssDeviceEvents.OnConnected -= m_evhOnDeviceConnected;
 
 					if (m_evhOnDeviceDisconnect != null)
-						gnssDeviceEvents.OnDisconnect -= m_evhOnDeviceDisconnect;
+						gnssDeviceEvents.OnDisconnected -= m_evhOnDeviceDisconnect;
 				}
 			}
 			catch (Exception e) { AppUtilities.LogError(log, e); }
@@ -1647,11 +1647,13 @@ namespace ALRINOR.Renvirio.GNSS
         static IntPtr m_hVirtualComPortInternal = IntPtr.Zero;
         private const string c_strVirtualComPortPathInternal = @"Drivers\VirtualComPort\Port9_64";
         
+#if !RENVIRIO_MANAGED
         [DllImport("coredll.dll")]
         public static extern bool DeactivateDevice(IntPtr hDevice);
 
         [DllImport("coredll.dll")]
         public static extern IntPtr ActivateDevice(string lpszDevKey, uint dwClientInfo);
+#endif
 
 		#endregion Events
 

@@ -1,0 +1,60 @@
+using System;
+using System.Threading;
+using ALRINOR.Renvirio;
+using ALRINOR.Renvirio.GNSS;
+using ALRINOR.Renvirio.GNSS.Devices;
+using ALRINOR.Renvirio.GNSS.Realtime;
+
+namespace Examples
+{
+	/// <summary>
+	/// 009_ALRINORRenvirio: starts the GNSS engine (settings under the application-data folder), lists
+	/// and saves the realtime profiles, then measures a point on the simulated receiver.
+	/// Arguments: [solution type, e.g. DifferentialRTK_Fixed] [seconds of occupation].
+	/// </summary>
+	public static class Renvirio
+	{
+		public static void Run(string[] args)
+		{
+			GNSSSolutionType solution = args.Length > 0 ? (GNSSSolutionType)Enum.Parse(typeof(GNSSSolutionType), args[0]) : GNSSSolutionType.DifferentialRTK_Fixed;
+			int seconds = args.Length > 1 ? int.Parse(args[1]) : 5;
+
+			// The host program has checked its own licence; a trial licence lets the engine start.
+			GNSSMeasurementEngine.SetLicenseInfo(ProductType.MincomGNSS, LicenseType.Trial, DateTime.Today.AddDays(30));
+			GNSSMeasurementEngine.Startup(IntPtr.Zero, 0);
+			try
+			{
+				RealtimeProfileManager profiles = GNSSMeasurementEngine.ProfileManager;
+				bool hasCaster = false;
+				for (int i = 0; i < profiles.Count; i++)
+					hasCaster |= profiles[i].Name == "Caster";
+				if (!hasCaster)
+				{
+					IRealtimeProfile caster = profiles.CreateProfile();
+					caster.Name = "Caster";
+					caster.Active = true;
+					caster.Device = new RealtimeDevice { SourceConnection = new InternetConnectionActive { MountpointID = "VRS", Server = new RealtimeDataServer() } };
+					caster.Save();
+					profiles.InsertProfile(profiles.Count, caster);
+				}
+				for (int i = 0; i < profiles.Count; i++)
+					Console.WriteLine("profile {0}: {1} ({2}){3}", i, profiles[i].Name, profiles[i].Type, profiles[i] == profiles.CurrentProfile ? ", current" : "");
+
+				SimulatedGNSSReceiver receiver = (SimulatedGNSSReceiver)GNSSMeasurementEngine.Device;
+				receiver.SolutionType = solution;
+				receiver.Connect();
+				GNSSMeasurementEngine.StartPointOccupation();
+				Thread.Sleep(seconds * 1000 + 500);
+				IGNSSPosition pos;
+				IGNSSObservation obs;
+				GNSSMeasurementEngine.StopPointOccupation(1, "P1", out pos, out obs);
+				Console.WriteLine("point P1: {0:F8} {1:F8} {2:F3} m, {3} from {4} of {5} epochs",
+					pos.Latitude, pos.Longitude, pos.Height, pos.SolutionType, pos.NumberOfEpochs, obs.Epochs.Count);
+			}
+			finally
+			{
+				GNSSMeasurementEngine.Shutdown();
+			}
+		}
+	}
+}

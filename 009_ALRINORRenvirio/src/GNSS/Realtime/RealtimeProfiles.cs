@@ -155,7 +155,8 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 
 	/// <summary>
 	/// Holds the realtime profiles, one file each in the Profiles folder below the settings folder,
-	/// and which of them is current (kept in CurrentProfile.xml there).
+	/// and which of them is current (kept in CurrentProfile.xml there). Without a settings folder
+	/// the profiles are only held in memory.
 	/// </summary>
 	internal class RealtimeProfileManager
 	{
@@ -169,7 +170,7 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 
 		public RealtimeProfileManager(string strSettingsPath)
 		{
-			m_strFolder = Path.Combine(strSettingsPath, c_strFolder);
+			m_strFolder = strSettingsPath == null ? null : Path.Combine(strSettingsPath, c_strFolder);
 		}
 
 		public int Count
@@ -187,7 +188,8 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 			set
 			{
 				m_CurrentProfile = value;
-				SettingsFile.Save(m_strFolder, c_strCurrentFile, "CurrentProfile", value == null ? Guid.Empty : value.ID);
+				if (m_strFolder != null)
+					SettingsFile.Save(m_strFolder, c_strCurrentFile, "CurrentProfile", value == null ? Guid.Empty : value.ID);
 				if (OnCurrentProfileChanged != null)
 					OnCurrentProfileChanged(value);
 			}
@@ -214,7 +216,7 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 		{
 			m_lstProfiles.Clear();
 			m_CurrentProfile = null;
-			if (!Directory.Exists(m_strFolder))
+			if (m_strFolder == null || !Directory.Exists(m_strFolder))
 				return;
 			string[] arrFiles = Directory.GetFiles(m_strFolder, "*.xml");
 			Array.Sort(arrFiles, StringComparer.Ordinal);

@@ -19,9 +19,17 @@ namespace Examples
 			GNSSSolutionType solution = args.Length > 0 ? (GNSSSolutionType)Enum.Parse(typeof(GNSSSolutionType), args[0]) : GNSSSolutionType.DifferentialRTK_Fixed;
 			int seconds = args.Length > 1 ? int.Parse(args[1]) : 5;
 
-			// The host program has checked its own licence; a trial licence lets the engine start.
-			GNSSMeasurementEngine.SetLicenseInfo(ProductType.MincomGNSS, LicenseType.Trial, DateTime.Today.AddDays(30));
-			GNSSMeasurementEngine.Startup(IntPtr.Zero, 0);
+			// No licence is handed in (the host program's licence check is not part of this library), so
+			// the engine runs behind its licence check: the measurement is refused.
+			try
+			{
+				GNSSMeasurementEngine.Startup(IntPtr.Zero, 0);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("engine refused to start: " + e.Message);
+				return;
+			}
 			try
 			{
 				RealtimeProfileManager profiles = GNSSMeasurementEngine.ProfileManager;

@@ -71,6 +71,7 @@ namespace App
         public bool CenterOnPosition { get; set; }
         public int PositionSymbolSize { get; set; }
         public TraceMode Trace { get; set; }
+        public TransmitMode Mode { get; set; }
         public bool PlaybackEnabled { get; set; }
 
         // Counts, amounts and limits of the detail pages.

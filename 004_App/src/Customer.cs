@@ -20,6 +20,9 @@ namespace App
         public int ItemHeight { get; set; }
         public int IndentSize { get; set; }
 
+        /// <summary>The unit the site's values are kept in; Empty while it has none.</summary>
+        public RangeUnit Unit { get; set; }
+
         /// <summary>The site's position, and whether one is known.</summary>
         public Point2D Choices { get { return this.choices; } set { this.choices = value; } }
         public bool HasPosition { get; set; }
@@ -29,6 +32,7 @@ namespace App
 
         public Customer()
         {
+            this.Unit = RangeUnit.Empty;
             this.Name = "";
             this.Title = "";
             this.SystemName = "";

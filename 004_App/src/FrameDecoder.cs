@@ -42,6 +42,10 @@ namespace App
         public string Operator { get; set; }
         public string Weather { get; set; }
 
+        /// <summary>The unit of the station's reference; Empty while there is none.</summary>
+        public RangeUnit Unit { get; set; }
+        public RangeUnit Range { get { return this.Unit; } set { this.Unit = value; } }
+
         /// <summary>Set once the station has been set up.</summary>
         public bool IsActive { get; set; }
 
@@ -50,6 +54,7 @@ namespace App
 
         public FrameDecoder()
         {
+            this.Unit = RangeUnit.Empty;
             this.StationName = "";
             this.Code = "";
             this.Label = "";

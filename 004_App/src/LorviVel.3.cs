@@ -198,13 +198,6 @@ namespace App {
         public bool UseTilt;
     }
 
-    public enum TransmitMode
-    {
-        Off = 0,
-        Time = 1,
-        Distance = 2
-    }
-
     /// <summary>
     /// The bool return tells the caller whether the conversion succeeded. The out values must still
     /// be assigned on a false return.
@@ -390,19 +383,6 @@ namespace App {
         public bool IsDeleted;
         public bool IsSelected;
         public byte[] Reserved;
-    }
-
-    public enum RangeUnit
-    {
-        None,
-        Unit1 = 1,
-        Unit2 = 2,
-        Unit3 = 3,
-        Unit4 = 4,
-        Unit5 = 5,
-        Unit6 = 6,
-        Empty = 7,
-        Unit8 = 8
     }
 
     public delegate void ReceiverNameHandler(string sReceiver);

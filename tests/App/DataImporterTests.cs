@@ -24,6 +24,7 @@ namespace Tests.App
         public void SettingsChangedInOneRunAreThereInTheNext()
         {
             DataImporter first = new DataImporter(this.folder);
+            first.Chat.Mode = TransmitMode.Distance;
             first.Chat.UserName = "surveyor";
             first.Chat.Receiver = ReceiverModel.Auto;
             first.Chat.ScaleFactor = 0.9996;
@@ -35,6 +36,7 @@ namespace Tests.App
             first.Items2.Save(first.SettingsFile);
 
             DataImporter next = new DataImporter(this.folder);
+            Assert.Equal(TransmitMode.Distance, next.Chat.Mode);
             Assert.Equal("surveyor", next.Chat.UserName);
             Assert.Equal(ReceiverModel.Auto, next.Chat.Receiver);
             Assert.Equal(0.9996, next.Chat.ScaleFactor);

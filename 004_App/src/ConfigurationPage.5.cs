@@ -71,14 +71,14 @@ namespace App
             codeCell.Location = new Point(104 * DisplayMetrics.Factor, 0);
             codeCell.Size = new Size(20 * DisplayMetrics.Factor, 26 * DisplayMetrics.Factor);
             codeCell.TextFont = DisplayMetrics.RegularFont;
-            codeCell.ForeColor = AdvancedListHost.ValueForeColor;
+            codeCell.ForeColor = DateCellSet.ValueForeColor;
             valueCell = new LabelCell();
             valueCell.Alignment = Alignment.MiddleLeft;
             valueCell.CellSource.ColumnIndex = 2;
             valueCell.Location = new Point(124 * DisplayMetrics.Factor, 0);
             valueCell.Size = new Size(lineRect.Width - 124 * DisplayMetrics.Factor, 26 * DisplayMetrics.Factor);
             valueCell.TextFont = DisplayMetrics.RegularFont;
-            valueCell.ForeColor = AdvancedListHost.ValueForeColor;
+            valueCell.ForeColor = DateCellSet.ValueForeColor;
             statusCell = new LabelCell();
             statusCell.Alignment = Alignment.MiddleRight;
             statusCell.CellSource.ColumnIndex = 3;
@@ -87,7 +87,7 @@ namespace App
             statusCell.Location = new Point(124 * DisplayMetrics.Factor, 0);
             statusCell.Size = new Size(lineRect.Width - 124 * DisplayMetrics.Factor, 26 * DisplayMetrics.Factor);
             statusCell.TextFont = DisplayMetrics.RegularFont;
-            statusCell.ForeColor = AdvancedListHost.ValueForeColor;
+            statusCell.ForeColor = DateCellSet.ValueForeColor;
             if (!DisplayMetrics.IsLandscape)
             {
                 // In portrait the code cell moves to the left edge, where it lies over the start
@@ -103,7 +103,7 @@ namespace App
             int headeri1 = mainTemplate.CellTemplates.Add(codeCell);
             int headeri2 = mainTemplate.CellTemplates.Add(valueCell);
             int headeri3 = mainTemplate.CellTemplates.Add(statusCell);
-            mainTemplate.GradientBackColor = AdvancedListHost.HeaderGradient;
+            mainTemplate.GradientBackColor = DateCellSet.HeaderGradient;
             mainTemplate.Height = 26 * DisplayMetrics.Factor;
             // The clones are taken after the four cells are added and the height is set, so every
             // row style shares the same cell layout and a 26-unit height unless it is overridden.
@@ -112,12 +112,12 @@ namespace App
             // The gradient is cleared so the spacer's plain BackColor shows instead of the header
             // gradient.
             spacerTemplate.ResetGradientBackColor();
-            spacerTemplate.BackColor = AdvancedListHost.SpacerBackColor;
+            spacerTemplate.BackColor = DateCellSet.SpacerBackColor;
             gradientTemplate = mainTemplate.CloneTemplate();
-            gradientTemplate.GradientBackColor = AdvancedListHost.AlternateGradient;
+            gradientTemplate.GradientBackColor = DateCellSet.AlternateGradient;
             accentTemplate = mainTemplate.CloneTemplate();
-            accentTemplate.ForeColor = AdvancedListHost.AccentForeColor;
-            accentTemplate.GradientBackColor = AdvancedListHost.AccentGradient;
+            accentTemplate.ForeColor = DateCellSet.AccentForeColor;
+            accentTemplate.GradientBackColor = DateCellSet.AccentGradient;
             summaryCell = new LabelCell();
             summaryCell.Alignment = Alignment.MiddleCenter;
             summaryCell.Location = new Point(0 * DisplayMetrics.Factor, 0);
@@ -127,7 +127,7 @@ namespace App
             saveButton = new ButtonCell();
             saveButton.Name = Strings.Get(6515);
             saveButton.Text = texts[49];
-            AdvancedListHost.StyleButtonCell(saveButton);
+            DateCellSet.StyleButtonCell(saveButton);
             // Spaces the two buttons with three equal gaps across the row. For example, a width of
             // 240 and buttons 60 wide give a gap of 40: save starts at 40 and cancel at 140,
             // leaving 40 after it.
@@ -135,20 +135,20 @@ namespace App
             cancelButton = new ButtonCell();
             cancelButton.Name = Strings.Get(6555);
             cancelButton.Text = texts[50];
-            AdvancedListHost.StyleButtonCell(cancelButton);
+            DateCellSet.StyleButtonCell(cancelButton);
             // Cancel starts after the first gap, the save button and a second gap, so it depends
             // on saveButton's X being set first.
             cancelButton.Location = new Point(saveButton.Location.X * 2 + saveButton.Size.Width, 4 * DisplayMetrics.Factor);
             buttonTemplate = new ListRowTemplate();
             int optionIndex0 = buttonTemplate.CellTemplates.Add(saveButton);
             int optionIndex1 = buttonTemplate.CellTemplates.Add(cancelButton);
-            AdvancedListHost.StyleRowTemplate(buttonTemplate);
+            DateCellSet.StyleRowTemplate(buttonTemplate);
             buttonTemplate.Height = 32 * DisplayMetrics.Factor;
             summaryTemplate = new ListRowTemplate();
             int summaryCellIndex = summaryTemplate.CellTemplates.Add(summaryCell);
-            AdvancedListHost.StyleRowTemplate(summaryTemplate);
+            DateCellSet.StyleRowTemplate(summaryTemplate);
             summaryTemplate.Height = 20 * DisplayMetrics.Factor;
-            list = new AdvancedListHost();
+            list = new DateCellSet();
             list.Location = new Point(0, topPos);
             // Leaves 107 scaled units below the list for the controls under it.
             list.Size = new Size(lineRect.Width, lineRect.Height - 107 * DisplayMetrics.Factor);

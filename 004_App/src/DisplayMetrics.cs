@@ -198,6 +198,16 @@ namespace App
             second = kept;
         }
 
+        /// <summary>Gives a push button the standard size (100 by 24 units) and button font.</summary>
+        public static void ApplyButtonStyle(System.Windows.Forms.Control button)
+        {
+            button.Size = new Size(100 * factor, 24 * factor);
+            button.Font = ButtonFont;
+        }
+
+        public static void ApplyButtonSize(System.Windows.Forms.Control button) { ApplyButtonStyle(button); }
+        public static void ApplyPortableSymbols(System.Windows.Forms.Control button) { ApplyButtonStyle(button); }
+
         /// <summary>The seed the licence key hashes start from. The product's own seed is one of
         /// its hidden strings, which are not shipped: this is an opaque token in its place.</summary>
         public static string Source { get { return Strings.Get(0); } }

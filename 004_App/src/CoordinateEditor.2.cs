@@ -1,3 +1,4 @@
+using App.Resources;
 namespace App
 {
 	using System;

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using App.Resources;
 namespace App
 {
     public sealed partial class CoordinateEditor : ScreenBase

@@ -582,7 +582,7 @@ namespace App
         private static readonly double[] metresPerUnit = { 1.0, 0.3048, 1200.0 / 3937.0, 1000.0, 1609.344, 0.0254 };
         private static readonly string[] lengthSymbols = { "m", "ft", "ft", "km", "mi", "in" };
 
-        private static double MetresPer(int unit)
+        internal static double MetresPer(int unit)
         {
             return unit > 0 && unit < metresPerUnit.Length ? metresPerUnit[unit] : 1.0;
         }

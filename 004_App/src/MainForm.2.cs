@@ -4,6 +4,7 @@ using Leadtools;
 using Resco.Controls.CommonControls;
 using System.Threading;
 using System.Drawing;
+using App.Resources;
 
 namespace App {
     public sealed partial class MainForm : ScreenBase {

@@ -1,4 +1,5 @@
 using Resco.Controls.CommonControls;
+using App.Resources;
 
 namespace App {
     public sealed partial class MainForm : ScreenBase {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 using Resco.Controls.CommonControls;
 using App;
+using App.Resources;
 
 namespace App
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Resco.Controls.CommonControls;
 using Resco.Controls.AdvancedList;
+using App.Resources;
 namespace App {
     /// <summary>
     /// Lists either motion states or track segments, chosen once at construction, and keeps the

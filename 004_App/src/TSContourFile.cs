@@ -1,3 +1,4 @@
+using App.Resources;
 namespace App {
     /// <summary>
     /// View settings persisted as chapter 102, version 2; field order in Load and Save must match

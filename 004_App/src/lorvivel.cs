@@ -4,6 +4,7 @@ namespace App
     using System.Collections;
     using System.Drawing;
     using System.IO;
+    using App.Resources;
 
     public sealed class ColorLineRecord : AmountRecord
 	{

@@ -20,6 +20,7 @@ namespace App
         private readonly AxisOptions axes = new AxisOptions();
         private readonly UnitOptions units = new UnitOptions();
         private readonly DisplayOptions display = new DisplayOptions();
+        private readonly ValueFormat valueFormat = new ValueFormat();
         private readonly EditorOptions settings = new EditorOptions();
         private readonly NameHistory history = new NameHistory();
         private readonly CustomerValues customerRecord = new CustomerValues();
@@ -49,7 +50,10 @@ namespace App
 
         public DisplayOptions Display { get { return this.display; } }
         public DisplayOptions Precision { get { return this.display; } }
-        public DisplayOptions ProductKeys { get { return this.display; } }
+
+        /// <summary>The unit and decimals of the value fields of the detail pages.</summary>
+        public ValueFormat OrderHeader { get { return this.valueFormat; } }
+        public ValueFormat ProductKeys { get { return this.valueFormat; } }
 
         public EditorOptions Settings { get { return this.settings; } }
         public EditorOptions Inputs { get { return this.settings; } }
@@ -254,6 +258,7 @@ namespace App
         public sealed class HeadingOptions
         {
             public int LengthUnit { get; set; }
+            public int Unit { get { return this.LengthUnit; } }
             public int DistanceUnit { get; set; }
             public int AngleUnit { get; set; }
             public EditMode AngleFormat { get; set; }
@@ -472,6 +477,20 @@ namespace App
             public DisplayOptions()
             {
                 this.AngleDecimals = 8;
+            }
+        }
+
+        /// <summary>The length unit (Geometry's index) and decimals of value fields.</summary>
+        public sealed class ValueFormat
+        {
+            public int Unit { get; set; }
+            public int Decimals { get; set; }
+            public int Default { get { return this.Unit; } }
+            public int Standard { get { return this.Decimals; } }
+
+            public ValueFormat()
+            {
+                this.Decimals = 3;
             }
         }
 

@@ -46,12 +46,6 @@ namespace App {
 
     public delegate void ModeChangedHandler(ReductionMode mode, bool bReduced);
 
-    public enum OnOffSetting
-    {
-        Off = 0,
-        On = 1
-    }
-
     public enum MessageCode
     {
         Auto,
@@ -323,13 +317,6 @@ namespace App {
 
     public delegate void ObservationCallback(double dHorizAngle, double dVertAngle, Measurement dSlopeDist);
 
-    [Serializable, StructLayout(LayoutKind.Sequential)]
-    public struct NamedValue
-    {
-        public double Ordinal;
-        public string Text2;
-    }
-
     [Flags]
     public enum RecordFlags
     {
@@ -364,32 +351,6 @@ namespace App {
         Manual = 6,
         Rate7 = 7,
         Rate8 = 8
-    }
-
-    /// <summary>
-    /// The arrays are plain references with no fixed size declared here, so every instance must
-    /// allocate Text2 and Reserved itself. A default struct has both null.
-    /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
-    public struct SurveyRecord
-    {
-        public char[] Text2;
-        public int Id;
-        public short Type;
-        public double Latitude;
-        public double Longitude;
-        public int Flags;
-        public int Count;
-        public double Easting;
-        public double Northing;
-        public double Height;
-        public double Accuracy;
-        public bool IsFixed;
-        public bool IsValid;
-        public short Limits;
-        public bool IsDeleted;
-        public bool IsSelected;
-        public byte[] Reserved;
     }
 
     public enum RangeUnit

@@ -1,0 +1,8 @@
+namespace App
+{
+    /// <summary>Layout of a GridInterpolator's value arrays (GridInterpolator.Format).</summary>
+    public enum GridFormat
+    {
+        Default
+    }
+}

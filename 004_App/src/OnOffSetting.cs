@@ -1,0 +1,9 @@
+// Moved here from LorviVel.3.cs, which is not in the build yet (its delegates need EntryEventArgs,
+// PlotUnit and RecordHeader): CoordinateRecord's Format (GpsToolsNET.Designer.cs) uses it.
+namespace App {
+    public enum OnOffSetting
+    {
+        Off = 0,
+        On = 1
+    }
+}

@@ -2,7 +2,6 @@ using System;
 using OpenNETCF.Drawing;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Geodesy;
 using Resco.Controls.OutlookControls;
 using Resco.Controls.AdvancedList;
 using System.Windows.Forms;

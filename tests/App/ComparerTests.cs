@@ -31,6 +31,14 @@ namespace Tests.App
             ArrayList exports = new ArrayList { new ExportRecord { Name = "b" }, new ExportRecord { Name = "a" } };
             exports.Sort(new ExportRecordComparer());
             Assert.Equal("ab", string.Concat(exports.Cast<ExportRecord>().Select(r => r.Name)));
+
+            List<Job> jobs = new List<Job> { new Job { Label = "a", Priority = 3 }, new Job { Label = "b", Priority = 1 }, new Job { Label = "c", Priority = 2 } };
+            jobs.Sort(new JobPriorityComparer());
+            Assert.Equal("bca", string.Concat(jobs.Select(j => j.Label)));
+
+            ArrayList patterns = new ArrayList { new PatternData { Key = "kerb" }, new PatternData { Key = "fence" } };
+            patterns.Sort(new ItemKeyComparer());
+            Assert.Equal("fencekerb", string.Concat(patterns.Cast<PatternData>().Select(p => p.Key)));
         }
     }
 }

@@ -214,8 +214,6 @@ namespace App {
         Secondary = 4
     }
 
-    public delegate string StringProvider();
-
     public enum ReceiverMessage
     {
         None = 0,
@@ -255,8 +253,6 @@ namespace App {
         Gps = 1,
         Glonass = 2
     }
-
-    public delegate void DataReceivedCallback(byte[] data);
 
     [Flags]
     public enum ChannelFlags

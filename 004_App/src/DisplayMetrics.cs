@@ -140,6 +140,9 @@ namespace App
         public static Font CaptionFont { get { return SmallBoldFont; } }
         public static Font HeaderFont { get { return TitleFont; } }
 
+        /// <summary>The style (colour index) new entries of the drawing are drawn with.</summary>
+        public static int DefaultStyle = 0;
+
         // Text pieces put between parts of a message.
         public const string NewLine = "\r\n";
         public const string ErrorSeparator = ": ";

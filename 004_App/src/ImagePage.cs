@@ -7,6 +7,7 @@ using System.Drawing;
 using Leadtools;
 using Leadtools.Codecs;
 using OpenNETCF.Drawing.Imaging;
+using RasterExceptionCode = Leadtools.RasterExceptionType;
 
 namespace App
 {
@@ -70,6 +71,8 @@ namespace App
         }
 
         #endregion // Constructor
+
+        protected override short RecordType { get { return 108; } }
 
 
         #region Methods

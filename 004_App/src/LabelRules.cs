@@ -92,6 +92,8 @@ namespace App
             }
         }
 
+        public void Write(IPathStream stream) { this.Save(stream); }
+
         public override bool FindSnap(ArrayList results, BrushTool other, bool extend, Emphasis emphasis, double x, double y, Measurement elevation, bool useElevation, Point2D reference, ref double snapX, ref double snapY, ref Measurement snapElevation, ref Emphasis snapEmphasis, ref double distance)
         {
             bool result = false;
@@ -149,6 +151,7 @@ namespace App
             {
                 nearestX = projected.X;
                 nearestY = projected.Y;
+                elevation = default(Measurement);
                 elevation.HasValue = false;
                 elevation.Value = 0.0;
                 return true;
@@ -158,6 +161,7 @@ namespace App
 
         public virtual bool IntersectLine(double x1, double y1, double x2, double y2, out Point2D2 intersection, out double station)
         {
+            intersection = default(Point2D2);
             intersection.X = 0.0;
             intersection.Y = 0.0;
             station = 0.0;
@@ -241,6 +245,7 @@ namespace App
         public override bool GetPointAt(double station, double offset, out Point2D2 point, out double heading, out double curvature)
         {
             bool result = false;
+            point = default(Point2D2);
             point.X = 0.0;
             point.Y = 0.0;
             heading = 0.0;
@@ -271,6 +276,7 @@ namespace App
             bool result = false;
             station = 0.0;
             offset = 0.0;
+            projected = default(Point2D2);
             projected.X = 0.0;
             projected.Y = 0.0;
             if (this.Length > 0.0)
@@ -349,6 +355,7 @@ namespace App
         public override bool IntersectLine(double x1, double y1, double x2, double y2, out Point2D2 intersection, out double station)
         {
             bool onSegment;
+            intersection = default(Point2D2);
             if (Geometry.IntersectLines(StartPoint.X, StartPoint.Y, EndPoint.X, EndPoint.Y, x1, y1, x2, y2, out intersection.X, out intersection.Y, out onSegment))
             {
                 // Only crossings within this segment count; a hit on the extended line is treated
@@ -361,6 +368,7 @@ namespace App
                     return true;
                 }
             }
+            intersection = default(Point2D2);
             intersection.X = 0.0;
             intersection.Y = 0.0;
             station = 0.0;

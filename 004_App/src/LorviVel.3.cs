@@ -46,21 +46,6 @@ namespace App {
 
     public delegate void ModeChangedHandler(ReductionMode mode, bool bReduced);
 
-    public enum MessageCode
-    {
-        Auto,
-        Custom = 1,
-        Status = 2,
-        Position = 3,
-        Velocity = 4,
-        Time = 5,
-        Satellite = 6,
-        Edit = 7,
-        Raw = 8,
-        Target = 9,
-        Error = 10
-    }
-
     /// <summary>
     /// Every out parameter must be assigned before the implementation returns, including when it
     /// returns false, so callers always receive defined values.
@@ -93,32 +78,6 @@ namespace App {
         Rate4 = 4,
         Rate5 = 5,
         Rate6 = 6
-    }
-
-    /// <summary>
-    /// The flag values are single bits and can be OR-ed together, so a field of this type may hold
-    /// several bits at once. None (0) means no bit is set.
-    /// </summary>
-    [Flags]
-    public enum StatusFlags
-    {
-        None,
-        Bit0 = 1,
-        Bit1 = 2,
-        Bit2 = 4,
-        Bit3 = 8,
-        Bit4 = 0x10,
-        Bit5 = 0x20,
-        Bit6 = 0x40,
-        Bit7 = 0x80,
-        Bit8 = 0x100,
-        Bit9 = 0x200,
-        Bit10 = 0x400,
-        Bit11 = 0x800,
-        Bit12 = 0x1000,
-        Bit13 = 0x2000,
-        Bit14 = 0x4000,
-        Bit15 = 0x8000
     }
 
     public enum PointType
@@ -254,21 +213,6 @@ namespace App {
         Glonass = 2
     }
 
-    [Flags]
-    public enum ChannelFlags
-    {
-        None = 0,
-        Bit0 = 1,
-        Bit1 = 2,
-        Bit2 = 4,
-        Bit3 = 8,
-        Bit4 = 0x10,
-        Bit5 = 0x20,
-        Bit6 = 0x40,
-        Bit7 = 0x80,
-        Bit8 = 0x100
-    }
-
     /// <summary>
     /// IsSet records whether the other fields have been filled. A default instance has IsSet false
     /// and null strings.
@@ -349,19 +293,6 @@ namespace App {
         Rate8 = 8
     }
 
-    public enum RangeUnit
-    {
-        None,
-        Unit1 = 1,
-        Unit2 = 2,
-        Unit3 = 3,
-        Unit4 = 4,
-        Unit5 = 5,
-        Unit6 = 6,
-        Empty = 7,
-        Unit8 = 8
-    }
-
     public delegate void ReceiverNameHandler(string sReceiver);
 
     public delegate void SelectedPointCallback(EntryEventArgs pSelPoint);
@@ -385,13 +316,6 @@ namespace App {
         Warning = 1,
         Error = 2,
         Critical = 3
-    }
-
-    [Serializable, StructLayout(LayoutKind.Sequential)]
-    public struct AzimuthRecord
-    {
-        public double Offset;
-        public Measurement Length;
     }
 
     public delegate void ModeInfoCallback(out int iHorizMode, out int iVertMode, out string HorizMode, out string HorizModeDesc, out string VertMode, out string VertModeDesc, out string Geoid);

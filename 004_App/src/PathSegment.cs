@@ -19,6 +19,8 @@ public class PathSegment {
  /// </summary>
  public virtual void Write(IPathStream stream, bool asRecord) { bool ready = false; lock (stream.SyncRoot) { if (asRecord) { if (StreamId == 0) { StreamId = stream.CreateRecord(206, 1, 0); ready = (StreamId > 0); } else { ready = stream.OpenRecord(StreamId); }} else ready = true; if (ready) { stream.WritePoint(Center); stream.WriteUInt32(Flags); stream.WriteDouble(Radius); if (asRecord) stream.WriteUInt32(ExtraFlags); if (asRecord) stream.CommitRecord(); }}}
  public virtual void WriteId(IPathStream stream) { stream.WriteId(StreamId); }
+ public long Timestamp { get { return StreamId; } set { StreamId = value; } }
+ public void Save(IPathStream stream, bool asRecord) { Write(stream, asRecord); }
  /// <summary>
  /// Chords are cut so each strays at most 0.01 from the true arc: step = 2·acos((r−0.01)/r). For r
  /// = 10 that is 2·acos(0.999) ≈ 0.0894 rad, about 5.1° per chord. The arc takes its radius from

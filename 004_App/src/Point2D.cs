@@ -68,5 +68,11 @@ namespace App
             X = x;
             Y = y;
         }
+
+        /// <summary>The plan position of a surveyed point (a stored point reads back as either).</summary>
+        public static implicit operator Point2D2(Point2D point)
+        {
+            return new Point2D2(point.X, point.Y);
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace App
     /// enums) as attributes and its option groups as child elements. Saving one chapter keeps the others in
     /// the file; loading leaves a value that the file does not hold at its default.
     /// </summary>
-    public abstract class SettingsChapter
+    public abstract partial class SettingsChapter
     {
         private const string RootName = "Settings";
 

@@ -1,9 +1,5 @@
 #pragma warning restore 1591
 using System.Windows.Forms;
-using OpenNETCF.Drawing;
-using MIL = Leadtools.MIL;
-using RasterPaintProperties = Leadtools.RasterPaintProperties;
-using RasterPaintPropertyFlags = Leadtools.RasterPaintPropertyFlags;
 namespace App
 {
     #region 符号Symbol类型

@@ -111,6 +111,10 @@ namespace App
 			}
 		}
 
+		public void Load(IPathStream stream, long offset, uint ownerId) { this.ReadSegment(stream, offset, ownerId); }
+
+		public void Save(IPathStream stream) { this.WriteSegment(stream); }
+
 		public override bool TryIntersect(ArrayList items, BrushTool other, bool reverse, Emphasis emphasis, double offset, double tolerance, Measurement measurement, bool strict, Point2D origin, ref double hitX, ref double hitY, ref Measurement hitMeasurement, ref Emphasis hitEmphasis, ref double distance)
 		{
 			bool found = false;

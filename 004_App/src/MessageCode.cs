@@ -1,0 +1,19 @@
+namespace App
+{
+    public enum MessageCode
+    {
+        Auto,
+        Custom = 1,
+        Status = 2,
+        Position = 3,
+        Velocity = 4,
+        Time = 5,
+        Satellite = 6,
+        Edit = 7,
+        Raw = 8,
+        Target = 9,
+        Error = 10,
+
+        None = Auto
+    }
+}

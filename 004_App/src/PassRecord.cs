@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+
+namespace App
+{
+    /// <summary>
+    /// A traverse (record 312): its name, number, length and unit, the station it starts from,
+    /// its closures and the ids of the observations along it. The record holds the fields below
+    /// in the order Save writes them. Timestamp is the record's position in the file (0: not
+    /// written yet).
+    /// </summary>
+    public partial class PassRecord
+    {
+        public long Timestamp;
+        public string Name = "";
+        public string StationName = "";
+        public int Index;
+        public double Length;
+        public RangeUnit Unit;
+        public double Bearing;
+        public int ItemId;
+        public uint SelectionId;
+        public Measurement AngleClosure;
+        public Measurement ElevationClosure;
+        public Measurement CurrentClosure;
+        public Measurement VoltageClosure;
+        public readonly List<uint> Entries = new List<uint>();
+
+        public void Load(IPathStream stream, long position, ushort version)
+        {
+            this.Timestamp = position;
+            this.Name = stream.ReadString();
+            this.StationName = stream.ReadString();
+            this.Index = stream.ReadInt32();
+            this.Length = stream.ReadDouble();
+            this.Unit = (RangeUnit)stream.ReadInt16();
+            this.Bearing = stream.ReadDouble();
+            this.ItemId = stream.ReadInt32();
+            this.SelectionId = stream.ReadUInt32();
+            this.AngleClosure = stream.ReadMeasurement();
+            this.ElevationClosure = stream.ReadMeasurement();
+            this.CurrentClosure = stream.ReadMeasurement();
+            this.VoltageClosure = stream.ReadMeasurement();
+            this.Entries.Clear();
+            int count = stream.ReadInt32();
+            for (int i = 0; i < count; i++)
+            {
+                this.Entries.Add(stream.ReadUInt32());
+            }
+        }
+
+        /// <summary>Writes the traverse: a new record while Timestamp is 0, else the one at
+        /// Timestamp again.</summary>
+        public void Save(IPathStream stream)
+        {
+            lock (stream.SyncRoot)
+            {
+                bool ready;
+                if (this.Timestamp == 0L)
+                {
+                    this.Timestamp = stream.CreateRecord(312, 1, 0u);
+                    ready = this.Timestamp > 0L;
+                }
+                else
+                {
+                    ready = stream.OpenRecord(this.Timestamp);
+                }
+                if (!ready)
+                {
+                    return;
+                }
+                stream.WriteString(this.Name);
+                stream.WriteString(this.StationName);
+                stream.WriteInt32(this.Index);
+                stream.WriteDouble(this.Length);
+                stream.WriteInt16((short)this.Unit);
+                stream.WriteDouble(this.Bearing);
+                stream.WriteInt32(this.ItemId);
+                stream.WriteUInt32(this.SelectionId);
+                stream.WriteMeasurement(this.AngleClosure);
+                stream.WriteMeasurement(this.ElevationClosure);
+                stream.WriteMeasurement(this.CurrentClosure);
+                stream.WriteMeasurement(this.VoltageClosure);
+                stream.WriteInt32(this.Entries.Count);
+                foreach (uint id in this.Entries)
+                {
+                    stream.WriteUInt32(id);
+                }
+                stream.CommitRecord();
+            }
+        }
+    }
+}

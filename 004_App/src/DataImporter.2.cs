@@ -23,7 +23,7 @@ namespace App
         private readonly SecurityLock security;
         private readonly ChatHandler chat;
         private readonly ExportColumns exportColumns = new ExportColumns();
-        private DocumentModel items2 = new DocumentModel();
+        private DocumentModel items2 = new StateReader();
         private FrameDecoder channel = new FrameDecoder();
         private FirstStage firstStage = new FirstStage();
         private Guild guild = new Guild();

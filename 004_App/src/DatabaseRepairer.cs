@@ -61,10 +61,10 @@ namespace App
             // TMP soubor pro zálohu (v témže adresáři)
         string backupPath = Path.Combine(              
                 Path.GetDirectoryName(this.filePath), 
-                string.Format("BCKP TEMP {0}", DateTime.Now) + "_" + Path.GetFileName(this.filePath));
+                string.Format("BCKP TEMP {0:yyyyMMdd HHmmss}", DateTime.Now) + "_" + Path.GetFileName(this.filePath));
 
-            // The backup name is built from DateTime.Now, so its text depends on the device's
-            // current culture and time.
+            // The backup name is built from DateTime.Now, written as digits only so that it makes a
+            // valid file name whatever the device's culture.
             backupPath = Path.ChangeExtension(backupPath, "lseld");
 
             // není dvěřen odkaz. pokud je, kopiruj pro zpet adresar ...
@@ -76,7 +76,7 @@ namespace App
                   {
                       extraBackupPath = Path.Combine(
                           Path.GetDirectoryName(extraPath),
-                          string.Format("BCKP TEMP {0}", DateTime.Now) + "_" + Path.GetFileName(extraPath));
+                          string.Format("BCKP TEMP {0:yyyyMMdd HHmmss}", DateTime.Now) + "_" + Path.GetFileName(extraPath));
 
                        // The extra backup name also holds the current time, so the check for an
                        // existing file only matters when two runs share the same name.
@@ -310,6 +310,42 @@ namespace App
                                     // Barevná paleta
                                     case 312:
                                         ReadPalette(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 401:
+                                        ReadSymbolPointV3(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 402:
+                                        ReadSymbolPointV4(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 403:
+                                        ReadSymbolLabelV4(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 411:
+                                        ReadModelLabel(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 412:
+                                        ReadModelPointV3(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 413:
+                                        ReadModelPoint(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 414:
+                                        ReadModelLine(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 415:
+                                        ReadLineMultiVertex(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 416:
+                                        ReadPolygonMultiVertex(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 417:
+                                        ReadSymbolLine(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 418:
+                                        ReadSymbolPoint(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
+                                        break;
+                                    case 419:
+                                        ReadSymbolMultiVertex(reader.SegmentUtc, reader.CreatedInProgramVersion, reader.CreatedInFileVersion, reader, writer, ref maxVersion);
                                         break;
                                     #endregion
                                 }

@@ -1,20 +1,17 @@
-using System;
-
 namespace App
 {
     /// <summary>
-    /// The header as a record of the drawing (107): the time of the last save, the time offset,
-    /// the view's command, scroll velocity and plot units. A save stamps the time when the
-    /// header updates itself (AutoUpdate) or holds none yet (LastSaveAt 0).
+    /// The header as a record of the drawing (107): the time offset, the view's command, scroll
+    /// velocity and plot units. LastSaveAt is where the header was last written, the record's
+    /// position (what the other records call Timestamp): 0 has the next save make the record.
     /// </summary>
     public sealed partial class DrawingHeader
     {
-        public long Timestamp { get; set; }
+        public long Timestamp { get { return this.LastSaveAt; } set { this.LastSaveAt = value; } }
 
         public void Load(IPathStream stream, long position, ushort version)
         {
-            this.Timestamp = position;
-            this.LastSaveAt = stream.ReadInt64();
+            this.LastSaveAt = position;
             this.TimeOffset = stream.ReadDouble();
             this.Command = (CommandKind)stream.ReadInt16();
             this.Motion.Velocity = stream.ReadDouble();
@@ -24,25 +21,20 @@ namespace App
 
         public void Save(IPathStream stream)
         {
-            if (this.AutoUpdate || this.LastSaveAt == 0L)
-            {
-                this.LastSaveAt = DateTime.UtcNow.Ticks;
-            }
             lock (stream.SyncRoot)
             {
                 bool ready;
-                if (this.Timestamp == 0L)
+                if (this.LastSaveAt == 0L)
                 {
-                    this.Timestamp = stream.CreateRecord(107, 1, 0u);
-                    ready = this.Timestamp > 0L;
+                    this.LastSaveAt = stream.CreateRecord(107, 1, 0u);
+                    ready = this.LastSaveAt > 0L;
                 }
                 else
                 {
-                    ready = stream.OpenRecord(this.Timestamp);
+                    ready = stream.OpenRecord(this.LastSaveAt);
                 }
                 if (ready)
                 {
-                    stream.WriteInt64(this.LastSaveAt);
                     stream.WriteDouble(this.TimeOffset);
                     stream.WriteInt16((short)this.Command);
                     stream.WriteDouble(this.Motion.Velocity);

@@ -17,9 +17,10 @@ namespace App
     /// </code>
     /// all little-endian; strings are length-prefixed UTF-8, a point is x, y, z (doubles) and the
     /// z flag, a measurement is its value and flag, bounds are three doubles.
-    /// A record is known by its position: 1 for the first record of the file, 2 for the next, and
-    /// so on; a record made later gets the next position, and a record written again keeps its
-    /// own. The whole file is read on Open; what is written is kept until Close (or Propagate)
+    /// A record is known by its position: its place in the file (1 for the first record, 2 for the
+    /// next, and so on; a record made later gets the next place, and a record written again keeps
+    /// its own) tagged with the opening it came from, so that a position from another opening
+    /// opens nothing here. The whole file is read on Open; what is written is kept until Close (or Propagate)
     /// writes the file. A record whose bytes end early is read as far as it goes: reading past its
     /// end throws, and the step past it (NextSegment) fails.
     /// </summary>
@@ -37,7 +38,9 @@ namespace App
             public bool Damaged;
         }
 
+        private static int openings;
         private readonly int chunkSize;
+        private long tag;
         private readonly object syncRoot = new object();
         private readonly List<Record> records = new List<Record>();
         private string path = "";
@@ -93,6 +96,7 @@ namespace App
         {
             this.Close();
             this.records.Clear();
+            this.tag = (long)System.Threading.Interlocked.Increment(ref openings) << 32;
             this.path = path;
             this.writable = write;
             this.dirty = false;
@@ -280,7 +284,7 @@ namespace App
         public short SegmentType { get { return this.RecordType; } }
 
         /// <summary>The position of the record the stream stands on (see the class notes).</summary>
-        public long Offset { get { return this.Current == null ? 0L : this.current + 1; } }
+        public long Offset { get { return this.Current == null ? 0L : this.tag + this.current + 1; } }
         public long SegmentUtc { get { return this.Offset; } }
 
         public ushort Version { get { return this.Current == null ? (ushort)0 : this.Current.Version; } }
@@ -341,7 +345,7 @@ namespace App
             this.records.Add(record);
             this.dirty = true;
             this.StartWriting(record);
-            return this.records.Count;
+            return this.tag + this.records.Count;
         }
 
         public long AllocateRecord(short type, ushort version, uint owner) { return this.CreateRecord(type, version, owner); }
@@ -353,12 +357,13 @@ namespace App
         /// anew. False when there is no such record or the file is not open for writing.</summary>
         public bool OpenRecord(long position)
         {
-            if (!this.isOpen || !this.writable || position < 1 || position > this.records.Count)
+            long place = position - this.tag;
+            if (!this.isOpen || !this.writable || place < 1 || place > this.records.Count)
             {
                 return false;
             }
             this.CommitRecord();
-            this.StartWriting(this.records[(int)position - 1]);
+            this.StartWriting(this.records[(int)place - 1]);
             return true;
         }
 
@@ -400,7 +405,8 @@ namespace App
         {
             lock (this.syncRoot)
             {
-                if (this.isOpen && this.writable && position >= 1 && position <= this.records.Count)
+                long place = position - this.tag;
+                if (this.isOpen && this.writable && place >= 1 && place <= this.records.Count)
                 {
                     this.CommitRecord();
                     this.WriteFile();
@@ -506,8 +512,8 @@ namespace App
         public void WriteDouble(double value) { this.Write(value); }
         public void WriteString(string value) { this.Write(value); }
 
-        /// <summary>Writes a record position as an id field.</summary>
-        public void WriteId(long position) { this.Write((uint)position); }
+        /// <summary>Writes a record position as an id field: the record's place in the file.</summary>
+        public void WriteId(long position) { this.Write((uint)(position & 0xFFFFFFFFL)); }
 
         public void WritePoint(Point2D point)
         {

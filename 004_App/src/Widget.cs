@@ -19,11 +19,6 @@ namespace App
             return this.items.Add(item);
         }
 
-        public void Remove(object item)
-        {
-            this.items.Remove(item);
-        }
-
         public void Clear()
         {
             this.items.Clear();

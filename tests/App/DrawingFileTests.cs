@@ -77,13 +77,18 @@ namespace Tests.App
             }
             foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
+                // Where a record stands in the file is not a value it holds.
+                if (field.Name == "Timestamp" || field.Name == "RecordId")
+                {
+                    continue;
+                }
                 text.Append(field.Name).Append('=');
                 Dump(field.GetValue(value), text, depth + 1);
             }
             foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 Type kind = property.PropertyType;
-                if (property.GetIndexParameters().Length == 0 && property.CanRead && !kind.IsByRef && (kind.IsPrimitive || kind.IsEnum || kind == typeof(string)))
+                if (property.Name != "Timestamp" && property.Name != "Address" && property.GetIndexParameters().Length == 0 && property.CanRead && !kind.IsByRef && (kind.IsPrimitive || kind.IsEnum || kind == typeof(string)))
                 {
                     text.Append(property.Name).Append('=');
                     Dump(property.GetValue(value, null), text, depth + 1);
@@ -290,6 +295,141 @@ namespace Tests.App
             File.WriteAllText(path, "not a drawing");
             Assert.False(stream.Open(path, false));
             Assert.False(stream.Open(Path.Combine(this.folder, "none.lseld"), false));
+        }
+
+        /// <summary>Each record of the file: its type and its bytes.</summary>
+        private static System.Collections.Generic.List<Tuple<short, string>> Records(string path)
+        {
+            System.Collections.Generic.List<Tuple<short, string>> records = new System.Collections.Generic.List<Tuple<short, string>>();
+            IPathStream stream = new IPathStream(DataImporter.DefaultChunkSize);
+            Assert.True(stream.Open(path, false));
+            stream.ReadFirst();
+            while (!stream.AtEnd())
+            {
+                records.Add(Tuple.Create(stream.RecordType, Convert.ToBase64String(stream.ReadToEnd())));
+                Assert.True(stream.ReadNext());
+            }
+            stream.Close();
+            return records;
+        }
+
+        /// <summary>A drawing with a record of every kind the repair copies.</summary>
+        private string DrawingOfEveryKind(DataImporter importer)
+        {
+            string path = Path.Combine(this.folder, "site.lseld");
+            IPathStream stream = new IPathStream(DataImporter.DefaultChunkSize);
+            Assert.True(stream.Open(path, true));
+            new BorderWidthRecord().Save(stream);
+            new RowItem().Save(stream);
+            new SaveRecord { Slot = 2 }.Save(stream);
+            new StateReader().Save(stream);
+            new Aggregator(importer, "agg").Save(stream);
+            new Project(importer, "prj") { Id = 7 }.Save(stream);
+            importer.Chat.Save(stream);
+            importer.Clock.Save(stream);
+            new FirstStage { FileName = "f" }.Save(stream);
+            new FrameDecoder { StationName = "S" }.Save(stream);
+            new AltRecordWriter(importer, "alt").Save(stream);
+            new Guild { Offset = 1 }.Save(stream);
+            new ReferencedAsset(importer, "", true, "", 2, true, false, "m").Save(stream);
+            new IndexedRecordWriter { LineWidth = 2 }.Save(stream);
+            new PointEntry { Radius = 3 }.Save(stream);
+            new CircleEntry().Save(stream);
+            new NameRecord().Save(stream);
+            new Record04().Save(stream);
+            new LineStartRecord(true).Save(stream);
+            new ChainRecord { Name = "P1", Orientation = new Measurement(1, true) }.Save(stream);
+            ListRecord line = new ListRecord { Name = "L" };
+            line.Add(new PathSegment { Center = At(1, 1, 1), Radius = 4 });
+            line.Save(stream);
+            new FolderNode { Name = "G" }.Save(stream);
+            new FileNode { Number = "3" }.Save(stream);
+            new LinkNode { Number = "4" }.Save(stream);
+            new Record07().Save(stream);
+            new PageRecord { Name = "O" }.Save(stream);
+            new Record15().Save(stream);
+            new Record16().Save(stream);
+            new PassRecord { Name = "T" }.Save(stream);
+            new MarketSnapshot { Channel = 2 }.Save(stream, 0u);
+            new ProjectRecord().Save(stream);
+            PendingAction alignment = new PendingAction(importer, "A");
+            alignment.Write(stream);
+            uint owner = alignment.Id2;
+            new CircularMotionState(owner) { Length = 10 }.Save(stream);
+            new PrimaryRecordBase(owner) { Length = 5, Radius = 20 }.Save(stream);
+            new AmountRecord(owner) { Length = 5, EndRadius = 20 }.Save(stream);
+            new StraightTrackSegment(owner) { Length = 10 }.WriteSegment(stream);
+            // A vertical curve's length follows from its radius and grades: the first write
+            // works it out, the second writes it.
+            CurvedTrackSegment curve = new CurvedTrackSegment(owner) { Radius = 100, StartAngle = -0.05, EndAngle = 0.05 };
+            curve.WriteSegment(stream);
+            curve.WriteSegment(stream);
+            new ShiftedSegment(owner) { Length = 10, EndAngle = 0.02 }.WriteSegment(stream);
+            ImageHandle section = new ImageHandle(owner) { Station = 5 };
+            section.Write(stream);
+            Track sideLine = new Track(owner, section.ParentId);
+            sideLine.Write(stream);
+            new Marker(owner, sideLine.ParentId) { X2 = 1 }.Write(stream);
+            new Record27(owner).Save(stream);
+            new SampleRecord(owner) { Label = "s" }.Flush(stream);
+            new Link(owner) { TargetId = owner }.Write(stream);
+            stream.Close();
+            return path;
+        }
+
+        [Fact]
+        public void RepairOfAGoodDrawingKeepsEveryRecordAndDropsTheBackup()
+        {
+            DataImporter importer = new DataImporter(this.folder);
+            string path = this.DrawingOfEveryKind(importer);
+            System.Collections.Generic.List<Tuple<short, string>> before = Records(path);
+
+            Assert.True(new DatabaseRepairer(importer, path).Repair());
+
+            System.Collections.Generic.List<Tuple<short, string>> after = Records(path);
+            Assert.Equal(before.Select(r => r.Item1), after.Select(r => r.Item1));
+            // The snapshot (320) takes a new creation time; every other record is copied as it was.
+            Assert.Equal(before.Where(r => r.Item1 != 320), after.Where(r => r.Item1 != 320));
+            Assert.Equal(new[] { path }, Directory.GetFiles(this.folder, "*.lseld"));
+        }
+
+        [Fact]
+        public void RepairOfADamagedDrawingPutsTheOriginalBack()
+        {
+            DataImporter importer = new DataImporter(this.folder);
+            string path = this.DrawingOfEveryKind(importer);
+            byte[] bytes = File.ReadAllBytes(path);
+            byte[] damaged = bytes.Take(bytes.Length - 3).ToArray();
+            File.WriteAllBytes(path, damaged);
+
+            Assert.False(new DatabaseRepairer(importer, path).Repair());
+
+            Assert.Equal(damaged, File.ReadAllBytes(path));
+            string backup = Directory.GetFiles(this.folder, "BCKP TEMP *_site.lseld").Single();
+            Assert.Equal(damaged, File.ReadAllBytes(backup));
+        }
+
+        [Fact]
+        public void APointStoredInOneRunIsThereInTheNext()
+        {
+            string drawing = Path.Combine(this.folder, "job.lseld");
+            DataImporter first = new DataImporter(this.folder);
+            Assert.True(first.OpenDrawing(drawing));
+            first.Project.Entries.Insert(0, new EntryEventArgs { Name = "P1", Position = At(10, 20, 30), IsModified = true });
+            first.FirstStage.FileName = "source.lseld";
+            first.SaveDrawing();
+
+            DataImporter next = new DataImporter(this.folder);
+            Assert.True(next.OpenDrawing(drawing));
+            EntryEventArgs point;
+            Assert.True(next.Project.TryFind("P1", false, true, out point));
+            Assert.Equal(30, point.Position.Z.Value);
+            Assert.Equal("source.lseld", next.FirstStage.FileName);
+            // Written again in place: the next run still holds one point.
+            point.Name = "P1a";
+            point.IsModified = true;
+            next.SaveDrawing();
+            Assert.Equal(1, Records(drawing).Count(r => r.Item1 == 300));
         }
     }
 }

@@ -53,7 +53,6 @@ namespace App
         /// <summary>The object's id under the name the repair keeps the highest of.</summary>
         public uint Version { get { return this.Id; } }
 
-        public string Caption { get { return this.caption; } set { this.caption = value ?? ""; } }
         public float LineWidth { get { return this.lineWidth; } set { this.lineWidth = value; } }
 
         /// <summary>The colour drawn with; null draws with the view's own.</summary>

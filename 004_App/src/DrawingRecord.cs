@@ -24,8 +24,6 @@ namespace App
         /// <summary>The id under the name the repair keeps the highest of.</summary>
         public uint Version { get { return this.Id; } }
 
-        public short RecordType { get { return this.recordType; } }
-
         /// <summary>Reads the fields a kind names, after the id.</summary>
         protected virtual void ReadFields(IPathStream stream)
         {

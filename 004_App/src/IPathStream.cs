@@ -81,11 +81,6 @@ namespace App
         public string Filename { get { return this.path; } }
         public string Path { get { return this.path; } }
 
-        public bool IsOpen { get { return this.isOpen; } }
-
-        /// <summary>The program version the file was made with.</summary>
-        public uint CreatedVersion { get { return this.createdVersion; } }
-
         /// <summary>When set (the default), Close stamps the file with this program's version;
         /// when cleared, the version the file came with (or CopyHeaderFrom took) stays.</summary>
         public bool UpdateCreatedVersion { get; set; }

@@ -65,7 +65,10 @@ namespace App
         public bool BoundsOnly { get; set; }
 
         /// <summary>The smallest box holding every point given to ExtendBounds.</summary>
-        public BoundingBox Extent { get { return this.extent; } }
+        public BoundingBox GetExtent()
+        {
+            return this.extent;
+        }
 
         public void ExtendBounds(double x, double y, double z)
         {

@@ -16,6 +16,8 @@ namespace Leadtools
 
 		}
 
+		public const int SUCCESS = (int)Errors.SUCCESS;
+
 		/// <summary>
 		/// Turns a native return code into an exception. The raw int is passed unchanged to
 		/// RasterException, so a code that has no name in Errors is still reported as its number

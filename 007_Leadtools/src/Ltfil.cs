@@ -8,7 +8,7 @@ namespace Leadtools
 	/// <summary>
 	/// Summary description for Ltfil.
 	/// </summary>
-	internal sealed class Ltfil
+	internal sealed partial class Ltfil
 	{
         public const int J2K_MAX_COMPONENTS_NUM = 3;
         public const int J2K_MAX_DECOMP_LEVEL = 20;
@@ -17,6 +17,7 @@ namespace Leadtools
         public const int FILEINFO_PALETTE_SIZE = 1024;
         public const int FILEINFO_PASSWORD_SIZE = 255;
 
+#if !LEADTOOLS_MANAGED
 		/// <summary>
 		/// Every entry point here returns an int status code from the native library, and nothing
 		/// in this class checks it, so each caller must test the result itself.
@@ -210,6 +211,7 @@ namespace Leadtools
 
 		[DllImport("ltfilu.dll", EntryPoint = "L_GetLoadStatus", CharSet = CharSet.Unicode)]
         public static extern int L_GetLoadStatus ();
+#endif
 
         /// <summary>
         /// The private constructor keeps this class from being created; it only groups the static
@@ -525,6 +527,7 @@ namespace Leadtools
         {
             None = 0,
             FILEINFO_TOTALPAGES = 0x00000001,   // fill TotalPages (you don't need to call L_GetTotalPage after L_FileInfo)
+            FILEINFO_USEFORMAT = (int)ImageInfoFlags.FILEINFO_FORMATVALID,   // set in the file info Flags: load with its Format instead of detecting it
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 using System;
+using System.Drawing;
 using System.Threading;
+using System.Windows.Forms;
 using ALRINOR.Renvirio;
 using ALRINOR.Renvirio.GNSS;
 using ALRINOR.Renvirio.GNSS.Devices;
@@ -11,11 +13,17 @@ namespace Examples
 	/// 009_ALRINORRenvirio: starts the GNSS engine (settings under the application-data folder), lists
 	/// and saves the realtime profiles, then measures a point on the simulated receiver.
 	/// Arguments: [solution type, e.g. DifferentialRTK_Fixed] [seconds of occupation].
+	/// With "statusbar" first, it shows the engine's status bar instead (see ShowStatusBar).
 	/// </summary>
 	public static class Renvirio
 	{
 		public static void Run(string[] args)
 		{
+			if (args.Length > 0 && args[0] == "statusbar")
+			{
+				ShowStatusBar(args);
+				return;
+			}
 			GNSSSolutionType solution = args.Length > 0 ? (GNSSSolutionType)Enum.Parse(typeof(GNSSSolutionType), args[0]) : GNSSSolutionType.DifferentialRTK_Fixed;
 			int seconds = args.Length > 1 ? int.Parse(args[1]) : 5;
 
@@ -63,6 +71,41 @@ namespace Examples
 			{
 				GNSSMeasurementEngine.Shutdown();
 			}
+		}
+	
+		/// <summary>
+		/// Shows the engine's status bar for a few seconds, its controls fed by the simulated receiver
+		/// (connected, with the given solution type) and an SBAS profile made current; no licensed
+		/// engine call is made. Arguments: statusbar [solution type] [seconds].
+		/// </summary>
+		static void ShowStatusBar(string[] args)
+		{
+			GNSSSolutionType solution = args.Length > 1 ? (GNSSSolutionType)Enum.Parse(typeof(GNSSSolutionType), args[1]) : GNSSSolutionType.DifferentialRTK_Fixed;
+			int seconds = args.Length > 2 ? int.Parse(args[2]) : 3;
+			SimulatedGNSSReceiver receiver = (SimulatedGNSSReceiver)GNSSMeasurementEngine.Device;
+			receiver.SolutionType = solution;
+			receiver.Connect();
+			IRealtimeProfile sbas = GNSSMeasurementEngine.ProfileManager.CreateProfile();
+			sbas.Name = "SBAS";
+			sbas.Device = new SBASDevice();
+			GNSSMeasurementEngine.ProfileManager.CurrentProfile = sbas;
+
+			Form bar = GNSSMeasurementEngine.StatusBar;
+			bar.StartPosition = FormStartPosition.Manual;
+			bar.Location = new Point(20, 20);
+			System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = seconds * 1000 };
+			close.Tick += delegate
+			{
+				close.Stop();
+				foreach (Control control in bar.Controls)
+					Console.WriteLine("{0}: {1}", control.GetType().Name, ((PictureBox)control.Controls[0]).Image != null ? "image shown" : "no image");
+				Console.WriteLine("receiver: {0}, {1} GPS and {2} GLONASS satellites", receiver.PositionType,
+					receiver.QueryNumTrackedSatellites(GNSSSystem.GPS), receiver.QueryNumTrackedSatellites(GNSSSystem.GLONASS));
+				bar.Close();
+			};
+			close.Start();
+			Application.Run(bar);
+			receiver.Disconnect();
 		}
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the GNSS receivers and their drivers (SurveyDeviceDriverGS0506, SurveyDeviceDriverGG02,
 // the USB port), which are hardware not available here. Compiled into ALRINOR.Renvirio. The simulated
 // receiver computes one epoch a second while connected: the position set in its settings, scattered
-// by the typical error of the solution type set there.
+// by the typical error of the solution type set there. It tracks the numbers of satellites set there.
 using System;
 using System.Threading;
 using ALRINOR.Renvirio.GNSS.Devices;
@@ -26,18 +26,20 @@ namespace ALRINOR.Renvirio.GNSS.Devices
 	/// A simulated GNSS receiver.
 	/// </summary>
 	internal partial class SimulatedGNSSReceiver : IGNSSDevice, IGNSSDeviceEvents, IGNSSPositioningSystem,
-		IGNSSPositioningSystemEvents, IGNSSDataLoggingSystem
+		IGNSSPositioningSystemEvents, IGNSSDataLoggingSystem, IGNSSSatelliteInfoSystem, IGNSSSatelliteInfoSystemEvents
 	{
 		private readonly Random m_Random = new Random(1);
 		private Timer m_Timer;
 		private bool m_bConnected;
 		private GNSSSolutionType m_eSolutionType = GNSSSolutionType.Pseudorange;
 		private GNSSPointOccupation m_Occupation;
+		private readonly int[] m_arrTracked = { 9, 6 };
 
 		public event GNSSDeviceEvents.OnConnectedEventHandler OnConnected;
 		public event GNSSDeviceEvents.OnDisconnectedEventHandler OnDisconnected;
 		public event GNSSPositioningSystemEvents.OnPositionTypeChangedEventHandler OnPositionTypeChanged;
 		public event GNSSDataLoggingSystemEvents.OnEpochEventHandler OnEpoch;
+		public event GNSSSatelliteInfoSystemEvents.OnTrackedSatellitesChangedEventHandler OnTrackedSatellitesChanged;
 
 		/// <summary>Where the simulated antenna stands: degrees and metres.</summary>
 		public double Latitude { get; set; } = 47.0;
@@ -69,8 +71,28 @@ namespace ALRINOR.Renvirio.GNSS.Devices
 		public GNSSSensorType SensorType
 		{ get { return GNSSSensorType.Unknown; } }
 
-		public GNSSSystemFlag SupportedSatelliteSystems
-		{ get { return GNSSSystemFlag.GPS_Glonass; } }
+		public GNSSSystemFlag SupportedSatelliteSystems { get; set; } = GNSSSystemFlag.GPS_Glonass;
+
+		/// <summary>
+		/// Sets how many satellites of a system the receiver tracks; a change is reported through
+		/// OnTrackedSatellitesChanged while connected.
+		/// </summary>
+		public void SetTrackedSatellites(GNSSSystem eSystem, int nCount)
+		{
+			bool bChanged = m_arrTracked[(int)eSystem] != nCount;
+			m_arrTracked[(int)eSystem] = nCount;
+			if (bChanged && m_bConnected && OnTrackedSatellitesChanged != null)
+				OnTrackedSatellitesChanged(eSystem, nCount);
+		}
+
+		/// <summary>
+		/// The satellites of a system in use; none without a connection or support for the system.
+		/// </summary>
+		public int QueryNumTrackedSatellites(GNSSSystem eSystem)
+		{
+			GNSSSystemFlag eFlag = eSystem == GNSSSystem.GPS ? GNSSSystemFlag.GPS : GNSSSystemFlag.Glonass;
+			return m_bConnected && (SupportedSatelliteSystems & eFlag) != 0 ? m_arrTracked[(int)eSystem] : 0;
+		}
 
 		public IGNSSAntenna RoverAntenna { get; set; }
 

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Tests.Renvirio
 {
+    [Collection("GNSS engine")]
     public class MeasurementEngineTests
     {
         static SimulatedGNSSReceiver Receiver(GNSSSolutionType type)

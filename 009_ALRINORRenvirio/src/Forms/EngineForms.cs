@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ALRINOR.Renvirio.GNSS;
+using ALRINOR.Renvirio.GNSS.Controls;
 using ALRINOR.Renvirio.GNSS.Devices;
 using ALRINOR.Renvirio.Wizards;
 
@@ -19,7 +20,8 @@ namespace ALRINOR.Renvirio.GNSS.Devices
 namespace ALRINOR.Renvirio.Forms
 {
 	/// <summary>
-	/// The window that holds the GNSS status controls; a device change is handed to each of them.
+	/// The window that holds the GNSS status controls in a row (realtime source, solution type,
+	/// satellites used, battery); a device change is handed to each of them.
 	/// </summary>
 	internal class GNSSStatusBar : Form
 	{
@@ -30,6 +32,13 @@ namespace ALRINOR.Renvirio.Forms
 			m_hwndParent = hwndParent;
 			FormBorderStyle = FormBorderStyle.None;
 			ShowInTaskbar = false;
+			Control[] arrControls = { new BatteryStatusControl(), new NumUsedSatellitesStatusControl(), new SolutionTypeControl(), new RealtimeSourceControl() };
+			foreach (Control control in arrControls)
+			{
+				control.Dock = DockStyle.Left;
+				Controls.Add(control);
+			}
+			ClientSize = new Size(46 * arrControls.Length, 46);
 		}
 
 		/// <summary>

@@ -2,7 +2,5 @@
 // lets those using lines stand.
 namespace ALRINOR.Renvirio.Exceptions { }
 namespace ALRINOR.Renvirio.Wizards.InternalGSMModem { }
-namespace ALRINOR.Renvirio.Connections.Ras { }
 namespace ALRINOR.Renvirio.Connections.Phonebook { }
-namespace ALRINOR.Renvirio.Connections.Bluetooth { }
 namespace ALRINOR.Renvirio.Connections.Ip { }

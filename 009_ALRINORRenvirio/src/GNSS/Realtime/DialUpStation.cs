@@ -4,12 +4,13 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 {
 	/// <summary>
 	/// Data call settings of a dial-up call: 9600 bit/s, V.110 or V.32, 8 data bits, no parity,
-	/// 1 stop bit.
+	/// 1 stop bit; P9600V110T is 9600 bit/s with the modem's own V.110 setting (AT+CBST=0).
 	/// </summary>
 	internal enum DialUpProtocol
 	{
 		P9600V110N8S1,
-		P9600V32N8S1
+		P9600V32N8S1,
+		P9600V110T
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using ALRINOR.Renvirio.Connections.Bluetooth;
 
 namespace ALRINOR.Renvirio.GNSS.Realtime
 {
@@ -130,6 +131,17 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 	[Serializable]
 	internal partial class BluetoothConnection : IRealtimeDeviceConnection
 	{
+		private BluetoothDevice m_Device;
+
+		/// <summary>
+		/// The paired device the realtime device is reached through; null until one is chosen.
+		/// </summary>
+		public BluetoothDevice Device
+		{
+			get { return m_Device; }
+			set { m_Device = value; }
+		}
+
 		public RealtimeDeviceConnectionType Type
 		{
 			get { return RealtimeDeviceConnectionType.Bluetooth; }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
+using ALRINOR.Renvirio.Connections.Bluetooth;
 using ALRINOR.Renvirio.Utilities;
 
 namespace ALRINOR.Renvirio.GNSS.Realtime
@@ -231,8 +232,9 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 	}
 
 	/// <summary>
-	/// Keeps the Bluetooth devices paired as serial ports in PairedBluetoothDevices.xml in the
-	/// settings folder.
+	/// Keeps the addresses of the Bluetooth radios paired as serial ports in
+	/// PairedBluetoothDevices.xml in the settings folder, and asks the Bluetooth stack for the
+	/// paired modems and radios.
 	/// </summary>
 	internal partial class PairedBluetoothDevicesManager
 	{
@@ -243,6 +245,35 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 		public PairedBluetoothDevicesManager(string strPath)
 		{
 			m_strSettingsPath = strPath;
+		}
+
+		/// <summary>
+		/// The paired devices that offer dial-up networking (phones and modems).
+		/// </summary>
+		public BluetoothDevice[] GetPairedModemDevices()
+		{
+			using (BluetoothClient client = new BluetoothClient())
+				return client.GetPairedDevices(BluetoothServices.DialupNetworking);
+		}
+
+		/// <summary>
+		/// The paired radios kept as serial port devices.
+		/// </summary>
+		public BluetoothDevice[] GetPairedRadioDevices()
+		{
+			using (BluetoothClient client = new BluetoothClient())
+				return Array.FindAll(client.GetPairedDevices(BluetoothServices.SerialPort), d => m_lstSerialPortDevices.Contains(d.Address));
+		}
+
+		public void AddSerialPortDevice(string strAddress)
+		{
+			if (!m_lstSerialPortDevices.Contains(strAddress))
+				m_lstSerialPortDevices.Add(strAddress);
+		}
+
+		public void RemoveSerialPortDevice(string strAddress)
+		{
+			m_lstSerialPortDevices.Remove(strAddress);
 		}
 
 		public void Load()

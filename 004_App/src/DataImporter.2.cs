@@ -23,7 +23,7 @@ namespace App
         private readonly SecurityLock security;
         private readonly ChatHandler chat;
         private readonly ExportColumns exportColumns = new ExportColumns();
-        private DocumentModel items2 = new DocumentModel();
+        private DocumentModel items2 = new StateReader();
         private FrameDecoder channel = new FrameDecoder();
         private FirstStage firstStage = new FirstStage();
         private Guild guild = new Guild();
@@ -122,6 +122,20 @@ namespace App
                 name = NextName(name);
             }
             return name;
+        }
+
+        /// <summary>name, or the first name after it that no point of the drawing has.</summary>
+        public string GetUniqueName(string name)
+        {
+            EntryEventArgs point;
+            return UniqueName(name, delegate (string candidate) { return this.project.TryFindPoint(candidate, true, true, out point); });
+        }
+
+        /// <summary>name, or the first name after it that no entry of the drawing has.</summary>
+        public string MakeUniqueName(string name)
+        {
+            EntryEventArgs entry;
+            return UniqueName(name, delegate (string candidate) { return this.project.TryFindEntry(candidate, true, true, out entry); });
         }
 
         /// <summary>The name offered for the next point measured: after the last point's.</summary>

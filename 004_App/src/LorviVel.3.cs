@@ -46,27 +46,6 @@ namespace App {
 
     public delegate void ModeChangedHandler(ReductionMode mode, bool bReduced);
 
-    public enum OnOffSetting
-    {
-        Off = 0,
-        On = 1
-    }
-
-    public enum MessageCode
-    {
-        Auto,
-        Custom = 1,
-        Status = 2,
-        Position = 3,
-        Velocity = 4,
-        Time = 5,
-        Satellite = 6,
-        Edit = 7,
-        Raw = 8,
-        Target = 9,
-        Error = 10
-    }
-
     /// <summary>
     /// Every out parameter must be assigned before the implementation returns, including when it
     /// returns false, so callers always receive defined values.
@@ -99,32 +78,6 @@ namespace App {
         Rate4 = 4,
         Rate5 = 5,
         Rate6 = 6
-    }
-
-    /// <summary>
-    /// The flag values are single bits and can be OR-ed together, so a field of this type may hold
-    /// several bits at once. None (0) means no bit is set.
-    /// </summary>
-    [Flags]
-    public enum StatusFlags
-    {
-        None,
-        Bit0 = 1,
-        Bit1 = 2,
-        Bit2 = 4,
-        Bit3 = 8,
-        Bit4 = 0x10,
-        Bit5 = 0x20,
-        Bit6 = 0x40,
-        Bit7 = 0x80,
-        Bit8 = 0x100,
-        Bit9 = 0x200,
-        Bit10 = 0x400,
-        Bit11 = 0x800,
-        Bit12 = 0x1000,
-        Bit13 = 0x2000,
-        Bit14 = 0x4000,
-        Bit15 = 0x8000
     }
 
     public enum PointType
@@ -213,8 +166,6 @@ namespace App {
         Secondary = 4
     }
 
-    public delegate string StringProvider();
-
     public enum ReceiverMessage
     {
         None = 0,
@@ -253,23 +204,6 @@ namespace App {
         None = 0,
         Gps = 1,
         Glonass = 2
-    }
-
-    public delegate void DataReceivedCallback(byte[] data);
-
-    [Flags]
-    public enum ChannelFlags
-    {
-        None = 0,
-        Bit0 = 1,
-        Bit1 = 2,
-        Bit2 = 4,
-        Bit3 = 8,
-        Bit4 = 0x10,
-        Bit5 = 0x20,
-        Bit6 = 0x40,
-        Bit7 = 0x80,
-        Bit8 = 0x100
     }
 
     /// <summary>
@@ -316,13 +250,6 @@ namespace App {
 
     public delegate void ObservationCallback(double dHorizAngle, double dVertAngle, Measurement dSlopeDist);
 
-    [Serializable, StructLayout(LayoutKind.Sequential)]
-    public struct NamedValue
-    {
-        public double Ordinal;
-        public string Text2;
-    }
-
     [Flags]
     public enum RecordFlags
     {
@@ -359,32 +286,6 @@ namespace App {
         Rate8 = 8
     }
 
-    /// <summary>
-    /// The arrays are plain references with no fixed size declared here, so every instance must
-    /// allocate Text2 and Reserved itself. A default struct has both null.
-    /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
-    public struct SurveyRecord
-    {
-        public char[] Text2;
-        public int Id;
-        public short Type;
-        public double Latitude;
-        public double Longitude;
-        public int Flags;
-        public int Count;
-        public double Easting;
-        public double Northing;
-        public double Height;
-        public double Accuracy;
-        public bool IsFixed;
-        public bool IsValid;
-        public short Limits;
-        public bool IsDeleted;
-        public bool IsSelected;
-        public byte[] Reserved;
-    }
-
     public delegate void ReceiverNameHandler(string sReceiver);
 
     public delegate void SelectedPointCallback(EntryEventArgs pSelPoint);
@@ -408,13 +309,6 @@ namespace App {
         Warning = 1,
         Error = 2,
         Critical = 3
-    }
-
-    [Serializable, StructLayout(LayoutKind.Sequential)]
-    public struct AzimuthRecord
-    {
-        public double Offset;
-        public Measurement Length;
     }
 
     public delegate void ModeInfoCallback(out int iHorizMode, out int iVertMode, out string HorizMode, out string HorizModeDesc, out string VertMode, out string VertModeDesc, out string Geoid);

@@ -1,3 +1,5 @@
+using System;
+
 namespace App
 {
     /// <summary>
@@ -71,6 +73,49 @@ namespace App
         public void Close()
         {
             this.Reset();
+        }
+
+        // Finding records by name: in any case when ignoreCase is set; one marked deleted is
+        // passed over when skipDeleted is set.
+
+        /// <summary>The point named name.</summary>
+        public bool TryFindPoint(string name, bool ignoreCase, bool skipDeleted, out EntryEventArgs point)
+        {
+            return Find(this.points, name, ignoreCase, skipDeleted, out point);
+        }
+
+        /// <summary>The entry named name.</summary>
+        public bool TryFindEntry(string name, bool ignoreCase, bool skipDeleted, out EntryEventArgs entry)
+        {
+            return Find(this.entries, name, ignoreCase, skipDeleted, out entry);
+        }
+
+        /// <summary>The layer named name.</summary>
+        public bool FindLayer(string name, bool ignoreCase, bool skipDeleted, out EntryEventArgs layer)
+        {
+            return Find(this.layers, name, ignoreCase, skipDeleted, out layer);
+        }
+
+        /// <summary>The point, or else the entry, named name.</summary>
+        public bool TryFindByName(string name, bool ignoreCase, bool skipDeleted, out EntryEventArgs entry)
+        {
+            return this.TryFindPoint(name, ignoreCase, skipDeleted, out entry) || this.TryFindEntry(name, ignoreCase, skipDeleted, out entry);
+        }
+
+        private static bool Find(RecordList list, string name, bool ignoreCase, bool skipDeleted, out EntryEventArgs found)
+        {
+            StringComparison comparison = ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
+            foreach (object item in list)
+            {
+                EntryEventArgs candidate = item as EntryEventArgs;
+                if (candidate != null && string.Equals(candidate.Name, name, comparison) && !(skipDeleted && candidate.IsDeleted))
+                {
+                    found = candidate;
+                    return true;
+                }
+            }
+            found = null;
+            return false;
         }
 
         private RecordList[] Lists()

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using App;
 using Xunit;
@@ -120,11 +119,27 @@ namespace Tests.App
         }
 
         [Fact]
-        public void UniqueNameSkipsEveryNameInUse()
+        public void UniqueNamesSkipEveryNameInUse()
         {
-            HashSet<string> used = new HashSet<string>(new string[] { "P1", "P2", "P4" });
-            Assert.Equal("P3", DataImporter.UniqueName("P1", used.Contains));
-            Assert.Equal("P5", DataImporter.UniqueName("P5", used.Contains));
+            DataImporter importer = new DataImporter(this.folder);
+            foreach (string name in new string[] { "P1", "p2", "P4" })
+            {
+                EntryEventArgs point = new EntryEventArgs();
+                point.Name = name;
+                importer.Project.Points.Insert(0, point);
+            }
+            EntryEventArgs deleted = new EntryEventArgs();
+            deleted.Name = "P3";
+            deleted.IsDeleted = true;
+            importer.Project.Points.Insert(0, deleted);
+            EntryEventArgs entry = new EntryEventArgs();
+            entry.Name = "E7";
+            importer.Project.Entries.Insert(0, entry);
+
+            Assert.Equal("P3", importer.GetUniqueName("P1"));
+            Assert.Equal("P5", importer.GetUniqueName("P5"));
+            Assert.Equal("E8", importer.MakeUniqueName("E7"));
+            Assert.Equal("P1", importer.MakeUniqueName("P1"));
         }
     }
 }

@@ -43,6 +43,7 @@ namespace App
             this.FilePath = "";
             this.items2.Load(this.SettingsFile);
             this.chat.Load(this.SettingsFile);
+            this.Dataset.Load(this.SettingsFile);
             this.exportColumns.Load(this.SettingsFile);
         }
 

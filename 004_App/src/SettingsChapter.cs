@@ -8,13 +8,29 @@ namespace App
 {
     /// <summary>
     /// A chapter of the settings file in the data folder: one XML element named after the
-    /// chapter's class, holding its public read-write fields and properties (text, numbers, flags,
+    /// chapter's class (ChapterName), holding its public read-write fields and properties (text, numbers, flags,
     /// enums) as attributes and its option groups as child elements. Saving one chapter keeps the others in
     /// the file; loading leaves a value that the file does not hold at its default.
     /// </summary>
     public abstract partial class SettingsChapter
     {
         private const string RootName = "Settings";
+
+        /// <summary>The chapter's element: the name of the class that derives from
+        /// SettingsChapter, so a derived record (StateReader, ClampedSaveRecord) keeps the
+        /// chapter of its base.</summary>
+        private string ChapterName
+        {
+            get
+            {
+                Type type = this.GetType();
+                while (type.BaseType != typeof(SettingsChapter))
+                {
+                    type = type.BaseType;
+                }
+                return type.Name;
+            }
+        }
 
         /// <summary>Writes this chapter into the settings file at path.</summary>
         public void Save(string path)
@@ -26,8 +42,8 @@ namespace App
                 root = document.CreateElement(RootName);
                 document.AppendChild(root);
             }
-            XmlElement old = root[this.GetType().Name];
-            XmlElement element = document.CreateElement(this.GetType().Name);
+            XmlElement old = root[this.ChapterName];
+            XmlElement element = document.CreateElement(this.ChapterName);
             WriteValues(element, this, new System.Collections.ArrayList());
             if (old != null)
             {
@@ -45,7 +61,7 @@ namespace App
         public bool Load(string path)
         {
             XmlElement root = ReadDocument(path).DocumentElement;
-            XmlElement element = root == null ? null : root[this.GetType().Name];
+            XmlElement element = root == null ? null : root[this.ChapterName];
             if (element == null)
             {
                 return false;

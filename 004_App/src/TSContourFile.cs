@@ -4,14 +4,14 @@ namespace App {
     /// View settings persisted as chapter 102, version 2; field order in Load and Save must match
     /// exactly.
     /// </summary>
-    public class SaveRecord {
+    public partial class SaveRecord : SettingsChapter {
 	internal long Timestamp;
 	public BoundingBox Bounds;
 	public int Slot;
 	public Emphasis Mode;
 	public float Scale;
 	public float Offset;
-	public StatusFlags Options;
+	public StatusFlags Flags;
 	public short Level;
 	public float Speed;
 	public int Stage;
@@ -19,7 +19,7 @@ namespace App {
 	public int Channel;
 	public int Variant;
 	public int Region;
-	public PaletteStyle Style;
+	public PaletteStyle Options;
 	public float Weight;
 	public short Revision;
 
@@ -40,7 +40,7 @@ namespace App {
 	    Mode = Emphasis.Default;
 	    Scale = 2f;
 	    Offset = 0f;
-	    Options = StatusFlags.ShowScale | StatusFlags.ShowNorthArrow | StatusFlags.ShowGrid
+	    Flags = StatusFlags.ShowScale | StatusFlags.ShowNorthArrow | StatusFlags.ShowGrid
 	        | StatusFlags.ShowCoordinates | StatusFlags.ShowStatus | StatusFlags.ShowToolbar
 	        | StatusFlags.ShowCompass | StatusFlags.ShowSatellites | StatusFlags.ShowTrack;
 	    Level = 6;
@@ -50,7 +50,7 @@ namespace App {
 	    Channel = 0;
 	    Variant = 0;
 	    Region = 0;
-	    Style = PaletteStyle.Default;
+	    Options = PaletteStyle.Default;
 	    Weight = 0.5f;
 	    Revision = 0;
 	}
@@ -70,14 +70,14 @@ namespace App {
 	    // Speed is stored right after Offset, not in declaration order; keep Load and Save aligned
 	    // on this.
 	    Speed = str.ReadSingle();
-	    Options = (StatusFlags)str.ReadInt32();
+	    Flags = (StatusFlags)str.ReadInt32();
 	    Level = str.ReadInt16();
 	    Stage = str.ReadInt32();
 	    Phase = str.ReadInt32();
 	    Channel = str.ReadInt32();
 	    Variant = str.ReadInt32();
 	    Region = str.ReadInt32();
-	    Style = (PaletteStyle)str.ReadInt32();
+	    Options = (PaletteStyle)str.ReadInt32();
 	    Weight = str.ReadSingle();
 	    // Version 1 chapters have no Revision, which then keeps its previous value, 0 after
 	    // ResetDefaults.
@@ -108,14 +108,14 @@ namespace App {
 	            str.WriteSingle(Scale);
 	            str.WriteSingle(Offset);
 	            str.WriteSingle(Speed);
-	            str.WriteInt32((int)Options);
+	            str.WriteInt32((int)Flags);
 	            str.WriteInt16(Level);
 	            str.WriteInt32(Stage);
 	            str.WriteInt32(Phase);
 	            str.WriteInt32(Channel);
 	            str.WriteInt32(Variant);
 	            str.WriteInt32(Region);
-	            str.WriteInt32((int)Style);
+	            str.WriteInt32((int)Options);
 	            str.WriteSingle(Weight);
 	            // Revision is always written because the chapter is created as version 2.
 	            str.WriteInt16(Revision);

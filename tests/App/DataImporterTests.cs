@@ -33,6 +33,10 @@ namespace Tests.App
             first.Items2.LastPoint.PointName = "P7";
             first.Chat.Serialize(first.SettingsStore);
             first.Items2.Save(first.SettingsFile);
+            first.Dataset = new ClampedSaveRecord();
+            first.Dataset.Options = first.Dataset.Options | PaletteStyle.ShowIntro;
+            first.Dataset.SelectedTypeId = 2;
+            first.Dataset.Save(first.SettingsFile);
 
             DataImporter next = new DataImporter(this.folder);
             Assert.Equal(TransmitMode.Distance, next.Chat.Mode);
@@ -43,6 +47,8 @@ namespace Tests.App
             Assert.Equal(1, next.Items2.Headings.LengthUnit);
             Assert.Equal(2, next.Items2.Metrics.CoordinateDecimals);
             Assert.Equal("P8", next.NextPointName());
+            Assert.Equal(PaletteStyle.ShowIntro, next.Dataset.Options & PaletteStyle.ShowIntro);
+            Assert.Equal(2, next.Dataset.SelectedTypeId);
         }
 
         [Fact]

@@ -208,7 +208,7 @@ namespace Tests.App
             stream.Close();
             Assert.Equal(File.ReadAllBytes(first), File.ReadAllBytes(second));
 
-            SaveRecord view = new SaveRecord { Slot = 3, Mode = Emphasis.Strong, Scale = 4f, Speed = 2f, Options = StatusFlags.ShowGrid | StatusFlags.ShowTrack, Weight = 0.75f, Revision = 5 };
+            SaveRecord view = new SaveRecord { Slot = 3, Mode = Emphasis.Strong, Scale = 4f, Speed = 2f, Flags = StatusFlags.ShowGrid | StatusFlags.ShowTrack, Weight = 0.75f, Revision = 5 };
             view.Bounds.MaxX = 99;
             this.AssertRoundTrip(view, (r, s) => r.Save(s), 102, s => { SaveRecord v = new ClampedSaveRecord(); v.Load(s, s.Offset, s.Version); return v; });
 

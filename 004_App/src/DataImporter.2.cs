@@ -36,7 +36,8 @@ namespace App
         /// </summary>
         public DataImporter(string dataFolder)
         {
-            this.dataFolder = dataFolder;
+            // The folder ends with its separator, so a file name can be appended to it.
+            this.dataFolder = dataFolder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? dataFolder : dataFolder + Path.DirectorySeparatorChar;
             this.chat = new ChatHandler(this);
             this.userSession = new UserSession(this);
             this.security = new SecurityLock(this.userSession);
@@ -47,7 +48,8 @@ namespace App
             this.exportColumns.Load(this.SettingsFile);
         }
 
-        /// <summary>The folder the settings and the drawings are kept in.</summary>
+        /// <summary>The folder the settings and the drawings are kept in, with the separator at
+        /// its end.</summary>
         public string DataFolder { get { return this.dataFolder; } }
 
         /// <summary>The settings file in the data folder.</summary>
@@ -66,6 +68,23 @@ namespace App
         /// <summary>The open drawing's records, and those still to be written.</summary>
         public Project Project { get { return this.project; } }
         public Project Aggregator { get { return this.aggregator; } }
+
+        /// <summary>True when the drawing holds a control point: a reference point not deleted.</summary>
+        public bool HasControlPoints
+        {
+            get
+            {
+                foreach (object item in this.project.Points)
+                {
+                    EntryEventArgs point = item as EntryEventArgs;
+                    if (point != null && point.IsReference && !point.IsDeleted)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
 
         /// <summary>The program's options.</summary>
         public ChatHandler Chat { get { return this.chat; } }

@@ -40,14 +40,14 @@ namespace App
             primaryField.Size = new Size(100 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
             // Level, coordinate code and post-processing are read from the session once, at build
             // time; later session changes do not reach these boxes.
-            primaryField.Level = NavigationForm.Instance.Current.Session.UserSettings.Level;
-            ((IValueEditor)primaryField).EpsgCode = (int)NavigationForm.Instance.Current.Session.ActiveCoordSys.Epsg;
+            primaryField.Level = NavigationForm.Instance.Session.UserSettings.Level;
+            ((IValueEditor)primaryField).EpsgCode = (int)NavigationForm.Instance.Session.ActiveCoordSys.Epsg;
             ((IValueEditor)primaryField).Value = 1d;
             // Both typing and validation tell the owner to re-check, so it reacts to any edit
             // whether or not focus leaves the box.
             primaryField.TextChanged += new EventHandler(OnTextChanged);
             primaryField.Validated += new EventHandler(OnFieldValidated2);
-            primaryField.Postprocess = NavigationForm.Instance.Current.Session.UserSettings.Postprocess;
+            primaryField.Postprocess = NavigationForm.Instance.Session.UserSettings.Postprocess;
 
             subtitleLabel = new CaptionLabel(true);
             subtitleLabel.Location = new Point(26 * DisplayMetrics.Factor, 64 * DisplayMetrics.Factor);
@@ -57,12 +57,12 @@ namespace App
             endMagnitude = new Magnitude((Label)subtitleLabel);
             endMagnitude.Location = new Point(rect.Width - 106 * DisplayMetrics.Factor, 60 * DisplayMetrics.Factor);
             endMagnitude.Size = new Size(100 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
-            endMagnitude.Level = NavigationForm.Instance.Current.Session.UserSettings.Level;
-            ((IValueEditor)endMagnitude).EpsgCode = (int)NavigationForm.Instance.Current.Session.ActiveCoordSys.Epsg;
+            endMagnitude.Level = NavigationForm.Instance.Session.UserSettings.Level;
+            ((IValueEditor)endMagnitude).EpsgCode = (int)NavigationForm.Instance.Session.ActiveCoordSys.Epsg;
             ((IValueEditor)endMagnitude).Value = 0.6666666666666666;
             endMagnitude.TextChanged += new EventHandler(OnTextChanged);
             endMagnitude.Validated += new EventHandler(OnFieldValidated2);
-            endMagnitude.Postprocess = NavigationForm.Instance.Current.Session.UserSettings.Postprocess;
+            endMagnitude.Postprocess = NavigationForm.Instance.Session.UserSettings.Postprocess;
 
             // degrade user interface
             if (!DisplayMetrics.CanDo3d)

@@ -66,9 +66,9 @@ namespace App
             string text;
             // The local-language file is used only when it is the current setting; every other
             // language falls back to the default-language file.
-            if (NavigationForm.Settings.Language == ResourceStrings.LocalLanguage)
+            if (NavigationForm.Instance.Settings.Language == ResourceStrings.LocalLanguage)
             {
-                text = NavigationForm.AppPath + Strings.Get(37174) + NavigationForm.Settings.Language + Strings.Get(37185);
+                text = NavigationForm.AppPath + Strings.Get(37174) + NavigationForm.Instance.Settings.Language + Strings.Get(37185);
             }
             else
             {

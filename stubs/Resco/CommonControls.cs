@@ -348,8 +348,12 @@ namespace Resco.Controls.CommonControls
 
         protected override void OnResize(EventArgs e) { base.OnResize(e); LayoutPages(); }
 
-        void ISupportInitialize.BeginInit() { SuspendLayout(); }
-        void ISupportInitialize.EndInit() { ResumeLayout(); }
+        // Pages always fill the control, whatever size a page was given.
+        protected override void OnLayout(LayoutEventArgs e) { base.OnLayout(e); LayoutPages(); }
+
+        // Initialisation does not hold the layout back: designer code may leave out EndInit.
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { LayoutPages(); }
     }
 
     /// <summary>A panel filled with GradientBackColor where one is set.</summary>

@@ -1,0 +1,429 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Resco.Controls.AdvancedList;
+using Resco.Controls.CommonControls;
+
+namespace App
+{
+    /// <summary>
+    /// The hub, the program's root window: a header with the page title between the previous
+    /// and next page arrows, eight pages whose list rows are the program's jobs, and the bottom
+    /// toolbar. A row opens its job's screen through ShowModal; closing the screen returns here.
+    /// The static members give the other screens the hub, its context and the program's folders.
+    /// </summary>
+    public sealed partial class NavigationForm
+    {
+        // Layout units (QVGA; multiplied by DisplayMetrics.Factor).
+        private const int BottomBarHeight = 26;
+        private const int ButtonWidth = 40;
+        private const int HeaderHeight = 24;
+        private const int HeaderItemHeight = 24;
+        private const int LargeHeaderItemHeight = 16;
+        private const int StatusIconSize = 24;
+        private const int RowHeight = 36;
+        private const int IndicatorWidth = 24;
+
+        // The hub's label table (page titles, button and row texts).
+        private const int LabelTable = 1;
+
+        // The header's items.
+        private const int PreviousTabIndex = 0;
+        private const int NextTabIndex = 2;
+
+        private static NavigationForm instance;
+        private static string dataFolder;
+
+        private ToolbarControl bottomToolbar;
+        private ToolbarControl headerToolbar;
+        private ToolbarItem firstButton;
+        private ToolbarItem secondButton;
+        private ToolbarItem thirdButton;
+        private ToolbarItem lastButton;
+        private ToolbarItem extraButtonOne;
+        private ToolbarItem extraButtonTwo;
+        private ToolbarItem previousTabItem;
+        private ToolbarItem titleItem;
+        private ToolbarItem nextTabItem;
+        private Resco.Controls.CommonControls.TabControl tabControl;
+        private Resco.Controls.CommonControls.TabPage firstTabPage;
+        private Resco.Controls.CommonControls.TabPage secondTabPage;
+        private Resco.Controls.CommonControls.TabPage thirdTabPage;
+        private Resco.Controls.CommonControls.TabPage fourthTabPage;
+        private Resco.Controls.CommonControls.TabPage fifthTabPage;
+        private Resco.Controls.CommonControls.TabPage sixthTabPage;
+        private Resco.Controls.CommonControls.TabPage seventhTabPage;
+        private Resco.Controls.CommonControls.TabPage eighthTabPage;
+        private Timer refreshTimer;
+        private AdvancedList itemList;
+        private ListScrollBar listScrollBar;
+        private ImageCell statusImageCell;
+        private LabelCell indicatorCell;
+        private LabelCell titleCell;
+        private ImageCell arrowImageCell;
+        private DividerLine labelOne;
+        private DividerLine labelTwo;
+        private string[] pageTitles;
+        private readonly string[] LabelTexts;
+
+        // Bottom toolbar indexes; landscape and square screens put the extra buttons at 2 and 3.
+        private int extraButtonOneIndex = -1;
+        private int extraButtonTwoIndex = -1;
+        private int thirdButtonIndex = 2;
+        private int lastButtonIndex = 3;
+
+        private readonly DataImporter importer;
+        private readonly NavigationSettings settings;
+        private bool openingJob;
+        private bool keyStepping;
+
+        /// <summary>A row of the job table: its text (an index of the hub's label table), the
+        /// icon it shows and the screen it opens.</summary>
+        private sealed class Job
+        {
+            public readonly int Label;
+            public readonly int Icon;
+            public readonly Func<NavigationForm, Form> Open;
+
+            public Job(int label, int icon, Func<NavigationForm, Form> open)
+            {
+                this.Label = label;
+                this.Icon = icon;
+                this.Open = open;
+            }
+        }
+
+        /// <summary>
+        /// The job table: for each of the eight pages, its rows in order. A screen joins the hub
+        /// with one line here, on the page of its kind of job; pages hold no rows until their
+        /// screens are in the build.
+        /// </summary>
+        private static readonly Job[][] Jobs =
+        {
+            // 1: data collection
+            new Job[0],
+            // 2: measuring
+            new Job[0],
+            // 3: stake-out and navigation
+            new Job[0],
+            // 4: computations
+            new Job[0],
+            // 5: lists and pages
+            new Job[0],
+            // 6: reports and exchange
+            new Job[0],
+            // 7: settings
+            new Job[0],
+            // 8: information
+            new Job[]
+            {
+                new Job(20, 0, hub => new ReadmeDialog()),
+                new Job(21, 1, hub => new ActivationForm()),
+            },
+        };
+
+        /// <summary>Makes the hub over the program's context; it becomes Instance.</summary>
+        public NavigationForm(DataImporter importer)
+        {
+            instance = this;
+            this.importer = importer;
+            this.settings = new NavigationSettings(importer);
+            this.LabelTexts = ResourceStrings.GetStrings(LabelTable);
+            this.InitializeComponent();
+            this.itemList.PreviewKeyDown += new PreviewKeyDownEventHandler(this.ItemList_PreviewKeyDown);
+        }
+
+        // The static facade
+
+        /// <summary>The hub, or null before it is made.</summary>
+        public static NavigationForm Instance { get { return instance; } }
+
+        /// <summary>The hub the screens open from and report to.</summary>
+        public static NavigationForm Current { get { return instance; } }
+
+        /// <summary>The owner for progress and message windows: the screen open on top, else the hub.</summary>
+        public static IWin32Window MainWindow { get { return (IWin32Window)ScreenBase.ActiveScreen ?? instance; } }
+
+        /// <summary>The program's folder, ending in a separator.</summary>
+        public static string AppPath { get { return WithSeparator(AppDomain.CurrentDomain.BaseDirectory); } }
+
+        public static string ApplicationPath { get { return AppPath; } }
+
+        /// <summary>The data folder, ending in a separator: the program's folder unless the start
+        /// sets another.</summary>
+        public static string DataFolder
+        {
+            get { return dataFolder ?? AppPath; }
+            set { dataFolder = value == null ? null : WithSeparator(Path.GetFullPath(value)); }
+        }
+
+        public static string StoreDirectory { get { return DataFolder; } }
+
+        public static string Storage { get { return DataFolder; } }
+
+        /// <summary>The context's configuration (its data folder).</summary>
+        public static DataImporter Configuration { get { return instance == null ? null : instance.importer; } }
+
+        /// <summary>The date the licence's expiry is compared with.</summary>
+        public static DateTime CurrentDate { get { return DateTime.Today; } }
+
+        /// <summary>The version a licence is for: major * 100 + minor of the program's version.</summary>
+        public static new int ProductVersion
+        {
+            get
+            {
+                Version version = typeof(NavigationForm).Assembly.GetName().Version;
+                return version.Major * 100 + version.Minor;
+            }
+        }
+
+        private static string WithSeparator(string folder)
+        {
+            if (!folder.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                folder += Path.DirectorySeparatorChar;
+            }
+            return folder;
+        }
+
+        // The instance facade
+
+        /// <summary>The program's context.</summary>
+        public DataImporter Importer { get { return this.importer; } }
+        public DataImporter Context { get { return this.importer; } }
+        public DataImporter Host { get { return this.importer; } }
+
+        /// <summary>The hub's settings: language, current layer and route.</summary>
+        public NavigationSettings Settings { get { return this.settings; } }
+
+        /// <summary>The page shown (0 to 7).</summary>
+        internal int PageIndex { get { return this.tabControl.SelectedIndex; } }
+
+        /// <summary>How many rows the page shown lists.</summary>
+        internal int RowCount { get { return this.itemList.DataRows.Count; } }
+
+        /// <summary>Opens the screen of the page's row and waits until it is closed.</summary>
+        internal DialogResult OpenRow(int row)
+        {
+            Job job = (Job)this.itemList.DataRows[row].Tag;
+            using (Form screen = job.Open(this))
+            {
+                return ScreenBase.ShowModal(screen);
+            }
+        }
+
+        // The view
+
+        /// <summary>Gives the list's cells their columns: the row's icon and indicator; the title
+        /// comes from ItemList_CustomizeCell.</summary>
+        private void InitializeListImages()
+        {
+            foreach (RowTemplate template in this.itemList.Templates)
+            {
+                template.CellTemplates[0].CellSource.ColumnIndex = 0;
+                template.CellTemplates[1].CellSource.ColumnIndex = 1;
+            }
+        }
+
+        /// <summary>Lists the shown page's jobs, and enables the buttons that need an active row.</summary>
+        private void UpdateView()
+        {
+            int page = Math.Max(0, this.tabControl.SelectedIndex);
+            Resco.Controls.CommonControls.TabPage shown = this.tabControl.TabPages[page];
+            if (this.itemList.Parent != shown)
+            {
+                shown.Controls.Add(this.itemList);
+            }
+            this.titleItem.Text = this.pageTitles[page];
+            this.itemList.BeginUpdate();
+            this.itemList.DataRows.Clear();
+            foreach (Job job in Jobs[page])
+            {
+                Row row = new Row();
+                row.StringData = new string[] { job.Icon.ToString(), "" };
+                row.Tag = job;
+                this.itemList.DataRows.Add(row);
+            }
+            this.itemList.EndUpdate();
+            this.firstButton.Enabled = this.itemList.ActiveRowIndex >= 0;
+        }
+
+        private void ShowPage(int page)
+        {
+            int count = this.tabControl.TabPages.Count;
+            this.tabControl.SelectedIndex = (page + count) % count;
+        }
+
+        private void OpenActiveRow()
+        {
+            int row = this.itemList.ActiveRowIndex;
+            if (row < 0 || this.openingJob)
+            {
+                return;
+            }
+            this.openingJob = true;
+            try
+            {
+                OpenRow(row);
+                this.itemList.ActiveRowIndex = -1;
+                this.itemList.Focus();
+            }
+            finally
+            {
+                this.openingJob = false;
+            }
+            this.firstButton.Enabled = false;
+            this.bottomToolbar.Invalidate();
+        }
+
+        // Handlers
+
+        private void OnDataChanged(object sender, EventArgs e) { this.itemList.Invalidate(); }
+
+        private void OnConnectionChanged(object sender, EventArgs e) { this.itemList.Invalidate(); }
+
+        private void OnStatusChanged(object sender, EventArgs e) { this.itemList.Invalidate(); }
+
+        /// <summary>The bottom toolbar: the first button opens the active row, the second shows
+        /// the first page, the last closes the program.</summary>
+        private void BottomToolbar_ItemSelected(object sender, EventArgs e)
+        {
+            int index = this.bottomToolbar.SelectedIndex;
+            if (index == 0)
+            {
+                OpenActiveRow();
+            }
+            else if (index == 1)
+            {
+                ShowPage(0);
+            }
+            else if (index == this.lastButtonIndex)
+            {
+                Close();
+            }
+        }
+
+        /// <summary>The header's arrows show the previous and the next page, round the eight.</summary>
+        private void HeaderToolbar_SelectionChanged(object sender, EventArgs e)
+        {
+            int index = this.headerToolbar.SelectedIndex;
+            if (index == PreviousTabIndex)
+            {
+                ShowPage(this.tabControl.SelectedIndex - 1);
+            }
+            else if (index == NextTabIndex)
+            {
+                ShowPage(this.tabControl.SelectedIndex + 1);
+            }
+        }
+
+        private void TabControl_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            this.itemList.ActiveRowIndex = -1;
+            UpdateView();
+        }
+
+        /// <summary>A tap on a row opens its job; rows stepped to with the keys wait for Enter.</summary>
+        private void ItemList_ActiveRowChanged(object sender, EventArgs e)
+        {
+            this.firstButton.Enabled = this.itemList.ActiveRowIndex >= 0;
+            this.bottomToolbar.Invalidate();
+            if (!this.keyStepping && this.itemList.ActiveRowIndex >= 0)
+            {
+                OpenActiveRow();
+            }
+        }
+
+        private void ItemList_KeyDown(object sender, KeyEventArgs e)
+        {
+            int row = this.itemList.ActiveRowIndex;
+            if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)
+            {
+                int next = e.KeyCode == Keys.Up ? Math.Max(0, row - 1) : Math.Min(this.itemList.DataRows.Count - 1, row + 1);
+                this.keyStepping = true;
+                try
+                {
+                    this.itemList.ActiveRowIndex = next;
+                }
+                finally
+                {
+                    this.keyStepping = false;
+                }
+                e.Handled = true;
+            }
+            else if (e.KeyCode == Keys.Return)
+            {
+                OpenActiveRow();
+                e.Handled = true;
+            }
+        }
+
+        /// <summary>Left and right reach the hub's key handler from the list too.</summary>
+        private void ItemList_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+        {
+            if (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)
+            {
+                e.IsInputKey = true;
+            }
+        }
+
+        /// <summary>The title cell shows the row's job text.</summary>
+        private void ItemList_CustomizeCell(object sender, CustomizeCellEventArgs e)
+        {
+            Job job = e.DataRow == null ? null : e.DataRow.Tag as Job;
+            if (job != null)
+            {
+                e.Cell.CellSource.ConstantData = this.LabelTexts[job.Label];
+            }
+        }
+
+        /// <summary>The list is drawn again each minute, for what its rows show of the data.</summary>
+        private void RefreshTimer_Tick(object sender, EventArgs e)
+        {
+            this.itemList.Invalidate();
+        }
+
+        private void NavigationForm_Load(object sender, EventArgs e)
+        {
+            this.refreshTimer.Enabled = true;
+            base.ActiveControl = this.itemList;
+        }
+
+        private void NavigationForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            this.refreshTimer.Enabled = false;
+        }
+
+        private void NavigationForm_Closed(object sender, EventArgs e)
+        {
+            ScreenBase.DataChanged -= new EventHandler(this.OnDataChanged);
+            ScreenBase.ConnectionChanged -= new EventHandler(this.OnConnectionChanged);
+            ScreenBase.StatusChanged -= new EventHandler(this.OnStatusChanged);
+            if (instance == this)
+            {
+                instance = null;
+            }
+        }
+
+        /// <summary>Left and right show the previous and the next page; the list's keys work
+        /// while it does not have the focus.</summary>
+        private void NavigationForm_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (!this.itemList.Focused)
+            {
+                ItemList_KeyDown(this.itemList, e);
+            }
+            if (e.KeyCode == Keys.Left)
+            {
+                ShowPage(this.tabControl.SelectedIndex - 1);
+                e.Handled = true;
+            }
+            else if (e.KeyCode == Keys.Right)
+            {
+                ShowPage(this.tabControl.SelectedIndex + 1);
+                e.Handled = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using App;
+using Resco.Controls.AdvancedList;
+using Resco.Controls.CommonControls;
+using Xunit;
+
+namespace Tests.App
+{
+    public class StartTests : IDisposable
+    {
+        private static readonly int[] Options =
+        {
+            AppHost.ProModule, AppHost.ExpertModule, AppHost.SurveyModule, AppHost.ObjectModule,
+            AppHost.ListBackgroundOption, AppHost.SkipTrialPrompt, AppHost.VersionFactor
+        };
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A06-" + Guid.NewGuid().ToString("N"));
+        private readonly List<Type> closed = new List<Type>();
+        private readonly Timer closer = new Timer { Interval = 50 };
+
+        public StartTests()
+        {
+            Directory.CreateDirectory(this.folder);
+            // Closes each prompt or screen shown over the hub, as a user would, noting its kind.
+            this.closer.Tick += delegate
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (form.Visible && !(form is NavigationForm))
+                    {
+                        this.closed.Add(form.GetType());
+                        form.Close();
+                    }
+                }
+            };
+            this.closer.Start();
+        }
+
+        public void Dispose()
+        {
+            this.closer.Dispose();
+            Directory.Delete(this.folder, true);
+        }
+
+        private static void AssertEveryModuleOff(AppHost host)
+        {
+            Assert.False(host.IsLicensed);
+            foreach (int option in Options)
+            {
+                Assert.False(host.Options.IsSet(option));
+                Assert.False(host.Modules.IsEnabled(option));
+                Assert.False(host.Configuration.IsOptionSet(option));
+            }
+        }
+
+        [Theory]
+        [InlineData(null)]
+        [InlineData("not a key")]
+        [InlineData("0123456789abcdef##LorviVel#anyone#exp=20991231#ver=100#opt=4294967295")]
+        public void StartWithoutAValidKeyPromptsForActivationAndLeavesEveryModuleOff(string key)
+        {
+            SerialLicense license = new SerialLicense();
+            license.StoredKey = key == null ? null : Encoding.UTF8.GetBytes(key);
+
+            AppHost host = Program.CheckLicense(license);
+
+            AssertEveryModuleOff(host);
+            Assert.Equal(new[] { typeof(ActivationForm) }, this.closed);
+        }
+
+        [Fact]
+        public void AnExpiredLicenceTextFailsTheTrialCheck()
+        {
+            SerialLicense license = new SerialLicense();
+            license.StoredKey = Encoding.UTF8.GetBytes("key##LorviVel#anyone#exp=20200101#ver=100");
+            List<MessageBoxIcon> warnings = new List<MessageBoxIcon>();
+            var box = Logger.Box;
+            Logger.Box = (text, caption, buttons, icon) => { warnings.Add(icon); return DialogResult.OK; };
+            try
+            {
+                Assert.False(license.CheckTrial());
+            }
+            finally
+            {
+                Logger.Box = box;
+            }
+            Assert.Equal(new[] { MessageBoxIcon.Exclamation }, warnings.ToArray());
+            Assert.Equal(new[] { typeof(ActivationForm) }, this.closed);
+        }
+
+        private static T Field<T>(NavigationForm hub, string name)
+        {
+            return (T)typeof(NavigationForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hub);
+        }
+
+        // A tap on a toolbar item selects it and lets it go again, as the toolbar does.
+        private static void Tap(ToolbarControl toolbar, int item)
+        {
+            toolbar.SelectedIndex = item;
+            toolbar.SelectedIndex = -1;
+        }
+
+        [Fact]
+        public void HubArrowsTurnThePagesARowOpensItsScreenAndTheLastButtonCloses()
+        {
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            ToolbarControl header = Field<ToolbarControl>(hub, "headerToolbar");
+            ToolbarControl bottom = Field<ToolbarControl>(hub, "bottomToolbar");
+            AdvancedList list = Field<AdvancedList>(hub, "itemList");
+            List<int> pages = new List<int>();
+            int rows = 0, activeRowAfter = 0;
+            Form activeAfter = null;
+            hub.Shown += delegate
+            {
+                Tap(header, 2); // the next page
+                pages.Add(hub.PageIndex);
+                Tap(header, 0); // the previous page
+                Tap(header, 0); // and the one before: round to the last
+                pages.Add(hub.PageIndex);
+                rows = hub.RowCount;
+                list.ActiveRowIndex = 0; // a tap on the first row: its screen opens until closed
+                activeAfter = ScreenBase.ActiveScreen;
+                activeRowAfter = list.ActiveRowIndex;
+                Tap(bottom, 3); // the last button
+            };
+
+            ScreenBase.ShowModal(hub);
+
+            Assert.Equal(new[] { 1, 7 }, pages);
+            Assert.Equal(2, rows);
+            Assert.Equal(new[] { typeof(ReadmeDialog) }, this.closed);
+            Assert.Same(hub, activeAfter);
+            Assert.Equal(-1, activeRowAfter);
+            Assert.False(hub.Visible);
+            Assert.Null(NavigationForm.Instance);
+        }
+    }
+}

@@ -33,12 +33,12 @@ foreach(var element in Elements)
 if(element == selected)
 {
 color = 0;
-width = (short)(2*DrawingScale.Factor);
+width = (short)(2*Shared.Scale);
 }
 else
 {
 color = 7;
-width = (short)DrawingScale.Factor;
+width = (short)Shared.Scale;
 }
 if(element.Kind == ElementKind.Line)
 {
@@ -48,8 +48,6 @@ y += element.Y;
 }
 else if(element.Kind == ElementKind.Arc)
 {
-// The segment pass rises by X * Grade without direction, while the vertex pass below multiplies
-// the rise by direction, so with direction = -1 the two disagree on y.
 surface.DrawLine(x, y, 0, x + element.X * direction, y + element.X * element.Grade, 0, color, 1, width, 1f, LineStyle.Solid);
 x += element.X * direction;
 y += element.X * element.Grade;
@@ -83,23 +81,23 @@ y += element.Y;
 surface.AddVertex(x, y, 0);
 if(element.Text.Length > 0)
 {
-surface.DrawText(element.Text, x, y + surface.PixelsToUnits(5*DrawingScale.Factor), 0, 6, isSelected, true, LineStyle.DashDot);
+surface.DrawText(element.Text, x, y + surface.PixelsToUnits(5*Shared.Scale), 0, 6, isSelected, true, LineStyle.DashDot);
 }
 }
 else if(element.Kind == ElementKind.Arc)
 {
 x += element.X * direction;
-y += element.X * direction * element.Grade;
+y += element.X * element.Grade;
 surface.AddVertex(x, y, 0);
 if(element.Text.Length > 0)
 {
-surface.DrawText(element.Text, x, y + surface.PixelsToUnits(5*DrawingScale.Factor), 0, 6, isSelected, true, LineStyle.DashDot);
+surface.DrawText(element.Text, x, y + surface.PixelsToUnits(5*Shared.Scale), 0, 6, isSelected, true, LineStyle.DashDot);
 }
 }
 else if(element.Kind == ElementKind.Marker)
 {
 short markerId = 0;
-surface.DrawPoint(x, y, 0, "", "", default(NewStartMode), (short)0, (short)0, (short)0, (short)1, LineStyle.Solid, TextMode.NoLabel, false, ref markerId);
+surface.DrawPoint(x, y, 0, "", "", default(ReadOptions), (short)0, (short)0, (short)0, (short)1, LineStyle.Solid, TextMode.NoLabel, false, ref markerId);
 // These vertices use Math.Abs(x) with no fallback to 5, so a marker at x = 0 adds both vertices on
 // the marker point itself.
 surface.AddVertex(x + Math.Abs(x) * direction, y + Math.Abs(x) * element.LeftOffset, 0);
@@ -108,7 +106,7 @@ break;
 }
 }
 short startId = 0;
-surface.DrawPoint(StartOffset * direction, 0, 0, "", "", default(NewStartMode), (short)0, (short)0, (short)0, (short)1, LineStyle.Solid, TextMode.Default, false, ref startId);
+surface.DrawPoint(StartOffset * direction, 0, 0, "", "", default(ReadOptions), (short)0, (short)0, (short)0, (short)1, LineStyle.Solid, TextMode.Default, false, ref startId);
 
   // Fixed vertical dash-dot tick through the origin, from y = 3 to y = -3.
   surface.DrawLine(0,3,0,0,-3,0,7,1,1,1,LineStyle.DashDot);
@@ -175,13 +173,13 @@ public delegate void ProfileVertexHandler(uint iAlignment, double dStat, double 
 public delegate string[] LookupNamesHandler(int iID);
 public delegate void PointCodeHandler(object surf, double dX, double dY, string sCodee, bool bSave);
 public delegate object StationPointFactory(uint iAlignment, double dStat, string sDesc);
-public delegate void VertexListHandler(uint iAlignment, List<ImportRow> lstVertexes, bool bParabola);
+public delegate void VertexListHandler(uint iAlignment, List<TrackEntry> lstVertexes, bool bParabola);
 public enum ElementKind
 	{
 Line,
 Arc,
 Marker
 }
-public delegate void DeviationCalculator(uint iAlignment, NewStartMode dNewStart, double dXstart, double dYstart, double dAzimuth, double dLength, double dStartRadius, double dEndRadius, double dParA, out double dDeviation);
+public delegate void DeviationCalculator(uint iAlignment, ReadOptions dNewStart, double dXstart, double dYstart, double dAzimuth, double dLength, double dStartRadius, double dEndRadius, double dParA, out double dDeviation);
 public delegate object SectionNameResolver(object xsec, string sName);
 }

@@ -1,0 +1,2 @@
+// The tests reach the part's internal helpers.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]

@@ -24,7 +24,7 @@ namespace App
 
         /// <summary>The orientation of the error ellipse.</summary>
         public Measurement Orientation;
-        public Measurement Antenna;
+        public AntennaSetup Antenna;
 
         public ChannelFlags Flags;
         public FixMode Mode;
@@ -104,7 +104,7 @@ namespace App
             this.Position = stream.ReadBounds();
             this.ReferencePosition = stream.ReadBounds();
             this.Orientation = stream.ReadMeasurement();
-            this.Antenna = stream.ReadMeasurement();
+            this.Antenna = AntennaSetup.Read(stream);
             this.Flags = (ChannelFlags)stream.ReadInt32();
             this.Mode = (FixMode)stream.ReadInt16();
             this.ItemType = stream.ReadInt32();
@@ -172,7 +172,7 @@ namespace App
                 stream.WriteBounds(this.Position);
                 stream.WriteBounds(this.ReferencePosition);
                 stream.WriteMeasurement(this.Orientation);
-                stream.WriteMeasurement(this.Antenna);
+                this.Antenna.Write(stream);
                 stream.WriteInt32((int)this.Flags);
                 stream.WriteInt16((short)this.Mode);
                 stream.WriteInt32(this.ItemType);

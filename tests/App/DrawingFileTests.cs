@@ -155,7 +155,7 @@ namespace Tests.App
         [Fact]
         public void DrawnObjectsReadBackEqual()
         {
-            FolderNode fix = new FolderNode { Name = "G1", Code = "c", Number = "12", Mode = FixMode.RtkFixed, Flags = ChannelFlags.Antenna | ChannelFlags.Base, StartTime = new DateTime(2020, 5, 1, 10, 0, 0), Duration = 30, Epochs = 30, Hdop = 0.8, CovarianceXZ = -0.25, ReceiverOffset = 0.1f, Orientation = new Measurement(0.7, true), Antenna = new Measurement(1.8, true), IsFlagged = true, LineWidth = 2.5f, Style = new Pen(Color.FromArgb(255, 10, 20, 30)) };
+            FolderNode fix = new FolderNode { Name = "G1", Code = "c", Number = "12", Mode = FixMode.RtkFixed, Flags = ChannelFlags.Antenna | ChannelFlags.Base, StartTime = new DateTime(2020, 5, 1, 10, 0, 0), Duration = 30, Epochs = 30, Hdop = 0.8, CovarianceXZ = -0.25, ReceiverOffset = 0.1f, Orientation = new Measurement(0.7, true), Antenna = new AntennaSetup { Height = 1.8, Offset = 0.1, Slant = new Measurement(1.9, true) }, IsFlagged = true, LineWidth = 2.5f, Style = new Pen(Color.FromArgb(255, 10, 20, 30)) };
             fix.Position.Latitude = 0.9;
             this.AssertRoundTrip(fix, (r, s) => r.Save(s), 302, s => { FolderNode f = new FolderNode(); f.Load(s, s.Offset, s.Version); return f; });
 

@@ -151,13 +151,6 @@ namespace App {
         public bool UseTilt;
     }
 
-    public enum TransmitMode
-    {
-        Off = 0,
-        Time = 1,
-        Distance = 2
-    }
-
     /// <summary>
     /// The bool return tells the caller whether the conversion succeeded. The out values must still
     /// be assigned on a false return.

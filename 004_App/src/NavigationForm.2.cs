@@ -32,7 +32,9 @@ namespace App
         private const int PreviousTabIndex = 0;
         private const int NextTabIndex = 2;
 
-        private static NavigationForm instance;
+        /// <summary>The drawing the hub opens in the data folder at start and saves on exit.</summary>
+        private const string DrawingName = "Drawing";
+
         private static string dataFolder;
 
         private ToolbarControl bottomToolbar;
@@ -126,7 +128,7 @@ namespace App
         /// <summary>Makes the hub over the program's context; it becomes Instance.</summary>
         public NavigationForm(DataImporter importer)
         {
-            instance = this;
+            Instance = this;
             this.importer = importer;
             this.settings = new NavigationSettings(importer);
             this.LabelTexts = ResourceStrings.GetStrings(LabelTable);
@@ -136,14 +138,8 @@ namespace App
 
         // The static facade
 
-        /// <summary>The hub, or null before it is made.</summary>
-        public static NavigationForm Instance { get { return instance; } }
-
         /// <summary>The hub the screens open from and report to.</summary>
-        public static NavigationForm Current { get { return instance; } }
-
-        /// <summary>The owner for progress and message windows: the screen open on top, else the hub.</summary>
-        public static IWin32Window MainWindow { get { return (IWin32Window)ScreenBase.ActiveScreen ?? instance; } }
+        public static NavigationForm Current { get { return Instance; } }
 
         /// <summary>The program's folder, ending in a separator.</summary>
         public static string AppPath { get { return WithSeparator(AppDomain.CurrentDomain.BaseDirectory); } }
@@ -161,9 +157,6 @@ namespace App
         public static string StoreDirectory { get { return DataFolder; } }
 
         public static string Storage { get { return DataFolder; } }
-
-        /// <summary>The context's configuration (its data folder).</summary>
-        public static DataImporter Configuration { get { return instance == null ? null : instance.importer; } }
 
         /// <summary>The date the licence's expiry is compared with.</summary>
         public static DateTime CurrentDate { get { return DateTime.Today; } }
@@ -388,11 +381,17 @@ namespace App
         {
             this.refreshTimer.Enabled = true;
             base.ActiveControl = this.itemList;
+            string drawing = Path.Combine(this.importer.DataFolder, DrawingName + "." + DataImporter.MessageText1);
+            if (!this.importer.OpenDrawing(drawing))
+            {
+                Logger.Log(drawing);
+            }
         }
 
         private void NavigationForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             this.refreshTimer.Enabled = false;
+            this.importer.SaveDrawing();
         }
 
         private void NavigationForm_Closed(object sender, EventArgs e)
@@ -400,9 +399,9 @@ namespace App
             ScreenBase.DataChanged -= new EventHandler(this.OnDataChanged);
             ScreenBase.ConnectionChanged -= new EventHandler(this.OnConnectionChanged);
             ScreenBase.StatusChanged -= new EventHandler(this.OnStatusChanged);
-            if (instance == this)
+            if (Instance == this)
             {
-                instance = null;
+                Instance = null;
             }
         }
 

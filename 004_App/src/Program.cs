@@ -35,6 +35,7 @@ namespace App
             }
             AppHost.Current = CheckLicense(license);
             DataImporter importer = new DataImporter(folder);
+            NavigationForm.Configuration = importer;
             Application.Run(new NavigationForm(importer));
         }
 

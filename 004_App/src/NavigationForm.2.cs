@@ -187,8 +187,15 @@ namespace App
         public DataImporter Context { get { return this.importer; } }
         public DataImporter Host { get { return this.importer; } }
 
-        /// <summary>The hub's settings: language, current layer and route.</summary>
+        /// <summary>The hub's settings: language, point naming, map extent, current layer and route.</summary>
         public NavigationSettings Settings { get { return this.settings; } }
+
+        /// <summary>The hub's settings, for the screens that read them without the hub.</summary>
+        public static NavigationSettings Options { get { return Instance.settings; } }
+
+        /// <summary>The context's files (its settings file) and its session data.</summary>
+        public DataImporter Paths { get { return this.importer; } }
+        public DataImporter Source { get { return this.importer; } }
 
         /// <summary>The page shown (0 to 7).</summary>
         internal int PageIndex { get { return this.tabControl.SelectedIndex; } }

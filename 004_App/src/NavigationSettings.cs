@@ -2,8 +2,9 @@ namespace App
 {
     /// <summary>
     /// The hub's settings the screens read and set (NavigationForm.Instance.Settings): the
-    /// language of the help texts, the layer and route new records go to, and whether the account
-    /// name is shown; Profile is the context's profile.
+    /// language of the help texts, how new points are named, the extent the map opens on, the
+    /// layer and route new records go to, and whether the account name is shown; Profile is the
+    /// context's profile.
     /// </summary>
     public sealed class NavigationSettings
     {
@@ -13,6 +14,7 @@ namespace App
         {
             this.importer = importer;
             this.Language = ResourceStrings.DefaultLanguage;
+            this.NameTemplate = "";
             this.LayerName = "";
             this.LayerCode = "";
             this.RouteName = "";
@@ -20,6 +22,18 @@ namespace App
 
         /// <summary>The language id (ResourceStrings.DefaultLanguage or LocalLanguage).</summary>
         public int Language { get; set; }
+
+        /// <summary>The name new points are given, a token standing for the part that counts up;
+        /// "" lets the screen choose.</summary>
+        public string NameTemplate { get; set; }
+
+        /// <summary>How new points are named: ResourceStrings.WithName or another input mode id.</summary>
+        public int InputMode { get; set; }
+
+        /// <summary>Whether the map opens on the extent last shown (Extent, when HasExtent).</summary>
+        public bool UseExtentMode { get; set; }
+        public bool HasExtent { get; set; }
+        public App.Resources.BoundingBox Extent { get; set; }
 
         public string LayerName { get; set; }
         public string LayerCode { get; set; }

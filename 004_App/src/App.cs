@@ -9,13 +9,13 @@ namespace App
       FolderNode node; GroupCollection groups=new GroupCollection(); Measurement measurement;
       // Items are walked from the last index down, so within each group the measurements are
       // stored in reverse of their order in the project list.
-      for (int index=context.Project.Items.Count-1; index>=0; index--)
-      { BrushTool item=(BrushTool)context.Project.Items.GetItem(index); if (item.GetKind()==302)
-        { node=(FolderNode)context.Project.Items.GetItem(index);
+      for (int index=context.Project.Records.Count-1; index>=0; index--)
+      { BrushTool item=(BrushTool)context.Project.Records.GetItem(index); if (item.GetKind()==302)
+        { node=(FolderNode)context.Project.Records.GetItem(index);
           // Hidden nodes are skipped before grouping, so they neither count toward a group's size
           // nor enter its averages.
           if (!node.IsHidden)
-          { measurement=new Measurement(node.Timestamp, node.Hour, 1, node.FirstCount+node.SecondCount+node.ThirdCount+node.FourthCount, node.Pressure, node.Temperature, DataSource.GetUnitName(node.UnitId), Strings.Get(83026), node.FlowRate, node.Position.Voltage, node.Position.Current, node.Position.Level.Power);
+          { measurement=new Measurement(node.Timestamp.ToLocalTime(), node.Hour, 1, node.FirstCount+node.SecondCount+node.ThirdCount+node.FourthCount, node.Pressure, node.Temperature, DataSource.GetUnitName(node.UnitId), Strings.Get(83026), node.FlowRate, node.Position.Voltage, node.Position.Current, node.Position.Level.Power);
             groups.AddToGroup(node.Name, measurement);
           }
         }

@@ -150,6 +150,7 @@ namespace App
             this.Revision = stream.ReadUInt32();
             this.IsFlagged = stream.ReadBoolean();
             this.IsEmpty = stream.ReadBoolean();
+            this.ReadReadings(stream);
         }
 
         public void Save(IPathStream stream)
@@ -218,6 +219,7 @@ namespace App
                 stream.WriteUInt32(this.Revision);
                 stream.WriteBoolean(this.IsFlagged);
                 stream.WriteBoolean(this.IsEmpty);
+                this.WriteReadings(stream);
                 stream.CommitRecord();
             }
         }

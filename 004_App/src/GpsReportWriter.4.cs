@@ -121,15 +121,15 @@ namespace App
             return time.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
-        /// <summary>A record's Timestamp read as the ticks of a time.</summary>
+        /// <summary>A record's Timestamp read as a time (RecordTime).</summary>
         private static string FormatDate(long timestamp)
         {
-            return FormatDate(new DateTime(timestamp));
+            return FormatDate(timestamp.ToLocalTime());
         }
 
         private static string FormatTime(long timestamp)
         {
-            return FormatTime(new DateTime(timestamp));
+            return FormatTime(timestamp.ToLocalTime());
         }
 
         private static string FormatNumber(double value)

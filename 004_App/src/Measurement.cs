@@ -16,6 +16,7 @@ namespace App
         [FieldOffset(0)] public double Elevation;
         [FieldOffset(0)] public double Angle;
         [FieldOffset(0)] public double Distance;
+        [FieldOffset(0)] public double Power;
 
         [FieldOffset(8)] public bool IsSet;
         [FieldOffset(8)] public bool isSet;
@@ -33,6 +34,12 @@ namespace App
         {
             Value = value;
             IsSet = isSet;
+        }
+
+        /// <summary>The value, as the reports read it.</summary>
+        public static explicit operator double(Measurement measurement)
+        {
+            return measurement.Value;
         }
 
         public void Clear()

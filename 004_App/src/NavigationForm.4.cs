@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+
 namespace App
 {
     public sealed partial class NavigationForm
@@ -5,5 +7,36 @@ namespace App
         /// <summary>The waypoint columns past the first seven that the text export names in its
         /// RT5 line (none).</summary>
         public static string WaypointColumns = "";
+
+        /// <summary>The device profile the hub lays its dialogs out for.</summary>
+        internal DeviceModel GetDisplayMode()
+        {
+            return DisplayMetrics.Mode;
+        }
+
+        /// <summary>
+        /// Asks for the file to save to; on OK options.FileName holds it. The file types are
+        /// offered when the filter is a "name|pattern" list.
+        /// </summary>
+        internal static DialogResult ShowSaveDialog(SaveFileOptions options)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Title = options.Title;
+                dialog.FileName = options.FileName;
+                dialog.InitialDirectory = options.Folder;
+                dialog.OverwritePrompt = options.ConfirmOverwrite;
+                if (options.Filter.IndexOf('|') > 0)
+                {
+                    dialog.Filter = options.Filter;
+                }
+                DialogResult result = dialog.ShowDialog(MainWindow);
+                if (result == DialogResult.OK)
+                {
+                    options.FileName = dialog.FileName;
+                }
+                return result;
+            }
+        }
     }
 }

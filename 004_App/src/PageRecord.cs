@@ -90,6 +90,7 @@ namespace App
             this.Pdop = stream.ReadDouble();
             this.CorrectionAge = stream.ReadDouble();
             this.IsDeleted = stream.ReadBoolean();
+            this.ReadMeasuredFields(stream);
         }
 
         /// <summary>Writes the observation: a new record (and a new id) while Timestamp is 0,
@@ -150,6 +151,7 @@ namespace App
                 stream.WriteDouble(this.Pdop);
                 stream.WriteDouble(this.CorrectionAge);
                 stream.WriteBoolean(this.IsDeleted);
+                this.WriteMeasuredFields(stream);
                 stream.CommitRecord();
             }
         }

@@ -46,6 +46,7 @@ namespace App
             {
                 this.Entries.Add(stream.ReadUInt32());
             }
+            this.Station = stream.ReadPoint();
         }
 
         /// <summary>Writes the traverse: a new record while Timestamp is 0, else the one at
@@ -85,6 +86,7 @@ namespace App
                 {
                     stream.WriteUInt32(id);
                 }
+                stream.WritePoint(this.Station);
                 stream.CommitRecord();
             }
         }

@@ -4,7 +4,7 @@ namespace App
 {
     /// <summary>
     /// A surveyed point: its plan position and its height, which may be unset. The files use
-    /// several names for each part (X, x, X2, Easting, Longitude; Y, y, Y2, Northing, Latitude;
+    /// several names for each part (X, x, X2, Easting, Longitude, Voltage; Y, y, Y2, Northing, Latitude, Current;
     /// Z and the others for the height); each set of names shares one storage, so all of them
     /// work as fields, ref and out too.
     /// </summary>
@@ -16,12 +16,14 @@ namespace App
         [FieldOffset(0)] public double X2;
         [FieldOffset(0)] public double Easting;
         [FieldOffset(0)] public double Longitude;
+        [FieldOffset(0)] public double Voltage;
 
         [FieldOffset(8)] public double Y;
         [FieldOffset(8)] public double y;
         [FieldOffset(8)] public double Y2;
         [FieldOffset(8)] public double Northing;
         [FieldOffset(8)] public double Latitude;
+        [FieldOffset(8)] public double Current;
 
         [FieldOffset(16)] public Measurement Z;
         [FieldOffset(16)] public Measurement h;
@@ -34,6 +36,7 @@ namespace App
         [FieldOffset(16)] public Measurement Parameter;
         [FieldOffset(16)] public Measurement State;
         [FieldOffset(16)] public Measurement Data;
+        [FieldOffset(16)] public Measurement Level;
 
         public Point2D(double x, double y, double z, bool hasZ) : this()
         {

@@ -20,6 +20,12 @@ namespace App
         Meter = Unit1,
         Foot = Unit2,
         SurveyFoot = Unit3,
-        Yard = Unit5
+        Yard = Unit5,
+
+        // The kinds of a traverse (PassRecord.Unit) the report tells apart.
+        Loop = 10,
+        Line = 11,
+        Point = 12,
+        Bearing = 13
     }
 }

@@ -221,13 +221,16 @@ namespace App {
     }
 
     /// <summary>
-    /// On is the only non-zero value, so only bit 0 is ever set through named members.
+    /// What a document state switches on: Tracking (positions taken from the receiver) and
+    /// Content (the shown content) each have a bit of their own.
     /// </summary>
     [Flags]
     public enum ToggleFlags
     {
         Off = 0,
-        On = 1
+        On = 1,
+        Tracking = 2,
+        Content = 4
     }
 
     /// <summary>

@@ -110,7 +110,10 @@ namespace App
         public virtual bool IsOpen { get { return this.open; } }
 
         /// <summary>Open, with a receiver that is connected.</summary>
-        public virtual bool IsReady { get { return this.open && this.instrument != null && this.instrument.IsConnected; } }
+        public virtual bool IsReady()
+        {
+            return this.open && this.instrument != null && this.instrument.IsConnected;
+        }
 
         /// <summary>Stops taking epochs and disconnects the receiver.</summary>
         public virtual void Shutdown()
@@ -253,7 +256,7 @@ namespace App
         /// <summary>Asks for a reading: true while the receiver is connected.</summary>
         public virtual bool TryRead(bool wait)
         {
-            if (!this.IsReady)
+            if (!this.IsReady())
             {
                 return false;
             }
@@ -274,7 +277,7 @@ namespace App
         /// false while the receiver is not connected.</summary>
         public bool TrySwitchMode()
         {
-            if (!this.IsReady)
+            if (!this.IsReady())
             {
                 return false;
             }
@@ -487,7 +490,7 @@ namespace App
         {
             lock (this.sync)
             {
-                if (wait && this.averageCount == 0 && this.IsReady)
+                if (wait && this.averageCount == 0 && this.IsReady())
                 {
                     this.WaitForEpoch(this.epochCount);
                 }

@@ -114,7 +114,7 @@ namespace App
         }
 
         /// <summary>Whether the receiver is connected.</summary>
-        public bool IsConnected { get { return this.session != null && this.session.IsReady; } }
+        public bool IsConnected { get { return this.session != null && this.session.IsReady(); } }
 
         /// <summary>Whether the page source is not open.</summary>
         public bool IsOffline { get { return !this.IsOpen; } }

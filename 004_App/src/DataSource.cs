@@ -88,7 +88,7 @@ namespace App
         public CompassSensor Compass { get { return this.compass; } }
 
         /// <summary>Whether epochs are passed on (until Stop).</summary>
-        public bool IsActive { get { return this.active && this.session != null && this.session.IsReady; } }
+        public bool IsActive { get { return this.active && this.session != null && this.session.IsReady(); } }
 
         /// <summary>While a measurement of the session runs.</summary>
         public bool IsBusy { get { return this.session != null && this.session.IsRunning; } }

@@ -227,7 +227,7 @@ namespace App
 		{
 			// A context that is not ready is swapped for the one the navigation form holds after
 			// its restart.
-			if (!this.Readings.IsReady)
+			if (!this.Readings.IsReady())
 			{
 				NavigationForm.Instance.Restart();
 				this.Readings = NavigationForm.Instance.CurrentContext;

@@ -55,7 +55,7 @@ namespace Tests.App
             List<short> numbers = new List<short>();
             source.EpochReceived += delegate (short epoch) { lock (numbers) numbers.Add(epoch); };
             this.session.Open(true, true);
-            Assert.True(this.session.IsReady);
+            Assert.True(this.session.IsReady());
             WaitUntil(() => { lock (numbers) return numbers.Count >= 10; });
 
             lock (numbers)

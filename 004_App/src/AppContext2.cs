@@ -32,7 +32,6 @@ namespace App
         private int mode;
         private double recordInterval;
         private double recordDistance;
-        private Epoch latest;
         private Epoch lastKept;
         private int epochCount;
         private Measurement horizontal;
@@ -172,9 +171,6 @@ namespace App
         public Measurement ReferenceReading { get { return this.reference; } }
 
         public int EpochCount { get { return this.epochCount; } }
-
-        /// <summary>The latest epoch taken, or null.</summary>
-        public Epoch LatestEpoch { get { return this.latest; } }
 
         // Measuring
 
@@ -375,15 +371,6 @@ namespace App
             }
         }
 
-        public void ClearRecorded()
-        {
-            lock (this.sync)
-            {
-                this.recorded.Clear();
-                this.lastKept = null;
-            }
-        }
-
         // Epochs
 
         private void OnEpoch(SimulatedReceiver sender, Epoch epoch)
@@ -404,7 +391,6 @@ namespace App
                     station.Height = epoch.Height;
                     station.IsSet = true;
                 }
-                this.latest = epoch;
                 this.epochCount++;
                 this.Observe(epoch.Latitude, epoch.Longitude, epoch.Height, out horizontalAngle, out zenithAngle, out slopeDistance);
                 this.horizontal = new Measurement(horizontalAngle, true);

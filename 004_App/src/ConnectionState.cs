@@ -104,8 +104,6 @@ namespace App
             this.flags &= ~ToggleFlags.Content;
         }
 
-        public bool IsShowingContent { get { return (this.flags & ToggleFlags.Content) != 0; } }
-
         public bool IsActive { get; private set; }
 
         public void SetActive(bool active)

@@ -107,14 +107,13 @@ namespace Tests.App
                 Assert.Equal(0.1, (kept[i].Time - kept[i - 1].Time).TotalSeconds, 6);
             }
 
-            // The antenna does not move a metre, so after the first nothing more is kept.
-            this.session.ClearRecorded();
+            // The antenna does not move a metre, so a new recording keeps only its first epoch.
             this.session.SetRecordInterval(0d);
             this.session.SetRecordDistance(1d);
             this.session.SetAutoRecord(true);
             int taken = this.session.EpochCount;
             WaitUntil(() => this.session.EpochCount >= taken + 10);
-            Assert.Single(this.session.Recorded);
+            Assert.Equal(kept.Length + 1, this.session.Recorded.Length);
         }
 
         [Fact]

@@ -392,7 +392,7 @@ namespace Resco.Controls.AdvancedList
             return topRow;
         }
 
-        public void EnsureVisible(Row row) { EnsureVisible(DataRows.IndexOf(row)); }
+        public int EnsureVisible(Row row) { return EnsureVisible(DataRows.IndexOf(row)); }
 
         int RowsHeight(int from, int to)
         {

@@ -1,0 +1,51 @@
+using System;
+using System.Reflection;
+
+namespace Tests.App
+{
+    /// <summary>Drives a dialog's own handlers and reads its fields, as a tap or a key would.</summary>
+    internal static class DialogDriver
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>Runs the named handler with (null, EventArgs.Empty), or with the given arguments.</summary>
+        public static object Call(object target, string method, params object[] args)
+        {
+            if (args.Length == 0)
+            {
+                args = new object[] { null, EventArgs.Empty };
+            }
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                foreach (MethodInfo m in type.GetMethods(Any | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name == method && m.GetParameters().Length == args.Length)
+                    {
+                        try
+                        {
+                            return m.Invoke(target, args);
+                        }
+                        catch (TargetInvocationException e)
+                        {
+                            throw e.InnerException;
+                        }
+                    }
+                }
+            }
+            throw new MissingMethodException(target.GetType().Name, method);
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, Any | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    return (T)field.GetValue(target);
+                }
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+    }
+}

@@ -6,7 +6,7 @@ namespace App
     /// A value editor for a length: Value is in metres and the box shows it in Unit (an index in
     /// UnitKind's order, as Geometry.FormatLength takes it).
     /// </summary>
-    internal class ValueField : IValueEditor
+    internal class ValueField : IValueEditor, ControlExtension
     {
         private int unit;
 

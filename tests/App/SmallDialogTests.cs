@@ -79,5 +79,73 @@ namespace Tests.App
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void ConfirmDialogShowsTheLinesAndConfirmsOnlyWhenSetUpWithAnOkText()
+        {
+            using (var dialog = new ConfirmDialog(true))
+            {
+                dialog.Setup("[t]", new System.Collections.ArrayList { "[a] 1.000", "", "[b]" }, "[ok]");
+                Assert.Equal("[t]", dialog.Caption);
+                Assert.True(dialog.ShowRightButton);
+                Assert.Equal("[a] 1.000\n\n[b]\n", DialogDriver.Field<Control>(dialog, "textBox").Text.Replace("\r", ""));
+                DialogDriver.Call(dialog, "OkButton_Click");
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+
+                // set up again, without an OK text: it only informs
+                dialog.SetContent("[u]", new System.Collections.ArrayList { "[c]" });
+                Assert.False(dialog.ShowRightButton);
+                Assert.Equal("[c]\n", DialogDriver.Field<Control>(dialog, "textBox").Text.Replace("\r", ""));
+            }
+        }
+
+        [Fact]
+        public void TextBoxesTakeOnlyWhatTheirInputModeAllows()
+        {
+            using (var box = new InputBox())
+            {
+                Func<char, bool> takes = key =>
+                {
+                    var e = new KeyPressEventArgs(key);
+                    DialogDriver.Call(box, "OnKeyPress", e);
+                    return !e.Handled;
+                };
+                Assert.True(takes('a'));
+                box.InputMode = LabelKind.Numeric;
+                Assert.True(takes('7') && takes(',') && takes('-'));
+                Assert.False(takes('a'));
+                box.InputMode = ViewState.Digits;
+                Assert.True(takes('7') && takes('\b'));
+                Assert.False(takes('.'));
+            }
+        }
+
+        [Fact]
+        public void AngleIndicatorKeepsRadiansAndShowsThemInItsUnit()
+        {
+            var kept = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+            try
+            {
+                using (var angle = new AngleIndicator { Decimals = 1 })
+                {
+                    angle.Value = Math.PI / 2;
+                    Assert.Equal("90.0", angle.Text);
+                    angle.AngleFormat = 1;
+                    Assert.Equal("100.0", angle.Text);
+                    angle.Value = -Math.PI / 2; // a horizontal angle is wrapped into one turn
+                    Assert.Equal("300.0", angle.Text);
+                    angle.Mode = EditMode.Vertical;
+                    angle.Value = -Math.PI / 2;
+                    Assert.Equal("-100.0", angle.Text);
+                    angle.Text = "50";
+                    Assert.Equal(Math.PI / 4, angle.Value, 9);
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = kept;
+            }
+        }
     }
 }

@@ -1,16 +1,18 @@
 namespace App
 {
     /// <summary>
-    /// A value editor for an angle: Value is in radians and the box shows it in AngleFormat (the
-    /// angle unit: 0 degrees, 1 gon, 2 radians) with Decimals places. A Vertical angle is shown as
-    /// it is; any other kind is first wrapped into one turn.
+    /// A value editor for an angle: Value is in radians and the box shows it in AngleUnit (0
+    /// degrees, 1 gon, 2 radians) with Decimals places, written as an angle of kind AngleFormat.
+    /// What it edits is Mode's angle: a Vertical one is shown as it is, any other is first wrapped
+    /// into one turn.
     /// </summary>
     internal partial class AngleIndicator : IValueEditor
     {
         private int unit;
+        private EditMode format = EditMode.Azimuth;
         private EditMode mode = EditMode.Horizontal;
 
-        public int AngleFormat
+        public int AngleUnit
         {
             get { return this.unit; }
             set
@@ -21,7 +23,16 @@ namespace App
             }
         }
 
-        public int AngleUnit { get { return this.AngleFormat; } set { this.AngleFormat = value; } }
+        public EditMode AngleFormat
+        {
+            get { return this.format; }
+            set
+            {
+                double radians = this.Value;
+                this.format = value;
+                this.Value = radians;
+            }
+        }
 
         public EditMode Mode
         {
@@ -39,10 +50,10 @@ namespace App
             get
             {
                 bool failed;
-                double radians = Geometry.ParseAngle(this.Text, this.unit, this.mode, this.mode == EditMode.Vertical, out failed);
+                double radians = Geometry.ParseAngle(this.Text, this.unit, this.format, this.mode == EditMode.Vertical, out failed);
                 return failed ? 0.0 : radians;
             }
-            set { this.Text = Geometry.FormatAngle(value, this.unit, this.mode, this.Decimals, this.mode == EditMode.Vertical, false); }
+            set { this.Text = Geometry.FormatAngle(value, this.unit, this.format, this.Decimals, this.mode == EditMode.Vertical, false); }
         }
     }
 }

@@ -131,7 +131,7 @@ namespace Tests.App
                 {
                     angle.Value = Math.PI / 2;
                     Assert.Equal("90.0", angle.Text);
-                    angle.AngleFormat = 1;
+                    angle.AngleUnit = 1;
                     Assert.Equal("100.0", angle.Text);
                     angle.Value = -Math.PI / 2; // a horizontal angle is wrapped into one turn
                     Assert.Equal("300.0", angle.Text);

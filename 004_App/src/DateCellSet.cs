@@ -14,6 +14,14 @@ namespace App
         /// tell that from the user's choice.</summary>
         public bool bIgnoreActive;
 
+        /// <summary>Ends a batch of changes; true once the last one has ended and the list draws
+        /// again.</summary>
+        public new bool EndUpdate()
+        {
+            base.EndUpdate();
+            return !IsUpdating;
+        }
+
         private static readonly Color Blue = Color.FromArgb(44, 74, 120);
         private static readonly Color LightBlue = Color.FromArgb(214, 226, 242);
 

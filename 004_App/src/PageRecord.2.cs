@@ -4,8 +4,9 @@ namespace App
 {
     /// <summary>
     /// The observation's fields the measuring and report screens keep beyond the record's first
-    /// part (stored after it: the time, the target's offset and reflector, the residuals and the
-    /// direction's correction), and the names those screens read the others by.
+    /// part (stored after it: the time, the target's offset and reflector, the residuals, the
+    /// direction's correction, and the station, orientation and corrections it was reduced
+    /// with), and the names those screens read the others by.
     /// </summary>
     public partial class PageRecord
     {
@@ -19,6 +20,14 @@ namespace App
         public double CrossResidual;
         public double ElevationResidual;
         public double DirectionCorrection;
+        public uint DatasetId;
+        public Point2D Origin;
+        public double Orientation;
+        public double ProjectionParameters;
+        public short Zone;
+        public short KindCode;
+        public float Weight;
+        public double CorrectionPpm;
 
         public DateTime Date { get { return this.CreatedAt; } }
         public DateTime Time { get { return this.CreatedAt; } }
@@ -33,6 +42,9 @@ namespace App
         public int Index { get { return this.Number; } set { this.Number = value; } }
         public short Symbol { get { return this.ReflectorType; } set { this.ReflectorType = value; } }
         public double SymbolSize { get { return this.ReflectorConstant; } set { this.ReflectorConstant = value; } }
+
+        public string Label { get { return this.Name; } set { this.Name = value ?? ""; } }
+        public double StationHeight { get { return this.InstrumentHeight; } set { this.InstrumentHeight = value; } }
 
         public string GetDescription()
         {
@@ -50,6 +62,14 @@ namespace App
             this.CrossResidual = stream.ReadDouble();
             this.ElevationResidual = stream.ReadDouble();
             this.DirectionCorrection = stream.ReadDouble();
+            this.DatasetId = stream.ReadUInt32();
+            this.Origin = stream.ReadPoint();
+            this.Orientation = stream.ReadDouble();
+            this.ProjectionParameters = stream.ReadDouble();
+            this.Zone = stream.ReadInt16();
+            this.KindCode = stream.ReadInt16();
+            this.Weight = stream.ReadSingle();
+            this.CorrectionPpm = stream.ReadDouble();
         }
 
         private void WriteMeasuredFields(IPathStream stream)
@@ -63,6 +83,14 @@ namespace App
             stream.WriteDouble(this.CrossResidual);
             stream.WriteDouble(this.ElevationResidual);
             stream.WriteDouble(this.DirectionCorrection);
+            stream.WriteUInt32(this.DatasetId);
+            stream.WritePoint(this.Origin);
+            stream.WriteDouble(this.Orientation);
+            stream.WriteDouble(this.ProjectionParameters);
+            stream.WriteInt16(this.Zone);
+            stream.WriteInt16(this.KindCode);
+            stream.WriteSingle(this.Weight);
+            stream.WriteDouble(this.CorrectionPpm);
         }
     }
 }

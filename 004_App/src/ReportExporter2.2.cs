@@ -131,7 +131,7 @@ namespace App
                             record.ProjectionParameters = this.coordinates.CurrentSystem.Projection.Parameters;
                             record.HorizontalAngle = this.rows[rowIndex].Steps[stepIndex].StartValue;
                             record.VerticalAngle = this.rows[rowIndex].Steps[stepIndex].EndValue;
-                            record.Measurement = this.rows[rowIndex].Steps[stepIndex].Limit;
+                            record.SlopeDistance = this.rows[rowIndex].Steps[stepIndex].Limit;
                             record.CreatedAt = this.rows[rowIndex].Steps[stepIndex].CreatedAt;
                             record.StationHeight = this.context.Channel.StationHeight;
                             record.Code = this.context.Channel.Code;
@@ -144,8 +144,8 @@ namespace App
                             // position computed from that single reading.
                             record.Position = this.rows[rowIndex].Range;
                             record.TargetHeight = this.rows[rowIndex].Weight;
-                            record.State = this.rows[rowIndex].State;
-                            record.Status = App.StateKind.Measured;
+                            record.Status = this.rows[rowIndex].State;
+                            record.State = App.StateKind.Measured;
                             record.Zone = (short)this.coordinates.CurrentSystem.ZoneNumber;
                             record.KindCode = (short)this.rows[rowIndex].Kind;
                             record.Weight = this.rows[rowIndex].Steps[stepIndex].Weight;
@@ -170,7 +170,7 @@ namespace App
             {
                 App.PageRecord item = (App.PageRecord)enumerator.Current;
                 item.Save(this.context.Storage);
-                this.context.Project.Entries.Insert(0, item);
+                this.context.Project.Measurements.Insert(0, item);
             }
             // A single flush after all saves writes the whole batch together.
             this.context.Flush();

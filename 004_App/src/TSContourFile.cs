@@ -6,6 +6,8 @@ namespace App {
     /// </summary>
     public class SaveRecord {
 	internal long Timestamp;
+	/// <summary>The id the records made in this dataset carry (0: the drawing's one dataset).</summary>
+	public uint Id;
 	public BoundingBox Bounds;
 	public int Slot;
 	public Emphasis Mode;

@@ -114,7 +114,10 @@ namespace App
             // 5: lists and pages
             new Job[0],
             // 6: reports and exchange
-            new Job[0],
+            new Job[]
+            {
+                new Job(22, 2, hub => new ChartReportWriter(hub.importer)),
+            },
             // 7: settings
             new Job[0],
             // 8: information

@@ -14,11 +14,18 @@ namespace App
             return DisplayMetrics.Mode;
         }
 
-        /// <summary>
-        /// Asks for the file to save to; on OK options.FileName holds it. The file types are
-        /// offered when the filter is a "name|pattern" list.
-        /// </summary>
+        /// <summary>Asks for the file to save to; on OK options.FileName holds it. Tests put
+        /// their own answer here.</summary>
+        internal static System.Func<SaveFileOptions, DialogResult> SaveDialog = ShowSaveFileDialog;
+
         internal static DialogResult ShowSaveDialog(SaveFileOptions options)
+        {
+            return SaveDialog(options);
+        }
+
+        /// <summary>The file dialog; the file types are offered when the filter is a
+        /// "name|pattern" list.</summary>
+        private static DialogResult ShowSaveFileDialog(SaveFileOptions options)
         {
             using (SaveFileDialog dialog = new SaveFileDialog())
             {

@@ -112,7 +112,11 @@ namespace App
             // 4: computations
             new Job[0],
             // 5: lists and pages
-            new Job[0],
+            new Job[]
+            {
+                // the drawings (DXF files) of the data folder, to pick from
+                new Job(22, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
+            },
             // 6: reports and exchange
             new Job[0],
             // 7: settings

@@ -9,9 +9,66 @@ using Xunit;
 namespace Tests.App
 {
     /// <summary>The small dialogs' jobs, driven through their own handlers.</summary>
-    public class SmallDialogTests
+    public class SmallDialogTests : IDisposable
     {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A11-" + Guid.NewGuid().ToString("N"));
+
+        public SmallDialogTests()
+        {
+            Directory.CreateDirectory(this.folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(this.folder, true);
+        }
+
         private static MouseEventArgs TapAt(int x, int y) { return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0); }
+
+        /// <summary>Opens every row of the hub's pages 1 to 7 and gives the kinds of screen they showed.</summary>
+        private List<Type> OpenHubRows()
+        {
+            File.WriteAllText(Path.Combine(this.folder, "b.dxf"), "");
+            var opened = new List<Type>();
+            var keptChoice = Logger.Choice;
+            Logger.Choice = (text, caption, answers) => -1;
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            using (var closer = new Timer { Interval = 50 })
+            {
+                closer.Tick += delegate
+                {
+                    Form shown = ScreenBase.ActiveScreen;
+                    if (shown != null && shown != hub && shown.Visible)
+                    {
+                        opened.Add(shown.GetType());
+                        shown.Close();
+                    }
+                };
+                closer.Start();
+                hub.Shown += delegate
+                {
+                    var tabs = DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(hub, "tabControl");
+                    for (int page = 0; page < 7; page++)
+                    {
+                        tabs.SelectedIndex = page;
+                        for (int row = 0; row < hub.RowCount; row++)
+                        {
+                            hub.OpenRow(row);
+                        }
+                    }
+                    hub.Close();
+                };
+                ScreenBase.ShowModal(hub);
+            }
+            Logger.Choice = keptChoice;
+            return opened;
+        }
+
+        [Fact]
+        public void TheHubsRowsOpenTheSmallDialogs()
+        {
+            Assert.Equal(new[] { typeof(SelectionDialog) }, OpenHubRows());
+        }
 
         [Fact]
         public void SelectionDialogGivesTheTickedItemsInSortedOrder()
@@ -44,9 +101,6 @@ namespace Tests.App
         [Fact]
         public void EntryStoreKeepsItsListsSortedAndWritesThemToTheDataFolder()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "a11-store-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            try
             {
                 var store = new EntryStore(folder);
                 store.AddCapL(new ExportRecord { Name = "P2", Northing = 2.5, Easting = 1.25, IsValid = true });
@@ -73,10 +127,6 @@ namespace Tests.App
                 Assert.True(reloaded.Remove("G", "b"));
                 Assert.Single(new EntryStore(folder).GetCapLList());
                 Assert.Single(new EntryStore(folder).GetEntries("G"));
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
             }
         }
 

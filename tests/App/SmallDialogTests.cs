@@ -64,10 +64,36 @@ namespace Tests.App
             return opened;
         }
 
+
+        /// <summary>Runs the action on the next screen of this kind shown modally, as a user there would.</summary>
+        private static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            EventHandler idle = null;
+            idle = delegate
+            {
+                T screen = ScreenBase.ActiveScreen as T;
+                if (screen != null && screen.Visible)
+                {
+                    Application.Idle -= idle;
+                    action(screen);
+                }
+            };
+            Application.Idle += idle;
+        }
+
+        /// <summary>Collects the messages shown, answering Yes.</summary>
+        private static List<string> CollectMessages(out Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> kept)
+        {
+            var messages = new List<string>();
+            kept = Logger.Box;
+            Logger.Box = (text, caption, buttons, icon) => { messages.Add(text); return DialogResult.Yes; };
+            return messages;
+        }
+
         [Fact]
         public void TheHubsRowsOpenTheSmallDialogs()
         {
-            Assert.Equal(new[] { typeof(SelectionDialog) }, OpenHubRows());
+            Assert.Equal(new[] { typeof(SelectionDialog), typeof(ItemSelectionForm), typeof(EntryPickerDialog) }, OpenHubRows());
         }
 
         [Fact]
@@ -195,6 +221,156 @@ namespace Tests.App
             finally
             {
                 System.Threading.Thread.CurrentThread.CurrentCulture = kept;
+            }
+        }
+
+        [Fact]
+        public void ItemSelectionFormAddsStoredRecordsThroughItsEditorAndPicksOne()
+        {
+            Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> kept;
+            var messages = CollectMessages(out kept);
+            try
+            {
+                var store = new EntryStore(this.folder);
+                store.AddCapL(new ExportRecord { Name = "P1", IsValid = true });
+                using (var form = new ItemSelectionForm(new DataImporter(this.folder), store))
+                {
+                    DialogDriver.Call(form, "RightButton_Click"); // edit mode
+                    // the editor opens modally: an empty name and a name the store has are refused
+                    WhenShown<ItemEditorForm>(editor =>
+                    {
+                        DialogDriver.Call(editor, "OnOk");
+                        DialogDriver.Field<Control>(editor, "nameBox").Text = "P1";
+                        DialogDriver.Call(editor, "OnOk");
+                        DialogDriver.Field<Control>(editor, "nameBox").Text = " P2 ";
+                        DialogDriver.Field<IValueEditor>(editor, "northingField").Value = 100.5;
+                        DialogDriver.Field<IValueEditor>(editor, "eastingField").Value = 200.25;
+                        DialogDriver.Call(editor, "OnOk");
+                    });
+                    DialogDriver.Call(form, "RightButton_Click");
+                    Assert.Equal(new[] { "[174.5]", "[174.6]" + DisplayMetrics.ErrorSeparator + "P1" }, messages);
+
+                    // back in browse mode a tap on a row picks its record
+                    DialogDriver.Call(form, "LeftButton_Click");
+                    var list = DialogDriver.Field<DateCellSet>(form, "m_pCapLList");
+                    list.ActiveRowIndex = 0;
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                    Assert.Equal("P1", form.SelectedRecord.Name);
+                }
+                var records = new EntryStore(this.folder).GetCapLList();
+                Assert.Equal(2, records.Count);
+                var added = (ExportRecord)records[1];
+                Assert.Equal("P2", added.Name);
+                Assert.Equal(100.5, added.Northing, 6);
+                Assert.Equal(200.25, added.Easting, 6);
+                Assert.True(added.IsValid);
+            }
+            finally
+            {
+                Logger.Box = kept;
+            }
+        }
+
+        [Fact]
+        public void EntryPickerDialogAddsAPatternThroughItsEditorAndPicksOne()
+        {
+            Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> kept;
+            var messages = CollectMessages(out kept);
+            try
+            {
+                var store = new EntryStore(this.folder);
+                store.Add("G", new PatternData { Key = "u@b", Text = "[b]", IsActive = true });
+                using (var dialog = new EntryPickerDialog(new DataImporter(this.folder), store))
+                {
+                    DialogDriver.Call(dialog, "HandleLoad");
+                    var groups = DialogDriver.Field<Resco.Controls.AdvancedComboBox.AdvancedComboBox>(dialog, "groupComboBox");
+                    Assert.Equal(PatternData.DefaultGroup, groups.Text); // offered first though the store has none
+                    groups.SelectedIndex = 1;
+                    Assert.Equal("G", groups.Text);
+
+                    DialogDriver.Call(dialog, "HandleOkClick"); // edit mode
+                    WhenShown<EntryEditDialog>(editor =>
+                    {
+                        DialogDriver.Call(editor, "OnOk");
+                        DialogDriver.Field<Control>(editor, "nameBox").Text = "a";
+                        DialogDriver.Field<Control>(editor, "textBox").Text = "[a]";
+                        DialogDriver.Call(editor, "OnOk");
+                    });
+                    DialogDriver.Call(dialog, "HandleOkClick");
+                    Assert.Equal(new[] { "[173.5]" }, messages);
+
+                    DialogDriver.Call(dialog, "HandleBackClick"); // select mode: a tap picks
+                    DialogDriver.Field<DateCellSet>(dialog, "entryList").ActiveRowIndex = 0;
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                    Assert.Equal("u@b", dialog.SelectedEntry.Key);
+                }
+                var entries = new EntryStore(this.folder).GetEntries("G");
+                Assert.Equal(2, entries.Count);
+                Assert.Equal("a", ((PatternData)entries[0]).Key);
+                Assert.Equal("[a]", ((PatternData)entries[0]).Text);
+                Assert.True(((PatternData)entries[0]).IsActive);
+            }
+            finally
+            {
+                Logger.Box = kept;
+            }
+        }
+
+        [Fact]
+        public void EntryEditDialogKeepsTheKeysPrefixAndReadOnlyShowsWithoutOk()
+        {
+            using (var dialog = new EntryEditDialog(null, null, false))
+            {
+                dialog.Entry = new PatternData { Key = "u@x@y", Text = "[t]", IsActive = false };
+                Assert.Equal("x@y", DialogDriver.Field<Control>(dialog, "nameBox").Text);
+                DialogDriver.Field<Control>(dialog, "nameBox").Text = "z";
+                PatternData entry = dialog.Entry;
+                Assert.Equal("u@z", entry.Key);
+                Assert.False(entry.IsActive);
+            }
+            using (var dialog = new EntryEditDialog(null, null, true))
+            {
+                Assert.False(dialog.ShowOkButton);
+            }
+        }
+
+        [Fact]
+        public void InputDialogGivesTheLengthTypedWithinItsBound()
+        {
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            try
+            {
+                using (var dialog = new InputDialog(12.5))
+                {
+                    Assert.Equal(12.5, dialog.Value, 6);
+                    DialogDriver.Field<IValueEditor>(dialog, "valueField").Value = 4.25;
+                    DialogDriver.Call(dialog, "OnOk");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                    Assert.Equal(4.25, dialog.Value, 6);
+                    DialogDriver.Field<IValueEditor>(dialog, "valueField").Value = 0;
+                    DialogDriver.Call(dialog, "OnOk");
+                    Assert.Equal(0.001, dialog.Value, 6);
+                }
+            }
+            finally
+            {
+                hub.Dispose();
+            }
+        }
+
+        [Fact]
+        public void NameDialogGivesTheTextTrimmedAndKeepsPrefixAndSuffix()
+        {
+            using (var dialog = new NameDialog(new DataImporter(this.folder)))
+            {
+                dialog.Prefix = "[p]";
+                dialog.Suffix = "[s]";
+                DialogDriver.Field<Control>(dialog, "nameBox").Text = "  [n] ";
+                DialogDriver.Call(dialog, "OnOk");
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                Assert.Equal("[n]", dialog.NameText);
+                Assert.Equal("[p]", dialog.Prefix);
+                Assert.Equal("[s]", dialog.Suffix);
             }
         }
     }

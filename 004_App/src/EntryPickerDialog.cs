@@ -118,6 +118,7 @@ namespace App
 				32 * DisplayMetrics.Factor,
 				32 * DisplayMetrics.Factor);
 			this.iconCell.AutoResize = true;
+			this.iconCell.CellSource.ColumnIndex = 0;
 
 			//
 			//
@@ -127,6 +128,7 @@ namespace App
 				36 * DisplayMetrics.Factor, 0);
 			this.titleCell.Size = new Size(-1, 20 * DisplayMetrics.Factor);
 			this.titleCell.TextFont = DisplayMetrics.TitleFont;
+			this.titleCell.CellSource.ColumnIndex = 1;
 			//
 			//
 			this.detailCell = new LabelCell();
@@ -138,6 +140,7 @@ namespace App
 				-1,
 				14 * DisplayMetrics.Factor);
 			this.detailCell.TextFont = DisplayMetrics.DetailFont;
+			this.detailCell.CellSource.ColumnIndex = 2;
 			//
 			//
 			this.editButtonCell = new Resco.Controls.AdvancedList.ButtonCell();

@@ -57,7 +57,7 @@ namespace App
             this.LeftButtonClick += new System.EventHandler(this.LeftButton_Click);
             this.RightButtonClick += new System.EventHandler(this.RightButton_Click);
             
-            Rectangle r = this.ClientRectangle;
+            Rectangle r = this.ClientArea;
 
             m_pImageCell = new ImageCell();
             m_pImageCell.Alignment = Alignment.TopLeft;
@@ -73,12 +73,14 @@ namespace App
             m_pImageCell.Location = new Point(2 * DisplayMetrics.Factor, 0);
             m_pImageCell.Size = new Size(32 * DisplayMetrics.Factor, 32 * DisplayMetrics.Factor);
             m_pImageCell.AutoResize = true;
+            m_pImageCell.CellSource.ColumnIndex = 0;
 
             m_pTextCell = new LabelCell();
             m_pTextCell.Alignment = Alignment.TopRight;
             m_pTextCell.Location = new Point(36 * DisplayMetrics.Factor, 0);
             m_pTextCell.Size = new Size(-1, 32 * DisplayMetrics.Factor);
             m_pTextCell.TextFont = DisplayMetrics.SmallFont;
+            m_pTextCell.CellSource.ColumnIndex = 1;
 
             m_pEditButton = new ButtonCell();
             m_pEditButton.Location = new Point(36 * DisplayMetrics.Factor, 32 * DisplayMetrics.Factor);

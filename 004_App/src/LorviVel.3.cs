@@ -124,12 +124,6 @@ namespace App {
         Bit7 = 0x80
     }
 
-    public enum EnabledSetting
-    {
-        Disabled,
-        Enabled = 1
-    }
-
     public delegate void ReceiverCallback(string sReceiver);
 
     public delegate void SurfaceLookupCallback(string sName, out uint iIDSurface);

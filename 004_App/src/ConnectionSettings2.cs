@@ -1,0 +1,72 @@
+using System.IO.Ports;
+
+namespace App
+{
+    /// <summary>Which pair of setup and stop commands a receiver session sends (SerialSession).</summary>
+    public enum ConnectionState3
+    {
+        None,
+        First,
+        Second,
+        Third
+    }
+
+    /// <summary>
+    /// A receiver connection as the connection wizard (AudioOptionsForm) sets it up: its name, its
+    /// kind (a catalogue code of ItemStorage, listed under Group), the serial line, the alert
+    /// values, the accepted range and the output the session sends.
+    /// </summary>
+    public sealed class ConnectionSettings2
+    {
+        public string Name = "";
+        public int Kind;
+        public DirectionKind Group = DirectionKind.Gamma;
+        public int Mode;
+        /// <summary>The receiver's number, which its commands carry (SessionBase.TryGetIndex).</summary>
+        public byte Index;
+        public readonly LineSettings Port = new LineSettings();
+        public readonly AlertSettings Alerts = new AlertSettings();
+        public readonly RangeSettings Range = new RangeSettings();
+        public readonly OutputSettings Connection = new OutputSettings();
+
+        /// <summary>The serial line: port name, baud rate, data bits, parity (Parity's number),
+        /// stop bits, handshake and how long a command waits for its answer (ms).</summary>
+        public sealed class LineSettings
+        {
+            public string PortName = "";
+            public int BaudRate = 9600;
+            public int DataBits = 8;
+            public int Parity;
+            public int StopBits = 1;
+            public Handshake Handshake = Handshake.None;
+            public int Timeout = 1000;
+        }
+
+        /// <summary>Whether the alerts are on, and their four values.</summary>
+        public sealed class AlertSettings
+        {
+            public bool Enabled;
+            public int FirstValue;
+            public int SecondValue;
+            public int ThirdValue;
+            public int FourthValue;
+        }
+
+        /// <summary>Whether a value must lie in the range, and its ends.</summary>
+        public sealed class RangeSettings
+        {
+            public bool Enabled;
+            public double Lower;
+            public double Upper;
+        }
+
+        /// <summary>The output the session starts, whether samples are confirmed, and the angle
+        /// offset the receiver reports with.</summary>
+        public sealed class OutputSettings
+        {
+            public ConnectionState3 State;
+            public bool Confirm;
+            public double Offset;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace App
+{
+    public enum EnabledSetting
+    {
+        Disabled,
+        Enabled = 1
+    }
+}

@@ -5,12 +5,12 @@ using System.Text;
 namespace App
 {
     /// <summary>
-    /// A receiver session over the serial line of its ConnectionSettings2: Open opens the line,
+    /// A receiver session (an AppContext2 without a receiver of its own) over the serial line of its ConnectionSettings2: Open opens the line,
     /// Poll reads the receiver's configuration once it answers, SendCommand and TryReadResponse
     /// send a command and take its answer line (fields split at commas). While a session is
     /// open, TryGetIndex gives its receiver's number, which the commands carry.
     /// </summary>
-    public class SessionBase
+    public class SessionBase : AppContext2
     {
         private static SessionBase current;
 
@@ -20,7 +20,6 @@ namespace App
 
         private readonly ConnectionSettings2 settings;
         private PortConnection link;
-        private bool active;
         private bool enabled = true;
 
         public SessionBase(ConnectionSettings2 settings)
@@ -30,15 +29,13 @@ namespace App
 
         public ConnectionSettings2 ConnectionSettings { get { return this.settings; } }
 
-        public bool IsOpen { get { return this.link != null && this.link.IsOpen; } }
-
-        public bool IsActive { get { return this.active; } }
+        public override bool IsOpen { get { return this.link != null && this.link.IsOpen; } }
 
         /// <summary>
-        /// Opens the serial line of the settings; activate makes the session active at once, and
-        /// showErrors tells the user when the line does not open.
+        /// Opens the serial line of the settings; unless quiet, the user is told when it does not
+        /// open. The session answers at once, so there is nothing to wait for.
         /// </summary>
-        public virtual void Open(bool activate, bool showErrors)
+        public override void Open(bool wait, bool quiet)
         {
             Shutdown();
             PortConnection port = new PortConnection();
@@ -47,7 +44,7 @@ namespace App
             if (!port.Open(line.PortName, line.BaudRate, line.DataBits, line.Parity, line.StopBits, "", "", "", line.Handshake, line.Timeout, NavigationForm.Instance))
             {
                 port.Release(false);
-                if (showErrors)
+                if (!quiet)
                 {
                     Logger.ShowError(Strings.Get(100301) + line.PortName);
                 }
@@ -55,15 +52,11 @@ namespace App
             }
             this.link = port;
             current = this;
-            if (activate)
-            {
-                SetActive(true);
-            }
         }
 
         /// <summary>Reads the receiver's configuration once the line is open; connected tells
         /// whether that was done.</summary>
-        public virtual void Poll()
+        public override void Poll()
         {
             if (!IsOpen)
             {
@@ -78,7 +71,7 @@ namespace App
         }
 
         /// <summary>Closes the line; the session can be opened again.</summary>
-        public virtual void Shutdown()
+        public override void Shutdown()
         {
             if (this.link != null)
             {
@@ -91,11 +84,6 @@ namespace App
             {
                 current = null;
             }
-        }
-
-        public virtual void SetActive(bool active)
-        {
-            this.active = active;
         }
 
         /// <summary>The receiver's name in its commands.</summary>
@@ -117,7 +105,7 @@ namespace App
         }
 
         public virtual bool IsEnabled() { return IsOpen; }
-        public virtual bool IsReady() { return IsOpen; }
+        public override bool IsReady() { return IsOpen; }
         public virtual bool IsAvailable() { return IsOpen; }
 
         /// <summary>The number of the receiver of the open session; false while none is open.</summary>
@@ -187,9 +175,9 @@ namespace App
         {
         }
 
-        public override void Open(bool activate, bool showErrors)
+        public override void Open(bool wait, bool quiet)
         {
-            base.Open(activate, showErrors);
+            base.Open(wait, quiet);
             Poll();
         }
     }

@@ -1,125 +1,182 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
-using System.IO.Ports;
-using global::App;
+using System.Threading;
+using App;
+using GnssReceiver;
 using Xunit;
 
 namespace Tests.App
 {
-    /// <summary>
-    /// The receiver sessions over a socat pseudo-terminal pair, with a peer that answers each
-    /// command line. The commands are hidden strings, so they go out as their tokens.
-    /// </summary>
+    /// <summary>The measuring session over the receiver stand-in, and the position source and
+    /// document state over it.</summary>
     public class ReceiverSessionTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "Receiver" + Guid.NewGuid().ToString("N"));
-        private readonly string startFolder = Environment.CurrentDirectory;
+        private const double Latitude = 47.5, Longitude = 19.05, Height = 120d;
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A08-" + Guid.NewGuid().ToString("N"));
+        private readonly DataImporter importer;
+        private readonly Receiver receiver;
+        private readonly AppContext2 session;
 
         public ReceiverSessionTests()
         {
-            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(this.folder);
+            this.importer = new DataImporter(this.folder);
+            ReceiverSettings device = new ReceiverSettings();
+            device.Latitude = Latitude;
+            device.Longitude = Longitude;
+            device.Height = Height;
+            device.Spread = 0.05;
+            device.Interval = 20;
+            device.Seed = 7;
+            this.receiver = new Receiver(device);
+            this.session = new AppContext2(this.importer, this.receiver);
         }
 
         public void Dispose()
         {
-            Environment.CurrentDirectory = startFolder;
-            Directory.Delete(folder, true);
+            this.session.Shutdown();
+            Directory.Delete(this.folder, true);
         }
 
-        private static ConnectionSettings2 Settings(string port, ConnectionState3 state)
+        private static void WaitUntil(Func<bool> done)
         {
-            ConnectionSettings2 settings = new ConnectionSettings2();
-            settings.Port.PortName = port;
-            settings.Port.BaudRate = 38400;
-            settings.Port.Timeout = 500;
-            settings.Index = 4;
-            settings.Connection.State = state;
-            return settings;
+            for (int i = 0; i < 200 && !done(); i++)
+            {
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
         }
 
         [Fact]
-        public void SerialSessionSendsSetupSamplesAndStopInOrder()
+        public void ASessionDeliversTheReceiversEpochsToPositionListeners()
         {
-            using (SerialPeer receiver = new SerialPeer(folder, "receiver"))
-            using (SerialPeer output = new SerialPeer(folder, "output"))
+            DataSource source = new DataSource(this.session, this.importer);
+            List<short> numbers = new List<short>();
+            source.EpochReceived += delegate (short epoch) { lock (numbers) numbers.Add(epoch); };
+            this.session.Open(true, true);
+            Assert.True(this.session.IsReady());
+            WaitUntil(() => { lock (numbers) return numbers.Count >= 10; });
+
+            lock (numbers)
             {
-                // The output port's name is a hidden string: its token names a link in the
-                // working folder, so the program opens it as a relative path.
-                Environment.CurrentDirectory = folder;
-                CreateLink(output.ProgramEnd, Path.Combine(folder, Strings.Get(26398)));
-                receiver.Answer = line => line.StartsWith(Strings.Get(35066)) ? "A,B,C," + Strings.Get(23473) : "OK";
-
-                SerialSession session = new SerialSession(Settings(receiver.ProgramEnd, ConnectionState3.Second));
-                session.Open(false, false);
-                Assert.True(session.IsOpen);
-                session.Poll();
-                session.WriteSample(EnabledSetting.Enabled, "P1", 1.5, 2.25, 3, "n");
-                session.WriteSample(EnabledSetting.Disabled, "P2", 10, 20, 30, "");
-                session.Shutdown();
-
-                string label = Strings.Get(5437) + "4";
-                Assert.Equal(new[]
-                {
-                    Strings.Get(35066) + label + Strings.Get(32705),
-                    Strings.Get(34854) + label + Strings.Get(34918),
-                    Strings.Get(34890) + label + Strings.Get(34935),
-                    Strings.Get(34981) + label + Strings.Get(35022),
-                    Strings.Get(34981) + label + Strings.Get(35033),
-                }, receiver.WaitFor(5));
-                Assert.Equal(new[] { label + ",1,1,P1,1.500,2.250,3.000,n", label + ",2,0,P2,10.000,20.000,30.000," }, output.WaitFor(2));
-                // The fourth field of the configuration answer is the "off" mark.
-                Assert.False(session.IsReady());
-                Assert.False(session.IsOpen);
+                for (int i = 1; i < numbers.Count; i++)
+                    Assert.Equal(numbers[i - 1] + 1, numbers[i]);
             }
+            BoundsInfo fix;
+            Assert.True(source.TryGetBounds(out fix));
+            // Within five sigma of where the antenna stands.
+            Assert.InRange(fix.Latitude, (Latitude - 2.3e-6) * Math.PI / 180, (Latitude + 2.3e-6) * Math.PI / 180);
+            Assert.InRange(fix.Longitude, (Longitude - 3.4e-6) * Math.PI / 180, (Longitude + 3.4e-6) * Math.PI / 180);
+            Assert.InRange(fix.Altitude, Height - 0.4, Height + 0.4);
+            Assert.Equal(Math.Sqrt(2) * 0.05, source.Accuracy, 9);
+            RecordHeader header; short used, visible, station, age; float pdop, hdop, vdop, tdop, sn, se, sh, sp;
+            double latitude, longitude; DateTime start, end;
+            source.GetStatus(out header, out used, out visible, out station, out age, out pdop, out hdop, out vdop, out tdop,
+                out latitude, out longitude, out sn, out se, out sh, out sp, out start, out end);
+            Assert.Equal(RecordHeader.Fixed, header);
+            Assert.Equal(12, used);
+            Assert.True(end > start);
+
+            // Once shut down, no more epochs arrive.
+            this.session.Shutdown();
+            Assert.False(source.IsActive);
+            Thread.Sleep(60);
+            int count;
+            lock (numbers) count = numbers.Count;
+            Thread.Sleep(100);
+            lock (numbers) Assert.Equal(count, numbers.Count);
         }
 
         [Fact]
-        public void NoStateSendsNoSetupAndAClosedPortRefusesToOpen()
+        public void RecordingKeepsTheEpochsByIntervalAndDistance()
         {
-            using (SerialPeer receiver = new SerialPeer(folder, "receiver"))
+            this.session.Open(true, true);
+            this.session.SetRecordInterval(0.1);
+            this.session.SetAutoRecord(true);
+            Assert.Equal(RecordMode.Continuous, this.session.GetRecordMode());
+            WaitUntil(() => this.session.Recorded.Length >= 5);
+            this.session.StopRecording();
+            Assert.False(this.session.IsRecording);
+
+            // Epochs come every 20 ms, so every fifth is kept.
+            Epoch[] kept = this.session.Recorded;
+            for (int i = 1; i < kept.Length; i++)
             {
-                receiver.Answer = line => "1,2,3,4";
-                SerialSession session = new SerialSession(Settings(receiver.ProgramEnd, ConnectionState3.None));
-                byte index = 0;
-                Assert.False(SessionBase.TryGetIndex(ref index));
-                session.Open(false, false);
-                Assert.True(SessionBase.TryGetIndex(ref index));
-                Assert.Equal(4, index);
-                session.Poll();
-                session.WriteSample(EnabledSetting.Enabled, "P1", 0, 0, 0, "");
-                session.Shutdown();
-                Assert.Single(receiver.WaitFor(1));
-                Assert.True(session.IsEnabled());
+                Assert.Equal(5, kept[i].Number - kept[i - 1].Number);
+                Assert.Equal(0.1, (kept[i].Time - kept[i - 1].Time).TotalSeconds, 6);
             }
-            SerialSession missing = new SerialSession(Settings(Path.Combine(folder, "none"), ConnectionState3.First));
-            missing.Open(false, false);
-            Assert.False(missing.IsOpen);
+
+            // The antenna does not move a metre, so a new recording keeps only its first epoch.
+            this.session.SetRecordInterval(0d);
+            this.session.SetRecordDistance(1d);
+            this.session.SetAutoRecord(true);
+            int taken = this.session.EpochCount;
+            WaitUntil(() => this.session.EpochCount >= taken + 10);
+            Assert.Equal(kept.Length + 1, this.session.Recorded.Length);
         }
 
         [Fact]
-        public void ModemCommandEndsAtOkAndUnansweredCommandTimesOut()
+        public void AMeasurementAveragesTheEpochsAndObservesThemFromTheStation()
         {
-            using (SerialPeer modem = new SerialPeer(folder, "modem"))
-            {
-                modem.Answer = line => line == "AT+CGSN" ? "\r\n356938035643809\r\n\r\nOK" : line == "AT+X" ? "ERROR" : null;
-                PortConnection port = new PortConnection();
-                Assert.True(port.Open(modem.ProgramEnd, 19200, 8, 0, 1, "", "", "", Handshake.None, 300, null));
-                string response;
-                Assert.True(port.SendCommand("AT+CGSN\r\n", out response));
-                Assert.Equal("356938035643809", response.Trim());
-                Assert.False(port.SendCommand("AT+X\r\n", out response));
-                Assert.False(port.SendCommand("AT+Y\r\n", out response));
-                port.Release(true);
-                Assert.False(port.Write("AT\r\n"));
-            }
+            // The station stands 30 m south and 40 m west of the antenna, 5 m higher.
+            this.receiver.DeviceSettings.Spread = 0.001;
+            this.receiver.Station.Latitude = Latitude - 30d / 6378137.0 * 180 / Math.PI;
+            this.receiver.Station.Longitude = Longitude - 40d / (6378137.0 * Math.Cos(Latitude * Math.PI / 180)) * 180 / Math.PI;
+            this.receiver.Station.Height = Height + 5d;
+            this.receiver.Station.IsSet = true;
+            this.session.Open(true, true);
+
+            double horizontal, zenith;
+            Measurement distance;
+            Assert.True(this.session.Measure(true, out horizontal, out zenith, out distance));
+            Assert.Equal(Math.Atan2(40, 30), horizontal, 3);
+            Assert.Equal(Math.PI / 2 + Math.Atan2(5, 50), zenith, 3);
+            Assert.Equal(Math.Sqrt(2525), distance.Value, 2);
+
+            // Manual trigger: the measurement runs until Stop, which raises its average.
+            this.receiver.Config.TriggerMode = TriggerMode.Manual;
+            List<double> observed = new List<double>();
+            Assert.False(this.session.Measure(true, out horizontal, out zenith, out distance));
+            Assert.True(this.session.IsRunning);
+            WaitUntil(() => this.session.ReferenceReading.IsValid);
+            this.session.SetActive(false);
+            Thread.Sleep(50);
+            this.session.ObservationReceived += delegate (double h, double v, Measurement d) { lock (observed) observed.Add(d.Value); };
+            this.session.Stop();
+            Assert.False(this.session.IsRunning);
+            WaitUntil(() => { lock (observed) return observed.Count == 1; });
+            Assert.Equal(Math.Sqrt(2525), observed[0], 2);
         }
 
-        private static void CreateLink(string target, string link)
+        [Fact]
+        public void ASourceTableGivesAnEntryForEachStream()
         {
-            using (System.Diagnostics.Process ln = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ln", "-s \"" + target + "\" \"" + link + "\"") { UseShellExecute = false }))
-            {
-                ln.WaitForExit();
-            }
+            List<PageEntry2> entries = new List<PageEntry2>();
+            foreach (string line in new[] { "CAS;caster.example;2101;Caster", "STR;MOUNT1;Budapest;RTCM 3.2;1004(1)", "STR;;x;y", "NET;NETWORK;Operator", "ENDSOURCETABLE" })
+                ConnectionState.AddEntry(entries, line);
+            PageEntry2 entry = Assert.Single(entries);
+            Assert.Equal("MOUNT1", entry.Name);
+            Assert.Equal("Budapest", entry.Path);
+            Assert.Equal("RTCM 3.2", entry.Size);
+        }
+
+        [Fact]
+        public void TrackingSwitchesTheSessionsEpochsOnAndOff()
+        {
+            ConnectionState state = new ConnectionState(this.importer, this.session);
+            Assert.False(state.IsConfigured());
+            state.Activate(ToggleFlags.Tracking);
+            Assert.True(state.IsConfigured());
+            Assert.True(state.IsConnected);
+            WaitUntil(() => this.session.EpochCount > 0);
+
+            state.Deactivate();
+            Thread.Sleep(60);
+            int count = this.session.EpochCount;
+            Thread.Sleep(100);
+            Assert.Equal(count, this.session.EpochCount);
+            Assert.False(state.IsConfigured());
         }
     }
 }

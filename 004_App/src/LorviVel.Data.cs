@@ -108,7 +108,8 @@ namespace App {
         Model4 = 4,
         Model5 = 5,
         Auto = 6,
-        Custom = 7
+        Custom = 7,
+        Manual = 8
     }
 
     public enum CommandCode

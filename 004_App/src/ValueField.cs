@@ -35,6 +35,29 @@ namespace App
             set { base.Value = value / Geometry.MetresPer(unit); }
         }
 
+        /// <summary>Whether a decimal separator may be typed (AllowFloat).</summary>
+        public bool AllowDecimals { get { return AllowFloat; } set { AllowFloat = value; } }
+
+        /// <summary>Values from Minimum up only: no minus sign is taken, and a smaller value is
+        /// raised to Minimum once the box is left.</summary>
+        public bool PositiveOnly
+        {
+            get { return UseMinimum; }
+            set
+            {
+                UseMinimum = value;
+                AllowNegative = !value;
+            }
+        }
+
+        /// <summary>The decimals shown (Decimals).</summary>
+        public int Precision { get { return Decimals; } set { Decimals = value; } }
+
+        public new int Scale { get { return Decimals; } set { Decimals = value; } }
+
+        /// <summary>Whether the up and down keys step the value by Increment (ShowSpinButtons).</summary>
+        public bool UseSpinner { get { return ShowSpinButtons; } set { ShowSpinButtons = value; } }
+
         /// <summary>The value the field starts with.</summary>
         public double InitialValue { get { return Value; } set { Value = value; } }
     }

@@ -104,7 +104,11 @@ namespace App
         private static readonly Job[][] Jobs =
         {
             // 1: data collection
-            new Job[0],
+            new Job[]
+            {
+                new Job(22, 2, hub => Snapshot.StorePointJob(hub)),
+                new Job(23, 3, hub => ItemModel.NewItemJob(hub)),
+            },
             // 2: measuring
             new Job[0],
             // 3: stake-out and navigation
@@ -114,7 +118,10 @@ namespace App
             // 5: lists and pages
             new Job[0],
             // 6: reports and exchange
-            new Job[0],
+            new Job[]
+            {
+                new Job(24, 4, hub => new ExchangeForm(hub.Importer, false, ExchangeMode.Default)),
+            },
             // 7: settings
             new Job[0],
             // 8: information

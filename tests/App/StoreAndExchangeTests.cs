@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using App;
+using Resco.Controls.CommonControls;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>The store-point, new-item and exchange dialogs: their jobs run from the hub's
+    /// rows or as the screens open them, driven through their own handlers.</summary>
+    public class StoreAndExchangeTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A12-" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> messages = new List<string>();
+        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
+        private DialogResult answer = DialogResult.OK;
+
+        public StoreAndExchangeTests()
+        {
+            Directory.CreateDirectory(this.folder);
+            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return this.answer; };
+        }
+
+        public void Dispose()
+        {
+            Logger.Box = this.keptBox;
+            Directory.Delete(this.folder, true);
+        }
+
+        private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
+
+        private static void Type(Form dialog, string box, string text)
+        {
+            DialogDriver.Field<TouchTextBox>(dialog, box).Text = text;
+        }
+
+        private static string Text(Form dialog, string box)
+        {
+            return DialogDriver.Field<TouchTextBox>(dialog, box).Text;
+        }
+
+        /// <summary>Opens the hub on the data folder, opens the page's row and, once its screen
+        /// shows, runs steps on it; then closes the hub, which saves the drawing.</summary>
+        private void RunHubRow(int page, int row, Action<Form> steps)
+        {
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            Timer driver = new Timer { Interval = 50 };
+            driver.Tick += delegate
+            {
+                Form screen = ScreenBase.ActiveScreen;
+                if (screen != null && screen != hub && screen.Visible)
+                {
+                    driver.Stop();
+                    steps(screen);
+                    if (screen.Visible)
+                    {
+                        screen.Close();
+                    }
+                }
+            };
+            hub.Shown += delegate
+            {
+                DialogDriver.Call(hub, "ShowPage", page);
+                driver.Start();
+                hub.OpenRow(row);
+                hub.Close();
+            };
+            ScreenBase.ShowModal(hub);
+            driver.Dispose();
+        }
+
+        private DataImporter Reopen()
+        {
+            DataImporter context = new DataImporter(this.folder);
+            Assert.True(context.OpenDrawing(this.DrawingPath));
+            return context;
+        }
+
+        [Fact]
+        public void HubStorePointRowRefusesAnEmptyNameAndStoresThePointInTheDrawing()
+        {
+            bool stayedOpen = false;
+            this.RunHubRow(0, 0, dialog =>
+            {
+                Assert.IsType<Snapshot>(dialog);
+                Type(dialog, "nameBox", "  ");
+                DialogDriver.Call(dialog, "OnOk");
+                stayedOpen = dialog.Visible;
+                Type(dialog, "nameBox", " P7 ");
+                Type(dialog, "firstBox", "TREE");
+                Type(dialog, "secondBox", "oak");
+                DialogDriver.Call(dialog, "OnOk");
+            });
+
+            Assert.True(stayedOpen);
+            Assert.Equal(new[] { "[180.5]" }, this.messages);
+            DataImporter reopened = this.Reopen();
+            EntryEventArgs entry = reopened.Project.Entries.Cast<EntryEventArgs>().Single();
+            Assert.Equal(new[] { "P7", "TREE", "oak" }, new[] { entry.Name, entry.Code, entry.Description });
+            Assert.Equal(FilterKind.Point, entry.Filter);
+            Assert.False(entry.HasPosition); // the receiver gave no position the drawing could place
+            reopened.SaveDrawing();
+        }
+
+        [Fact]
+        public void StoredPointTakesThePointAndTheNextPointIsOfferedItsCode()
+        {
+            DataImporter context = new DataImporter(this.folder);
+            context.OpenDrawing(this.DrawingPath);
+            context.Items2.LastPoint.PointName = "P9";
+            Point2D point = new Point2D(1000.25, 2000.5, 312.125, true);
+            Snapshot dialog = Snapshot.ForPoint(context, true, point);
+            Assert.Equal("P10", Text(dialog, "nameBox"));
+            Assert.Equal(2, dialog.LastRow); // easting, northing, height
+            dialog.Shown += delegate
+            {
+                Type(dialog, "firstBox", "FENCE");
+                DialogDriver.Call(dialog, "OnOk");
+            };
+            Assert.Equal(DialogResult.OK, ScreenBase.ShowModal(dialog));
+
+            EntryEventArgs entry = (EntryEventArgs)context.Project.Entries[0];
+            Assert.True(entry.HasPosition);
+            Assert.Equal(point.Easting, entry.Position.Easting);
+            Assert.Equal(312.125, entry.Position.Elevation.Value);
+            Assert.NotEqual(0L, entry.Timestamp); // written to the drawing at once
+
+            // set up again for the next point: its code is offered, a point with no height has two rows
+            dialog.Prepare("P11", "", new Point2D(1, 2, 0, false));
+            Assert.Equal("FENCE", Text(dialog, "firstBox"));
+            Assert.Equal(1, dialog.LastRow);
+            dialog.Dispose();
+            context.SaveDrawing();
+        }
+
+        [Fact]
+        public void MeasuringScreenSetupReadsNameCommentAndRemarkAndKeepsItsRows()
+        {
+            using (Snapshot dialog = new Snapshot(new DataImporter(this.folder), null, null))
+            {
+                dialog.Initialize("G1", "kerb", "rtk fixed", "[24]");
+                dialog.ClearRows();
+                dialog.AddRow("[32]", "", "G1", "");
+                dialog.AddSeparator();
+                dialog.AddRow("", "H", "", "312.125");
+                dialog.MarkHeight(312.125, dialog.LastRow);
+                dialog.Complete();
+                Assert.Equal(2, dialog.LastRow);
+                Assert.Equal("[24]", dialog.Caption);
+
+                Type(dialog, "secondBox", "float");
+                EntryEventArgs point = new EntryEventArgs { Code = "C" };
+                dialog.ReadResult(ref point);
+                Assert.Equal(new[] { "G1", "kerb", "float", "C" }, new[] { point.Name, point.Comment, point.Remark, point.Code });
+            }
+        }
+
+        [Fact]
+        public void HubNewItemRowRefusesAnEmptyNameAndMakesATraverseTheDrawingKeeps()
+        {
+            bool stayedOpen = false;
+            this.RunHubRow(0, 1, dialog =>
+            {
+                Assert.IsType<ItemModel>(dialog);
+                DialogDriver.Call(dialog, "OnOk");
+                stayedOpen = dialog.Visible;
+                Type(dialog, "nameBox", "T1 ");
+                DialogDriver.Call(dialog, "OnOk");
+            });
+
+            Assert.True(stayedOpen);
+            Assert.Equal(new[] { "[181.3]" }, this.messages);
+            DataImporter reopened = this.Reopen();
+            Assert.Equal("T1", ((PassRecord)reopened.Project.Items.Cast<object>().Single()).Name);
+            reopened.SaveDrawing();
+        }
+
+        [Fact]
+        public void ExchangeExportsTheDrawingAndImportsAFileIntoIt()
+        {
+            DataImporter context = new DataImporter(this.folder);
+            context.OpenDrawing(this.DrawingPath);
+            context.Project.Items.Insert(0, new PassRecord { Name = "T1" });
+            foreach (string[] p in new[] { new[] { "A", "0", "0" }, new[] { "B", "10", "10" }, new[] { "C", "20", "0" } })
+            {
+                EntryEventArgs entry = new EntryEventArgs { Name = p[0], Position = new Point2D(double.Parse(p[1]), double.Parse(p[2]), 0, false) };
+                entry.Store(context.Storage);
+                context.Project.Entries.Insert(0, entry);
+            }
+            string file = Path.Combine(this.folder, "Drawing.txt");
+
+            // export: an empty name is refused; the name offered writes the file
+            DialogResult first = this.RunExchange(context, dialog =>
+            {
+                Type(dialog, "fileBox", "");
+                DialogDriver.Call(dialog, "OnOk");
+                Assert.True(dialog.Visible);
+                Type(dialog, "fileBox", "Drawing.txt");
+                DialogDriver.Call(dialog, "OnOk");
+            });
+            Assert.Equal(DialogResult.OK, first);
+            Assert.Contains("T1", File.ReadAllText(file));
+
+            // a file there already is written over only when the user agrees
+            this.answer = DialogResult.No;
+            File.WriteAllText(file, "kept");
+            Assert.Equal(DialogResult.Cancel, this.RunExchange(context, dialog => DialogDriver.Call(dialog, "OnOk")));
+            Assert.Equal("kept", File.ReadAllText(file));
+
+            // import: a missing file is refused; the file's arc through A, B and C joins the drawing and the file goes
+            File.WriteAllText(file, "RT7,VU,U1A,U2B,U3C\r\n");
+            DialogResult imported = this.RunExchange(context, dialog =>
+            {
+                DialogDriver.Field<ComboBox>(dialog, "directionBox").SelectedIndex = 1;
+                Type(dialog, "fileBox", "missing.txt");
+                DialogDriver.Call(dialog, "OnOk");
+                Assert.True(dialog.Visible);
+                Type(dialog, "fileBox", file);
+                DialogDriver.Call(dialog, "OnOk");
+            });
+            Assert.Equal(DialogResult.OK, imported);
+            Assert.False(File.Exists(file));
+            PointEntry arc = (PointEntry)context.Project.Entries.Cast<object>().Single(e => e is PointEntry);
+            Assert.Equal(10.0, arc.Radius, 6);
+            Assert.Equal(new[] { "[182.6]", "[182.8]", "[182.7]" }, this.messages);
+            context.SaveDrawing();
+        }
+
+        private DialogResult RunExchange(DataImporter context, Action<ExchangeForm> steps)
+        {
+            using (ExchangeForm dialog = new ExchangeForm(context, false, ExchangeMode.Default))
+            {
+                dialog.Shown += delegate
+                {
+                    steps(dialog);
+                    if (dialog.Visible)
+                    {
+                        dialog.Close();
+                    }
+                };
+                return ScreenBase.ShowModal(dialog);
+            }
+        }
+    }
+}

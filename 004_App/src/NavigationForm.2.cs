@@ -106,8 +106,8 @@ namespace App
             // 1: data collection
             new Job[]
             {
-                new Job(22, 2, hub => Snapshot.StorePointJob(hub)),
-                new Job(23, 3, hub => ItemModel.NewItemJob(hub)),
+                new Job(25, 5, hub => Snapshot.StorePointJob(hub)),
+                new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
             },
             // 2: measuring
             new Job[0],
@@ -127,7 +127,8 @@ namespace App
             // 6: reports and exchange
             new Job[]
             {
-                new Job(24, 4, hub => new ExchangeForm(hub.Importer, false, ExchangeMode.Default)),
+                new Job(22, 2, hub => new ChartReportWriter(hub.importer)),
+                new Job(27, 4, hub => new ExchangeForm(hub.Importer, false, ExchangeMode.Default)),
             },
             // 7: settings
             new Job[0],

@@ -104,7 +104,11 @@ namespace App
         private static readonly Job[][] Jobs =
         {
             // 1: data collection
-            new Job[0],
+            new Job[]
+            {
+                new Job(25, 5, hub => Snapshot.StorePointJob(hub)),
+                new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
+            },
             // 2: measuring
             new Job[0],
             // 3: stake-out and navigation
@@ -124,6 +128,7 @@ namespace App
             new Job[]
             {
                 new Job(22, 2, hub => new ChartReportWriter(hub.importer)),
+                new Job(27, 4, hub => new ExchangeForm(hub.Importer, false, ExchangeMode.Default)),
             },
             // 7: settings
             new Job[0],

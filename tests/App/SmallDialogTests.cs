@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using App;
 using Xunit;
@@ -93,7 +94,9 @@ namespace Tests.App
         [Fact]
         public void TheHubsRowsOpenTheSmallDialogs()
         {
-            Assert.Equal(new[] { typeof(SelectionDialog), typeof(ItemSelectionForm), typeof(EntryPickerDialog) }, OpenHubRows());
+            // other parts' rows open their own screens beside these
+            var small = new[] { typeof(SelectionDialog), typeof(ItemSelectionForm), typeof(EntryPickerDialog) };
+            Assert.Equal(small, OpenHubRows().Intersect(small));
         }
 
         [Fact]

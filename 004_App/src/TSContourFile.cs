@@ -6,8 +6,6 @@ namespace App {
     /// </summary>
     public partial class SaveRecord : SettingsChapter {
 	internal long Timestamp;
-	/// <summary>The id the records made in this dataset carry (0: the drawing's one dataset).</summary>
-	public uint Id;
 	public BoundingBox Bounds;
 	public int Slot;
 	public Emphasis Mode;

@@ -119,7 +119,7 @@ namespace App
             new Job[]
             {
                 // the drawings (DXF files) of the data folder, to pick from
-                new Job(22, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
+                new Job(28, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
                 new Job(23, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(24, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace App
 {
-    internal sealed class SetupWizardForm : ScreenBase
+    internal sealed partial class SetupWizardForm : ScreenBase
     {
         #region declarations
 

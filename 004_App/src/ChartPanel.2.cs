@@ -51,7 +51,7 @@ namespace App
       this.canvas = new ItemListView(context.Profile.Headings.Font, context.Profile.Translations.ListCaptions);
       ((Control) this.canvas).Location = new System.Drawing.Point(0, ((Control) this.dataSource).Bottom + 32 * DisplayMetrics.Factor);
       ((Control) this.canvas).Size = new System.Drawing.Size(150 * DisplayMetrics.Factor, 164 * DisplayMetrics.Factor);
-      this.canvas.ItemAdded += new ItemAddedHandler(this.CanvasItemAdded);
+      this.canvas.ItemAdded += new CallbackQueue(this.CanvasItemAdded);
       this.canvas.ValueChanged += new CallbackQueue(this.CanvasValueChanged);
       this.canvas.Scrolled += new EventHandler(this.CanvasScrolled);
       this.canvas.Refreshed += new EventHandler(this.CanvasRefreshed);

@@ -62,8 +62,8 @@ namespace App
 			WizardHost.ValueChanged += new CallbackQueue(OnListValueChanged);
 			WizardHost.ItemActivated += new System.EventHandler(OnListItemActivated);
 			WizardHost.ListRefreshed += new System.EventHandler(OnListRefreshed);
-			WizardHost.ItemAdded += new IndexProvider(OnListItemAdded);
-			WizardHost.ItemRemoved += new IndexProvider(OnListItemRemoved);
+			WizardHost.ItemAdded += new CallbackQueue(OnListItemAdded);
+			WizardHost.ItemRemoved += new CallbackQueue(OnListItemRemoved);
 			WizardHost.ItemTapped += new ItemEventHandler(OnListItemTapped);
 			WizardHost.Closed += new ClosedHandler(OnListClosed);
 			WizardHost.Visible = !showCatalog;

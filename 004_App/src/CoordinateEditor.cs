@@ -330,7 +330,7 @@ namespace App
             document.PreviousIndexRequested += new IndexProvider(GetPreviousIndex);
             document.CurrentIndexRequested += new IndexProvider(GetCurrentIndex);
             document.ContentChanged += new System.EventHandler(OnContentChanged);
-            document.ItemTapped += new ItemTappedHandler(OnItemTapped);
+            document.ItemTapped += new ItemEventHandler(OnItemTapped);
             document.ItemChanged += new ItemChangedHandler(OnItemChanged);
             document.LayoutChanged += new System.EventHandler(OnLayoutChanged);
             // Rules are assigned before UpdateToolbarItems, which runs once the list and its rules

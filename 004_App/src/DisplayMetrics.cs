@@ -84,6 +84,9 @@ namespace App
         public static bool IsWindowsCE { get { return Environment.OSVersion.Platform == PlatformID.WinCE; } }
 
         public static bool IsMonochrome { get { return false; } }
+        /// <summary>Option buttons are shaded when selected, or only marked on a screen without
+        /// colour.</summary>
+        public static OptionDrawingMode ButtonDrawingMode { get { return IsMonochrome ? OptionDrawingMode.Flat : OptionDrawingMode.Shaded; } }
         public static bool HighColor { get { return true; } }
         public static bool CanDo3d { get { return true; } }
         public static bool HasStatusBar { get { return false; } }

@@ -82,7 +82,7 @@ namespace App
 			graphPanel.ChangeImageText += new CallbackQueue(graphPanel_ChangeImageText);
 			graphPanel.ChangeImage += new CallbackQueue(graphPanel_ChangeImage);
 			graphPanel.ImageDeleted += new CallbackQueue(graphPanel_ImageDeleted);
-			graphPanel.SelectionChanged += new EventHandler(graphPanel_SelectionChanged);
+			graphPanel.SelectionChanged += new SelectionChangedHandler(graphPanel_SelectionChanged);
 			graphPanel.ImageOpened += new EventHandler(graphPanel_ImageOpened);
 			FillGraphPanel();
 

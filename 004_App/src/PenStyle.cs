@@ -1,0 +1,8 @@
+namespace App
+{
+    /// <summary>The pen of a line drawn with ItemListView.DrawLine.</summary>
+    public enum PenStyle
+    {
+        Solid
+    }
+}

@@ -155,18 +155,18 @@ namespace Tests.App
         [Fact]
         public void DrawnObjectsReadBackEqual()
         {
-            FolderNode fix = new FolderNode { Name = "G1", Code = "c", Number = "12", Mode = FixMode.RtkFixed, Flags = ChannelFlags.Antenna | ChannelFlags.Base, StartTime = new DateTime(2020, 5, 1, 10, 0, 0), Duration = 30, Epochs = 30, Hdop = 0.8, CovarianceXZ = -0.25, ReceiverOffset = 0.1f, Orientation = new Measurement(0.7, true), Antenna = new AntennaSetup { Height = 1.8, Offset = 0.1, Slant = new Measurement(1.9, true) }, IsFlagged = true, LineWidth = 2.5f, Style = 9 };
+            FolderNode fix = new FolderNode { Name = "G1", Code = "c", Number = "12", Mode = FixMode.RtkFixed, Flags = ChannelFlags.Antenna | ChannelFlags.Base, StartTime = new DateTime(2020, 5, 1, 10, 0, 0), Duration = 30, Epochs = 30, Hdop = 0.8, CovarianceXZ = -0.25, ReceiverOffset = 0.1f, Orientation = new Measurement(0.7, true), Antenna = new AntennaSetup { Height = 1.8, Offset = 0.1, Slant = new Measurement(1.9, true) }, IsFlagged = true, LineWidth = 2.5f, Style = ItemListView.CreateStyle(Color.FromArgb(255, 10, 20, 30), true) };
             fix.Position.Latitude = 0.9;
             this.AssertRoundTrip(fix, (r, s) => r.Save(s), 302, s => { FolderNode f = new FolderNode(); f.Load(s, s.Offset, s.Version); return f; });
 
             // ColorFrameUpdater reads the header without the caption.
-            FolderNode ellipse = new FolderNode { Name = "E", LineWidth = 1.5f, Style = 1 };
+            FolderNode ellipse = new FolderNode { Name = "E", LineWidth = 1.5f, Style = ItemListView.CreateStyle(Color.Red, true) };
             this.AssertRoundTrip(ellipse, (r, s) => r.Save(s), 302, s => { ColorFrameUpdater f = new ColorFrameUpdater(); f.Load(s, s.Offset, s.Version); return (FolderNode)f; });
 
             // A style packet (the older reader) keeps the header, values and offsets.
-            StylePacket packet = this.RoundTrip(s => new IndexedRecordWriter { LineWidth = 3f, Style = 3 }.Save(s), 600, s => { StylePacket p = new StylePacket(true); p.ReadExtended(s, s.Offset); return p; });
+            StylePacket packet = this.RoundTrip(s => new IndexedRecordWriter { LineWidth = 3f, Style = ItemListView.CreateStyle(Color.Blue, true) }.Save(s), 600, s => { StylePacket p = new StylePacket(true); p.ReadExtended(s, s.Offset); return p; });
             Assert.Equal(3f, packet.LineWidth);
-            Assert.Equal(3, packet.Style);
+            Assert.Equal(ItemListView.CreateStyle(Color.Blue, true), packet.Style);
 
             ImageHandle section = new ImageHandle(7) { Station = 120.5, OnAlignment = true, Offset = -2.25, Point = new Point2D2(5, 6), Label = "km 0.12" };
             this.AssertRoundTrip(section, (r, s) => r.Write(s), 414, s => { ImageHandle h = new ImageHandle(0); h.Load(s, s.Offset, s.Size); return h; });

@@ -192,6 +192,14 @@ namespace App
             if (page == this.listPage)
             {
                 this.BuildLayout();
+                // The menu's cells show the rows' texts in the cells' own order.
+                foreach (RowTemplate template in this.rowList.Templates)
+                {
+                    for (int i = 0; i < template.CellTemplates.Count; i++)
+                    {
+                        template.CellTemplates[i].CellSource.ColumnIndex = i;
+                    }
+                }
             }
             else if (page == this.primaryPage)
             {
@@ -296,7 +304,7 @@ namespace App
         private void OnOk(object sender, EventArgs e)
         {
             // Leaving the field being edited keeps its value within its bounds first.
-            this.ActiveControl = null;
+            this.tabControl.Focus();
             this.StoreValues();
             this.itemSource.Items2.Save(this.itemSource.SettingsFile);
             this.itemSource.ExportColumns.Save(this.itemSource.SettingsFile);

@@ -255,7 +255,7 @@ namespace App
         /// <summary>Units, their order and the list kinds of the screens. Length units are
         /// Geometry's indexes (0 metre, 1 foot, ...), angle units 0 degrees, 1 gon, 2 radians,
         /// slope units 0 percent, 1 angle, 2 per mille.</summary>
-        public sealed class HeadingOptions
+        public sealed partial class HeadingOptions
         {
             public int LengthUnit { get; set; }
             public int Unit { get { return this.LengthUnit; } }
@@ -481,7 +481,7 @@ namespace App
         }
 
         /// <summary>The length unit (Geometry's index) and decimals of value fields.</summary>
-        public sealed class ValueFormat
+        public sealed partial class ValueFormat
         {
             public int Unit { get; set; }
             public int Decimals { get; set; }

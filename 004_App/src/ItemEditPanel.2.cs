@@ -149,7 +149,7 @@ namespace App
         private void OnOk(object sender, EventArgs e)
         {
             // Leaving the field being edited keeps its value within its bounds first.
-            this.ActiveControl = null;
+            this.SelectNextControl(this.ActiveControl, true, true, true, true);
             this.AdditionalProjectOptionsControl_Validated(null, null);
             if (this.transferDataDerivArchiveMaterialDataSourceControl != null)
             {

@@ -58,6 +58,9 @@ namespace App
         /// <summary>Whether the up and down keys step the value by Increment (ShowSpinButtons).</summary>
         public bool UseSpinner { get { return ShowSpinButtons; } set { ShowSpinButtons = value; } }
 
+        /// <summary>The unit (Unit) under the name the data transfer panel sets it by.</summary>
+        public int GPSCoordinatesMaterialDataSourceTableInfo { get { return Unit; } set { Unit = value; } }
+
         /// <summary>The value the field starts with.</summary>
         public double InitialValue { get { return Value; } set { Value = value; } }
     }

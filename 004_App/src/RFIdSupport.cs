@@ -1,4 +1,5 @@
 using System;
+using App.Resources;
 
 namespace App {
     public abstract class ConnectionBase {
@@ -88,8 +89,8 @@ namespace App {
             isOpened = transport.Open(
                 settings.Port.PortName,
                 settings.Port.BaudRate,
-                settings.Port.Parity,
                 settings.Port.DataBits,
+                settings.Port.Parity,
                 settings.Port.StopBits,
                 settings.Port.DeviceAddress,
                 settings.Port.ReadTimeout,
@@ -174,6 +175,7 @@ namespace App {
         protected virtual bool TryParseValues(string b, out Measurement c,
                                               out Measurement d)
         {
+            c = d = default(Measurement);
             c.HasValue = false;
             c.Value = 0;
             d.HasValue = false;

@@ -23,6 +23,8 @@ namespace Tests.App
         public readonly List<string> Lines = new List<string>();
         public Func<string, string> Answer = line => null;
         public readonly string ProgramEnd;
+        /// <summary>Every byte received, whether it ends in a line or not.</summary>
+        public readonly MemoryStream Received = new MemoryStream();
 
         public SerialPeer(string folder, string name)
         {
@@ -78,6 +80,10 @@ namespace Tests.App
                 {
                     return;
                 }
+                lock (Received)
+                {
+                    Received.Write(buffer, 0, count);
+                }
                 pending.Append(Encoding.ASCII.GetString(buffer, 0, count));
                 int end;
                 while ((end = pending.ToString().IndexOf("\r\n", StringComparison.Ordinal)) >= 0)
@@ -96,6 +102,26 @@ namespace Tests.App
                         port.Flush();
                     }
                 }
+            }
+        }
+
+        /// <summary>Sends data unasked, as a device that reports on its own does.</summary>
+        public void Send(byte[] data)
+        {
+            port.Write(data, 0, data.Length);
+            port.Flush();
+        }
+
+        /// <summary>The bytes received so far, waiting up to two seconds until there are count.</summary>
+        public byte[] WaitForBytes(int count)
+        {
+            for (int i = 0; i < 40 && Received.Length < count; i++)
+            {
+                Thread.Sleep(50);
+            }
+            lock (Received)
+            {
+                return Received.ToArray();
             }
         }
 

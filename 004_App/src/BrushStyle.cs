@@ -4,7 +4,7 @@ namespace App
 {
     /// <summary>A plain panel in its own colour that holds a bar of controls (a list's header, a
     /// screen's footer).</summary>
-    internal partial class BrushStyle : Panel
+    internal partial class BrushStyle : Resco.Controls.CommonControls.TouchPanel
     {
     }
 }

@@ -6,7 +6,8 @@ namespace App
 {
     /// <summary>
     /// The clock in a corner of a map screen: the time at UtcOffset from UTC and, under it, the
-    /// name of the time zone, read again every interval seconds.
+    /// name of the time zone, read again every interval seconds; or, where a screen gives it one,
+    /// an image (DataSource, read from ImagePath).
     /// </summary>
     internal class Clock : Control
     {
@@ -25,6 +26,8 @@ namespace App
 
         public string TimeZone { get; set; }
         public TimeSpan UtcOffset { get; set; }
+        public Image DataSource { get; set; }
+        public string ImagePath { get; set; }
 
         /// <summary>The time shown.</summary>
         public DateTime Time { get { return DateTime.UtcNow + this.UtcOffset; } }
@@ -33,6 +36,11 @@ namespace App
         {
             base.OnPaint(e);
             Rectangle area = this.ClientRectangle;
+            if (this.DataSource != null)
+            {
+                e.Graphics.DrawImage(this.DataSource, area);
+                return;
+            }
             e.Graphics.DrawRectangle(Pens.Gray, 0, 0, area.Width - 1, area.Height - 1);
             Rectangle top = new Rectangle(0, 0, area.Width, area.Height * 2 / 3);
             Rectangle bottom = new Rectangle(0, top.Bottom, area.Width, area.Height - top.Height);

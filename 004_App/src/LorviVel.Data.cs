@@ -71,8 +71,10 @@ namespace App {
     internal enum InternalState
     {
         Primary = 0,
+        Normal = 0,
         Graph = 1,
-        Secondary = 2
+        Secondary = 2,
+        Geo = 3
     }
 
     public enum PositionMode

@@ -8,7 +8,7 @@ namespace App
     /// clock, fonts and zoom of the screens, memory use, and the length conversion between the
     /// display unit and the internal unit (metres).
     /// </summary>
-    public sealed class UserSession
+    public sealed partial class UserSession
     {
         private readonly DataImporter owner;
         private readonly DateTime startTime = DateTime.Now;

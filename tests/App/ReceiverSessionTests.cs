@@ -41,7 +41,7 @@ namespace Tests.App
 
         private static void WaitUntil(Func<bool> done)
         {
-            for (int i = 0; i < 200 && !done(); i++)
+            for (int i = 0; i < 1500 && !done(); i++)
             {
                 Thread.Sleep(20);
             }

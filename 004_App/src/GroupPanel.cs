@@ -11,7 +11,7 @@ namespace App
     /// no row (a picture beside the rows); OptionButtons tagged OptionTag form one choice, of which
     /// one at a time is selected.
     /// </summary>
-    internal class GroupPanel : Panel
+    internal partial class GroupPanel : Panel
     {
         public static readonly object OptionTag = new object();
         public static readonly object SkipHitTest = new object();

@@ -129,9 +129,22 @@ namespace App
             {
                 new Job(22, 2, hub => new ChartReportWriter(hub.importer)),
                 new Job(27, 4, hub => new ExchangeForm(hub.Importer, false, ExchangeMode.Default)),
+                // the project's data transfer and sharing options: alone, with the share folder, from the server
+                new Job(40, 2, hub => new ItemEditPanel(LayoutMode2.DataSources)),
+                new Job(41, 2, hub => new ItemEditPanel(LayoutMode2.WholeProject)),
+                new Job(42, 2, hub => new ItemEditPanel(LayoutMode2.FromServer)),
             },
             // 7: settings
-            new Job[0],
+            new Job[]
+            {
+                // the settings screen's pages: customer values, export amounts, counts, receiver, limits, display
+                new Job(43, 0, hub => new DetailScreen(hub.importer, hub, 1, true)),
+                new Job(44, 0, hub => new DetailScreen(hub.importer, hub, 2, true)),
+                new Job(45, 0, hub => new DetailScreen(hub.importer, hub, 3, true)),
+                new Job(46, 0, hub => new DetailScreen(hub.importer, hub, 4, true)),
+                new Job(47, 0, hub => new DetailScreen(hub.importer, hub, 5, true)),
+                new Job(48, 0, hub => new DetailScreen(hub.importer, hub, 6, true)),
+            },
             // 8: information
             new Job[]
             {

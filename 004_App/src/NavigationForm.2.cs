@@ -110,7 +110,10 @@ namespace App
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
             },
             // 2: measuring
-            new Job[0],
+            new Job[]
+            {
+                new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
+            },
             // 3: stake-out and navigation
             new Job[0],
             // 4: computations

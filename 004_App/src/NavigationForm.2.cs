@@ -123,6 +123,9 @@ namespace App
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
                 new Job(23, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(24, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                // the active alignment's horizontal and vertical elements beside its plan
+                new Job(30, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(31, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
             },
             // 6: reports and exchange
             new Job[]

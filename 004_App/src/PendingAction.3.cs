@@ -24,7 +24,7 @@ namespace App
 
         /// <summary>Draws the vertical course into view, station along x and height along y, adds
         /// each element drawn to items, and gives the stations where the course starts and ends
-        /// (both 0 without one).</summary>
+        /// (each element runs its length along x from its start; both 0 without one).</summary>
         public void UpdateTrackSegments(ItemListView view, ArrayList items, out double first, out double second)
         {
             first = 0d;
@@ -40,9 +40,9 @@ namespace App
                 {
                     first = element.Start.X;
                 }
-                if (i == 0 || element.End.X > second)
+                if (i == 0 || element.Start.X + element.Length > second)
                 {
-                    second = element.End.X;
+                    second = element.Start.X + element.Length;
                 }
             }
         }

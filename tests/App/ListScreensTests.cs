@@ -1,0 +1,175 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows.Forms;
+using App;
+using App.Resources;
+using Resco.Controls.AdvancedList;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>The list screens (the alignment's elements, the list page, the point editor) as
+    /// the hub's rows open them, driven through their own handlers.</summary>
+    public class ListScreensTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A21-" + Guid.NewGuid().ToString("N"));
+
+        public ListScreensTests()
+        {
+            Directory.CreateDirectory(this.folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(this.folder, true);
+        }
+
+        private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
+
+        /// <summary>Opens the hub on the data folder, opens the page's row and, once its screen
+        /// shows, runs steps on it; then closes the hub.</summary>
+        private void RunHubRow(int page, int row, Action<Form> steps)
+        {
+            // As the start makes them: the context is the hub's and the configuration's.
+            DataImporter context = new DataImporter(this.folder);
+            NavigationForm.Configuration = context;
+            NavigationForm hub = new NavigationForm(context);
+            Timer driver = new Timer { Interval = 50 };
+            Exception failure = null;
+            driver.Tick += delegate
+            {
+                Form screen = ScreenBase.ActiveScreen;
+                if (screen != null && screen != hub && screen.Visible)
+                {
+                    driver.Stop();
+                    try
+                    {
+                        steps(screen);
+                    }
+                    catch (Exception e)
+                    {
+                        failure = e;
+                    }
+                    if (screen.Visible)
+                    {
+                        screen.Close();
+                    }
+                }
+            };
+            hub.Shown += delegate
+            {
+                DialogDriver.Call(hub, "ShowPage", page);
+                driver.Start();
+                hub.OpenRow(row);
+                hub.Close();
+            };
+            ScreenBase.ShowModal(hub);
+            driver.Dispose();
+            if (failure != null)
+            {
+                throw failure;
+            }
+        }
+
+        /// <summary>A drawing with an active alignment: a straight of 100 m east from the origin,
+        /// an arc of radius 200 and 50 m, a transition from straight to radius 200 over 40 m.</summary>
+        private void SaveAlignment()
+        {
+            DataImporter context = new DataImporter(this.folder);
+            Assert.True(context.OpenDrawing(this.DrawingPath));
+            PendingAction alignment = new PendingAction(context, "A1");
+            alignment.Active = true;
+            alignment.Write(context.Storage);
+            context.Quest.Add(alignment);
+            CircularMotionState straight = new CircularMotionState(alignment.Id2);
+            straight.StartHeading = Math.PI / 2;
+            straight.Length = 100d;
+            PrimaryRecordBase arc = new PrimaryRecordBase(alignment.Id2);
+            arc.StartPoint.X = 100d;
+            arc.StartHeading = Math.PI / 2;
+            arc.StartTime = 100d;
+            arc.Length = 50d;
+            arc.Radius = 200d;
+            AmountRecord transition = new AmountRecord(alignment.Id2);
+            transition.StartPoint.X = 150d;
+            transition.StartPoint.Y = 6d;
+            transition.StartHeading = Math.PI / 2;
+            transition.StartTime = 150d;
+            transition.Length = 40d;
+            transition.EndRadius = 200d;
+            alignment.Horizontal.AddRange(new object[] { straight, arc, transition });
+            context.SaveDrawing();
+            DataImporter again = new DataImporter(this.folder);
+            Assert.True(again.OpenDrawing(this.DrawingPath));
+            Assert.Equal(1, again.Quest.Count);
+            Assert.Equal(3, ((PendingAction)again.Quest.GetItem(0)).Horizontal.Count);
+        }
+
+        private static bool Inside(BoundingBox inner, BoundingBox outer)
+        {
+            return inner.MinX >= outer.MinX && inner.MaxX <= outer.MaxX && inner.MinY >= outer.MinY && inner.MaxY <= outer.MaxY;
+        }
+
+        [Fact]
+        public void AlignmentRowListsTheElementsAndZoomsThePlanToTheOneChosen()
+        {
+            SaveAlignment();
+            string[] labels = ResourceStrings.GetStrings(127);
+            RunHubRow(4, 3, delegate(Form screen)
+            {
+                PagedListView view = Assert.IsType<PagedListView>(screen);
+                DocumentModel profile = NavigationForm.Instance.Importer.Items2;
+                DateCellSet list = DialogDriver.Field<DateCellSet>(view, "recordList");
+                Assert.Equal(3, list.DataRows.Count);
+                Assert.Equal(new[] { "", labels[4], labels[5] + profile.FormatValue(100d) }, list.DataRows[0].StringData);
+                Assert.Equal(new[] { "", labels[6], labels[7] + profile.FormatValue(200d) }, list.DataRows[1].StringData);
+                Assert.Equal(new[] { "", labels[8], labels[9] + Math.Sqrt(8000d).ToString("") }, list.DataRows[2].StringData);
+
+                // The plan first shows the whole course, then the element chosen.
+                ItemListView plan = DialogDriver.Field<ItemListView>(view, "WizardHost");
+                MotionStateBase straight = (MotionStateBase)list.DataRows[0].Tag;
+                BoundingBox whole = plan.GetVisibleBounds();
+                Assert.True(Inside(straight.GetBounds(), whole));
+                Assert.True(whole.MaxX >= 180d);
+                list.ActiveRowIndex = 0;
+                BoundingBox shown = plan.GetVisibleBounds();
+                Assert.True(Inside(straight.GetBounds(), shown));
+                Assert.True(shown.MaxX < 150d);
+            });
+        }
+
+        [Fact]
+        public void AnAlignmentWithoutElementsShowsTheMessageRow()
+        {
+            string[] labels = ResourceStrings.GetStrings(127);
+            RunHubRow(4, 4, delegate(Form screen)
+            {
+                DateCellSet list = DialogDriver.Field<DateCellSet>(screen, "recordList");
+                Assert.Equal(1, list.DataRows.Count);
+                Assert.Equal(new[] { labels[3], "" }, list.DataRows[0].StringData);
+                Assert.Null(list.DataRows[0].Tag);
+            });
+        }
+
+        [Fact]
+        public void TheVerticalCourseIsDrawnAndSpansItsStations()
+        {
+            PendingAction alignment = new PendingAction(new DataImporter(this.folder), "");
+            StraightTrackSegment first = new StraightTrackSegment(0);
+            first.Start.X = 20d;
+            first.Length = 30d;
+            StraightTrackSegment second = new StraightTrackSegment(0);
+            second.Start.X = 50d;
+            second.Length = 25d;
+            alignment.Vertical.AddRange(new object[] { second, first });
+            ItemListView view = new ItemListView(OptionLimit.None, PlotUnit.Default);
+            ArrayList drawn = new ArrayList();
+            double start, end;
+            alignment.UpdateTrackSegments(view, drawn, out start, out end);
+            Assert.Equal(2, drawn.Count);
+            Assert.Equal(20d, start);
+            Assert.Equal(75d, end);
+        }
+    }
+}

@@ -109,6 +109,12 @@ namespace App
             this.LastActivity = DateTime.Now;
         }
 
+        /// <summary>A record the user made (a point stored): the user acted.</summary>
+        public void Register(object record, bool isNew)
+        {
+            this.ResetIdleTimer();
+        }
+
         // Suspend, Resume and Refresh hold and renew the sign-in state, which the stand-in
         // never changes.
         public void Suspend()

@@ -23,8 +23,8 @@ namespace App
             this.Interval = 1;
             this.PositionSymbolSize = 8;
             this.LineWidth = 1f;
-            this.SmallFontSize = 8f;
-            this.LargeFontSize = 12f;
+            this.SmallFontSize = 8;
+            this.LargeFontSize = 12;
             this.ScaleFactor = 1d;
             this.Temperature = 15d;
             this.Pressure = 1013.25d;
@@ -92,8 +92,8 @@ namespace App
         public bool ClearBeforeDraw { get; set; }
         public bool ShowGrid { get; set; }
         public float LineWidth { get; set; }
-        public float SmallFontSize { get; set; }
-        public float LargeFontSize { get; set; }
+        public int SmallFontSize { get; set; }
+        public int LargeFontSize { get; set; }
         public bool Topmost { get; set; }
         public bool ConfirmSave { get; set; }
         public bool ShowEntryDialog { get; set; }

@@ -39,6 +39,7 @@ namespace App
             // The folder ends with its separator, so a file name can be appended to it.
             this.dataFolder = dataFolder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? dataFolder : dataFolder + Path.DirectorySeparatorChar;
             this.chat = new ChatHandler(this);
+            this.clock.ProjectWith(this.chat);
             this.userSession = new UserSession(this);
             this.security = new SecurityLock(this.userSession);
             this.FilePath = "";

@@ -473,6 +473,7 @@ namespace App
             public int AngleDecimals { get; set; }
             public PlotUnit Scheme { get; set; }
             public int Decimals { get { return this.AngleDecimals; } }
+            public int Digits { get { return this.AngleDecimals; } }
 
             public DisplayOptions()
             {
@@ -537,6 +538,9 @@ namespace App
             public string PointComment { get; set; }
             public int LastNumber { get; set; }
 
+            /// <summary>The name format new points are set up with.</summary>
+            public string Format { get; set; }
+
             public NameHistory()
             {
                 this.LastName = "";
@@ -544,6 +548,7 @@ namespace App
                 this.LastLayerName = "";
                 this.PointName = "";
                 this.PointComment = "";
+                this.Format = "";
             }
         }
 

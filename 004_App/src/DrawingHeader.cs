@@ -36,19 +36,36 @@ namespace App
             return this.AutoUpdate;
         }
 
-        // The coordinate system. No projection is defined, so positions stay in the local grid
-        // and geographic coordinates are not derived from them.
+        // The coordinate system: the projection the options set (ProjectWith), while their
+        // IsProjectionSet is on; without it positions stay in the local grid and geographic
+        // coordinates are not derived from them.
+
+        private const double SemiMajorAxis = 6378137.0;
+        private const double InverseFlattening = 298.257223563;
+        private ChatHandler projection;
+
+        /// <summary>Takes the projection from options (DataImporter.Chat).</summary>
+        public void ProjectWith(ChatHandler options)
+        {
+            this.projection = options;
+        }
 
         public bool UsesLocalGrid { get { return !this.HasProjection(); } }
 
         public bool HasProjection()
         {
-            return false;
+            return this.projection != null && this.projection.IsProjectionSet;
         }
 
         public bool IsActive()
         {
             return this.HasProjection();
+        }
+
+        private Geodesy.TransverseMercator CreateProjection()
+        {
+            return new Geodesy.TransverseMercator(SemiMajorAxis, InverseFlattening, Geometry.ToRadians(this.projection.OriginLatitude),
+                Geometry.ToRadians(this.projection.CentralMeridian), this.projection.FalseEasting, this.projection.FalseNorthing);
         }
 
         /// <summary>Projects a local position; false, and zeros, while no projection is defined.</summary>
@@ -67,7 +84,20 @@ namespace App
             easting = 0d;
             northing = 0d;
             elevation = default(Measurement);
-            return this.HasProjection();
+            if (!this.HasProjection())
+            {
+                return false;
+            }
+            double projectedHeight;
+            using (Geodesy.TransverseMercator tm = this.CreateProjection())
+            {
+                if (!tm.TryForward(latitude, longitude, height, out easting, out northing, out projectedHeight))
+                {
+                    return false;
+                }
+            }
+            elevation = new Measurement(projectedHeight, true);
+            return true;
         }
 
         public bool TryConvert(double latitude, double longitude, double height, out double easting, out double northing, out Measurement elevation)
@@ -75,14 +105,21 @@ namespace App
             return this.GeographicToProjected(latitude, longitude, height, out easting, out northing, out elevation);
         }
 
-        /// <summary>The geographic position of a projected one; false, and zeros, while no
-        /// projection is defined.</summary>
+        /// <summary>The geographic position (radians, metres) of a projected one; false, and
+        /// zeros, while no projection is defined.</summary>
         public bool ProjectedToGeographic(double easting, double northing, Measurement elevation, out double latitude, out double longitude, out double height)
         {
             latitude = 0d;
             longitude = 0d;
             height = 0d;
-            return this.HasProjection();
+            if (!this.HasProjection())
+            {
+                return false;
+            }
+            using (Geodesy.TransverseMercator tm = this.CreateProjection())
+            {
+                return tm.TryInverse(easting, northing, elevation.Value, out latitude, out longitude, out height);
+            }
         }
 
         // The view paged over the drawing.

@@ -6,7 +6,7 @@ namespace App
         public void Load(IPathStream stream, long position, ushort version)
         {
             this.Timestamp = position;
-            this.Offset = stream.ReadDouble();
+            this.Offset = (float)stream.ReadDouble();
         }
 
         public void Save(IPathStream stream)

@@ -11,7 +11,7 @@ namespace App
         public GeoidGrid GeoidModel { get { return this.geoidModel; } }
 
         /// <summary>The offset between the model's heights and the local heights.</summary>
-        public double Offset { get; set; }
+        public float Offset { get; set; }
 
         /// <summary>The drawing record's time stamp.</summary>
         public long Timestamp { get; set; }

@@ -79,7 +79,9 @@ namespace App {
     {
         Single = 0,
         Differential = 1,
-        Rtk = 2
+        Rtk = 2,
+
+        Default = Single
     }
 
     public enum CorrectionSource

@@ -4,7 +4,7 @@ namespace App
 {
     /// <summary>
     /// A surveyed point: its plan position and its height, which may be unset. The files use
-    /// several names for each part (X, x, X2, Easting, Longitude, Voltage; Y, y, Y2, Northing, Latitude, Current;
+    /// several names for each part (X, x, X2, Easting, East, Longitude, Voltage; Y, y, Y2, Northing, North, Latitude, Current;
     /// Z and the others for the height); each set of names shares one storage, so all of them
     /// work as fields, ref and out too.
     /// </summary>
@@ -17,6 +17,7 @@ namespace App
         [FieldOffset(0)] public double Easting;
         [FieldOffset(0)] public double Longitude;
         [FieldOffset(0)] public double Voltage;
+        [FieldOffset(0)] public double East;
 
         [FieldOffset(8)] public double Y;
         [FieldOffset(8)] public double y;
@@ -24,6 +25,7 @@ namespace App
         [FieldOffset(8)] public double Northing;
         [FieldOffset(8)] public double Latitude;
         [FieldOffset(8)] public double Current;
+        [FieldOffset(8)] public double North;
 
         [FieldOffset(16)] public Measurement Z;
         [FieldOffset(16)] public Measurement h;

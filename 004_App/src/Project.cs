@@ -11,7 +11,6 @@ namespace App
     public sealed partial class Project
     {
         private readonly RecordList entries = new RecordList();
-        private readonly RecordList points = new RecordList();
         private readonly RecordList records = new RecordList();
         private readonly RecordList layers = new RecordList();
         private readonly RecordList items = new RecordList();
@@ -23,7 +22,8 @@ namespace App
 
         public RecordList Entries { get { return this.entries; } }
         public RecordList c2cacd4fcdbdc8b6ef56a130bfe8b4793 { get { return this.entries; } }
-        public RecordList Points { get { return this.points; } }
+        /// <summary>The entries are the drawing's points (record 300): one list under both names.</summary>
+        public RecordList Points { get { return this.entries; } }
         public RecordList Records { get { return this.records; } }
         public RecordList Layers { get { return this.layers; } }
         public RecordList Items { get { return this.items; } }
@@ -81,7 +81,7 @@ namespace App
         /// <summary>The point named name.</summary>
         public bool TryFindPoint(string name, bool ignoreCase, bool skipDeleted, out EntryEventArgs point)
         {
-            return Find(this.points, name, ignoreCase, skipDeleted, out point);
+            return Find(this.entries, name, ignoreCase, skipDeleted, out point);
         }
 
         /// <summary>The entry named name.</summary>
@@ -120,7 +120,7 @@ namespace App
 
         private RecordList[] Lists()
         {
-            return new RecordList[] { this.entries, this.points, this.records, this.layers, this.items, this.batches, this.snapshots, this.measurements, this.messages, this.selections };
+            return new RecordList[] { this.entries, this.records, this.layers, this.items, this.batches, this.snapshots, this.measurements, this.messages, this.selections };
         }
     }
 }

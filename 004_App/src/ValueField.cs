@@ -58,6 +58,10 @@ namespace App
         /// <summary>Whether the up and down keys step the value by Increment (ShowSpinButtons).</summary>
         public bool UseSpinner { get { return ShowSpinButtons; } set { ShowSpinButtons = value; } }
 
+        /// <summary>The display format of the profile the field shows values in.</summary>
+        public OptionLimit DisplayFormat { get; set; }
+        public OptionLimit Format { get { return DisplayFormat; } set { DisplayFormat = value; } }
+
         /// <summary>The value the field starts with.</summary>
         public double InitialValue { get { return Value; } set { Value = value; } }
     }

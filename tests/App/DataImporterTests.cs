@@ -145,7 +145,8 @@ namespace Tests.App
             Assert.Equal("P3", importer.GetUniqueName("P1"));
             Assert.Equal("P5", importer.GetUniqueName("P5"));
             Assert.Equal("E8", importer.MakeUniqueName("E7"));
-            Assert.Equal("P1", importer.MakeUniqueName("P1"));
+            // points and entries are one list (the drawing's records 300)
+            Assert.Equal("P3", importer.MakeUniqueName("P1"));
         }
     }
 }

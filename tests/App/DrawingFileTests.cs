@@ -232,7 +232,7 @@ namespace Tests.App
             this.AssertRoundTrip(source, (r, s) => r.Save(s), 109, s => { FirstStage f = new FirstStage(); f.Load(s, s.Offset, s.Version); return f; });
             FrameDecoder station = new FrameDecoder { Origin = At(1, 2, 3), InstrumentHeight = 1.55f, Orientation = 0.25, StationName = "ST", Weather = "sun", IsActive = true };
             this.AssertRoundTrip(station, (r, s) => r.Save(s), 110, s => { FrameDecoder f = new FrameDecoder(); f.Deserialize(s, s.Offset, s.Version); return f; });
-            Guild geoid = new Guild { Offset = 44.5 };
+            Guild geoid = new Guild { Offset = 44.5f };
             this.AssertRoundTrip(geoid, (r, s) => r.Save(s), 113, s => { Guild g = new Guild(); g.Load(s, s.Offset, s.Version); return g; });
         }
 

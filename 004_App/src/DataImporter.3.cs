@@ -59,7 +59,7 @@ namespace App
             Cursor.Current = Cursors.WaitCursor;
         }
 
-        public static void OnClosed(IPathStream stream)
+        public static void OnClosed(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.Default;
         }
@@ -69,9 +69,9 @@ namespace App
             OnOpened(stream);
         }
 
-        private void OnStreamClosed(IPathStream stream)
+        private void OnStreamClosed(object sender, EventArgs e)
         {
-            OnClosed(stream);
+            OnClosed(sender, e);
         }
 
         /// <summary>

@@ -1,15 +1,10 @@
 namespace App
 {
-    /// <summary>
-    /// The drawing's projection (DataImporter.Clock projects with it while IsProjectionSet): a
-    /// transverse Mercator on the WGS84 ellipsoid with its central meridian and origin latitude
-    /// (degrees) and its false easting and northing (metres).
-    /// </summary>
     public sealed partial class ChatHandler
     {
-        public double CentralMeridian { get; set; }
-        public double OriginLatitude { get; set; }
-        public double FalseEasting { get; set; }
-        public double FalseNorthing { get; set; }
+        /// <summary>The sense the list screens scroll in: forward, or back when the user asks
+        /// for reversed scrolling or the document is offline.</summary>
+        public int DefaultDirection { get { return 1; } }
+        public int AlternateDirection { get { return -1; } }
     }
 }

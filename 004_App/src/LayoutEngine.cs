@@ -10,7 +10,7 @@ namespace App
     /// screen to refresh (RefreshRequested); DataChanged tells it the status shown has changed.
     /// The document state is taken as the screens hand it, and not read.
     /// </summary>
-    internal sealed class LayoutEngine : Control
+    internal sealed partial class LayoutEngine : Control
     {
         private readonly DocumentModel formats;
         private readonly DataSource source;

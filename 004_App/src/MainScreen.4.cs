@@ -127,16 +127,17 @@ namespace App
         }
 
         /// <summary>
-        /// Reads the position source: the geographic position goes to the dialog's rows
+        /// Reads the position source: once an epoch is in, the geographic position goes to the dialog's rows
         /// (sourceRecord), the map position, where the drawing's projection places the fix, is the
         /// point stored (endPoint) and is shown on the map and under it.
         /// </summary>
         private void UpdatePointState(bool force)
         {
-            BoundsInfo accuracy;
+            BoundsInfo fix, accuracy;
             bool placed;
             Point2D mapPosition;
-            if (!this.document.TryGetLastPosition(out accuracy, out placed, out mapPosition))
+            // A position restored from the last run is no fix: only an epoch's position is stored.
+            if (!this.document.TryGetBounds(out fix) || !this.document.TryGetLastPosition(out accuracy, out placed, out mapPosition))
             {
                 this.ShowGPSPosition(StatusCode.NoPosition);
                 return;

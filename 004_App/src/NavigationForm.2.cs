@@ -110,7 +110,11 @@ namespace App
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
             },
             // 2: measuring
-            new Job[0],
+            new Job[]
+            {
+                // a GNSS point measured and stored with its quality record
+                new Job(50, 5, hub => new MainScreen(hub.Importer, hub.DocumentState, hub.PositionSource)),
+            },
             // 3: stake-out and navigation
             new Job[0],
             // 4: computations

@@ -8,13 +8,15 @@ namespace App
     /// The side column a map screen shows in landscape in place of its footer buttons: the first
     /// (FirstRequested) above the previous one (PreviousRequested).
     /// </summary>
-    internal sealed class Selection : Panel
+    internal sealed partial class Selection : Panel
     {
         private readonly ActionButton first = new ActionButton();
         private readonly ActionButton previous = new ActionButton();
+        private readonly DocumentModel formats;
 
         public Selection(DocumentModel formats)
         {
+            this.formats = formats;
             this.BackColor = Color.FromArgb(51, 51, 51);
             foreach (ActionButton button in new[] { this.first, this.previous })
             {

@@ -1,0 +1,211 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using App;
+using Resco.Controls.CommonControls;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>The GNSS measuring screens, opened from the hub's measuring page over the receiver
+    /// stand-in set up in the data folder's settings, and driven through their own handlers.</summary>
+    public class MeasuringScreensTests : IDisposable
+    {
+        // Where the stand-in's antenna stands, and the drawing's projection (a transverse
+        // Mercator whose central meridian runs through it).
+        private const double Latitude = 47.5, Longitude = 19.0, Height = 120d, Spread = 0.01;
+        private const double FalseEasting = 500000d, FalseNorthing = 0d;
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A17-" + Guid.NewGuid().ToString("N"));
+        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
+        private readonly System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
+
+        public MeasuringScreensTests()
+        {
+            Directory.CreateDirectory(this.folder);
+            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
+            string settings = Path.Combine(this.folder, DataImporter.SettingsFileName);
+            new ReceiverSetup { Latitude = Latitude, Longitude = Longitude, Height = Height, Spread = Spread, Interval = 20 }.Save(settings);
+        }
+
+        public void Dispose()
+        {
+            Logger.Box = this.keptBox;
+            Directory.Delete(this.folder, true);
+        }
+
+        private void SetProjection(bool on)
+        {
+            DataImporter importer = new DataImporter(this.folder);
+            importer.Chat.IsProjectionSet = on;
+            importer.Chat.CentralMeridian = Longitude;
+            importer.Chat.FalseEasting = FalseEasting;
+            importer.Chat.FalseNorthing = FalseNorthing;
+            importer.Chat.Save(importer.SettingsFile);
+        }
+
+        /// <summary>Opens the hub, opens the row of the measuring page and runs steps on its screen
+        /// once shown; then closes the hub, which saves the drawing, and stops its receiver.</summary>
+        private void RunMeasuringRow(int row, Action<NavigationForm, Form> steps)
+        {
+            // The start hands the hub the program's context, as Program.Main does.
+            DataImporter importer = new DataImporter(this.folder);
+            NavigationForm.Configuration = importer;
+            NavigationForm hub = new NavigationForm(importer);
+            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
+            driver.Tick += delegate
+            {
+                Form screen = ScreenBase.ActiveScreen;
+                if (screen != null && screen != hub && screen.Visible)
+                {
+                    driver.Stop();
+                    steps(hub, screen);
+                    if (screen.Visible)
+                    {
+                        screen.Close();
+                    }
+                }
+            };
+            hub.Shown += delegate
+            {
+                DialogDriver.Call(hub, "ShowPage", 1);
+                driver.Start();
+                hub.OpenRow(row);
+                hub.Close();
+            };
+            ScreenBase.ShowModal(hub);
+            driver.Dispose();
+            hub.Receiver.Dispose();
+            NavigationForm.Configuration = null;
+        }
+
+        /// <summary>Lets the screen's timers and the receiver's epochs run until done.</summary>
+        private static void WaitUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 250 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>Runs steps on the dialog shown over the screen while action runs.</summary>
+        private static void OnDialog(Action action, Action<Form> steps)
+        {
+            Form opener = ScreenBase.ActiveScreen;
+            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
+            driver.Tick += delegate
+            {
+                Form dialog = ScreenBase.ActiveScreen;
+                if (dialog != null && dialog != opener && dialog.Visible)
+                {
+                    driver.Stop();
+                    steps(dialog);
+                }
+            };
+            driver.Start();
+            action();
+            driver.Dispose();
+        }
+
+        private static void Type(Form dialog, string box, string text)
+        {
+            DialogDriver.Field<TouchTextBox>(dialog, box).Text = text;
+        }
+
+        private static string Status(Form screen)
+        {
+            return DialogDriver.Field<object>(screen, "currentStatus").ToString();
+        }
+
+        /// <summary>The length of the WGS84 meridian from the equator to latitude (degrees), by
+        /// Simpson's rule over the meridian's radius of curvature.</summary>
+        private static double MeridianArc(double latitude)
+        {
+            const double a = 6378137.0, f = 1 / 298.257223563;
+            double e2 = f * (2 - f), phi = latitude * Math.PI / 180, sum = 0;
+            int n = 2000;
+            for (int i = 0; i <= n; i++)
+            {
+                double s = Math.Sin(phi * i / n);
+                double m = a * (1 - e2) / Math.Pow(1 - e2 * s * s, 1.5);
+                sum += (i == 0 || i == n ? 1 : i % 2 == 1 ? 4 : 2) * m;
+            }
+            return sum * phi / n / 3;
+        }
+
+        [Fact]
+        public void MainScreenStoresTheMeasuredPointWithItsQualityRecordAndRefusesAnEmptyName()
+        {
+            this.SetProjection(true);
+            bool stayedOpen = false;
+            this.RunMeasuringRow(0, (hub, screen) =>
+            {
+                Assert.IsType<MainScreen>(screen);
+                hub.Importer.Channel.StationName = "BASE";
+                WaitUntil(() => Status(screen) == "Placed");
+                OnDialog(() => DialogDriver.Call(screen, "saveButton_Click"), dialog =>
+                {
+                    Assert.IsType<Snapshot>(dialog);
+                    Type(dialog, "nameBox", " ");
+                    DialogDriver.Call(dialog, "OnOk");
+                    stayedOpen = dialog.Visible;
+                    Type(dialog, "nameBox", "G1");
+                    Type(dialog, "firstBox", "kerb");
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+            });
+
+            Assert.True(stayedOpen);
+            Assert.Equal(new[] { "[180.5]" }, this.messages);
+            DataImporter reopened = new DataImporter(this.folder);
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            EntryEventArgs point = reopened.Project.Points.Cast<EntryEventArgs>().Single(p => p.Kind == FilterKind.Measured);
+            Assert.Equal("G1", point.Name);
+            Assert.Equal("kerb", point.Comment);
+            Assert.True(point.HasProjected && point.HasGeographic);
+            // On the central meridian: the false easting, and the meridian's length to the latitude.
+            Assert.Equal(FalseEasting, point.ProjectedPoint.East, 1);
+            Assert.InRange(point.ProjectedPoint.North - MeridianArc(Latitude), -0.06, 0.06);
+            Assert.InRange(point.ProjectedPoint.Elevation.Value, Height - 0.1, Height + 0.1);
+            Assert.Equal(Latitude, point.GeoPosition.Latitude * 180 / Math.PI, 5);
+            EntryEventArgs reference = reopened.Project.Points.Cast<EntryEventArgs>().Single(p => p.Kind == FilterKind.Reference);
+            Assert.Equal("BASE", reference.Name);
+
+            FolderNode quality = reopened.Project.Records.Cast<FolderNode>().Single();
+            Assert.Equal("G1", quality.Name);
+            Assert.Equal(point.Remark, quality.Remark);
+            Assert.StartsWith("Fixed 12/14", point.Remark);
+            Assert.Equal(FixMode.RtkFixed, quality.Mode);
+            Assert.Equal(12, quality.UsedSatellites);
+            Assert.Equal(Spread, quality.SigmaNorth, 6);
+            Assert.Equal(6 / Math.Sqrt(12), quality.Hdop, 5);
+            Assert.True(quality.EpochCount > 1 && quality.EndTime > quality.StartTime);
+            Assert.Equal(ChannelFlags.Base | ChannelFlags.Projected | ChannelFlags.Referenced | ChannelFlags.Stored, quality.Flags);
+            Assert.Equal(Latitude, quality.ReferencePosition.Latitude * 180 / Math.PI, 5);
+            reopened.SaveDrawing();
+        }
+
+        [Fact]
+        public void WithoutAProjectionTheFixIsNotPlacedAndNothingCanBeStored()
+        {
+            this.SetProjection(false);
+            this.RunMeasuringRow(0, (hub, screen) =>
+            {
+                WaitUntil(() => Status(screen) == "NotPlaced");
+                Assert.False(DialogDriver.Field<Control>(screen, "saveButton").Enabled);
+                DialogDriver.Call(screen, "saveButton_Click");
+                Assert.Same(screen, ScreenBase.ActiveScreen);
+            });
+
+            DataImporter reopened = new DataImporter(this.folder);
+            reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1));
+            Assert.Empty(reopened.Project.Points);
+            Assert.Empty(reopened.Project.Records);
+            reopened.SaveDrawing();
+        }
+    }
+}

@@ -112,9 +112,9 @@ namespace App
             // 2: measuring
             new Job[]
             {
-                new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
                 // a GNSS point measured and stored with its quality record
                 new Job(50, 5, hub => new MainScreen(hub.Importer, hub.DocumentState, hub.PositionSource)),
+                new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
             },
             // 3: stake-out and navigation
             new Job[0],

@@ -158,6 +158,8 @@ namespace App
             {
                 new Job(20, 0, hub => new ReadmeDialog()),
                 new Job(21, 1, hub => new ActivationForm()),
+                // the receiver's solution, position, scatter, connection and times
+                new Job(49, 1, hub => new AdvancedListScreen(hub.DocumentState, hub.PositionSource, hub.importer, new ReportExporter())),
             },
         };
 

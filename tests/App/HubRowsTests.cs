@@ -72,6 +72,7 @@ namespace Tests.App
             {
                 "ItemEditPanel", "ItemEditPanel", "ItemEditPanel",
                 "DetailScreen1", "DetailScreen2", "DetailScreen3", "DetailScreen4", "DetailScreen5", "DetailScreen6",
+                "AdvancedListScreen",
             }, opened);
         }
     }

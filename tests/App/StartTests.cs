@@ -133,7 +133,7 @@ namespace Tests.App
             ScreenBase.ShowModal(hub);
 
             Assert.Equal(new[] { 1, 7 }, pages);
-            Assert.Equal(2, rows);
+            Assert.Equal(3, rows); // the read-me, the activation and the receiver information
             Assert.Equal(new[] { typeof(ReadmeDialog) }, this.closed);
             Assert.Same(hub, activeAfter);
             Assert.Equal(-1, activeRowAfter);

@@ -1,0 +1,152 @@
+using System;
+using System.IO;
+using System.Threading;
+using App;
+using GnssReceiver;
+using Resco.Controls.AdvancedList;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>The receiver's information screen over the receiver stand-in: the page shown is
+    /// filled from the position source, and again on each tick of its timer.</summary>
+    public class AdvancedListScreenTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A14-" + Guid.NewGuid().ToString("N"));
+        private readonly DataImporter importer;
+        private readonly AppContext2 session;
+        private readonly DataSource source;
+        private readonly ConnectionState state;
+
+        public AdvancedListScreenTests()
+        {
+            Directory.CreateDirectory(this.folder);
+            this.importer = new DataImporter(this.folder);
+            ReceiverSettings device = new ReceiverSettings();
+            device.Latitude = 47.5;
+            device.Longitude = 19.05;
+            device.Height = 120d;
+            device.Spread = 0.05;
+            device.Interval = 20;
+            device.Seed = 3;
+            this.session = new AppContext2(this.importer, new Receiver(device));
+            this.source = new DataSource(this.session, this.importer);
+            this.state = new ConnectionState(this.importer, this.session);
+        }
+
+        public void Dispose()
+        {
+            this.session.Shutdown();
+            Directory.Delete(this.folder, true);
+        }
+
+        private static void WaitUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++)
+            {
+                Thread.Sleep(20);
+                System.Windows.Forms.Application.DoEvents(); // epochs come through the screen's thread
+            }
+            Assert.True(done());
+        }
+
+        private void Satellites(out short used, out short visible)
+        {
+            RecordHeader header; short station, age; float pdop, hdop, vdop, tdop, sn, se, sh, sp;
+            double latitude, longitude; DateTime start, end;
+            this.source.ReadStatus(out header, out used, out visible, out station, out age, out pdop, out hdop, out vdop, out tdop,
+                out latitude, out longitude, out sn, out se, out sh, out sp, out start, out end);
+        }
+
+        private AdvancedListScreen Open()
+        {
+            AdvancedListScreen screen = new AdvancedListScreen(this.state, this.source, this.importer, null);
+            DialogDriver.Call(screen, "OnScreenLoad");
+            return screen;
+        }
+
+        private static string[] Row(AdvancedListScreen screen, string list, int row)
+        {
+            return DialogDriver.Field<AdvancedList>(screen, list).DataRows[row].StringData;
+        }
+
+        private static void ShowPage(AdvancedListScreen screen, int page)
+        {
+            DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "tabControl").SelectedIndex = page;
+        }
+
+        [Fact]
+        public void SolutionPageShowsTheLatestEpochAndTheTimerShowsItAgain()
+        {
+            using (AdvancedListScreen screen = this.Open())
+            {
+                string[] texts = ResourceStrings.GetStrings(32);
+                Assert.Equal(texts[11 + (int)RecordHeader.Default], Row(screen, "itemViewPrimary", 1)[1]);
+                Assert.Equal("0", Row(screen, "itemViewPrimary", 2)[1]);
+
+                this.session.Open(true, true);
+                WaitUntil(() => this.source.EpochCount > 0);
+                this.session.SetActive(false);
+                Thread.Sleep(60);
+                System.Windows.Forms.Application.DoEvents();
+                DialogDriver.Call(screen, "OnRefreshTimerTick");
+
+                Assert.Equal(texts[11 + (int)RecordHeader.Fixed], Row(screen, "itemViewPrimary", 1)[1]);
+                Assert.Equal(((int)RecordHeader.Fixed).ToString(), Row(screen, "itemViewPrimary", 1)[2]);
+                string[] satellites = Row(screen, "itemViewPrimary", 2);
+                short used, visible;
+                this.Satellites(out used, out visible);
+                Assert.Equal(used.ToString(), satellites[1]);
+                Assert.Equal(visible.ToString(), satellites[3]);
+                Assert.Equal(((int)Math.Round(5.0 * used / visible)).ToString(), satellites[2]);
+                string[] footer = Row(screen, "itemViewPrimary", 6);
+                Assert.Equal(13, footer.Length);
+                Assert.Equal(this.importer.Items2.FormatLength(0.05f), footer[1]);
+            }
+        }
+
+        [Fact]
+        public void OtherPagesShowThePositionTheScatterTheReceiverAndTheTimes()
+        {
+            this.session.Open(true, true);
+            WaitUntil(() => this.source.EpochCount >= 5);
+            this.session.SetActive(false);
+            Thread.Sleep(60);
+            using (AdvancedListScreen screen = this.Open())
+            {
+                ShowPage(screen, 1);
+                BoundsInfo fix;
+                Assert.True(this.source.TryGetBounds(out fix));
+                Assert.Equal(this.importer.Items2.FormatAngle(fix.Latitude, true), Row(screen, "itemViewSecondary", 1)[1]);
+                Assert.Equal(this.importer.Items2.FormatHeight(fix.Altitude), Row(screen, "itemViewSecondary", 3)[1]);
+
+                ShowPage(screen, 2);
+                Assert.Equal(this.source.EpochCount.ToString(), Row(screen, "styleSettings", 8)[1]);
+
+                ShowPage(screen, 3);
+                string[] receiver = Row(screen, "itemViewTertiary", 0);
+                Assert.Equal(ResourceStrings.GetStrings(32)[34], receiver[2]); // connected
+                short used, visible;
+                this.Satellites(out used, out visible);
+                Assert.Equal(used + "/" + visible, receiver[4]);
+                Assert.Equal("", DialogDriver.Field<LabelCell>(screen, "textCellTwentyFirst").CellSource.ConstantData);
+
+                ShowPage(screen, 4);
+                Assert.Equal(this.source.EpochCount.ToString(), Row(screen, "itemViewQuaternary", 4)[1]);
+                Assert.NotEqual("", Row(screen, "itemViewQuaternary", 1)[1]);
+            }
+        }
+
+        [Fact]
+        public void LanguageButtonSwitchesTheCaptionsAndKeepsTheChoice()
+        {
+            using (AdvancedListScreen screen = this.Open())
+            {
+                Assert.False(this.state.Current.Language.HasLongCaptions);
+                DialogDriver.Call(screen, "itemViewPrimary_ButtonClick", null, null);
+                Assert.True(this.state.Current.Language.HasLongCaptions);
+            }
+            Assert.True(new ConnectionState(this.importer, null).Current.Language.HasLongCaptions);
+        }
+    }
+}

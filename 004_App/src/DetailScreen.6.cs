@@ -24,7 +24,6 @@ namespace App
         private static readonly int[] SecondaryValueIds = { 5437, 17782, 17951, 3306 };
 
         private readonly DataImporter itemSource;
-        private readonly NavigationForm navigation;
         private readonly int startPage;
         private readonly bool showAdvancedTab;
         private readonly string[] labels;
@@ -119,14 +118,14 @@ namespace App
         private AmountComboBox secondaryCombo;
 
         /// <summary>
-        /// Makes the screen over the context; it opens on page (0 the menu), and shows the
+        /// Makes the screen over the context (the hub that opens it is the program's one, which
+        /// the menu's first entry shows); it opens on page (0 the menu), and shows the
         /// receiver page as page 4 when showAdvancedTab is set, which moves the later pages one
         /// on.
         /// </summary>
         public DetailScreen(DataImporter itemSource, NavigationForm navigation, int page, bool showAdvancedTab)
         {
             this.itemSource = itemSource;
-            this.navigation = navigation;
             this.startPage = page;
             this.showAdvancedTab = showAdvancedTab;
             this.labels = ResourceStrings.GetStrings(LabelTable);

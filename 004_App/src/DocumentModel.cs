@@ -264,6 +264,8 @@ namespace App
             public EditMode AngleFormat { get; set; }
             public int AngleOrigin { get; set; }
             public int SlopeUnit { get; set; }
+            // The layout of coordinate fields, which they keep for their screen (ValueField.Format).
+            public int CoordinateFormat { get; set; }
             [XmlIgnore]
             public int metric_unit_Index { get { return this.AngleUnit; } set { this.AngleUnit = value; } }
             [XmlIgnore]
@@ -473,10 +475,13 @@ namespace App
             public int AngleDecimals { get; set; }
             public PlotUnit Scheme { get; set; }
             public int Decimals { get { return this.AngleDecimals; } }
+            // The decimals of the lengths the plot dialogs edit.
+            public int LengthDecimals { get; set; }
 
             public DisplayOptions()
             {
                 this.AngleDecimals = 8;
+                this.LengthDecimals = 3;
             }
         }
 

@@ -155,6 +155,11 @@ namespace App
 
         /// <summary>A view over no data limit (the limit is the screens' own) that places its Y axis
         /// by unit.</summary>
+        /// <summary>A view whose limit is a number (a screen's unit setting).</summary>
+        public ItemListView(int limit, PlotUnit unit) : this((OptionLimit)limit, unit)
+        {
+        }
+
         public ItemListView(OptionLimit limit, PlotUnit unit)
         {
             this.unit = unit;

@@ -108,9 +108,17 @@ namespace App
             {
                 new Job(25, 5, hub => Snapshot.StorePointJob(hub)),
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
+                // how a track is recorded (steps, GPS, pedestrian) for the route new records go to
+                new Job(29, 0, hub => new ChoiceDialog(hub.Settings.RouteName)),
             },
             // 2: measuring
-            new Job[0],
+            new Job[]
+            {
+                // a horizontal distance from a slope distance and offset; an offset point; the height split
+                new Job(30, 0, hub => new MeasureDialog(hub.Importer, 0.0)),
+                new Job(31, 0, hub => new PlotDialog(false)),
+                new Job(32, 0, hub => new AmountSplitDialog(hub.DocumentState, hub.PositionSource)),
+            },
             // 3: stake-out and navigation
             new Job[0],
             // 4: computations
@@ -123,15 +131,25 @@ namespace App
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
                 new Job(23, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(24, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                // a list of values, each with its amount
+                new Job(33, 0, hub => new ListSelectionDialog("0")),
             },
             // 6: reports and exchange
             new Job[]
             {
                 new Job(22, 2, hub => new ChartReportWriter(hub.importer)),
                 new Job(27, 4, hub => new ExchangeForm(hub.Importer, false, ExchangeMode.Default)),
+                // a raster map image of the data folder, placed by its corner and scale
+                new Job(34, 0, hub => new PageSetupDialog(hub.Importer, ChooseImage(hub))),
             },
             // 7: settings
-            new Job[0],
+            new Job[]
+            {
+                // the drawing colour, the angle display, a typed item of the settings file
+                new Job(35, 0, hub => new ColorPaletteDialog(0)),
+                new Job(36, 0, hub => new DatumForm()),
+                new Job(37, 0, hub => new EntryDialog(null, 0)),
+            },
             // 8: information
             new Job[]
             {
@@ -201,6 +219,7 @@ namespace App
         public DataImporter Importer { get { return this.importer; } }
         public DataImporter Context { get { return this.importer; } }
         public DataImporter Host { get { return this.importer; } }
+        public DataImporter Workspace { get { return this.importer; } }
 
         /// <summary>The hub's settings: language, point naming, map extent, current layer and route.</summary>
         public NavigationSettings Settings { get { return this.settings; } }

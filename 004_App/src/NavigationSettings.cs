@@ -40,6 +40,20 @@ namespace App
         public string RouteName { get; set; }
         public bool ShowAccountName { get; set; }
 
+        /// <summary>The values a new measuring session starts with: Parameters.DefaultValue is the
+        /// value the height fields show before one is known.</summary>
+        public SessionOptions Session { get; } = new SessionOptions();
+
+        public sealed class SessionOptions
+        {
+            public ParameterOptions Parameters { get; } = new ParameterOptions();
+        }
+
+        public sealed class ParameterOptions
+        {
+            public double DefaultValue { get; set; }
+        }
+
         public DocumentModel Profile { get { return this.importer.Profile; } }
     }
 }

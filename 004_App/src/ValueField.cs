@@ -60,5 +60,8 @@ namespace App
 
         /// <summary>The value the field starts with.</summary>
         public double InitialValue { get { return Value; } set { Value = value; } }
+
+        /// <summary>The layout of the number (the profile's CoordinateFormat), kept for the screen.</summary>
+        public int Format { get; set; }
     }
 }

@@ -8,13 +8,22 @@ namespace Tests.App
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
-        /// <summary>Runs the named handler with (null, EventArgs.Empty), or with the given arguments.</summary>
+        /// <summary>Runs the named method with the given arguments; given none, a handler gets
+        /// (null, EventArgs.Empty).</summary>
         public static object Call(object target, string method, params object[] args)
         {
-            if (args.Length == 0)
+            try
             {
-                args = new object[] { null, EventArgs.Empty };
+                return Invoke(target, method, args);
             }
+            catch (MissingMethodException) when (args.Length == 0)
+            {
+                return Invoke(target, method, new object[] { null, EventArgs.Empty });
+            }
+        }
+
+        private static object Invoke(object target, string method, object[] args)
+        {
             for (Type type = target.GetType(); type != null; type = type.BaseType)
             {
                 foreach (MethodInfo m in type.GetMethods(Any | BindingFlags.DeclaredOnly))

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using App;
 using Xunit;
+using PageSetupDialog = App.PageSetupDialog;
 
 namespace Tests.App
 {
@@ -34,6 +35,7 @@ namespace Tests.App
             var keptChoice = Logger.Choice;
             Logger.Choice = (text, caption, answers) => -1;
             NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            NavigationForm.Configuration = hub.Importer; // as the start sets it
             using (var closer = new Timer { Interval = 50 })
             {
                 closer.Tick += delegate
@@ -62,6 +64,7 @@ namespace Tests.App
                 ScreenBase.ShowModal(hub);
             }
             Logger.Choice = keptChoice;
+            NavigationForm.Configuration = null;
             return opened;
         }
 
@@ -95,8 +98,14 @@ namespace Tests.App
         public void TheHubsRowsOpenTheSmallDialogs()
         {
             // other parts' rows open their own screens beside these
-            var small = new[] { typeof(SelectionDialog), typeof(ItemSelectionForm), typeof(EntryPickerDialog) };
-            Assert.Equal(small, OpenHubRows().Intersect(small));
+            var small = new[]
+            {
+                typeof(ChoiceDialog), typeof(MeasureDialog), typeof(PlotDialog), typeof(AmountSplitDialog),
+                typeof(SelectionDialog), typeof(ItemSelectionForm), typeof(EntryPickerDialog), typeof(ListSelectionDialog),
+                typeof(SelectionDialog), typeof(PageSetupDialog), // the image to place is picked first
+                typeof(ColorPaletteDialog), typeof(DatumForm), typeof(EntryDialog),
+            };
+            Assert.Equal(small, OpenHubRows().Where(t => small.Contains(t)));
         }
 
         [Fact]
@@ -374,6 +383,219 @@ namespace Tests.App
                 Assert.Equal("[n]", dialog.NameText);
                 Assert.Equal("[p]", dialog.Prefix);
                 Assert.Equal("[s]", dialog.Suffix);
+            }
+        }
+        [Fact]
+        public void ListSelectionDialogStoresTheAmountTypedForTheValuePicked()
+        {
+            using (var dialog = new ListSelectionDialog("1.5|2|3"))
+            {
+                var values = DialogDriver.Field<Resco.Controls.AdvancedComboBox.AdvancedComboBox>(dialog, "valuesComboBox");
+                var amount = DialogDriver.Field<IValueEditor>(dialog, "amountEditor");
+                values.SelectedIndex = 1;
+                Assert.Equal(2.0, amount.Value);
+                amount.Value = 7.25;
+                DialogDriver.Call(dialog, "OnAmountLostFocus");
+                // the second value is now the amount, written in the (hidden) number format; the others stay
+                string separator = Strings.Get(1473);
+                Assert.Equal("1.5" + separator + 7.25.ToString(Strings.Get(19417)) + separator + "3", dialog.Values);
+                Assert.Equal(1, values.SelectedIndex);
+            }
+        }
+
+        [Fact]
+        public void MeasureDialogGivesTheHorizontalDistanceOfTheSlopeAndOffset()
+        {
+            using (var dialog = new MeasureDialog(new DataImporter(this.folder), 10.0))
+            {
+                Assert.Equal(10.0, dialog.Distance, 3);
+                DialogDriver.Field<IValueEditor>(dialog, "slopeField").Value = 2.0;
+                DialogDriver.Call(dialog, "OnValueValidated");
+                Assert.Equal(Math.Sqrt(4 - 0.0225), dialog.Distance, 3);
+                // a slope not longer than the offset gives 0
+                DialogDriver.Field<IValueEditor>(dialog, "slopeField").Value = 0.1;
+                DialogDriver.Call(dialog, "OnOk");
+                Assert.Equal(0.0, dialog.Distance);
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void EntryDialogRefusesEmptyFieldsAndGivesTheEntryTyped()
+        {
+            var messages = new List<string>();
+            var kept = Logger.Box;
+            try
+            {
+                Logger.Box = (text, caption, buttons, icon) => { messages.Add(text); return DialogResult.OK; };
+                using (var dialog = new EntryDialog(null, 0))
+                {
+                    // shown, so the parameter rows are visible and their check applies
+                    dialog.Shown += delegate
+                    {
+                        DialogDriver.Call(dialog, "OnOk");
+                        DialogDriver.Field<Control>(dialog, "nameBox").Text = " [name] ";
+                        DialogDriver.Call(dialog, "OnOk");
+                        DialogDriver.Field<Control>(dialog, "sourceBox").Text = "12.5";
+                        DialogDriver.Call(dialog, "OnOk");
+                        DialogDriver.Field<Control>(dialog, "parameter1Box").Text = "3";
+                        DialogDriver.Call(dialog, "OnOk");
+                    };
+                    Assert.Equal(DialogResult.OK, ScreenBase.ShowModal(dialog));
+                    Assert.Equal(new[] { "[42.7]", "[42.8]", "[42.9]" }, messages);
+                    PageEntry entry = dialog.GetEntry();
+                    Assert.Equal("[name]", entry.Name);
+                    Assert.Equal("12.5", entry.Source);
+                    Assert.Equal("3", entry.Parameter1);
+                    Assert.Equal(EntryKind.Default, entry.Kind);
+                }
+            }
+            finally
+            {
+                Logger.Box = kept;
+            }
+        }
+
+        [Fact]
+        public void PageSetupDialogPlacesTheImageChosenByItsWorldFileOrAtScale1000()
+        {
+            string image = Path.Combine(this.folder, "map.png");
+            using (var bitmap = new System.Drawing.Bitmap(720, 360))
+            {
+                bitmap.SetResolution(72, 72);
+                bitmap.Save(image, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            try
+            {
+                using (var dialog = new PageSetupDialog(hub.Importer, image))
+                {
+                    // no world file: scale 1000, one pixel is 25.4 / dpi mm on the map
+                    int dpi, width, height;
+                    Assert.True(ImagePage.TryReadImageInfo(image, out dpi, out width, out height));
+                    Assert.Equal(1000, DialogDriver.Field<IValueEditor>(dialog, "scaleInput").Value);
+                    Assert.Equal(25.4 / dpi * 720, DialogDriver.Field<IValueEditor>(dialog, "widthField").Value, 2);
+                    Assert.Equal(25.4 / dpi * 360, DialogDriver.Field<IValueEditor>(dialog, "heightField").Value, 2);
+                    DialogDriver.Field<IValueEditor>(dialog, "scaleInput").Value = 2000;
+                    DialogDriver.Call(dialog, "OnScaleLostFocus");
+                    Assert.Equal(2 * 25.4 / dpi * 720, DialogDriver.Field<IValueEditor>(dialog, "widthField").Value, 2);
+                }
+                // the world file beside it (".png" gives ".pg_ini"): pixel size 0.5, origin 1000 / 2000
+                File.WriteAllLines(Path.Combine(this.folder, "map.pg_ini"), new[] { "0.5", "0", "0", "-0.5", "1000", "2000" });
+                using (var dialog = new PageSetupDialog(hub.Importer, image))
+                {
+                    Assert.Equal(360.0, DialogDriver.Field<IValueEditor>(dialog, "widthField").Value, 3);
+                    double x, y, scale;
+                    DialogDriver.Call(dialog, "OnAccept");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                    dialog.GetMargins(out x, out y, out scale);
+                    Assert.Equal(1000.0, x, 3);
+                    Assert.Equal(2000.0, y, 3);
+                    Assert.Equal(0.5, scale, 2);
+                }
+            }
+            finally
+            {
+                hub.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PlotDialogGivesTheOffsetsSignedByItsTogglesAndDirection()
+        {
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            try
+            {
+                NavigationForm.Configuration = hub.Importer;
+                using (var dialog = new PlotDialog(true))
+                {
+                    DialogDriver.Field<IValueEditor>(dialog, "uBox").Value = 5;
+                    DialogDriver.Field<IValueEditor>(dialog, "vBox").Value = 2;
+                    DialogDriver.Field<IValueEditor>(dialog, "altBox").Value = 1.5;
+                    ((ICheckable)DialogDriver.Field<Control>(dialog, "uAxis")).Checked = false;
+                    ((ICheckable)DialogDriver.Field<Control>(dialog, "altToggle")).Checked = false;
+                    Assert.Equal("[88.7]", DialogDriver.Field<Control>(dialog, "uLabel").Text);
+                    DialogDriver.Call(dialog, "OnAction");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                    double u, v, alt;
+                    dialog.GetValues(out u, out v, out alt);
+                    Assert.Equal(5.0, u, 6);   // cleared and reversed
+                    Assert.Equal(-2.0, v, 6);  // reversed
+                    Assert.Equal(-1.5, alt, 6); // the height follows its toggle alone
+                }
+            }
+            finally
+            {
+                NavigationForm.Configuration = null;
+                hub.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AmountSplitDialogWritesTheTotalAndTypeToTheCurrentElement()
+        {
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            NavigationForm.Configuration = hub.Importer;
+            try
+            {
+                ConnectionState current = hub.DocumentState;
+                DataSource source = hub.PositionSource;
+                using (var dialog = new AmountSplitDialog(current, source))
+                {
+                    dialog.Shown += delegate
+                    {
+                        // without control points only the first type is offered; the base is the total
+                        var combo = DialogDriver.Field<Resco.Controls.AdvancedComboBox.AdvancedComboBox>(dialog, "combobox1");
+                        Assert.False(combo.Enabled);
+                        Assert.Equal(0, combo.SelectedIndex);
+                        DialogDriver.Field<Control>(dialog, "the_textbox_a").Text = "12.5";
+                        Assert.Equal(12.5, DialogDriver.Field<IValueEditor>(dialog, "the_textbox_d").Value, 6);
+                        DialogDriver.Call(dialog, "Ok_Click");
+                    };
+                    Assert.Equal(DialogResult.OK, ScreenBase.ShowModal(dialog));
+                    Assert.Equal(12.5, dialog.NewLabel, 6);
+                }
+                Assert.Equal(BindingMode2.GEODETIC, current.Element.Attributes.Descriptor);
+                Assert.Equal(12.5, current.Element.Attributes.Code, 6);
+                Assert.Equal(12.5, source.CurrentValue, 6);
+            }
+            finally
+            {
+                NavigationForm.Configuration = null;
+                hub.Dispose();
+            }
+        }
+
+        [Fact]
+        public void DatumFormPreviewsThePointsInsideTheAnglesWindow()
+        {
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            try
+            {
+                using (var form = new DatumForm())
+                {
+                    var view = DialogDriver.Field<ItemListView>(form, "picInfo");
+                    var drawn = DialogDriver.Field<System.Collections.IList>(view, "temporary");
+                    var horizontal = DialogDriver.Field<AngleIndicator>(form, "EditNumberFormat1");
+                    // the sample points lie along the Y axis, below the station: looking their way
+                    // (level, the vertical's default) all four are in the window
+                    double towards = global::App.Geometry.ComputeAngle(0, 1);
+                    horizontal.Value = towards;
+                    DialogDriver.Call(form, "DrawPict");
+                    Assert.Equal(4, drawn.Count);
+                    view.Clear();
+                    horizontal.Value = towards + Math.PI; // looking back
+                    DialogDriver.Call(form, "DrawPict");
+                    Assert.Equal(0, drawn.Count);
+                    DialogDriver.Field<AngleIndicator>(form, "EditNumberFormat2").Value = Math.PI / 4; // looking up
+                    horizontal.Value = towards;
+                    DialogDriver.Call(form, "DrawPict");
+                    Assert.Equal(0, drawn.Count);
+                }
+            }
+            finally
+            {
+                hub.Dispose();
             }
         }
     }

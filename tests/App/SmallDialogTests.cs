@@ -63,6 +63,7 @@ namespace Tests.App
                 };
                 ScreenBase.ShowModal(hub);
             }
+            hub.CurrentContext.Shutdown(); // the receiver session the height row opened
             Logger.Choice = keptChoice;
             NavigationForm.Configuration = null;
             return opened;
@@ -561,6 +562,7 @@ namespace Tests.App
             }
             finally
             {
+                hub.CurrentContext.Shutdown(); // the receiver session the hub opened for the dialog
                 NavigationForm.Configuration = null;
                 hub.Dispose();
             }

@@ -255,7 +255,7 @@ namespace App
         /// <summary>Units, their order and the list kinds of the screens. Length units are
         /// Geometry's indexes (0 metre, 1 foot, ...), angle units 0 degrees, 1 gon, 2 radians,
         /// slope units 0 percent, 1 angle, 2 per mille.</summary>
-        public sealed class HeadingOptions
+        public sealed partial class HeadingOptions
         {
             public int LengthUnit { get; set; }
             public int Unit { get { return this.LengthUnit; } }
@@ -264,8 +264,8 @@ namespace App
             public EditMode AngleFormat { get; set; }
             public int AngleOrigin { get; set; }
             public int SlopeUnit { get; set; }
-            // The layout of coordinate fields, which they keep for their screen (ValueField.Format).
-            public int CoordinateFormat { get; set; }
+            // The display format of coordinate fields (ValueField.Format).
+            public OptionLimit CoordinateFormat { get; set; }
             [XmlIgnore]
             public int metric_unit_Index { get { return this.AngleUnit; } set { this.AngleUnit = value; } }
             [XmlIgnore]
@@ -475,6 +475,7 @@ namespace App
             public int AngleDecimals { get; set; }
             public PlotUnit Scheme { get; set; }
             public int Decimals { get { return this.AngleDecimals; } }
+            public int Digits { get { return this.AngleDecimals; } }
             // The decimals of the lengths the plot dialogs edit.
             public int LengthDecimals { get; set; }
 
@@ -486,7 +487,7 @@ namespace App
         }
 
         /// <summary>The length unit (Geometry's index) and decimals of value fields.</summary>
-        public sealed class ValueFormat
+        public sealed partial class ValueFormat
         {
             public int Unit { get; set; }
             public int Decimals { get; set; }
@@ -542,6 +543,9 @@ namespace App
             public string PointComment { get; set; }
             public int LastNumber { get; set; }
 
+            /// <summary>The name format new points are set up with.</summary>
+            public string Format { get; set; }
+
             public NameHistory()
             {
                 this.LastName = "";
@@ -549,6 +553,7 @@ namespace App
                 this.LastLayerName = "";
                 this.PointName = "";
                 this.PointComment = "";
+                this.Format = "";
             }
         }
 

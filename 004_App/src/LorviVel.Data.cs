@@ -71,15 +71,19 @@ namespace App {
     internal enum InternalState
     {
         Primary = 0,
+        Normal = 0,
         Graph = 1,
-        Secondary = 2
+        Secondary = 2,
+        Geo = 3
     }
 
     public enum PositionMode
     {
         Single = 0,
         Differential = 1,
-        Rtk = 2
+        Rtk = 2,
+
+        Default = Single
     }
 
     public enum CorrectionSource

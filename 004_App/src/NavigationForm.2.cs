@@ -109,15 +109,18 @@ namespace App
                 new Job(25, 5, hub => Snapshot.StorePointJob(hub)),
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
                 // how a track is recorded (steps, GPS, pedestrian) for the route new records go to
-                new Job(29, 0, hub => new ChoiceDialog(hub.Settings.RouteName)),
+                new Job(60, 0, hub => new ChoiceDialog(hub.Settings.RouteName)),
             },
             // 2: measuring
             new Job[]
             {
+                // a GNSS point measured and stored with its quality record
+                new Job(50, 5, hub => new MainScreen(hub.Importer, hub.DocumentState, hub.PositionSource)),
+                new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
                 // a horizontal distance from a slope distance and offset; an offset point; the height split
-                new Job(30, 0, hub => new MeasureDialog(hub.Importer, 0.0)),
-                new Job(31, 0, hub => new PlotDialog(false)),
-                new Job(32, 0, hub => new AmountSplitDialog(hub.DocumentState, hub.PositionSource)),
+                new Job(61, 0, hub => new MeasureDialog(hub.Importer, 0.0)),
+                new Job(62, 0, hub => new PlotDialog(false)),
+                new Job(63, 0, hub => new AmountSplitDialog(hub.DocumentState, hub.PositionSource)),
             },
             // 3: stake-out and navigation
             new Job[0],
@@ -127,12 +130,15 @@ namespace App
             new Job[]
             {
                 // the drawings (DXF files) of the data folder, to pick from
-                new Job(28, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
+                new Job(69, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
-                new Job(23, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
-                new Job(24, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                new Job(70, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                new Job(71, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                // the active alignment's horizontal and vertical elements beside its plan
+                new Job(30, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(31, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
                 // a list of values, each with its amount
-                new Job(33, 0, hub => new ListSelectionDialog("0")),
+                new Job(64, 0, hub => new ListSelectionDialog("0")),
             },
             // 6: reports and exchange
             new Job[]
@@ -140,15 +146,15 @@ namespace App
                 new Job(22, 2, hub => new ChartReportWriter(hub.importer)),
                 new Job(27, 4, hub => new ExchangeForm(hub.Importer, false, ExchangeMode.Default)),
                 // a raster map image of the data folder, placed by its corner and scale
-                new Job(34, 0, hub => new PageSetupDialog(hub.Importer, ChooseImage(hub))),
+                new Job(65, 0, hub => new PageSetupDialog(hub.Importer, ChooseImage(hub))),
             },
             // 7: settings
             new Job[]
             {
                 // the drawing colour, the angle display, a typed item of the settings file
-                new Job(35, 0, hub => new ColorPaletteDialog(0)),
-                new Job(36, 0, hub => new DatumForm()),
-                new Job(37, 0, hub => new EntryDialog(null, 0)),
+                new Job(66, 0, hub => new ColorPaletteDialog(0)),
+                new Job(67, 0, hub => new DatumForm()),
+                new Job(68, 0, hub => new EntryDialog(null, 0)),
             },
             // 8: information
             new Job[]

@@ -58,10 +58,13 @@ namespace App
         /// <summary>Whether the up and down keys step the value by Increment (ShowSpinButtons).</summary>
         public bool UseSpinner { get { return ShowSpinButtons; } set { ShowSpinButtons = value; } }
 
+        /// <summary>The display format of the profile the field shows values in.</summary>
+        public OptionLimit DisplayFormat { get; set; }
+        public OptionLimit Format { get { return DisplayFormat; } set { DisplayFormat = value; } }
+        /// <summary>The unit (Unit) under the name the data transfer panel sets it by.</summary>
+        public int GPSCoordinatesMaterialDataSourceTableInfo { get { return Unit; } set { Unit = value; } }
+
         /// <summary>The value the field starts with.</summary>
         public double InitialValue { get { return Value; } set { Value = value; } }
-
-        /// <summary>The layout of the number (the profile's CoordinateFormat), kept for the screen.</summary>
-        public int Format { get; set; }
     }
 }

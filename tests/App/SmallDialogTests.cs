@@ -600,5 +600,53 @@ namespace Tests.App
                 hub.Dispose();
             }
         }
+
+        [Fact]
+        public void PageSetupDialogFindsTheWorldFileByItsShortenedExtensionAndNeedsAllSixLines()
+        {
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            try
+            {
+                using (var dialog = new PageSetupDialog(hub.Importer, ""))
+                {
+                    Assert.Equal(Path.Combine("d", "m.tf_ini"), DialogDriver.Call(dialog, "GetWorldFilePath", Path.Combine("d", "m.tif")));
+                    Assert.Equal(Path.Combine("d", "m.je_ini"), DialogDriver.Call(dialog, "GetWorldFilePath", Path.Combine("d", "m.jpeg")));
+                    Assert.Equal(Path.Combine("d", "m.tf_ini"), DialogDriver.Call(dialog, "GetWorldFilePath", Path.Combine("d", "m.tf")));
+                    // a short file is no world file, though the values it has are read
+                    string world = Path.Combine(this.folder, "short.tf_ini");
+                    File.WriteAllLines(world, new[] { "0.25", "", "", "-0.25", "10" });
+                    object[] args = { world, 0.0, 0.0, 0.0, 0.0, 0.0, 0.0 };
+                    Assert.Equal(false, DialogDriver.Call(dialog, "ReadWorldFile", args));
+                    Assert.Equal(10.0, (double)args[1]);
+                    Assert.Equal(0.25, (double)args[5]);
+                }
+            }
+            finally
+            {
+                hub.Dispose();
+            }
+        }
+
+        [Fact]
+        public void EntryDialogsTypeDecidesWhichFieldsShowAndWhichSourceStays()
+        {
+            using (var dialog = new EntryDialog(new PageEntry { Name = "[n]", Source = "1.5", Kind = EntryKind.Secondary }, 0))
+            {
+                dialog.Shown += delegate
+                {
+                    var type = DialogDriver.Field<Resco.Controls.AdvancedComboBox.AdvancedComboBox>(dialog, "typeComboBox");
+                    Assert.Equal(1, type.SelectedIndex);
+                    Assert.True(DialogDriver.Field<Control>(dialog, "parameter1Box").Visible);
+                    type.SelectedIndex = 2; // a source with a '.' does not suit this type: cleared, parameters hidden
+                    Assert.Equal("", DialogDriver.Field<Control>(dialog, "sourceBox").Text);
+                    Assert.False(DialogDriver.Field<Control>(dialog, "parameter1Box").Visible);
+                    DialogDriver.Field<Control>(dialog, "sourceBox").Text = "7";
+                    type.SelectedIndex = 0; // and one without a '.' does not suit the first
+                    Assert.Equal("", DialogDriver.Field<Control>(dialog, "sourceBox").Text);
+                    dialog.Close();
+                };
+                ScreenBase.ShowModal(dialog);
+            }
+        }
     }
 }

@@ -648,5 +648,35 @@ namespace Tests.App
                 ScreenBase.ShowModal(dialog);
             }
         }
+
+        [Fact]
+        public void ReadmeDialogShowsTheReadmeOfTheLanguageSetOrElseTheDefaultOne()
+        {
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            string local = NavigationForm.AppPath + Strings.Get(37174) + ResourceStrings.LocalLanguage + Strings.Get(37185);
+            string fallback = NavigationForm.AppPath + Strings.Get(37174) + ResourceStrings.DefaultLanguage + Strings.Get(37185);
+            try
+            {
+                File.WriteAllText(local, @"{\rtf1\ansi [local]\par}");
+                File.WriteAllText(fallback, @"{\rtf1\ansi [default]\par}");
+                foreach (var language in new[] { Tuple.Create(ResourceStrings.LocalLanguage, "[local]"), Tuple.Create(5, "[default]") })
+                {
+                    hub.Settings.Language = language.Item1;
+                    using (var dialog = new ReadmeDialog())
+                    {
+                        DialogDriver.Call(dialog, "ReadmeDialog_Load");
+                        Assert.Equal(language.Item2, DialogDriver.Field<Control>(dialog, "richTextBox").Text.Trim());
+                        DialogDriver.Call(dialog, "ActionButton_Click");
+                        Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(local);
+                File.Delete(fallback);
+                hub.Dispose();
+            }
+        }
     }
 }

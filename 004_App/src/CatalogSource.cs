@@ -8,7 +8,8 @@ namespace App
     /// <summary>
     /// A list of names to pick from, drawn in the font DataSource, each row Octave times the
     /// normal height (the zoom of the list page); a tap selects a row, a double tap
-    /// (DoubleClick) opens it.
+    /// (DoubleClick) opens it. While Checked, the selected row shows OnImage and the others
+    /// OffImage.
     /// </summary>
     internal class CatalogSource : Control
     {
@@ -69,10 +70,19 @@ namespace App
             this.SelectedIndex = e.Y / this.RowHeight;
         }
 
-        /// <summary>The image drawn at the start of a row; none in a plain list.</summary>
-        protected virtual Image RowImage(int index)
+        private bool isChecked;
+
+        public bool Checked { get { return this.isChecked; } set { this.isChecked = value; this.Invalidate(); } }
+        public Image OnImage { get; set; }
+        public Image OffImage { get; set; }
+
+        private Image RowImage(int index)
         {
-            return null;
+            if (!this.isChecked)
+            {
+                return null;
+            }
+            return index == this.selectedIndex ? this.OnImage : this.OffImage;
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -99,25 +109,8 @@ namespace App
         }
     }
 
-    /// <summary>
-    /// A catalogue list whose rows carry a toggle: while Checked, the selected row shows OnImage
-    /// and the others OffImage.
-    /// </summary>
+    /// <summary>The list page's catalogue of objects.</summary>
     internal sealed class ToggleButton : CatalogSource
     {
-        private bool isChecked;
-
-        public bool Checked { get { return this.isChecked; } set { this.isChecked = value; this.Invalidate(); } }
-        public Image OnImage { get; set; }
-        public Image OffImage { get; set; }
-
-        protected override Image RowImage(int index)
-        {
-            if (!this.isChecked)
-            {
-                return null;
-            }
-            return index == this.SelectedIndex ? this.OnImage : this.OffImage;
-        }
     }
 }

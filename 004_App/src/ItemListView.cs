@@ -1103,10 +1103,11 @@ namespace App
         }
 
         /// <summary>An arc round (x, y) from startAngle to endAngle (radians, counterclockwise from
-        /// east), turning clockwise or not; equal angles draw the whole circle.</summary>
-        public bool DrawArc(double x, double y, double z, double radius, double startAngle, double endAngle, bool clockwise, short color, short style, short width, float lineScale, UpdateMode mode)
+        /// east), turning counterclockwise or not, as the drawing's arcs give it (a vertical curve
+        /// passes !IsClockwise); equal angles draw the whole circle.</summary>
+        public bool DrawArc(double x, double y, double z, double radius, double startAngle, double endAngle, bool counterclockwise, short color, short style, short width, float lineScale, UpdateMode mode)
         {
-            return Add(new Shape { Kind = ShapeKind.Arc, Points = new[] { x, y }, Radius = radius, Start = startAngle, End = endAngle, Clockwise = clockwise, Color = color, Style = style, Width = width, LineScale = lineScale, Mode = mode }, false);
+            return Add(new Shape { Kind = ShapeKind.Arc, Points = new[] { x, y }, Radius = radius, Start = startAngle, End = endAngle, Clockwise = !counterclockwise, Color = color, Style = style, Width = width, LineScale = lineScale, Mode = mode }, false);
         }
 
         public bool DrawEllipse(double x, double y, double z, double radius, double startAngle, double endAngle, bool clockwise, short color, short style, short width, float lineScale, UpdateMode mode)

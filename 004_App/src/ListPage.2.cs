@@ -114,7 +114,7 @@ namespace App
 			// The -1 offset makes adjacent button borders overlap so they draw as a single line.
 			this.ScrollVector.Location = new Point(this.Scroller.Right - 1, this.CenterVector.Bottom - 1);
 			this.DragVector.Location = new Point(this.Scroller.Right - 1, this.ScrollVector.Bottom - 1);
-			this.Clock = new ActionButton2(1);
+			this.Clock = new Clock(1);
 			this.Clock.Size = new Size(50 * DisplayMetrics.Factor, 50 * DisplayMetrics.Factor);
 			this.Clock.Click += this.OnClockClick;
 			// Anchored 2 units above the Selector's bottom edge. This depends on the Selector's

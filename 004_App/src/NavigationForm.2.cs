@@ -126,6 +126,8 @@ namespace App
                 // the active alignment's horizontal and vertical elements beside its plan
                 new Job(30, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
                 new Job(31, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                // the drawing's points and alignments on a map, their rows and offsets from the position
+                new Job(32, 0, hub => new ListPage(hub.Importer, hub.DocumentState, hub.PositionSource, CorrectionSource.Preview, false)),
             },
             // 6: reports and exchange
             new Job[]

@@ -179,7 +179,7 @@ namespace App {
             firstTabPage.Controls.Add(WizardHost);
         }
         System.Drawing.Rectangle bounds() {
-            return base.ContentBounds;
+            return firstTabPage.ClientRectangle;
         }
         void OnRowAdding(object sender, RowAddingEventArgs e) {
             if (showMotionStates) {

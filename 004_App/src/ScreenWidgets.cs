@@ -16,4 +16,12 @@ namespace App
     internal sealed class FooterPanel : BrushStyle
     {
     }
+
+    /// <summary>The list page's map, on which its points and objects are picked.</summary>
+    internal sealed class DetailList : ItemListView
+    {
+        public DetailList(OptionLimit limit, PlotUnit unit) : base(limit, unit)
+        {
+        }
+    }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using App;
 using App.Resources;
@@ -99,11 +100,29 @@ namespace Tests.App
             transition.Length = 40d;
             transition.EndRadius = 200d;
             alignment.Horizontal.AddRange(new object[] { straight, arc, transition });
+            this.SaveEntries(context);
             context.SaveDrawing();
             DataImporter again = new DataImporter(this.folder);
             Assert.True(again.OpenDrawing(this.DrawingPath));
             Assert.Equal(1, again.Quest.Count);
             Assert.Equal(3, ((PendingAction)again.Quest.GetItem(0)).Horizontal.Count);
+        }
+
+        /// <summary>Two points, each with a name, code, description and position.</summary>
+        private void SaveEntries(DataImporter context)
+        {
+            foreach (string name in new[] { "P1", "P2" })
+            {
+                EntryEventArgs entry = new EntryEventArgs();
+                entry.Name = name;
+                entry.Code = "C" + name;
+                entry.Description = "D" + name;
+                entry.Position = new Point2D(name == "P1" ? 10d : 40d, 20d, 5d, true);
+                entry.HasPosition = true;
+                entry.Filter = FilterKind.Point;
+                entry.Store(context.Storage);
+                context.Project.Entries.Insert(0, entry);
+            }
         }
 
         private static bool Inside(BoundingBox inner, BoundingBox outer)
@@ -149,6 +168,41 @@ namespace Tests.App
                 Assert.Equal(1, list.DataRows.Count);
                 Assert.Equal(new[] { labels[3], "" }, list.DataRows[0].StringData);
                 Assert.Null(list.DataRows[0].Tag);
+            });
+        }
+
+        [Fact]
+        public void ListPageShowsThePointsOnItsMapAndThePickedOnesRows()
+        {
+            SaveAlignment();
+            string[] labels = ResourceStrings.GetStrings(58);
+            RunHubRow(4, 5, delegate(Form screen)
+            {
+                ListPage page = Assert.IsType<ListPage>(screen);
+                DocumentModel profile = NavigationForm.Instance.Importer.Items2;
+                ItemListView map = DialogDriver.Field<ItemListView>(page, "Scroller");
+                Assert.True(map.Visible);
+                map.Refresh();
+                ArrayList drawn = DialogDriver.Field<ArrayList>(page, "drawnItems");
+                Assert.Equal(new[] { "P2", "P1" }, drawn.Cast<EntryEventArgs>().Select(entry => entry.Name));
+
+                // A point picked on the map: its rows on the second tab; no offsets without a
+                // position on the map.
+                DialogDriver.Call(page, "OnScrollerPointSelected", map, 1);
+                Assert.Equal("", DialogDriver.Field<Control>(page, "ZoomRange").Text);
+                Resco.Controls.CommonControls.TabControl tabs = DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(page, "PageTabs");
+                tabs.SelectedIndex = 1;
+                DateCellSet rows = DialogDriver.Field<DateCellSet>(page, "Renderer");
+                Assert.Equal(new[] { "P1", "CP1", "DP1", "", profile.FormatCoordinate(10d), profile.FormatCoordinate(20d), profile.FormatHeight(5d) },
+                    rows.DataRows.Cast<Row>().Select(row => row.StringData[2]));
+
+                // The objects view lists the alignments.
+                tabs.SelectedIndex = 0;
+                DialogDriver.Call(page, "OnFooterLineClick");
+                CatalogSource objects = DialogDriver.Field<CatalogSource>(page, "Selector");
+                Assert.True(objects.Visible);
+                Assert.False(map.Visible);
+                Assert.Equal(new[] { "A1" }, objects.Items);
             });
         }
 

@@ -196,8 +196,18 @@ namespace Tests.App
                 Assert.Equal(new[] { "P1", "CP1", "DP1", "", profile.FormatCoordinate(10d), profile.FormatCoordinate(20d), profile.FormatHeight(5d) },
                     rows.DataRows.Cast<Row>().Select(row => row.StringData[2]));
 
-                // The objects view lists the alignments.
+                // The display format field takes a whole number, not a sign, and gives it to
+                // the position source once left.
                 tabs.SelectedIndex = 0;
+                Control format = DialogDriver.Field<Control>(page, "PreviewHost");
+                KeyPressEventArgs minus = new KeyPressEventArgs('-');
+                DialogDriver.Call(format, "OnKeyPress", minus);
+                Assert.True(minus.Handled);
+                format.Text = "3";
+                DialogDriver.Call(format, "OnLeave", EventArgs.Empty);
+                Assert.Equal(3, NavigationForm.Instance.PositionSource.DisplayFormat);
+
+                // The objects view lists the alignments.
                 DialogDriver.Call(page, "OnFooterLineClick");
                 CatalogSource objects = DialogDriver.Field<CatalogSource>(page, "Selector");
                 Assert.True(objects.Visible);

@@ -187,7 +187,8 @@ namespace App
         // Numbers the screens offer the view (indexes, lengths, sizes); the map asks for none.
         public event IndexProvider IndexRequested, CurrentIndexRequested, PreviousIndexRequested, LengthRequested, OnScreenSize, OnControlSize, IndexChanging, IndexChanged, ItemPressed, ItemReleased, RowTapped, RowHeld;
 
-        /// <summary>A tap at a map position (not while a tap is awaited).</summary>
+        /// <summary>A tap at a map position (not while a tap is awaited), under both names the
+        /// screens listen by.</summary>
         public event ItemChangedHandler RangeChecking;
         public event ItemChangedHandler ItemChanged;
 
@@ -1409,7 +1410,7 @@ namespace App
             return found;
         }
 
-        /// <summary>A tap: a picked position while picking or waiting; else RangeChecking with its
+        /// <summary>A tap: a picked position while picking or waiting; else RangeChecking (and ItemChanged) with its
         /// map position, and on a point the click events and (unless SelectNone) its selection.</summary>
         internal void Tap(Point screen)
         {
@@ -1425,6 +1426,10 @@ namespace App
             if (RangeChecking != null)
             {
                 RangeChecking(x, y);
+            }
+            if (ItemChanged != null)
+            {
+                ItemChanged(x, y);
             }
             int hit = HitTest(screen);
             if (hit < 0)

@@ -124,10 +124,10 @@ namespace App
                 new Job(23, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(24, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 // the active alignment's horizontal and vertical elements beside its plan
-                new Job(30, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
-                new Job(31, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(40, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(41, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
                 // the drawing's points and alignments on a map, their rows and offsets from the position
-                new Job(32, 0, hub => new ListPage(hub.Importer, hub.DocumentState, hub.PositionSource, CorrectionSource.Preview, false)),
+                new Job(42, 0, hub => new ListPage(hub.Importer, hub.DocumentState, hub.PositionSource, CorrectionSource.Preview, false)),
             },
             // 6: reports and exchange
             new Job[]

@@ -28,9 +28,23 @@ namespace Tests.App
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
 
-        /// <summary>Opens the hub on the data folder, opens the page's row and, once its screen
-        /// shows, runs steps on it; then closes the hub.</summary>
-        private void RunHubRow(int page, int row, Action<Form> steps)
+        /// <summary>The row of the hub's page shown whose job has the label given.</summary>
+        internal static int RowOf(NavigationForm hub, int label)
+        {
+            AdvancedList rows = DialogDriver.Field<AdvancedList>(hub, "itemList");
+            for (int i = 0; i < rows.DataRows.Count; i++)
+            {
+                if (DialogDriver.Field<int>(rows.DataRows[i].Tag, "Label") == label)
+                {
+                    return i;
+                }
+            }
+            throw new ArgumentException("no row " + label);
+        }
+
+        /// <summary>Opens the hub on the data folder, opens the page's row with the label given
+        /// and, once its screen shows, runs steps on it; then closes the hub.</summary>
+        private void RunHubRow(int page, int label, Action<Form> steps)
         {
             // As the start makes them: the context is the hub's and the configuration's.
             DataImporter context = new DataImporter(this.folder);
@@ -62,7 +76,7 @@ namespace Tests.App
             {
                 DialogDriver.Call(hub, "ShowPage", page);
                 driver.Start();
-                hub.OpenRow(row);
+                hub.OpenRow(RowOf(hub, label));
                 hub.Close();
             };
             ScreenBase.ShowModal(hub);
@@ -135,7 +149,7 @@ namespace Tests.App
         {
             SaveAlignment();
             string[] labels = ResourceStrings.GetStrings(127);
-            RunHubRow(4, 3, delegate(Form screen)
+            RunHubRow(4, 40, delegate(Form screen)
             {
                 PagedListView view = Assert.IsType<PagedListView>(screen);
                 DocumentModel profile = NavigationForm.Instance.Importer.Items2;
@@ -162,7 +176,7 @@ namespace Tests.App
         public void AnAlignmentWithoutElementsShowsTheMessageRow()
         {
             string[] labels = ResourceStrings.GetStrings(127);
-            RunHubRow(4, 4, delegate(Form screen)
+            RunHubRow(4, 41, delegate(Form screen)
             {
                 DateCellSet list = DialogDriver.Field<DateCellSet>(screen, "recordList");
                 Assert.Equal(1, list.DataRows.Count);
@@ -176,7 +190,7 @@ namespace Tests.App
         {
             SaveAlignment();
             string[] labels = ResourceStrings.GetStrings(58);
-            RunHubRow(4, 5, delegate(Form screen)
+            RunHubRow(4, 42, delegate(Form screen)
             {
                 ListPage page = Assert.IsType<ListPage>(screen);
                 DocumentModel profile = NavigationForm.Instance.Importer.Items2;

@@ -255,7 +255,7 @@ namespace App
         /// <summary>Units, their order and the list kinds of the screens. Length units are
         /// Geometry's indexes (0 metre, 1 foot, ...), angle units 0 degrees, 1 gon, 2 radians,
         /// slope units 0 percent, 1 angle, 2 per mille.</summary>
-        public sealed class HeadingOptions
+        public sealed partial class HeadingOptions
         {
             public int LengthUnit { get; set; }
             public int Unit { get { return this.LengthUnit; } }
@@ -473,6 +473,7 @@ namespace App
             public int AngleDecimals { get; set; }
             public PlotUnit Scheme { get; set; }
             public int Decimals { get { return this.AngleDecimals; } }
+            public int Digits { get { return this.AngleDecimals; } }
 
             public DisplayOptions()
             {
@@ -481,7 +482,7 @@ namespace App
         }
 
         /// <summary>The length unit (Geometry's index) and decimals of value fields.</summary>
-        public sealed class ValueFormat
+        public sealed partial class ValueFormat
         {
             public int Unit { get; set; }
             public int Decimals { get; set; }
@@ -537,6 +538,9 @@ namespace App
             public string PointComment { get; set; }
             public int LastNumber { get; set; }
 
+            /// <summary>The name format new points are set up with.</summary>
+            public string Format { get; set; }
+
             public NameHistory()
             {
                 this.LastName = "";
@@ -544,6 +548,7 @@ namespace App
                 this.LastLayerName = "";
                 this.PointName = "";
                 this.PointComment = "";
+                this.Format = "";
             }
         }
 

@@ -110,7 +110,12 @@ namespace App
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
             },
             // 2: measuring
-            new Job[0],
+            new Job[]
+            {
+                // a GNSS point measured and stored with its quality record
+                new Job(50, 5, hub => new MainScreen(hub.Importer, hub.DocumentState, hub.PositionSource)),
+                new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
+            },
             // 3: stake-out and navigation
             new Job[0],
             // 4: computations
@@ -119,7 +124,7 @@ namespace App
             new Job[]
             {
                 // the drawings (DXF files) of the data folder, to pick from
-                new Job(22, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
+                new Job(28, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
                 new Job(23, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(24, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using App;
 using App.Resources;
@@ -27,9 +28,23 @@ namespace Tests.App
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
 
-        /// <summary>Opens the hub on the data folder, opens the page's row and, once its screen
-        /// shows, runs steps on it; then closes the hub.</summary>
-        private void RunHubRow(int page, int row, Action<Form> steps)
+        /// <summary>The row of the hub's page shown whose job has the label given.</summary>
+        internal static int RowOf(NavigationForm hub, int label)
+        {
+            AdvancedList rows = DialogDriver.Field<AdvancedList>(hub, "itemList");
+            for (int i = 0; i < rows.DataRows.Count; i++)
+            {
+                if (DialogDriver.Field<int>(rows.DataRows[i].Tag, "Label") == label)
+                {
+                    return i;
+                }
+            }
+            throw new ArgumentException("no row " + label);
+        }
+
+        /// <summary>Opens the hub on the data folder, opens the page's row with the label given
+        /// and, once its screen shows, runs steps on it; then closes the hub.</summary>
+        private void RunHubRow(int page, int label, Action<Form> steps)
         {
             // As the start makes them: the context is the hub's and the configuration's.
             DataImporter context = new DataImporter(this.folder);
@@ -61,7 +76,7 @@ namespace Tests.App
             {
                 DialogDriver.Call(hub, "ShowPage", page);
                 driver.Start();
-                hub.OpenRow(row);
+                hub.OpenRow(RowOf(hub, label));
                 hub.Close();
             };
             ScreenBase.ShowModal(hub);
@@ -99,11 +114,29 @@ namespace Tests.App
             transition.Length = 40d;
             transition.EndRadius = 200d;
             alignment.Horizontal.AddRange(new object[] { straight, arc, transition });
+            this.SaveEntries(context);
             context.SaveDrawing();
             DataImporter again = new DataImporter(this.folder);
             Assert.True(again.OpenDrawing(this.DrawingPath));
             Assert.Equal(1, again.Quest.Count);
             Assert.Equal(3, ((PendingAction)again.Quest.GetItem(0)).Horizontal.Count);
+        }
+
+        /// <summary>Two points, each with a name, code, description and position.</summary>
+        private void SaveEntries(DataImporter context)
+        {
+            foreach (string name in new[] { "P1", "P2" })
+            {
+                EntryEventArgs entry = new EntryEventArgs();
+                entry.Name = name;
+                entry.Code = "C" + name;
+                entry.Description = "D" + name;
+                entry.Position = new Point2D(name == "P1" ? 10d : 40d, 20d, 5d, true);
+                entry.HasPosition = true;
+                entry.Filter = FilterKind.Point;
+                entry.Store(context.Storage);
+                context.Project.Entries.Insert(0, entry);
+            }
         }
 
         private static bool Inside(BoundingBox inner, BoundingBox outer)
@@ -116,7 +149,7 @@ namespace Tests.App
         {
             SaveAlignment();
             string[] labels = ResourceStrings.GetStrings(127);
-            RunHubRow(4, 3, delegate(Form screen)
+            RunHubRow(4, 40, delegate(Form screen)
             {
                 PagedListView view = Assert.IsType<PagedListView>(screen);
                 DocumentModel profile = NavigationForm.Instance.Importer.Items2;
@@ -143,12 +176,57 @@ namespace Tests.App
         public void AnAlignmentWithoutElementsShowsTheMessageRow()
         {
             string[] labels = ResourceStrings.GetStrings(127);
-            RunHubRow(4, 4, delegate(Form screen)
+            RunHubRow(4, 41, delegate(Form screen)
             {
                 DateCellSet list = DialogDriver.Field<DateCellSet>(screen, "recordList");
                 Assert.Equal(1, list.DataRows.Count);
                 Assert.Equal(new[] { labels[3], "" }, list.DataRows[0].StringData);
                 Assert.Null(list.DataRows[0].Tag);
+            });
+        }
+
+        [Fact]
+        public void ListPageShowsThePointsOnItsMapAndThePickedOnesRows()
+        {
+            SaveAlignment();
+            string[] labels = ResourceStrings.GetStrings(58);
+            RunHubRow(4, 42, delegate(Form screen)
+            {
+                ListPage page = Assert.IsType<ListPage>(screen);
+                DocumentModel profile = NavigationForm.Instance.Importer.Items2;
+                ItemListView map = DialogDriver.Field<ItemListView>(page, "Scroller");
+                Assert.True(map.Visible);
+                map.Refresh();
+                ArrayList drawn = DialogDriver.Field<ArrayList>(page, "drawnItems");
+                Assert.Equal(new[] { "P2", "P1" }, drawn.Cast<EntryEventArgs>().Select(entry => entry.Name));
+
+                // A point picked on the map: its rows on the second tab; no offsets without a
+                // position on the map.
+                DialogDriver.Call(page, "OnScrollerPointSelected", map, 1);
+                Assert.Equal("", DialogDriver.Field<Control>(page, "ZoomRange").Text);
+                Resco.Controls.CommonControls.TabControl tabs = DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(page, "PageTabs");
+                tabs.SelectedIndex = 1;
+                DateCellSet rows = DialogDriver.Field<DateCellSet>(page, "Renderer");
+                Assert.Equal(new[] { "P1", "CP1", "DP1", "", profile.FormatCoordinate(10d), profile.FormatCoordinate(20d), profile.FormatHeight(5d) },
+                    rows.DataRows.Cast<Row>().Select(row => row.StringData[2]));
+
+                // The display format field takes a whole number, not a sign, and gives it to
+                // the position source once left.
+                tabs.SelectedIndex = 0;
+                Control format = DialogDriver.Field<Control>(page, "PreviewHost");
+                KeyPressEventArgs minus = new KeyPressEventArgs('-');
+                DialogDriver.Call(format, "OnKeyPress", minus);
+                Assert.True(minus.Handled);
+                format.Text = "3";
+                DialogDriver.Call(format, "OnLeave", EventArgs.Empty);
+                Assert.Equal(3, NavigationForm.Instance.PositionSource.DisplayFormat);
+
+                // The objects view lists the alignments.
+                DialogDriver.Call(page, "OnFooterLineClick");
+                CatalogSource objects = DialogDriver.Field<CatalogSource>(page, "Selector");
+                Assert.True(objects.Visible);
+                Assert.False(map.Visible);
+                Assert.Equal(new[] { "A1" }, objects.Items);
             });
         }
 

@@ -10,7 +10,7 @@ namespace App
     /// normal height (the zoom of the list page); a tap selects a row, a double tap
     /// (DoubleClick) opens it.
     /// </summary>
-    internal class CatalogSource : Control
+    internal partial class CatalogSource : Control
     {
         private readonly List<string> items = new List<string>();
         private int selectedIndex = -1;

@@ -7,7 +7,7 @@ namespace App
     /// A value field of a map screen, with its caption (a tap on it focuses the field), over the
     /// position source and the document state the screen hands it.
     /// </summary>
-    internal class ColorScheme : IValueEditor
+    internal partial class ColorScheme : IValueEditor
     {
         protected readonly DataSource source;
 

@@ -24,6 +24,21 @@ namespace App
             this.LocalGrid = header.UsesLocalGrid;
         }
 
+        /// <summary>What has been done with the point (a stake-out target used); not kept in the record.</summary>
+        public EntryFlags Flags;
+
+        /// <summary>The point's id, under the name an observation of it refers to it by.</summary>
+        public uint Channel { get { return this.Id; } }
+
+        /// <summary>Writes the point into the open drawing (store), which gives it its id.</summary>
+        public void Initialize(IPathStream store)
+        {
+            if (store != null)
+            {
+                this.Save(store);
+            }
+        }
+
         /// <summary>Makes the point a local addition to the drawing of the profile given: the
         /// default style, marked modified so the drawing's next save writes it.</summary>
         public void AttachSession(DocumentModel profile)

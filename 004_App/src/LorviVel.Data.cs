@@ -113,7 +113,11 @@ namespace App {
         Model5 = 5,
         Auto = 6,
         Custom = 7,
-        Manual = 8
+        Manual = 8,
+
+        /// <summary>The device's own receiver, and one connected to it.</summary>
+        Internal = 9,
+        External = 10
     }
 
     public enum CommandCode

@@ -14,6 +14,10 @@ namespace App
         Target = 9,
         Error = 10,
 
+        /// <summary>A point was stored (its name, the text it was found by, its position and the
+        /// position it was measured from).</summary>
+        PointStored = 11,
+
         None = Auto
     }
 }

@@ -114,6 +114,8 @@ namespace App
             {
                 // a GNSS point measured and stored with its quality record
                 new Job(50, 5, hub => new MainScreen(hub.Importer, hub.DocumentState, hub.PositionSource)),
+                // a point measured with the session and stored with its observation, named from the text typed
+                new Job(51, 5, hub => new MainScreen2(hub.Importer, hub.CurrentContext)),
             },
             // 3: stake-out and navigation
             new Job[0],

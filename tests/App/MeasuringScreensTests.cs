@@ -36,9 +36,10 @@ namespace Tests.App
             Directory.Delete(this.folder, true);
         }
 
-        private void SetProjection(bool on)
+        private void SetProjection(bool on, bool entryDialog = false)
         {
             DataImporter importer = new DataImporter(this.folder);
+            importer.Chat.ShowEntryDialog = entryDialog;
             importer.Chat.IsProjectionSet = on;
             importer.Chat.CentralMeridian = Longitude;
             importer.Chat.FalseEasting = FalseEasting;
@@ -205,6 +206,94 @@ namespace Tests.App
             reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1));
             Assert.Empty(reopened.Project.Points);
             Assert.Empty(reopened.Project.Records);
+            reopened.SaveDrawing();
+        }
+    
+        private DataImporter Reopen()
+        {
+            DataImporter reopened = new DataImporter(this.folder);
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            return reopened;
+        }
+
+        [Fact]
+        public void MainScreen2StoresTheAveragedPositionWithItsObservationNamedByTheTemplate()
+        {
+            this.SetProjection(true, true);
+            string offered = null;
+            bool stayedOpen = false;
+            string template = null;
+            this.RunMeasuringRow(1, (hub, screen) =>
+            {
+                Assert.IsType<MainScreen2>(screen);
+                hub.Importer.Channel.StationName = "ST1";
+                hub.Importer.Channel.InstrumentHeight = 1.5f;
+                WaitUntil(() => hub.CurrentContext.EpochCount > 3);
+                DialogDriver.Field<TouchTextBox>(screen, "trackList").Text = " 12 ";
+                OnDialog(() => DialogDriver.Call(screen, "OnPlayButtonClick"), dialog =>
+                {
+                    offered = DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text;
+                    Type(dialog, "nameBox", "");
+                    DialogDriver.Call(dialog, "OnOk");
+                    stayedOpen = dialog.Visible;
+                    Type(dialog, "nameBox", "A12");
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+                template = NavigationForm.Options.NameTemplate;
+            });
+
+            // The template puts the text typed where its placeholder stands; the name confirmed
+            // becomes the template for the next point.
+            Assert.Equal("12[60.30]", offered);
+            Assert.True(stayedOpen);
+            Assert.Equal(new[] { "[180.5]" }, this.messages);
+            Assert.Equal("A[1470]", template);
+            DataImporter reopened = this.Reopen();
+            EntryEventArgs point = reopened.Project.Points.Cast<EntryEventArgs>().Single();
+            Assert.Equal("A12", point.Name);
+            Assert.Equal("[60.31]12", point.Description);
+            Assert.True(point.HasPosition);
+            Assert.InRange(point.Position.X - FalseEasting, -0.02, 0.02);
+            Assert.InRange(point.Position.Y - MeridianArc(Latitude), -0.02, 0.02);
+            PageRecord observation = reopened.Project.Measurements.Cast<PageRecord>().Single();
+            Assert.Equal("A12", observation.Name);
+            Assert.Equal(point.Id, observation.PointId);
+            Assert.Equal("ST1", observation.StationName);
+            Assert.Equal(1.5, observation.InstrumentHeight);
+            Assert.Equal(point.Position.X, observation.X);
+            Assert.Equal(point.Position.Z.Value, observation.Elevation.Value);
+            Assert.Equal(1, observation.KindCode); // the station is set up (on the first epoch)
+            Assert.Equal(StateKind.Measured, observation.State);
+            reopened.SaveDrawing();
+        }
+
+        [Fact]
+        public void MainScreen2ManualMeasurementRunsUntilStopAndWithoutAProjectionStoresNoPosition()
+        {
+            this.SetProjection(false);
+            bool[] whileRunning = null;
+            this.RunMeasuringRow(1, (hub, screen) =>
+            {
+                hub.CurrentContext.Instrument.Config.TriggerMode = TriggerMode.Manual;
+                WaitUntil(() => hub.CurrentContext.IsReady());
+                DialogDriver.Call(screen, "OnPlayButtonClick");
+                Assert.True(hub.CurrentContext.IsRunning);
+                DialogDriver.Call(screen, "OnPauseButtonClick");
+                whileRunning = new[] { "playButton", "pauseButton", "stopButton" }.Select(b => DialogDriver.Field<Control>(screen, b).Enabled).ToArray();
+                DialogDriver.Call(screen, "OnPlayButtonClick");
+                int taken = hub.CurrentContext.EpochCount;
+                WaitUntil(() => hub.CurrentContext.EpochCount > taken + 2);
+                DialogDriver.Call(screen, "OnStopButtonClick");
+                Assert.False(hub.CurrentContext.IsRunning);
+            });
+
+            // Paused: it can go on or be stopped, not paused again.
+            Assert.Equal(new[] { true, false, true }, whileRunning);
+            DataImporter reopened = this.Reopen();
+            EntryEventArgs point = reopened.Project.Points.Cast<EntryEventArgs>().Single();
+            Assert.Equal("1", point.Name);
+            Assert.False(point.HasPosition);
+            Assert.Single(reopened.Project.Measurements);
             reopened.SaveDrawing();
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using App;
@@ -47,10 +48,16 @@ namespace Tests.App
             importer.Chat.Save(importer.SettingsFile);
         }
 
-        /// <summary>Opens the hub, opens the row of the measuring page and runs steps on its screen
-        /// once shown; then closes the hub, which saves the drawing, and stops its receiver.</summary>
-        private void RunMeasuringRow(int row, Action<NavigationForm, Form> steps)
+        // The hub's label of each screen's row on the measuring page.
+        private const int MainScreenRow = 50, MainScreen2Row = 51;
+
+        /// <summary>Opens the hub, opens the row of the measuring page with the label given and
+        /// runs steps on its screen once shown; then closes the hub, which saves the drawing, and
+        /// stops its receiver.</summary>
+        private void RunMeasuringRow(int label, Action<NavigationForm, Form> steps)
         {
+            object[] page = (object[])((object[])typeof(NavigationForm).GetField("Jobs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[1];
+            int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == label);
             // The start hands the hub the program's context, as Program.Main does.
             DataImporter importer = new DataImporter(this.folder);
             NavigationForm.Configuration = importer;
@@ -143,7 +150,7 @@ namespace Tests.App
         {
             this.SetProjection(true);
             bool stayedOpen = false;
-            this.RunMeasuringRow(0, (hub, screen) =>
+            this.RunMeasuringRow(MainScreenRow, (hub, screen) =>
             {
                 Assert.IsType<MainScreen>(screen);
                 hub.Importer.Channel.StationName = "BASE";
@@ -194,7 +201,7 @@ namespace Tests.App
         public void WithoutAProjectionTheFixIsNotPlacedAndNothingCanBeStored()
         {
             this.SetProjection(false);
-            this.RunMeasuringRow(0, (hub, screen) =>
+            this.RunMeasuringRow(MainScreenRow, (hub, screen) =>
             {
                 WaitUntil(() => Status(screen) == "NotPlaced");
                 Assert.False(DialogDriver.Field<Control>(screen, "saveButton").Enabled);
@@ -223,7 +230,7 @@ namespace Tests.App
             string offered = null;
             bool stayedOpen = false;
             string template = null;
-            this.RunMeasuringRow(1, (hub, screen) =>
+            this.RunMeasuringRow(MainScreen2Row, (hub, screen) =>
             {
                 Assert.IsType<MainScreen2>(screen);
                 hub.Importer.Channel.StationName = "ST1";
@@ -272,7 +279,7 @@ namespace Tests.App
         {
             this.SetProjection(false);
             bool[] whileRunning = null;
-            this.RunMeasuringRow(1, (hub, screen) =>
+            this.RunMeasuringRow(MainScreen2Row, (hub, screen) =>
             {
                 hub.CurrentContext.Instrument.Config.TriggerMode = TriggerMode.Manual;
                 WaitUntil(() => hub.CurrentContext.IsReady());

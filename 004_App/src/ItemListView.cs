@@ -250,6 +250,9 @@ namespace App
         public bool ShowScrollBars { get; set; }
         public bool ShowCheckBoxes { get; set; }
         public bool MultiSelect { get; set; }
+
+        /// <summary>The item (point drawn) a tap selected, -1 with none.</summary>
+        public int SelectedIndex { get { return this.selectedIndex; } }
         public bool AlternateBackground { get; set; }
         public bool AllowEdit { get; set; }
         public bool AutoHide { get; set; }

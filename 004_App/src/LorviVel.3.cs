@@ -280,7 +280,10 @@ namespace App {
         Rate5 = 5,
         Manual = 6,
         Rate7 = 7,
-        Rate8 = 8
+        Rate8 = 8,
+
+        /// <summary>The kind a new databook entry starts with.</summary>
+        Default = Auto
     }
 
     public delegate void ReceiverNameHandler(string sReceiver);

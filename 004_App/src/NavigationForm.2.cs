@@ -117,6 +117,8 @@ namespace App
                 new Job(50, 5, hub => new MainScreen(hub.Importer, hub.DocumentState, hub.PositionSource)),
                 // a point measured with the session and stored with its observation, named from the text typed
                 new Job(51, 5, hub => new MainScreen2(hub.Importer, hub.CurrentContext)),
+                // the grid of points between two corners: their count, the distance read from the receiver
+                new Job(52, 5, hub => new MeasurementPage(hub.Importer, hub.CurrentContext)),
             },
             // 3: stake-out and navigation
             new Job[0],

@@ -2,8 +2,8 @@ namespace App
 {
     /// <summary>
     /// The hub's receiver and the objects that depend on it, which it hands to the job screens:
-    /// the receiver (made from the settings file's ReceiverSetup chapter and connected on first
-    /// use), the measuring session over it (CurrentContext), the position source and the
+    /// the receiver (made from the hub's settings file's ReceiverSetup chapter and connected on
+    /// first use), the measuring session over it (CurrentContext), the position source and the
     /// document state. Initialize makes them once the receiver is there; Restart makes a new
     /// session when the old one is no longer ready.
     /// </summary>
@@ -22,9 +22,9 @@ namespace App
                 if (this.receiver == null)
                 {
                     ReceiverSetup setup = new ReceiverSetup();
-                    if (Configuration != null)
+                    if (this.importer != null)
                     {
-                        setup.Load(Configuration.SettingsFile);
+                        setup.Load(this.importer.SettingsFile);
                     }
                     this.receiver = new Receiver(setup.ToDevice());
                     this.receiver.Connect();
@@ -113,9 +113,9 @@ namespace App
         {
             if (this.currentContext == null)
             {
-                this.currentContext = new AppContext2(Configuration, this.Receiver);
-                this.positionSource = new DataSource(this.currentContext, Configuration);
-                this.documentState = new ConnectionState(Configuration, this.currentContext);
+                this.currentContext = new AppContext2(this.importer, this.Receiver);
+                this.positionSource = new DataSource(this.currentContext, this.importer);
+                this.documentState = new ConnectionState(this.importer, this.currentContext);
                 this.currentContext.Open(false, true);
             }
         }

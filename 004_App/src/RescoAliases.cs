@@ -58,6 +58,9 @@ namespace App
         public bool AllowWrap { get; set; }
         public bool ShowSpinButtons { get => Controls[0].Visible; set => Controls[0].Visible = value; }
 
+        /// <summary>The text of the number box (Controls[1]); an empty text shows no number.</summary>
+        public new string Text { get => Controls[1].Text; set => Controls[1].Text = value; }
+
         public override void UpButton() { if (AllowWrap && Value >= Maximum) Value = Minimum; else base.UpButton(); }
         public override void DownButton() { if (AllowWrap && Value <= Minimum) Value = Maximum; else base.DownButton(); }
     }

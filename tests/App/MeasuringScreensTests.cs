@@ -49,7 +49,7 @@ namespace Tests.App
         }
 
         // The hub's label of each screen's row on the measuring page.
-        private const int MainScreenRow = 50, MainScreen2Row = 51;
+        private const int MainScreenRow = 50, MainScreen2Row = 51, MeasurementPageRow = 52;
 
         /// <summary>Opens the hub, opens the row of the measuring page with the label given and
         /// runs steps on its screen once shown; then closes the hub, which saves the drawing, and
@@ -58,10 +58,7 @@ namespace Tests.App
         {
             object[] page = (object[])((object[])typeof(NavigationForm).GetField("Jobs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[1];
             int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == label);
-            // The start hands the hub the program's context, as Program.Main does.
-            DataImporter importer = new DataImporter(this.folder);
-            NavigationForm.Configuration = importer;
-            NavigationForm hub = new NavigationForm(importer);
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
             System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
             driver.Tick += delegate
             {
@@ -86,7 +83,6 @@ namespace Tests.App
             ScreenBase.ShowModal(hub);
             driver.Dispose();
             hub.Receiver.Dispose();
-            NavigationForm.Configuration = null;
         }
 
         /// <summary>Lets the screen's timers and the receiver's epochs run until done.</summary>
@@ -302,6 +298,61 @@ namespace Tests.App
             Assert.False(point.HasPosition);
             Assert.Single(reopened.Project.Measurements);
             reopened.SaveDrawing();
+        }
+    
+        [Fact]
+        public void MeasurementPageCountsTheGridBetweenTheCornersAtTheDistanceRead()
+        {
+            this.SetProjection(false);
+            string count = null, blanked = null, headingShown = null;
+            int corner = -1;
+            bool countShownInThirdMode = true;
+            this.RunMeasuringRow(MeasurementPageRow, (hub, screen) =>
+            {
+                WaitUntil(() => hub.CurrentContext.EpochCount > 3);
+                ValueField spacing = DialogDriver.Field<ValueField>(screen, "firstValue");
+                spacing.Text = "0.1";
+                // The reading button fills the distance with the receiver's averaged height.
+                DialogDriver.Call(screen, "HandleRefreshClick");
+                Assert.InRange(((IValueEditor)DialogDriver.Field<ValueField>(screen, "secondValue")).Value, Height - 0.5, Height + 0.5);
+
+                // Corner A: heading 10 degrees, offset -5; corner B (tapped on the plot): 20 and +5.
+                TextBox heading = DialogDriver.Field<TextBox>(screen, "valueEditor"), offset = DialogDriver.Field<TextBox>(screen, "secondEditor");
+                heading.Text = "10";
+                DialogDriver.Call(screen, "numBoxOrientation_LostFocus");
+                offset.Text = "-5";
+                DialogDriver.Call(screen, "numBox_LostFocusPointInc");
+                // The plot is on the second page: shown, it draws the corners, and a tap selects one.
+                DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "tabControl").SelectedIndex = 1;
+                ItemListView plot = DialogDriver.Field<ItemListView>(screen, "graphPanel");
+                plot.Refresh();
+                int x, y;
+                plot.ToScreen(0, 0, 0, out x, out y);
+                plot.Tap(new System.Drawing.Point(x, y));
+                corner = DialogDriver.Field<int>(screen, "selectedCorner");
+                heading.Text = "20";
+                DialogDriver.Call(screen, "numOrienteering_KeyDown", null, new KeyEventArgs(Keys.Return));
+                offset.Text = "5";
+                DialogDriver.Call(screen, "numBoxTargetAngle_KeyDown", null, new KeyEventArgs(Keys.Return));
+                // Text that is no angle is refused: the corner keeps its heading.
+                heading.Text = "north";
+                DialogDriver.Call(screen, "numBoxOrientation_LostFocus");
+                headingShown = heading.Text;
+                count = DialogDriver.Field<Control>(screen, "countField").Text;
+
+                // A spacing of nothing gives no count; the third mode shows none.
+                spacing.Text = "0";
+                blanked = DialogDriver.Field<Control>(screen, "countField").Text;
+                DialogDriver.Field<ComboBox>(screen, "modeBox").SelectedIndex = 2;
+                countShownInThirdMode = DialogDriver.Field<Control>(screen, "countField").Visible;
+            });
+
+            Assert.Equal(1, corner);
+            // 10 degrees across and 10 up, in steps of 0.1 m at about 120 m: 209 steps each way.
+            Assert.Equal("44100", count);
+            Assert.StartsWith("20", headingShown);
+            Assert.Equal("", blanked);
+            Assert.False(countShownInThirdMode);
         }
     }
 }

@@ -112,9 +112,9 @@ namespace App
             // 2: measuring
             new Job[]
             {
-                new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
                 // a GNSS point measured and stored with its quality record
                 new Job(50, 5, hub => new MainScreen(hub.Importer, hub.DocumentState, hub.PositionSource)),
+                new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
                 // a point measured with the session and stored with its observation, named from the text typed
                 new Job(51, 5, hub => new MainScreen2(hub.Importer, hub.CurrentContext)),
                 // the grid of points between two corners: their count, the distance read from the receiver

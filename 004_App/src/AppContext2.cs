@@ -163,6 +163,11 @@ namespace App
         public Measurement FromPosition { get { return this.horizontal; } }
         public Measurement ToPosition { get { return this.vertical; } }
 
+        /// <summary>The direction the instrument points (its horizontal angle) and its zenith
+        /// angle, as the map's heading line reads them.</summary>
+        public Measurement CurrentPosition { get { return this.horizontal; } }
+        public Measurement TargetPosition { get { return this.vertical; } }
+
         /// <summary>The slope distance of the latest observation and of the one before.</summary>
         public Measurement CurrentReading { get { return this.current; } }
         public Measurement PreviousReading { get { return this.previous; } }

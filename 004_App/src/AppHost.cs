@@ -16,6 +16,9 @@ namespace App
         public const int SkipTrialPrompt = 5;
         public const int VersionFactor = 6;
 
+        /// <summary>The id of the rules the map view works by (Registry.Get).</summary>
+        public const int DefaultRulesId = 0;
+
         private static AppHost current = new AppHost(null, false);
 
         private readonly LicenseBase license;
@@ -53,6 +56,15 @@ namespace App
         }
 
         public bool IsEnabled(int module) { return IsSet(module); }
+
+        /// <summary>The rules of this run by id; the map view's (DefaultRulesId) are the
+        /// catalogue's rules, ItemRules.Current.</summary>
+        public AppHost Registry { get { return this; } }
+
+        public ItemRules Get(int id)
+        {
+            return ItemRules.Current;
+        }
         public bool IsOptionSet(int option) { return IsSet(option); }
     }
 }

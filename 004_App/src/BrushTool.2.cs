@@ -2,8 +2,9 @@ namespace App
 {
     public abstract partial class BrushTool
     {
-        /// <summary>The record type, under the name the reports ask by.</summary>
-        public int GetKind()
+        /// <summary>The kind the reports, the map and its tools tell objects apart by: the record
+        /// type, unless a kind is known to them by an older number.</summary>
+        public virtual int GetKind()
         {
             return this.GetRecordType();
         }

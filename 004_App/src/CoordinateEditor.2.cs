@@ -10,10 +10,10 @@ namespace App
 		public void ShowPadded(Point2D center, double buffer)
 		{
 			BoundingBox BB;
-			BB.Xmin = center.X - buffer;
-			BB.Ymin = center.Y - buffer;
-			BB.Xmax = center.X + buffer;
-			BB.Ymax = center.Y + buffer;
+			BB.MinX = center.X - buffer;
+			BB.MinY = center.Y - buffer;
+			BB.MaxX = center.X + buffer;
+			BB.MaxY = center.Y + buffer;
 			document.DoBox(BB, false, true);
 		}
 		
@@ -385,12 +385,12 @@ namespace App
 			secondToolbarItem.Visible = true;
 			thirdToolbarItem.Visible = true;
 			fourthToolbarItem.Visible = true;
-			acceptItem.Visible = false;
-			cancelItem.Visible = false;
-			retryItem.Visible = false;
-			skipItem.Visible = false;
+			fifthToolbarItem.Visible = false;
+			sixthToolbarItem.Visible = false;
+			seventhToolbarItem.Visible = false;
+			eighthToolbarItem.Visible = false;
 			routeLabelItem.Visible = false;
-			statusLabelItem.Visible = false;
+			ninthToolbarItem.Visible = false;
 
 			document.RefreshView();
 		}

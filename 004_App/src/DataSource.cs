@@ -88,6 +88,12 @@ namespace App
         public CompassSensor Compass { get { return this.compass; } }
 
         /// <summary>Whether epochs are passed on (until Stop).</summary>
+        /// <summary>Whether the source has a position (a fix) to follow.</summary>
+        public bool HasFix()
+        {
+            return this.hasPosition;
+        }
+
         public bool IsActive { get { return this.active && this.session != null && this.session.IsReady(); } }
 
         /// <summary>While a measurement of the session runs.</summary>

@@ -6,10 +6,8 @@ namespace App
     /// repairing lose nothing. Its record type, version and owner are those it was read with, or
     /// its kind's own for a new one. Timestamp is its position in the file (0: not written yet).
     /// </summary>
-    public abstract partial class DrawingRecord
+    public abstract partial class DrawingRecord : BrushTool
     {
-        public uint Id;
-        public long Timestamp;
         private short recordType;
         private ushort recordVersion;
         protected uint owner;
@@ -21,8 +19,10 @@ namespace App
             this.recordVersion = 1;
         }
 
-        /// <summary>The id under the name the repair keeps the highest of.</summary>
-        public uint Version { get { return this.Id; } }
+        public override int GetRecordType()
+        {
+            return this.recordType;
+        }
 
         /// <summary>Reads the fields a kind names, after the id.</summary>
         protected virtual void ReadFields(IPathStream stream)

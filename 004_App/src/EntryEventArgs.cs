@@ -6,12 +6,11 @@ namespace App
     /// An entry of the drawing (record 300): a named point with its position, orientation and
     /// geographic position, its texts, layer, number and kind. The record holds the fields below
     /// in the order Save writes them; IsModified and Selected are not kept. Timestamp is the
-    /// record's position in the file (0: not written yet).
+    /// record's position in the file (0: not written yet). On the map it is a drawn object of
+    /// kind 300.
     /// </summary>
-    public partial class EntryEventArgs : EventArgs
+    public partial class EntryEventArgs : BrushTool
     {
-        public uint Id;
-        public long Timestamp;
         public string Name = "";
         public string Code = "";
         public string Description = "";
@@ -37,15 +36,11 @@ namespace App
 
         /// <summary>Changed since it was read or written.</summary>
         public bool IsModified;
-        public bool Selected;
 
         /// <summary>The name the entry is found by.</summary>
         public string Key { get { return this.Name; } set { this.Name = value ?? ""; } }
 
         public FilterKind Kind { get { return this.Filter; } set { this.Filter = value; } }
-
-        /// <summary>The id under the name the repair keeps the highest of.</summary>
-        public uint Version { get { return this.Id; } }
 
         public void Load(IPathStream stream, long position, ushort version)
         {

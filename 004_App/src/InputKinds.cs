@@ -6,7 +6,9 @@ namespace App
     {
         Normal,
         Numeric,
-        Inline
+        Inline,
+        // A name (of a feature or layer): any text.
+        Feature
     }
 
     /// <summary>What a text box takes: Digits, digits alone; Active, a box that is being edited.</summary>
@@ -14,7 +16,8 @@ namespace App
     {
         Normal,
         Digits,
-        Active
+        Active,
+        OnlyNumeric = Digits
     }
 
     /// <summary>The frame a text box is drawn with.</summary>

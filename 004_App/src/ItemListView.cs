@@ -23,7 +23,7 @@ namespace App
     /// Colours are indices into the 256-colour palette Colors; white (6) and a negative index draw
     /// in ForeColor (a negative fill fills nothing).
     /// </summary>
-    public class ItemListView : Control
+    public partial class ItemListView : Control
     {
         /// <summary>The palette as ARGB values, laid out as the palette dialog shows it: the basic
         /// colours 0 to 8 (red, yellow, green, cyan, blue, magenta, white, grey, light grey), 24 hues

@@ -4,12 +4,10 @@ namespace App
     /// A line of the drawing through its vertices (record 301): its name, note and layer,
     /// whether it is closed and finished, and its vertices (PathSegment: a point, flags and the
     /// radius of an arc to the next), kept inline in the record. Timestamp is the record's
-    /// position in the file (0: not written yet).
+    /// position in the file (0: not written yet). On the map it is a drawn object.
     /// </summary>
-    public partial class ListRecord
+    public partial class ListRecord : BrushTool
     {
-        public uint Id;
-        public long Timestamp;
         public string Name = "";
         public string Note = "";
         public uint Layer;
@@ -17,9 +15,6 @@ namespace App
         public bool IsClosed;
         public bool Completed;
         public readonly RecordList Points = new RecordList();
-
-        /// <summary>The id under the name the repair keeps the highest of.</summary>
-        public uint Version { get { return this.Id; } }
 
         public RecordList Segments { get { return this.Points; } }
 

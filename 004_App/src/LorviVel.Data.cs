@@ -29,7 +29,10 @@ namespace App {
     public enum BinaryTextSetting
     {
         Binary = 0,
-        Text = 1
+        Text = 1,
+        // How a box picks the drawing's objects: those it crosses, or those wholly inside it.
+        Crossing = 2,
+        Window = 3
     }
 
     /// <summary>
@@ -146,7 +149,9 @@ namespace App {
     {
         Disconnected = 0,
         Connecting = 1,
-        Connected = 2
+        Connected = 2,
+        // A record made in this session.
+        Created = 3
     }
 
     internal enum DefaultKind

@@ -112,9 +112,17 @@ namespace App
             // 2: measuring
             new Job[0],
             // 3: stake-out and navigation
-            new Job[0],
+            new Job[]
+            {
+                // the map with the station set up and the instrument's heading
+                new Job(36, 6, hub => CoordinateEditor.MapJob(hub, PageKind.Navigate)),
+            },
             // 4: computations
-            new Job[0],
+            new Job[]
+            {
+                // the map and its tools (constructions, measures, rotation, split, routes)
+                new Job(35, 6, hub => CoordinateEditor.MapJob(hub, PageKind.None)),
+            },
             // 5: lists and pages
             new Job[]
             {

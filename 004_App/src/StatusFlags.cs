@@ -36,6 +36,8 @@ namespace App
         ShowToolbar = Bit5,
         ShowCompass = Bit6,
         ShowSatellites = Bit7,
-        ShowTrack = Bit8
+        ShowTrack = Bit8,
+        // A snapped pick waits for a second tap near it (CoordinateEditor.PickLocation).
+        ConfirmSnap = Bit9
     }
 }

@@ -63,5 +63,18 @@ namespace App
 
         /// <summary>The value the field starts with.</summary>
         public double InitialValue { get { return Value; } set { Value = value; } }
+
+        /// <summary>Whether the side button shows.</summary>
+        public bool ButtonEnabled
+        {
+            get { return ButtonType != Resco.Controls.CommonControls.ButtonDisplayMode.None; }
+            set { ButtonType = value ? Resco.Controls.CommonControls.ButtonDisplayMode.EllipsisButton : Resco.Controls.CommonControls.ButtonDisplayMode.None; }
+        }
+
+        /// <summary>Whether focus selects the text (else the caret goes after it).</summary>
+        public bool AutoSelect { get { return !CursorAtEnd; } set { CursorAtEnd = !value; } }
+
+        /// <summary>The unit the caller names the value by (a number it keeps for its own use).</summary>
+        public int Heading { get; set; }
     }
 }

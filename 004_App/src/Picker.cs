@@ -1,0 +1,151 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace App
+{
+    /// <summary>
+    /// The point dialog (NavigationForm.PointPicker): the name, code and coordinates (east, north
+    /// and an optional height) of the point entry it is prepared with. OK writes them into the
+    /// entry; an empty name, a name another point has (for a new point) and coordinates that are
+    /// no number are refused.
+    /// </summary>
+    internal sealed class Picker : ScreenBase
+    {
+        private Resco.Controls.CommonControls.TouchPanel touchPanel;
+        private InputBox nameBox;
+        private InputBox codeBox;
+        private InputBox eastBox;
+        private InputBox northBox;
+        private InputBox heightBox;
+        private readonly string[] texts;
+        private DataImporter session;
+        private EntryEventArgs entry;
+        private bool isNew;
+
+        public Picker()
+        {
+            // The dialog's own label table: caption, OK text, the five captions, the refusals of
+            // an empty name, a name in use and a coordinate that is no number.
+            this.texts = ResourceStrings.GetTexts(177);
+            this.InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            base.SuspendLayout();
+            base.Caption = this.texts[0];
+            base.ShowOkButton = true;
+            base.OkButtonText = this.texts[1];
+            base.Style = WindowStyle.Dialog;
+            base.OkClick += new EventHandler(this.OnOk);
+            this.BackColor = ScreenBase.DefaultBackground;
+            Rectangle bounds = base.ContentBounds;
+            this.touchPanel = base.CreateTouchPanel(bounds);
+            base.RegisterTouchPanel(this.touchPanel);
+            this.nameBox = this.NewRow(this.texts[2], bounds, 6, LabelKind.Normal);
+            this.codeBox = this.NewRow(this.texts[3], bounds, 40, LabelKind.Normal);
+            this.eastBox = this.NewRow(this.texts[4], bounds, 74, LabelKind.Numeric);
+            this.northBox = this.NewRow(this.texts[5], bounds, 108, LabelKind.Numeric);
+            this.heightBox = this.NewRow(this.texts[6], bounds, 142, LabelKind.Numeric);
+            base.Controls.Add(this.touchPanel);
+            base.Load += delegate { this.nameBox.Focus(); };
+            base.ResumeLayout();
+        }
+
+        private InputBox NewRow(string caption, Rectangle bounds, int top, LabelKind kind)
+        {
+            CaptionLabel label = new CaptionLabel(true);
+            label.Location = new Point(6 * DisplayMetrics.Factor, (top + 4) * DisplayMetrics.Factor);
+            label.Size = new Size(86 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
+            label.Text = caption;
+            InputBox box = new InputBox(label);
+            box.Location = new Point(92 * DisplayMetrics.Factor, top * DisplayMetrics.Factor);
+            box.Size = new Size(bounds.Width - 98 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
+            box.LabelMode = kind;
+            this.touchPanel.Controls.Add(label);
+            this.touchPanel.Controls.Add(box);
+            return box;
+        }
+
+        /// <summary>
+        /// Sets the dialog up for entry: a new point (isNew: its name must not be another
+        /// point's), read only or to be edited, with its coordinates shown (showPosition) or not.
+        /// A new point without a name is offered the name after the last point's.
+        /// </summary>
+        public void Prepare(DataImporter session, bool isNew, bool readOnly, bool showPosition, EntryEventArgs entry)
+        {
+            this.session = session;
+            this.entry = entry;
+            this.isNew = isNew;
+            this.nameBox.Text = entry.Name.Length == 0 && isNew ? session.NextPointName() : entry.Name;
+            this.codeBox.Text = entry.Code;
+            this.eastBox.Text = Format(entry.Position.X);
+            this.northBox.Text = Format(entry.Position.Y);
+            this.heightBox.Text = entry.Position.Z.IsSet ? Format(entry.Position.Z.Value) : "";
+            foreach (InputBox box in new InputBox[] { this.nameBox, this.codeBox, this.eastBox, this.northBox, this.heightBox })
+            {
+                box.ReadOnly = readOnly;
+            }
+            foreach (InputBox box in new InputBox[] { this.eastBox, this.northBox, this.heightBox })
+            {
+                box.Visible = showPosition;
+            }
+        }
+
+        private static string Format(double value)
+        {
+            return value.ToString("0.000", System.Globalization.CultureInfo.CurrentCulture);
+        }
+
+        private void OnOk(object sender, EventArgs e)
+        {
+            string name = this.nameBox.Text.Trim();
+            EntryEventArgs other;
+            if (name.Length == 0)
+            {
+                this.Refuse(this.texts[7], this.nameBox);
+                return;
+            }
+            if (this.isNew && this.session.Project.TryFindPoint(name, true, true, out other) && other != this.entry)
+            {
+                this.Refuse(this.texts[8], this.nameBox);
+                return;
+            }
+            bool failed;
+            double east = DisplayMetrics.ParseDouble(this.eastBox.Text, out failed);
+            if (failed)
+            {
+                this.Refuse(this.texts[9], this.eastBox);
+                return;
+            }
+            double north = DisplayMetrics.ParseDouble(this.northBox.Text, out failed);
+            if (failed)
+            {
+                this.Refuse(this.texts[9], this.northBox);
+                return;
+            }
+            bool hasHeight = this.heightBox.Text.Trim().Length > 0;
+            double height = hasHeight ? DisplayMetrics.ParseDouble(this.heightBox.Text, out failed) : 0d;
+            if (hasHeight && failed)
+            {
+                this.Refuse(this.texts[9], this.heightBox);
+                return;
+            }
+            this.entry.Name = name;
+            this.entry.Code = this.codeBox.Text.Trim();
+            this.entry.Position.X = east;
+            this.entry.Position.Y = north;
+            this.entry.Position.Z = new Measurement(height, hasHeight);
+            this.entry.HasPosition = true;
+            base.DialogResult = DialogResult.OK;
+            base.Close();
+        }
+
+        private void Refuse(string message, InputBox box)
+        {
+            Logger.ShowMessage(message);
+            box.Focus();
+        }
+    }
+}

@@ -11,7 +11,7 @@ namespace App
     /// (DoubleClick) opens it. While Checked, the selected row shows OnImage and the others
     /// OffImage.
     /// </summary>
-    internal class CatalogSource : Control
+    internal partial class CatalogSource : Control
     {
         private readonly List<string> items = new List<string>();
         private int selectedIndex = -1;

@@ -23,7 +23,7 @@ namespace App
     /// Colours are indices into the 256-colour palette Colors; white (6) and a negative index draw
     /// in ForeColor (a negative fill fills nothing).
     /// </summary>
-    public class ItemListView : Control
+    public partial class ItemListView : Control
     {
         /// <summary>The palette as ARGB values, laid out as the palette dialog shows it: the basic
         /// colours 0 to 8 (red, yellow, green, cyan, blue, magenta, white, grey, light grey), 24 hues
@@ -256,6 +256,9 @@ namespace App
         public bool ShowScrollBars { get; set; }
         public bool ShowCheckBoxes { get; set; }
         public bool MultiSelect { get; set; }
+
+        /// <summary>The item (point drawn) a tap selected, -1 with none.</summary>
+        public int SelectedIndex { get { return this.selectedIndex; } }
         public bool AlternateBackground { get; set; }
         public bool AllowEdit { get; set; }
         public bool AutoHide { get; set; }

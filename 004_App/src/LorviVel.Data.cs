@@ -29,7 +29,10 @@ namespace App {
     public enum BinaryTextSetting
     {
         Binary = 0,
-        Text = 1
+        Text = 1,
+        // How a box picks the drawing's objects: those it crosses, or those wholly inside it.
+        Crossing = 2,
+        Window = 3
     }
 
     /// <summary>
@@ -113,7 +116,11 @@ namespace App {
         Model5 = 5,
         Auto = 6,
         Custom = 7,
-        Manual = 8
+        Manual = 8,
+
+        /// <summary>The device's own receiver, and one connected to it.</summary>
+        Internal = 9,
+        External = 10
     }
 
     public enum CommandCode
@@ -148,7 +155,9 @@ namespace App {
     {
         Disconnected = 0,
         Connecting = 1,
-        Connected = 2
+        Connected = 2,
+        // A record made in this session.
+        Created = 3
     }
 
     internal enum DefaultKind

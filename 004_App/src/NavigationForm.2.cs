@@ -117,15 +117,27 @@ namespace App
                 // a GNSS point measured and stored with its quality record
                 new Job(50, 5, hub => new MainScreen(hub.Importer, hub.DocumentState, hub.PositionSource)),
                 new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
+                // a point measured with the session and stored with its observation, named from the text typed
+                new Job(51, 5, hub => new MainScreen2(hub.Importer, hub.CurrentContext)),
+                // the grid of points between two corners: their count, the distance read from the receiver
+                new Job(52, 5, hub => new MeasurementPage(hub.Importer, hub.CurrentContext)),
                 // a horizontal distance from a slope distance and offset; an offset point; the height split
                 new Job(61, 0, hub => new MeasureDialog(hub.Importer, 0.0)),
                 new Job(62, 0, hub => new PlotDialog(false)),
                 new Job(63, 0, hub => new AmountSplitDialog(hub.DocumentState, hub.PositionSource)),
             },
             // 3: stake-out and navigation
-            new Job[0],
+            new Job[]
+            {
+                // the map with the station set up and the instrument's heading
+                new Job(36, 6, hub => CoordinateEditor.MapJob(hub, PageKind.Navigate)),
+            },
             // 4: computations
-            new Job[0],
+            new Job[]
+            {
+                // the map and its tools (constructions, measures, rotation, split, routes)
+                new Job(35, 6, hub => CoordinateEditor.MapJob(hub, PageKind.None)),
+            },
             // 5: lists and pages
             new Job[]
             {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using App;
@@ -36,9 +37,10 @@ namespace Tests.App
             Directory.Delete(this.folder, true);
         }
 
-        private void SetProjection(bool on)
+        private void SetProjection(bool on, bool entryDialog = false)
         {
             DataImporter importer = new DataImporter(this.folder);
+            importer.Chat.ShowEntryDialog = entryDialog;
             importer.Chat.IsProjectionSet = on;
             importer.Chat.CentralMeridian = Longitude;
             importer.Chat.FalseEasting = FalseEasting;
@@ -46,14 +48,17 @@ namespace Tests.App
             importer.Chat.Save(importer.SettingsFile);
         }
 
-        /// <summary>Opens the hub, opens the row of the measuring page and runs steps on its screen
-        /// once shown; then closes the hub, which saves the drawing, and stops its receiver.</summary>
-        private void RunMeasuringRow(int row, Action<NavigationForm, Form> steps)
+        // The hub's label of each screen's row on the measuring page.
+        private const int MainScreenRow = 50, MainScreen2Row = 51, MeasurementPageRow = 52;
+
+        /// <summary>Opens the hub, opens the row of the measuring page with the label given and
+        /// runs steps on its screen once shown; then closes the hub, which saves the drawing, and
+        /// stops its receiver.</summary>
+        private void RunMeasuringRow(int label, Action<NavigationForm, Form> steps)
         {
-            // The start hands the hub the program's context, as Program.Main does.
-            DataImporter importer = new DataImporter(this.folder);
-            NavigationForm.Configuration = importer;
-            NavigationForm hub = new NavigationForm(importer);
+            object[] page = (object[])((object[])typeof(NavigationForm).GetField("Jobs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[1];
+            int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == label);
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
             System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
             driver.Tick += delegate
             {
@@ -78,7 +83,6 @@ namespace Tests.App
             ScreenBase.ShowModal(hub);
             driver.Dispose();
             hub.Receiver.Dispose();
-            NavigationForm.Configuration = null;
         }
 
         /// <summary>Lets the screen's timers and the receiver's epochs run until done.</summary>
@@ -142,7 +146,7 @@ namespace Tests.App
         {
             this.SetProjection(true);
             bool stayedOpen = false;
-            this.RunMeasuringRow(0, (hub, screen) =>
+            this.RunMeasuringRow(MainScreenRow, (hub, screen) =>
             {
                 Assert.IsType<MainScreen>(screen);
                 hub.Importer.Channel.StationName = "BASE";
@@ -193,7 +197,7 @@ namespace Tests.App
         public void WithoutAProjectionTheFixIsNotPlacedAndNothingCanBeStored()
         {
             this.SetProjection(false);
-            this.RunMeasuringRow(0, (hub, screen) =>
+            this.RunMeasuringRow(MainScreenRow, (hub, screen) =>
             {
                 WaitUntil(() => Status(screen) == "NotPlaced");
                 Assert.False(DialogDriver.Field<Control>(screen, "saveButton").Enabled);
@@ -206,6 +210,149 @@ namespace Tests.App
             Assert.Empty(reopened.Project.Points);
             Assert.Empty(reopened.Project.Records);
             reopened.SaveDrawing();
+        }
+    
+        private DataImporter Reopen()
+        {
+            DataImporter reopened = new DataImporter(this.folder);
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            return reopened;
+        }
+
+        [Fact]
+        public void MainScreen2StoresTheAveragedPositionWithItsObservationNamedByTheTemplate()
+        {
+            this.SetProjection(true, true);
+            string offered = null;
+            bool stayedOpen = false;
+            string template = null;
+            this.RunMeasuringRow(MainScreen2Row, (hub, screen) =>
+            {
+                Assert.IsType<MainScreen2>(screen);
+                hub.Importer.Channel.StationName = "ST1";
+                hub.Importer.Channel.InstrumentHeight = 1.5f;
+                WaitUntil(() => hub.CurrentContext.EpochCount > 3);
+                DialogDriver.Field<TouchTextBox>(screen, "trackList").Text = " 12 ";
+                OnDialog(() => DialogDriver.Call(screen, "OnPlayButtonClick"), dialog =>
+                {
+                    offered = DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text;
+                    Type(dialog, "nameBox", "");
+                    DialogDriver.Call(dialog, "OnOk");
+                    stayedOpen = dialog.Visible;
+                    Type(dialog, "nameBox", "A12");
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+                template = NavigationForm.Options.NameTemplate;
+            });
+
+            // The template puts the text typed where its placeholder stands; the name confirmed
+            // becomes the template for the next point.
+            Assert.Equal("12[60.30]", offered);
+            Assert.True(stayedOpen);
+            Assert.Equal(new[] { "[180.5]" }, this.messages);
+            Assert.Equal("A[1470]", template);
+            DataImporter reopened = this.Reopen();
+            EntryEventArgs point = reopened.Project.Points.Cast<EntryEventArgs>().Single();
+            Assert.Equal("A12", point.Name);
+            Assert.Equal("[60.31]12", point.Description);
+            Assert.True(point.HasPosition);
+            Assert.InRange(point.Position.X - FalseEasting, -0.02, 0.02);
+            Assert.InRange(point.Position.Y - MeridianArc(Latitude), -0.02, 0.02);
+            PageRecord observation = reopened.Project.Measurements.Cast<PageRecord>().Single();
+            Assert.Equal("A12", observation.Name);
+            Assert.Equal(point.Id, observation.PointId);
+            Assert.Equal("ST1", observation.StationName);
+            Assert.Equal(1.5, observation.InstrumentHeight);
+            Assert.Equal(point.Position.X, observation.X);
+            Assert.Equal(point.Position.Z.Value, observation.Elevation.Value);
+            Assert.Equal(1, observation.KindCode); // the station is set up (on the first epoch)
+            Assert.Equal(StateKind.Measured, observation.State);
+            reopened.SaveDrawing();
+        }
+
+        [Fact]
+        public void MainScreen2ManualMeasurementRunsUntilStopAndWithoutAProjectionStoresNoPosition()
+        {
+            this.SetProjection(false);
+            bool[] whileRunning = null;
+            this.RunMeasuringRow(MainScreen2Row, (hub, screen) =>
+            {
+                hub.CurrentContext.Instrument.Config.TriggerMode = TriggerMode.Manual;
+                WaitUntil(() => hub.CurrentContext.IsReady());
+                DialogDriver.Call(screen, "OnPlayButtonClick");
+                Assert.True(hub.CurrentContext.IsRunning);
+                DialogDriver.Call(screen, "OnPauseButtonClick");
+                whileRunning = new[] { "playButton", "pauseButton", "stopButton" }.Select(b => DialogDriver.Field<Control>(screen, b).Enabled).ToArray();
+                DialogDriver.Call(screen, "OnPlayButtonClick");
+                int taken = hub.CurrentContext.EpochCount;
+                WaitUntil(() => hub.CurrentContext.EpochCount > taken + 2);
+                DialogDriver.Call(screen, "OnStopButtonClick");
+                Assert.False(hub.CurrentContext.IsRunning);
+            });
+
+            // Paused: it can go on or be stopped, not paused again.
+            Assert.Equal(new[] { true, false, true }, whileRunning);
+            DataImporter reopened = this.Reopen();
+            EntryEventArgs point = reopened.Project.Points.Cast<EntryEventArgs>().Single();
+            Assert.Equal("1", point.Name);
+            Assert.False(point.HasPosition);
+            Assert.Single(reopened.Project.Measurements);
+            reopened.SaveDrawing();
+        }
+    
+        [Fact]
+        public void MeasurementPageCountsTheGridBetweenTheCornersAtTheDistanceRead()
+        {
+            this.SetProjection(false);
+            string count = null, blanked = null, headingShown = null;
+            int corner = -1;
+            bool countShownInThirdMode = true;
+            this.RunMeasuringRow(MeasurementPageRow, (hub, screen) =>
+            {
+                WaitUntil(() => hub.CurrentContext.EpochCount > 3);
+                ValueField spacing = DialogDriver.Field<ValueField>(screen, "firstValue");
+                spacing.Text = "0.1";
+                // The reading button fills the distance with the receiver's averaged height.
+                DialogDriver.Call(screen, "HandleRefreshClick");
+                Assert.InRange(((IValueEditor)DialogDriver.Field<ValueField>(screen, "secondValue")).Value, Height - 0.5, Height + 0.5);
+
+                // Corner A: heading 10 degrees, offset -5; corner B (tapped on the plot): 20 and +5.
+                TextBox heading = DialogDriver.Field<TextBox>(screen, "valueEditor"), offset = DialogDriver.Field<TextBox>(screen, "secondEditor");
+                heading.Text = "10";
+                DialogDriver.Call(screen, "numBoxOrientation_LostFocus");
+                offset.Text = "-5";
+                DialogDriver.Call(screen, "numBox_LostFocusPointInc");
+                // The plot is on the second page: shown, it draws the corners, and a tap selects one.
+                DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "tabControl").SelectedIndex = 1;
+                ItemListView plot = DialogDriver.Field<ItemListView>(screen, "graphPanel");
+                plot.Refresh();
+                int x, y;
+                plot.ToScreen(0, 0, 0, out x, out y);
+                plot.Tap(new System.Drawing.Point(x, y));
+                corner = DialogDriver.Field<int>(screen, "selectedCorner");
+                heading.Text = "20";
+                DialogDriver.Call(screen, "numOrienteering_KeyDown", null, new KeyEventArgs(Keys.Return));
+                offset.Text = "5";
+                DialogDriver.Call(screen, "numBoxTargetAngle_KeyDown", null, new KeyEventArgs(Keys.Return));
+                // Text that is no angle is refused: the corner keeps its heading.
+                heading.Text = "north";
+                DialogDriver.Call(screen, "numBoxOrientation_LostFocus");
+                headingShown = heading.Text;
+                count = DialogDriver.Field<Control>(screen, "countField").Text;
+
+                // A spacing of nothing gives no count; the third mode shows none.
+                spacing.Text = "0";
+                blanked = DialogDriver.Field<Control>(screen, "countField").Text;
+                DialogDriver.Field<ComboBox>(screen, "modeBox").SelectedIndex = 2;
+                countShownInThirdMode = DialogDriver.Field<Control>(screen, "countField").Visible;
+            });
+
+            Assert.Equal(1, corner);
+            // 10 degrees across and 10 up, in steps of 0.1 m at about 120 m: 209 steps each way.
+            Assert.Equal("44100", count);
+            Assert.StartsWith("20", headingShown);
+            Assert.Equal("", blanked);
+            Assert.False(countShownInThirdMode);
         }
     }
 }

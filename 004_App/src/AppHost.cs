@@ -52,6 +52,17 @@ namespace App
             return this.licensed && this.license.HasOption(option);
         }
 
+        /// <summary>The licence module that lets the profile's reminder be edited (ChannelWizardForm).</summary>
+        public const int EditLevel = ExpertModule;
+
+        public static AppHost GetCurrent() { return current; }
+
+        /// <summary>The licence under the names the channel wizard asks it by
+        /// (Projects.ActiveProject.CanEdit(level)).</summary>
+        public static AppHost Projects { get { return current; } }
+        public AppHost ActiveProject { get { return this; } }
+        public bool CanEdit(int module) { return IsSet(module); }
+
         public bool IsEnabled(int module) { return IsSet(module); }
         public bool IsOptionSet(int option) { return IsSet(option); }
     }

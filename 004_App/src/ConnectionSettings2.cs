@@ -13,10 +13,12 @@ namespace App
 
     /// <summary>
     /// A receiver connection as the connection wizard (AudioOptionsForm) sets it up: its name, its
-    /// kind (a catalogue code of ItemStorage, listed under Group), the serial line, the alert
-    /// values, the accepted range and the output the session sends.
+    /// kind (a catalogue code of ItemStorage, listed under Group), the kind of session (Mode: the
+    /// options page's choice, 2 the alternate, configured one), the serial line, the alert values,
+    /// the accepted range and the output the session sends. It is kept in the settings file as one
+    /// chapter.
     /// </summary>
-    public sealed class ConnectionSettings2
+    public sealed class ConnectionSettings2 : SettingsChapter
     {
         public string Name = "";
         public int Kind;

@@ -47,9 +47,11 @@ namespace App
         public UnitOptions Units { get { return this.units; } }
         public UnitOptions UnitSettings { get { return this.units; } }
         public UnitOptions AngleFormat { get { return this.units; } }
+        public UnitOptions AngleSettings { get { return this.units; } }
 
         public DisplayOptions Display { get { return this.display; } }
         public DisplayOptions Precision { get { return this.display; } }
+        public DisplayOptions DisplaySettings { get { return this.display; } }
 
         /// <summary>The unit and decimals of the value fields of the detail pages.</summary>
         public ValueFormat OrderHeader { get { return this.valueFormat; } }
@@ -473,6 +475,7 @@ namespace App
             public int AngleDecimals { get; set; }
             public PlotUnit Scheme { get; set; }
             public int Decimals { get { return this.AngleDecimals; } }
+            public int DecimalPlaces { get { return this.AngleDecimals; } }
 
             public DisplayOptions()
             {

@@ -7,5 +7,10 @@ namespace App
         public string Description = "";
         public string Path = "";
         public string Value = "";
+
+        /// <summary>A Bluetooth device kept as an item (channel wizard): its address is the item's
+        /// path and its PIN the item's value.</summary>
+        public string Address { get { return Path; } }
+        public string Pin { get { return Value; } }
     }
 }

@@ -70,30 +70,46 @@ namespace App
         internal const int cdd4b10c0d60c8635e46e1ed9f83d4085 = 45;
         internal const int c37fa50a657c46e93650f255a5c36c9a7 = 46;
 
-        // The kinds, types and groups the screens compare a code with. Nothing ties them to a
-        // catalogue entry, so they are numbers of their own, apart from the catalogue's.
-        internal const int PrimaryKind = 101;
-        internal const int SecondaryKind = 102;
-        internal const int BasicKind = 103;
-        internal const int CompactKind = 104;
-        internal const int NetworkKind = 105;
+        // The kinds the wizards route a catalogue code by. The catalogue's texts are hidden
+        // strings, so which device is which kind cannot be read from them; each kind is tied to
+        // the code of the catalogue entry (or entries) whose place in the tables fits its route:
+        // - the connection wizard (AudioOptionsForm) finds its codes in the Gamma table: the
+        //   single device of its first category (9) needs no connection (standalone); the single
+        //   devices of Category5 (36) and Category8 (39) are reached over a network; the two
+        //   devices of Category7 (28, 29) and of Category9 (30, 31) over a serial line. The
+        //   alternate kinds are not catalogue codes: they are how a record stores a network or
+        //   serial kind set up with the alternate (configured) session, and the wizard folds them
+        //   back into their kind.
+        // - the channel wizard (ChannelWizardForm) finds its codes in the Alpha and Beta tables,
+        //   whose other listed devices are in the four groups (IsGroupOne..Four): the two devices
+        //   of Category2 (1, 2) are the internal and the external receiver (primary, secondary);
+        //   the devices FindCode knows under Alpha but the lists do not offer (7, 35) are the
+        //   basic (with the angle offset) and the compact receiver.
+        internal const int PrimaryKind = ced3b364a2c8239d0fd6c0a9ebe6b6058;
+        internal const int SecondaryKind = cebb14699b336224a526fff88bf0ea111;
+        internal const int BasicKind = cfbb193dfced87fe00bbd01a2696a0172;
+        internal const int CompactKind = c9f34bc89047614f6cfb0eca24d12ca12;
+        internal const int NetworkKind = c272bc71416783faad788c69ea68f2b3c;
         internal const int NetworkAltKind = 106;
-        internal const int NetworkKind2 = 107;
-        internal const int SerialKind = 108;
+        internal const int NetworkKind2 = c498097154c23a7de93768e2769cd012d;
+        internal const int SerialKind = c1e655ca4f5d9427f4ed925ccbba7a414;
         internal const int SerialAltKind = 109;
-        internal const int SerialKind2 = 110;
-        internal const int SerialKind3 = 111;
+        internal const int SerialKind2 = c15bd8740ccdb34b54aba7a8dd550f629;
+        internal const int SerialKind3 = ccb6fcbc45a80440deef3ab2d23534ee2;
         internal const int SerialKind3Alt = 112;
-        internal const int SerialKind4 = 113;
-        internal const int StandaloneKind = 114;
+        internal const int SerialKind4 = c3376bf094ce32fc64bcfcda6cf8df6a3;
+        internal const int StandaloneKind = cacf80c70026c01d95971c50e77945eb2;
+        internal const int Internal = PrimaryKind;
+        internal const int External = SecondaryKind;
+        internal const int Angular = BasicKind;
+        internal const int GroupFive = CompactKind;
+
+        // The page list sources and item types that are no catalogue entry: numbers of their
+        // own, apart from the catalogue's.
         internal const int TypeCached = 115;
         internal const int TypeArchive = 116;
         internal const int PrimaryType = 117;
         internal const int SecondaryType = 118;
-        internal const int Internal = 119;
-        internal const int External = 120;
-        internal const int GroupFive = 121;
-        internal const int Angular = 122;
 
         /// <summary>The angle of a measured extent whose file gives none (ReadBounds).</summary>
         internal const double DefaultValue = 0.0;

@@ -59,7 +59,17 @@ namespace App {
         Connecting = 1,
         Connected = 2,
         Busy = 3,
-        Error = 4
+        Error = 4,
+        // The publishing levels of the channel wizard's list and the receiver's names for them.
+        Default = 0,
+        Low = 1,
+        Medium = 2,
+        High = 3,
+        Highest = 4,
+        OFF = Low,
+        PUBLISH = Medium,
+        GPSONLY = High,
+        GPSONLY2 = Highest
     }
 
     public enum TrackingStatus
@@ -74,7 +84,15 @@ namespace App {
         Status7 = 7,
         Status8 = 8,
         Status9 = 9,
-        Status10 = 10
+        Status10 = 10,
+        // How the channel wizard's receivers take corrections (network or radio, by group).
+        NetworkThree = Status1,
+        NetworkFour = Status2,
+        RadioThree = Status3,
+        RadioFour = Status4,
+        RadioA = Status5,
+        RadioB = Status6,
+        RadioC = Status7
     }
 
     public enum DirectionKind
@@ -93,6 +111,9 @@ namespace App {
     public enum CorrectionFormat
     {
         RTCM3 = 0,
+        // The list's first entry: no format of its own is asked for.
+        NO = RTCM3,
+        None = NO,
         RTCM2 = 1,
         RTCA = 2,
         CMRPLUS = 3,

@@ -35,7 +35,7 @@ namespace App
         /// (Configuration.Channel.Name).</summary>
         public OptionsContext Configuration { get { return this; } }
         public FixSettings Channel { get { return GpsFix; } }
-        public FixSettings Reminder { get { return GpsFix; } }
+        public ReminderSettings Reminder { get { return new ReminderSettings(GpsFix); } }
 
         /// <summary>The Bluetooth device the receiver is reached through.</summary>
         public sealed class DeviceSettings
@@ -46,8 +46,9 @@ namespace App
             public string Pin = "";
         }
 
-        /// <summary>Where corrections come from (a caster's server and stream, a radio channel, a
-        /// serial port) and in which format.</summary>
+        /// <summary>Where corrections come from (a caster's access and stream, a radio channel, a
+        /// serial port) and in which format; the channel page reads it as SettingsRoot's
+        /// ReceiverOptions, under the names below.</summary>
         internal sealed class CorrectionSettings
         {
             public PageKind Source;
@@ -69,10 +70,18 @@ namespace App
             public int BaudRate = 38400;
             public bool HighBand;
             public bool ReviewEnabled;
+
+            public FlagItemRecord CorrectionSource { get { return Server; } }
+            public PageEntry BaseStationSource { get { return Stream; } }
+            public string DatumName { get { return StreamName; } set { StreamName = value; } }
+            public CorrectionFormat BaseCorrectionFormat { get { return Format; } set { Format = value; } }
+            public DeviceStatus PublishMode { get { return Status; } set { Status = value; } }
+            public bool lPowerSave { get { return PortEnabled; } set { PortEnabled = value; } }
+            public PortMode PowerSaveMode { get { return PortMode; } set { PortMode = value; } }
         }
 
         /// <summary>The fix settings: the angle offset, detail, interval, the four display options
-        /// and the reminder.</summary>
+        /// and the reminder; the wizard reads them back under the second names.</summary>
         public sealed class FixSettings
         {
             private readonly OptionsContext owner;
@@ -96,6 +105,31 @@ namespace App
 
             /// <summary>The profile's name.</summary>
             public string Name { get { return owner.BandLabel; } }
+
+            public bool MasterEnabled { get { return OffsetEnabled; } set { OffsetEnabled = value; } }
+            public double StartValue { get { return StartAngle; } set { StartAngle = value; } }
+            public double EndValue { get { return EndAngle; } set { EndAngle = value; } }
+            public int Scale { get { return Interval; } set { Interval = value; } }
+            public short ReferenceIndex { get { return Detail; } set { Detail = value; } }
+            public bool ShowDetailA { get { return OptionA; } set { OptionA = value; } }
+            public bool ShowDetailB { get { return OptionB; } set { OptionB = value; } }
+            public bool ShowDetailC { get { return OptionC; } set { OptionC = value; } }
+            public bool ShowDetailD { get { return OptionD; } set { OptionD = value; } }
+        }
+
+        /// <summary>The reminder part of the fix settings, as the summary page reads it.</summary>
+        public sealed class ReminderSettings
+        {
+            private readonly FixSettings fix;
+
+            public ReminderSettings(FixSettings fix)
+            {
+                this.fix = fix;
+            }
+
+            public bool Enabled { get { return fix.ReminderEnabled; } }
+            public int Interval { get { return fix.Period; } }
+            public ReminderType Type { get { return fix.Reminder; } }
         }
 
         /// <summary>The step: its label, offsets and height.</summary>
@@ -106,5 +140,12 @@ namespace App
             public double OffsetY;
             public double Height;
         }
+    }
+
+    /// <summary>The settings the channel page starts from: the correction part of the profile in
+    /// use.</summary>
+    internal static class SettingsRoot
+    {
+        public static OptionsContext.CorrectionSettings ReceiverOptions { get { return OptionsContext.Current.Correction; } }
     }
 }

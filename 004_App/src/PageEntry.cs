@@ -25,5 +25,33 @@ namespace App
         public short Choice1 { get { return X; } set { X = value; } }
         public short Choice2 { get { return Y; } set { Y = value; } }
         public short Choice3 { get { return Size; } set { Size = value; } }
+
+        /// <summary>The name, as the channel wizard looks the entry up by it.</summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public string sCoordinateSystemName { get { return Name; } set { Name = value; } }
+
+        /// <summary>The correction format the entry's stream sends: EntryDialog's second choice,
+        /// whose first entry asks for none.</summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public CorrectionFormat Format { get { return (CorrectionFormat)Choice2; } }
+
+        public void Clear()
+        {
+            CopyFrom(new PageEntry());
+        }
+
+        public void CopyFrom(PageEntry other)
+        {
+            Name = other.Name;
+            Caption = other.Caption;
+            Target = other.Target;
+            FileName = other.FileName;
+            Folder = other.Folder;
+            Kind = other.Kind;
+            X = other.X;
+            Y = other.Y;
+            Size = other.Size;
+            Extra = other.Extra;
+        }
     }
 }

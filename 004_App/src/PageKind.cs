@@ -7,15 +7,18 @@ namespace App
     public enum PageKind
     {
         None,
-        ChannelList,
-        ChannelRange,
-        SetupDefault,
-        SetupCustom,
-        Serial,
+        Serial = 5,
         Modem,
         Radio,
         Internet,
-        Point,
+        // The channel wizard's pages by the correction source they set up: the channel page
+        // (server and stream) for the internet and the modem, the setup page for the radio and
+        // the serial port.
+        ChannelList = Internet,
+        ChannelRange = Modem,
+        SetupDefault = Radio,
+        SetupCustom = Serial,
+        Point = 9,
         Feature,
         PointOrFeature,
         Location,

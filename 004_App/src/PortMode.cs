@@ -2,8 +2,8 @@ namespace App
 {
     /// <summary>
     /// How a device port talks (DetailedSettings.Mode, stored as its number): Standard or Extended
-    /// output, one of the wizard's numbered ports, or the receiver's power-save settings NONE, ON
-    /// and STATIC (ChannelWizardForm).
+    /// output, or one of the wizard's numbered ports, which the receiver's power-save settings NONE,
+    /// ON and STATIC name (ChannelWizardForm).
     /// </summary>
     internal enum PortMode
     {
@@ -13,8 +13,9 @@ namespace App
         Port1,
         Port2,
         Port3,
-        NONE,
-        ON,
-        STATIC
+        // The power-save settings are the numbered ports' choices under the receiver's names.
+        NONE = None,
+        ON = Port2,
+        STATIC = Port3
     }
 }

@@ -87,6 +87,8 @@ namespace App
 
         // The menu button
         public string MenuText { get { return MenuButtonText; } set { MenuButtonText = value; } }
+        protected string hintText { get { return MenuButtonText; } set { MenuButtonText = value; } }
+        public void ResetButtons() { ResetSoftKeys(); }
         public event EventHandler MenuClicked { add { MenuButtonClick += value; } remove { MenuButtonClick -= value; } }
 
         // Content panels
@@ -108,6 +110,8 @@ namespace App
         public void SetScrollContent(ScrollableControl panel) { RegisterTouchPanel(panel); }
         public void AddContent(ScrollableControl panel) { RegisterTouchPanel(panel); }
         public void AddPage(ScrollableControl panel) { RegisterTouchPanel(panel); }
+        public void InitializePanel(ScrollableControl panel) { RegisterTouchPanel(panel); }
+        public void setCurrentFocusedControl(ScrollableControl panel) { ActivatePanel(panel); }
 
         // Busy state
         public void BeginBusy() { BeginOperation(true); }

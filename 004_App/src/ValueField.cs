@@ -50,6 +50,10 @@ namespace App
             }
         }
 
+        /// <summary>The limit of the profile's editor settings (EditorOptions.Limit): None, the
+        /// only one, lifts the upper limit (Limited).</summary>
+        public new OptionLimit Limit { get { return OptionLimit.None; } set { Limited = false; } }
+
         /// <summary>The decimals shown (Decimals).</summary>
         public int Precision { get { return Decimals; } set { Decimals = value; } }
 

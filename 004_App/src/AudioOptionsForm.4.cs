@@ -46,17 +46,19 @@ namespace App
         /// <summary>Kinds reached over a network or a serial line: they have a connection page.</summary>
         private bool IsDeviceKind()
         {
-            return this.connectionKind == ItemStorage.NetworkKind || this.connectionKind == ItemStorage.NetworkKind2 ||
-                this.connectionKind == ItemStorage.SerialKind || this.connectionKind == ItemStorage.SerialKind2 ||
-                this.connectionKind == ItemStorage.SerialKind3 || this.connectionKind == ItemStorage.SerialKind4;
+            return this.connectionKind == ItemStorage.NetworkKind || this.connectionKind == ItemStorage.NetworkAltKind ||
+                this.connectionKind == ItemStorage.NetworkKind2 || this.connectionKind == ItemStorage.SerialKind ||
+                this.connectionKind == ItemStorage.SerialAltKind || this.connectionKind == ItemStorage.SerialKind2 ||
+                this.connectionKind == ItemStorage.SerialKind3 || this.connectionKind == ItemStorage.SerialKind3Alt ||
+                this.connectionKind == ItemStorage.SerialKind4;
         }
 
         /// <summary>Kinds whose session is a SerialSession (OnConnectionTestRequested), the one
         /// session that starts an output.</summary>
         private bool HasOutputs()
         {
-            return this.connectionKind == ItemStorage.SerialKind2 || this.connectionKind == ItemStorage.SerialKind4 ||
-                ((this.connectionKind == ItemStorage.SerialKind || this.connectionKind == ItemStorage.SerialKind3) && !this.useAlternateMode);
+            return this.connectionKind == ItemStorage.SerialKind || this.connectionKind == ItemStorage.SerialKind2 ||
+                this.connectionKind == ItemStorage.SerialKind3 || this.connectionKind == ItemStorage.SerialKind4;
         }
 
         /// <summary>Builds the options page (once) and shows the record's kind of session and handshake.</summary>
@@ -260,10 +262,10 @@ namespace App
 
             bool connection = this.firstIndicator != null;
             target.Alerts.Enabled = connection ? this.options.Checked : this.pageData.Alerts.Enabled;
-            target.Alerts.FirstValue = connection ? (int)this.firstIndicator.Value : this.pageData.Alerts.FirstValue;
-            target.Alerts.SecondValue = connection ? (int)this.secondIndicator.Value : this.pageData.Alerts.SecondValue;
-            target.Alerts.ThirdValue = connection ? (int)this.thirdIndicator.Value : this.pageData.Alerts.ThirdValue;
-            target.Alerts.FourthValue = connection ? (int)this.fourthIndicator.Value : this.pageData.Alerts.FourthValue;
+            target.Alerts.FirstValue = connection ? (int)Math.Round(this.firstIndicator.Value) : this.pageData.Alerts.FirstValue;
+            target.Alerts.SecondValue = connection ? (int)Math.Round(this.secondIndicator.Value) : this.pageData.Alerts.SecondValue;
+            target.Alerts.ThirdValue = connection ? (int)Math.Round(this.thirdIndicator.Value) : this.pageData.Alerts.ThirdValue;
+            target.Alerts.FourthValue = connection ? (int)Math.Round(this.fourthIndicator.Value) : this.pageData.Alerts.FourthValue;
 
             bool range = this.lowerField != null;
             target.Range.Enabled = range ? this.secondaryOption.Checked : this.pageData.Range.Enabled;

@@ -43,7 +43,7 @@ namespace App
         protected byte depth;
         protected string caption = "";
         protected float lineWidth;
-        protected Pen tintStyle;
+        protected short tintStyle = -1;
 
         protected float flags { get { return this.lineWidth; } set { this.lineWidth = value; } }
         protected float payload { get { return this.lineWidth; } set { this.lineWidth = value; } }
@@ -55,8 +55,8 @@ namespace App
 
         public float LineWidth { get { return this.lineWidth; } set { this.lineWidth = value; } }
 
-        /// <summary>The colour drawn with; null draws with the view's own.</summary>
-        public Pen Style { get { return this.tintStyle; } set { this.tintStyle = value; } }
+        /// <summary>The colour drawn with, an index into ItemListView.Colors; -1 draws with the view's own.</summary>
+        public short Style { get { return this.tintStyle; } set { this.tintStyle = value; } }
 
         public abstract int GetRecordType();
 
@@ -70,7 +70,7 @@ namespace App
             this.caption = stream.ReadString();
             this.lineWidth = stream.ReadFloat();
             int value = stream.ReadInt32();
-            this.tintStyle = mode == DisplayMode2.Solid ? ItemListView.CreateStyle(Color.FromArgb(value), true) : null;
+            this.tintStyle = mode == DisplayMode2.Solid ? ItemListView.CreateStyle(Color.FromArgb(value), true) : (short)-1;
         }
 
         public virtual void WriteHeader(IPathStream stream)
@@ -78,11 +78,11 @@ namespace App
             stream.WriteUInt32(this.Id);
             stream.WriteUInt32(this.OwnerId);
             stream.WriteInt32(this.stepCount);
-            stream.WriteByte((byte)(this.tintStyle != null ? DisplayMode2.Solid : DisplayMode2.Pattern));
+            stream.WriteByte((byte)(this.tintStyle >= 0 ? DisplayMode2.Solid : DisplayMode2.Pattern));
             stream.WriteByte(this.depth);
             stream.WriteString(this.caption);
             stream.WriteSingle(this.lineWidth);
-            stream.WriteInt32(this.tintStyle != null ? this.tintStyle.Color.ToArgb() : 0);
+            stream.WriteInt32(this.tintStyle >= 0 ? (int)ItemListView.Colors[this.tintStyle] : 0);
         }
 
         /// <summary>Gets an id from the stream when the object has none, then makes its record

@@ -7,7 +7,7 @@ namespace App
 {
     public delegate void OpenedHandler(IPathStream stream);
 
-    public delegate void ClosedHandler(IPathStream stream);
+    public delegate void ClosedHandler(object sender, EventArgs e);
 
     /// <summary>
     /// The drawing file: a header, then one record after the other. The file is laid out as
@@ -153,7 +153,7 @@ namespace App
             }
             if (this.Closed != null)
             {
-                this.Closed(this);
+                this.Closed(this, EventArgs.Empty);
             }
         }
 

@@ -74,12 +74,12 @@ namespace App
         // strings, so which device is which kind cannot be read from them; each kind is tied to
         // the code of the catalogue entry (or entries) whose place in the tables fits its route:
         // - the connection wizard (AudioOptionsForm) finds its codes in the Gamma table: the
-        //   single device of its first category (9) needs no connection (standalone); the single
-        //   devices of Category5 (36) and Category8 (39) are reached over a network; the two
-        //   devices of Category7 (28, 29) and of Category9 (30, 31) over a serial line. The
-        //   alternate kinds are not catalogue codes: they are how a record stores a network or
-        //   serial kind set up with the alternate (configured) session, and the wizard folds them
-        //   back into their kind.
+        //   single device of its first category (9) needs no connection (standalone); a network
+        //   device and its alternate (configured) variant are the two of Category11 (37, 38), a
+        //   serial one and its variant those of Category7 (28, 29) and of Category9 (30, 31); the
+        //   single devices of Category5 (36) and Category8 (39) and the first of Category10 (32)
+        //   are the network and serial devices that have no variant. A stored variant is shown as
+        //   its device with the alternate session chosen.
         // - the channel wizard (ChannelWizardForm) finds its codes in the Alpha and Beta tables,
         //   whose other listed devices are in the four groups (IsGroupOne..Four): the two devices
         //   of Category2 (1, 2) are the internal and the external receiver (primary, secondary);
@@ -89,15 +89,15 @@ namespace App
         internal const int SecondaryKind = cebb14699b336224a526fff88bf0ea111;
         internal const int BasicKind = cfbb193dfced87fe00bbd01a2696a0172;
         internal const int CompactKind = c9f34bc89047614f6cfb0eca24d12ca12;
-        internal const int NetworkKind = c272bc71416783faad788c69ea68f2b3c;
-        internal const int NetworkAltKind = 106;
-        internal const int NetworkKind2 = c498097154c23a7de93768e2769cd012d;
+        internal const int NetworkKind = c99e2d59aa7240ddcac8e3d88e6636004;
+        internal const int NetworkAltKind = c6ec78e988f4ff352fdb1d239c51d752a;
+        internal const int NetworkKind2 = c272bc71416783faad788c69ea68f2b3c;
         internal const int SerialKind = c1e655ca4f5d9427f4ed925ccbba7a414;
-        internal const int SerialAltKind = 109;
-        internal const int SerialKind2 = c15bd8740ccdb34b54aba7a8dd550f629;
+        internal const int SerialAltKind = c15bd8740ccdb34b54aba7a8dd550f629;
+        internal const int SerialKind2 = c498097154c23a7de93768e2769cd012d;
         internal const int SerialKind3 = ccb6fcbc45a80440deef3ab2d23534ee2;
-        internal const int SerialKind3Alt = 112;
-        internal const int SerialKind4 = c3376bf094ce32fc64bcfcda6cf8df6a3;
+        internal const int SerialKind3Alt = c3376bf094ce32fc64bcfcda6cf8df6a3;
+        internal const int SerialKind4 = cace2dece942c13dde70ee90a66e3a213;
         internal const int StandaloneKind = cacf80c70026c01d95971c50e77945eb2;
         internal const int Internal = PrimaryKind;
         internal const int External = SecondaryKind;

@@ -91,7 +91,7 @@ namespace App {
                 // selects its first entry; that raises OnItemChanged and fills the end list. The
                 // lookups below depend on those lists being filled by this chain first.
                 bandSelector.Text = settings.Name;
-                if (settings.Kind == DirectionKind.Beta) {
+                if (settings.Direction == DirectionKind.Beta) {
                     // Only Beta maps to index 1; every other kind, Gamma included, opens with the
                     // first category.
                     bandLowValue.SelectedIndex = 1;

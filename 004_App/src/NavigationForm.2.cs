@@ -133,10 +133,12 @@ namespace App
             // 7: settings
             new Job[]
             {
-                // the grid options, the first-run setup and the receiver connection of the profile in use
+                // the grid options, the first-run setup, the receiver connection and the receiver profile (its
+                // radio and corrections) in use
                 new Job(50, 2, hub => new CurrencyOptionsForm(OptionsContext.Current)),
                 new Job(51, 3, hub => SetupWizardForm.Open(hub.Importer)),
                 new Job(52, 4, hub => AudioOptionsForm.Open(hub.Importer)),
+                new Job(53, 5, hub => new ChannelWizardForm(OptionsContext.Current, true)),
             },
             // 8: information
             new Job[]

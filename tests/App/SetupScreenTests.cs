@@ -89,7 +89,7 @@ namespace Tests.App
             }
         }
         [Fact]
-        public void TheHubsSettingsPageOpensTheGridOptionsTheSetupWizardAndTheConnectionWizard()
+        public void TheHubsSettingsPageOpensTheGridOptionsAndTheThreeWizards()
         {
             List<Type> shown = new List<Type>();
             using (Timer closer = new Timer { Interval = 50 })
@@ -114,11 +114,12 @@ namespace Tests.App
                     hub.OpenRow(0);
                     hub.OpenRow(1);
                     hub.OpenRow(2);
+                    hub.OpenRow(3);
                     hub.Close();
                 };
                 ScreenBase.ShowModal(hub);
             }
-            Assert.Equal(new[] { typeof(CurrencyOptionsForm), typeof(SetupWizardForm), typeof(AudioOptionsForm) }, shown);
+            Assert.Equal(new[] { typeof(CurrencyOptionsForm), typeof(SetupWizardForm), typeof(AudioOptionsForm), typeof(ChannelWizardForm) }, shown);
         }
 
         [Fact]

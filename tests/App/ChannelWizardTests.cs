@@ -323,5 +323,48 @@ namespace Tests.App
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void WebSourceListsTheCastersStreamsForItsUser()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (HttpListener caster = new HttpListener())
+            {
+                caster.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                caster.AuthenticationSchemes = AuthenticationSchemes.Basic;
+                caster.Start();
+                string user = null;
+                Thread serve = new Thread(delegate ()
+                {
+                    HttpListenerContext context = caster.GetContext();
+                    HttpListenerBasicIdentity identity = (HttpListenerBasicIdentity)context.User.Identity;
+                    user = identity.Name + "/" + identity.Password;
+                    byte[] body = Encoding.ASCII.GetBytes(Table("WEB1") + "\r\n");
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                });
+                serve.Start();
+                StoreCaster("127.0.0.1", port.ToString());
+                OptionsContext profile = new OptionsContext(true);
+                // Group two: the table over HTTP.
+                profile.Storage = 20;
+                ArrayList entries = new ArrayList();
+                ItemStorage.LoadTypedItems(NavigationForm.StoreDirectory, entries);
+                profile.Correction.Stream.CopyFrom((PageEntry)entries[0]);
+                using (PageSelectionForm form = new PageSelectionForm(profile, false, null))
+                {
+                    DialogDriver.Call(form, "buttonOk_Click");
+                    serve.Join(2000);
+                    DateCellSet rows = Field<DateCellSet>(form, "advancedList1");
+                    Assert.Equal(1, rows.DataRows.Count);
+                    rows.ActiveRowIndex = 0;
+                    Assert.Equal("WEB1", form.SelectedName);
+                }
+                Assert.Equal("surveyor/secret", user);
+            }
+        }
     }
 }

@@ -476,6 +476,7 @@ namespace App
             public PlotUnit Scheme { get; set; }
             public int Decimals { get { return this.AngleDecimals; } }
             public int DecimalPlaces { get { return this.AngleDecimals; } }
+            public int Digits { get { return this.AngleDecimals; } }
 
             public DisplayOptions()
             {
@@ -540,6 +541,9 @@ namespace App
             public string PointComment { get; set; }
             public int LastNumber { get; set; }
 
+            /// <summary>The name format new points are set up with.</summary>
+            public string Format { get; set; }
+
             public NameHistory()
             {
                 this.LastName = "";
@@ -547,6 +551,7 @@ namespace App
                 this.LastLayerName = "";
                 this.PointName = "";
                 this.PointComment = "";
+                this.Format = "";
             }
         }
 

@@ -110,7 +110,12 @@ namespace App
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
             },
             // 2: measuring
-            new Job[0],
+            new Job[]
+            {
+                new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
+                // a GNSS point measured and stored with its quality record
+                new Job(50, 5, hub => new MainScreen(hub.Importer, hub.DocumentState, hub.PositionSource)),
+            },
             // 3: stake-out and navigation
             new Job[0],
             // 4: computations
@@ -123,6 +128,9 @@ namespace App
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
                 new Job(23, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(24, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                // the active alignment's horizontal and vertical elements beside its plan
+                new Job(30, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(31, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
             },
             // 6: reports and exchange
             new Job[]

@@ -147,10 +147,10 @@ namespace App
                 new Job(70, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(71, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 // the active alignment's horizontal and vertical elements beside its plan
-                new Job(40, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
-                new Job(41, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(84, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(85, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
                 // the drawing's points and alignments on a map, their rows and offsets from the position
-                new Job(42, 0, hub => new ListPage(hub.Importer, hub.DocumentState, hub.PositionSource, CorrectionSource.Preview, false)),
+                new Job(86, 0, hub => new ListPage(hub.Importer, hub.DocumentState, hub.PositionSource, CorrectionSource.Preview, false)),
                 // a list of values, each with its amount
                 new Job(64, 0, hub => new ListSelectionDialog("0")),
             },
@@ -169,6 +169,12 @@ namespace App
             // 7: settings
             new Job[]
             {
+                // the grid options, the first-run setup, the receiver connection and the receiver profile (its
+                // radio and corrections) in use
+                new Job(80, 2, hub => new CurrencyOptionsForm(OptionsContext.Current)),
+                new Job(81, 3, hub => SetupWizardForm.Open(hub.Importer)),
+                new Job(82, 4, hub => AudioOptionsForm.Open(hub.Importer)),
+                new Job(83, 5, hub => new ChannelWizardForm(OptionsContext.Current, true)),
                 // the settings screen's pages: customer values, export amounts, counts, receiver, limits, display
                 new Job(43, 0, hub => new DetailScreen(hub.importer, hub, 1, true)),
                 new Job(44, 0, hub => new DetailScreen(hub.importer, hub, 2, true)),

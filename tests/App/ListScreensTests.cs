@@ -149,7 +149,7 @@ namespace Tests.App
         {
             SaveAlignment();
             string[] labels = ResourceStrings.GetStrings(127);
-            RunHubRow(4, 40, delegate(Form screen)
+            RunHubRow(4, 84, delegate(Form screen)
             {
                 PagedListView view = Assert.IsType<PagedListView>(screen);
                 DocumentModel profile = NavigationForm.Instance.Importer.Items2;
@@ -176,7 +176,7 @@ namespace Tests.App
         public void AnAlignmentWithoutElementsShowsTheMessageRow()
         {
             string[] labels = ResourceStrings.GetStrings(127);
-            RunHubRow(4, 41, delegate(Form screen)
+            RunHubRow(4, 85, delegate(Form screen)
             {
                 DateCellSet list = DialogDriver.Field<DateCellSet>(screen, "recordList");
                 Assert.Equal(1, list.DataRows.Count);
@@ -190,7 +190,7 @@ namespace Tests.App
         {
             SaveAlignment();
             string[] labels = ResourceStrings.GetStrings(58);
-            RunHubRow(4, 42, delegate(Form screen)
+            RunHubRow(4, 86, delegate(Form screen)
             {
                 ListPage page = Assert.IsType<ListPage>(screen);
                 DocumentModel profile = NavigationForm.Instance.Importer.Items2;

@@ -259,6 +259,7 @@ namespace App
         public DataImporter Context { get { return this.importer; } }
         public DataImporter Host { get { return this.importer; } }
         public DataImporter Workspace { get { return this.importer; } }
+        public DataImporter Document { get { return this.importer; } }
 
         /// <summary>The hub's settings: language, point naming, map extent, current layer and route.</summary>
         public NavigationSettings Settings { get { return this.settings; } }

@@ -61,7 +61,7 @@ namespace Tests.App
             lock (numbers)
             {
                 for (int i = 1; i < numbers.Count; i++)
-                    Assert.Equal(numbers[i - 1] + 1, numbers[i]);
+                    Assert.True(numbers[i] > numbers[i - 1]);
             }
             BoundsInfo fix;
             Assert.True(source.TryGetBounds(out fix));

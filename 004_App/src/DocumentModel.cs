@@ -266,6 +266,8 @@ namespace App
             public EditMode AngleFormat { get; set; }
             public int AngleOrigin { get; set; }
             public int SlopeUnit { get; set; }
+            // The display format of coordinate fields (ValueField.Format).
+            public OptionLimit CoordinateFormat { get; set; }
             [XmlIgnore]
             public int metric_unit_Index { get { return this.AngleUnit; } set { this.AngleUnit = value; } }
             [XmlIgnore]
@@ -477,10 +479,13 @@ namespace App
             public int Decimals { get { return this.AngleDecimals; } }
             public int DecimalPlaces { get { return this.AngleDecimals; } }
             public int Digits { get { return this.AngleDecimals; } }
+            // The decimals of the lengths the plot dialogs edit.
+            public int LengthDecimals { get; set; }
 
             public DisplayOptions()
             {
                 this.AngleDecimals = 8;
+                this.LengthDecimals = 3;
             }
         }
 

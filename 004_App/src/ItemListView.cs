@@ -155,6 +155,11 @@ namespace App
 
         /// <summary>A view over no data limit (the limit is the screens' own) that places its Y axis
         /// by unit.</summary>
+        /// <summary>A view whose limit is a number (a screen's unit setting).</summary>
+        public ItemListView(int limit, PlotUnit unit) : this((OptionLimit)limit, unit)
+        {
+        }
+
         public ItemListView(OptionLimit limit, PlotUnit unit)
         {
             this.unit = unit;
@@ -187,7 +192,8 @@ namespace App
         // Numbers the screens offer the view (indexes, lengths, sizes); the map asks for none.
         public event IndexProvider IndexRequested, CurrentIndexRequested, PreviousIndexRequested, LengthRequested, OnScreenSize, OnControlSize, IndexChanging, IndexChanged, ItemPressed, ItemReleased, RowTapped, RowHeld;
 
-        /// <summary>A tap at a map position (not while a tap is awaited).</summary>
+        /// <summary>A tap at a map position (not while a tap is awaited), under both names the
+        /// screens listen by.</summary>
         public event ItemChangedHandler RangeChecking;
         public event ItemChangedHandler ItemChanged;
 
@@ -1103,10 +1109,11 @@ namespace App
         }
 
         /// <summary>An arc round (x, y) from startAngle to endAngle (radians, counterclockwise from
-        /// east), turning clockwise or not; equal angles draw the whole circle.</summary>
-        public bool DrawArc(double x, double y, double z, double radius, double startAngle, double endAngle, bool clockwise, short color, short style, short width, float lineScale, UpdateMode mode)
+        /// east), turning counterclockwise or not, as the drawing's arcs give it (a vertical curve
+        /// passes !IsClockwise); equal angles draw the whole circle.</summary>
+        public bool DrawArc(double x, double y, double z, double radius, double startAngle, double endAngle, bool counterclockwise, short color, short style, short width, float lineScale, UpdateMode mode)
         {
-            return Add(new Shape { Kind = ShapeKind.Arc, Points = new[] { x, y }, Radius = radius, Start = startAngle, End = endAngle, Clockwise = clockwise, Color = color, Style = style, Width = width, LineScale = lineScale, Mode = mode }, false);
+            return Add(new Shape { Kind = ShapeKind.Arc, Points = new[] { x, y }, Radius = radius, Start = startAngle, End = endAngle, Clockwise = !counterclockwise, Color = color, Style = style, Width = width, LineScale = lineScale, Mode = mode }, false);
         }
 
         public bool DrawEllipse(double x, double y, double z, double radius, double startAngle, double endAngle, bool clockwise, short color, short style, short width, float lineScale, UpdateMode mode)
@@ -1408,7 +1415,7 @@ namespace App
             return found;
         }
 
-        /// <summary>A tap: a picked position while picking or waiting; else RangeChecking with its
+        /// <summary>A tap: a picked position while picking or waiting; else RangeChecking (and ItemChanged) with its
         /// map position, and on a point the click events and (unless SelectNone) its selection.</summary>
         internal void Tap(Point screen)
         {
@@ -1424,6 +1431,10 @@ namespace App
             if (RangeChecking != null)
             {
                 RangeChecking(x, y);
+            }
+            if (ItemChanged != null)
+            {
+                ItemChanged(x, y);
             }
             int hit = HitTest(screen);
             if (hit < 0)

@@ -108,13 +108,19 @@ namespace App
             {
                 new Job(25, 5, hub => Snapshot.StorePointJob(hub)),
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
+                // how a track is recorded (steps, GPS, pedestrian) for the route new records go to
+                new Job(60, 0, hub => new ChoiceDialog(hub.Settings.RouteName)),
             },
             // 2: measuring
             new Job[]
             {
-                new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
                 // a GNSS point measured and stored with its quality record
                 new Job(50, 5, hub => new MainScreen(hub.Importer, hub.DocumentState, hub.PositionSource)),
+                new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
+                // a horizontal distance from a slope distance and offset; an offset point; the height split
+                new Job(61, 0, hub => new MeasureDialog(hub.Importer, 0.0)),
+                new Job(62, 0, hub => new PlotDialog(false)),
+                new Job(63, 0, hub => new AmountSplitDialog(hub.DocumentState, hub.PositionSource)),
             },
             // 3: stake-out and navigation
             new Job[0],
@@ -124,35 +130,58 @@ namespace App
             new Job[]
             {
                 // the drawings (DXF files) of the data folder, to pick from
-                new Job(28, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
+                new Job(69, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
-                new Job(23, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
-                new Job(24, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                new Job(70, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                new Job(71, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 // the active alignment's horizontal and vertical elements beside its plan
-                new Job(30, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
-                new Job(31, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(40, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(41, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                // the drawing's points and alignments on a map, their rows and offsets from the position
+                new Job(42, 0, hub => new ListPage(hub.Importer, hub.DocumentState, hub.PositionSource, CorrectionSource.Preview, false)),
+                // a list of values, each with its amount
+                new Job(64, 0, hub => new ListSelectionDialog("0")),
             },
             // 6: reports and exchange
             new Job[]
             {
                 new Job(22, 2, hub => new ChartReportWriter(hub.importer)),
                 new Job(27, 4, hub => new ExchangeForm(hub.Importer, false, ExchangeMode.Default)),
+                // the project's data transfer and sharing options: alone, with the share folder, from the server
+                new Job(40, 2, hub => new ItemEditPanel(LayoutMode2.DataSources)),
+                new Job(41, 2, hub => new ItemEditPanel(LayoutMode2.WholeProject)),
+                new Job(42, 2, hub => new ItemEditPanel(LayoutMode2.FromServer)),
+                // a raster map image of the data folder, placed by its corner and scale
+                new Job(65, 0, hub => new PageSetupDialog(hub.Importer, ChooseImage(hub))),
             },
             // 7: settings
             new Job[]
             {
+                // the settings screen's pages: customer values, export amounts, counts, receiver, limits, display
+                new Job(43, 0, hub => new DetailScreen(hub.importer, hub, 1, true)),
+                new Job(44, 0, hub => new DetailScreen(hub.importer, hub, 2, true)),
+                new Job(45, 0, hub => new DetailScreen(hub.importer, hub, 3, true)),
+                new Job(46, 0, hub => new DetailScreen(hub.importer, hub, 4, true)),
+                new Job(47, 0, hub => new DetailScreen(hub.importer, hub, 5, true)),
+                new Job(48, 0, hub => new DetailScreen(hub.importer, hub, 6, true)),
+                // the drawing colour, the angle display, a typed item of the settings file
+                new Job(66, 0, hub => new ColorPaletteDialog(0)),
+                new Job(67, 0, hub => new DatumForm()),
+                new Job(68, 0, hub => new EntryDialog(null, 0)),
                 // the grid options, the first-run setup, the receiver connection and the receiver profile (its
                 // radio and corrections) in use
-                new Job(50, 2, hub => new CurrencyOptionsForm(OptionsContext.Current)),
-                new Job(51, 3, hub => SetupWizardForm.Open(hub.Importer)),
-                new Job(52, 4, hub => AudioOptionsForm.Open(hub.Importer)),
-                new Job(53, 5, hub => new ChannelWizardForm(OptionsContext.Current, true)),
+                new Job(72, 2, hub => new CurrencyOptionsForm(OptionsContext.Current)),
+                new Job(73, 3, hub => SetupWizardForm.Open(hub.Importer)),
+                new Job(74, 4, hub => AudioOptionsForm.Open(hub.Importer)),
+                new Job(75, 5, hub => new ChannelWizardForm(OptionsContext.Current, true)),
             },
             // 8: information
             new Job[]
             {
                 new Job(20, 0, hub => new ReadmeDialog()),
                 new Job(21, 1, hub => new ActivationForm()),
+                // the receiver's solution, position, scatter, connection and times
+                new Job(49, 1, hub => new AdvancedListScreen(hub.DocumentState, hub.PositionSource, hub.importer, new ReportExporter())),
             },
         };
 

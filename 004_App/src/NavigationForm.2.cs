@@ -169,12 +169,6 @@ namespace App
             // 7: settings
             new Job[]
             {
-                // the grid options, the first-run setup, the receiver connection and the receiver profile (its
-                // radio and corrections) in use
-                new Job(80, 2, hub => new CurrencyOptionsForm(OptionsContext.Current)),
-                new Job(81, 3, hub => SetupWizardForm.Open(hub.Importer)),
-                new Job(82, 4, hub => AudioOptionsForm.Open(hub.Importer)),
-                new Job(83, 5, hub => new ChannelWizardForm(OptionsContext.Current, true)),
                 // the settings screen's pages: customer values, export amounts, counts, receiver, limits, display
                 new Job(43, 0, hub => new DetailScreen(hub.importer, hub, 1, true)),
                 new Job(44, 0, hub => new DetailScreen(hub.importer, hub, 2, true)),
@@ -186,6 +180,12 @@ namespace App
                 new Job(66, 0, hub => new ColorPaletteDialog(0)),
                 new Job(67, 0, hub => new DatumForm()),
                 new Job(68, 0, hub => new EntryDialog(null, 0)),
+                // the grid options, the first-run setup, the receiver connection and the receiver profile (its
+                // radio and corrections) in use
+                new Job(72, 2, hub => new CurrencyOptionsForm(OptionsContext.Current)),
+                new Job(73, 3, hub => SetupWizardForm.Open(hub.Importer)),
+                new Job(74, 4, hub => AudioOptionsForm.Open(hub.Importer)),
+                new Job(75, 5, hub => new ChannelWizardForm(OptionsContext.Current, true)),
             },
             // 8: information
             new Job[]

@@ -111,10 +111,9 @@ namespace Tests.App
                 hub.Shown += delegate
                 {
                     DialogDriver.Call(hub, "ShowPage", 6);
-                    hub.OpenRow(0);
-                    hub.OpenRow(1);
-                    hub.OpenRow(2);
-                    hub.OpenRow(3);
+                    // The four rows are the page's last.
+                    for (int row = hub.RowCount - 4; row < hub.RowCount; row++)
+                        hub.OpenRow(row);
                     hub.Close();
                 };
                 ScreenBase.ShowModal(hub);

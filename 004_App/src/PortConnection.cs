@@ -254,7 +254,14 @@ namespace App
             Array.Copy(buffer, data, count);
             if (this.owner != null && this.owner.InvokeRequired)
             {
-                this.owner.BeginInvoke(handler, new object[] { data, count });
+                try
+                {
+                    this.owner.BeginInvoke(handler, new object[] { data, count });
+                }
+                catch (InvalidOperationException)
+                {
+                    // The owner's window is gone (its screen has closed): nobody is left to hear the data.
+                }
             }
             else
             {

@@ -1,12 +1,18 @@
 namespace App
 {
-    // The context's part the height dialog calls.
+    // The context's parts the height and entries dialogs call.
     public partial class DataImporter
     {
         /// <summary>Tells the screens that show the project's data that it has changed.</summary>
         public void Refresh()
         {
             ScreenBase.RaiseDataChanged(this);
+        }
+
+        /// <summary>Draws the drawing onto a list view (the entries dialog's), as the map draws it.</summary>
+        public void Attach(ItemListView view)
+        {
+            this.Attach(view, false);
         }
     }
 }

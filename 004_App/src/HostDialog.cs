@@ -57,6 +57,7 @@ namespace App
 
         private void HostDialog_Load(object sender, EventArgs e)
         {
+            BindList();
         }
 
         private void HostDialog_Closed(object sender, EventArgs e)

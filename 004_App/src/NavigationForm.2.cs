@@ -146,6 +146,8 @@ namespace App
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
                 new Job(70, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(71, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                // the drawing's entries, one picked on the list's view
+                new Job(76, 0, hub => new HostDialog(hub.Importer, hub.DocumentState, hub.PositionSource)),
                 // the active alignment's horizontal and vertical elements beside its plan
                 new Job(84, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
                 new Job(85, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),

@@ -102,7 +102,7 @@ namespace Tests.App
             var small = new[]
             {
                 typeof(ChoiceDialog), typeof(MeasureDialog), typeof(PlotDialog), typeof(AmountSplitDialog),
-                typeof(SelectionDialog), typeof(ItemSelectionForm), typeof(EntryPickerDialog), typeof(ListSelectionDialog),
+                typeof(SelectionDialog), typeof(ItemSelectionForm), typeof(EntryPickerDialog), typeof(HostDialog), typeof(ListSelectionDialog),
                 typeof(SelectionDialog), typeof(PageSetupDialog), // the image to place is picked first
                 typeof(ColorPaletteDialog), typeof(DatumForm), typeof(EntryDialog),
             };
@@ -675,6 +675,52 @@ namespace Tests.App
             {
                 File.Delete(local);
                 File.Delete(fallback);
+                hub.Dispose();
+            }
+        }
+
+        [Fact]
+        public void HostDialogShowsTheDrawingsEntriesAndClosesOnTheOneActivated()
+        {
+            DataImporter importer = new DataImporter(this.folder);
+            EntryEventArgs entry = new EntryEventArgs { Name = "P1", Filter = FilterKind.Point, HasPosition = true };
+            entry.Position = new Point2D(100, 200, 0, false);
+            importer.Project.Entries.Insert(0, entry);
+            NavigationForm hub = new NavigationForm(importer);
+            NavigationForm.Configuration = importer;
+            try
+            {
+                using (var dialog = new HostDialog(importer, hub.DocumentState, hub.PositionSource))
+                {
+                    var view = DialogDriver.Field<ItemListView>(dialog, "itemList");
+                    MouseEventArgs doubleTap = null;
+                    dialog.Shown += delegate
+                    {
+                        view.CenterOn(100, 200, 0);
+                        using (var bitmap = new System.Drawing.Bitmap(view.Width, view.Height))
+                        using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                        {
+                            view.Render(graphics); // the entries the dialog drew on load show
+                        }
+                        int x, y;
+                        view.ToScreen(100, 200, 0, out x, out y);
+                        DialogDriver.Call(view, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, x + 40, y, 0));
+                        Assert.True(dialog.Visible); // beside the entry: nothing is activated
+                        doubleTap = new MouseEventArgs(MouseButtons.Left, 2, x, y, 0);
+                        DialogDriver.Call(view, "OnMouseDoubleClick", doubleTap);
+                        if (dialog.Visible)
+                        {
+                            dialog.Close(); // not activated: the test fails rather than waits
+                        }
+                    };
+                    Assert.Equal(DialogResult.OK, ScreenBase.ShowModal(dialog));
+                    Assert.NotNull(doubleTap);
+                }
+            }
+            finally
+            {
+                hub.CurrentContext.Shutdown();
+                NavigationForm.Configuration = null;
                 hub.Dispose();
             }
         }

@@ -99,6 +99,10 @@ namespace App
             this.resourceStrings = ResourceStrings.GetStrings(LabelTable);
             this.components = new Container();
             this.resources = new ComponentResourceManager(typeof(CoordinateEditor));
+            // The toolbar and the footer take the bottom of the screen: no soft key bar; the title
+            // bar's close box and the back key close it.
+            base.ShowMenuBar = false;
+            base.ShowCloseButton = true;
             this.m_FormLocation = base.ContentArea;
             base.Caption = this.resourceStrings[0];
             this.InitializeLayout();

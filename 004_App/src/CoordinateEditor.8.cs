@@ -271,9 +271,9 @@ namespace App
 					{
 						doRepeat = true;
 						t_arrNxtPointsCoords.Clear();
-						// Only the first candidate found is used. Both out distances go into the
-						// same variable and are ignored.
-						if (this.FindCandidates("", true, true, t_ObjTypes, t_arrNxtPointsCoords, out t_ReferencDist, out t_ReferencDist, out t_CntrZ) > 0)
+						// Only the first candidate found is used; the tapped position the out values
+						// give is not.
+						if (this.FindCandidates("", true, true, t_ObjTypes, t_arrNxtPointsCoords, out t_ReferencDist, out t_Y, out t_CntrZ) > 0)
 						{
 							t_TmpPt = new Point2D(0, 0, 0, false);
 							BrushTool t_StdObj = (BrushTool)t_arrNxtPointsCoords[0];

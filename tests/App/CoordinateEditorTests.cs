@@ -107,6 +107,7 @@ namespace Tests.App
                             shown.Close();
                         }
                         View(this.editor).CancelEdit();
+                        this.editor.Close();
                     }
                 }
                 finally
@@ -160,7 +161,9 @@ namespace Tests.App
 
         private static bool Waiting(CoordinateEditor editor)
         {
-            return ScreenBase.ActiveScreen == editor && DialogDriver.Field<bool>(View(editor), "waiting");
+            // Waits for a tap with no tap or end of the wait still to be taken.
+            ItemListView view = View(editor);
+            return ScreenBase.ActiveScreen == editor && DialogDriver.Field<bool>(view, "waiting") && !DialogDriver.Field<bool>(view, "pickCancelled") && !DialogDriver.Field<bool>(view, "tapPending");
         }
 
         /// <summary>Taps the map at the map point.</summary>
@@ -296,6 +299,191 @@ namespace Tests.App
             Assert.Equal(DialogResult.OK, this.RunPage(editor, PageKind.Location, Type(editor, " P1 ")));
             Assert.Equal(10, editor.Origin.X);
             Assert.Equal(20, editor.Origin.Y);
+        }
+
+        [Fact]
+        public void PointPageTakesTheEntryNearTheTapAndPassesAFeatureOver()
+        {
+            EntryEventArgs p1 = this.Point("P1", 30, 30);
+            EntryEventArgs feature = this.Point("F1", 80, 30);
+            feature.Filter = FilterKind.Standard;
+            CoordinateEditor editor = this.Editor();
+            Assert.Equal(DialogResult.OK, this.RunPage(editor, PageKind.Point, Tap(editor, 30.4, 29.7)));
+            Assert.Same(p1, editor.SelectedEntry);
+
+            // A point page passes a feature over: the tap finds nothing and the page waits on,
+            // until it is declined; the page for both takes it.
+            editor = this.Editor();
+            Assert.Equal(DialogResult.Cancel, this.RunPage(editor, PageKind.Point, Tap(editor, 80, 30), Press(editor, "OnNextClick")));
+            Assert.Null(editor.SelectedEntry);
+            editor = this.Editor();
+            Assert.Equal(DialogResult.OK, this.RunPage(editor, PageKind.PointOrFeature, Tap(editor, 80, 30)));
+            Assert.Same(feature, editor.SelectedEntry);
+        }
+
+        [Fact]
+        public void TwoPointsPageAndMultiplePointsPageKeepTheirPicks()
+        {
+            EntryEventArgs p1 = this.Point("P1", 10, 10);
+            EntryEventArgs p2 = this.Point("P2", 90, 80);
+            CoordinateEditor editor = this.Editor();
+            Assert.Equal(DialogResult.OK, this.RunPage(editor, PageKind.TwoPoints, Tap(editor, 10, 10), Type(editor, "P2")));
+            EntryEventArgs first, second;
+            editor.GetSelectedItems(out first, out second);
+            Assert.Same(p1, first);
+            Assert.Same(p2, second);
+
+            editor = this.Editor();
+            Assert.Equal(DialogResult.OK, this.RunPage(editor, PageKind.MultiplePoints, Type(editor, "P2"), Type(editor, "P1"), Press(editor, "OnNextClick")));
+            int index = 0;
+            Assert.Same(p2, editor.GetFirstListItem(ref index));
+            Assert.Same(p1, editor.GetNextListItem(ref index));
+            Assert.Null(editor.GetNextListItem(ref index));
+            Assert.False(p1.Selected || p2.Selected);
+        }
+
+        [Fact]
+        public void CandidatesPageTakesTheObjectsOfItsKindsAtATapOrInABox()
+        {
+            ListRecord line = this.Line(false, 0, 0, 100, 0);
+            this.Point("P1", 50, 50);
+            CircleEntry arc = new CircleEntry { Radius = 10, StartAngle = 0, EndAngle = Math.PI };
+            arc.Center = new Point2D(50, 80, 0, false);
+            this.context.Aggregator.Entries.Add(arc);
+
+            // The strict page takes one object, tapped.
+            CoordinateEditor editor = this.Editor();
+            editor.PageIndices = new[] { 205, 203 };
+            Assert.Equal(DialogResult.OK, this.RunPage(editor, PageKind.CandidatesStrict, Tap(editor, 30, 0)));
+            int index = 0;
+            Assert.Same(line, editor.GetFirstListItem(ref index));
+            Assert.Null(editor.GetNextListItem(ref index));
+            Assert.False(line.Selected);
+
+            // The other page goes on: a tap on nothing starts a box, left to right takes what lies
+            // wholly inside it (the arc, not the point, whose kind is not asked for); the back key
+            // ends the picking.
+            editor = this.Editor();
+            editor.PageIndices = new[] { 205, 203 };
+            Func<bool> back = () => { if (!Waiting(editor)) return false; DialogDriver.Call(editor, "OnScreenKeyDown", editor, new KeyEventArgs(Keys.Escape)); return true; };
+            Assert.Equal(DialogResult.OK, this.RunPage(editor, PageKind.Candidates, Tap(editor, 35, 60), Tap(editor, 65, 95), back));
+            index = 0;
+            Assert.Same(arc, editor.GetFirstListItem(ref index));
+            Assert.Null(editor.GetNextListItem(ref index));
+        }
+
+        [Fact]
+        public void StepPageGivesTheTappedPosition()
+        {
+            CoordinateEditor editor = this.Editor();
+            Assert.Equal(DialogResult.OK, this.RunPage(editor, PageKind.Step, Tap(editor, 70, 20)));
+            double unit = View(editor).PixelsToUnits(1);
+            Near(70, editor.Origin.X, unit);
+            Near(20, editor.Origin.Y, unit);
+            editor = this.Editor();
+            Assert.Equal(DialogResult.Cancel, this.RunPage(editor, PageKind.Step, Press(editor, "OnNextClick")));
+        }
+
+        private ListRecord Line(bool completed, params double[] xy)
+        {
+            ListRecord line = new ListRecord { Completed = completed };
+            for (int i = 0; i + 1 < xy.Length; i += 2)
+            {
+                line.Add(new PathSegment { Center = new Point2D(xy[i], xy[i + 1], 0, false) });
+            }
+            (completed ? this.context.Project.Records : this.context.Project.Batches).Add(line);
+            return line;
+        }
+
+        // The tools
+
+        [Fact]
+        public void CommandMenuOffersTheBasicSetToAnUnlicensedRun()
+        {
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(0));
+            Assert.Equal(4, this.menus.Single().Length);
+        }
+
+        [Fact]
+        public void TwoCirclesGiveTheCrossingPickedSideWhichIsStored()
+        {
+            this.Point("P1", 0, 0);
+            this.Point("P2", 8, 0);
+            this.choices.Enqueue(1); // the command menu's second entry: two circles
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(0),
+                Type(editor, "P1"), Type(editor, "5"), Type(editor, "P2"), Type(editor, "5"),
+                Tap(editor, 4, -3.5), Press(editor, "OnStartClick"), Store("X1"));
+            EntryEventArgs crossing = this.Stored("X1");
+            Near(4, crossing.Position.X);
+            Near(-3, crossing.Position.Y);
+            Assert.Equal(FilterKind.Standard, crossing.Filter);
+        }
+
+        [Fact]
+        public void CirclesThatDoNotMeetStoreNothing()
+        {
+            this.Point("P1", 0, 0);
+            this.Point("P2", 8, 0);
+            this.choices.Enqueue(1);
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(0), Type(editor, "P1"), Type(editor, "1"), Type(editor, "P2"), Type(editor, "1"));
+            Assert.Empty(this.context.Project.Layers);
+        }
+
+        [Fact]
+        public void AngleToolShowsTheAngleTurnedFromTheFirstPointToTheSecondAndItsReflex()
+        {
+            this.Point("S", 0, 0);
+            this.Point("A", 10, 0);
+            this.Point("B", 0, 10);
+            List<string> shown = new List<string>();
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(3), Type(editor, "S"), Type(editor, "A"), Type(editor, "B"), Read(shown), Press(editor, "OnNextClick"));
+            DocumentModel profile = this.context.Profile;
+            Func<double, string> angle = a => global::App.Geometry.FormatAngle(a, profile.Headings.AngleUnit, profile.Headings.AngleFormat, (int)profile.Metrics.Precision, true, true);
+            Assert.Equal("[175.205]" + angle(1.5 * Math.PI), shown[0]);
+            Assert.Equal("[175.101]" + angle(0.5 * Math.PI), shown[1]);
+        }
+
+        [Fact]
+        public void AreaToolClosesOnTheFirstPointAndShowsAreaAndLength()
+        {
+            this.Point("A", 0, 0);
+            this.Point("B", 10, 0);
+            this.Point("C", 10, 10);
+            List<string> shown = new List<string>();
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(4), Type(editor, "A"), Type(editor, "B"), Type(editor, "C"), Type(editor, "A"), Read(shown));
+            DocumentModel profile = this.context.Profile;
+            Assert.Equal("[175.111]" + global::App.Geometry.FormatArea(50, profile.Headings.LengthUnit, (int)profile.Metrics.AreaDecimals, true), shown[0]);
+            Assert.Equal("[175.112]" + global::App.Geometry.FormatLength(20 + Math.Sqrt(200), profile.Headings.LengthUnit, (int)profile.Metrics.LengthDecimals, true), shown[1]);
+        }
+
+        [Fact]
+        public void RotationOrientsTheStationOnThePickedPointAndRefusesTheStationItself()
+        {
+            this.Point("S", 20, 20);
+            this.Point("T", 30, 20);
+            CoordinateEditor editor = this.Editor();
+            List<string> shown = new List<string>();
+            this.Run(editor, Key(5), Type(editor, "S"), Tap(editor, 30, 20), Confirm(shown));
+            FrameDecoder setup = this.context.Channel;
+            Near(Math.PI / 2, setup.Orientation);
+            Assert.Equal("S", setup.StationName);
+            Assert.Equal(20, setup.Origin.X);
+            Assert.True(setup.IsActive);
+            Assert.Equal("[175.110]" + this.context.Items2.FormatAngle(Math.PI / 2), shown[0]);
+
+            this.Point("U", 20, 20);
+            setup.Orientation = 1;
+            editor = this.Editor();
+            this.Run(editor, Key(5), Type(editor, "T"), Type(editor, "T"));
+            editor = this.Editor();
+            this.Run(editor, Key(5), Type(editor, "S"), Tap(editor, 20, 20));
+            Assert.Contains("[175.100]", this.messages);
+            Assert.Equal(1, setup.Orientation);
         }
     }
 }

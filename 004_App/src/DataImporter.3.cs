@@ -147,6 +147,11 @@ namespace App
                 case 110: this.Channel.Deserialize(stream, position, version); break;
                 case 113: this.Guild.Load(stream, position, version); break;
                 case 350: this.Project.Record.Load(stream, position, version); break;
+                case 601:
+                case 604:
+                case 204:
+                    this.Aggregator.Entries.Insert(0, this.ReadConstruction(stream, position, version));
+                    break;
                 default: this.ReadAlignmentRecord(stream, position, version, owner); break;
             }
         }
@@ -258,10 +263,7 @@ namespace App
             {
                 traverse.Save(stream);
             }
-            foreach (FolderNode fix in this.Project.Records)
-            {
-                fix.Save(stream);
-            }
+            this.SaveMapRecords(stream);
             for (int i = 0; i < this.Quest.Count; i++)
             {
                 this.SaveAlignment((PendingAction)this.Quest.GetItem(i), stream);

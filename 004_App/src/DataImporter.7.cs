@@ -252,6 +252,51 @@ namespace App
             }
         }
 
+        /// <summary>Writes the records the map's tools keep beside the entries: the project's
+        /// records (GNSS points, line records, and the stretches and arcs a line was split into,
+        /// here and in the aggregator) and the entries its layers hold that are new or changed.</summary>
+        private void SaveMapRecords(IPathStream stream)
+        {
+            foreach (RecordList list in new RecordList[] { this.Project.Records, this.Aggregator.Records })
+            {
+                foreach (object record in list)
+                {
+                    if (record is FolderNode)
+                    {
+                        ((FolderNode)record).Save(stream);
+                    }
+                    else if (record is ListRecord)
+                    {
+                        ((ListRecord)record).Save(stream);
+                    }
+                    else if (record is IndexedRecordWriter)
+                    {
+                        ((IndexedRecordWriter)record).Save(stream);
+                    }
+                    else if (record is DrawingRecord)
+                    {
+                        ((DrawingRecord)record).Save(stream);
+                    }
+                }
+            }
+            foreach (object item in this.Project.Layers)
+            {
+                EntryEventArgs entry = item as EntryEventArgs;
+                if (entry != null && (entry.IsModified || entry.Timestamp == 0L))
+                {
+                    entry.Save(stream);
+                }
+            }
+        }
+
+        /// <summary>A circle (601), arc (604) or name label (204) the construction tools wrote.</summary>
+        private DrawingRecord ReadConstruction(IPathStream stream, long position, ushort version)
+        {
+            DrawingRecord record = stream.RecordType == 601 ? new PointEntry() : stream.RecordType == 604 ? (DrawingRecord)new CircleEntry() : new NameRecord();
+            record.Load(stream, position, version);
+            return record;
+        }
+
         /// <summary>The index of the view's page and of the page before it: the map has one.</summary>
         public void GetPageIndex(ItemListView view, out int index)
         {

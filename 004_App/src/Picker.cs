@@ -107,7 +107,7 @@ namespace App
                 this.Refuse(this.texts[7], this.nameBox);
                 return;
             }
-            if (this.isNew && this.session.Project.TryFindPoint(name, true, true, out other) && other != this.entry)
+            if (this.isNew && this.session.Project.TryFindByName(name, true, true, out other) && other != this.entry)
             {
                 this.Refuse(this.texts[8], this.nameBox);
                 return;

@@ -51,6 +51,8 @@ namespace App
         public static DialogResult ShowModal(Form screen)
         {
             Form owner = ActiveScreen;
+            // A screen shown again starts without the result it was closed with last.
+            screen.DialogResult = DialogResult.None;
             openScreens.Add(screen);
             try
             {

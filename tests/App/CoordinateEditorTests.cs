@@ -485,5 +485,246 @@ namespace Tests.App
             Assert.Contains("[175.100]", this.messages);
             Assert.Equal(1, setup.Orientation);
         }
+
+        [Fact]
+        public void CircleByRadiusTakesATypedRadiusOrASecondPointAndRefusesAWrongOne()
+        {
+            EntryEventArgs centre = this.Point("C", 50, 50);
+            this.Point("R", 53, 54);
+            this.choices.Enqueue(0); // the circles menu: centre and radius
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(6),
+                Type(editor, "C"), Type(editor, "7.5"),
+                Type(editor, "C"), Type(editor, "R"),
+                Type(editor, "C"), Type(editor, "abc"),
+                Press(editor, "OnNextClick"));
+            PointEntry[] circles = this.context.Aggregator.Entries.OfType<PointEntry>().ToArray();
+            Assert.Equal(2, circles.Length);
+            Assert.Equal(new[] { 7.5, 5.0 }, circles.Select(c => c.Radius));
+            Assert.All(circles, c => Assert.Equal(50, c.Center.X));
+            Assert.Equal(centre.Id, circles[0].Group);
+            Assert.Equal(new[] { "[175.41]" }, this.messages);
+        }
+
+        [Fact]
+        public void CircleAndArcThroughThreePoints()
+        {
+            this.Point("A", 10, 0);
+            this.Point("B", 0, 10);
+            this.Point("C", -10, 0);
+            this.choices.Enqueue(1); // the circles menu: through three points
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(6), Type(editor, "A"), Type(editor, "B"), Type(editor, "C"), Press(editor, "OnNextClick"));
+            PointEntry circle = this.context.Aggregator.Entries.OfType<PointEntry>().Single();
+            Near(0, circle.Center.X);
+            Near(0, circle.Center.Y);
+            Near(10, circle.Radius);
+
+            // The arc from the first point through the second to the third turns counterclockwise
+            // here, from angle 0 to pi.
+            this.choices.Enqueue(4); // the other constructions: arcs
+            editor = this.Editor();
+            this.Run(editor, Key(7), Type(editor, "A"), Type(editor, "B"), Type(editor, "C"), Press(editor, "OnNextClick"));
+            CircleEntry arc = this.context.Aggregator.Entries.OfType<CircleEntry>().Single();
+            Near(10, arc.Radius);
+            Assert.False(arc.Clockwise);
+            Near(0, arc.StartAngle);
+            Near(Math.PI, arc.EndAngle);
+            Near(10 * Math.PI, arc.GetLength());
+        }
+
+        [Fact]
+        public void TypedPointIsStoredAndAWrongCoordinateOrATakenNameIsRefused()
+        {
+            this.Point("P1", 0, 0);
+            this.choices.Enqueue(0); // the other constructions: points, typed
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(7),
+                On<Picker>(dialog => { TypeInto(dialog, "nameBox", "P1"); TypeInto(dialog, "eastBox", "12,5"); TypeInto(dialog, "northBox", "7"); DialogDriver.Call(dialog, "OnOk"); }),
+                On<Picker>(dialog => { TypeInto(dialog, "nameBox", "N1"); TypeInto(dialog, "eastBox", "x"); DialogDriver.Call(dialog, "OnOk"); }),
+                On<Picker>(dialog => { TypeInto(dialog, "eastBox", "12,5"); TypeInto(dialog, "heightBox", "101.25"); DialogDriver.Call(dialog, "OnOk"); }),
+                On<Picker>(dialog => dialog.Close()));
+            Assert.Equal(new[] { "[177.8]", "[177.9]" }, this.messages);
+            EntryEventArgs point = this.context.Project.Points.Cast<EntryEventArgs>().Single();
+            Assert.Equal("N1", point.Name);
+            Assert.Equal(new Point2D(12.5, 7, 101.25, true).X, point.Position.X);
+            Assert.Equal(7, point.Position.Y);
+            Assert.Equal(101.25, point.Position.Z.Value);
+            Assert.Equal(FilterKind.Points, point.Filter);
+            Assert.Equal(point.Number, this.context.Items2.Counter.LastNumber);
+            Assert.NotEqual(0L, point.Timestamp); // written to the drawing
+        }
+
+        [Fact]
+        public void LineRecordTakesItsPickedVerticesAndAnEmptyItemIsRefused()
+        {
+            EntryEventArgs a = this.Point("A", 0, 0);
+            this.Point("B", 30, 0);
+            new NavigationForm(this.context).Dispose(); // the hub's options say how records are named
+            this.choices.Enqueue(2); // the other constructions: line records
+            this.choices.Enqueue(0); // picked interactively
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(7),
+                On<PromptDialog>(dialog => { TypeInto(dialog, "itemBox", " "); DialogDriver.Call(dialog, "OnOk"); }),
+                On<PromptDialog>(dialog => { TypeInto(dialog, "itemBox", "ROAD"); TypeInto(dialog, "nameBox", "R1"); DialogDriver.Call(dialog, "OnOk"); }),
+                Type(editor, "A"), Type(editor, "B"), Tap(editor, 30, 40), Press(editor, "OnNextClick"));
+            Assert.Equal(new[] { "[176.4]" }, this.messages);
+            ListRecord record = this.context.Project.Records.Cast<ListRecord>().Single();
+            Assert.Equal("ROAD", record.Item);
+            Assert.Equal(301, record.GetKind());
+            Assert.Equal(3, record.PointCount);
+            Assert.Equal(a.Id, ((PathSegment)record.Points[0]).Flags);
+            Assert.Equal("A", ((NamedFieldValue)record.Points[0]).Label);
+            Near(30 + 40, record.GetLength(), View(editor).PixelsToUnits(2));
+        }
+
+        [Fact]
+        public void NameLabelsAreWrittenAtThePickedPointsWithTheirPrefixAndSuffix()
+        {
+            this.Point("A", 5, 5);
+            this.context.Dataset.Prefix = "<";
+            this.choices.Enqueue(3); // the other constructions: name labels
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(7),
+                Type(editor, "A"), On<NameDialog>(dialog => { TypeInto(dialog, "nameBox", " Gate "); TypeInto(dialog, "suffixBox", ">"); DialogDriver.Call(dialog, "OnOk"); }),
+                Type(editor, "A"), On<NameDialog>(dialog => DialogDriver.Call(dialog, "OnOk")),
+                Press(editor, "OnNextClick"));
+            NameRecord label = this.context.Aggregator.Entries.OfType<NameRecord>().Single();
+            Assert.Equal("<Gate>", label.Label);
+            Assert.Equal(5, label.Position.X);
+            Assert.Equal(">", this.context.Dataset.Suffix);
+        }
+
+        [Fact]
+        public void RectangleFromCornerHeadingLengthAndWidthOnThePickedSide()
+        {
+            this.Point("A", 0, 0);
+            this.Point("B", 10, 0);
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(8),
+                Type(editor, "A"), Type(editor, "B"), Type(editor, "10"), Type(editor, "4"),
+                Press(editor, "OnNextClick"), Tap(editor, 5, -2), Press(editor, "OnStartClick"),
+                Press(editor, "OnNextClick"));
+            ListRecord outline = this.context.Project.Batches.Cast<ListRecord>().Single();
+            Assert.Equal(205, outline.GetKind());
+            Assert.True(outline.IsClosed);
+            double[][] corners = outline.Points.Cast<PathSegment>().Select(p => new[] { Math.Round(p.Center.X, 9), Math.Round(p.Center.Y, 9) }).ToArray();
+            Assert.Equal(new[] { new[] { 0.0, 0.0 }, new[] { 10.0, 0.0 }, new[] { 10.0, -4.0 }, new[] { 0.0, -4.0 }, new[] { 0.0, 0.0 } }, corners);
+            double area, length;
+            Measurement height;
+            Point2D centre;
+            Assert.True(outline.TryGetMeasures(out area, out length, out height, out centre));
+            Near(40, area);
+            Near(28, length);
+        }
+
+        [Fact]
+        public void RouteCaptureGivesTheCentreOfTwoChordsWhichIsStored()
+        {
+            this.Point("P", 60, 50);
+            this.Point("Q", 50, 60);
+            this.Point("R", 40, 50);
+            this.Point("S", 56, 58);
+            this.choices.Enqueue(2); // the command menu's third entry: route capture
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(0),
+                Type(editor, "P"), Type(editor, "Q"), Type(editor, "R"), Type(editor, "S"),
+                Press(editor, "OnStartClick"), Store("M"));
+            EntryEventArgs centre = this.Stored("M");
+            Near(50, centre.Position.X);
+            Near(50, centre.Position.Y);
+        }
+
+        [Fact]
+        public void LoadedObjectsBecomeTheSelectionAndADeclinedLoadLetsThemGo()
+        {
+            ListRecord line = this.Line(true, 0, 0, 100, 0);
+            CoordinateEditor editor = this.Editor();
+            Func<bool> back = () => { if (!Waiting(editor)) return false; DialogDriver.Call(editor, "OnScreenKeyDown", editor, new KeyEventArgs(Keys.Escape)); return true; };
+            this.choices.Enqueue(0); // the command menu's first entry: load
+            this.Run(editor, Key(0), Tap(editor, 50, 0), back, Press(editor, "OnNextClick"));
+            Assert.Empty(this.context.Project.Selections);
+            Assert.False(line.Selected);
+
+            editor = this.Editor();
+            this.choices.Enqueue(0);
+            this.Run(editor, Key(0), Tap(editor, 50, 0), back, Press(editor, "OnStartClick"));
+            Assert.Same(line, this.context.Project.Selections.Cast<object>().Single());
+            Assert.False(line.Selected);
+        }
+
+        [Fact]
+        public void SnapMenuMakesAPickSnapToThePointNearTheTap()
+        {
+            this.Point("P", 40.25, 60.5);
+            this.choices.Enqueue(3); // the command menu's fourth entry: snapping
+            this.choices.Enqueue(1); // to the points
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(0));
+            Assert.Equal(DataImporter.SnapToPoints, this.context.Dataset.SnapTargets);
+
+            editor = this.Editor();
+            Assert.Equal(DialogResult.OK, this.RunPage(editor, PageKind.Location, Tap(editor, 40.5, 60)));
+            Assert.Equal(40.25, editor.Origin.X);
+            Assert.Equal(60.5, editor.Origin.Y);
+        }
+
+        [Fact]
+        public void DetailsOfACircleShowItsRadiusAreaAndPerimeter()
+        {
+            PointEntry circle = new PointEntry { Radius = 3 };
+            circle.Center = new Point2D(50, 50, 0, false);
+            this.context.Aggregator.Entries.Add(circle);
+            List<string> shown = new List<string>();
+            CoordinateEditor editor = this.Editor();
+            Func<bool> back = () => { if (!Waiting(editor)) return false; DialogDriver.Call(editor, "OnScreenKeyDown", editor, new KeyEventArgs(Keys.Escape)); return true; };
+            this.Run(editor, Key(1), Tap(editor, 53, 50), Read(shown), back);
+            DocumentModel profile = this.context.Profile;
+            Assert.Contains("[175.127]" + global::App.Geometry.FormatArea(9 * Math.PI, profile.Headings.LengthUnit, (int)profile.Metrics.AreaDecimals, true), shown);
+            Assert.Contains("[175.128]" + global::App.Geometry.FormatLength(6 * Math.PI, profile.Headings.LengthUnit, (int)profile.Metrics.LengthDecimals, true), shown);
+            Assert.False(circle.Selected);
+        }
+
+        [Fact]
+        public void ZoomWindowShowsTheTwoCornersPicked()
+        {
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(2), Tap(editor, 20, 20), Tap(editor, 40, 30));
+            global::App.Resources.BoundingBox shown = View(editor).GetVisibleBounds();
+            double unit = View(editor).PixelsToUnits(1);
+            Assert.True(shown.MinX <= 20 + unit && shown.MaxX >= 40 - unit && shown.MinY <= 20 + unit && shown.MaxY >= 30 - unit);
+            Assert.True(shown.MaxX - shown.MinX < 30);
+        }
+
+        [Fact]
+        public void HubMapRowsOpenTheScreen()
+        {
+            NavigationForm hub = new NavigationForm(this.context);
+            List<Type> opened = new List<Type>();
+            using (Timer closer = new Timer { Interval = 50 })
+            {
+                closer.Tick += delegate
+                {
+                    Form shown = ScreenBase.ActiveScreen;
+                    if (shown is CoordinateEditor && shown.Visible)
+                    {
+                        opened.Add(shown.GetType());
+                        shown.Close();
+                    }
+                };
+                closer.Start();
+                hub.Shown += delegate
+                {
+                    foreach (int page in new[] { 2, 3 })
+                    {
+                        DialogDriver.Call(hub, "ShowPage", page);
+                        hub.OpenRow(0);
+                    }
+                    hub.Close();
+                };
+                ScreenBase.ShowModal(hub);
+            }
+            Assert.Equal(2, opened.Count);
+        }
     }
 }

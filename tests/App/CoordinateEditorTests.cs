@@ -726,5 +726,177 @@ namespace Tests.App
             }
             Assert.Equal(2, opened.Count);
         }
+
+        // The rules the tools rest on
+
+        [Fact]
+        public void PathsMeasureAndDivideAlongStraightAndRoundPieces()
+        {
+            // From (0,0) east to (10,0), then a half circle of radius 5 counterclockwise to (10,10).
+            ListRecord line = this.Line(true, 0, 0, 10, 0, 10, 10);
+            ((PathSegment)line.Points[1]).Radius = 5;
+            Near(10 + 5 * Math.PI, line.GetLength());
+            Point2D point;
+            Assert.True(line.PointAtStation(10 + 2.5 * Math.PI, out point)); // a quarter turn on
+            Near(15, point.X);
+            Near(5, point.Y);
+
+            ArrayList parts = new ArrayList();
+            ListRecord straight = this.Line(true, 0, 0, 12, 0);
+            Assert.True(straight.DivideIntoParts(4, parts));
+            Assert.Equal(new[] { 0.0, 3, 6, 9, 12 }, parts.Cast<Point2D>().Select(p => Math.Round(p.X, 9)));
+            Assert.False(straight.DivideIntoParts(0, parts));
+            parts.Clear();
+            Assert.True(straight.DivideByDistance(5, parts));
+            Assert.Equal(new[] { 0.0, 5, 10, 12 }, parts.Cast<Point2D>().Select(p => Math.Round(p.X, 9)));
+            Assert.False(straight.DivideByDistance(0, parts));
+            Assert.False(new EntryEventArgs().DivideIntoParts(2, parts));
+        }
+
+        [Fact]
+        public void PointAtDistanceIsMeasuredFromTheNearerEndAndStoredAsAVertex()
+        {
+            ListRecord line = this.Line(true, 0, 0, 20, 0, 20, 10);
+            double x, y;
+            Measurement z;
+            Assert.True(line.FindPointAtDistance(1, 1, 5, out x, out y, out z, false));
+            Assert.Equal(new[] { 5.0, 0 }, new[] { x, y });
+            Assert.True(line.FindPointAtDistance(19, 11, 4, out x, out y, out z, true));
+            Assert.Equal(new[] { 20.0, 6 }, new[] { x, y });
+            Assert.Equal(new[] { 0.0, 20, 20, 20 }, line.Points.Cast<PathSegment>().Select(p => p.Center.X));
+            Assert.Equal(6, ((PathSegment)line.Points[2]).Center.Y);
+            Near(30, line.GetLength());
+
+            // A distance before the end lies on the line extended.
+            IndexedRecordWriter stretch = new IndexedRecordWriter();
+            stretch.Start = new Point2D(0, 0, 100, true);
+            stretch.End = new Point2D(10, 0, 110, true);
+            Assert.True(stretch.FindPointAtDistance(0, 0, -5, out x, out y, out z, false));
+            Assert.Equal(-5, x);
+            Near(95, z.Value);
+        }
+
+        [Fact]
+        public void LineSplitsIntoStretchesAndArcsOfTheSameLength()
+        {
+            ListRecord line = this.Line(true, 0, 0, 10, 0, 10, 10);
+            ((PathSegment)line.Points[1]).Radius = -5;
+            List<BrushTool> routes = line.GetRoutes();
+            Assert.IsType<IndexedRecordWriter>(routes[0]);
+            CircleEntry arc = Assert.IsType<CircleEntry>(routes[1]);
+            Assert.True(arc.Clockwise);
+            Near(5, arc.Radius);
+            Near(line.GetLength(), routes.Sum(r => r.GetLength()));
+            Assert.Equal(new[] { 200, 203 }, routes.Select(r => r.GetKind()));
+        }
+
+        [Fact]
+        public void ArcsTurnFromStartToEndInTheirDirection()
+        {
+            CircleEntry arc = new CircleEntry { Radius = 2, StartAngle = 0, EndAngle = Math.PI / 2 };
+            Near(Math.PI / 2, arc.Sweep);
+            Near(Math.PI, arc.GetLength());
+            arc.Clockwise = true;
+            Near(-1.5 * Math.PI, arc.Sweep);
+            Near(3 * Math.PI, arc.GetLength());
+            arc.EndAngle = 0;
+            Near(-2 * Math.PI, arc.Sweep);
+        }
+
+        [Fact]
+        public void BoxesPickByWindowOrCrossingAndOnlyTheKindsAsked()
+        {
+            ListRecord line = this.Line(false, 0, 0, 100, 0);
+            EntryEventArgs point = this.Point("P", 10, 10);
+            EntryEventArgs hidden = this.Point("H", 12, 12);
+            hidden.IsVisible = false;
+            ArrayList found = new ArrayList();
+            using (ItemListView view = new ItemListView(OptionLimit.None, PlotUnit.Meter))
+            {
+                this.context.CollectItems(false, true, true, new[] { 205, 300 }, Box(5, -5, 20, 20), BinaryTextSetting.Window, view, found);
+                Assert.Same(point, found.Cast<object>().Single());
+                found.Clear();
+                this.context.CollectItems(false, true, true, new[] { 205, 300 }, Box(5, -5, 20, 20), BinaryTextSetting.Crossing, view, found);
+                Assert.Equal(new object[] { point, line }, found.Cast<object>().OrderBy(o => o is ListRecord));
+                Assert.True(line.Selected);
+                this.context.CollectItems(false, true, false, new[] { 300 }, Box(5, -5, 20, 20), BinaryTextSetting.Crossing, view, found);
+                Assert.Contains(hidden, found.Cast<object>());
+                this.context.Discard(view, found);
+                Assert.False(line.Selected || point.Selected);
+            }
+        }
+
+        [Fact]
+        public void TapsSnapToTheNearestTargetWithinTolerance()
+        {
+            ListRecord line = this.Line(false, 0, 0, 100, 0);
+            EntryEventArgs point = this.Point("P", 50, 3);
+            BrushTool snapped;
+            double x = 49, y = 1;
+            Measurement z = default(Measurement);
+            Emphasis emphasis = Emphasis.Invalid;
+            Assert.False(this.context.TrySnap(null, 0, ref x, ref y, ref z, ref emphasis, 5, out snapped));
+            Assert.True(this.context.TrySnap(null, DataImporter.SnapToPoints | DataImporter.SnapToLines, ref x, ref y, ref z, ref emphasis, 5, out snapped));
+            Assert.Equal(new[] { 49.0, 0 }, new[] { x, y }); // the line is nearer than the point
+            Assert.Same(line, snapped);
+            Assert.Equal(Emphasis.Default, emphasis);
+            x = 98;
+            y = 1;
+            Assert.True(this.context.TrySnap(null, DataImporter.SnapToVertices, ref x, ref y, ref z, ref emphasis, 5, out snapped));
+            Assert.Equal(new[] { 100.0, 0 }, new[] { x, y });
+            Assert.Equal(Emphasis.Strong, emphasis);
+            x = 60;
+            Assert.False(this.context.TrySnap(null, DataImporter.SnapToPoints, ref x, ref y, ref z, ref emphasis, 5, out snapped));
+        }
+
+        [Fact]
+        public void NearestEntryIsTheOneWithinToleranceOrAZoomWhenSeveralAre()
+        {
+            EntryEventArgs a = this.Point("A", 10, 10);
+            this.Point("B", 12, 10);
+            bool zoom;
+            global::App.Resources.BoundingBox bounds;
+            Assert.Same(a, this.context.Project.FindNearest(9, 10, 1.5, true, true, out zoom, out bounds));
+            Assert.False(zoom);
+            Assert.Null(this.context.Project.FindNearest(11, 10, 3, true, true, out zoom, out bounds));
+            Assert.True(zoom);
+            Assert.Equal(new[] { 10.0, 12 }, new[] { bounds.MinX, bounds.MaxX });
+            Assert.Null(this.context.Project.FindNearest(30, 30, 3, true, true, out zoom, out bounds));
+            Assert.Null(this.context.Project.FindNearest(9, 10, 1.5, false, true, out zoom, out bounds));
+        }
+
+        [Fact]
+        public void ConstructionsAndStoredPointsComeBackWithTheDrawing()
+        {
+            PointEntry circle = new PointEntry { Radius = 4, Group = 7 };
+            circle.Center = new Point2D(1, 2, 0, false);
+            circle.Bind(this.context.Store);
+            this.context.Aggregator.Entries.Add(circle);
+            CircleEntry arc = new CircleEntry { Radius = 3, StartAngle = 1, EndAngle = 2, Clockwise = true, StartGroup = 5 };
+            arc.Bind(this.context.Store);
+            this.context.Aggregator.Entries.Add(arc);
+            NameRecord label = new NameRecord { Prefix = "<", Text = "Gate", Suffix = ">" };
+            label.Position = new Point2D(3, 4, 0, false);
+            label.Bind(this.context.Store);
+            this.context.Aggregator.Entries.Add(label);
+            EntryEventArgs layer = new EntryEventArgs { Name = "X1", Filter = FilterKind.Standard };
+            this.context.Project.Layers.Add(layer);
+            ListRecord record = this.Line(true, 0, 0, 5, 5);
+            this.context.SaveDrawing();
+
+            DataImporter reopened = new DataImporter(this.folder);
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.Equal(4, reopened.Aggregator.Entries.OfType<PointEntry>().Single().Radius);
+            Assert.Equal(7u, reopened.Aggregator.Entries.OfType<PointEntry>().Single().Group);
+            CircleEntry arcBack = reopened.Aggregator.Entries.OfType<CircleEntry>().Single();
+            Assert.Equal(new[] { 3.0, 1, 2 }, new[] { arcBack.Radius, arcBack.StartAngle, arcBack.EndAngle });
+            Assert.True(arcBack.Clockwise);
+            Assert.Equal("<Gate>", reopened.Aggregator.Entries.OfType<NameRecord>().Single().Label);
+            EntryEventArgs point;
+            Assert.True(reopened.Project.TryFindByName("X1", true, true, out point));
+            Assert.Equal(2, reopened.Project.Batches.Cast<ListRecord>().Single().PointCount);
+            reopened.SaveDrawing();
+            Assert.True(this.context.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+        }
     }
 }

@@ -47,9 +47,11 @@ namespace App
         public UnitOptions Units { get { return this.units; } }
         public UnitOptions UnitSettings { get { return this.units; } }
         public UnitOptions AngleFormat { get { return this.units; } }
+        public UnitOptions AngleSettings { get { return this.units; } }
 
         public DisplayOptions Display { get { return this.display; } }
         public DisplayOptions Precision { get { return this.display; } }
+        public DisplayOptions DisplaySettings { get { return this.display; } }
 
         /// <summary>The unit and decimals of the value fields of the detail pages.</summary>
         public ValueFormat OrderHeader { get { return this.valueFormat; } }
@@ -264,6 +266,8 @@ namespace App
             public EditMode AngleFormat { get; set; }
             public int AngleOrigin { get; set; }
             public int SlopeUnit { get; set; }
+            // The display format of coordinate fields (ValueField.Format).
+            public OptionLimit CoordinateFormat { get; set; }
             [XmlIgnore]
             public int metric_unit_Index { get { return this.AngleUnit; } set { this.AngleUnit = value; } }
             [XmlIgnore]
@@ -473,10 +477,15 @@ namespace App
             public int AngleDecimals { get; set; }
             public PlotUnit Scheme { get; set; }
             public int Decimals { get { return this.AngleDecimals; } }
+            public int DecimalPlaces { get { return this.AngleDecimals; } }
+            public int Digits { get { return this.AngleDecimals; } }
+            // The decimals of the lengths the plot dialogs edit.
+            public int LengthDecimals { get; set; }
 
             public DisplayOptions()
             {
                 this.AngleDecimals = 8;
+                this.LengthDecimals = 3;
             }
         }
 
@@ -537,6 +546,9 @@ namespace App
             public string PointComment { get; set; }
             public int LastNumber { get; set; }
 
+            /// <summary>The name format new points are set up with.</summary>
+            public string Format { get; set; }
+
             public NameHistory()
             {
                 this.LastName = "";
@@ -544,6 +556,7 @@ namespace App
                 this.LastLayerName = "";
                 this.PointName = "";
                 this.PointComment = "";
+                this.Format = "";
             }
         }
 

@@ -6,6 +6,10 @@ namespace App
     /// key), -1 where none is set.</summary>
     public sealed class KeyNames
     {
+        /// <summary>The code and the path a databook value starts with: none.</summary>
+        public const short DefaultCode = 0;
+        public const string DefaultPath = "";
+
         // The keys: the symbol of point records and of text records.
         public const int PointSymbol = 1;
         public const int TextSymbol = 2;

@@ -84,7 +84,9 @@ namespace App {
     {
         Single = 0,
         Differential = 1,
-        Rtk = 2
+        Rtk = 2,
+
+        Default = Single
     }
 
     public enum CorrectionSource
@@ -114,7 +116,11 @@ namespace App {
         Model5 = 5,
         Auto = 6,
         Custom = 7,
-        Manual = 8
+        Manual = 8,
+
+        /// <summary>The device's own receiver, and one connected to it.</summary>
+        Internal = 9,
+        External = 10
     }
 
     public enum CommandCode

@@ -50,6 +50,10 @@ namespace App
             }
         }
 
+        /// <summary>The limit of the profile's editor settings (EditorOptions.Limit): None, the
+        /// only one, lifts the upper limit (Limited).</summary>
+        public new OptionLimit Limit { get { return OptionLimit.None; } set { Limited = false; } }
+
         /// <summary>The decimals shown (Decimals).</summary>
         public int Precision { get { return Decimals; } set { Decimals = value; } }
 
@@ -58,6 +62,9 @@ namespace App
         /// <summary>Whether the up and down keys step the value by Increment (ShowSpinButtons).</summary>
         public bool UseSpinner { get { return ShowSpinButtons; } set { ShowSpinButtons = value; } }
 
+        /// <summary>The display format of the profile the field shows values in.</summary>
+        public OptionLimit DisplayFormat { get; set; }
+        public OptionLimit Format { get { return DisplayFormat; } set { DisplayFormat = value; } }
         /// <summary>The unit (Unit) under the name the data transfer panel sets it by.</summary>
         public int GPSCoordinatesMaterialDataSourceTableInfo { get { return Unit; } set { Unit = value; } }
 

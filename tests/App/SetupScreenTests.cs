@@ -89,7 +89,7 @@ namespace Tests.App
             }
         }
         [Fact]
-        public void TheHubsSettingsPageOpensTheGridOptionsAndTheSetupWizard()
+        public void TheHubsSettingsPageOpensTheGridOptionsAndTheThreeWizards()
         {
             List<Type> shown = new List<Type>();
             using (Timer closer = new Timer { Interval = 50 })
@@ -111,13 +111,14 @@ namespace Tests.App
                 hub.Shown += delegate
                 {
                     DialogDriver.Call(hub, "ShowPage", 6);
-                    hub.OpenRow(0);
-                    hub.OpenRow(1);
+                    // The four rows are the page's last.
+                    for (int row = hub.RowCount - 4; row < hub.RowCount; row++)
+                        hub.OpenRow(row);
                     hub.Close();
                 };
                 ScreenBase.ShowModal(hub);
             }
-            Assert.Equal(new[] { typeof(CurrencyOptionsForm), typeof(SetupWizardForm) }, shown);
+            Assert.Equal(new[] { typeof(CurrencyOptionsForm), typeof(SetupWizardForm), typeof(AudioOptionsForm), typeof(ChannelWizardForm) }, shown);
         }
 
         [Fact]

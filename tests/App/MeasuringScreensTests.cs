@@ -1,0 +1,358 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using App;
+using Resco.Controls.CommonControls;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>The GNSS measuring screens, opened from the hub's measuring page over the receiver
+    /// stand-in set up in the data folder's settings, and driven through their own handlers.</summary>
+    public class MeasuringScreensTests : IDisposable
+    {
+        // Where the stand-in's antenna stands, and the drawing's projection (a transverse
+        // Mercator whose central meridian runs through it).
+        private const double Latitude = 47.5, Longitude = 19.0, Height = 120d, Spread = 0.01;
+        private const double FalseEasting = 500000d, FalseNorthing = 0d;
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A17-" + Guid.NewGuid().ToString("N"));
+        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
+        private readonly System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
+
+        public MeasuringScreensTests()
+        {
+            Directory.CreateDirectory(this.folder);
+            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
+            string settings = Path.Combine(this.folder, DataImporter.SettingsFileName);
+            new ReceiverSetup { Latitude = Latitude, Longitude = Longitude, Height = Height, Spread = Spread, Interval = 20 }.Save(settings);
+        }
+
+        public void Dispose()
+        {
+            Logger.Box = this.keptBox;
+            Directory.Delete(this.folder, true);
+        }
+
+        private void SetProjection(bool on, bool entryDialog = false)
+        {
+            DataImporter importer = new DataImporter(this.folder);
+            importer.Chat.ShowEntryDialog = entryDialog;
+            importer.Chat.IsProjectionSet = on;
+            importer.Chat.CentralMeridian = Longitude;
+            importer.Chat.FalseEasting = FalseEasting;
+            importer.Chat.FalseNorthing = FalseNorthing;
+            importer.Chat.Save(importer.SettingsFile);
+        }
+
+        // The hub's label of each screen's row on the measuring page.
+        private const int MainScreenRow = 50, MainScreen2Row = 51, MeasurementPageRow = 52;
+
+        /// <summary>Opens the hub, opens the row of the measuring page with the label given and
+        /// runs steps on its screen once shown; then closes the hub, which saves the drawing, and
+        /// stops its receiver.</summary>
+        private void RunMeasuringRow(int label, Action<NavigationForm, Form> steps)
+        {
+            object[] page = (object[])((object[])typeof(NavigationForm).GetField("Jobs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[1];
+            int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == label);
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
+            driver.Tick += delegate
+            {
+                Form screen = ScreenBase.ActiveScreen;
+                if (screen != null && screen != hub && screen.Visible)
+                {
+                    driver.Stop();
+                    steps(hub, screen);
+                    if (screen.Visible)
+                    {
+                        screen.Close();
+                    }
+                }
+            };
+            hub.Shown += delegate
+            {
+                DialogDriver.Call(hub, "ShowPage", 1);
+                driver.Start();
+                hub.OpenRow(row);
+                hub.Close();
+            };
+            ScreenBase.ShowModal(hub);
+            driver.Dispose();
+            hub.Receiver.Dispose();
+        }
+
+        /// <summary>Lets the screen's timers and the receiver's epochs run until done.</summary>
+        private static void WaitUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 250 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>Runs steps on the dialog shown over the screen while action runs.</summary>
+        private static void OnDialog(Action action, Action<Form> steps)
+        {
+            Form opener = ScreenBase.ActiveScreen;
+            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
+            driver.Tick += delegate
+            {
+                Form dialog = ScreenBase.ActiveScreen;
+                if (dialog != null && dialog != opener && dialog.Visible)
+                {
+                    driver.Stop();
+                    steps(dialog);
+                }
+            };
+            driver.Start();
+            action();
+            driver.Dispose();
+        }
+
+        private static void Type(Form dialog, string box, string text)
+        {
+            DialogDriver.Field<TouchTextBox>(dialog, box).Text = text;
+        }
+
+        private static string Status(Form screen)
+        {
+            return DialogDriver.Field<object>(screen, "currentStatus").ToString();
+        }
+
+        /// <summary>The length of the WGS84 meridian from the equator to latitude (degrees), by
+        /// Simpson's rule over the meridian's radius of curvature.</summary>
+        private static double MeridianArc(double latitude)
+        {
+            const double a = 6378137.0, f = 1 / 298.257223563;
+            double e2 = f * (2 - f), phi = latitude * Math.PI / 180, sum = 0;
+            int n = 2000;
+            for (int i = 0; i <= n; i++)
+            {
+                double s = Math.Sin(phi * i / n);
+                double m = a * (1 - e2) / Math.Pow(1 - e2 * s * s, 1.5);
+                sum += (i == 0 || i == n ? 1 : i % 2 == 1 ? 4 : 2) * m;
+            }
+            return sum * phi / n / 3;
+        }
+
+        [Fact]
+        public void MainScreenStoresTheMeasuredPointWithItsQualityRecordAndRefusesAnEmptyName()
+        {
+            this.SetProjection(true);
+            bool stayedOpen = false;
+            this.RunMeasuringRow(MainScreenRow, (hub, screen) =>
+            {
+                Assert.IsType<MainScreen>(screen);
+                hub.Importer.Channel.StationName = "BASE";
+                WaitUntil(() => Status(screen) == "Placed");
+                OnDialog(() => DialogDriver.Call(screen, "saveButton_Click"), dialog =>
+                {
+                    Assert.IsType<Snapshot>(dialog);
+                    Type(dialog, "nameBox", " ");
+                    DialogDriver.Call(dialog, "OnOk");
+                    stayedOpen = dialog.Visible;
+                    Type(dialog, "nameBox", "G1");
+                    Type(dialog, "firstBox", "kerb");
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+            });
+
+            Assert.True(stayedOpen);
+            Assert.Equal(new[] { "[180.5]" }, this.messages);
+            DataImporter reopened = new DataImporter(this.folder);
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            EntryEventArgs point = reopened.Project.Points.Cast<EntryEventArgs>().Single(p => p.Kind == FilterKind.Measured);
+            Assert.Equal("G1", point.Name);
+            Assert.Equal("kerb", point.Comment);
+            Assert.True(point.HasProjected && point.HasGeographic);
+            // On the central meridian: the false easting, and the meridian's length to the latitude.
+            Assert.Equal(FalseEasting, point.ProjectedPoint.East, 1);
+            Assert.InRange(point.ProjectedPoint.North - MeridianArc(Latitude), -0.06, 0.06);
+            Assert.InRange(point.ProjectedPoint.Elevation.Value, Height - 0.1, Height + 0.1);
+            Assert.Equal(Latitude, point.GeoPosition.Latitude * 180 / Math.PI, 5);
+            EntryEventArgs reference = reopened.Project.Points.Cast<EntryEventArgs>().Single(p => p.Kind == FilterKind.Reference);
+            Assert.Equal("BASE", reference.Name);
+
+            FolderNode quality = reopened.Project.Records.Cast<FolderNode>().Single();
+            Assert.Equal("G1", quality.Name);
+            Assert.Equal(point.Remark, quality.Remark);
+            Assert.StartsWith("Fixed 12/14", point.Remark);
+            Assert.Equal(FixMode.RtkFixed, quality.Mode);
+            Assert.Equal(12, quality.UsedSatellites);
+            Assert.Equal(Spread, quality.SigmaNorth, 6);
+            Assert.Equal(6 / Math.Sqrt(12), quality.Hdop, 5);
+            Assert.True(quality.EpochCount > 1 && quality.EndTime > quality.StartTime);
+            Assert.Equal(ChannelFlags.Base | ChannelFlags.Projected | ChannelFlags.Referenced | ChannelFlags.Stored, quality.Flags);
+            Assert.Equal(Latitude, quality.ReferencePosition.Latitude * 180 / Math.PI, 5);
+            reopened.SaveDrawing();
+        }
+
+        [Fact]
+        public void WithoutAProjectionTheFixIsNotPlacedAndNothingCanBeStored()
+        {
+            this.SetProjection(false);
+            this.RunMeasuringRow(MainScreenRow, (hub, screen) =>
+            {
+                WaitUntil(() => Status(screen) == "NotPlaced");
+                Assert.False(DialogDriver.Field<Control>(screen, "saveButton").Enabled);
+                DialogDriver.Call(screen, "saveButton_Click");
+                Assert.Same(screen, ScreenBase.ActiveScreen);
+            });
+
+            DataImporter reopened = new DataImporter(this.folder);
+            reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1));
+            Assert.Empty(reopened.Project.Points);
+            Assert.Empty(reopened.Project.Records);
+            reopened.SaveDrawing();
+        }
+    
+        private DataImporter Reopen()
+        {
+            DataImporter reopened = new DataImporter(this.folder);
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            return reopened;
+        }
+
+        [Fact]
+        public void MainScreen2StoresTheAveragedPositionWithItsObservationNamedByTheTemplate()
+        {
+            this.SetProjection(true, true);
+            string offered = null;
+            bool stayedOpen = false;
+            string template = null;
+            this.RunMeasuringRow(MainScreen2Row, (hub, screen) =>
+            {
+                Assert.IsType<MainScreen2>(screen);
+                hub.Importer.Channel.StationName = "ST1";
+                hub.Importer.Channel.InstrumentHeight = 1.5f;
+                WaitUntil(() => hub.CurrentContext.EpochCount > 3);
+                DialogDriver.Field<TouchTextBox>(screen, "trackList").Text = " 12 ";
+                OnDialog(() => DialogDriver.Call(screen, "OnPlayButtonClick"), dialog =>
+                {
+                    offered = DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text;
+                    Type(dialog, "nameBox", "");
+                    DialogDriver.Call(dialog, "OnOk");
+                    stayedOpen = dialog.Visible;
+                    Type(dialog, "nameBox", "A12");
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+                template = NavigationForm.Options.NameTemplate;
+            });
+
+            // The template puts the text typed where its placeholder stands; the name confirmed
+            // becomes the template for the next point.
+            Assert.Equal("12[60.30]", offered);
+            Assert.True(stayedOpen);
+            Assert.Equal(new[] { "[180.5]" }, this.messages);
+            Assert.Equal("A[1470]", template);
+            DataImporter reopened = this.Reopen();
+            EntryEventArgs point = reopened.Project.Points.Cast<EntryEventArgs>().Single();
+            Assert.Equal("A12", point.Name);
+            Assert.Equal("[60.31]12", point.Description);
+            Assert.True(point.HasPosition);
+            Assert.InRange(point.Position.X - FalseEasting, -0.02, 0.02);
+            Assert.InRange(point.Position.Y - MeridianArc(Latitude), -0.02, 0.02);
+            PageRecord observation = reopened.Project.Measurements.Cast<PageRecord>().Single();
+            Assert.Equal("A12", observation.Name);
+            Assert.Equal(point.Id, observation.PointId);
+            Assert.Equal("ST1", observation.StationName);
+            Assert.Equal(1.5, observation.InstrumentHeight);
+            Assert.Equal(point.Position.X, observation.X);
+            Assert.Equal(point.Position.Z.Value, observation.Elevation.Value);
+            Assert.Equal(1, observation.KindCode); // the station is set up (on the first epoch)
+            Assert.Equal(StateKind.Measured, observation.State);
+            reopened.SaveDrawing();
+        }
+
+        [Fact]
+        public void MainScreen2ManualMeasurementRunsUntilStopAndWithoutAProjectionStoresNoPosition()
+        {
+            this.SetProjection(false);
+            bool[] whileRunning = null;
+            this.RunMeasuringRow(MainScreen2Row, (hub, screen) =>
+            {
+                hub.CurrentContext.Instrument.Config.TriggerMode = TriggerMode.Manual;
+                WaitUntil(() => hub.CurrentContext.IsReady());
+                DialogDriver.Call(screen, "OnPlayButtonClick");
+                Assert.True(hub.CurrentContext.IsRunning);
+                DialogDriver.Call(screen, "OnPauseButtonClick");
+                whileRunning = new[] { "playButton", "pauseButton", "stopButton" }.Select(b => DialogDriver.Field<Control>(screen, b).Enabled).ToArray();
+                DialogDriver.Call(screen, "OnPlayButtonClick");
+                int taken = hub.CurrentContext.EpochCount;
+                WaitUntil(() => hub.CurrentContext.EpochCount > taken + 2);
+                DialogDriver.Call(screen, "OnStopButtonClick");
+                Assert.False(hub.CurrentContext.IsRunning);
+            });
+
+            // Paused: it can go on or be stopped, not paused again.
+            Assert.Equal(new[] { true, false, true }, whileRunning);
+            DataImporter reopened = this.Reopen();
+            EntryEventArgs point = reopened.Project.Points.Cast<EntryEventArgs>().Single();
+            Assert.Equal("1", point.Name);
+            Assert.False(point.HasPosition);
+            Assert.Single(reopened.Project.Measurements);
+            reopened.SaveDrawing();
+        }
+    
+        [Fact]
+        public void MeasurementPageCountsTheGridBetweenTheCornersAtTheDistanceRead()
+        {
+            this.SetProjection(false);
+            string count = null, blanked = null, headingShown = null;
+            int corner = -1;
+            bool countShownInThirdMode = true;
+            this.RunMeasuringRow(MeasurementPageRow, (hub, screen) =>
+            {
+                WaitUntil(() => hub.CurrentContext.EpochCount > 3);
+                ValueField spacing = DialogDriver.Field<ValueField>(screen, "firstValue");
+                spacing.Text = "0.1";
+                // The reading button fills the distance with the receiver's averaged height.
+                DialogDriver.Call(screen, "HandleRefreshClick");
+                Assert.InRange(((IValueEditor)DialogDriver.Field<ValueField>(screen, "secondValue")).Value, Height - 0.5, Height + 0.5);
+
+                // Corner A: heading 10 degrees, offset -5; corner B (tapped on the plot): 20 and +5.
+                TextBox heading = DialogDriver.Field<TextBox>(screen, "valueEditor"), offset = DialogDriver.Field<TextBox>(screen, "secondEditor");
+                heading.Text = "10";
+                DialogDriver.Call(screen, "numBoxOrientation_LostFocus");
+                offset.Text = "-5";
+                DialogDriver.Call(screen, "numBox_LostFocusPointInc");
+                // The plot is on the second page: shown, it draws the corners, and a tap selects one.
+                DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "tabControl").SelectedIndex = 1;
+                ItemListView plot = DialogDriver.Field<ItemListView>(screen, "graphPanel");
+                plot.Refresh();
+                int x, y;
+                plot.ToScreen(0, 0, 0, out x, out y);
+                plot.Tap(new System.Drawing.Point(x, y));
+                corner = DialogDriver.Field<int>(screen, "selectedCorner");
+                heading.Text = "20";
+                DialogDriver.Call(screen, "numOrienteering_KeyDown", null, new KeyEventArgs(Keys.Return));
+                offset.Text = "5";
+                DialogDriver.Call(screen, "numBoxTargetAngle_KeyDown", null, new KeyEventArgs(Keys.Return));
+                // Text that is no angle is refused: the corner keeps its heading.
+                heading.Text = "north";
+                DialogDriver.Call(screen, "numBoxOrientation_LostFocus");
+                headingShown = heading.Text;
+                count = DialogDriver.Field<Control>(screen, "countField").Text;
+
+                // A spacing of nothing gives no count; the third mode shows none.
+                spacing.Text = "0";
+                blanked = DialogDriver.Field<Control>(screen, "countField").Text;
+                DialogDriver.Field<ComboBox>(screen, "modeBox").SelectedIndex = 2;
+                countShownInThirdMode = DialogDriver.Field<Control>(screen, "countField").Visible;
+            });
+
+            Assert.Equal(1, corner);
+            // 10 degrees across and 10 up, in steps of 0.1 m at about 120 m: 209 steps each way.
+            Assert.Equal("44100", count);
+            Assert.StartsWith("20", headingShown);
+            Assert.Equal("", blanked);
+            Assert.False(countShownInThirdMode);
+        }
+    }
+}

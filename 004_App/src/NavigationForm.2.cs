@@ -108,6 +108,8 @@ namespace App
             {
                 new Job(25, 5, hub => Snapshot.StorePointJob(hub)),
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
+                // how a track is recorded (steps, GPS, pedestrian) for the route new records go to
+                new Job(60, 0, hub => new ChoiceDialog(hub.Settings.RouteName)),
             },
             // 2: measuring
             new Job[]
@@ -117,6 +119,10 @@ namespace App
                 new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
                 // a point measured with the session and stored with its observation, named from the text typed
                 new Job(51, 5, hub => new MainScreen2(hub.Importer, hub.CurrentContext)),
+                // a horizontal distance from a slope distance and offset; an offset point; the height split
+                new Job(61, 0, hub => new MeasureDialog(hub.Importer, 0.0)),
+                new Job(62, 0, hub => new PlotDialog(false)),
+                new Job(63, 0, hub => new AmountSplitDialog(hub.DocumentState, hub.PositionSource)),
             },
             // 3: stake-out and navigation
             new Job[0],
@@ -126,13 +132,15 @@ namespace App
             new Job[]
             {
                 // the drawings (DXF files) of the data folder, to pick from
-                new Job(28, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
+                new Job(69, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
-                new Job(23, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
-                new Job(24, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                new Job(70, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                new Job(71, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 // the active alignment's horizontal and vertical elements beside its plan
                 new Job(30, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
                 new Job(31, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                // a list of values, each with its amount
+                new Job(64, 0, hub => new ListSelectionDialog("0")),
             },
             // 6: reports and exchange
             new Job[]
@@ -143,6 +151,8 @@ namespace App
                 new Job(40, 2, hub => new ItemEditPanel(LayoutMode2.DataSources)),
                 new Job(41, 2, hub => new ItemEditPanel(LayoutMode2.WholeProject)),
                 new Job(42, 2, hub => new ItemEditPanel(LayoutMode2.FromServer)),
+                // a raster map image of the data folder, placed by its corner and scale
+                new Job(65, 0, hub => new PageSetupDialog(hub.Importer, ChooseImage(hub))),
             },
             // 7: settings
             new Job[]
@@ -154,6 +164,10 @@ namespace App
                 new Job(46, 0, hub => new DetailScreen(hub.importer, hub, 4, true)),
                 new Job(47, 0, hub => new DetailScreen(hub.importer, hub, 5, true)),
                 new Job(48, 0, hub => new DetailScreen(hub.importer, hub, 6, true)),
+                // the drawing colour, the angle display, a typed item of the settings file
+                new Job(66, 0, hub => new ColorPaletteDialog(0)),
+                new Job(67, 0, hub => new DatumForm()),
+                new Job(68, 0, hub => new EntryDialog(null, 0)),
             },
             // 8: information
             new Job[]
@@ -226,6 +240,7 @@ namespace App
         public DataImporter Importer { get { return this.importer; } }
         public DataImporter Context { get { return this.importer; } }
         public DataImporter Host { get { return this.importer; } }
+        public DataImporter Workspace { get { return this.importer; } }
 
         /// <summary>The hub's settings: language, point naming, map extent, current layer and route.</summary>
         public NavigationSettings Settings { get { return this.settings; } }

@@ -16,6 +16,9 @@ namespace App
         public const int SkipTrialPrompt = 5;
         public const int VersionFactor = 6;
 
+        /// <summary>The id of the rules the map view works by (Registry.Get).</summary>
+        public const int DefaultRulesId = 0;
+
         private static AppHost current = new AppHost(null, false);
 
         private readonly LicenseBase license;
@@ -52,7 +55,27 @@ namespace App
             return this.licensed && this.license.HasOption(option);
         }
 
+        /// <summary>The licence module that lets the profile's reminder be edited (ChannelWizardForm).</summary>
+        public const int EditLevel = ExpertModule;
+
+        public static AppHost GetCurrent() { return current; }
+
+        /// <summary>The licence under the names the channel wizard asks it by
+        /// (Projects.ActiveProject.CanEdit(level)).</summary>
+        public static AppHost Projects { get { return current; } }
+        public AppHost ActiveProject { get { return this; } }
+        public bool CanEdit(int module) { return IsSet(module); }
+
         public bool IsEnabled(int module) { return IsSet(module); }
+
+        /// <summary>The rules of this run by id; the map view's (DefaultRulesId) are the
+        /// catalogue's rules, ItemRules.Current.</summary>
+        public AppHost Registry { get { return this; } }
+
+        public ItemRules Get(int id)
+        {
+            return ItemRules.Current;
+        }
         public bool IsOptionSet(int option) { return IsSet(option); }
     }
 }

@@ -12,11 +12,10 @@ namespace App
         /// <summary>Whether the point was made without a projection (local grid); not kept in the record.</summary>
         public bool LocalGrid;
 
-        /// <summary>The dataset category, name format and drawing title a point is set up with;
-        /// not kept in the record.</summary>
+        /// <summary>The dataset category and name format a point is set up with; not kept in the
+        /// record.</summary>
         public string Category = "";
         public string Format = "";
-        public string Text = "";
 
         /// <summary>Takes the coordinate system of the drawing's header.</summary>
         public void AssignCoordinateSystem(DrawingHeader header)

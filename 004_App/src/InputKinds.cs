@@ -7,7 +7,9 @@ namespace App
         Normal,
         Numeric,
         Inline,
-        Left
+        Left,
+        // A name (of a feature or layer): any text.
+        Feature
     }
 
     /// <summary>What a text box takes: Digits, digits alone; Numeric, a number; Active, a box that
@@ -17,7 +19,8 @@ namespace App
         Normal,
         Digits,
         Active,
-        Numeric
+        Numeric,
+        OnlyNumeric = Digits
     }
 
     /// <summary>The frame a text box is drawn with.</summary>

@@ -119,15 +119,25 @@ namespace App
                 new Job(29, 6, hub => new ReportExporter2(hub.Importer)),
                 // a point measured with the session and stored with its observation, named from the text typed
                 new Job(51, 5, hub => new MainScreen2(hub.Importer, hub.CurrentContext)),
+                // the grid of points between two corners: their count, the distance read from the receiver
+                new Job(52, 5, hub => new MeasurementPage(hub.Importer, hub.CurrentContext)),
                 // a horizontal distance from a slope distance and offset; an offset point; the height split
                 new Job(61, 0, hub => new MeasureDialog(hub.Importer, 0.0)),
                 new Job(62, 0, hub => new PlotDialog(false)),
                 new Job(63, 0, hub => new AmountSplitDialog(hub.DocumentState, hub.PositionSource)),
             },
             // 3: stake-out and navigation
-            new Job[0],
+            new Job[]
+            {
+                // the map with the station set up and the instrument's heading
+                new Job(36, 6, hub => CoordinateEditor.MapJob(hub, PageKind.Navigate)),
+            },
             // 4: computations
-            new Job[0],
+            new Job[]
+            {
+                // the map and its tools (constructions, measures, rotation, split, routes)
+                new Job(35, 6, hub => CoordinateEditor.MapJob(hub, PageKind.None)),
+            },
             // 5: lists and pages
             new Job[]
             {
@@ -137,8 +147,10 @@ namespace App
                 new Job(70, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(71, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 // the active alignment's horizontal and vertical elements beside its plan
-                new Job(30, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
-                new Job(31, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(84, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                new Job(85, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
+                // the drawing's points and alignments on a map, their rows and offsets from the position
+                new Job(86, 0, hub => new ListPage(hub.Importer, hub.DocumentState, hub.PositionSource, CorrectionSource.Preview, false)),
                 // a list of values, each with its amount
                 new Job(64, 0, hub => new ListSelectionDialog("0")),
             },
@@ -157,6 +169,12 @@ namespace App
             // 7: settings
             new Job[]
             {
+                // the grid options, the first-run setup, the receiver connection and the receiver profile (its
+                // radio and corrections) in use
+                new Job(80, 2, hub => new CurrencyOptionsForm(OptionsContext.Current)),
+                new Job(81, 3, hub => SetupWizardForm.Open(hub.Importer)),
+                new Job(82, 4, hub => AudioOptionsForm.Open(hub.Importer)),
+                new Job(83, 5, hub => new ChannelWizardForm(OptionsContext.Current, true)),
                 // the settings screen's pages: customer values, export amounts, counts, receiver, limits, display
                 new Job(43, 0, hub => new DetailScreen(hub.importer, hub, 1, true)),
                 new Job(44, 0, hub => new DetailScreen(hub.importer, hub, 2, true)),
@@ -241,6 +259,7 @@ namespace App
         public DataImporter Context { get { return this.importer; } }
         public DataImporter Host { get { return this.importer; } }
         public DataImporter Workspace { get { return this.importer; } }
+        public DataImporter Document { get { return this.importer; } }
 
         /// <summary>The hub's settings: language, point naming, map extent, current layer and route.</summary>
         public NavigationSettings Settings { get { return this.settings; } }

@@ -50,6 +50,10 @@ namespace App
             }
         }
 
+        /// <summary>The limit of the profile's editor settings (EditorOptions.Limit): None, the
+        /// only one, lifts the upper limit (Limited).</summary>
+        public new OptionLimit Limit { get { return OptionLimit.None; } set { Limited = false; } }
+
         /// <summary>The decimals shown (Decimals).</summary>
         public int Precision { get { return Decimals; } set { Decimals = value; } }
 
@@ -66,5 +70,18 @@ namespace App
 
         /// <summary>The value the field starts with.</summary>
         public double InitialValue { get { return Value; } set { Value = value; } }
+
+        /// <summary>Whether the side button shows.</summary>
+        public bool ButtonEnabled
+        {
+            get { return ButtonType != Resco.Controls.CommonControls.ButtonDisplayMode.None; }
+            set { ButtonType = value ? Resco.Controls.CommonControls.ButtonDisplayMode.EllipsisButton : Resco.Controls.CommonControls.ButtonDisplayMode.None; }
+        }
+
+        /// <summary>Whether focus selects the text (else the caret goes after it).</summary>
+        public bool AutoSelect { get { return !CursorAtEnd; } set { CursorAtEnd = !value; } }
+
+        /// <summary>The unit the caller names the value by (a number it keeps for its own use).</summary>
+        public int Heading { get; set; }
     }
 }

@@ -89,7 +89,7 @@ namespace Tests.App
             }
         }
         [Fact]
-        public void TheHubsSettingsPageOpensTheGridOptionsAndTheSetupWizard()
+        public void TheHubsSettingsPageOpensTheGridOptionsAndTheThreeWizards()
         {
             List<Type> shown = new List<Type>();
             using (Timer closer = new Timer { Interval = 50 })
@@ -113,11 +113,13 @@ namespace Tests.App
                     DialogDriver.Call(hub, "ShowPage", 6);
                     hub.OpenRow(0);
                     hub.OpenRow(1);
+                    hub.OpenRow(2);
+                    hub.OpenRow(3);
                     hub.Close();
                 };
                 ScreenBase.ShowModal(hub);
             }
-            Assert.Equal(new[] { typeof(CurrencyOptionsForm), typeof(SetupWizardForm) }, shown);
+            Assert.Equal(new[] { typeof(CurrencyOptionsForm), typeof(SetupWizardForm), typeof(AudioOptionsForm), typeof(ChannelWizardForm) }, shown);
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace App
     /// name of the time zone, read again every interval seconds; or, where a screen gives it one,
     /// an image (DataSource, read from ImagePath).
     /// </summary>
-    internal class Clock : Control
+    internal partial class Clock : Control
     {
         private readonly Timer timer = new Timer();
 

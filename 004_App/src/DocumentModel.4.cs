@@ -11,6 +11,9 @@ namespace App
         {
             /// <summary>What the point editor's name field takes (any text by default).</summary>
             public LabelKind PageHeader { get; set; }
+
+            /// <summary>What the points screen's layer field takes (any text by default).</summary>
+            public LabelKind Detail { get; set; }
         }
     }
 }

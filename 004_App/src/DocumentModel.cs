@@ -464,6 +464,8 @@ namespace App
             public int LengthUnit { get { return this.LinearUnit; } }
             public int Unit { get { return this.AngleUnit; } }
             public EditMode Style { get { return this.AngleFormat; } }
+            // The decimals of the map page's value field.
+            public int Precision { get; set; }
 
             public UnitOptions()
             {
@@ -512,6 +514,9 @@ namespace App
             public bool ListMode { get; set; }
             public int MaxLength { get; set; }
             public int ExtendedFormat { get; set; }
+            // The casing the point editor's name boxes show, and the layer new points went to last.
+            public System.Windows.Forms.CharacterCasing DisplayMode { get; set; }
+            public string LastLayerCode { get; set; }
 
             public EditorOptions()
             {

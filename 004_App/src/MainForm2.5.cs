@@ -2,27 +2,6 @@ using System;
 using System.Windows.Forms;
 namespace App {
     internal sealed partial class MainForm2 : ScreenBase {
-        private Resco.Controls.CommonControls.TabControl mainTabs;
-        private Resco.Controls.CommonControls.TabPage listTab;
-        private Resco.Controls.CommonControls.TabPage detailTab;
-        private NavigationState editPanel;
-        private ItemListView contentPanel;
-        private Resco.Controls.CommonControls.TransparentLabel statusLabel;
-        private InputBox detailPanel;
-        private Resco.Controls.CommonControls.TransparentLabel footerLabel;
-        private HistoryTextBox activeField;
-        private ActionButton addButton;
-        private ActionButton prevButton;
-        private ActionButton closeButton;
-        private InputBox headerPanel;
-        private HistoryTextBox[] fieldItems;
-        private ColorScheme exportOptions;
-        private DataImporter appHost;
-        private DocumentModel localeInfo;
-        private bool isCompact2;
-        private bool isDirty;
-        private SideMenu captionProvider;
-        private string[] labelTexts;
         /// <summary>
         /// Builds the action menu, waits for a choice and runs it. The numbers passed to each
         /// MenuItem are the values matched by the switch below, so array position and command id

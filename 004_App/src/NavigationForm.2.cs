@@ -131,6 +131,8 @@ namespace App
             {
                 // the map with the station set up and the instrument's heading
                 new Job(36, 6, hub => CoordinateEditor.MapJob(hub, PageKind.Navigate)),
+                // the main map page: the drawing's points and the receiver's position, its fix and the toolbar's screens
+                new Job(90, 6, hub => new MainForm(hub.Importer, hub.DocumentState, hub.PositionSource, hub.CurrentContext, hub.ActiveAlignment)),
             },
             // 4: computations
             new Job[]

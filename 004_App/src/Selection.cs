@@ -8,7 +8,7 @@ namespace App
     /// The side column a map screen shows in landscape in place of its footer buttons: the first
     /// (FirstRequested) above the previous one (PreviousRequested).
     /// </summary>
-    internal sealed partial class Selection : Panel
+    internal sealed partial class Selection : BrushStyle
     {
         private readonly ActionButton first = new ActionButton();
         private readonly ActionButton previous = new ActionButton();

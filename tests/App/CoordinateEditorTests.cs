@@ -545,7 +545,7 @@ namespace Tests.App
                 On<Picker>(dialog => { TypeInto(dialog, "eastBox", "12,5"); TypeInto(dialog, "heightBox", "101.25"); DialogDriver.Call(dialog, "OnOk"); }),
                 On<Picker>(dialog => dialog.Close()));
             Assert.Equal(new[] { "[177.8]", "[177.9]" }, this.messages);
-            EntryEventArgs point = this.context.Project.Points.Cast<EntryEventArgs>().Single();
+            EntryEventArgs point = this.context.Project.Points.Cast<EntryEventArgs>().Single(p => p.Name != "P1"); // P1 was there before
             Assert.Equal("N1", point.Name);
             Assert.Equal(new Point2D(12.5, 7, 101.25, true).X, point.Position.X);
             Assert.Equal(7, point.Position.Y);

@@ -9,7 +9,7 @@ namespace App
 	/// <summary>
 	/// Summary description for HistoryTextBox.
 	/// </summary>
-	public sealed class HistoryTextBox : DomainTextBox
+	public sealed partial class HistoryTextBox : DomainTextBox
 	{
 		DataImporter owner;						// parent form
 		public event EventHandler HistorySelected;		// published when databook is selected

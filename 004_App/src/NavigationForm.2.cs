@@ -110,6 +110,8 @@ namespace App
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
                 // how a track is recorded (steps, GPS, pedestrian) for the route new records go to
                 new Job(60, 0, hub => new ChoiceDialog(hub.Settings.RouteName)),
+                // the drawing's points on a map: add, move, rename, delete; with the instrument's readings
+                new Job(87, 0, hub => new PageEditorForm(hub.Importer, hub.DocumentState, hub.PositionSource, hub.PositionSource.Source)),
             },
             // 2: measuring
             new Job[]

@@ -231,6 +231,49 @@ namespace Tests.App
         }
 
         [Fact]
+        public void ThePickedPointsDistanceDirectionAndOffsetsFromThePositionAreShown()
+        {
+            // A drawing projected in transverse Mercator, and a point 30 m north, 40 m east and
+            // 2 m above where the receiver's position falls.
+            const double Latitude = 0.83, Longitude = 0.33, Height = 150.0;
+            DataImporter context = new DataImporter(this.folder);
+            context.Chat.IsProjectionSet = true;
+            context.Chat.CentralMeridian = 19.0;
+            context.Chat.FalseEasting = 500000.0;
+            context.Chat.Save(context.SettingsFile);
+            Assert.True(context.OpenDrawing(this.DrawingPath));
+            double easting, northing;
+            Measurement elevation;
+            Assert.True(context.Clock.TryConvert(Latitude, Longitude, Height, out easting, out northing, out elevation));
+            EntryEventArgs point = new EntryEventArgs();
+            point.Name = "T";
+            point.Position = new Point2D(easting + 40.0, northing + 30.0, elevation.Value + 2.0, true);
+            point.HasPosition = true;
+            point.Store(context.Storage);
+            context.Project.Entries.Insert(0, point);
+            context.SaveDrawing();
+
+            RunHubRow(4, 86, delegate(Form screen)
+            {
+                DocumentModel profile = NavigationForm.Instance.Importer.Items2;
+                BoundsInfo position = default(BoundsInfo);
+                position.Latitude = Latitude;
+                position.Longitude = Longitude;
+                position.Altitude = Height;
+                NavigationForm.Instance.PositionSource.Position = position;
+                ItemListView map = DialogDriver.Field<ItemListView>(screen, "Scroller");
+                map.Refresh();
+                DialogDriver.Call(screen, "OnScrollerPointSelected", map, 0);
+
+                Assert.Equal(profile.FormatDistance(50.0), DialogDriver.Field<Control>(screen, "ZoomRange").Text);
+                Assert.Equal(profile.FormatAngle(Math.Atan2(40.0, 30.0)), DialogDriver.Field<Control>(screen, "AngleRange").Text);
+                Assert.Equal(profile.FormatDistance(30.0), DialogDriver.Field<string>(DialogDriver.Field<object>(screen, "CenterVector"), "valueText"));
+                Assert.Equal(profile.FormatDistance(40.0), DialogDriver.Field<string>(DialogDriver.Field<object>(screen, "ScrollVector"), "valueText"));
+                Assert.Equal(profile.FormatHeight(2.0), DialogDriver.Field<string>(DialogDriver.Field<object>(screen, "DragVector"), "valueText"));
+            });
+        }
+
+        [Fact]
         public void TheVerticalCourseIsDrawnAndSpansItsStations()
         {
             PendingAction alignment = new PendingAction(new DataImporter(this.folder), "");

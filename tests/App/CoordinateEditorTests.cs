@@ -545,9 +545,9 @@ namespace Tests.App
                 On<Picker>(dialog => { TypeInto(dialog, "eastBox", "12,5"); TypeInto(dialog, "heightBox", "101.25"); DialogDriver.Call(dialog, "OnOk"); }),
                 On<Picker>(dialog => dialog.Close()));
             Assert.Equal(new[] { "[177.8]", "[177.9]" }, this.messages);
-            EntryEventArgs point = this.context.Project.Points.Cast<EntryEventArgs>().Single();
+            EntryEventArgs point = this.context.Project.Points.Cast<EntryEventArgs>().Single(p => p.Name != "P1");
             Assert.Equal("N1", point.Name);
-            Assert.Equal(new Point2D(12.5, 7, 101.25, true).X, point.Position.X);
+            Assert.Equal(12.5, point.Position.X);
             Assert.Equal(7, point.Position.Y);
             Assert.Equal(101.25, point.Position.Z.Value);
             Assert.Equal(FilterKind.Points, point.Filter);

@@ -9,7 +9,7 @@ namespace App
     /// sign-in to the maker's account service is not rebuilt: nobody is ever signed in and no
     /// account is cached, so the screens show their plain captions.
     /// </summary>
-    public sealed class Auth
+    public sealed partial class Auth
     {
         private readonly AccountInfo account = new AccountInfo();
         private Control view;

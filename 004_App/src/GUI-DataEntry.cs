@@ -9,7 +9,7 @@ namespace App
 	/// <summary>
 	/// Summary description for HistoryTextBox.
 	/// </summary>
-	public sealed class HistoryTextBox : DomainTextBox
+	public sealed partial class HistoryTextBox : DomainTextBox
 	{
 		DataImporter owner;						// parent form
 		public event EventHandler HistorySelected;		// published when databook is selected
@@ -148,7 +148,10 @@ namespace App
 				dialog.ListChanged = valueAdded;
 				valueAdded = false;
 			}
-			if (NavigationForm.ShowModal(dialog) == DialogResult.OK)
+			RaiseHistory(true);
+			DialogResult answer = NavigationForm.ShowModal(dialog);
+			RaiseHistory(false);
+			if (answer == DialogResult.OK)
 			{
 				dbItem = dialog.SelectedItem;
 				if (dbItem != null)

@@ -197,11 +197,11 @@ namespace App
 					if (NavigationForm.Instance.Settings.HasExtent)
 					{
 						BoundingBox p = NavigationForm.Instance.Settings.Extent;
-						double x = p.Left;
+						double x = p.MinX;
 						BoundingBox p2 = NavigationForm.Instance.Settings.Extent;
 						// An extent whose left equals its right has no width, so it is not zoomed
 						// to and the default view is used instead.
-						if (x != p2.Right)
+						if (x != p2.MaxX)
 						{
 							this.contentPanel.ZoomTo(NavigationForm.Instance.Settings.Extent, false, true);
 							zoomed = true;

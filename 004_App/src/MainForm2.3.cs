@@ -306,7 +306,7 @@ namespace App
 
 		private void ApplyViewState(bool direct)
 		{
-			if (DisplayMetrics.UseCompactLayout)
+			if (DisplayMetrics.IsPortrait)
 			{
 				this.appHost.Auth.AttachView(this.contentPanel, this.prevButton, this.activeField, new EventHandler(this.OnBackClick));
 			}

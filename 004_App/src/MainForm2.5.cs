@@ -9,14 +9,14 @@ namespace App {
         /// </summary>
         private void ShowActionMenu() {
             Resco.Controls.MessageBox.MenuItem[] items;
-            // Wide displays get six entries, including the list/detail toggle. Narrow displays get
-            // five and have no toggle at all, so command 4 can only be returned on wide displays.
-            if (DisplayMetrics.IsWide) {
+            // Portrait screens get six entries, including the list/detail toggle. Landscape ones get
+            // five and have no toggle at all, so command 4 can only be returned in portrait.
+            if (DisplayMetrics.IsPortrait) {
                 items = new Resco.Controls.MessageBox.MenuItem[6];
             } else {
                 items = new Resco.Controls.MessageBox.MenuItem[5];
             }
-            if (DisplayMetrics.IsWide) {
+            if (DisplayMetrics.IsPortrait) {
                 items[0] = new Resco.Controls.MessageBox.MenuItem(labelTexts[66], 1);
                 items[1] = new Resco.Controls.MessageBox.MenuItem(labelTexts[45], 6);
                 items[2] = new Resco.Controls.MessageBox.MenuItem(labelTexts[67], 2);
@@ -28,7 +28,7 @@ namespace App {
                 } else {
                     items[4] = new Resco.Controls.MessageBox.MenuItem(labelTexts[69], 4);
                 }
-                // In the wide layout the access entry (id 5) is at index 5, but in the narrow
+                // In the portrait layout the access entry (id 5) is at index 5, but in the landscape
                 // layout it is at index 4. The Image assignments below must follow these indexes.
                 items[5] = new Resco.Controls.MessageBox.MenuItem(labelTexts[70], 5);
                 if (DisplayMetrics.UseLargeIcons) {
@@ -81,7 +81,7 @@ namespace App {
             // modal form or confirmation that follows is shown.
             System.Windows.Forms.Application.DoEvents();
             ItemModel model;
-            ItemRecord record;
+            FolderNode record;
             ChartReportWriter writer;
             ExchangeForm exchange;
             int selected = choice;
@@ -151,9 +151,9 @@ namespace App {
                     return;
                 }
             } else {
-                if (DisplayMetrics.IsWide) {
-                    // The control passed here depends on the layout. It is prevButton on wide
-                    // displays and the side menu's button on narrow ones, because only that
+                if (DisplayMetrics.IsPortrait) {
+                    // The control passed here depends on the layout. It is prevButton in portrait
+                    // and the side menu's button in landscape, because only that
                     // control exists on each layout.
                     appHost.Auth.BindView(contentPanel, prevButton, activeField, new System.EventHandler(OnFieldChanged));
                 } else {
@@ -190,8 +190,9 @@ namespace App {
             EntryEventArgs entry;
             int index = 0;
             while (index < appHost.Project.Selections.Count) {
-                entry = (EntryEventArgs)appHost.Project.Selections.GetAt(index);
-                if (entry.Kind == FilterKind.Selected) {
+                // The selection may hold other drawn objects (the map's picks); only entries count.
+                entry = appHost.Project.Selections.GetAt(index) as EntryEventArgs;
+                if (entry != null && entry.Kind == FilterKind.Selected) {
                     found = true;
                     if (Logger.Ask(labelTexts[86] + DisplayMetrics.ErrorSeparator + entry.Name) != DialogResult.Yes) {
                         break;
@@ -232,9 +233,9 @@ namespace App {
                 footerLabel.Visible = enabled;
                 activeField.Visible = enabled;
                 addButton.Visible = enabled;
-                // On narrow displays addButton stays hidden even when enabling, so the
+                // In landscape addButton stays hidden even when enabling, so the
                 // Visible=true set above is overridden.
-                if (!DisplayMetrics.IsWide) {
+                if (!DisplayMetrics.IsPortrait) {
                     captionProvider.Enabled = enabled;
                     addButton.Visible = false;
                 }

@@ -110,6 +110,8 @@ namespace App
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
                 // how a track is recorded (steps, GPS, pedestrian) for the route new records go to
                 new Job(60, 0, hub => new ChoiceDialog(hub.Settings.RouteName)),
+                // the drawing's points on the map and in edit fields, with the menu of new item, report, exchange, settings, delete
+                new Job(91, 3, hub => new MainForm2(hub.Importer, hub.CurrentContext)),
             },
             // 2: measuring
             new Job[]

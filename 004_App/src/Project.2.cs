@@ -80,9 +80,13 @@ namespace App
         /// </summary>
         public void Flush(IPathStream stream, DataImporter importer)
         {
+            object[] candidates = new object[this.Entries.Count + this.removed.Count];
+            this.Entries.CopyTo(candidates, 0);
+            this.removed.CopyTo(candidates, this.Entries.Count);
+            this.removed.Clear();
             foreach (uint id in importer.eventLog)
             {
-                foreach (object item in this.Entries.ToArray())
+                foreach (object item in candidates)
                 {
                     EntryEventArgs entry = item as EntryEventArgs;
                     if (entry != null && entry.Id == id)

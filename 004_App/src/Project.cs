@@ -19,6 +19,8 @@ namespace App
         private readonly RecordList measurements = new RecordList();
         private readonly RecordList messages = new RecordList();
         private readonly RecordList selections = new RecordList();
+        // The entries taken out of the lists since the last Flush, which writes the deleted ones.
+        private readonly RecordList removed = new RecordList();
 
         public RecordList Entries { get { return this.entries; } }
         public RecordList c2cacd4fcdbdc8b6ef56a130bfe8b4793 { get { return this.entries; } }
@@ -50,12 +52,17 @@ namespace App
             this.IsModified = true;
         }
 
-        /// <summary>Takes record out of every list.</summary>
+        /// <summary>Takes record out of every list; an entry is kept for Flush, which writes it
+        /// deleted when its id was queued (DataImporter.AddId).</summary>
         public void Delete(object record)
         {
             foreach (RecordList list in this.Lists())
             {
                 list.Remove(record);
+            }
+            if (record is EntryEventArgs)
+            {
+                this.removed.Add(record);
             }
             this.IsModified = true;
         }
@@ -67,12 +74,15 @@ namespace App
             {
                 list.Clear();
             }
+            this.removed.Clear();
             this.IsModified = false;
         }
 
+        /// <summary>A screen is done with the project: its selection goes; the records stay for
+        /// the drawing, which writes them when it is saved.</summary>
         public void Close()
         {
-            this.Reset();
+            this.selections.Clear();
         }
 
         // Finding records by name: in any case when ignoreCase is set; one marked deleted is

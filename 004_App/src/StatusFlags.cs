@@ -38,6 +38,8 @@ namespace App
         ShowSatellites = Bit7,
         ShowTrack = Bit8,
         // A snapped pick waits for a second tap near it (CoordinateEditor.PickLocation).
-        ConfirmSnap = Bit9
+        ConfirmSnap = Bit9,
+        // The points screen's rows are one factor high, not two.
+        Compact = Bit10
     }
 }

@@ -21,7 +21,7 @@ namespace Tests.App
         private const double FalseEasting = 500000d;
 
         // The hub's pages and labels of the two screens' rows.
-        private const int NavigationPage = 2, MainFormRow = 90;
+        private const int NavigationPage = 2, MainFormRow = 90, CollectionPage = 0, MainForm2Row = 91;
 
         private readonly string folder = Path.Combine(Path.GetTempPath(), "A16-" + Guid.NewGuid().ToString("N"));
         private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
@@ -166,7 +166,7 @@ namespace Tests.App
         }
 
         [Fact]
-        public void MainFormCentresTheMapOnTheReceiversPositionAndShowsItsCoordinates()
+        public void MainFormCentresTheMapOnTheReceiversPositionAndShowsItsCoordinatesAndTheTargetsDistance()
         {
             this.WriteDrawing(new object[] { "P1", FalseEasting + 30d, 5262000d });
             this.RunRow(NavigationPage, MainFormRow, (hub, screen) =>
@@ -185,7 +185,153 @@ namespace Tests.App
                 Assert.Equal(profile.FormatCoordinate(position.X), DialogDriver.Field<Control>(screen, "subtitleLabel").Text);
                 Assert.Equal(profile.FormatCoordinate(position.Y), DialogDriver.Field<Control>(screen, "statusLabel").Text);
                 Shot("mainform");
+                // A point picked on the map is the target: its name and distance from the position.
+                EntryEventArgs near = new EntryEventArgs { Name = "P2", HasPosition = true };
+                near.Position.X = position.X + 30d;
+                near.Position.Y = position.Y + 40d;
+                hub.Importer.Project.Entries.Add(near);
+                map.Redraw();
+                Pump();
+                int sx, sy;
+                map.ToScreen(near.Position.X, near.Position.Y, 0, out sx, out sy);
+                map.Tap(new System.Drawing.Point(sx, sy));
+                hub.PositionSource.TryGetLastPosition(out accuracy, out placed, out position);
+                double distance = Math.Sqrt(Math.Pow(near.Position.X - position.X, 2) + Math.Pow(near.Position.Y - position.Y, 2));
+                Assert.InRange(distance, 49.9, 50.1);
+                Assert.Equal("P2 " + profile.FormatDistance(distance), DialogDriver.Field<Control>(screen, "hintLabel").Text);
             });
+        }
+    
+        private static void Pump()
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>Taps the map where the point given is drawn.</summary>
+        private static void TapPoint(Form screen, EntryEventArgs point)
+        {
+            ItemListView map = DialogDriver.Field<ItemListView>(screen, "contentPanel");
+            Pump();
+            int x, y;
+            map.ToScreen(point.Position.X, point.Position.Y, 0, out x, out y);
+            map.Tap(new System.Drawing.Point(x, y));
+        }
+
+        [Fact]
+        public void MainForm2ListsTheDrawingsPointsAndATapPicksOne()
+        {
+            this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d }, new object[] { "C", 90d, 260d });
+            this.RunRow(CollectionPage, MainForm2Row, (hub, screen) =>
+            {
+                Assert.IsType<MainForm2>(screen);
+                List<EntryEventArgs> points = DialogDriver.Field<List<EntryEventArgs>>(screen, "points");
+                Assert.Equal(new[] { "C", "B", "A" }, points.Select(p => p.Name));
+                Shot("mainform2");
+                TapPoint(screen, points[1]);
+                Assert.Equal(1, DialogDriver.Field<int>(screen, "currentPage"));
+                Assert.Same(points[1], hub.Importer.Project.Selections.Cast<EntryEventArgs>().Single());
+                Assert.Equal(FilterKind.Selected, points[1].Kind);
+            });
+        }
+    
+        // The action menu's commands and their places in the portrait menu.
+        private static readonly Dictionary<int, int> MenuPlace = new Dictionary<int, int> { { 1, 0 }, { 6, 1 }, { 2, 2 }, { 3, 3 }, { 4, 4 }, { 5, 5 } };
+
+        /// <summary>Opens the screen's action menu and picks the command given.</summary>
+        private static void Menu(Form screen, int command)
+        {
+            Func<string, string, string[], int> kept = Logger.Choice;
+            Logger.Choice = (text, caption, answers) => MenuPlace[command];
+            try
+            {
+                DialogDriver.Call(screen, "ShowActionMenu");
+            }
+            finally
+            {
+                Logger.Choice = kept;
+            }
+        }
+
+        /// <summary>Pages the detail page forward with the toolbar's last item.</summary>
+        private static void PageForward(Form screen)
+        {
+            DialogDriver.Field<Resco.Controls.CommonControls.ToolbarControl>(screen, "commandToolbar").SelectedIndex = 3;
+            DialogDriver.Call(screen, "CommitSelection");
+        }
+
+        [Fact]
+        public void MainForm2WritesAFieldEditedOnTheDetailPageBackAndRefusesAnEmptyOrTakenNameOrAWrongHeight()
+        {
+            this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d });
+            this.RunRow(CollectionPage, MainForm2Row, (hub, screen) =>
+            {
+                Menu(screen, 4);
+                Assert.Equal(1, DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "mainTabs").SelectedIndex);
+                InputBox name = DialogDriver.Field<InputBox>(screen, "headerPanel");
+                HistoryTextBox[] texts = DialogDriver.Field<HistoryTextBox[]>(screen, "fieldItems");
+                Control height = DialogDriver.Field<Control>(screen, "exportOptions");
+                Assert.Equal("B", name.Text);
+                Shot("mainform2-detail");
+                name.Text = " ";
+                PageForward(screen);
+                Assert.Equal(new[] { "[87.88]" }, this.messages);
+                Assert.Equal(0, DialogDriver.Field<int>(screen, "currentPage"));
+                name.Text = "A";
+                PageForward(screen);
+                Assert.Equal("[87.89]: A", this.messages[1]);
+                name.Text = "B7";
+                texts[1].Text = "kerb";
+                height.Text = "1x";
+                PageForward(screen);
+                Assert.Equal("[87.90]", this.messages[2]);
+                height.Text = "12.5";
+                PageForward(screen);
+                Assert.Equal(1, DialogDriver.Field<int>(screen, "currentPage"));
+                Assert.Equal("A", name.Text);
+            });
+
+            EntryEventArgs point = this.Reopen().Project.Points.Cast<EntryEventArgs>().Single(p => p.Name == "B7");
+            Assert.Equal("kerb", point.Description);
+            Assert.Equal(12.5, point.Position.Z.Value, 6);
+            Assert.Equal(140d, point.Position.X);
+        }
+
+        [Fact]
+        public void MainForm2DeletesThePointPickedAfterAskingAndSaysWhenNoneIs()
+        {
+            this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d });
+            this.RunRow(CollectionPage, MainForm2Row, (hub, screen) =>
+            {
+                List<EntryEventArgs> points = DialogDriver.Field<List<EntryEventArgs>>(screen, "points");
+                TapPoint(screen, points.Single(p => p.Name == "A"));
+                Menu(screen, 3);
+                Assert.Equal("[87.86]: A", this.messages.Single());
+                Assert.Equal(new[] { "B" }, hub.Importer.Project.Points.Cast<EntryEventArgs>().Select(p => p.Name));
+                Menu(screen, 3);
+                Assert.Equal("[87.87]", this.messages[1]);
+            });
+
+            Assert.Equal(new[] { "B" }, this.Reopen().Project.Points.Cast<EntryEventArgs>().Select(p => p.Name));
+        }
+
+        [Fact]
+        public void MainForm2sMenuOpensTheNewItemReportSettingsAndExchangeScreens()
+        {
+            this.WriteDrawing(new object[] { "A", 100d, 200d });
+            List<Type> opened = new List<Type>();
+            this.RunRow(CollectionPage, MainForm2Row, (hub, screen) =>
+            {
+                foreach (int command in new[] { 1, 2, 5, 6 })
+                {
+                    OnDialog(() => Menu(screen, command), dialog => opened.Add(dialog.GetType()));
+                }
+            });
+
+            Assert.Equal(new[] { typeof(ItemModel), typeof(ChartReportWriter), typeof(DetailScreen), typeof(ExchangeForm) }, opened);
         }
     }
 }

@@ -1,0 +1,37 @@
+namespace App
+{
+    /// <summary>
+    /// An entry as the points screen uses it: as the template of the next point, the layer and
+    /// route it goes to and where it goes (PointSource); as a picked point, where the session
+    /// measures toward (Location); and its closing when it is deleted. None of these is kept in
+    /// the record.
+    /// </summary>
+    public partial class EntryEventArgs
+    {
+        public string LayerCode = "";
+        public string LayerName = "";
+        public string RouteName = "";
+
+        /// <summary>Where the next point goes: the template's position, which it then has.</summary>
+        public Point2D PointSource
+        {
+            get { return this.Position; }
+            set
+            {
+                this.Position = value;
+                this.HasPosition = true;
+            }
+        }
+
+        public ref Point2D Location { get { return ref this.Position; } }
+
+        /// <summary>Closes the entry for deleting by user: marked deleted, so its record is
+        /// written so.</summary>
+        public void Close(string user)
+        {
+            this.IsDeleted = true;
+            this.IsModified = true;
+            this.ModifiedBy = user ?? "";
+        }
+    }
+}

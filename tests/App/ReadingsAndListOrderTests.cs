@@ -1,0 +1,100 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using App;
+using GnssReceiver;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>The station's stable reading (StableReadingCollector through its progress
+    /// window) and the order of the drawing's points in a list (ItemComparer).</summary>
+    public class ReadingsAndListOrderTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A23-" + Guid.NewGuid().ToString("N"));
+        private readonly DataImporter importer;
+
+        public ReadingsAndListOrderTests()
+        {
+            Directory.CreateDirectory(this.folder);
+            this.importer = new DataImporter(this.folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(this.folder, true);
+        }
+
+        [Fact]
+        public void TheReadingsAreCommittedOnceTwoAgree()
+        {
+            ReceiverSettings device = new ReceiverSettings { Latitude = 47.5, Longitude = 19.05, Height = 120d, Spread = 0.05, Interval = 20, Seed = 3 };
+            AppContext2 session = new AppContext2(this.importer, new Receiver(device));
+            this.importer.Channel.StationName = "S1";
+            this.importer.Project.Measurements.Add(new PageRecord { Name = "old" });
+            session.Open(true, true);
+            try
+            {
+                new StableReadingCollector(session, this.importer).Start();
+            }
+            finally
+            {
+                session.Shutdown();
+            }
+
+            // The receiver stands still, so the second reading agrees with the first: the first
+            // is committed (the agreeing one is not), ahead of what the project held.
+            Assert.Equal(1, session.GetMode());
+            Assert.Equal(2, this.importer.Project.Measurements.Count);
+            PageRecord reading = (PageRecord)this.importer.Project.Measurements[0];
+            Assert.InRange(reading.Value, 47.5 - 1e-5, 47.5 + 1e-5);
+            Assert.Equal("S1", reading.StationName);
+            Assert.False(reading.Height.IsSet);
+        }
+
+        [Fact]
+        public void NothingIsCommittedWithoutAReceiver()
+        {
+            AppContext2 session = new AppContext2(this.importer, new Receiver(new ReceiverSettings()));
+            this.importer.Project.Measurements.Add(new PageRecord { Name = "old" });
+
+            new StableReadingCollector(session, this.importer).Start();
+
+            // The mode can't be switched while the receiver is not connected: the run fails and
+            // the project keeps what it held.
+            Assert.Equal("old", ((PageRecord)Assert.Single(this.importer.Project.Measurements.Cast<object>())).Name);
+        }
+
+        [Fact]
+        public void ListItemsSortByKindGroupPriorityPrefixAndNumber()
+        {
+            ItemComparer comparer = new ItemComparer();
+            comparer.PriorityCheck += number => number.EndsWith("!");
+            ArrayList points = new ArrayList
+            {
+                new FolderNode { Category = "B", Number = "1" },
+                new FolderNode { Category = "A", Number = "9" },
+                new FolderNode { Category = "A", Number = "PF2" },
+                new FolderNode { Category = "A", Number = "7!" },
+                new FolderNode { Category = "A", Number = "10" },
+            };
+            points.Sort(comparer);
+            Assert.Equal(new[] { "7!", "PF2", "10", "9", "1" }, points.Cast<FolderNode>().Select(p => p.Number));
+
+            // A GNSS point comes before every other kind; the others go by number alone.
+            ArrayList mixed = new ArrayList
+            {
+                new LinkNode { Number = "3" },
+                new ExportEntry { Category = "Z", Number = "5" },
+                new FolderNode { Category = "Z", Number = "9" },
+                new FileNode { Number = "4" },
+                new Record07(),
+            };
+            mixed.Sort(comparer);
+            Assert.IsType<FolderNode>(mixed[0]);
+            Assert.IsType<Record07>(mixed[1]);
+            Assert.Equal(new[] { "3", "4", "5" }, new[] { ((LinkNode)mixed[2]).Number, ((FileNode)mixed[3]).Number, ((ExportEntry)mixed[4]).Number });
+        }
+    }
+}

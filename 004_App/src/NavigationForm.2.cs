@@ -131,6 +131,8 @@ namespace App
             {
                 // the map with the station set up and the instrument's heading
                 new Job(36, 6, hub => CoordinateEditor.MapJob(hub, PageKind.Navigate)),
+                // the main map page: the drawing's points and the receiver's position, its fix and the toolbar's screens
+                new Job(90, 6, hub => new MainForm(hub.Importer, hub.DocumentState, hub.PositionSource, hub.CurrentContext, hub.ActiveAlignment)),
             },
             // 4: computations
             new Job[]
@@ -146,6 +148,8 @@ namespace App
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
                 new Job(70, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(71, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
+                // the drawing's entries, one picked on the list's view
+                new Job(76, 0, hub => new HostDialog(hub.Importer, hub.DocumentState, hub.PositionSource)),
                 // the active alignment's horizontal and vertical elements beside its plan
                 new Job(84, 0, hub => new PagedListView(true, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),
                 new Job(85, 0, hub => new PagedListView(false, hub.Importer, hub.ActiveAlignment ?? new PendingAction(hub.Importer, ""))),

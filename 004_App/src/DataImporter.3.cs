@@ -77,9 +77,10 @@ namespace App
         /// <summary>
         /// Opens the drawing file at path for work (a missing one is made) and reads it into the
         /// context: its entries (newest first, deleted ones left out), observations, lines,
-        /// traverses, GNSS points and alignments into the project and the alignment layer, and its
-        /// settings records into the parts they belong to. Records of other kinds stay in the file
-        /// as they are. False when the file can't be opened.
+        /// traverses, GNSS points and alignments into the project and the alignment layer, its
+        /// line styles into Filter, and its settings records into the parts they belong to.
+        /// Records of other kinds stay in the file as they are. False when the file can't be
+        /// opened.
         /// </summary>
         public bool OpenDrawing(string path)
         {
@@ -94,6 +95,7 @@ namespace App
             this.FilePath = path;
             this.Project.Reset();
             this.Quest.Clear();
+            this.Filter = new KeyNames();
             stream.ReadFirst();
             while (!stream.AtEnd())
             {
@@ -138,6 +140,7 @@ namespace App
                     fix.Load(stream, position, version);
                     this.Project.Records.Insert(0, fix);
                     break;
+                case 101: this.Filter.Load(stream, position); break;
                 case 102: this.Dataset.Load(stream, position, version); break;
                 case 103: this.Items2.Deserialize(stream, position, version); this.Items2.Timestamp = position; break;
                 case 105: this.Project.ReadState(stream, position, version); break;

@@ -4,7 +4,7 @@ namespace App
 {
     /// <summary>The drawing's symbol and code names: the symbol set for a kind of record (the
     /// key), -1 where none is set.</summary>
-    public sealed class KeyNames
+    public sealed partial class KeyNames
     {
         /// <summary>The code and the path a databook value starts with: none.</summary>
         public const short DefaultCode = 0;

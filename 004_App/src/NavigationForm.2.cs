@@ -157,6 +157,8 @@ namespace App
                 new Job(86, 0, hub => new ListPage(hub.Importer, hub.DocumentState, hub.PositionSource, CorrectionSource.Preview, false)),
                 // a list of values, each with its amount
                 new Job(64, 0, hub => new ListSelectionDialog("0")),
+                // the drawing's line styles, one picked
+                new Job(97, 0, hub => new ListPickerDialog(hub.Importer, "")),
             },
             // 6: reports and exchange
             new Job[]

@@ -333,5 +333,30 @@ namespace Tests.App
 
             Assert.Equal(new[] { typeof(ItemModel), typeof(ChartReportWriter), typeof(DetailScreen), typeof(ExchangeForm) }, opened);
         }
+    
+        [Fact]
+        public void MainForm2StoresANewPointWhereTheMapWasTapped()
+        {
+            this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d });
+            this.RunRow(CollectionPage, MainForm2Row, (hub, screen) =>
+            {
+                ItemListView map = DialogDriver.Field<ItemListView>(screen, "contentPanel");
+                Pump();
+                int x, y;
+                map.ToScreen(120d, 215d, 0, out x, out y);
+                map.Tap(new System.Drawing.Point(x, y));
+                OnDialog(() => DialogDriver.Call(screen, "OnAddClick"), dialog =>
+                {
+                    Assert.IsType<Snapshot>(dialog);
+                    DialogDriver.Field<Control>(dialog, "nameBox").Text = "N1";
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+                Assert.Equal(3, DialogDriver.Field<List<EntryEventArgs>>(screen, "points").Count);
+            });
+
+            EntryEventArgs point = this.Reopen().Project.Points.Cast<EntryEventArgs>().Single(p => p.Name == "N1");
+            Assert.InRange(point.Position.X, 119d, 121d);
+            Assert.InRange(point.Position.Y, 214d, 216d);
+        }
     }
 }

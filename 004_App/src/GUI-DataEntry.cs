@@ -148,7 +148,10 @@ namespace App
 				dialog.ListChanged = valueAdded;
 				valueAdded = false;
 			}
-			if (NavigationForm.ShowModal(dialog) == DialogResult.OK)
+			RaiseHistory(true);
+			DialogResult answer = NavigationForm.ShowModal(dialog);
+			RaiseHistory(false);
+			if (answer == DialogResult.OK)
 			{
 				dbItem = dialog.SelectedItem;
 				if (dbItem != null)

@@ -2,13 +2,24 @@ using System;
 
 namespace App
 {
-    // The box's events under the names the point editor and the points list listen by.
+    /// <summary>The box's databook as its screen follows it: opened (HistoryOpened) and closed
+    /// again (HistoryClosed).</summary>
     public sealed partial class HistoryTextBox
     {
-        /// <summary>The value was changed from the databook (ValueChanged).</summary>
+        public event EventHandler HistoryOpened;
+        public event EventHandler HistoryClosed;
+
+        /// <summary>The value was changed from the databook (ValueChanged), as the point editor
+        /// names it.</summary>
         public event EventHandler TextCommitted { add { this.ValueChanged += value; } remove { this.ValueChanged -= value; } }
 
-        /// <summary>A databook list was chosen in the picker (HistorySelected).</summary>
-        public event EventHandler HistoryOpened { add { this.HistorySelected += value; } remove { this.HistorySelected -= value; } }
+        private void RaiseHistory(bool opened)
+        {
+            EventHandler handler = opened ? this.HistoryOpened : this.HistoryClosed;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
     }
 }

@@ -112,6 +112,8 @@ namespace App
                 new Job(60, 0, hub => new ChoiceDialog(hub.Settings.RouteName)),
                 // the drawing's points on a map: add, move, rename, delete; with the instrument's readings
                 new Job(87, 0, hub => new PageEditorForm(hub.Importer, hub.DocumentState, hub.PositionSource, hub.PositionSource.Source)),
+                // the drawing's points on the map and in edit fields, with the menu of new item, report, exchange, settings, delete
+                new Job(91, 3, hub => new MainForm2(hub.Importer, hub.CurrentContext)),
             },
             // 2: measuring
             new Job[]
@@ -159,6 +161,8 @@ namespace App
                 new Job(86, 0, hub => new ListPage(hub.Importer, hub.DocumentState, hub.PositionSource, CorrectionSource.Preview, false)),
                 // a list of values, each with its amount
                 new Job(64, 0, hub => new ListSelectionDialog("0")),
+                // the drawing's line styles, one picked
+                new Job(97, 0, hub => new ListPickerDialog(hub.Importer, "")),
             },
             // 6: reports and exchange
             new Job[]

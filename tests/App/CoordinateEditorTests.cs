@@ -547,7 +547,7 @@ namespace Tests.App
             Assert.Equal(new[] { "[177.8]", "[177.9]" }, this.messages);
             EntryEventArgs point = this.context.Project.Points.Cast<EntryEventArgs>().Single(p => p.Name != "P1"); // P1 was there before
             Assert.Equal("N1", point.Name);
-            Assert.Equal(new Point2D(12.5, 7, 101.25, true).X, point.Position.X);
+            Assert.Equal(12.5, point.Position.X);
             Assert.Equal(7, point.Position.Y);
             Assert.Equal(101.25, point.Position.Z.Value);
             Assert.Equal(FilterKind.Points, point.Filter);

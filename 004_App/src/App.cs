@@ -15,7 +15,7 @@ namespace App
           // Hidden nodes are skipped before grouping, so they neither count toward a group's size
           // nor enter its averages.
           if (!node.IsHidden)
-          { measurement=new Measurement(node.Timestamp.ToLocalTime(), node.Hour, 1, node.FirstCount+node.SecondCount+node.ThirdCount+node.FourthCount, node.Pressure, node.Temperature, DataSource.GetUnitName(node.UnitId), Strings.Get(83026), node.FlowRate, node.Position.Voltage, node.Position.Current, node.Position.Level.Power);
+          { measurement=new Measurement(node.Timestamp, node.Hour, 1, node.FirstCount+node.SecondCount+node.ThirdCount+node.FourthCount, node.Pressure, node.Temperature, DataSource.GetUnitName(node.UnitId), Strings.Get(83026), node.FlowRate, node.Position.Voltage, node.Position.Current, node.Position.Level.Power);
             groups.AddToGroup(node.Name, measurement);
           }
         }

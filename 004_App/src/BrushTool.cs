@@ -50,6 +50,10 @@ namespace App
 
         public long Timestamp { get { return this.startTick; } set { this.startTick = value; } }
 
+        /// <summary>The record's position in the file, under the name a kind that keeps a time as
+        /// its Timestamp (FolderNode) has it by.</summary>
+        public long RecordId { get { return this.startTick; } set { this.startTick = value; } }
+
         /// <summary>The object's id under the name the repair keeps the highest of.</summary>
         public uint Version { get { return this.Id; } }
 

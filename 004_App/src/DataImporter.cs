@@ -73,7 +73,7 @@ namespace App {
         private void ApplyRecordType08(long offset, ushort version, uint size, IPathStream source, IPathStream target, ref uint maxId) {
             PageRecord record = new PageRecord();
             record.Load(source, offset, version);
-            record.Timestamp = 0L;
+            record.RecordId = 0L;
             record.Save(target);
             this.KeepMaximum(record.Id, ref maxId);
         }
@@ -81,7 +81,7 @@ namespace App {
         private void ApplyRecordType09(long offset, ushort version, uint size, IPathStream source, IPathStream target, ref uint maxId) {
             FolderNode record = new FolderNode();
             record.Load(source, offset, version);
-            record.Timestamp = 0L;
+            record.RecordId = 0L;
             // Same wrap as for the type 05 record: angles above pi lose 2*pi, and only a changed
             // record is saved to this.connection before the target.
             bool flag1 = record.Orientation.Angle > 3.141592653589793;
@@ -112,7 +112,7 @@ namespace App {
         private void ApplyRecordType12(long offset, ushort version, uint size, IPathStream source, IPathStream target, ref uint maxId) {
             PassRecord record = new PassRecord();
             record.Load(source, offset, version);
-            record.Timestamp = 0L;
+            record.RecordId = 0L;
             // This record type is copied without touching maxId.
             record.Save(target);
         }

@@ -757,7 +757,7 @@ namespace App
             BlockRecord record = new BlockRecord();
 
             record.Load(reader, utc, programVersion);
-            record.Timestamp = 0;
+            record.RecordId = 0;
             record.Save(writer);
 
             this.UpdateMaxVersion(record.Version, ref maxVersion);
@@ -768,7 +768,7 @@ namespace App
             ColorFrameUpdater record = new ColorFrameUpdater();
 
             record.Load(reader, utc, programVersion);
-            record.Timestamp = 0;
+            record.RecordId = 0;
 
             // This uses the same wrap to (-pi, pi] as in ReadChain. A wrapped ellipse is also
             // written twice.
@@ -809,7 +809,7 @@ namespace App
             PaletteRecord record = new PaletteRecord();
 
             record.Load(reader, utc, programVersion);
-            record.Timestamp = 0;
+            record.RecordId = 0;
             record.Save(writer);
         }
 

@@ -32,6 +32,9 @@ namespace App
         public uint Layer;
         public uint PointId;
         public uint ReferenceId;
+        /// <summary>When the point was measured (UTC); the record's place in the file is
+        /// RecordId.</summary>
+        public new DateTime Timestamp;
         public DateTime StartTime;
         public DateTime EndTime;
         public double Duration;
@@ -111,6 +114,7 @@ namespace App
             this.Layer = stream.ReadUInt32();
             this.PointId = stream.ReadUInt32();
             this.ReferenceId = stream.ReadUInt32();
+            this.Timestamp = new DateTime(stream.ReadInt64());
             this.StartTime = new DateTime(stream.ReadInt64());
             this.EndTime = new DateTime(stream.ReadInt64());
             this.Duration = stream.ReadDouble();
@@ -180,6 +184,7 @@ namespace App
                 stream.WriteUInt32(this.Layer);
                 stream.WriteUInt32(this.PointId);
                 stream.WriteUInt32(this.ReferenceId);
+                stream.WriteInt64(this.Timestamp.Ticks);
                 stream.WriteInt64(this.StartTime.Ticks);
                 stream.WriteInt64(this.EndTime.Ticks);
                 stream.WriteDouble(this.Duration);

@@ -121,17 +121,6 @@ namespace App
             return time.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
-        /// <summary>A record's Timestamp read as a time (RecordTime).</summary>
-        private static string FormatDate(long timestamp)
-        {
-            return FormatDate(timestamp.ToLocalTime());
-        }
-
-        private static string FormatTime(long timestamp)
-        {
-            return FormatTime(timestamp.ToLocalTime());
-        }
-
         private static string FormatNumber(double value)
         {
             return value.ToString("0.000", CultureInfo.InvariantCulture);

@@ -206,12 +206,10 @@ namespace App
             this.itemsView.Visible = !this.isVisible;
         }
 
-        /// <summary>The new observation record in the drawing: its position, at which the
-        /// observation is then written (0 while no drawing is open).</summary>
-        private long CreateTimestamp()
+        /// <summary>The time the new observation is made.</summary>
+        private DateTime CreateTimestamp()
         {
-            IPathStream store = this.host.Store;
-            return store == null ? 0L : store.CreateRecord(306, 1, 0u);
+            return DateTime.Now;
         }
 
         /// <summary>The box's button finds the point named from its text and shows it on the map.</summary>

@@ -6,12 +6,13 @@ namespace App
     /// An observation of the drawing (record 306): a measured point's angles, distance and
     /// heights, its station, its position (plan and geographic) and the quality of its GNSS
     /// solution, and its texts. The record holds the fields below in the order Save writes them.
-    /// Timestamp is the record's position in the file (0: not written yet).
+    /// RecordId is the record's position in the file (0: not written yet); Timestamp, when it
+    /// was measured (UTC).
     /// </summary>
     public partial class PageRecord
     {
         public uint Id;
-        public long Timestamp;
+        public long RecordId;
         public uint PointId;
         public string Name = "";
         public string Code = "";
@@ -55,7 +56,7 @@ namespace App
 
         public void Load(IPathStream stream, long position, ushort version)
         {
-            this.Timestamp = position;
+            this.RecordId = position;
             this.Id = stream.ReadUInt32();
             this.PointId = stream.ReadUInt32();
             this.Name = stream.ReadString();
@@ -93,8 +94,8 @@ namespace App
             this.ReadMeasuredFields(stream);
         }
 
-        /// <summary>Writes the observation: a new record (and a new id) while Timestamp is 0,
-        /// else the one at Timestamp again.</summary>
+        /// <summary>Writes the observation: a new record (and a new id) while RecordId is 0,
+        /// else the one at RecordId again.</summary>
         public void Save(IPathStream stream)
         {
             lock (stream.SyncRoot)
@@ -104,14 +105,14 @@ namespace App
                     this.Id = stream.NextId();
                 }
                 bool ready;
-                if (this.Timestamp == 0L)
+                if (this.RecordId == 0L)
                 {
-                    this.Timestamp = stream.CreateRecord(306, 1, 0u);
-                    ready = this.Timestamp > 0L;
+                    this.RecordId = stream.CreateRecord(306, 1, 0u);
+                    ready = this.RecordId > 0L;
                 }
                 else
                 {
-                    ready = stream.OpenRecord(this.Timestamp);
+                    ready = stream.OpenRecord(this.RecordId);
                 }
                 if (!ready)
                 {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace App
@@ -5,12 +6,13 @@ namespace App
     /// <summary>
     /// A traverse (record 312): its name, number, length and unit, the station it starts from,
     /// its closures and the ids of the observations along it. The record holds the fields below
-    /// in the order Save writes them. Timestamp is the record's position in the file (0: not
-    /// written yet).
+    /// in the order Save writes them. RecordId is the record's position in the file (0: not
+    /// written yet); Timestamp, when the traverse was measured (UTC), stored last.
     /// </summary>
     public partial class PassRecord
     {
-        public long Timestamp;
+        public long RecordId;
+        public DateTime Timestamp;
         public string Name = "";
         public string StationName = "";
         public int Index;
@@ -27,7 +29,7 @@ namespace App
 
         public void Load(IPathStream stream, long position, ushort version)
         {
-            this.Timestamp = position;
+            this.RecordId = position;
             this.Name = stream.ReadString();
             this.StationName = stream.ReadString();
             this.Index = stream.ReadInt32();
@@ -47,23 +49,24 @@ namespace App
                 this.Entries.Add(stream.ReadUInt32());
             }
             this.Station = stream.ReadPoint();
+            this.Timestamp = new DateTime(stream.ReadInt64());
         }
 
-        /// <summary>Writes the traverse: a new record while Timestamp is 0, else the one at
-        /// Timestamp again.</summary>
+        /// <summary>Writes the traverse: a new record while RecordId is 0, else the one at
+        /// RecordId again.</summary>
         public void Save(IPathStream stream)
         {
             lock (stream.SyncRoot)
             {
                 bool ready;
-                if (this.Timestamp == 0L)
+                if (this.RecordId == 0L)
                 {
-                    this.Timestamp = stream.CreateRecord(312, 1, 0u);
-                    ready = this.Timestamp > 0L;
+                    this.RecordId = stream.CreateRecord(312, 1, 0u);
+                    ready = this.RecordId > 0L;
                 }
                 else
                 {
-                    ready = stream.OpenRecord(this.Timestamp);
+                    ready = stream.OpenRecord(this.RecordId);
                 }
                 if (!ready)
                 {
@@ -87,6 +90,7 @@ namespace App
                     stream.WriteUInt32(id);
                 }
                 stream.WritePoint(this.Station);
+                stream.WriteInt64(this.Timestamp.Ticks);
                 stream.CommitRecord();
             }
         }

@@ -88,7 +88,7 @@ namespace Tests.App
             foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 Type kind = property.PropertyType;
-                if (property.Name != "Timestamp" && property.Name != "Address" && property.GetIndexParameters().Length == 0 && property.CanRead && !kind.IsByRef && (kind.IsPrimitive || kind.IsEnum || kind == typeof(string)))
+                if (property.Name != "Timestamp" && property.Name != "RecordId" && property.Name != "Address" && property.GetIndexParameters().Length == 0 && property.CanRead && !kind.IsByRef && (kind.IsPrimitive || kind.IsEnum || kind == typeof(string)))
                 {
                     text.Append(property.Name).Append('=');
                     Dump(property.GetValue(value, null), text, depth + 1);

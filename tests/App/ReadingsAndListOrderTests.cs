@@ -96,5 +96,32 @@ namespace Tests.App
             Assert.IsType<Record07>(mixed[1]);
             Assert.Equal(new[] { "3", "4", "5" }, new[] { ((LinkNode)mixed[2]).Number, ((FileNode)mixed[3]).Number, ((ExportEntry)mixed[4]).Number });
         }
+
+        [Fact]
+        public void RecordsKeepTheirTimeApartFromTheirPlaceInTheFile()
+        {
+            string drawing = Path.Combine(this.folder, "site.lseld");
+            Assert.True(this.importer.OpenDrawing(drawing));
+            DateTime measured = new DateTime(2021, 3, 4, 5, 6, 7), walked = measured.AddHours(1), fixedAt = measured.AddHours(2);
+            this.importer.Project.Measurements.Add(new PageRecord { Name = "S1", Timestamp = measured });
+            this.importer.Project.Items.Add(new PassRecord { Name = "T1", Timestamp = walked });
+            this.importer.Project.Records.Add(new FolderNode { Name = "G1", Timestamp = fixedAt });
+            this.importer.SaveDrawing();
+
+            DataImporter next = new DataImporter(this.folder);
+            Assert.True(next.OpenDrawing(drawing));
+            PageRecord observation = (PageRecord)next.Project.Measurements[0];
+            PassRecord traverse = (PassRecord)next.Project.Items[0];
+            FolderNode fix = (FolderNode)next.Project.Records[0];
+            Assert.Equal(new[] { measured, walked, fixedAt }, new[] { observation.Timestamp, traverse.Timestamp, fix.Timestamp });
+            Assert.All(new[] { observation.RecordId, traverse.RecordId, fix.RecordId }, position => Assert.True(position > 0L));
+
+            // The text export dates each record by its time.
+            string export = Path.Combine(this.folder, "site.pgd");
+            next.RemoveFile(export);
+            string text = File.ReadAllText(export);
+            Assert.Contains(Strings.Get(21778) + "2021-03-04" + Strings.Get(21785) + "05:06:07", text);
+            Assert.Contains(Strings.Get(21778) + "2021-03-04" + Strings.Get(21785) + "07:06:07", text);
+        }
     }
 }

@@ -86,7 +86,7 @@ namespace Tests.App
             Assert.Equal(1000 + horizontal * Math.Sin(0.501), stored.Position.X, 6);
             Assert.Equal(2000 + horizontal * Math.Cos(0.501), stored.Position.Y, 6);
             Assert.Equal(100.02, stored.SlopeDistance.Value, 9);
-            Assert.NotEqual(0L, stored.Timestamp);
+            Assert.NotEqual(0L, stored.RecordId);
             EntryEventArgs point = (EntryEventArgs)this.importer.Project.Entries[0];
             Assert.Equal(stored.Position.X, point.Position.X, 9);
             screen.Dispose();

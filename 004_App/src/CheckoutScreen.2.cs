@@ -16,7 +16,7 @@ namespace App {
                 // it. Entries whose kind is one of the four listed FilterKind values are left out.
                 for (Int32 index = 0 ; index<presenter.Project.c2cacd4fcdbdc8b6ef56a130bfe8b4793.c51e1d1d4764895bcad6cd34c3c9fb24b ; ++index) {
                    item = (EntryEventArgs)(presenter.Project.c2cacd4fcdbdc8b6ef56a130bfe8b4793.c175cbacc76af63cc2cc54c55dc49bc77(index));
-                   if ( (item.c4e153e0a5e81736137652b08f244af77 != FilterKind.cde2bd776b6d63e32910914c654b9f225) && (item.c4e153e0a5e81736137652b08f244af77 != FilterKind.cf7224185b8c8607a2bf1736bc67fc6ea) && (item.c4e153e0a5e81736137652b08f244af77 != FilterKind.c97b8b97e1d32740f9e7e936195938636) && (item.c4e153e0a5e81736137652b08f244af77 != FilterKind.cd227c64d9438585e343e6fd6e6a77af3)) {
+                   if ( (item.Filter != FilterKind.cde2bd776b6d63e32910914c654b9f225) && (item.Filter != FilterKind.cf7224185b8c8607a2bf1736bc67fc6ea) && (item.Filter != FilterKind.c97b8b97e1d32740f9e7e936195938636) && (item.Filter != FilterKind.cd227c64d9438585e343e6fd6e6a77af3)) {
                       // The entry is fetched a second time by index rather than reusing item; both
                       // calls read the same index.
                       items.Add((EntryEventArgs)(presenter.Project.c2cacd4fcdbdc8b6ef56a130bfe8b4793.c175cbacc76af63cc2cc54c55dc49bc77(index)));
@@ -38,30 +38,30 @@ namespace App {
        isReadOnly = readOnly;
        // The control may not exist yet when Configure runs before the layout is built, so
        // visibility is also set again when tab 0 is shown.
-       if (ce79195e28eeb819f0b869c0f4f7c7236 != null) {
-          ce79195e28eeb819f0b869c0f4f7c7236.Visible = !(currentEntry2 == null);
+       if (curveSeries != null) {
+          curveSeries.Visible = !(currentEntry2 == null);
        }
        // In this mode the editor is reset from the current translations and both its point and
        // Target are zeroed, so no coordinates from an earlier session leak into the new one.
-       if (viewMode == ErrorLevel.cc59db4af0b08064a9f8b78c939ce067c) {
+       if (viewMode == ErrorLevel.LocalGrid) {
           if (recordEditor == null) {
              recordEditor = new EnvelopeData();
           }
-          recordEditor.cecfb513feafa79a728f2b51741347dde(presenter.Items2.Translations.ccd2c143f5d85c742173505c5ec83678d);
-          recordEditor.ccf4d5fc972804ba70af0abd44a79fd72.cbe415bbeef33d11335c92f3f62f4888e = key;
-          recordEditor.ccf4d5fc972804ba70af0abd44a79fd72.c104896c6a3911d74f91ac90b9f94558c = selectedItem;
-          recordEditor.ccf4d5fc972804ba70af0abd44a79fd72.c8487c5124ffd0d05c3ba1da7c5a3ffbd = true;
-          recordEditor.ccf4d5fc972804ba70af0abd44a79fd72.c6b59093176d8ba9452d42c28cee6a899 = key;
-          recordEditor.ccf4d5fc972804ba70af0abd44a79fd72.c868b083bc17e89b113b14994149a1842.cdd183ea811721c7358e4fb8fb4cb9ddc = 0.0;
-          recordEditor.ccf4d5fc972804ba70af0abd44a79fd72.c868b083bc17e89b113b14994149a1842.c1522135ee4c8290140c4dc8c01172296 = 0.0;
-          recordEditor.ccf4d5fc972804ba70af0abd44a79fd72.c868b083bc17e89b113b14994149a1842.cdd82a98a9ae9cfecaa60e73c7507e624.c2aacea15af6dfbb4630a26bb6f519af4 = true;
-          recordEditor.ccf4d5fc972804ba70af0abd44a79fd72.c868b083bc17e89b113b14994149a1842.cdd82a98a9ae9cfecaa60e73c7507e624.c83c000e82942d34b649c41a09aca871a = 0.0;
+          recordEditor.Reset(presenter.Items2.Translations.CoordSystemName);
+          recordEditor.Settings.Key = key;
+          recordEditor.Settings.Reference = selectedItem;
+          recordEditor.Settings.IsEnabled = true;
+          recordEditor.Settings.Name = key;
+          recordEditor.Settings.Origin.X = 0.0;
+          recordEditor.Settings.Origin.Y = 0.0;
+          recordEditor.Settings.Origin.Z.IsSet = true;
+          recordEditor.Settings.Origin.Z.Value = 0.0;
           // Runs after every field above is set, so it sees the new key, bounds and zeroed point.
-          recordEditor.c6cd3cbf2559b0c2fa7d4798fc90591f2();
-          Target.cdd183ea811721c7358e4fb8fb4cb9ddc = 0.0;
-          Target.c1522135ee4c8290140c4dc8c01172296 = 0.0;
-          Target.cdd82a98a9ae9cfecaa60e73c7507e624.c2aacea15af6dfbb4630a26bb6f519af4 = true;
-          Target.cdd82a98a9ae9cfecaa60e73c7507e624.c83c000e82942d34b649c41a09aca871a = 0.0;
+          recordEditor.Update();
+          Target.X = 0.0;
+          Target.Y = 0.0;
+          Target.Z.IsSet = true;
+          Target.Z.Value = 0.0;
        }
        showAll = allowRefresh;
        // When refresh is not allowed the third toolbar button is disabled, shows the alternate
@@ -128,25 +128,25 @@ namespace App {
     /// handlers, and isDetaching keeps the removal from running twice on deactivate.
     /// </summary>
     private void Screen_Load(Object sender,EventArgs e) {
-       cb8303a98333388deee0eefb92427b254();
+       CollectTargets();
        isDetaching = false;
-       navigator.cd2baa718a51b3a2f5923c2e60848c647 += new EpochCallback(c3d94dccc99d4df220c3498ee9dd95967);
-       navigator.c8f27f14ed41345011c82b67bbf672422 += new ActionCallback(c33b50534c9937cbb46c4cd80cbbf01b1);
+       navigator.EpochReceived += new EpochCallback(OnEpochReceived);
+       navigator.ActionRequested += new ActionCallback(OnActionRequested);
        tabControl.SelectedIndex = 0;
        // Called directly because setting SelectedIndex to its current value may not raise the
        // event, and the first tab's layout has to be built here.
        TabControl_SelectedIndexChanged((Object) null,(EventArgs) null);
-       ce79195e28eeb819f0b869c0f4f7c7236.c184936ae2008422c2503c80cd439f0da = currentEntry2;
+       curveSeries.SelectedEntry = currentEntry2;
        WizardHost.cdaf7e6ab8d91aaeff716c1b95df53924();
-       ca97130a9e423b24c7f8464fde2f590e8.Invalidate();
+       WizardHost.Invalidate();
        // When the check fails, reopenPending makes Screen_Closed run the matching cleanup with
        // true.
-       if (!(settingsProvider.cbbe3553000640d40d13b06843fbfaf94())) {
+       if (!(settingsProvider.IsConfigured())) {
           reopenPending = true;
-          c2bf140282609e1484ce8d03d5855d284(true);
+          StartUpdates(true);
           }
        else {
-          c2bf140282609e1484ce8d03d5855d284(false);
+          StartUpdates(false);
           }
        }
     
@@ -155,12 +155,12 @@ namespace App {
     /// </summary>
     private void Screen_Deactivate(Object sender,EventArgs e) {
        if (!isDetaching) {
-          if (navigator.cb89f170a74b33218918a271d4f302069) {
-             navigator.c57faa44c37efd4bb7b55d7328bdca49a();
+          if (navigator.IsActive) {
+             navigator.Stop();
              }
-          navigator.cd2baa718a51b3a2f5923c2e60848c647 -= new EpochCallback(c3d94dccc99d4df220c3498ee9dd95967);
-          navigator.c8f27f14ed41345011c82b67bbf672422 -= new ActionCallback(c33b50534c9937cbb46c4cd80cbbf01b1);
-          c345d3b4d2e480e44a61ff8ecb9a256ea(false);
+          navigator.EpochReceived -= new EpochCallback(OnEpochReceived);
+          navigator.ActionRequested -= new ActionCallback(OnActionRequested);
+          StopUpdates(false);
           if (WizardHost != null) {
              WizardHost.c8772d36dc5ea87e15b4e9043baf08a6a();
              }
@@ -175,22 +175,22 @@ namespace App {
     private void Screen_Closed(Object sender,EventArgs e) {
        if (!isClosing) {
           isRefreshing = true;
-          if (navigator.cb89f170a74b33218918a271d4f302069) {
-             navigator.c57faa44c37efd4bb7b55d7328bdca49a();
+          if (navigator.IsActive) {
+             navigator.Stop();
              }
-          navigator.cd2baa718a51b3a2f5923c2e60848c647 -= new EpochCallback(c3d94dccc99d4df220c3498ee9dd95967);
-          navigator.c8f27f14ed41345011c82b67bbf672422 -= new ActionCallback(c33b50534c9937cbb46c4cd80cbbf01b1);
+          navigator.EpochReceived -= new EpochCallback(OnEpochReceived);
+          navigator.ActionRequested -= new ActionCallback(OnActionRequested);
           if (reopenPending) {
-             c345d3b4d2e480e44a61ff8ecb9a256ea(true);
+             StopUpdates(true);
              reopenPending = false;
              }
-          settingsProvider.cf979d532794f2e389f7e444fb4f839dc.cfa7eb18836ea1f4d1bd1b84333359470();
+          settingsProvider.Settings.Save();
           // Auto and Custom receiver models are reset to None on close; other values are kept.
           if ((presenter.Chat.cbd50de609bc8b86ee95bf13c449761f6 == ReceiverModel.Auto) || (presenter.Chat.cbd50de609bc8b86ee95bf13c449761f6 == ReceiverModel.Custom)) {
              presenter.Chat.cbd50de609bc8b86ee95bf13c449761f6 = ReceiverModel.None;
              }
-          presenter.Items2.c460542d514e70a7f2ebf3c7cbce5a765(NavigationForm.c7a5384082df77e9b77dc99f5cd32390c.c48ee4150ab16fc876d7817d6a42b3209.c0f3aef5f7271bd48a106340b9dead890);
-          presenter.Chat.c460542d514e70a7f2ebf3c7cbce5a765(NavigationForm.c7a5384082df77e9b77dc99f5cd32390c.c48ee4150ab16fc876d7817d6a42b3209.c0f3aef5f7271bd48a106340b9dead890);
+          presenter.Items2.Save(NavigationForm.Current.Importer.SettingsStore);
+          presenter.Chat.Serialize(NavigationForm.Current.Importer.SettingsStore);
           // The timer is disposed and cleared so no tick runs against a closed screen.
           if (refreshTimer != null) {
              refreshTimer.Dispose();
@@ -280,27 +280,27 @@ namespace App {
                 tabControl.SelectedIndex = 0;
                 }
              }
-          ce79195e28eeb819f0b869c0f4f7c7236.Focus();
+          curveSeries.Focus();
           }
        else {
           if (toolbar.SelectedIndex == 1) {
-             c1ee2a0c686adb5d5495a7c4139a8bafa();
+             ToggleCatalog();
              }
           else {
              if (toolbar.SelectedIndex == 2) {
-                c8fdb8d9ab8bdd20acd8ffa3e7c8aa1e7();
+                RefreshTargets();
                 }
              else {
                 if (toolbar.SelectedIndex == 3) {
                    if (tabControl.SelectedIndex == 0) {
-                      cc9eea8a82fcf06b5f2dcd582d9130b26();
+                      AcceptPosition();
                       }
                    else {
                       if (tabControl.SelectedIndex == 1) {
-                         c179b253ce8308ac1784261b22e22a8a0();
+                         StoreTarget();
                          }
                       }
-                   ce79195e28eeb819f0b869c0f4f7c7236.Focus();
+                   curveSeries.Focus();
                    }
                 }
              }
@@ -312,13 +312,13 @@ namespace App {
     /// navigator is started; the finally block runs the final call even if that throws.
     /// </summary>
     private void Screen_Activated(Object sender,EventArgs e) {
-       if (!navigator.cb89f170a74b33218918a271d4f302069) {
-          c345d3b4d2e480e44a61ff8ecb9a256ea(false);
+       if (!navigator.IsActive) {
+          StopUpdates(false);
           try {
-             NavigationForm.c7a5384082df77e9b77dc99f5cd32390c.ce57387bbb1340fa2caf6949f58399d1a(true);
+             NavigationForm.Current.OpenSession(true);
              }
           finally {
-             c2bf140282609e1484ce8d03d5855d284(false);
+             StartUpdates(false);
              }
           }
        }
@@ -331,19 +331,19 @@ namespace App {
              BuildLayout();
              return;
              }
-          ce79195e28eeb819f0b869c0f4f7c7236.Visible = !(currentEntry2 == null);
-          c4b53fb894056c4612870faf12f78bb9f(true);
-          ca97130a9e423b24c7f8464fde2f590e8.c07f6c7b8af03b4d82b766e75e0c5edf9();
-          c2bf140282609e1484ce8d03d5855d284(false);
+          curveSeries.Visible = !(currentEntry2 == null);
+          UpdateToolbar(true);
+          WizardHost.RefreshView();
+          StartUpdates(false);
           }
        else {
           if (tabControl.SelectedIndex == 1) {
              // The second tab disables the first and third toolbar buttons and gives the fourth a
              // different label and image; switching back relies on the tab 0 branch to restore
              // them.
-             c345d3b4d2e480e44a61ff8ecb9a256ea(false);
+             StopUpdates(false);
              if (secondTabPage.Controls.Count == 0) {
-                c869fbae85c24f6a590132c7df0724195();
+                BuildLayout2();
                 }
              firstToolbarItem.Enabled = false;
              firstToolbarItem.Text = "";
@@ -367,7 +367,7 @@ namespace App {
                 fourthToolbarItem.ImageDefault = (Bitmap) null;
                 fourthToolbarItem.ImageDefaultVGA = (Bitmap) null;
                 }
-             c32a89c0329c9f27dcfa9fc07070d8a43();
+             FillDetails();
              }
           }
        }
@@ -378,38 +378,38 @@ namespace App {
     /// </summary>
     private void RefreshTimer_Tick(Object sender,EventArgs e) {
        BoundsInfo bounds;
-       if (navigator.cca59f1fb893b844a31d777a1cea4bad1(out bounds)) {
-          if (viewMode == ErrorLevel.cc59db4af0b08064a9f8b78c939ce067c) {
-             isValid = recordEditor.cafd8821d4a64a8e66f42dbe66ed089fb(bounds.c413f47af286f9d512403a8a9f19a3440,bounds.ce214b1f3b1269bbb0b75bfaf888736ca,bounds.cd40f84429abb7059c9af19addd78c97b,out Origin.cdd183ea811721c7358e4fb8fb4cb9ddc,out Origin.c1522135ee4c8290140c4dc8c01172296,out Origin.cdd82a98a9ae9cfecaa60e73c7507e624.c83c000e82942d34b649c41a09aca871a);
+       if (navigator.TryGetBounds(out bounds)) {
+          if (viewMode == ErrorLevel.LocalGrid) {
+             isValid = recordEditor.TryConvert(bounds.c413f47af286f9d512403a8a9f19a3440,bounds.ce214b1f3b1269bbb0b75bfaf888736ca,bounds.cd40f84429abb7059c9af19addd78c97b,out Origin.X,out Origin.Y,out Origin.Z.Value);
              // This converter leaves the flag unset, so it is set by hand to match the other
              // branch.
-             Origin.cdd82a98a9ae9cfecaa60e73c7507e624.c2aacea15af6dfbb4630a26bb6f519af4 = true;
+             Origin.Z.IsSet = true;
              }
           else {
-             isValid = presenter.Clock.c7fbc441fb7dfa416e8cd5481ade2f8b8(bounds.c413f47af286f9d512403a8a9f19a3440,bounds.ce214b1f3b1269bbb0b75bfaf888736ca,bounds.cd40f84429abb7059c9af19addd78c97b,out Origin.cdd183ea811721c7358e4fb8fb4cb9ddc,out Origin.c1522135ee4c8290140c4dc8c01172296,out Origin.cdd82a98a9ae9cfecaa60e73c7507e624);
+             isValid = presenter.Clock.TryConvert(bounds.c413f47af286f9d512403a8a9f19a3440,bounds.ce214b1f3b1269bbb0b75bfaf888736ca,bounds.cd40f84429abb7059c9af19addd78c97b,out Origin.X,out Origin.Y,out Origin.Z);
              }
-          ce9558c33bd498dd9873f1507d8559ab9(bounds.c413f47af286f9d512403a8a9f19a3440,bounds.ce214b1f3b1269bbb0b75bfaf888736ca,bounds.cd40f84429abb7059c9af19addd78c97b,isValid,Origin.cdd183ea811721c7358e4fb8fb4cb9ddc,Origin.c1522135ee4c8290140c4dc8c01172296,Origin.cdd82a98a9ae9cfecaa60e73c7507e624,navigator.c2f07f3126874aaf68d4bde5afc52b3a0);
+          ShowPosition(bounds.c413f47af286f9d512403a8a9f19a3440,bounds.ce214b1f3b1269bbb0b75bfaf888736ca,bounds.cd40f84429abb7059c9af19addd78c97b,isValid,Origin.X,Origin.Y,Origin.Z,navigator.Accuracy);
           }
        else {
           isValid = false;
-          c67c9603a3862cb759225c3f683bd2ff7();
+          ClearPosition();
           }
        if (presenter.Chat.cb3c08c4f919b3a25bc94695c43eeb769) {
           if (cursorOverlay.Visible) {
              // The cursor is drawn only while this form holds the handle returned; otherwise, or
              // without a position, it is hidden.
-             if ((IntPtr) HashProvider.c35919d6c264881af0ffc2f86bca86520() == base.Handle) {
+             if ((IntPtr) HashProvider.GetForegroundWindow() == base.Handle) {
                 Boolean isFixed; float x = 0.0f,y = 0.0f,z = 0.0f;
-                Boolean hasPosition = navigator.c3950fdb7dd1706a06983c8e210fe334a.c1b554ec989d56d2b15268a9ed33e2b0f(out x,out y,out z,out isFixed);
+                Boolean hasPosition = navigator.Compass.TryGetOrientation(out x,out y,out z,out isFixed);
                 if (hasPosition) {
-                   cursorOverlay.cde5a316b4cf092ac7b9be97d34d2ebdf((Double) x,(Double) y,(Double) z,isFixed);
+                   cursorOverlay.ShowOrientation((Double) x,(Double) y,(Double) z,isFixed);
                    }
                 else {
-                   cursorOverlay.ca6781f900045e6db03d90e0fa1c0869f();
+                   cursorOverlay.HideOrientation();
                    }
                 }
              else {
-                cursorOverlay.ca6781f900045e6db03d90e0fa1c0869f();
+                cursorOverlay.HideOrientation();
                 }
              }
           }

@@ -45,7 +45,7 @@ namespace App
 			iconPicture.Size = new System.Drawing.Size(24 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
 			iconPicture.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
 			iconPicture.Image = ImageResources4.Icon;
-			colorScheme = new ColorScheme(navigator, settingsProvider, null, null);
+			colorScheme = new ColorScheme(navigator, settingsProvider, (DataImporter)null, null);
 			colorScheme.Location = new System.Drawing.Point(clientArea.Width - 92 * DisplayMetrics.Factor, headerBar.Bottom + 2 * DisplayMetrics.Factor);
 			colorScheme.Size = new System.Drawing.Size(90 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
 			colorScheme.Title = NavigationForm.Instance.Context.Profile.Headings.Title;

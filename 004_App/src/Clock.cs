@@ -44,10 +44,11 @@ namespace App
             e.Graphics.DrawRectangle(Pens.Gray, 0, 0, area.Width - 1, area.Height - 1);
             Rectangle top = new Rectangle(0, 0, area.Width, area.Height * 2 / 3);
             Rectangle bottom = new Rectangle(0, top.Bottom, area.Width, area.Height - top.Height);
-            TextRenderer.DrawText(e.Graphics, this.Time.ToString("HH:mm"), DisplayMetrics.BoldFont, top, this.ForeColor,
+            TextRenderer.DrawText(e.Graphics, this.Time.ToString(this.Format), DisplayMetrics.BoldFont, top, this.ForeColor,
                 TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
             TextRenderer.DrawText(e.Graphics, this.TimeZone, this.Font, bottom, this.ForeColor,
                 TextFormatFlags.HorizontalCenter | TextFormatFlags.EndEllipsis);
+            this.PaintOrientation(e.Graphics, area);
         }
 
         protected override void Dispose(bool disposing)

@@ -15,7 +15,8 @@ namespace App
         {
             if (((AdvancedComboBox)this.comboBox).SelectedIndex == 0)
             {
-                this.host.DrawCircle(this.firstFigure.Shape.Center.X, this.firstFigure.Shape.Center.Y, 0.0, this.FirstRadius, 0, 0, 2, 1f, UpdateMode.Deferred);
+                if (this.firstFigure.Shape != null)
+                    this.host.DrawCircle(this.firstFigure.Shape.Center.X, this.firstFigure.Shape.Center.Y, 0.0, this.FirstRadius, 0, 0, 2, 1f, UpdateMode.Deferred);
                 if (this.firstFigure.Shape != null)
                 {
                     this.firstFigure.Shape.Draw(this.context, this.host, UpdateMode.Deferred);
@@ -24,7 +25,8 @@ namespace App
                 // labels, so the thresholds stack.
                 if (this.tabControl.SelectedIndex >= 1)
                 {
-                    this.host.DrawCircle(this.secondFigure.Shape.Center.X, this.secondFigure.Shape.Center.Y, 0.0, this.SecondRadius, 0, 0, 2, 1f, UpdateMode.Deferred);
+                    if (this.secondFigure.Shape != null)
+                        this.host.DrawCircle(this.secondFigure.Shape.Center.X, this.secondFigure.Shape.Center.Y, 0.0, this.SecondRadius, 0, 0, 2, 1f, UpdateMode.Deferred);
                     if (this.secondFigure.Shape != null)
                     {
                         this.secondFigure.Shape.Draw(this.context, this.host, UpdateMode.Deferred);
@@ -70,14 +72,15 @@ namespace App
             }
             else if (((AdvancedComboBox)this.comboBox).SelectedIndex == 1)
             {
-                this.host.DrawCircle(this.firstFigure.Shape.Center.X, this.firstFigure.Shape.Center.Y, 0.0, this.FirstRadius, 0, 0, 2, 1f, UpdateMode.Deferred);
+                if (this.firstFigure.Shape != null)
+                    this.host.DrawCircle(this.firstFigure.Shape.Center.X, this.firstFigure.Shape.Center.Y, 0.0, this.FirstRadius, 0, 0, 2, 1f, UpdateMode.Deferred);
                 if (this.firstFigure.Shape != null)
                 {
                     this.firstFigure.Shape.Draw(this.context, this.host, UpdateMode.Deferred);
                 }
                 if (this.tabControl.SelectedIndex >= 1)
                 {
-                    if (this.secondFigure.Shape != null)
+                    if (this.secondFigure.Shape != null && this.firstFigure.Shape != null)
                     {
                         // The ray length is twice the distance between the two centres, so the
                         // radius line always reaches past the first shape. With centres 30 apart,
@@ -148,7 +151,7 @@ namespace App
                 double radius = 100.0;
                 if (this.tabControl.SelectedIndex >= 1)
                 {
-                    if (this.secondFigure.Shape != null)
+                    if (this.secondFigure.Shape != null && this.firstFigure.Shape != null)
                     {
                         radius = Geometry.CenterDistance(this.firstFigure.Shape.Center, this.secondFigure.Shape.Center) * 2.0;
                     }
@@ -287,7 +290,7 @@ namespace App
                 }
                 if (this.tabControl.SelectedIndex >= 1)
                 {
-                    if (this.secondFigure.Shape != null)
+                    if (this.secondFigure.Shape != null && this.detailBox.Shape != null)
                     {
                         double offset = this.SecondOffset;
                         if (((ICheckable)this.toggleSource).Checked)

@@ -12,7 +12,7 @@ namespace App
     /// with the measuring session, shown content) and the connection to the page source. The
     /// page providers derive from it and load their lists through LoadPageList.
     /// </summary>
-    public class ConnectionState
+    public partial class ConnectionState
     {
         private readonly DataImporter importer;
         private readonly AppContext2 session;

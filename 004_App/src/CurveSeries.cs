@@ -9,6 +9,7 @@ namespace App
     {
         public CurveSeries(DataImporter context, Control caption) : base(caption)
         {
+            this.context = context;
         }
 
         public event EventHandler TextValidated;

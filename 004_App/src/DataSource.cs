@@ -12,7 +12,7 @@ namespace App
     /// longitude in radians with the ellipsoidal height (BoundsInfo); a map position comes from
     /// the drawing's projection (DataImporter.Clock).
     /// </summary>
-    public sealed class DataSource
+    public sealed partial class DataSource
     {
         private readonly object sync = new object();
         private readonly AppContext2 session;

@@ -7,7 +7,7 @@ namespace App
         /// <summary>The kinds of text the screens' fields take.</summary>
         public FormatOptions Formats { get { return this.formats; } }
 
-        public sealed class FormatOptions
+        public sealed partial class FormatOptions
         {
             /// <summary>What the point editor's name field takes (any text by default).</summary>
             public LabelKind PageHeader { get; set; }

@@ -474,7 +474,7 @@ namespace App
         }
 
         /// <summary>The decimals of geographic angles and the placing of the plot.</summary>
-        public sealed class DisplayOptions
+        public sealed partial class DisplayOptions
         {
             public int AngleDecimals { get; set; }
             public PlotUnit Scheme { get; set; }
@@ -506,7 +506,7 @@ namespace App
         }
 
         /// <summary>Editor and list switches of the screens.</summary>
-        public sealed class EditorOptions
+        public sealed partial class EditorOptions
         {
             public ExponentKind Exponent { get; set; }
             public OptionLimit Limit { get; set; }

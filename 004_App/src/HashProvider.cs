@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 
 namespace App
 {
-    internal static class HashProvider
+    internal static partial class HashProvider
     {
         /// <summary>
         /// Puts the SHA-1 hash of data's first length bytes into hash (20 bytes) and its length

@@ -245,6 +245,7 @@ namespace App {
     /// </summary>
     public enum ErrorLevel
     {
+        None = 0,
         Level0 = 0,
         Level1 = 1,
         Level2 = 2,
@@ -254,7 +255,9 @@ namespace App {
         Automatic = 6,
         Unknown = 7,
         Level8 = 8,
-        Level9 = 9
+        Level9 = 9,
+        // Positions on a local grid whose origin is the place given (CheckoutScreen).
+        LocalGrid = 10
     }
 
     public delegate void ObservationCallback(double dHorizAngle, double dVertAngle, Measurement dSlopeDist);

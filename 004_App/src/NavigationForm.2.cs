@@ -143,6 +143,10 @@ namespace App
             {
                 // the map and its tools (constructions, measures, rotation, split, routes)
                 new Job(35, 6, hub => CoordinateEditor.MapJob(hub, PageKind.None)),
+                // intersections of circles, rays and lines of the drawing's points
+                new Job(90, 6, hub => new ConfigurationPage(hub.Importer)),
+                // the way from the receiver's position to a point picked from the list
+                new Job(92, 6, hub => CheckoutScreen.NavigateJob(hub)),
             },
             // 5: lists and pages
             new Job[]

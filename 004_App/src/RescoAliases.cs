@@ -8,7 +8,10 @@ namespace App
     // The names App gives to Resco controls and list parts.
     internal class LabelCell : TextCell { }
 
-    internal class ListRowTemplate : RowTemplate { }
+    internal class ListRowTemplate : RowTemplate
+    {
+        public new ListRowTemplate CloneTemplate() { return (ListRowTemplate)base.CloneTemplate(); }
+    }
 
     /// <summary>A row template; every copy has its own cells, so a copy's colours can change alone.</summary>
     internal class DividerLine : RowTemplate

@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Thread = System.Threading.Thread;
+using System.Windows.Forms;
+using App;
+using Resco.Controls.AdvancedList;
+using Resco.Controls.CommonControls;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>The way to a target (CheckoutScreen), from the hub's computations page, over the
+    /// receiver stand-in at 47.5 N 19 E and the drawing's points around it.</summary>
+    public class WayToTargetTests : IDisposable
+    {
+        private const double Latitude = 47.5, Longitude = 19.0;
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A19-" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> messages = new List<string>();
+        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
+
+        public WayToTargetTests()
+        {
+            Directory.CreateDirectory(this.folder);
+            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
+            string settings = Path.Combine(this.folder, DataImporter.SettingsFileName);
+            new ReceiverSetup { Latitude = Latitude, Longitude = Longitude, Height = 120, Spread = 0.01, Interval = 20 }.Save(settings);
+        }
+
+        public void Dispose()
+        {
+            Logger.Box = this.keptBox;
+            Directory.Delete(this.folder, true);
+        }
+
+        private void SetProjection()
+        {
+            DataImporter importer = new DataImporter(this.folder);
+            importer.Chat.IsProjectionSet = true;
+            importer.Chat.CentralMeridian = Longitude;
+            importer.Chat.FalseEasting = 500000d;
+            importer.Chat.Save(importer.SettingsFile);
+        }
+
+        private static void Press(Form screen, int item)
+        {
+            ToolbarControl toolbar = DialogDriver.Field<ToolbarControl>(screen, "toolbar");
+            toolbar.SelectedIndex = item;
+            DialogDriver.Call(screen, "Toolbar_ItemEntered");
+            toolbar.SelectedIndex = -1;
+        }
+
+        private static void WaitUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 250 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>Opens the hub's row of the way to a target with points A (30 m east and 40 m
+        /// north of the receiver) and B, runs steps on the screen and gives back where the
+        /// receiver was placed.</summary>
+        private Point2D RunRow(Action<Form> steps)
+        {
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            NavigationForm.Configuration = hub.Importer;
+            Point2D receiver = default(Point2D);
+            Timer driver = new Timer { Interval = 50 };
+            driver.Tick += delegate
+            {
+                Form screen = ScreenBase.ActiveScreen;
+                if (screen is CheckoutScreen && screen.Visible)
+                {
+                    driver.Stop();
+                    steps(screen);
+                    if (screen.Visible)
+                    {
+                        screen.Close();
+                    }
+                }
+            };
+            hub.Shown += delegate
+            {
+                Measurement height;
+                hub.Importer.Clock.TryConvert(Latitude * Math.PI / 180.0, Longitude * Math.PI / 180.0, 120, out receiver.X, out receiver.Y, out height);
+                foreach (string name in new[] { "A", "B" })
+                {
+                    EntryEventArgs entry = new EntryEventArgs { Name = name, Filter = FilterKind.Point, HasPosition = true };
+                    entry.Position = name == "A" ? new Point2D(receiver.X + 30, receiver.Y + 40, 0, false) : new Point2D(receiver.X - 50, receiver.Y, 0, false);
+                    hub.Importer.Project.Entries.Add(entry);
+                }
+                object[] page = (object[])((object[])typeof(NavigationForm).GetField("Jobs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[3];
+                int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == 92);
+                DialogDriver.Call(hub, "ShowPage", 3);
+                driver.Start();
+                hub.OpenRow(row);
+                hub.Close();
+            };
+            ScreenBase.ShowModal(hub);
+            driver.Dispose();
+            hub.Receiver.Dispose();
+            return receiver;
+        }
+
+        [Fact]
+        public void APointPickedFromTheListIsTheTargetAndThePositionIsAccepted()
+        {
+            this.SetProjection();
+            double distance = 0;
+            string[] details = null;
+            DialogResult result = DialogResult.None;
+            Point2D accepted = default(Point2D);
+            Point2D receiver = this.RunRow(screen =>
+            {
+                // The first toolbar item toggles the list of targets; a double tap picks one.
+                Press(screen, 1);
+                Assert.True(DialogDriver.Field<CatalogSource>(screen, "catalogView").Visible);
+                DialogDriver.Field<CatalogSource>(screen, "catalogView").SelectedIndex = 0;
+                DialogDriver.Call(screen, "OnCatalogDoubleClick");
+                Assert.False(DialogDriver.Field<CatalogSource>(screen, "catalogView").Visible);
+                Assert.Equal("A", DialogDriver.Field<CurveSeries>(screen, "curveSeries").Text);
+                WaitUntil(() => DialogDriver.Field<bool>(screen, "isValid") && DialogDriver.Field<ColorScheme>(screen, "colorScheme").Text.Length > 0);
+                distance = ((IValueEditor)DialogDriver.Field<ColorScheme>(screen, "colorScheme")).Value;
+                DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "tabControl").SelectedIndex = 1;
+                details = DialogDriver.Field<DateCellSet>(screen, "detailsList").DataRows.Cast<Row>().Select(r => r.StringData[1]).ToArray();
+                Press(screen, 0);
+                Press(screen, 3);
+                result = screen.DialogResult;
+                accepted = ((CheckoutScreen)screen).OriginPoint;
+            });
+
+            Assert.Equal(50.0, distance, 1);
+            Assert.Equal("A", details[0]);
+            Assert.Equal(7, details.Length);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(receiver.X, accepted.X, 1);
+            Assert.Equal(receiver.Y, accepted.Y, 1);
+            Assert.Empty(this.messages);
+        }
+
+        [Fact]
+        public void APositionTheDrawingCannotPlaceIsNotAccepted()
+        {
+            DialogResult result = DialogResult.None;
+            this.RunRow(screen =>
+            {
+                WaitUntil(() => EpochCount(screen) > 0);
+                Press(screen, 3);
+                result = screen.DialogResult;
+            });
+            Assert.NotEqual(DialogResult.OK, result);
+            Assert.Equal(new[] { "[191.11]" }, this.messages);
+        }
+
+        private static int EpochCount(Form screen)
+        {
+            return DialogDriver.Field<DataSource>(screen, "navigator").EpochCount;
+        }
+    }
+}

@@ -9,7 +9,7 @@ namespace App
     /// scale factor all sizes are multiplied by), the fonts for it, and the number, date and text
     /// helpers the screens share. One profile is in force; Initialize sets another.
     /// </summary>
-    internal static class DisplayMetrics
+    internal static partial class DisplayMetrics
     {
         private static DeviceModel mode;
         private static Size screenSize;

@@ -95,5 +95,44 @@ namespace Tests.App
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal(1, picked);
         }
+
+        /// <summary>A line of the drawing named name through the vertices given (east, north,
+        /// radius of the arc to the next).</summary>
+        private static ListRecord Branch(string name, params double[] vertices)
+        {
+            ListRecord line = new ListRecord { Name = name };
+            for (int i = 0; i < vertices.Length; i += 3)
+            {
+                line.Add(new PathSegment { Center = new Point2D(vertices[i], vertices[i + 1], 0, false), Radius = vertices[i + 2] });
+            }
+            return line;
+        }
+
+        private static void TapRow(ScreenBase dialog, int row, int rowHeight)
+        {
+            AdvancedList list = DialogDriver.Field<AdvancedList>(dialog, "list");
+            DialogDriver.Call(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 20, (row - list.TopRowIndex) * rowHeight * DisplayMetrics.Factor + 10, 0));
+        }
+
+        [Fact]
+        public void DomainPickerGivesTheTappedPointsNumberAndItsStationAlongTheBranch()
+        {
+            // 50 m straight, a half circle of radius 10 (31.4 m), 60 m straight
+            ListRecord line = Branch("B1", 0, 0, 0, 30, 40, 10, 50, 40, 0, 50, 100, 0);
+            using (DomainPickerDialog picker = new DomainPickerDialog(line, "B1", "3"))
+            {
+                AdvancedList list = DialogDriver.Field<AdvancedList>(picker, "list");
+                Assert.Equal(new[] { "1|0", "2|50", "3|81", "4|141" }, list.DataRows.Cast<Row>().Select(r => string.Join("|", r.StringData)));
+                Assert.Equal(DialogResult.None, picker.DialogResult);
+                TapRow(picker, 2, 24);
+                Assert.Equal(DialogResult.OK, picker.DialogResult);
+                Assert.Equal("3", picker.PNum);
+                Assert.Equal("81", picker.MNum);
+            }
+            using (DomainPickerDialog picker = new DomainPickerDialog(null, "", ""))
+            {
+                Assert.Empty(DialogDriver.Field<AdvancedList>(picker, "list").DataRows.Cast<Row>()); // no branch: nothing to pick
+            }
+        }
     }
 }

@@ -12,7 +12,6 @@ namespace App
     /// </summary>
     internal sealed class EntryEditDialog : ScreenBase
     {
-        private Resco.Controls.CommonControls.TouchPanel touchPanel;
         private CaptionLabel nameLabel;
         private InputBox nameBox;
         private CaptionLabel textLabel;
@@ -37,44 +36,23 @@ namespace App
         private void InitializeComponent()
         {
             base.SuspendLayout();
-            base.Caption = this.texts[0];
+            base.SetUpDialog(this.texts[0], this.texts[1], new EventHandler(this.OnOk));
             base.ShowOkButton = !this.readOnly;
-            base.OkButtonText = this.texts[1];
-            base.Style = WindowStyle.Dialog;
-            base.OkClick += new EventHandler(this.OnOk);
-            this.BackColor = ScreenBase.DefaultBackground;
-            Rectangle bounds = base.ContentBounds;
-            this.touchPanel = base.CreateTouchPanel(bounds);
-            base.RegisterTouchPanel(this.touchPanel);
-            this.nameLabel = new CaptionLabel(true);
-            this.nameLabel.Location = new Point(6 * DisplayMetrics.Factor, 10 * DisplayMetrics.Factor);
-            this.nameLabel.Size = new Size(86 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
-            this.nameLabel.Text = this.texts[2];
-            this.nameBox = new InputBox(this.nameLabel);
-            this.nameBox.Location = new Point(92 * DisplayMetrics.Factor, 6 * DisplayMetrics.Factor);
-            this.nameBox.Size = new Size(bounds.Width - 98 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
+            this.nameLabel = base.AddCaption(this.texts[2], 10);
+            this.nameBox = base.AddField(new InputBox(this.nameLabel), 6);
             this.nameBox.ReadOnly = this.readOnly;
-            this.textLabel = new CaptionLabel(true);
-            this.textLabel.Location = new Point(6 * DisplayMetrics.Factor, 44 * DisplayMetrics.Factor);
-            this.textLabel.Size = new Size(86 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
-            this.textLabel.Text = this.texts[3];
-            this.textBox = new InputBox(this.textLabel);
-            this.textBox.Location = new Point(92 * DisplayMetrics.Factor, 40 * DisplayMetrics.Factor);
-            this.textBox.Size = new Size(bounds.Width - 98 * DisplayMetrics.Factor, 58 * DisplayMetrics.Factor);
+            this.textLabel = base.AddCaption(this.texts[3], 44);
+            this.textBox = base.AddField(new InputBox(this.textLabel), 40);
+            this.textBox.Height = 58 * DisplayMetrics.Factor;
             this.textBox.MultiLine = true;
             this.textBox.ReadOnly = this.readOnly;
             this.activeBox = new ConfirmBox();
             this.activeBox.Location = new Point(6 * DisplayMetrics.Factor, 104 * DisplayMetrics.Factor);
-            this.activeBox.Size = new Size(bounds.Width - 12 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
+            this.activeBox.Size = new Size(base.ClientPanel.Width - 12 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
             this.activeBox.Text = this.texts[4];
             this.activeBox.Checked = true;
             this.activeBox.Enabled = !this.readOnly;
-            this.touchPanel.Controls.Add(this.nameLabel);
-            this.touchPanel.Controls.Add(this.nameBox);
-            this.touchPanel.Controls.Add(this.textLabel);
-            this.touchPanel.Controls.Add(this.textBox);
-            this.touchPanel.Controls.Add(this.activeBox);
-            base.Controls.Add(this.touchPanel);
+            base.ClientPanel.Controls.Add(this.activeBox);
             base.Load += new EventHandler(this.EntryEditDialog_Load);
             base.ResumeLayout();
         }

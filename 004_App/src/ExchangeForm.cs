@@ -1,8 +1,6 @@
 using System;
-using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Resco.Controls.CommonControls;
 
 namespace App
 {
@@ -55,38 +53,15 @@ namespace App
         private void InitializeComponent()
         {
             base.SuspendLayout();
-            int f = DisplayMetrics.Factor;
-            base.Caption = this.texts[0];
-            base.Style = WindowStyle.Dialog;
-            base.ShowOkButton = true;
-            base.OkButtonText = this.texts[1];
-            base.OkClick += new EventHandler(this.OnOk);
-            this.BackColor = ScreenBase.DefaultBackground;
-            Rectangle bounds = base.ClientBounds;
-            TouchPanel panel = base.CreateTouchPanel(bounds);
-            base.Controls.Add(panel);
-            this.directionLabel = new CaptionLabel(true);
-            this.directionLabel.Location = new Point(6 * f, 10 * f);
-            this.directionLabel.Size = new Size(86 * f, 16 * f);
-            this.directionLabel.Text = this.texts[2];
-            this.directionBox = new AmountComboBox();
-            this.directionBox.Location = new Point(92 * f, 6 * f);
-            this.directionBox.Size = new Size(bounds.Width - 98 * f, 24 * f);
+            base.SetUpDialog(this.texts[0], this.texts[1], new EventHandler(this.OnOk));
+            this.directionLabel = base.AddCaption(this.texts[2], 10);
+            this.directionBox = base.AddField(new AmountComboBox(), 6);
             this.directionBox.Items.Add(this.texts[4]);
             this.directionBox.Items.Add(this.texts[5]);
             this.directionBox.SelectedIndex = ExportIndex;
-            this.fileLabel = new CaptionLabel(true);
-            this.fileLabel.Location = new Point(6 * f, 44 * f);
-            this.fileLabel.Size = new Size(86 * f, 16 * f);
-            this.fileLabel.Text = this.texts[3];
-            this.fileBox = new InputBox(this.fileLabel);
-            this.fileBox.Location = new Point(92 * f, 40 * f);
-            this.fileBox.Size = new Size(bounds.Width - 98 * f, 24 * f);
+            this.fileLabel = base.AddCaption(this.texts[3], 44);
+            this.fileBox = base.AddField(new InputBox(this.fileLabel), 40);
             this.fileBox.Text = this.context.GetTitle() + FileExtension;
-            panel.Controls.Add(this.directionLabel);
-            panel.Controls.Add(this.directionBox);
-            panel.Controls.Add(this.fileLabel);
-            panel.Controls.Add(this.fileBox);
             base.ResumeLayout();
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace App
@@ -10,7 +9,6 @@ namespace App
     /// </summary>
     internal sealed class InputDialog : ScreenBase
     {
-        private Resco.Controls.CommonControls.TouchPanel touchPanel;
         private CaptionLabel valueLabel;
         private ValueField valueField;
         private double initialValue;
@@ -27,30 +25,14 @@ namespace App
         private void InitializeComponent()
         {
             base.SuspendLayout();
-            base.Caption = this.texts[0];
-            base.ShowOkButton = true;
-            base.OkButtonText = this.texts[1];
-            base.Style = WindowStyle.Dialog;
-            base.OkClick += new EventHandler(this.OnOk);
-            this.BackColor = ScreenBase.DefaultBackground;
-            Rectangle bounds = base.ContentBounds;
-            this.touchPanel = base.CreateTouchPanel(bounds);
-            base.RegisterTouchPanel(this.touchPanel);
-            this.valueLabel = new CaptionLabel(true);
-            this.valueLabel.Location = new Point(6 * DisplayMetrics.Factor, 10 * DisplayMetrics.Factor);
-            this.valueLabel.Size = new Size(86 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
-            this.valueLabel.Text = this.texts[2];
-            this.valueField = new ValueField(this.valueLabel);
-            this.valueField.Location = new Point(92 * DisplayMetrics.Factor, 6 * DisplayMetrics.Factor);
-            this.valueField.Size = new Size(bounds.Width - 98 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
+            base.SetUpDialog(this.texts[0], this.texts[1], new EventHandler(this.OnOk));
+            this.valueLabel = base.AddCaption(this.texts[2], 10);
+            this.valueField = base.AddField(new ValueField(this.valueLabel), 6);
             this.valueField.Unit = NavigationForm.Instance.Importer.Items2.Headings.LengthUnit;
             ((IValueEditor)this.valueField).Decimals = (int)NavigationForm.Instance.Importer.Items2.Metrics.LengthDecimals;
             ((IValueEditor)this.valueField).Minimum = 0.001;
             ((IValueEditor)this.valueField).UseMinimum = true;
             ((IValueEditor)this.valueField).Value = this.initialValue;
-            this.touchPanel.Controls.Add(this.valueLabel);
-            this.touchPanel.Controls.Add(this.valueField);
-            base.Controls.Add(this.touchPanel);
             base.Load += new EventHandler(this.InputDialog_Load);
             base.ResumeLayout();
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace App
@@ -12,7 +11,6 @@ namespace App
     /// </summary>
     internal sealed class ItemEditorForm : ScreenBase
     {
-        private Resco.Controls.CommonControls.TouchPanel touchPanel;
         private CaptionLabel nameLabel;
         private InputBox nameBox;
         private CaptionLabel northingLabel;
@@ -37,48 +35,20 @@ namespace App
         private void InitializeComponent()
         {
             base.SuspendLayout();
-            base.Caption = this.texts[0];
-            base.ShowOkButton = true;
-            base.OkButtonText = this.texts[1];
-            base.Style = WindowStyle.Dialog;
-            base.OkClick += new EventHandler(this.OnOk);
-            this.BackColor = ScreenBase.DefaultBackground;
-            Rectangle bounds = base.ContentBounds;
-            this.touchPanel = base.CreateTouchPanel(bounds);
-            base.RegisterTouchPanel(this.touchPanel);
-            this.nameLabel = new CaptionLabel(true);
-            this.nameLabel.Location = new Point(6 * DisplayMetrics.Factor, 10 * DisplayMetrics.Factor);
-            this.nameLabel.Size = new Size(86 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
-            this.nameLabel.Text = this.texts[2];
-            this.nameBox = new InputBox(this.nameLabel);
-            this.nameBox.Location = new Point(92 * DisplayMetrics.Factor, 6 * DisplayMetrics.Factor);
-            this.nameBox.Size = new Size(bounds.Width - 98 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
-            this.northingLabel = new CaptionLabel(true);
-            this.northingLabel.Location = new Point(6 * DisplayMetrics.Factor, 44 * DisplayMetrics.Factor);
-            this.northingLabel.Size = new Size(86 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
-            this.northingLabel.Text = this.texts[3];
-            this.northingField = this.NewCoordinateField(this.northingLabel, bounds, 40);
-            this.eastingLabel = new CaptionLabel(true);
-            this.eastingLabel.Location = new Point(6 * DisplayMetrics.Factor, 78 * DisplayMetrics.Factor);
-            this.eastingLabel.Size = new Size(86 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
-            this.eastingLabel.Text = this.texts[4];
-            this.eastingField = this.NewCoordinateField(this.eastingLabel, bounds, 74);
-            this.touchPanel.Controls.Add(this.nameLabel);
-            this.touchPanel.Controls.Add(this.nameBox);
-            this.touchPanel.Controls.Add(this.northingLabel);
-            this.touchPanel.Controls.Add(this.northingField);
-            this.touchPanel.Controls.Add(this.eastingLabel);
-            this.touchPanel.Controls.Add(this.eastingField);
-            base.Controls.Add(this.touchPanel);
+            base.SetUpDialog(this.texts[0], this.texts[1], new EventHandler(this.OnOk));
+            this.nameLabel = base.AddCaption(this.texts[2], 10);
+            this.nameBox = base.AddField(new InputBox(this.nameLabel), 6);
+            this.northingLabel = base.AddCaption(this.texts[3], 44);
+            this.northingField = this.NewCoordinateField(this.northingLabel, 40);
+            this.eastingLabel = base.AddCaption(this.texts[4], 78);
+            this.eastingField = this.NewCoordinateField(this.eastingLabel, 74);
             base.Load += new EventHandler(this.ItemEditorForm_Load);
             base.ResumeLayout();
         }
 
-        private ValueField NewCoordinateField(CaptionLabel label, Rectangle bounds, int top)
+        private ValueField NewCoordinateField(CaptionLabel label, int top)
         {
-            ValueField field = new ValueField(label);
-            field.Location = new Point(92 * DisplayMetrics.Factor, top * DisplayMetrics.Factor);
-            field.Size = new Size(bounds.Width - 98 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
+            ValueField field = base.AddField(new ValueField(label), top);
             field.Unit = this.work.Items2.Headings.LengthUnit;
             ((IValueEditor)field).Decimals = (int)this.work.Items2.Metrics.CoordinateDecimals;
             ((IValueEditor)field).Value = 0;

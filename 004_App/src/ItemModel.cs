@@ -1,7 +1,5 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
-using Resco.Controls.CommonControls;
 
 namespace App
 {
@@ -33,31 +31,15 @@ namespace App
         private void InitializeComponent()
         {
             base.SuspendLayout();
-            int f = DisplayMetrics.Factor;
-            base.Caption = this.texts[0];
+            base.SetUpDialog(this.texts[0], this.texts[1], new EventHandler(this.OnOk));
             base.Subtitle = this.item != null ? this.item.Name : this.context.GetTitle();
-            base.Style = WindowStyle.Dialog;
-            base.ShowOkButton = true;
-            base.OkButtonText = this.texts[1];
-            base.OkClick += new EventHandler(this.OnOk);
             base.Load += new EventHandler(this.ItemModel_Load);
-            this.BackColor = ScreenBase.DefaultBackground;
-            Rectangle bounds = base.ClientBounds;
-            TouchPanel panel = base.CreateTouchPanel(bounds);
-            base.Controls.Add(panel);
-            this.nameLabel = new CaptionLabel(true);
-            this.nameLabel.Location = new Point(6 * f, 10 * f);
-            this.nameLabel.Size = new Size(86 * f, 16 * f);
-            this.nameLabel.Text = this.texts[2];
-            this.nameBox = new InputBox(this.nameLabel);
-            this.nameBox.Location = new Point(92 * f, 6 * f);
-            this.nameBox.Size = new Size(bounds.Width - 98 * f, 24 * f);
+            this.nameLabel = base.AddCaption(this.texts[2], 10);
+            this.nameBox = base.AddField(new InputBox(this.nameLabel), 6);
             if (this.item != null)
             {
                 this.nameBox.Text = this.item.Name;
             }
-            panel.Controls.Add(this.nameLabel);
-            panel.Controls.Add(this.nameBox);
             base.ResumeLayout();
         }
 

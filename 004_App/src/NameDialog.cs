@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace App
@@ -11,7 +10,6 @@ namespace App
     /// </summary>
     internal sealed class NameDialog : ScreenBase
     {
-        private Resco.Controls.CommonControls.TouchPanel touchPanel;
         private CaptionLabel prefixLabel;
         private InputBox prefixBox;
         private CaptionLabel nameLabel;
@@ -32,47 +30,15 @@ namespace App
         private void InitializeComponent()
         {
             base.SuspendLayout();
-            base.Caption = this.texts[0];
-            base.ShowOkButton = true;
-            base.OkButtonText = this.texts[1];
-            base.Style = WindowStyle.Dialog;
-            base.OkClick += new EventHandler(this.OnOk);
-            this.BackColor = ScreenBase.DefaultBackground;
-            Rectangle bounds = base.ContentBounds;
-            this.touchPanel = base.CreateTouchPanel(bounds);
-            base.RegisterTouchPanel(this.touchPanel);
-            this.prefixLabel = NewCaption(this.texts[2], 10);
-            this.prefixBox = NewBox(this.prefixLabel, bounds, 6);
-            this.nameLabel = NewCaption(this.texts[3], 44);
-            this.nameBox = NewBox(this.nameLabel, bounds, 40);
-            this.suffixLabel = NewCaption(this.texts[4], 78);
-            this.suffixBox = NewBox(this.suffixLabel, bounds, 74);
-            this.touchPanel.Controls.Add(this.prefixLabel);
-            this.touchPanel.Controls.Add(this.prefixBox);
-            this.touchPanel.Controls.Add(this.nameLabel);
-            this.touchPanel.Controls.Add(this.nameBox);
-            this.touchPanel.Controls.Add(this.suffixLabel);
-            this.touchPanel.Controls.Add(this.suffixBox);
-            base.Controls.Add(this.touchPanel);
+            base.SetUpDialog(this.texts[0], this.texts[1], new EventHandler(this.OnOk));
+            this.prefixLabel = base.AddCaption(this.texts[2], 10);
+            this.prefixBox = base.AddField(new InputBox(this.prefixLabel), 6);
+            this.nameLabel = base.AddCaption(this.texts[3], 44);
+            this.nameBox = base.AddField(new InputBox(this.nameLabel), 40);
+            this.suffixLabel = base.AddCaption(this.texts[4], 78);
+            this.suffixBox = base.AddField(new InputBox(this.suffixLabel), 74);
             base.VisibleChanged += new EventHandler(this.NameDialog_VisibleChanged);
             base.ResumeLayout();
-        }
-
-        private static CaptionLabel NewCaption(string text, int top)
-        {
-            CaptionLabel label = new CaptionLabel(true);
-            label.Location = new Point(6 * DisplayMetrics.Factor, top * DisplayMetrics.Factor);
-            label.Size = new Size(86 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
-            label.Text = text;
-            return label;
-        }
-
-        private static InputBox NewBox(CaptionLabel label, Rectangle bounds, int top)
-        {
-            InputBox box = new InputBox(label);
-            box.Location = new Point(92 * DisplayMetrics.Factor, top * DisplayMetrics.Factor);
-            box.Size = new Size(bounds.Width - 98 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
-            return box;
         }
 
         /// <summary>Each time the dialog shows, the text starts empty and takes the focus.</summary>

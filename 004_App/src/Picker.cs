@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace App
@@ -12,7 +11,6 @@ namespace App
     /// </summary>
     internal sealed class Picker : ScreenBase
     {
-        private Resco.Controls.CommonControls.TouchPanel touchPanel;
         private InputBox nameBox;
         private InputBox codeBox;
         private InputBox eastBox;
@@ -34,37 +32,20 @@ namespace App
         private void InitializeComponent()
         {
             base.SuspendLayout();
-            base.Caption = this.texts[0];
-            base.ShowOkButton = true;
-            base.OkButtonText = this.texts[1];
-            base.Style = WindowStyle.Dialog;
-            base.OkClick += new EventHandler(this.OnOk);
-            this.BackColor = ScreenBase.DefaultBackground;
-            Rectangle bounds = base.ContentBounds;
-            this.touchPanel = base.CreateTouchPanel(bounds);
-            base.RegisterTouchPanel(this.touchPanel);
-            this.nameBox = this.NewRow(this.texts[2], bounds, 6, LabelKind.Normal);
-            this.codeBox = this.NewRow(this.texts[3], bounds, 40, LabelKind.Normal);
-            this.eastBox = this.NewRow(this.texts[4], bounds, 74, LabelKind.Numeric);
-            this.northBox = this.NewRow(this.texts[5], bounds, 108, LabelKind.Numeric);
-            this.heightBox = this.NewRow(this.texts[6], bounds, 142, LabelKind.Numeric);
-            base.Controls.Add(this.touchPanel);
+            base.SetUpDialog(this.texts[0], this.texts[1], new EventHandler(this.OnOk));
+            this.nameBox = this.NewRow(this.texts[2], 6, LabelKind.Normal);
+            this.codeBox = this.NewRow(this.texts[3], 40, LabelKind.Normal);
+            this.eastBox = this.NewRow(this.texts[4], 74, LabelKind.Numeric);
+            this.northBox = this.NewRow(this.texts[5], 108, LabelKind.Numeric);
+            this.heightBox = this.NewRow(this.texts[6], 142, LabelKind.Numeric);
             base.Load += delegate { this.nameBox.Focus(); };
             base.ResumeLayout();
         }
 
-        private InputBox NewRow(string caption, Rectangle bounds, int top, LabelKind kind)
+        private InputBox NewRow(string caption, int top, LabelKind kind)
         {
-            CaptionLabel label = new CaptionLabel(true);
-            label.Location = new Point(6 * DisplayMetrics.Factor, (top + 4) * DisplayMetrics.Factor);
-            label.Size = new Size(86 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
-            label.Text = caption;
-            InputBox box = new InputBox(label);
-            box.Location = new Point(92 * DisplayMetrics.Factor, top * DisplayMetrics.Factor);
-            box.Size = new Size(bounds.Width - 98 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
+            InputBox box = base.AddField(new InputBox(base.AddCaption(caption, top + 4)), top);
             box.LabelMode = kind;
-            this.touchPanel.Controls.Add(label);
-            this.touchPanel.Controls.Add(box);
             return box;
         }
 

@@ -34,12 +34,7 @@ namespace App
         private void InitializeComponent()
         {
             base.SuspendLayout();
-            base.Caption = this.texts[0];
-            base.ShowOkButton = true;
-            base.OkButtonText = this.texts[1];
-            base.Style = WindowStyle.Dialog;
-            base.OkClick += new EventHandler(this.OnOk);
-            this.BackColor = ScreenBase.DefaultBackground;
+            base.SetUpDialog(this.texts[0], this.texts[1], new EventHandler(this.OnOk));
             Rectangle bounds = base.ContentBounds;
             int f = DisplayMetrics.Factor;
             this.routeList = new ListBox();

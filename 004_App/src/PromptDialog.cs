@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace App
@@ -11,7 +10,6 @@ namespace App
     /// </summary>
     internal sealed class PromptDialog : ScreenBase
     {
-        private Resco.Controls.CommonControls.TouchPanel touchPanel;
         private CaptionLabel itemLabel;
         private InputBox itemBox;
         private CaptionLabel nameLabel;
@@ -25,7 +23,6 @@ namespace App
             // empty item, and the caption for a record made from a line.
             this.texts = ResourceStrings.GetTexts(176);
             this.InitializeComponent();
-            base.Caption = this.texts[0];
             this.nameBox.Text = session.GetNextName();
         }
 
@@ -40,42 +37,13 @@ namespace App
         private void InitializeComponent()
         {
             base.SuspendLayout();
-            base.ShowOkButton = true;
-            base.OkButtonText = this.texts[1];
-            base.Style = WindowStyle.Dialog;
-            base.OkClick += new EventHandler(this.OnOk);
-            this.BackColor = ScreenBase.DefaultBackground;
-            Rectangle bounds = base.ContentBounds;
-            this.touchPanel = base.CreateTouchPanel(bounds);
-            base.RegisterTouchPanel(this.touchPanel);
-            this.itemLabel = NewCaption(this.texts[2], 10);
-            this.itemBox = NewBox(this.itemLabel, bounds, 6);
-            this.nameLabel = NewCaption(this.texts[3], 44);
-            this.nameBox = NewBox(this.nameLabel, bounds, 40);
-            this.touchPanel.Controls.Add(this.itemLabel);
-            this.touchPanel.Controls.Add(this.itemBox);
-            this.touchPanel.Controls.Add(this.nameLabel);
-            this.touchPanel.Controls.Add(this.nameBox);
-            base.Controls.Add(this.touchPanel);
+            base.SetUpDialog(this.texts[0], this.texts[1], new EventHandler(this.OnOk));
+            this.itemLabel = base.AddCaption(this.texts[2], 10);
+            this.itemBox = base.AddField(new InputBox(this.itemLabel), 6);
+            this.nameLabel = base.AddCaption(this.texts[3], 44);
+            this.nameBox = base.AddField(new InputBox(this.nameLabel), 40);
             base.Load += delegate { this.itemBox.Focus(); };
             base.ResumeLayout();
-        }
-
-        private static CaptionLabel NewCaption(string text, int top)
-        {
-            CaptionLabel label = new CaptionLabel(true);
-            label.Location = new Point(6 * DisplayMetrics.Factor, top * DisplayMetrics.Factor);
-            label.Size = new Size(86 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
-            label.Text = text;
-            return label;
-        }
-
-        private static InputBox NewBox(CaptionLabel label, Rectangle bounds, int top)
-        {
-            InputBox box = new InputBox(label);
-            box.Location = new Point(92 * DisplayMetrics.Factor, top * DisplayMetrics.Factor);
-            box.Size = new Size(bounds.Width - 98 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
-            return box;
         }
 
         private void OnOk(object sender, EventArgs e)

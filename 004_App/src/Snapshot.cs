@@ -58,13 +58,8 @@ namespace App
         {
             base.SuspendLayout();
             int f = DisplayMetrics.Factor;
-            base.Caption = this.texts[0];
-            base.Style = WindowStyle.Dialog;
-            base.ShowOkButton = true;
-            base.OkButtonText = this.texts[1];
-            base.OkClick += new EventHandler(this.OnOk);
+            base.SetUpDialog(this.texts[0], this.texts[1], new EventHandler(this.OnOk));
             base.Load += new EventHandler(this.Snapshot_Load);
-            this.BackColor = ScreenBase.DefaultBackground;
             Rectangle bounds = base.ClientBounds;
             TouchPanel panel = base.CreateTouchPanel(new Rectangle(bounds.Left, bounds.Top, bounds.Width, 106 * f));
             base.Controls.Add(panel);

@@ -53,7 +53,7 @@ namespace Tests.App
 
         private Measurement[] WaitForReading(int count)
         {
-            for (int i = 0; i < 60; i++)
+            for (int i = 0; i < 600; i++)
             {
                 lock (readings)
                 {

@@ -48,7 +48,7 @@ namespace App
             numberCell.Size = new System.Drawing.Size(60 * DisplayMetrics.Factor, 24 * DisplayMetrics.Factor);
             numberCell.TextFont = DisplayMetrics.BoldFont;
             stationCell = new LabelCell();
-            stationCell.Alignment = Resco.Controls.AdvancedList.Alignment.TopRight;
+            stationCell.Alignment = Resco.Controls.AdvancedList.Alignment.MiddleRight;
             stationCell.CellSource.ColumnIndex = 1;
             stationCell.Location = new System.Drawing.Point(64 * DisplayMetrics.Factor, 0);
             stationCell.Size = new System.Drawing.Size(-1, 24 * DisplayMetrics.Factor);

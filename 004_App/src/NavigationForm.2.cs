@@ -147,6 +147,8 @@ namespace App
                 new Job(90, 6, hub => new ConfigurationPage(hub.Importer)),
                 // the way from the receiver's position to a point picked from the list
                 new Job(92, 6, hub => CheckoutScreen.NavigateJob(hub)),
+                // a point stationed on a branch (a named line) of the drawing, with the next one giving the direction
+                new Job(98, 0, hub => new EmailEntryDialog(hub.Importer)),
             },
             // 5: lists and pages
             new Job[]

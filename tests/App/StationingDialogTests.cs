@@ -14,13 +14,18 @@ namespace Tests.App
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "A11b-" + Guid.NewGuid().ToString("N"));
 
+        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
+        private readonly System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
+
         public StationingDialogTests()
         {
             Directory.CreateDirectory(this.folder);
+            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
         }
 
         public void Dispose()
         {
+            Logger.Box = this.keptBox;
             Directory.Delete(this.folder, true);
         }
 
@@ -133,6 +138,143 @@ namespace Tests.App
             {
                 Assert.Empty(DialogDriver.Field<AdvancedList>(picker, "list").DataRows.Cast<Row>()); // no branch: nothing to pick
             }
+        }
+
+        /// <summary>A drawing in a transverse Mercator projection (central meridian 15 degrees,
+        /// false easting 500 km) with the lines B1 (points 1 to 4 at stations 0, 50, 81, 141) and
+        /// B2 and an unnamed one.</summary>
+        private void SaveBranches()
+        {
+            DataImporter importer = new DataImporter(this.folder);
+            importer.Chat.IsProjectionSet = true;
+            importer.Chat.CentralMeridian = 15;
+            importer.Chat.FalseEasting = 500000;
+            importer.Chat.Save(importer.SettingsFile);
+            Assert.True(importer.OpenDrawing(this.DrawingPath));
+            importer.Project.Batches.Insert(0, Branch("B1", 500000, 5500000, 0, 500030, 5500040, 10, 500050, 5500040, 0, 500050, 5500100, 0));
+            importer.Project.Batches.Insert(0, Branch("B2", 500000, 5500000, 0, 500100, 5500000, 0));
+            importer.Project.Batches.Insert(0, Branch("", 500000, 5500000, 0, 500000, 5500100, 0));
+            importer.SaveDrawing();
+        }
+
+        /// <summary>Runs the action on the next screen of this kind shown modally, as a user
+        /// there would.</summary>
+        private static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                T screen = ScreenBase.ActiveScreen as T;
+                if (screen != null && screen.Visible)
+                {
+                    timer.Dispose();
+                    action(screen);
+                }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void StationingDialogSelectsThePickedPointAndTheNextOneOnTheBranch()
+        {
+            SaveBranches();
+            DataImporter context = null;
+            RunHubRow(3, 98, screen =>
+            {
+                EmailEntryDialog dialog = (EmailEntryDialog)screen;
+                context = NavigationForm.Configuration;
+                ComboBox branches = DialogDriver.Field<ComboBox>(dialog, "cboBranch");
+                Assert.Equal(new[] { "B1", "B2" }, branches.Items.Cast<object>().Select(item => item.ToString())); // the named lines
+                Assert.Equal(-1, branches.SelectedIndex); // nothing selected yet
+
+                DialogDriver.Call(dialog, "Form_MenuClicked");
+                Assert.Equal(new[] { Strings.Get(14590) }, this.messages); // no branch: refused
+                Assert.True(dialog.Visible);
+
+                // choosing a branch opens its points; the second one is tapped
+                WhenShown<DomainPickerDialog>(picker => TapRow(picker, 1, 24));
+                branches.SelectedIndex = 0;
+                Assert.Equal("2", DialogDriver.Field<TextBox>(dialog, "txtStationing").Text);
+                Assert.Equal("50", DialogDriver.Field<TextBox>(dialog, "txtDistance").Text);
+
+                DialogDriver.Call(dialog, "Form_MenuClicked");
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            });
+            PointSelection selection = context.Clock.Channel;
+            Assert.True(selection.bSelAngleDistance);
+            Assert.Equal(2, selection.lstSelectedInfos.Count);
+            Observation point = selection.lstSelectedInfos[0], next = selection.lstSelectedInfos[1];
+            Assert.Equal("B1", point.selected_type);
+            Assert.Equal("2" + Strings.Get(1470) + "50", point.msur_num);
+            Assert.Equal(new[] { 500030d, 5500040d }, new[] { point.position_mm.E, point.position_mm.N });
+            Assert.Equal(new[] { 500050d, 5500040d }, new[] { next.position_mm.E, next.position_mm.N });
+            Assert.Equal(15.0004, point.angles.Dl, 4); // 30 m east of the central meridian at 49.6 degrees
+            Assert.Equal(49.6, point.angles.Dg, 1);
+            Assert.Equal(1.0, selection.SelDia, 3);
+            Assert.True(point.user_preferences && next.keep_user_preferences);
+        }
+
+        [Fact]
+        public void StationingDialogRefusesAnEmptyDistanceAndAPointTheBranchLacks()
+        {
+            SaveBranches();
+            RunHubRow(3, 98, screen =>
+            {
+                EmailEntryDialog dialog = (EmailEntryDialog)screen;
+                DataImporter context = NavigationForm.Configuration;
+                ComboBox branches = DialogDriver.Field<ComboBox>(dialog, "cboBranch");
+                TextBox stationing = DialogDriver.Field<TextBox>(dialog, "txtStationing");
+                TextBox distance = DialogDriver.Field<TextBox>(dialog, "txtDistance");
+                WhenShown<DomainPickerDialog>(picker => picker.Close()); // the picker cancelled
+                branches.SelectedIndex = 0;
+                Assert.Equal("", distance.Text);
+                DialogDriver.Call(dialog, "Form_MenuClicked");
+                Assert.Equal(new[] { Strings.Get(14637) }, this.messages);
+
+                stationing.Text = "5"; // B1 has four points
+                distance.Text = "200";
+                DialogDriver.Call(dialog, "Form_MenuClicked");
+                Assert.Equal(Strings.Get(14678), this.messages.Last());
+                Assert.Equal("", context.Clock.Channel.lstSelectedInfos[0].selected_type); // left as it was
+                Assert.True(dialog.Visible);
+
+                stationing.Text = "4"; // the last point: no next one, the point alone
+                distance.Text = "141";
+                DialogDriver.Call(dialog, "Form_MenuClicked");
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                PointSelection selection = context.Clock.Channel;
+                Assert.False(selection.bSelAngleDistance);
+                Observation last = selection.lstSelectedInfos.Single();
+                Assert.Equal(new[] { 500050d, 5500100d }, new[] { last.position_mm.E, last.position_mm.N });
+
+                // opened again, the dialog shows the branch selected
+                using (EmailEntryDialog again = new EmailEntryDialog(context))
+                {
+                    Assert.Equal("B1", DialogDriver.Field<ComboBox>(again, "cboBranch").Text);
+                }
+            });
+            Assert.Equal(2, this.messages.Count); // nothing else was shown
+        }
+
+        [Fact]
+        public void SelectionScaleComparesTheGridDistanceWithTheProjectedGeographicOne()
+        {
+            DataImporter importer = new DataImporter(this.folder);
+            PointSelection selection = importer.Clock.Channel;
+            selection.InitSelections();
+            Observation first = selection.AddSelectInfo(), second = selection.AddSelectInfo();
+            first.angles.Dg = second.angles.Dg = 50;
+            first.angles.Dl = 15;
+            second.angles.Dl = 15.001; // about 71.7 m east
+            second.position_mm.E = 35.85;
+            selection.bSelAngleDistance = true;
+            Assert.False(selection.UpdateSelected(selection.lstSelectedInfos, null)); // no projection: no scale
+            Assert.Equal(0d, selection.SelDia);
+
+            importer.Chat.IsProjectionSet = true;
+            importer.Chat.CentralMeridian = 15;
+            Assert.True(selection.UpdateSelected(selection.lstSelectedInfos, null));
+            Assert.Equal(2.0, selection.SelDia, 2); // the grid holds the pair at half their distance
         }
     }
 }

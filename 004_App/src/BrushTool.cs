@@ -97,12 +97,7 @@ namespace App
             {
                 this.Id = stream.NextId();
             }
-            if (this.startTick == 0L)
-            {
-                this.startTick = stream.CreateRecord((short)this.GetRecordType(), version, this.OwnerId);
-                return this.startTick > 0L;
-            }
-            return stream.SeekRecord(this.startTick);
+            return stream.CreateOrOpenRecord(ref this.startTick, (short)this.GetRecordType(), version, this.OwnerId);
         }
 
         // The geometry questions. The first of each pair is what callers ask; it forwards to the

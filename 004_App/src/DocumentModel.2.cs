@@ -22,16 +22,9 @@ namespace App
         {
             lock (stream.SyncRoot)
             {
-                bool ready;
-                if (this.Timestamp == 0L)
-                {
-                    this.Timestamp = stream.CreateRecord(103, SymbolVersion, 0u);
-                    ready = this.Timestamp > 0L;
-                }
-                else
-                {
-                    ready = stream.OpenRecord(this.Timestamp);
-                }
+                long position = this.Timestamp;
+                bool ready = stream.CreateOrOpenRecord(ref position, 103, SymbolVersion, 0u);
+                this.Timestamp = position;
                 if (!ready)
                 {
                     return;

@@ -23,16 +23,9 @@ namespace App
         {
             lock (stream.SyncRoot)
             {
-                bool ready;
-                if (this.LastSaveAt == 0L)
-                {
-                    this.LastSaveAt = stream.CreateRecord(107, 1, 0u);
-                    ready = this.LastSaveAt > 0L;
-                }
-                else
-                {
-                    ready = stream.OpenRecord(this.LastSaveAt);
-                }
+                long position = this.LastSaveAt;
+                bool ready = stream.CreateOrOpenRecord(ref position, 107, 1, 0u);
+                this.LastSaveAt = position;
                 if (ready)
                 {
                     stream.WriteDouble(this.TimeOffset);

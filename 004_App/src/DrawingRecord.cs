@@ -66,17 +66,7 @@ namespace App
                 {
                     this.Id = stream.NextId();
                 }
-                bool ready;
-                if (this.Timestamp == 0L)
-                {
-                    this.Timestamp = stream.CreateRecord(this.recordType, this.recordVersion, this.owner);
-                    ready = this.Timestamp > 0L;
-                }
-                else
-                {
-                    ready = stream.OpenRecord(this.Timestamp);
-                }
-                if (ready)
+                if (stream.CreateOrOpenRecord(ref this.startTick, this.recordType, this.recordVersion, this.owner))
                 {
                     stream.WriteUInt32(this.Id);
                     this.WriteFields(stream);

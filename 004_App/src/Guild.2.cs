@@ -13,16 +13,9 @@ namespace App
         {
             lock (stream.SyncRoot)
             {
-                bool ready;
-                if (this.Timestamp == 0L)
-                {
-                    this.Timestamp = stream.CreateRecord(113, 1, 0u);
-                    ready = this.Timestamp > 0L;
-                }
-                else
-                {
-                    ready = stream.OpenRecord(this.Timestamp);
-                }
+                long position = this.Timestamp;
+                bool ready = stream.CreateOrOpenRecord(ref position, 113, 1, 0u);
+                this.Timestamp = position;
                 if (ready)
                 {
                     stream.WriteDouble(this.Offset);

@@ -362,6 +362,18 @@ namespace App
             return true;
         }
 
+        /// <summary>Makes a record of the type while position is 0 (position then holds where it
+        /// stands), else opens the one at position again; false when neither works.</summary>
+        public bool CreateOrOpenRecord(ref long position, short type, ushort version, uint owner)
+        {
+            if (position == 0L)
+            {
+                position = this.CreateRecord(type, version, owner);
+                return position > 0L;
+            }
+            return this.OpenRecord(position);
+        }
+
         public bool SeekRecord(long position) { return this.OpenRecord(position); }
         public bool SeekChapter(long position) { return this.OpenRecord(position); }
         public bool UpdateRecordByID(long position) { return this.OpenRecord(position); }

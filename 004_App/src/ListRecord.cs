@@ -55,21 +55,7 @@ namespace App
         {
             lock (stream.SyncRoot)
             {
-                if (this.Id == 0u)
-                {
-                    this.Id = stream.NextId();
-                }
-                bool ready;
-                if (this.Timestamp == 0L)
-                {
-                    this.Timestamp = stream.CreateRecord(301, 1, 0u);
-                    ready = this.Timestamp > 0L;
-                }
-                else
-                {
-                    ready = stream.OpenRecord(this.Timestamp);
-                }
-                if (!ready)
+                if (!this.BeginWrite(stream, 1))
                 {
                     return;
                 }

@@ -104,17 +104,7 @@ namespace App
                 {
                     this.Id = stream.NextId();
                 }
-                bool ready;
-                if (this.RecordId == 0L)
-                {
-                    this.RecordId = stream.CreateRecord(306, 1, 0u);
-                    ready = this.RecordId > 0L;
-                }
-                else
-                {
-                    ready = stream.OpenRecord(this.RecordId);
-                }
-                if (!ready)
+                if (!stream.CreateOrOpenRecord(ref this.RecordId, 306, 1, 0u))
                 {
                     return;
                 }

@@ -58,17 +58,7 @@ namespace App
         {
             lock (stream.SyncRoot)
             {
-                bool ready;
-                if (this.RecordId == 0L)
-                {
-                    this.RecordId = stream.CreateRecord(312, 1, 0u);
-                    ready = this.RecordId > 0L;
-                }
-                else
-                {
-                    ready = stream.OpenRecord(this.RecordId);
-                }
-                if (!ready)
+                if (!stream.CreateOrOpenRecord(ref this.RecordId, 312, 1, 0u))
                 {
                     return;
                 }

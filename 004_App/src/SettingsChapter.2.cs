@@ -15,17 +15,7 @@ namespace App
             WriteValues(element, this, new System.Collections.ArrayList());
             lock (stream.SyncRoot)
             {
-                bool ready;
-                if (position == 0L)
-                {
-                    position = stream.CreateRecord(type, 1, 0u);
-                    ready = position > 0L;
-                }
-                else
-                {
-                    ready = stream.OpenRecord(position);
-                }
-                if (ready)
+                if (stream.CreateOrOpenRecord(ref position, type, 1, 0u))
                 {
                     stream.WriteString(element.OuterXml);
                     stream.CommitRecord();

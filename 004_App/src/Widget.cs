@@ -122,12 +122,7 @@ namespace App
             {
                 this.Id2 = stream.NextId();
             }
-            if (this.startTick == 0L)
-            {
-                this.startTick = stream.CreateRecord(this.RecordType, this.RecordVersion, 0u);
-                return this.startTick > 0L;
-            }
-            return stream.OpenRecord(this.startTick);
+            return stream.CreateOrOpenRecord(ref this.startTick, this.RecordType, this.RecordVersion, 0u);
         }
 
         public virtual void WriteState(IPathStream stream)

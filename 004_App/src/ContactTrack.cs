@@ -6,7 +6,7 @@ namespace App {
     /// <summary>
     /// 符号Symbol属性
     /// </summary>
-    public class ContactTrack
+    public partial class ContactTrack
     {
         #region ==========================序列化==========================
         /// <summary>

@@ -7,6 +7,9 @@ namespace App
         public sealed partial class HeadingOptions
         {
             public int AngleDirection { get; set; } = 1;
+
+            /// <summary>The display format of fixed values (the free station's coordinates).</summary>
+            public OptionLimit Fixed { get { return this.Format; } }
         }
 
         /// <summary>The units and the origin and sense of the angles the intersection screen's

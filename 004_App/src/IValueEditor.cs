@@ -18,7 +18,7 @@ namespace App
     /// UseMinimum) and Limit (when Limited) once the box is left, and steps it by Step with the
     /// up and down keys. Its side button, when shown, raises EditRequested.
     /// </summary>
-    internal class IValueEditor : TouchTextBox
+    internal partial class IValueEditor : TouchTextBox
     {
         private int decimals = 2;
 

@@ -41,7 +41,7 @@ internal sealed partial class ItemDetailsView : ScreenBase
                         entry.Position = match.Position;
                 }
                 PageRecord other;
-                Measurement firstRange, secondRange;
+                Measurement firstRange = default(Measurement), secondRange = default(Measurement);
                 int first;
                 first = 0;
                 // First pass: takes the first pair of selected rows whose two directions and
@@ -247,6 +247,8 @@ internal sealed partial class ItemDetailsView : ScreenBase
     {
         bool success;
         success = true;
+        height = default(Measurement);
+        heightError = default(Measurement);
         height.IsSet = false;
         height.Value = 0.0d;
         heightError.IsSet = false;

@@ -37,20 +37,20 @@ namespace App
 		private TabPage tabPageNine;
 		private TabPage tabPageTen;
 		private TouchPanel touchPanelMain;
-		private ContentPanel panelMain;
+		private GroupPanel panelMain;
 		private CaptionLabel captionMain;
-		private ActionButton boxNear;
+		private CurveSeries boxNear;
 		private CaptionLabel captionTop;
-		private AmountBox labelTop;
-		private EditBox cardFront;
+		private ValueField labelTop;
+		private InputBox cardFront;
 		private ImageButton imageButtonNext;
-		private ContentPanel panelDetails;
+		private GroupPanel panelDetails;
 		private CaptionLabel captionDetailsOne;
-		private AmountBox amountDetailsOne;
+		private ValueField amountDetailsOne;
 		private CaptionLabel captionDetailsTwo;
-		private AmountBox amountDetailsTwo;
+		private ValueField amountDetailsTwo;
 		private CaptionLabel captionDetailsThree;
-		private AmountBox amountDetailsThree;
+		private ValueField amountDetailsThree;
 		private ImageCell imageCellHeader;
 		private LabelCell numberSix;
 		private LabelCell numberOne;
@@ -60,29 +60,29 @@ namespace App
 		private LabelCell numberFive;
 		private ListRowTemplate labelOne;
 		private ListRowTemplate labelTwo;
-		private AdvancedListHost listMain;
+		private DateCellSet listMain;
 		private TouchPanel touchPanelSecondary;
-		private ContentPanel panelSecondary;
+		private GroupPanel panelSecondary;
 		private CaptionLabel captionSecondary;
 		private ActionButton buttonSecondary;
 		private CaptionLabel captionSecondaryTop;
-		private AmountBox amountSecondaryTop;
+		private ValueField amountSecondaryTop;
 		private CaptionLabel captionHistory;
 		private HistoryTextBox checkBoxMain;
 		private CaptionLabel captionSecondaryOne;
-		private AmountBox amountSecondaryOne;
+		private ValueField amountSecondaryOne;
 		private CaptionLabel captionSecondaryTwo;
-		private AmountBox amountSecondaryTwo;
+		private ValueField amountSecondaryTwo;
 		private CaptionLabel captionSecondaryThree;
-		private AmountBox amountSecondaryThree;
-		private ContentPanel panelCards;
+		private ValueField amountSecondaryThree;
+		private GroupPanel panelCards;
 		private CaptionLabel captionCards;
 		private ActionButton boxFar;
 		private CaptionLabel cardBack;
-		private EditorBinding dropdownMain;
+		private AmountComboBox dropdownMain;
 		private CaptionLabel captionDropdown;
-		private ChoiceBox comboBoxSelector;
-		private OptionCheckBox listSource;
+		private AmountComboBox comboBoxSelector;
+		private OptionButton listSource;
 		private ImageButton imageButtonPrevious;
 		private ImageCell imageCellOne;
 		private ImageCell imageCellTwo;
@@ -98,8 +98,8 @@ namespace App
 		private ListRowTemplate rowTemplateOne;
 		private ListRowTemplate subLabelOne;
 		private ListRowTemplate subLabelThree;
-		private AdvancedListHost dateBoxTwo;
-		private AdvancedListHost dateBoxOne;
+		private DateCellSet dateBoxTwo;
+		private DateCellSet dateBoxOne;
 		private ListRowTemplate timeLabel;
 		private ListRowTemplate dateLabel;
 		private LabelCell valueLabelOne;
@@ -109,27 +109,27 @@ namespace App
 		private ListRowTemplate textLabelSix;
 		private ListRowTemplate subLabelTwo;
 		private TouchPanel touchPanelFooter;
-		private ContentPanel panelLeft;
+		private GroupPanel panelLeft;
 		private OptionButton rowTwo;
 		private OptionButton rowOne;
 		private OptionButton rowThree;
 		private ImageButton imageButtonClose;
-		private ContentPanel panelFooter;
+		private GroupPanel panelFooter;
 		private CaptionLabel captionFooterOne;
-		private AmountBox amountFooterOne;
+		private ValueField amountFooterOne;
 		private CaptionLabel captionFooterTwo;
-		private AmountBox amountFooterTwo;
+		private ValueField amountFooterTwo;
 		private CaptionLabel captionFooterThree;
-		private AmountBox amountFooterThree;
-		private ContentPanel panelRight;
+		private ValueField amountFooterThree;
+		private GroupPanel panelRight;
 		private CaptionLabel captionRight;
-		private EditBox editBoxRight;
+		private InputBox editBoxRight;
 		private CaptionLabel flagOne;
-		private AmountBox amountFlagOne;
+		private ValueField amountFlagOne;
 		private CaptionLabel flagTwo;
-		private AmountBox flagFour;
+		private ValueField flagFour;
 		private CaptionLabel flagThree;
-		private AmountBox flagFive;
+		private ValueField flagFive;
 		private ImageCell imageCellFour;
 		private LabelCell hintOne;
 		private LabelCell hintTwo;
@@ -140,7 +140,7 @@ namespace App
 		private ListRowTemplate captionLabel;
 		private ListRowTemplate subtitleLabel;
 		private ListRowTemplate footerLabel;
-		private AdvancedListHost pageSettings;
+		private DateCellSet pageSettings;
 		private DataImporter AppContext;
 		private AppContext2 Readings;
 		private RangeUnit currentMode;
@@ -169,7 +169,7 @@ namespace App
 		private bool savedFlag;
 		private StatusFlags savedFlagMask;
 		private int mainTabsHeight;
-		private EntryInfo currentEntry;
+		private EntryEventArgs currentEntry;
 		private ViewMode viewMode;
 		private string[] LabelTexts;
 		public ItemDetailsView(DataImporter b, AppContext2 c)
@@ -203,7 +203,7 @@ namespace App
 			this.viewMode = ViewMode.Normal;
 			// While the view is open, this settings entry stays suspended and the dataset is
 			// marked as Editing. The prior values are kept so OnPageClosed can put them back.
-			RouteSegment d = (RouteSegment)this.AppContext.Replay.Get(AppContext.Dataset.SettingsKey);
+			SettingsRecord d = (SettingsRecord)this.AppContext.Replay.Get(AppContext.Dataset.SettingsKey);
 			this.savedFlag = d.Suspended;
 			d.Suspended = true;
 			// The whole mask is saved, so on close every flag returns to this value, including
@@ -325,7 +325,7 @@ namespace App
 		{
 			// Restores in the reverse order of the constructor's setup.
 			this.AppContext.Dataset.Flags = this.savedFlagMask;
-			RouteSegment d = (RouteSegment)this.AppContext.Replay.Get(AppContext.Dataset.SettingsKey);
+			SettingsRecord d = (SettingsRecord)this.AppContext.Replay.Get(AppContext.Dataset.SettingsKey);
 			d.Suspended = this.savedFlag;
 			// The selector's index is read as a TransmitMode value, so its items must follow the
 			// enum order. The settings store is written only when the mode changed.

@@ -25,6 +25,7 @@ namespace App
         [FieldOffset(8)] public bool Exists;
         [FieldOffset(8)] public bool Enabled;
         [FieldOffset(8)] public bool IsMeasured;
+        [FieldOffset(8)] public bool IsUsed;
 
         /// <summary>True when the value was typed in rather than taken from the map or a
         /// receiver.</summary>

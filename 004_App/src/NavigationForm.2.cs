@@ -147,6 +147,8 @@ namespace App
                 new Job(90, 6, hub => new ConfigurationPage(hub.Importer)),
                 // the way from the receiver's position to a point picked from the list
                 new Job(92, 6, hub => CheckoutScreen.NavigateJob(hub)),
+                // the free station: the station worked out from readings to known points
+                new Job(91, 6, hub => ItemDetailsView.FreeStationJob(hub)),
             },
             // 5: lists and pages
             new Job[]

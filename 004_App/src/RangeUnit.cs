@@ -18,6 +18,7 @@ namespace App
         Integer = Unit4,
         DateTime = 9,
         Meter = Unit1,
+        Meters = Unit1,
         Foot = Unit2,
         SurveyFoot = Unit3,
         Yard = Unit5,

@@ -4,7 +4,7 @@ namespace App
 {
     /// <summary>The drawing's recorded names, each with its index, and its recorded records
     /// (the sources objects came from and the segments recorded for an object).</summary>
-    public sealed class ReplayRecorder
+    public sealed partial class ReplayRecorder
     {
         public readonly List<string> Names = new List<string>();
         public readonly List<SettingsRecord> Records = new List<SettingsRecord>();
@@ -45,7 +45,7 @@ namespace App
     }
 
     /// <summary>A recorded record: its id, the object it was recorded for and its name.</summary>
-    public sealed class SettingsRecord
+    public sealed partial class SettingsRecord
     {
         public uint Id;
         public uint OwnerId;

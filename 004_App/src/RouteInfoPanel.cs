@@ -2,9 +2,8 @@ using System;
 
 namespace App
 {
-    internal sealed partial class RouteInfoPanel : ScreenBase
+    internal sealed partial class ItemDetailsView : ScreenBase
     {
-        private DataImporter AppContext { get { return NavigationForm.Instance.Importer; } }
         private void RefreshValues()
         {
             // Every row rebuild happens between BeginUpdate and EndUpdate, so the list is redrawn
@@ -22,7 +21,7 @@ namespace App
             // UpdateTmpDataInMeasure writes to. In mode 0 these are 0-2, 4-6 and 8-9, with spacers
             // at 3 and 7. In the other mode they are 0-4 and 6-8, with a spacer at 5. Inserting or
             // removing a row here means changing those indexes too.
-            if (c8e0698a93a6b77aaa4a9a8e27d9dde25.SelectedIndex == 0)
+            if (dropdownMain.SelectedIndex == 0)
             {
                 dateBoxOne.ShowFooter = false;
                 // Columns 2 and 3 start empty. Column 3 later receives the live value.
@@ -85,21 +84,21 @@ namespace App
         {
             dateBoxOne.BeginUpdate();
 
-            if (c9b0056ce0329adc863dc9f47a6a944a2)
+            if (isTracking)
             {
                 Measurement testGalGeoDAD, gal_dx;
                 double dx;
 
                 // The height offset is the difference between the start point value and the
                 // current Delta. It is only meaningful when both are valid.
-                if (startScreenPnt.IsValid && cde9cea86cc4913b975bf0ba8178e5d7a.Delta.IsValid)
+                if (startScreenPnt.IsValid && checkPoint.Z.IsValid)
                 {
-                    gal_dx.Value = startScreenPnt.Value - cde9cea86cc4913b975bf0ba8178e5d7a.Delta.Value;
+                    gal_dx.Value = startScreenPnt.Value - checkPoint.Z.Value;
                     gal_dx.IsValid = true;
 
                     if (AppContext.Chat.IsProjectionSet)
                     {
-                        dx = AppContext.Chat.RoundL(c8869c0dc49e4ef7d1ae00cf167e56380);
+                        dx = AppContext.Chat.RoundL(checkDistance);
                         // With a projection set, the distance is the hypotenuse of the rounded
                         // horizontal distance and the height offset. For example, a horizontal
                         // distance of 3 and an offset of 4 give 5.
@@ -107,7 +106,7 @@ namespace App
                     }
                     else
                     {
-                        testGalGeoDAD.Value = Geometry.GetDistance(startScreenX, startScreenY, startScreenPnt.Value, cde9cea86cc4913b975bf0ba8178e5d7a.X, cde9cea86cc4913b975bf0ba8178e5d7a.Y, cde9cea86cc4913b975bf0ba8178e5d7a.Delta.Value);
+                        testGalGeoDAD.Value = Geometry.GetDistance(startScreenX, startScreenY, startScreenPnt.Value, checkPoint.X, checkPoint.Y, checkPoint.Z.Value);
                     }
                     testGalGeoDAD.IsValid = true;
                 }
@@ -124,7 +123,7 @@ namespace App
 
                 int i = 0;
                 string[] sDRMD = dateBoxOne.DataRows[i].StringData;
-                sDRMD[3] = AppContext.Items2.FormatDistance(AppContext.Chat.RoundL(c8869c0dc49e4ef7d1ae00cf167e56380));
+                sDRMD[3] = AppContext.Items2.FormatDistance(AppContext.Chat.RoundL(checkDistance));
                 // Each row's string array is edited at index 3 and then assigned back to the row.
                 dateBoxOne.DataRows[i].StringData = sDRMD;
 
@@ -143,11 +142,11 @@ namespace App
 
                 dateBoxOne.DataRows[i + 2].StringData = sDRMD;
 
-                if (c8e0698a93a6b77aaa4a9a8e27d9dde25.SelectedIndex == 0)
+                if (dropdownMain.SelectedIndex == 0)
                 {
                     double latRad, longRad, N_Rad, E_Rad, convergence;
 
-                    Geometry.GetCircleAngles(startScreenX, startScreenY, cde9cea86cc4913b975bf0ba8178e5d7a.X, cde9cea86cc4913b975bf0ba8178e5d7a.Y, out latRad, out longRad, out N_Rad, out E_Rad, out convergence);
+                    Geometry.GetCircleAngles(startScreenX, startScreenY, checkPoint.X, checkPoint.Y, out latRad, out longRad, out N_Rad, out E_Rad, out convergence);
 
                     sDRMD = dateBoxOne.DataRows[4].StringData;
                     sDRMD[3] = AppContext.Items2.FormatAngle(Geometry.ComputeAngle(latRad, longRad));
@@ -158,7 +157,7 @@ namespace App
                     // vertical. An offset of 0 gives pi/2 (horizontal), and equal offset and
                     // distance give pi/4.
                     if (gal_dx.IsValid)
-                        sDRMD[3] = Geometry.FormatAngle(1.5707963267948966 - Math.Atan2(gal_dx.Value, c8869c0dc49e4ef7d1ae00cf167e56380), AppContext.Items2.Headings.metric_unit_Index, EditMode.Azimuth, (int)AppContext.Items2.Metrics.AngleFormat, false, true);
+                        sDRMD[3] = Geometry.FormatAngle(1.5707963267948966 - Math.Atan2(gal_dx.Value, checkDistance), AppContext.Items2.Headings.metric_unit_Index, EditMode.Azimuth, (int)AppContext.Items2.Metrics.AngleFormat, false, true);
                     else
                         sDRMD[3] = "";
                     dateBoxOne.DataRows[5].StringData = sDRMD;
@@ -167,7 +166,7 @@ namespace App
                     // The slope is the rise over the horizontal distance. For example, an offset
                     // of 2 over 10 gives 0.2.
                     if (gal_dx.IsValid)
-                        sDRMD[3] = Geometry.FormatSlope(gal_dx.Value / c8869c0dc49e4ef7d1ae00cf167e56380, AppContext.Items2.Headings.metric_decorticule_Index, AppContext.Items2.Headings.metric_unit_Index, (int)AppContext.Items2.Metrics.SlopeFormat, true);
+                        sDRMD[3] = Geometry.FormatSlope(gal_dx.Value / checkDistance, AppContext.Items2.Headings.metric_decorticule_Index, AppContext.Items2.Headings.metric_unit_Index, (int)AppContext.Items2.Metrics.SlopeFormat, true);
                     else
                         sDRMD[3] = "";
 
@@ -178,21 +177,21 @@ namespace App
                         sDRMD = dateBoxOne.DataRows[8].StringData;
                         // In mode 0 the zone rows show differences from the start point rather
                         // than absolute coordinates.
-                        sDRMD[3] = AppContext.Items2.FormatCoordinate(startScreenX - cde9cea86cc4913b975bf0ba8178e5d7a.X);
+                        sDRMD[3] = AppContext.Items2.FormatCoordinate(startScreenX - checkPoint.X);
                         dateBoxOne.DataRows[8].StringData = sDRMD;
 
                         sDRMD = dateBoxOne.DataRows[9].StringData;
-                        sDRMD[3] = AppContext.Items2.FormatCoordinate(startScreenY - cde9cea86cc4913b975bf0ba8178e5d7a.Y);
+                        sDRMD[3] = AppContext.Items2.FormatCoordinate(startScreenY - checkPoint.Y);
                         dateBoxOne.DataRows[9].StringData = sDRMD;
                     }
                     else
                     {
                         sDRMD = dateBoxOne.DataRows[8].StringData;
-                        sDRMD[3] = AppContext.Items2.FormatCoordinate(startScreenY - cde9cea86cc4913b975bf0ba8178e5d7a.Y);
+                        sDRMD[3] = AppContext.Items2.FormatCoordinate(startScreenY - checkPoint.Y);
                         dateBoxOne.DataRows[8].StringData = sDRMD;
 
                         sDRMD = dateBoxOne.DataRows[9].StringData;
-                        sDRMD[3] = AppContext.Items2.FormatCoordinate(startScreenX - cde9cea86cc4913b975bf0ba8178e5d7a.X);
+                        sDRMD[3] = AppContext.Items2.FormatCoordinate(startScreenX - checkPoint.X);
                         dateBoxOne.DataRows[9].StringData = sDRMD;
                     }
                 }
@@ -206,33 +205,33 @@ namespace App
                     dateBoxOne.DataRows[3].StringData = sDRMD;
 
                     sDRMD = dateBoxOne.DataRows[4].StringData;
-                    sDRMD[3] = AppContext.Items2.FormatDistance(AppContext.Chat.RoundL(c78e924819e7bc65a589d76a7e7dfb92b));
+                    sDRMD[3] = AppContext.Items2.FormatDistance(AppContext.Chat.RoundL(checkSlopeDistance));
                     dateBoxOne.DataRows[4].StringData = sDRMD;
 
                     if (AppContext.Items2.Translations.IsUTMCoordinates)
                     {
                         sDRMD = dateBoxOne.DataRows[6].StringData;
-                        sDRMD[3] = AppContext.Items2.FormatCoordinate(cde9cea86cc4913b975bf0ba8178e5d7a.X);
+                        sDRMD[3] = AppContext.Items2.FormatCoordinate(checkPoint.X);
                         dateBoxOne.DataRows[6].StringData = sDRMD;
 
                         sDRMD = dateBoxOne.DataRows[7].StringData;
-                        sDRMD[3] = AppContext.Items2.FormatCoordinate(cde9cea86cc4913b975bf0ba8178e5d7a.Y);
+                        sDRMD[3] = AppContext.Items2.FormatCoordinate(checkPoint.Y);
                         dateBoxOne.DataRows[7].StringData = sDRMD;
                     }
                     else
                     {
                         sDRMD = dateBoxOne.DataRows[6].StringData;
-                        sDRMD[3] = AppContext.Items2.FormatCoordinate(cde9cea86cc4913b975bf0ba8178e5d7a.Y);
+                        sDRMD[3] = AppContext.Items2.FormatCoordinate(checkPoint.Y);
                         dateBoxOne.DataRows[6].StringData = sDRMD;
 
                         sDRMD = dateBoxOne.DataRows[7].StringData;
-                        sDRMD[3] = AppContext.Items2.FormatCoordinate(cde9cea86cc4913b975bf0ba8178e5d7a.X);
+                        sDRMD[3] = AppContext.Items2.FormatCoordinate(checkPoint.X);
                         dateBoxOne.DataRows[7].StringData = sDRMD;
                     }
 
                     sDRMD = dateBoxOne.DataRows[8].StringData;
-                    if (cde9cea86cc4913b975bf0ba8178e5d7a.Delta.IsValid)
-                        sDRMD[3] = AppContext.Items2.FormatGalDistance(cde9cea86cc4913b975bf0ba8178e5d7a.Delta.Value);
+                    if (checkPoint.Z.IsValid)
+                        sDRMD[3] = AppContext.Items2.FormatGalDistance(checkPoint.Z.Value);
                     else
                         sDRMD[3] = "";
                     dateBoxOne.DataRows[8].StringData = sDRMD;

@@ -7,7 +7,7 @@ namespace App
     /// recording and state options, the map scale and the display. Kept in the settings file as
     /// one chapter; Save writes it there.
     /// </summary>
-    public sealed class SessionSettings : SettingsChapter
+    public sealed partial class SessionSettings : SettingsChapter
     {
         private readonly TrackingOptions options = new TrackingOptions();
         private readonly MapOptions map = new MapOptions();

@@ -40,6 +40,8 @@ namespace App
         // A snapped pick waits for a second tap near it (CoordinateEditor.PickLocation).
         ConfirmSnap = Bit9,
         // The points screen's rows are one factor high, not two.
-        Compact = Bit10
+        Compact = Bit10,
+        // The station set up is being changed (the free station, ItemDetailsView).
+        Editing = Bit11
     }
 }

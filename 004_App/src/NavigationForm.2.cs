@@ -149,6 +149,8 @@ namespace App
                 new Job(92, 6, hub => CheckoutScreen.NavigateJob(hub)),
                 // a point stationed on a branch (a named line) of the drawing, with the next one giving the direction
                 new Job(98, 0, hub => new EmailEntryDialog(hub.Importer)),
+                // the free station: the station worked out from readings to known points
+                new Job(91, 6, hub => ItemDetailsView.FreeStationJob(hub)),
             },
             // 5: lists and pages
             new Job[]

@@ -24,6 +24,8 @@ namespace App
         // A snapped pick waits for a second tap near it (CoordinateEditor.PickLocation).
         ConfirmSnap = 0x200,
         // The points screen's rows are one factor high, not two.
-        Compact = 0x400
+        Compact = 0x400,
+        // The station set up is being changed (the free station, ItemDetailsView).
+        Editing = 0x800
     }
 }

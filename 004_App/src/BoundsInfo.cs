@@ -15,17 +15,20 @@ namespace App
         [FieldOffset(0)] public double Minimum;
         [FieldOffset(0)] public double Width;
         [FieldOffset(0)] public double Current;
+        [FieldOffset(0)] public double Y;
 
         [FieldOffset(8)] public double Longitude;
         [FieldOffset(8)] public double ce214b1f3b1269bbb0b75bfaf888736ca;
         [FieldOffset(8)] public double Maximum;
         [FieldOffset(8)] public double Scale;
         [FieldOffset(8)] public double Voltage;
+        [FieldOffset(8)] public double X;
 
         [FieldOffset(16)] public double Altitude;
         [FieldOffset(16)] public double cd40f84429abb7059c9af19addd78c97b;
         [FieldOffset(16)] public double Height;
         [FieldOffset(16)] public double Value;
+        [FieldOffset(16)] public double Z;
 
         /// <summary>The altitude as a value that may be unset (its flag is kept beside it).</summary>
         [FieldOffset(16)] public Measurement Level;

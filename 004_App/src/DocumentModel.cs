@@ -124,12 +124,14 @@ namespace App
 
         public string FormatCoordinate(double metres)
         {
-            return this.FormatCoordinate(metres, true);
+            return Geometry.FormatLength(metres, this.headings.LengthUnit, this.metrics.CoordinateDecimals, true);
         }
 
-        public string FormatCoordinate(double metres, bool withUnit)
+        /// <summary>A geographic coordinate in radians: a longitude, or a latitude (longitude
+        /// false).</summary>
+        public string FormatCoordinate(double radians, bool longitude)
         {
-            return Geometry.FormatLength(metres, this.headings.LengthUnit, this.metrics.CoordinateDecimals, withUnit);
+            return this.FormatAngle(radians, !longitude);
         }
 
         public string FormatHeight(double metres)

@@ -440,7 +440,7 @@ namespace App
         public float ReadPayload() { return this.ReadSingle(); }
         public double ReadDouble() { return this.In.ReadDouble(); }
         public double ReadValue() { return this.ReadDouble(); }
-        public int ReadStyle() { return this.ReadInt32(); }
+        public Point2D ReadStyle() { return this.ReadPoint(); }
         public string ReadString() { return this.In.ReadString(); }
 
         /// <summary>The rest of the record the stream stands on.</summary>

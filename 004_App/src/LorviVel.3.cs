@@ -57,7 +57,15 @@ namespace App {
         Static,
         Kinematic = 1,
         Rapid = 2,
-        StopAndGo = 3
+        StopAndGo = 3,
+        // The height method of a stake-out parameter set (ReportExporter) under these numbers.
+        None = Static,
+        Standard = Kinematic,
+        Extended = Rapid,
+        Player = StopAndGo,
+        Ceiling = Standard,
+        Basement = Extended,
+        Both = Player
     }
 
     public enum ReceiverState

@@ -64,9 +64,13 @@ namespace App
             double[,] a = (double[,])this.values.Clone();
             Matrix result = new Matrix(n, n);
             double[,] inv = result.values;
-            double largest = 0.0;
-            foreach (double v in a)
-                largest = Math.Max(largest, Math.Abs(v));
+            // A row whose pivot falls to rounding noise of its own size is dependent on the others;
+            // each row is measured by itself, so rows of very different sizes (sums of squared
+            // coordinates beside point counts) don't count as singular.
+            double[] size = new double[n];
+            for (int row = 0; row < n; row++)
+                for (int k = 0; k < n; k++)
+                    size[row] = Math.Max(size[row], Math.Abs(a[row, k]));
             for (int i = 0; i < n; i++)
                 inv[i, i] = 1.0;
             for (int column = 0; column < n; column++)
@@ -75,13 +79,14 @@ namespace App
                 for (int row = column + 1; row < n; row++)
                     if (Math.Abs(a[row, column]) > Math.Abs(a[pivot, column]))
                         pivot = row;
-                if (Math.Abs(a[pivot, column]) <= largest * 1e-12)
+                if (Math.Abs(a[pivot, column]) <= size[pivot] * 1e-12)
                     throw new InvalidOperationException();
                 for (int k = 0; k < n; k++)
                 {
                     double t = a[column, k]; a[column, k] = a[pivot, k]; a[pivot, k] = t;
                     t = inv[column, k]; inv[column, k] = inv[pivot, k]; inv[pivot, k] = t;
                 }
+                double s = size[column]; size[column] = size[pivot]; size[pivot] = s;
                 double scale = a[column, column];
                 for (int k = 0; k < n; k++)
                 {

@@ -4,6 +4,7 @@ namespace App {
     public enum OnOffSetting
     {
         Off = 0,
-        On = 1
+        On = 1,
+        Default = Off
     }
 }

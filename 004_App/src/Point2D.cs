@@ -18,6 +18,7 @@ namespace App
         [FieldOffset(0)] public double Longitude;
         [FieldOffset(0)] public double Voltage;
         [FieldOffset(0)] public double East;
+        [FieldOffset(0)] public double Distance;
 
         [FieldOffset(8)] public double Y;
         [FieldOffset(8)] public double y;
@@ -26,6 +27,7 @@ namespace App
         [FieldOffset(8)] public double Latitude;
         [FieldOffset(8)] public double Current;
         [FieldOffset(8)] public double North;
+        [FieldOffset(8)] public double Angle;
 
         [FieldOffset(16)] public Measurement Z;
         [FieldOffset(16)] public Measurement h;

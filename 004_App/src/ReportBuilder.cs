@@ -46,7 +46,7 @@ namespace App
     }
 
     /// <summary>The file a report goes to: the formatted report or its data (delimited).</summary>
-    internal enum ExportTarget
+    public enum ExportTarget
     {
         Default,
         Data
@@ -76,6 +76,11 @@ namespace App
 
         public string FileName { get { return this.document.FileName; } set { this.document.FileName = value; } }
         public string Title { get { return this.document.FileName; } set { this.document.FileName = value; } }
+        public string ExportType { get { return this.document.FileName; } set { this.document.FileName = value; } }
+
+        /// <summary>Called with each report as it goes to its file; tests read the table here,
+        /// since the formatted writer stops at Reporting's hidden strings.</summary>
+        internal static Action<ReportBuilder> Exporting;
 
         public ColumnRef AddColumn(SectionKind section, ColumnKind layout)
         {
@@ -110,6 +115,10 @@ namespace App
         /// <summary>Writes the file: the formatted report (Default) or the data, delimited.</summary>
         public void Export(ExportTarget target)
         {
+            if (Exporting != null)
+            {
+                Exporting(this);
+            }
             this.document.Export(target == ExportTarget.Data ? MeasurementStatus.Primary : MeasurementStatus.Unknown);
         }
 

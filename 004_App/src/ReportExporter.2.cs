@@ -43,7 +43,7 @@ namespace App
                 if (session.ChildNodes.Count == 2)
                 {
 					if (session.ChildNodes[1].Name
-						== Strings.GetString(14304))
+						== XmlName(14304))
 					{
 						// The root needs at least one child, because only ChildNodes[0] is read as
 						// the section for the current mode.
@@ -52,14 +52,14 @@ namespace App
 							// Both mode and method attributes must exist before anything is
 							// assigned; without them nothing in this object is changed.
 							if (session.ChildNodes[1].Attributes.GetNamedItem
-								(Strings.GetString(15500)) != null)
+								(XmlName(15500)) != null)
 							{
 								if (session.ChildNodes[1].Attributes.GetNamedItem
-									(Strings.GetString(15713)) != null)
+									(XmlName(15713)) != null)
 								{
 									string defaultParamString =
 										session.ChildNodes[1].Attributes.GetNamedItem
-											(Strings.GetString(15500)).Value;
+											(XmlName(15500)).Value;
 
 									// An unknown mode value is not an error; it selects
 									// CommandKind.None, and then no mode section is read at all.
@@ -107,7 +107,7 @@ namespace App
 
 									defaultParamString =
 										session.ChildNodes[1].Attributes.GetNamedItem
-											(Strings.GetString(15713)).Value;
+											(XmlName(15713)).Value;
 
 									// An unknown method value is likewise accepted and maps to
 									// SurveyMethod.None.
@@ -129,7 +129,7 @@ namespace App
 										this.Header
 											= SurveyMethod.Player;
 										this.Path
-											= defaultParamString.Substring(6);
+											= defaultParamString.Substring(Strings.GetString(15778).Length);
 									}
 									else
 									{
@@ -142,7 +142,7 @@ namespace App
 									// This attribute is optional, and an absent one keeps the
 									// current Volume.
 									nd = session.ChildNodes[1].Attributes.GetNamedItem
-										(Strings.GetString(15791));
+										(XmlName(15791));
 									if (nd != null)
 									{
 										Volume = DisplayMetrics.ParseDouble(nd.Value);
@@ -163,10 +163,10 @@ namespace App
 										// A first child whose name does not match the mode is not
 										// flagged as an error, and the mode block is simply
 										// skipped.
-										if (n.Name == Strings.GetString(15521))
+										if (n.Name == XmlName(15521))
 										{
 											nd = n.Attributes.GetNamedItem
-												(Strings.GetString(13839));
+												(XmlName(13839));
 
 											if (nd != null)
 											{
@@ -178,7 +178,7 @@ namespace App
 											}
 
 											nd = n.Attributes.GetNamedItem
-												(Strings.GetString(13878));
+												(XmlName(13878));
 
 											// Each later field checks !error, so after the first
 											// missing attribute every following required field is
@@ -203,7 +203,7 @@ namespace App
 												for (int i = 0; i < 10; i++)
 												{
 													nd = n.Attributes.GetNamedItem
-														(Strings.GetString(15812) + i.ToString());
+														(XmlName(15812) + i.ToString());
 
 													if (!error && nd != null)
 													{
@@ -224,13 +224,13 @@ namespace App
 												// this name is matched as a child element name
 												// relative to n.
 												nt = n.SelectSingleNode
-													(Strings.GetString(13848));
+													(XmlName(13848));
 
 												if (nt != null)
 												{
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(13839));
+														(XmlName(13839));
 
 													if (nd != null)
 													{
@@ -242,7 +242,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(14008));
+														(XmlName(14008));
 
 													if (!error && nd != null)
 													{
@@ -255,7 +255,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(14021));
+														(XmlName(14021));
 
 													if (!error && nd != null)
 													{
@@ -268,7 +268,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(14034));
+														(XmlName(14034));
 
 													if (!error && nd != null)
 													{
@@ -281,7 +281,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(14047));
+														(XmlName(14047));
 
 													if (!error && nd != null)
 													{
@@ -294,7 +294,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(14056));
+														(XmlName(14056));
 
 													if (!error && nd != null)
 													{
@@ -307,7 +307,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(14065));
+														(XmlName(14065));
 
 													if (!error && nd != null)
 													{
@@ -320,7 +320,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(13949));
+														(XmlName(13949));
 
 													if (!error && nd != null)
 													{
@@ -333,7 +333,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(14131));
+														(XmlName(14131));
 
 													// Option and the three shifts are optional and fall
 													// back to Default and 0. They also fall back when an
@@ -354,7 +354,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(14074));
+														(XmlName(14074));
 
 													if (!error && nd != null)
 													{
@@ -368,7 +368,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(14093));
+														(XmlName(14093));
 
 													if (!error && nd != null)
 													{
@@ -382,7 +382,7 @@ namespace App
 													}
 
 													nd = nt.Attributes.GetNamedItem
-														(Strings.GetString(14112));
+														(XmlName(14112));
 
 													if (!error && nd != null)
 													{
@@ -404,13 +404,13 @@ namespace App
 											if (!error)
 											{
 												nsm = n.SelectSingleNode
-												(Strings.GetString(13859));
+												(XmlName(13859));
 
 												if (nsm != null)
 												{
 
 													nd = nsm.Attributes.GetNamedItem
-														(Strings.GetString(13839));
+														(XmlName(13839));
 
 													if (nd != null)
 													{
@@ -422,7 +422,7 @@ namespace App
 													}
 
 													nd = nsm.Attributes.GetNamedItem
-														(Strings.GetString(14163));
+														(XmlName(14163));
 
 													if (!error && nd != null)
 													{
@@ -435,7 +435,7 @@ namespace App
 													}
 
 													nd = nsm.Attributes.GetNamedItem
-														(Strings.GetString(15840));
+														(XmlName(15840));
 
 													if (!error && nd != null)
 													{
@@ -458,19 +458,18 @@ namespace App
 									if (this.Mode ==
 										CommandKind.Backward)
 									{
-										if (n.Name == Strings.GetString(15554))
+										if (n.Name == XmlName(15554))
 										{
 
 											// The reference point is read first; if it is missing
 											// or incomplete, the target block below is skipped and
 											// counted as an error.
-											nt = n.SelectSingleNode(Strings.GetString
-												(8255));
+											nt = n.SelectSingleNode(XmlName(8255));
 
 											if (nt != null)
 											{
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(13839));
+													(XmlName(13839));
 
 												if (nd != null)
 												{
@@ -482,7 +481,7 @@ namespace App
 												}
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15849));
+													(XmlName(15849));
 
 												if (!error && nd != null)
 												{
@@ -495,7 +494,7 @@ namespace App
 												}
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15856));
+													(XmlName(15856));
 
 												if (!error && nd != null)
 												{
@@ -508,7 +507,7 @@ namespace App
 												}
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15865));
+													(XmlName(15865));
 
 												if (!error && nd != null)
 												{
@@ -525,8 +524,7 @@ namespace App
 												error = true;
 											}
 
-											nt = n.SelectSingleNode(Strings.GetString
-												(15730));
+											nt = n.SelectSingleNode(XmlName(15730));
 
 											// The !error check comes first, so an earlier failure
 											// lands here and sets error again, which changes
@@ -534,7 +532,7 @@ namespace App
 											if (!error && nt != null)
 											{
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(13839));
+													(XmlName(13839));
 
 												if (nd != null)
 												{
@@ -546,7 +544,7 @@ namespace App
 												}
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15878));
+													(XmlName(15878));
 
 												if (!error && nd != null)
 												{
@@ -559,7 +557,7 @@ namespace App
 												}
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15881));
+													(XmlName(15881));
 
 												if (!error && nd != null)
 												{
@@ -572,7 +570,7 @@ namespace App
 												}
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15884));
+													(XmlName(15884));
 
 												if (!error && nd != null)
 												{
@@ -600,10 +598,10 @@ namespace App
 									if (this.Mode == CommandKind.Reverse ||
 										this.Mode == CommandKind.ReverseSeries)
 									{
-										if (n.Name == Strings.GetString(15587))
+										if (n.Name == XmlName(15587))
 										{
 											nd = n.Attributes.GetNamedItem
-												(Strings.GetString(15887));
+												(XmlName(15887));
 
 											if (nd != null)
 											{
@@ -615,7 +613,7 @@ namespace App
 											}
 
 											nd = n.Attributes.GetNamedItem
-												(Strings.GetString(16299));
+												(XmlName(16299));
 
 											if (nd != null)
 											{
@@ -630,7 +628,7 @@ namespace App
 											for (int k = 0; k < EndIndex; k++)
 											{
 												nt = n.SelectSingleNode
-													(Strings.GetString(15934) + k.ToString());
+													(XmlName(15934) + k.ToString());
 
 												if (error || nt == null)
 												{
@@ -644,7 +642,7 @@ namespace App
 													this.Channel.AddObservation();
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15945));
+													(XmlName(15945));
 
 												if (nd != null)
 												{
@@ -659,7 +657,7 @@ namespace App
 												}
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15954));
+													(XmlName(15954));
 
 												if (!error && nd != null)
 												{
@@ -672,12 +670,12 @@ namespace App
 												}
 
 												nsr = nt.SelectSingleNode
-													(Strings.GetString(8255));
+													(XmlName(8255));
 
 												if (!error && nsr != null)
 												{
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(13839));
+														(XmlName(13839));
 
 													if (nd != null)
 													{
@@ -689,7 +687,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15849));
+														(XmlName(15849));
 
 													if (!error && nd != null)
 													{
@@ -702,7 +700,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15856));
+														(XmlName(15856));
 
 													if (!error && nd != null)
 													{
@@ -715,7 +713,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15865));
+														(XmlName(15865));
 
 													if (!error && nd != null)
 													{
@@ -733,12 +731,12 @@ namespace App
 												}
 
 												nsr = nt.SelectSingleNode
-													(Strings.GetString(15730));
+													(XmlName(15730));
 
 												if (!error && nsr != null)
 												{
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(13839));
+														(XmlName(13839));
 
 													if (nd != null)
 													{
@@ -750,7 +748,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15878));
+														(XmlName(15878));
 
 													if (!error && nd != null)
 													{
@@ -763,7 +761,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15881));
+														(XmlName(15881));
 
 													if (!error && nd != null)
 													{
@@ -776,7 +774,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15884));
+														(XmlName(15884));
 
 													if (!error && nd != null)
 													{
@@ -803,12 +801,12 @@ namespace App
 										// Both series modes read from the same element name, which
 										// is not the mode name used for the series in the header,
 										// and differ only in which list they fill.
-										if (n.Name == Strings.GetString(15998))
+										if (n.Name == XmlName(15998))
 										{
 											for (int k = 0; k < EndIndex; k++)
 											{
 												nt = n.SelectSingleNode
-													(Strings.GetString(15934) + k.ToString());
+													(XmlName(15934) + k.ToString());
 
 												if (error || nt == null)
 												{
@@ -819,7 +817,7 @@ namespace App
 													this.FirstVoice.AddObservation();
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15945));
+													(XmlName(15945));
 
 												if (nd != null)
 												{
@@ -832,7 +830,7 @@ namespace App
 												}
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15954));
+													(XmlName(15954));
 
 												if (!error && nd != null)
 												{
@@ -845,12 +843,12 @@ namespace App
 												}
 
 												nsr = nt.SelectSingleNode
-													(Strings.GetString(8255));
+													(XmlName(8255));
 
 												if (!error && nsr != null)
 												{
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(13839));
+														(XmlName(13839));
 
 													if (nd != null)
 													{
@@ -862,7 +860,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15849));
+														(XmlName(15849));
 
 													if (!error && nd != null)
 													{
@@ -875,7 +873,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15856));
+														(XmlName(15856));
 
 													if (!error && nd != null)
 													{
@@ -888,7 +886,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15865));
+														(XmlName(15865));
 
 													if (!error && nd != null)
 													{
@@ -906,12 +904,12 @@ namespace App
 												}
 
 												nsr = nt.SelectSingleNode
-													(Strings.GetString(15730));
+													(XmlName(15730));
 
 												if (!error && nsr != null)
 												{
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(13839));
+														(XmlName(13839));
 
 													if (nd != null)
 													{
@@ -923,7 +921,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15878));
+														(XmlName(15878));
 
 													if (!error && nd != null)
 													{
@@ -936,7 +934,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15881));
+														(XmlName(15881));
 
 													if (!error && nd != null)
 													{
@@ -949,7 +947,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15884));
+														(XmlName(15884));
 
 													if (!error && nd != null)
 													{
@@ -973,12 +971,12 @@ namespace App
 
 									if (this.Mode == CommandKind.SecondSeries)
 									{
-										if (n.Name == Strings.GetString(15998))
+										if (n.Name == XmlName(15998))
 										{
 											for (int k = 0; k < EndIndex; k++)
 											{
 												nt = n.SelectSingleNode
-													(Strings.GetString(15934) + k.ToString());
+													(XmlName(15934) + k.ToString());
 
 												if (error || nt == null)
 												{
@@ -989,7 +987,7 @@ namespace App
 													this.SecondVoice.AddObservation();
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15945));
+													(XmlName(15945));
 
 												if (nd != null)
 												{
@@ -1002,7 +1000,7 @@ namespace App
 												}
 
 												nd = nt.Attributes.GetNamedItem
-													(Strings.GetString(15954));
+													(XmlName(15954));
 
 												if (!error && nd != null)
 												{
@@ -1015,12 +1013,12 @@ namespace App
 												}
 
 												nsr = nt.SelectSingleNode
-													(Strings.GetString(8255));
+													(XmlName(8255));
 
 												if (!error && nsr != null)
 												{
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(13839));
+														(XmlName(13839));
 
 													if (nd != null)
 													{
@@ -1032,7 +1030,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15849));
+														(XmlName(15849));
 
 													if (!error && nd != null)
 													{
@@ -1045,7 +1043,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15856));
+														(XmlName(15856));
 
 													if (!error && nd != null)
 													{
@@ -1058,7 +1056,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15865));
+														(XmlName(15865));
 
 													if (!error && nd != null)
 													{
@@ -1076,12 +1074,12 @@ namespace App
 												}
 
 												nsr = nt.SelectSingleNode
-													(Strings.GetString(15730));
+													(XmlName(15730));
 
 												if (!error && nsr != null)
 												{
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(13839));
+														(XmlName(13839));
 
 													if (nd != null)
 													{
@@ -1093,7 +1091,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15878));
+														(XmlName(15878));
 
 													if (!error && nd != null)
 													{
@@ -1106,7 +1104,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15881));
+														(XmlName(15881));
 
 													if (!error && nd != null)
 													{
@@ -1119,7 +1117,7 @@ namespace App
 													}
 
 													nd = nsr.Attributes.GetNamedItem
-														(Strings.GetString(15884));
+														(XmlName(15884));
 
 													if (!error && nd != null)
 													{
@@ -1145,12 +1143,12 @@ namespace App
 									// coordinates are required, and an earlier failure marks it
 									// failed again.
 									nt = session.ChildNodes[1].SelectSingleNode
-										(Strings.GetString(16037));
+										(XmlName(16037));
 
 									if (nt != null)
 									{
 										nd = nt.Attributes.GetNamedItem
-											(Strings.GetString(15849));
+											(XmlName(15849));
 
 										if (!error && nd != null)
 										{
@@ -1163,7 +1161,7 @@ namespace App
 										}
 
 										nd = nt.Attributes.GetNamedItem
-											(Strings.GetString(15856));
+											(XmlName(15856));
 
 										if (!error && nd != null)
 										{
@@ -1176,7 +1174,7 @@ namespace App
 										}
 
 										nd = nt.Attributes.GetNamedItem
-											(Strings.GetString(15865));
+											(XmlName(15865));
 
 										if (!error && nd != null)
 										{
@@ -1190,7 +1188,7 @@ namespace App
 									}
 
 									nt = session.ChildNodes[1].SelectSingleNode
-											(Strings.GetString(16056));
+											(XmlName(16056));
 
 									// The test and clip settings are optional attribute by
 									// attribute; each missing one keeps the disabled zero default
@@ -1198,7 +1196,7 @@ namespace App
 									if (nt != null)
 									{
 										nd = nt.Attributes.GetNamedItem
-											(Strings.GetString(16091));
+											(XmlName(16091));
 
 										if (nd != null)
 										{
@@ -1207,7 +1205,7 @@ namespace App
 										}
 
 										nd = nt.Attributes.GetNamedItem
-											(Strings.GetString(16112));
+											(XmlName(16112));
 
 										if (nd != null)
 										{
@@ -1216,7 +1214,7 @@ namespace App
 										}
 
 										nd = nt.Attributes.GetNamedItem
-											(Strings.GetString(16139));
+											(XmlName(16139));
 
 										if (nd != null)
 										{
@@ -1225,7 +1223,7 @@ namespace App
 										}
 
 										nd = nt.Attributes.GetNamedItem
-											(Strings.GetString(16178));
+											(XmlName(16178));
 
 										if (nd != null)
 										{

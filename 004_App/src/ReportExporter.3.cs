@@ -105,7 +105,7 @@ namespace App
                 lorviVel2.NewRow();
                 lorviVel2.AddCell(CellKind2.Text, this.labels[9], coordGrey);
 
-                lorviVel2.AddCell(CellKind2.Text, Path.GetFileName(b.FilePath));
+                lorviVel2.AddCell(CellKind2.Text, System.IO.Path.GetFileName(b.FilePath));
                 lorviVel2.AddCell(CellKind2.Text, this.labels[10], coordGrey);
                 lorviVel2.AddCell(CellKind2.Text, DisplayMetrics.FormatDate(DateTime.Now));
                 lorviVel2.AddCell(CellKind2.Text, this.labels[11], coordGrey);

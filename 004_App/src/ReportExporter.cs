@@ -178,7 +178,7 @@ namespace App
 
         public void ReadPacket(IPathStream b)
         {
-            ReadPacket(b, 107);
+            ReadPacketCore(b, 107);
         }
     }
 }

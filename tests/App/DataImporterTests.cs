@@ -92,7 +92,7 @@ namespace Tests.App
             Assert.Equal(123.456, importer.UserSession.ToInternal(importer.UserSession.ToDisplayUnits(123.456)), 9);
 
             importer.Items2.Metrics.CoordinateDecimals = 3;
-            string text = importer.Items2.FormatCoordinate(1000d, false);
+            string text = global::App.Geometry.FormatLength(1000d, importer.Items2.Headings.LengthUnit, importer.Items2.Metrics.CoordinateDecimals, false);
             bool invalid;
             Assert.Equal(1000d, global::App.Geometry.ParseLength(text, importer.Items2.Headings.LengthUnit, out invalid), 3);
             Assert.False(invalid);

@@ -151,7 +151,7 @@ namespace App
         /// <summary>The record's line, output, confirmation and offset on the finish page.</summary>
         private void LoadSettings()
         {
-            ConnectionSettings2.LineSettings line = this.pageData.Port;
+            ConnectionSettings.PortSettings line = this.pageData.Port;
             this.firstBox.Items.Clear();
             foreach (string name in SerialPort.GetPortNames())
             {
@@ -272,7 +272,7 @@ namespace App
             target.Range.Lower = range ? this.lowerField.Value : this.pageData.Range.Lower;
             target.Range.Upper = range ? this.upperField.Value : this.pageData.Range.Upper;
 
-            ConnectionSettings2.LineSettings line = this.pageData.Port;
+            ConnectionSettings.PortSettings line = this.pageData.Port;
             bool finish = this.firstBox != null;
             target.Port.PortName = finish ? this.firstBox.Text : line.PortName;
             target.Port.BaudRate = finish ? Selected(this.secondBox, BaudRates) : line.BaudRate;

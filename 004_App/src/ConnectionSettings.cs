@@ -37,7 +37,8 @@ namespace App
         /// The line as PortConnection.Open takes it: the port, its baud rate, data bits, parity
         /// (Parity's number) and stop bits (0 keeps the port's own), and for a Bluetooth device
         /// its address; ReadTimeout and WriteTimeout go where Open takes the device's service and
-        /// PIN, which a serial line leaves empty.
+        /// PIN, which a serial line leaves empty; the handshake, and how long a command waits for
+        /// its answer (ms). A receiver connection (ConnectionSettings2) keeps its line as one too.
         /// </summary>
         public sealed class PortSettings
         {
@@ -50,6 +51,8 @@ namespace App
                 this.DeviceAddress = "";
                 this.ReadTimeout = "";
                 this.WriteTimeout = "";
+                this.Handshake = System.IO.Ports.Handshake.None;
+                this.Timeout = 1000;
             }
 
             public string PortName { get; set; }
@@ -60,6 +63,8 @@ namespace App
             public string DeviceAddress { get; set; }
             public string ReadTimeout { get; set; }
             public string WriteTimeout { get; set; }
+            public System.IO.Ports.Handshake Handshake { get; set; }
+            public int Timeout { get; set; }
         }
     }
 }

@@ -1,5 +1,3 @@
-using System.IO.Ports;
-
 namespace App
 {
     /// <summary>Which pair of setup and stop commands a receiver session sends (SerialSession).</summary>
@@ -26,23 +24,10 @@ namespace App
         public int Mode;
         /// <summary>The receiver's number, which its commands carry (SessionBase.TryGetIndex).</summary>
         public byte Index;
-        public readonly LineSettings Port = new LineSettings();
+        public readonly ConnectionSettings.PortSettings Port = new ConnectionSettings.PortSettings();
         public readonly AlertSettings Alerts = new AlertSettings();
         public readonly RangeSettings Range = new RangeSettings();
         public readonly OutputSettings Connection = new OutputSettings();
-
-        /// <summary>The serial line: port name, baud rate, data bits, parity (Parity's number),
-        /// stop bits, handshake and how long a command waits for its answer (ms).</summary>
-        public sealed class LineSettings
-        {
-            public string PortName = "";
-            public int BaudRate = 9600;
-            public int DataBits = 8;
-            public int Parity;
-            public int StopBits = 1;
-            public Handshake Handshake = Handshake.None;
-            public int Timeout = 1000;
-        }
 
         /// <summary>Whether the alerts are on, and their four values.</summary>
         public sealed class AlertSettings

@@ -40,7 +40,7 @@ namespace App
             Shutdown();
             PortConnection port = new PortConnection();
             port.ResponseFilter += EndsWithLine;
-            ConnectionSettings2.LineSettings line = this.settings.Port;
+            ConnectionSettings.PortSettings line = this.settings.Port;
             if (!port.Open(line.PortName, line.BaudRate, line.DataBits, line.Parity, line.StopBits, "", "", "", line.Handshake, line.Timeout, NavigationForm.Instance))
             {
                 port.Release(false);

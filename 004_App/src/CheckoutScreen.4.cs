@@ -198,13 +198,20 @@ namespace App
 
         // Refreshes
 
-        /// <summary>Starts following the position; open also opens the document state first,
-        /// where the screen found it not set up (closed again by StopUpdates(true)).</summary>
+        /// <summary>Starts following the position, listening to the position source again after
+        /// the screen was left for another (Screen_Deactivate); open also opens the document state
+        /// first, where the screen found it not set up (closed again by StopUpdates(true)).</summary>
         private void StartUpdates(bool open)
         {
             if (open)
             {
                 this.settingsProvider.Open(false, true);
+            }
+            if (this.isDetaching && !this.isClosing)
+            {
+                this.isDetaching = false;
+                this.navigator.EpochReceived += new EpochCallback(this.OnEpochReceived);
+                this.navigator.ActionRequested += new ActionCallback(this.OnActionRequested);
             }
             this.refreshTimer.Enabled = true;
             this.RefreshTimer_Tick(null, null);

@@ -40,16 +40,6 @@ namespace Tests.App
             Directory.Delete(this.folder, true);
         }
 
-        private static void WaitUntil(Func<bool> done)
-        {
-            for (int i = 0; i < 200 && !done(); i++)
-            {
-                Thread.Sleep(20);
-                System.Windows.Forms.Application.DoEvents(); // epochs come through the screen's thread
-            }
-            Assert.True(done());
-        }
-
         private void Satellites(out short used, out short visible)
         {
             RecordHeader header; short station, age; float pdop, hdop, vdop, tdop, sn, se, sh, sp;
@@ -85,7 +75,7 @@ namespace Tests.App
                 Assert.Equal("0", Row(screen, "itemViewPrimary", 2)[1]);
 
                 this.session.Open(true, true);
-                WaitUntil(() => this.source.EpochCount > 0);
+                HubDriver.WaitUntil(() => this.source.EpochCount > 0);
                 this.session.SetActive(false);
                 Thread.Sleep(60);
                 System.Windows.Forms.Application.DoEvents();
@@ -109,7 +99,7 @@ namespace Tests.App
         public void OtherPagesShowThePositionTheScatterTheReceiverAndTheTimes()
         {
             this.session.Open(true, true);
-            WaitUntil(() => this.source.EpochCount >= 5);
+            HubDriver.WaitUntil(() => this.source.EpochCount >= 5);
             this.session.SetActive(false);
             Thread.Sleep(60);
             using (AdvancedListScreen screen = this.Open())

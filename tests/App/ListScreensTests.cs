@@ -28,65 +28,6 @@ namespace Tests.App
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
 
-        /// <summary>The row of the hub's page shown whose job has the label given.</summary>
-        internal static int RowOf(NavigationForm hub, int label)
-        {
-            AdvancedList rows = DialogDriver.Field<AdvancedList>(hub, "itemList");
-            for (int i = 0; i < rows.DataRows.Count; i++)
-            {
-                if (DialogDriver.Field<int>(rows.DataRows[i].Tag, "Label") == label)
-                {
-                    return i;
-                }
-            }
-            throw new ArgumentException("no row " + label);
-        }
-
-        /// <summary>Opens the hub on the data folder, opens the page's row with the label given
-        /// and, once its screen shows, runs steps on it; then closes the hub.</summary>
-        private void RunHubRow(int page, int label, Action<Form> steps)
-        {
-            // As the start makes them: the context is the hub's and the configuration's.
-            DataImporter context = new DataImporter(this.folder);
-            NavigationForm.Configuration = context;
-            NavigationForm hub = new NavigationForm(context);
-            Timer driver = new Timer { Interval = 50 };
-            Exception failure = null;
-            driver.Tick += delegate
-            {
-                Form screen = ScreenBase.ActiveScreen;
-                if (screen != null && screen != hub && screen.Visible)
-                {
-                    driver.Stop();
-                    try
-                    {
-                        steps(screen);
-                    }
-                    catch (Exception e)
-                    {
-                        failure = e;
-                    }
-                    if (screen.Visible)
-                    {
-                        screen.Close();
-                    }
-                }
-            };
-            hub.Shown += delegate
-            {
-                DialogDriver.Call(hub, "ShowPage", page);
-                driver.Start();
-                hub.OpenRow(RowOf(hub, label));
-                hub.Close();
-            };
-            ScreenBase.ShowModal(hub);
-            driver.Dispose();
-            if (failure != null)
-            {
-                throw failure;
-            }
-        }
-
         /// <summary>A drawing with an active alignment: a straight of 100 m east from the origin,
         /// an arc of radius 200 and 50 m, a transition from straight to radius 200 over 40 m.</summary>
         private void SaveAlignment()
@@ -149,7 +90,7 @@ namespace Tests.App
         {
             SaveAlignment();
             string[] labels = ResourceStrings.GetStrings(127);
-            RunHubRow(4, 84, delegate(Form screen)
+            HubDriver.RunRow(this.folder, 4, 84, delegate(Form screen)
             {
                 PagedListView view = Assert.IsType<PagedListView>(screen);
                 DocumentModel profile = NavigationForm.Instance.Importer.Items2;
@@ -176,7 +117,7 @@ namespace Tests.App
         public void AnAlignmentWithoutElementsShowsTheMessageRow()
         {
             string[] labels = ResourceStrings.GetStrings(127);
-            RunHubRow(4, 85, delegate(Form screen)
+            HubDriver.RunRow(this.folder, 4, 85, delegate(Form screen)
             {
                 DateCellSet list = DialogDriver.Field<DateCellSet>(screen, "recordList");
                 Assert.Equal(1, list.DataRows.Count);
@@ -190,7 +131,7 @@ namespace Tests.App
         {
             SaveAlignment();
             string[] labels = ResourceStrings.GetStrings(58);
-            RunHubRow(4, 86, delegate(Form screen)
+            HubDriver.RunRow(this.folder, 4, 86, delegate(Form screen)
             {
                 ListPage page = Assert.IsType<ListPage>(screen);
                 DocumentModel profile = NavigationForm.Instance.Importer.Items2;
@@ -253,7 +194,7 @@ namespace Tests.App
             context.Project.Entries.Insert(0, point);
             context.SaveDrawing();
 
-            RunHubRow(4, 86, delegate(Form screen)
+            HubDriver.RunRow(this.folder, 4, 86, delegate(Form screen)
             {
                 DocumentModel profile = NavigationForm.Instance.Importer.Items2;
                 BoundsInfo position = default(BoundsInfo);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using App;
@@ -69,87 +68,6 @@ namespace Tests.App
             return reopened;
         }
 
-        /// <summary>Opens the hub, opens the row with the label given on the page given and runs
-        /// steps on its screen once shown; then closes the hub, which saves the drawing.</summary>
-        private void RunRow(int pageIndex, int label, Action<NavigationForm, Form> steps)
-        {
-            object[] page = (object[])((object[])typeof(NavigationForm).GetField("Jobs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[pageIndex];
-            int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == label);
-            DataImporter importer = new DataImporter(this.folder);
-            NavigationForm.Configuration = importer;
-            NavigationForm hub = new NavigationForm(importer);
-            Exception failure = null;
-            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
-            driver.Tick += delegate
-            {
-                Form screen = ScreenBase.ActiveScreen;
-                if (screen != null && screen != hub && screen.Visible)
-                {
-                    driver.Stop();
-                    try
-                    {
-                        steps(hub, screen);
-                    }
-                    catch (Exception e)
-                    {
-                        failure = e;
-                    }
-                    if (screen.Visible)
-                    {
-                        screen.Close();
-                    }
-                }
-            };
-            hub.Shown += delegate
-            {
-                DialogDriver.Call(hub, "ShowPage", pageIndex);
-                driver.Start();
-                hub.OpenRow(row);
-                hub.Close();
-            };
-            ScreenBase.ShowModal(hub);
-            driver.Dispose();
-            hub.Receiver.Dispose();
-            NavigationForm.Configuration = null;
-            if (failure != null)
-            {
-                throw new Exception(failure.Message, failure);
-            }
-        }
-
-        private static void WaitUntil(Func<bool> done)
-        {
-            for (int i = 0; i < 250 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
-
-        /// <summary>Runs steps on the screen shown over the current one while action runs.</summary>
-        private static void OnDialog(Action action, Action<Form> steps)
-        {
-            Form opener = ScreenBase.ActiveScreen;
-            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
-            driver.Tick += delegate
-            {
-                Form dialog = ScreenBase.ActiveScreen;
-                if (dialog != null && dialog != opener && dialog.Visible)
-                {
-                    driver.Stop();
-                    steps(dialog);
-                    if (dialog.Visible)
-                    {
-                        dialog.Close();
-                    }
-                }
-            };
-            driver.Start();
-            action();
-            driver.Dispose();
-        }
-
         // For a look at the screen (not committed).
         private static void Shot(string name)
         {
@@ -169,14 +87,14 @@ namespace Tests.App
         public void MainFormCentresTheMapOnTheReceiversPositionAndShowsItsCoordinatesAndTheTargetsDistance()
         {
             this.WriteDrawing(new object[] { "P1", FalseEasting + 30d, 5262000d });
-            this.RunRow(NavigationPage, MainFormRow, (hub, screen) =>
+            HubDriver.RunRow(this.folder, NavigationPage, MainFormRow, (hub, screen) =>
             {
                 Assert.IsType<MainForm>(screen);
                 ItemListView map = DialogDriver.Field<ItemListView>(screen, "itemsView");
                 BoundsInfo accuracy;
                 bool placed = false;
                 Point2D position = default(Point2D);
-                WaitUntil(() => hub.PositionSource.TryGetLastPosition(out accuracy, out placed, out position) && placed && DialogDriver.Field<bool>(screen, "isInitialized"));
+                HubDriver.WaitUntil(() => hub.PositionSource.TryGetLastPosition(out accuracy, out placed, out position) && placed && DialogDriver.Field<bool>(screen, "isInitialized"));
                 double x, y;
                 Centre(map, out x, out y);
                 Assert.Equal(FalseEasting, x, 0);
@@ -225,7 +143,7 @@ namespace Tests.App
         public void MainForm2ListsTheDrawingsPointsAndATapPicksOne()
         {
             this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d }, new object[] { "C", 90d, 260d });
-            this.RunRow(CollectionPage, MainForm2Row, (hub, screen) =>
+            HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
             {
                 Assert.IsType<MainForm2>(screen);
                 List<EntryEventArgs> points = DialogDriver.Field<List<EntryEventArgs>>(screen, "points");
@@ -267,7 +185,7 @@ namespace Tests.App
         public void MainForm2WritesAFieldEditedOnTheDetailPageBackAndRefusesAnEmptyOrTakenNameOrAWrongHeight()
         {
             this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d });
-            this.RunRow(CollectionPage, MainForm2Row, (hub, screen) =>
+            HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
             {
                 Menu(screen, 4);
                 Assert.Equal(1, DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "mainTabs").SelectedIndex);
@@ -304,7 +222,7 @@ namespace Tests.App
         public void MainForm2DeletesThePointPickedAfterAskingAndSaysWhenNoneIs()
         {
             this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d });
-            this.RunRow(CollectionPage, MainForm2Row, (hub, screen) =>
+            HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
             {
                 List<EntryEventArgs> points = DialogDriver.Field<List<EntryEventArgs>>(screen, "points");
                 TapPoint(screen, points.Single(p => p.Name == "A"));
@@ -323,11 +241,11 @@ namespace Tests.App
         {
             this.WriteDrawing(new object[] { "A", 100d, 200d });
             List<Type> opened = new List<Type>();
-            this.RunRow(CollectionPage, MainForm2Row, (hub, screen) =>
+            HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
             {
                 foreach (int command in new[] { 1, 2, 5, 6 })
                 {
-                    OnDialog(() => Menu(screen, command), dialog => opened.Add(dialog.GetType()));
+                    HubDriver.OnDialog(() => Menu(screen, command), dialog => opened.Add(dialog.GetType()));
                 }
             });
 
@@ -338,14 +256,14 @@ namespace Tests.App
         public void MainForm2StoresANewPointWhereTheMapWasTapped()
         {
             this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d });
-            this.RunRow(CollectionPage, MainForm2Row, (hub, screen) =>
+            HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
             {
                 ItemListView map = DialogDriver.Field<ItemListView>(screen, "contentPanel");
                 Pump();
                 int x, y;
                 map.ToScreen(120d, 215d, 0, out x, out y);
                 map.Tap(new System.Drawing.Point(x, y));
-                OnDialog(() => DialogDriver.Call(screen, "OnAddClick"), dialog =>
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "OnAddClick"), dialog =>
                 {
                     Assert.IsType<Snapshot>(dialog);
                     DialogDriver.Field<Control>(dialog, "nameBox").Text = "N1";

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using App;
 using Resco.Controls.CommonControls;
@@ -51,70 +49,6 @@ namespace Tests.App
         // The hub's label of each screen's row on the measuring page.
         private const int MainScreenRow = 50, MainScreen2Row = 51, MeasurementPageRow = 52;
 
-        /// <summary>Opens the hub, opens the row of the measuring page with the label given and
-        /// runs steps on its screen once shown; then closes the hub, which saves the drawing, and
-        /// stops its receiver.</summary>
-        private void RunMeasuringRow(int label, Action<NavigationForm, Form> steps)
-        {
-            object[] page = (object[])((object[])typeof(NavigationForm).GetField("Jobs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[1];
-            int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == label);
-            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
-            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
-            driver.Tick += delegate
-            {
-                Form screen = ScreenBase.ActiveScreen;
-                if (screen != null && screen != hub && screen.Visible)
-                {
-                    driver.Stop();
-                    steps(hub, screen);
-                    if (screen.Visible)
-                    {
-                        screen.Close();
-                    }
-                }
-            };
-            hub.Shown += delegate
-            {
-                DialogDriver.Call(hub, "ShowPage", 1);
-                driver.Start();
-                hub.OpenRow(row);
-                hub.Close();
-            };
-            ScreenBase.ShowModal(hub);
-            driver.Dispose();
-            hub.Receiver.Dispose();
-        }
-
-        /// <summary>Lets the screen's timers and the receiver's epochs run until done.</summary>
-        private static void WaitUntil(Func<bool> done)
-        {
-            for (int i = 0; i < 250 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
-
-        /// <summary>Runs steps on the dialog shown over the screen while action runs.</summary>
-        private static void OnDialog(Action action, Action<Form> steps)
-        {
-            Form opener = ScreenBase.ActiveScreen;
-            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
-            driver.Tick += delegate
-            {
-                Form dialog = ScreenBase.ActiveScreen;
-                if (dialog != null && dialog != opener && dialog.Visible)
-                {
-                    driver.Stop();
-                    steps(dialog);
-                }
-            };
-            driver.Start();
-            action();
-            driver.Dispose();
-        }
-
         private static void Type(Form dialog, string box, string text)
         {
             DialogDriver.Field<TouchTextBox>(dialog, box).Text = text;
@@ -146,12 +80,12 @@ namespace Tests.App
         {
             this.SetProjection(true);
             bool stayedOpen = false;
-            this.RunMeasuringRow(MainScreenRow, (hub, screen) =>
+            HubDriver.RunRow(this.folder, 1, MainScreenRow, (hub, screen) =>
             {
                 Assert.IsType<MainScreen>(screen);
                 hub.Importer.Channel.StationName = "BASE";
-                WaitUntil(() => Status(screen) == "Placed");
-                OnDialog(() => DialogDriver.Call(screen, "saveButton_Click"), dialog =>
+                HubDriver.WaitUntil(() => Status(screen) == "Placed");
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "saveButton_Click"), dialog =>
                 {
                     Assert.IsType<Snapshot>(dialog);
                     Type(dialog, "nameBox", " ");
@@ -197,9 +131,9 @@ namespace Tests.App
         public void WithoutAProjectionTheFixIsNotPlacedAndNothingCanBeStored()
         {
             this.SetProjection(false);
-            this.RunMeasuringRow(MainScreenRow, (hub, screen) =>
+            HubDriver.RunRow(this.folder, 1, MainScreenRow, (hub, screen) =>
             {
-                WaitUntil(() => Status(screen) == "NotPlaced");
+                HubDriver.WaitUntil(() => Status(screen) == "NotPlaced");
                 Assert.False(DialogDriver.Field<Control>(screen, "saveButton").Enabled);
                 DialogDriver.Call(screen, "saveButton_Click");
                 Assert.Same(screen, ScreenBase.ActiveScreen);
@@ -226,14 +160,14 @@ namespace Tests.App
             string offered = null;
             bool stayedOpen = false;
             string template = null;
-            this.RunMeasuringRow(MainScreen2Row, (hub, screen) =>
+            HubDriver.RunRow(this.folder, 1, MainScreen2Row, (hub, screen) =>
             {
                 Assert.IsType<MainScreen2>(screen);
                 hub.Importer.Channel.StationName = "ST1";
                 hub.Importer.Channel.InstrumentHeight = 1.5f;
-                WaitUntil(() => hub.CurrentContext.EpochCount > 3);
+                HubDriver.WaitUntil(() => hub.CurrentContext.EpochCount > 3);
                 DialogDriver.Field<TouchTextBox>(screen, "trackList").Text = " 12 ";
-                OnDialog(() => DialogDriver.Call(screen, "OnPlayButtonClick"), dialog =>
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "OnPlayButtonClick"), dialog =>
                 {
                     offered = DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text;
                     Type(dialog, "nameBox", "");
@@ -275,17 +209,17 @@ namespace Tests.App
         {
             this.SetProjection(false);
             bool[] whileRunning = null;
-            this.RunMeasuringRow(MainScreen2Row, (hub, screen) =>
+            HubDriver.RunRow(this.folder, 1, MainScreen2Row, (hub, screen) =>
             {
                 hub.CurrentContext.Instrument.Config.TriggerMode = TriggerMode.Manual;
-                WaitUntil(() => hub.CurrentContext.IsReady());
+                HubDriver.WaitUntil(() => hub.CurrentContext.IsReady());
                 DialogDriver.Call(screen, "OnPlayButtonClick");
                 Assert.True(hub.CurrentContext.IsRunning);
                 DialogDriver.Call(screen, "OnPauseButtonClick");
                 whileRunning = new[] { "playButton", "pauseButton", "stopButton" }.Select(b => DialogDriver.Field<Control>(screen, b).Enabled).ToArray();
                 DialogDriver.Call(screen, "OnPlayButtonClick");
                 int taken = hub.CurrentContext.EpochCount;
-                WaitUntil(() => hub.CurrentContext.EpochCount > taken + 2);
+                HubDriver.WaitUntil(() => hub.CurrentContext.EpochCount > taken + 2);
                 DialogDriver.Call(screen, "OnStopButtonClick");
                 Assert.False(hub.CurrentContext.IsRunning);
             });
@@ -307,9 +241,9 @@ namespace Tests.App
             string count = null, blanked = null, headingShown = null;
             int corner = -1;
             bool countShownInThirdMode = true;
-            this.RunMeasuringRow(MeasurementPageRow, (hub, screen) =>
+            HubDriver.RunRow(this.folder, 1, MeasurementPageRow, (hub, screen) =>
             {
-                WaitUntil(() => hub.CurrentContext.EpochCount > 3);
+                HubDriver.WaitUntil(() => hub.CurrentContext.EpochCount > 3);
                 ValueField spacing = DialogDriver.Field<ValueField>(screen, "firstValue");
                 spacing.Text = "0.1";
                 // The reading button fills the distance with the receiver's averaged height.

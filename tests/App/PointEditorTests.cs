@@ -32,50 +32,6 @@ namespace Tests.App
             Directory.Delete(this.folder, true);
         }
 
-        /// <summary>Opens the hub as the start does, opens the point editor's row and runs steps
-        /// on the editor once it shows.</summary>
-        private void RunEditor(Action<Form> steps)
-        {
-            DataImporter context = new DataImporter(this.folder);
-            NavigationForm.Configuration = context;
-            NavigationForm hub = new NavigationForm(context);
-            Exception failure = null;
-            bool ran = false;
-            Timer driver = new Timer { Interval = 50 };
-            driver.Tick += delegate
-            {
-                Form screen = ScreenBase.ActiveScreen;
-                if (screen is PageEditorForm && screen.Visible)
-                {
-                    driver.Stop();
-                    ran = true;
-                    try
-                    {
-                        steps(screen);
-                    }
-                    catch (Exception e)
-                    {
-                        failure = e;
-                    }
-                    screen.Close();
-                }
-            };
-            hub.Shown += delegate
-            {
-                DialogDriver.Call(hub, "ShowPage", 0);
-                driver.Start();
-                hub.OpenRow(ListScreensTests.RowOf(hub, 87));
-                hub.Close();
-            };
-            ScreenBase.ShowModal(hub);
-            driver.Dispose();
-            if (failure != null)
-            {
-                throw failure;
-            }
-            Assert.True(ran);
-        }
-
         /// <summary>Presses the store-point dialog's OK once the editor opens it (with its name
         /// typed over, where name is given), then runs the editor's handler.</summary>
         private static Snapshot StoreThrough(Form editor, string name)
@@ -124,7 +80,7 @@ namespace Tests.App
         [Fact]
         public void APointAddedAtTheTappedPlaceIsStoredPickedAndDrawn()
         {
-            RunEditor(delegate(Form editor)
+            HubDriver.RunRow(this.folder, 0, 87, delegate(Form editor)
             {
                 DataImporter context = NavigationForm.Instance.Importer;
                 DialogDriver.Call(editor, "OnItemChanged", 12.5, -4.0);
@@ -147,7 +103,7 @@ namespace Tests.App
         [Fact]
         public void RenamingRefusesAnEmptyOrTakenNameAndKeepsTheOldOne()
         {
-            RunEditor(delegate(Form editor)
+            HubDriver.RunRow(this.folder, 0, 87, delegate(Form editor)
             {
                 DialogDriver.Call(editor, "OnItemChanged", 1.0, 1.0);
                 StoreThrough(editor, "A");
@@ -181,7 +137,7 @@ namespace Tests.App
         [Fact]
         public void ThePickedPointMovesToTheTappedPlaceAndIsDeleted()
         {
-            RunEditor(delegate(Form editor)
+            HubDriver.RunRow(this.folder, 0, 87, delegate(Form editor)
             {
                 DataImporter context = NavigationForm.Instance.Importer;
                 DialogDriver.Call(editor, "OnItemChanged", 1.0, 2.0);
@@ -207,7 +163,7 @@ namespace Tests.App
                 ConnectionSettings line = new ConnectionSettings();
                 line.Port.PortName = peer.ProgramEnd;
                 line.Save(new DataImporter(this.folder).SettingsFile);
-                RunEditor(delegate(Form editor)
+                HubDriver.RunRow(this.folder, 0, 87, delegate(Form editor)
                 {
                     DocumentModel profile = NavigationForm.Instance.Importer.Items2;
                     Assert.True(DialogDriver.Field<ConnectionBase>(editor, "formContext").IsActive);

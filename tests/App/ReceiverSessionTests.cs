@@ -39,15 +39,6 @@ namespace Tests.App
             Directory.Delete(this.folder, true);
         }
 
-        private static void WaitUntil(Func<bool> done)
-        {
-            for (int i = 0; i < 1500 && !done(); i++)
-            {
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
-
         [Fact]
         public void ASessionDeliversTheReceiversEpochsToPositionListeners()
         {
@@ -56,7 +47,7 @@ namespace Tests.App
             source.EpochReceived += delegate (short epoch) { lock (numbers) numbers.Add(epoch); };
             this.session.Open(true, true);
             Assert.True(this.session.IsReady());
-            WaitUntil(() => { lock (numbers) return numbers.Count >= 10; });
+            HubDriver.WaitUntil(() => { lock (numbers) return numbers.Count >= 10; });
 
             lock (numbers)
             {
@@ -95,7 +86,7 @@ namespace Tests.App
             this.session.SetRecordInterval(0.1);
             this.session.SetAutoRecord(true);
             Assert.Equal(RecordMode.Continuous, this.session.GetRecordMode());
-            WaitUntil(() => this.session.Recorded.Length >= 5);
+            HubDriver.WaitUntil(() => this.session.Recorded.Length >= 5);
             this.session.StopRecording();
             Assert.False(this.session.IsRecording);
 
@@ -112,7 +103,7 @@ namespace Tests.App
             this.session.SetRecordDistance(1d);
             this.session.SetAutoRecord(true);
             int taken = this.session.EpochCount;
-            WaitUntil(() => this.session.EpochCount >= taken + 10);
+            HubDriver.WaitUntil(() => this.session.EpochCount >= taken + 10);
             Assert.Equal(kept.Length + 1, this.session.Recorded.Length);
         }
 
@@ -139,13 +130,13 @@ namespace Tests.App
             List<double> observed = new List<double>();
             Assert.False(this.session.Measure(true, out horizontal, out zenith, out distance));
             Assert.True(this.session.IsRunning);
-            WaitUntil(() => this.session.ReferenceReading.IsValid);
+            HubDriver.WaitUntil(() => this.session.ReferenceReading.IsValid);
             this.session.SetActive(false);
             Thread.Sleep(50);
             this.session.ObservationReceived += delegate (double h, double v, Measurement d) { lock (observed) observed.Add(d.Value); };
             this.session.Stop();
             Assert.False(this.session.IsRunning);
-            WaitUntil(() => { lock (observed) return observed.Count == 1; });
+            HubDriver.WaitUntil(() => { lock (observed) return observed.Count == 1; });
             Assert.Equal(Math.Sqrt(2525), observed[0], 2);
         }
 
@@ -169,7 +160,7 @@ namespace Tests.App
             state.Activate(ToggleFlags.Tracking);
             Assert.True(state.IsConfigured());
             Assert.True(state.IsConnected);
-            WaitUntil(() => this.session.EpochCount > 0);
+            HubDriver.WaitUntil(() => this.session.EpochCount > 0);
 
             state.Deactivate();
             Thread.Sleep(60);

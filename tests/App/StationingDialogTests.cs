@@ -31,51 +31,6 @@ namespace Tests.App
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
 
-        /// <summary>Opens the hub on the data folder, opens the page's row with the label given
-        /// and, once its screen shows, runs steps on it; then closes the hub.</summary>
-        private void RunHubRow(int page, int label, Action<Form> steps)
-        {
-            DataImporter context = new DataImporter(this.folder);
-            NavigationForm.Configuration = context;
-            NavigationForm hub = new NavigationForm(context);
-            Timer driver = new Timer { Interval = 50 };
-            Exception failure = null;
-            driver.Tick += delegate
-            {
-                Form screen = ScreenBase.ActiveScreen;
-                if (screen != null && screen != hub && screen.Visible)
-                {
-                    driver.Stop();
-                    try
-                    {
-                        steps(screen);
-                    }
-                    catch (Exception e)
-                    {
-                        failure = e;
-                    }
-                    if (screen.Visible)
-                    {
-                        screen.Close();
-                    }
-                }
-            };
-            hub.Shown += delegate
-            {
-                DialogDriver.Call(hub, "ShowPage", page);
-                driver.Start();
-                hub.OpenRow(ListScreensTests.RowOf(hub, label));
-                hub.Close();
-            };
-            ScreenBase.ShowModal(hub);
-            driver.Dispose();
-            NavigationForm.Configuration = null;
-            if (failure != null)
-            {
-                throw failure;
-            }
-        }
-
         [Fact]
         public void ListPickerListsTheDrawingsLineStylesAndGivesTheOneTapped()
         {
@@ -87,7 +42,7 @@ namespace Tests.App
 
             int picked = -2;
             DialogResult result = DialogResult.None;
-            RunHubRow(4, 97, screen =>
+            HubDriver.RunRow(this.folder, 4, 97, screen =>
             {
                 ListPickerDialog dialog = (ListPickerDialog)screen;
                 AdvancedList list = DialogDriver.Field<AdvancedList>(dialog, "list");
@@ -179,7 +134,7 @@ namespace Tests.App
         {
             SaveBranches();
             DataImporter context = null;
-            RunHubRow(3, 98, screen =>
+            HubDriver.RunRow(this.folder, 3, 98, screen =>
             {
                 EmailEntryDialog dialog = (EmailEntryDialog)screen;
                 context = NavigationForm.Configuration;
@@ -218,7 +173,7 @@ namespace Tests.App
         public void StationingDialogRefusesAnEmptyDistanceAndAPointTheBranchLacks()
         {
             SaveBranches();
-            RunHubRow(3, 98, screen =>
+            HubDriver.RunRow(this.folder, 3, 98, screen =>
             {
                 EmailEntryDialog dialog = (EmailEntryDialog)screen;
                 DataImporter context = NavigationForm.Configuration;

@@ -42,36 +42,6 @@ namespace Tests.App
             return DialogDriver.Field<TouchTextBox>(dialog, box).Text;
         }
 
-        /// <summary>Opens the hub on the data folder, opens the page's row and, once its screen
-        /// shows, runs steps on it; then closes the hub, which saves the drawing.</summary>
-        private void RunHubRow(int page, int row, Action<Form> steps)
-        {
-            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
-            Timer driver = new Timer { Interval = 50 };
-            driver.Tick += delegate
-            {
-                Form screen = ScreenBase.ActiveScreen;
-                if (screen != null && screen != hub && screen.Visible)
-                {
-                    driver.Stop();
-                    steps(screen);
-                    if (screen.Visible)
-                    {
-                        screen.Close();
-                    }
-                }
-            };
-            hub.Shown += delegate
-            {
-                DialogDriver.Call(hub, "ShowPage", page);
-                driver.Start();
-                hub.OpenRow(row);
-                hub.Close();
-            };
-            ScreenBase.ShowModal(hub);
-            driver.Dispose();
-        }
-
         private DataImporter Reopen()
         {
             DataImporter context = new DataImporter(this.folder);
@@ -83,7 +53,7 @@ namespace Tests.App
         public void HubStorePointRowRefusesAnEmptyNameAndStoresThePointInTheDrawing()
         {
             bool stayedOpen = false;
-            this.RunHubRow(0, 0, dialog =>
+            HubDriver.RunRow(this.folder, 0, 25, dialog =>
             {
                 Assert.IsType<Snapshot>(dialog);
                 Type(dialog, "nameBox", "  ");
@@ -162,7 +132,7 @@ namespace Tests.App
         public void HubNewItemRowRefusesAnEmptyNameAndMakesATraverseTheDrawingKeeps()
         {
             bool stayedOpen = false;
-            this.RunHubRow(0, 1, dialog =>
+            HubDriver.RunRow(this.folder, 0, 26, dialog =>
             {
                 Assert.IsType<ItemModel>(dialog);
                 DialogDriver.Call(dialog, "OnOk");

@@ -115,6 +115,7 @@ namespace Tests.App
             string[] details = null;
             DialogResult result = DialogResult.None;
             Point2D accepted = default(Point2D);
+            EntryEventArgs stored = null;
             Point2D receiver = this.RunRow(screen =>
             {
                 // The first toolbar item toggles the list of targets; a double tap picks one.
@@ -128,6 +129,23 @@ namespace Tests.App
                 distance = ((IValueEditor)DialogDriver.Field<ColorScheme>(screen, "colorScheme")).Value;
                 DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "tabControl").SelectedIndex = 1;
                 details = DialogDriver.Field<DateCellSet>(screen, "detailsList").DataRows.Cast<Row>().Select(r => r.StringData[1]).ToArray();
+                // The second page's last item stores the position as a point (the store-point
+                // dialog, named here).
+                Timer store = new Timer { Interval = 50 };
+                store.Tick += delegate
+                {
+                    Form dialog = ScreenBase.ActiveScreen;
+                    if (dialog is Snapshot && dialog.Visible)
+                    {
+                        store.Stop();
+                        DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text = "S9";
+                        DialogDriver.Call(dialog, "OnOk");
+                    }
+                };
+                store.Start();
+                Press(screen, 3);
+                store.Dispose();
+                stored = DialogDriver.Field<DataImporter>(screen, "presenter").Project.Entries.Cast<object>().OfType<EntryEventArgs>().FirstOrDefault(entry => entry.Name == "S9");
                 Press(screen, 0);
                 Press(screen, 3);
                 result = screen.DialogResult;
@@ -137,6 +155,8 @@ namespace Tests.App
             Assert.Equal(50.0, distance, 1);
             Assert.Equal("A", details[0]);
             Assert.Equal(7, details.Length);
+            Assert.Equal(receiver.X, stored.Position.X, 1);
+            Assert.Equal(receiver.Y, stored.Position.Y, 1);
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal(receiver.X, accepted.X, 1);
             Assert.Equal(receiver.Y, accepted.Y, 1);

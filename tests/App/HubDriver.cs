@@ -1,0 +1,120 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using App;
+using Resco.Controls.AdvancedList;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>Drives the hub as the start makes it: opens a page's row and runs steps on the
+    /// screen it shows, and on the dialogs that screen opens, as a user there would.</summary>
+    internal static class HubDriver
+    {
+        /// <summary>The row of the hub's page shown whose job has the label given.</summary>
+        public static int RowOf(NavigationForm hub, int label)
+        {
+            AdvancedList rows = DialogDriver.Field<AdvancedList>(hub, "itemList");
+            for (int i = 0; i < rows.DataRows.Count; i++)
+            {
+                if (DialogDriver.Field<int>(rows.DataRows[i].Tag, "Label") == label)
+                {
+                    return i;
+                }
+            }
+            throw new ArgumentException("no row " + label);
+        }
+
+        public static void RunRow(string folder, int page, int label, Action<Form> steps)
+        {
+            RunRow(folder, page, label, (hub, screen) => steps(screen));
+        }
+
+        /// <summary>Opens the hub on the data folder (its context the configuration, as the start
+        /// sets it), opens the page's row with the label given and, once its screen shows, runs
+        /// steps on it; then closes the screen and the hub, which saves the drawing, and stops
+        /// the receiver. Fails with what the steps threw, or when no screen showed.</summary>
+        public static void RunRow(string folder, int page, int label, Action<NavigationForm, Form> steps)
+        {
+            DataImporter context = new DataImporter(folder);
+            NavigationForm.Configuration = context;
+            NavigationForm hub = new NavigationForm(context);
+            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
+            bool ran = false;
+            Exception failure = null;
+            driver.Tick += delegate
+            {
+                Form screen = ScreenBase.ActiveScreen;
+                if (screen != null && screen != hub && screen.Visible)
+                {
+                    driver.Stop();
+                    ran = true;
+                    try
+                    {
+                        steps(hub, screen);
+                    }
+                    catch (Exception e)
+                    {
+                        failure = e;
+                    }
+                    if (screen.Visible)
+                    {
+                        screen.Close();
+                    }
+                }
+            };
+            hub.Shown += delegate
+            {
+                DialogDriver.Call(hub, "ShowPage", page);
+                driver.Start();
+                hub.OpenRow(RowOf(hub, label));
+                hub.Close();
+            };
+            ScreenBase.ShowModal(hub);
+            driver.Dispose();
+            hub.Receiver.Dispose();
+            NavigationForm.Configuration = null;
+            if (failure != null)
+            {
+                ExceptionDispatchInfo.Capture(failure).Throw();
+            }
+            Assert.True(ran);
+        }
+
+        /// <summary>Runs steps on the screen shown over the current one while action runs, then
+        /// closes it if it is still open.</summary>
+        public static void OnDialog(Action action, Action<Form> steps)
+        {
+            Form opener = ScreenBase.ActiveScreen;
+            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 50 };
+            driver.Tick += delegate
+            {
+                Form dialog = ScreenBase.ActiveScreen;
+                if (dialog != null && dialog != opener && dialog.Visible)
+                {
+                    driver.Stop();
+                    steps(dialog);
+                    if (dialog.Visible)
+                    {
+                        dialog.Close();
+                    }
+                }
+            };
+            driver.Start();
+            action();
+            driver.Dispose();
+        }
+
+        /// <summary>Lets the screens' timers and the receiver's epochs run until done.</summary>
+        public static void WaitUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 1500 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+    }
+}

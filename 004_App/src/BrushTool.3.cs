@@ -280,8 +280,8 @@ namespace App
             return true;
         }
 
-        /// <summary>FindNearest over the path: the nearest point, its station and its distance
-        /// from (x, y).</summary>
+        /// <summary>FindNearest over the path: the nearest point, its station and the offset of
+        /// (x, y) from it, positive to the right of the path.</summary>
         protected bool NearestOnPath(double x, double y, out double nearestX, out double nearestY, out Measurement elevation, out double station, out double offset)
         {
             Point2D nearest;
@@ -289,7 +289,7 @@ namespace App
             nearestX = nearest.X;
             nearestY = nearest.Y;
             elevation = nearest.Z;
-            offset = found ? Geometry.CenterDistance(x, y, nearest.X, nearest.Y) : 0d;
+            offset = found ? this.SideOf(x, y, station) * Geometry.CenterDistance(x, y, nearest.X, nearest.Y) : 0d;
             return found;
         }
 

@@ -2,38 +2,6 @@ namespace App
 {
 	internal sealed partial class EditorDialog : ScreenBase
 	{
-		private Resco.Controls.CommonControls.TabControl mainTabs;
-
-		private Resco.Controls.CommonControls.TabPage detailsTab;
-
-		private Resco.Controls.CommonControls.TabPage detailPage;
-
-		private CatalogSource footerPanel;
-
-		private Resco.Controls.CommonControls.ToolbarControl actionBar;
-
-		private Resco.Controls.CommonControls.ToolbarItem nextItem;
-
-		private Resco.Controls.CommonControls.ToolbarItem confirmItem;
-
-		private Resco.Controls.CommonControls.ToolbarItem clearItem;
-
-		private Resco.Controls.CommonControls.ToolbarItem deleteButton;
-
-		private Clock preview;
-
-		private DataImporter appContext;
-
-		private DataSource controller;
-
-		private bool hasPendingChange;
-
-		private Point2D bounds;
-
-		private bool isBusy;
-
-		private string[] labels;
-
 		private void HandleKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			if (base.IsRightSoftKey(e.KeyCode))

@@ -77,7 +77,10 @@ namespace App {
         Normal = 0,
         Graph = 1,
         Secondary = 2,
-        Geo = 3
+        Geo = 3,
+        // The GNSS stake-out screen's views: the indicator (Table) or the map (Graph); none yet.
+        Table = 0,
+        None = 4
     }
 
     public enum PositionMode

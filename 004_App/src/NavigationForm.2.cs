@@ -135,6 +135,8 @@ namespace App
             {
                 // the map with the station set up and the instrument's heading
                 new Job(36, 6, hub => CoordinateEditor.MapJob(hub, PageKind.Navigate)),
+                // stake-out to the line, arc or object picked on the map: with the receiver's fix
+                new Job(101, 6, hub => EditorDialog.StakeOutJob(hub)),
                 // the main map page: the drawing's points and the receiver's position, its fix and the toolbar's screens
                 new Job(90, 6, hub => new MainForm(hub.Importer, hub.DocumentState, hub.PositionSource, hub.CurrentContext, hub.ActiveAlignment)),
             },
@@ -301,7 +303,8 @@ namespace App
             Job job = (Job)this.itemList.DataRows[row].Tag;
             using (Form screen = job.Open(this))
             {
-                return ScreenBase.ShowModal(screen);
+                // A job that refuses (nothing to open it on) opens no screen.
+                return screen == null ? DialogResult.None : ScreenBase.ShowModal(screen);
             }
         }
 

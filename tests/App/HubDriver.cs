@@ -37,6 +37,12 @@ namespace Tests.App
         /// the receiver. Fails with what the steps threw, or when no screen showed.</summary>
         public static void RunRow(string folder, int page, int label, Action<NavigationForm, Form> steps)
         {
+            RunRow(folder, page, label, null, steps);
+        }
+
+        /// <summary>The same, with prepare run on the hub (e.g. picking on its map) before the row opens.</summary>
+        public static void RunRow(string folder, int page, int label, Action<NavigationForm> prepare, Action<NavigationForm, Form> steps)
+        {
             DataImporter context = new DataImporter(folder);
             NavigationForm.Configuration = context;
             NavigationForm hub = new NavigationForm(context);
@@ -67,6 +73,7 @@ namespace Tests.App
             hub.Shown += delegate
             {
                 DialogDriver.Call(hub, "ShowPage", page);
+                prepare?.Invoke(hub);
                 driver.Start();
                 hub.OpenRow(RowOf(hub, label));
                 hub.Close();

@@ -34,6 +34,8 @@ namespace Tests.App
             var opened = new List<Type>();
             var keptChoice = Logger.Choice;
             Logger.Choice = (text, caption, answers) => -1;
+            var keptBox = Logger.Box;
+            Logger.Box = (text, caption, buttons, icon) => DialogResult.OK; // a row that refuses warns
             NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
             NavigationForm.Configuration = hub.Importer; // as the start sets it
             using (var closer = new Timer { Interval = 50 })
@@ -65,6 +67,7 @@ namespace Tests.App
             }
             hub.CurrentContext.Shutdown(); // the receiver session the height row opened
             Logger.Choice = keptChoice;
+            Logger.Box = keptBox;
             NavigationForm.Configuration = null;
             return opened;
         }

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using App;
+using Resco.Controls.CommonControls;
+using TabControl = Resco.Controls.CommonControls.TabControl;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>The stake-out and navigation screens, opened from the hub's stake-out page over the
+    /// receiver stand-in (standing still, no spread) and the drawing's projection, on targets made
+    /// in the drawing; and the rules their values rest on.</summary>
+    public class StakeOutTests : IDisposable
+    {
+        private const double Latitude = 47.5, Longitude = 19.0, Height = 120d;
+        private const int EditorRow = 101;
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "A18-" + Guid.NewGuid().ToString("N"));
+        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
+        private readonly List<string> messages = new List<string>();
+
+        public StakeOutTests()
+        {
+            Directory.CreateDirectory(this.folder);
+            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
+            string settings = Path.Combine(this.folder, DataImporter.SettingsFileName);
+            new ReceiverSetup { Latitude = Latitude, Longitude = Longitude, Height = Height, Spread = 0d, Interval = 20 }.Save(settings);
+            DataImporter importer = new DataImporter(this.folder);
+            importer.Chat.IsProjectionSet = true;
+            importer.Chat.CentralMeridian = Longitude;
+            importer.Chat.FalseEasting = 500000d;
+            importer.Chat.Save(importer.SettingsFile);
+        }
+
+        public void Dispose()
+        {
+            Logger.Box = this.keptBox;
+            Directory.Delete(this.folder, true);
+        }
+
+        /// <summary>Where the drawing's projection places the receiver's fix.</summary>
+        private static Point2D Fix(NavigationForm hub)
+        {
+            double easting, northing;
+            Measurement elevation;
+            Assert.True(hub.Importer.Clock.TryConvert(Latitude * Math.PI / 180, Longitude * Math.PI / 180, Height, out easting, out northing, out elevation));
+            return new Point2D(easting, northing, elevation.Value, elevation.IsSet);
+        }
+
+        /// <summary>A point of the drawing, picked on the map.</summary>
+        private static void PickPoint(NavigationForm hub, string name, double x, double y, double z)
+        {
+            EntryEventArgs point = new EntryEventArgs { Name = name, Position = new Point2D(x, y, z, true), HasPosition = true };
+            hub.Importer.Project.Entries.Add(point);
+            hub.Importer.Project.Selections.Add(point);
+        }
+
+        private static double Shown(Form screen, string button)
+        {
+            return DialogDriver.Field<double>(DialogDriver.Field<ActionButton2>(screen, button), "value");
+        }
+
+        [Fact]
+        public void GnssStakeOutToALineGivesStationOffsetAndHeightAndStoresTheMeasuredPoint()
+        {
+            Point2D fix = default(Point2D);
+            int before = 0;
+            HubDriver.RunRow(this.folder, 2, EditorRow, hub =>
+            {
+                // A line running north, 10 m west of the receiver, from 30 m south of it to 70 m
+                // north, rising from 100 m to 110 m.
+                fix = Fix(hub);
+                PickPoint(hub, "A", fix.X - 10, fix.Y - 30, 100);
+                PickPoint(hub, "B", fix.X - 10, fix.Y + 70, 110);
+                before = hub.Importer.Project.Entries.Count;
+            }, (hub, screen) =>
+            {
+                Assert.IsType<EditorDialog>(screen);
+                HubDriver.WaitUntil(() => Math.Abs(Shown(screen, "captionState") - 30) < 1e-6);
+                Assert.Equal(10d, Shown(screen, "priceInput"), 6);
+                Assert.Equal(fix.Z.Value - 103d, Shown(screen, "discountInput"), 6);
+                // The station counted from the end.
+                DialogDriver.Call(screen, "OnToggleStateChanged");
+                HubDriver.WaitUntil(() => Math.Abs(Shown(screen, "captionState") - 70) < 1e-6);
+
+                // Store refuses while nothing is measured; Measure takes the fix, Store keeps it.
+                DialogDriver.Call(screen, "ExecuteDetailPageAction");
+                Assert.Single(this.messages);
+                DialogDriver.Call(screen, "ExecuteDetailsAction");
+                Assert.Equal(1, DialogDriver.Field<TabControl>(screen, "mainTabs").SelectedIndex);
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "ExecuteDetailPageAction"), dialog =>
+                {
+                    Assert.IsType<Snapshot>(dialog);
+                    DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text = "S1";
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+                Assert.Equal(0, DialogDriver.Field<TabControl>(screen, "mainTabs").SelectedIndex);
+                Assert.Equal(before + 1, hub.Importer.Project.Entries.Count);
+                EntryEventArgs stored = (EntryEventArgs)hub.Importer.Project.Entries[0];
+                Assert.Equal("S1", stored.Name);
+                Assert.Equal(fix.X, stored.Position.X, 6);
+                Assert.Equal(fix.Y, stored.Position.Y, 6);
+            });
+        }
+
+        [Fact]
+        public void StakeOutJobRefusesWithNothingPicked()
+        {
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            try
+            {
+                PickPoint(hub, "A", 0, 0, 0);
+                Assert.Null(EditorDialog.StakeOutJob(hub));
+                Assert.Single(this.messages);
+            }
+            finally
+            {
+                hub.Receiver.Dispose();
+                hub.Dispose();
+            }
+        }
+    }
+}

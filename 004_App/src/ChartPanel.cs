@@ -24,7 +24,7 @@ namespace App {
 		private ActionButton footerFont;
 		private ProgressIndicator layout;
 		private System.Windows.Forms.PictureBox logoPictureBox;
-		private BrushStyle overlayBrush;
+		private BrushStyle footerPanel;
 		private Resco.Controls.CommonControls.TransparentLabel statusLabel;
 		private DateCellSet selectionModel;
 		private DividerLine leftPadding;

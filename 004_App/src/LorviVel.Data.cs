@@ -73,6 +73,8 @@ namespace App {
 
     internal enum InternalState
     {
+        // The navigation view's state before its controls are built: no view shown.
+        Idle = 4,
         Primary = 0,
         Normal = 0,
         Graph = 1,
@@ -95,7 +97,9 @@ namespace App {
         Edit = 1,
         Candle = 2,
         Bar = 3,
-        Area = 4
+        Area = 4,
+        // The navigation view's gauge on the distance alone.
+        Line = 5
     }
 
     public enum FileFormat
@@ -115,6 +119,8 @@ namespace App {
         Model4 = 4,
         Model5 = 5,
         Auto = 6,
+        // the model a view takes when none is chosen: the automatic one
+        Default = Auto,
         Custom = 7,
         Manual = 8,
 

@@ -137,6 +137,8 @@ namespace App
                 new Job(36, 6, hub => CoordinateEditor.MapJob(hub, PageKind.Navigate)),
                 // the main map page: the drawing's points and the receiver's position, its fix and the toolbar's screens
                 new Job(90, 6, hub => new MainForm(hub.Importer, hub.DocumentState, hub.PositionSource, hub.CurrentContext, hub.ActiveAlignment)),
+                // the live way from the session's position to the point it measures toward: gauge, map, profile
+                new Job(106, 6, hub => new ChartPanel(hub.Importer, hub.CurrentContext, CorrectionSource.Edit, false)),
             },
             // 4: computations
             new Job[]

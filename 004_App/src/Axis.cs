@@ -23,6 +23,13 @@ namespace App
             set { this.Appearance = value ? Appearance.Button : Appearance.Normal; }
         }
 
+        /// <summary>Drawn flat rather than raised.</summary>
+        public bool Flat
+        {
+            get { return this.FlatStyle == FlatStyle.Flat; }
+            set { this.FlatStyle = value ? FlatStyle.Flat : FlatStyle.Standard; }
+        }
+
         public bool IsChecked
         {
             get { return this.Checked; }

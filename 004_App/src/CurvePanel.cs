@@ -50,7 +50,7 @@ private void BuildLayout2() {
 	intervalBox.Unit=NavigationForm.Instance.Importer.Items2.Units.Secondary;
 	((IValueEditor)intervalBox).Decimals=(int)NavigationForm.Instance.Importer.Items2.Precision.Length;
 	((IValueEditor)intervalBox).Minimum=0.001;
-	((IValueEditor)intervalBox).Limited=true;
+	((IValueEditor)intervalBox).UseMinimum=true;
 	((IValueEditor)intervalBox).Value=10;
 	((IValueEditor)intervalBox).InputMode=NumericMode.Decimal;
 	((IValueEditor)intervalBox).EditRequested+=OnValueEditRequested;
@@ -67,7 +67,7 @@ private void BuildLayout2() {
 	sizeBox.Unit=NavigationForm.Instance.Importer.Items2.Units.Secondary;
 	((IValueEditor)sizeBox).Decimals=(int)NavigationForm.Instance.Importer.Items2.Precision.Length;
 	((IValueEditor)sizeBox).Minimum=0;
-	((IValueEditor)sizeBox).Limited=true;
+	((IValueEditor)sizeBox).UseMinimum=true;
 	((IValueEditor)sizeBox).Value=1;
 	sizeBox.Validated+=OnFieldValidated;
 	sizeBox.TextChanged+=OnValueChanged;
@@ -87,14 +87,14 @@ private void BuildLayout2() {
 	thresholdLabel.Size=new Size(80*DisplayMetrics.Factor,16*DisplayMetrics.Factor);
 	thresholdLabel.Text=labelTexts[30];
 
-	peerMarker=new ValueField(sizeLabel);
+	peerMarker=new ValueField(thresholdLabel);
 	peerMarker.Location=new Point(86*DisplayMetrics.Factor,108*DisplayMetrics.Factor);
 	peerMarker.Size=new Size(78*DisplayMetrics.Factor,24*DisplayMetrics.Factor);
 	peerMarker.Unit=NavigationForm.Instance.Importer.Items2.Units.Secondary;
 	((IValueEditor)peerMarker).Decimals=(int)NavigationForm.Instance.Importer.Items2.Precision.Length;
 	((IValueEditor)peerMarker).Value=0;
 	((IValueEditor)peerMarker).Minimum=0;
-	((IValueEditor)peerMarker).Limited=true;
+	((IValueEditor)peerMarker).UseMinimum=true;
 	peerMarker.Validated+=OnFieldValidated;
 	peerMarker.TextChanged+=OnValueChanged;
 

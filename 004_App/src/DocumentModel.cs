@@ -468,6 +468,9 @@ namespace App
             public EditMode Style { get { return this.AngleFormat; } }
             // The decimals of the map page's value field.
             public int Precision { get; set; }
+            // The units the line panel's fields show lengths in.
+            public int Primary { get { return this.LinearUnit; } }
+            public int Secondary { get { return this.LinearUnit; } }
 
             public UnitOptions()
             {
@@ -485,6 +488,7 @@ namespace App
             public int Digits { get { return this.AngleDecimals; } }
             // The decimals of the lengths the plot dialogs edit.
             public int LengthDecimals { get; set; }
+            public int Length { get { return this.LengthDecimals; } }
 
             public DisplayOptions()
             {

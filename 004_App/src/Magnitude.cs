@@ -13,5 +13,10 @@ namespace App
         public int UnitKind { get; set; }
 
         public int BaseUnit { get; set; }
+
+        /// <summary>The level and post-processing of the session it was set up from.</summary>
+        public int Level { get; set; }
+
+        public bool Postprocess { get; set; }
     }
 }

@@ -137,6 +137,8 @@ namespace App
                 new Job(36, 6, hub => CoordinateEditor.MapJob(hub, PageKind.Navigate)),
                 // the main map page: the drawing's points and the receiver's position, its fix and the toolbar's screens
                 new Job(90, 6, hub => new MainForm(hub.Importer, hub.DocumentState, hub.PositionSource, hub.CurrentContext, hub.ActiveAlignment)),
+                // the point at a station and offset of a line or arc through points typed by name
+                new Job(107, 0, hub => new CurvePanel(hub.Importer)),
             },
             // 4: computations
             new Job[]

@@ -47,6 +47,22 @@ namespace App
         public sealed class SessionOptions
         {
             public ParameterOptions Parameters { get; } = new ParameterOptions();
+
+            /// <summary>The level and post-processing a measured value starts with, and the
+            /// coordinate system (EPSG code) it is given in.</summary>
+            public UserOptions UserSettings { get; } = new UserOptions();
+            public CoordinateSystemOptions ActiveCoordSys { get; } = new CoordinateSystemOptions();
+        }
+
+        public sealed class UserOptions
+        {
+            public int Level { get; set; }
+            public bool Postprocess { get; set; }
+        }
+
+        public sealed class CoordinateSystemOptions
+        {
+            public int Epsg { get; set; }
         }
 
         public sealed class ParameterOptions

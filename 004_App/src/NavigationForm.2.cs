@@ -139,6 +139,8 @@ namespace App
                 new Job(90, 6, hub => new MainForm(hub.Importer, hub.DocumentState, hub.PositionSource, hub.CurrentContext, hub.ActiveAlignment)),
                 // the live way from the session's position to the point it measures toward: gauge, map, profile
                 new Job(106, 6, hub => new ChartPanel(hub.Importer, hub.CurrentContext, CorrectionSource.Edit, false)),
+                // the point at a station and offset of a line or arc through points typed by name
+                new Job(107, 0, hub => new CurvePanel(hub.Importer)),
             },
             // 4: computations
             new Job[]

@@ -42,6 +42,10 @@ namespace App
             valueColor = unitColor = ForeColor;
         }
 
+        /// <summary>The size of a value button in the screens' side column, which place it but do
+        /// not size it: 90 units wide and the border it shares with its neighbour, 47 high.</summary>
+        protected override Size DefaultSize { get { return new Size(90 * DisplayMetrics.Factor + 1, 47 * DisplayMetrics.Factor); } }
+
         public Font Style { get { return style ?? Font; } set { style = value; Invalidate(); } }
         public Color TextColor { get { return ForeColor; } set { ForeColor = value; } }
         public Color ValueColor { get { return valueColor; } set { valueColor = value; Invalidate(); } }

@@ -70,13 +70,24 @@ namespace App
             this.MeasureOffsets(position, target.Position, fixSource.FromPosition.Angle + context.Channel.Azimuth);
             this.leftOffset = Geometry.CenterDistance(context.Channel.Choices.X, context.Channel.Choices.Y, target.Position.X, target.Position.Y);
             this.tickInterval = target.Position.Z.Value - this.baseline.Value;
-            this.RefreshDisplay(true);
             if (this.canvas.Visible)
             {
-                if (!this.isCaptured)
+                // The lines of the last reading go; the map follows the position and the target
+                // (in the profile: their distances from the station and the target's height)
+                // until it is dragged.
+                this.canvas.Clear();
+                if (!this.isCaptured && this.state == InternalState.Graph)
                 {
                     this.canvas.ZoomTo(Math.Min(position.X, target.Position.X) - 1d, Math.Min(position.Y, target.Position.Y) - 1d, Math.Max(position.X, target.Position.X) + 1d, Math.Max(position.Y, target.Position.Y) + 1d);
                 }
+                else if (!this.isCaptured)
+                {
+                    this.canvas.ZoomTo(Math.Min(this.baseOffset, this.leftOffset) - 1d, this.tickInterval - 1d, Math.Max(this.baseOffset, this.leftOffset) + 1d, this.tickInterval + 1d);
+                }
+            }
+            this.RefreshDisplay(true);
+            if (this.canvas.Visible)
+            {
                 this.canvas.UpdatePosition();
                 this.UpdatePosition();
             }

@@ -7,7 +7,7 @@ namespace App
     /// <summary>
     /// The catalogue as the GNSS stake-out screen's indicator: the target (a line, seen in the
     /// direction it runs) upright through the middle, the position beside it by its offset
-    /// (positive to the right) at the indicator's scale (RangeScale, the metres half the width
+    /// (positive to the right) at the indicator's scale (RangeScale or Scale, the metres half the width
     /// stands for), with an arrow the way to go (a bearing, clockwise from up) and a text under it.
     /// </summary>
     internal partial class CatalogSource
@@ -15,15 +15,14 @@ namespace App
         private double indicatorAngle = double.NaN;
         private double across;
         private string indicatorText = "";
-        private double rangeScale = 1d;
 
-        /// <summary>The metres half the indicator's width stands for.</summary>
+        /// <summary>The metres half the indicator's width stands for (Scale).</summary>
         public double RangeScale
         {
-            get { return this.rangeScale; }
+            get { return this.Scale; }
             set
             {
-                this.rangeScale = value;
+                this.Scale = value;
                 this.Invalidate();
             }
         }
@@ -48,7 +47,7 @@ namespace App
 
         public void ClearSelection() { this.Reset(); }
 
-        public void Redraw() { this.Invalidate(); }
+        public void Redraw() { this.Repaint(); }
 
         private void PaintIndicator(object sender, PaintEventArgs e)
         {
@@ -57,7 +56,7 @@ namespace App
             int top = this.Items.Count * this.RowHeight;
             int centre = (top + this.Height) / 2;
             int size = 6 * DisplayMetrics.Factor;
-            double half = this.rangeScale > 0d ? this.rangeScale : 1d;
+            double half = this.Scale > 0d ? this.Scale : 1d;
             int x = middle + (int)Math.Round(Math.Max(-1d, Math.Min(1d, this.across / half)) * (middle - size));
             using (Pen line = new Pen(Color.Red, 2 * DisplayMetrics.Factor))
             {

@@ -139,6 +139,10 @@ namespace App
                 new Job(101, 6, hub => EditorDialog.StakeOutJob(hub)),
                 // the main map page: the drawing's points and the receiver's position, its fix and the toolbar's screens
                 new Job(90, 6, hub => new MainForm(hub.Importer, hub.DocumentState, hub.PositionSource, hub.CurrentContext, hub.ActiveAlignment)),
+                // the live way from the session's position to the point it measures toward: gauge, map, profile
+                new Job(106, 6, hub => new ChartPanel(hub.Importer, hub.CurrentContext, CorrectionSource.Edit, false)),
+                // the point at a station and offset of a line or arc through points typed by name
+                new Job(107, 0, hub => new CurvePanel(hub.Importer)),
             },
             // 4: computations
             new Job[]

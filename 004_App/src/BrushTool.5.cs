@@ -2,13 +2,14 @@ using System;
 
 namespace App
 {
-    /// <summary>The object as the GNSS stake-out screen uses it: the colour it is drawn in, its
+    /// <summary>The object as the stake-out screens use it: the colour it is drawn in, its
     /// path's length, the point at a station, and the side of the path a position lies on.</summary>
     public abstract partial class BrushTool
     {
         /// <summary>The colour the object is drawn in (a palette index, -1 the view's own), as the
-        /// stake-out screen sets it while it draws the object as its target.</summary>
+        /// stake-out screens set it while they draw the object as their target.</summary>
         public short Layer { get { return this.tintStyle; } set { this.tintStyle = value; } }
+        public short Mode { get { return this.tintStyle; } set { this.tintStyle = value; } }
 
         public double GetTotalLength()
         {
@@ -43,6 +44,18 @@ namespace App
                 grade = new Measurement((after.Z.Value - before.Z.Value) / length, true);
             }
             return true;
+        }
+
+        public bool TryLocate(double station, double offset, out double x, out double y, out Measurement height, out double directionX, out double directionY, out Measurement grade)
+        {
+            return this.Locate(station, offset, out x, out y, out height, out directionX, out directionY, out grade);
+        }
+
+        /// <summary>The point of the path nearest to (x, y), its height, the station and the
+        /// offset (positive to the right); false for an object without a path.</summary>
+        public bool TrySolve(double x, double y, out double nearestX, out double nearestY, out Measurement height, out double station, out double offset)
+        {
+            return this.FindNearest(x, y, out nearestX, out nearestY, out height, out station, out offset);
         }
 
         /// <summary>1 when (x, y) lies right of the path at station (or on it), else -1.</summary>

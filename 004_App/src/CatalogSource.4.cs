@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace App
 {
     /// <summary>
-    /// The catalogue as the GNSS stake-out screen's indicator: the target (a line, seen in the
+    /// The catalogue as the stake-out screens' indicator: the target (a line, seen in the
     /// direction it runs) upright through the middle, the position beside it by its offset
     /// (positive to the right) at the indicator's scale (RangeScale or Scale, the metres half the width
     /// stands for), with an arrow the way to go (a bearing, clockwise from up) and a text under it.
@@ -26,6 +26,25 @@ namespace App
                 this.Invalidate();
             }
         }
+
+        /// <summary>The same scale as the total-station stake-out screen names it.</summary>
+        public double Extent { get { return this.RangeScale; } set { this.RangeScale = value; } }
+
+        /// <summary>The receiver's images as the total-station stake-out screen names them.</summary>
+        public Image ItemIcon { get { return this.NormalImage; } set { this.NormalImage = value; } }
+        public Image SelectedIcon { get { return this.PressedImage; } set { this.PressedImage = value; } }
+        public Image FooterIcon { get { return this.SmallImage; } set { this.SmallImage = value; } }
+
+        public bool ShowPictures { get; set; }
+        public int HideLastValueFlag { get; set; }
+
+        /// <summary>The position's offset across the target, without an arrow.</summary>
+        public void DrawMarker(double x, double y, double across, double along, double z, string text, bool refresh)
+        {
+            this.ShowIndicator(double.NaN, x, across, along, y, text, false);
+        }
+
+        public void ClearMarkers() { this.Reset(); }
 
         /// <summary>Shows the way to go (angle, radians) and the position's offset across the target.</summary>
         public void ShowIndicator(double angle, double x, double across, double along, double y, string text, bool rotated)

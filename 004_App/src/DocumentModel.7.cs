@@ -7,5 +7,11 @@ namespace App
         {
             this.Save(path);
         }
+
+        public sealed partial class UnitOptions
+        {
+            /// <summary>The length unit as the stake-out screen's target height field starts with it.</summary>
+            public int Distance { get { return this.LinearUnit; } }
+        }
     }
 }

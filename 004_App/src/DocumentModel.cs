@@ -458,7 +458,7 @@ namespace App
         }
 
         /// <summary>The units of exported lengths and angles (Geometry's indexes).</summary>
-        public sealed class UnitOptions
+        public sealed partial class UnitOptions
         {
             public int LinearUnit { get; set; }
             public int AngleUnit { get; set; }

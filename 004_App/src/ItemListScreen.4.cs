@@ -210,7 +210,7 @@ namespace App
 						// The fix only runs when the instrument reading succeeded; if the
 						// computation fails, the page drops back to index 0 and the plots are
 						// cleared, so no stale anchor point is shown.
-						if (GeodeticMath.Propagate(context.Channel.Origin, context.Channel.Orientation, GetTargetHeight(), left, context.Channel.StationHeight, pointerY, lastMeasure.Height, true, context.Chat.StationMeasurement, context.Chat.ReferenceMeasurement, Context.Instrument.Config.Correction, out anchorPoint))
+						if (GeodeticMath.Propagate(context.Channel.Origin, context.Channel.StationHeight, GetTargetHeight(), left, context.Channel.Orientation, pointerY, lastMeasure.Height, true, context.Chat.StationMeasurement, context.Chat.ReferenceMeasurement, Context.Instrument.Config.Correction, out anchorPoint))
 						{
 							pageLoader.Left = left;
 							pageLoader.PointerY = pointerY;

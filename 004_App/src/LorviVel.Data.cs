@@ -80,8 +80,9 @@ namespace App {
         Graph = 1,
         Secondary = 2,
         Geo = 3,
-        // The GNSS stake-out screen's views: the indicator (Table) or the map (Graph); none yet.
+        // The stake-out screens' views: the indicator (Table, List) or the map (Graph); none yet.
         Table = 0,
+        List = 0,
         None = 4
     }
 

@@ -43,6 +43,12 @@ namespace App
             return measurement.Value;
         }
 
+        /// <summary>A plain number is a value that is set.</summary>
+        public static implicit operator Measurement(double value)
+        {
+            return new Measurement(value, true);
+        }
+
         public void Clear()
         {
             Value = 0d;

@@ -18,6 +18,12 @@ namespace App
         /// position it was measured from).</summary>
         PointStored = 11,
 
+        /// <summary>A point staked out and stored: to an object (Normal), a line (Outline) or an
+        /// arc (Filled), with its station, offset and the point of the target nearest to it.</summary>
+        Normal = 12,
+        Outline = 13,
+        Filled = 14,
+
         None = Auto
     }
 }

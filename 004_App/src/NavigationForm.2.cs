@@ -143,6 +143,8 @@ namespace App
                 new Job(106, 6, hub => new ChartPanel(hub.Importer, hub.CurrentContext, CorrectionSource.Edit, false)),
                 // the point at a station and offset of a line or arc through points typed by name
                 new Job(107, 0, hub => new CurvePanel(hub.Importer)),
+                // stake-out to the line, arc or object picked on the map: with the total station's reading
+                new Job(102, 6, hub => ItemListScreen.StakeOutJob(hub)),
             },
             // 4: computations
             new Job[]

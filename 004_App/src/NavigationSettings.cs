@@ -52,6 +52,9 @@ namespace App
             /// coordinate system (EPSG code) it is given in.</summary>
             public UserOptions UserSettings { get; } = new UserOptions();
             public CoordinateSystemOptions ActiveCoordSys { get; } = new CoordinateSystemOptions();
+
+            /// <summary>The profile (list kinds, units) a session's values are shown in: the hub's.</summary>
+            public DocumentModel Profile { get { return NavigationForm.Instance.Importer.Profile; } }
         }
 
         public sealed class UserOptions

@@ -41,6 +41,16 @@ namespace App
 
             /// <summary>The drawing's file.</summary>
             public string WorkingFile { get { return this.importer == null ? "" : this.importer.FilePath; } }
+
+            /// <summary>The name of the drawing's newest point ("" with none).</summary>
+            public string LastPointName
+            {
+                get
+                {
+                    EntryEventArgs point = this.importer == null || this.importer.Project.Entries.Count == 0 ? null : this.importer.Project.Entries[0] as EntryEventArgs;
+                    return point == null ? "" : point.Name;
+                }
+            }
         }
 
         public sealed class JobInfo

@@ -22,6 +22,8 @@ namespace App
         Off = 0,
         On = 1,
         Alternate = 2,
+        Start = Off,
+        End = On,
         Inverted = On,
         Primary = Off,
         Secondary = Alternate

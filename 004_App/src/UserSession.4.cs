@@ -1,8 +1,13 @@
 namespace App
 {
-    /// <summary>The session's view state as a screen stores it on closing.</summary>
+    /// <summary>The session as the stake-out screens use it: the values their offset and height
+    /// buttons start with, and the view state a screen stores on closing.</summary>
     public sealed partial class UserSession
     {
+        /// <summary>The values the offset and height buttons hold before a reading: 0.</summary>
+        public double CancelCode { get { return 0d; } }
+        public double HelpCode { get { return 0d; } }
+
         /// <summary>The session is kept for the run only: nothing of it goes to the settings file.</summary>
         public void Store(string path)
         {

@@ -60,7 +60,21 @@ namespace App
         public long MemoryUsage { get { return GC.GetTotalMemory(false); } }
         public long MemoryLimit { get; set; }
         public bool IsLowMemory { get { return this.MemoryUsage > this.MemoryLimit; } }
-        public bool IsCharging { get { return System.Windows.Forms.SystemInformation.PowerStatus.PowerLineStatus == System.Windows.Forms.PowerLineStatus.Online; } }
+        /// <summary>On mains power; false where the system cannot tell (Mono has no power status).</summary>
+        public bool IsCharging
+        {
+            get
+            {
+                try
+                {
+                    return System.Windows.Forms.SystemInformation.PowerStatus.PowerLineStatus == System.Windows.Forms.PowerLineStatus.Online;
+                }
+                catch (NotImplementedException)
+                {
+                    return false;
+                }
+            }
+        }
         public bool ReleaseOnInit { get; set; }
 
         /// <summary>A value typed in the display unit, in metres.</summary>

@@ -15,7 +15,7 @@ namespace Tests.App
     public class StakeOutTests : IDisposable
     {
         private const double Latitude = 47.5, Longitude = 19.0, Height = 120d;
-        private const int EditorRow = 101;
+        private const int EditorRow = 101, TotalStationRow = 102;
 
         private readonly string folder = Path.Combine(Path.GetTempPath(), "A18-" + Guid.NewGuid().ToString("N"));
         private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
@@ -102,6 +102,61 @@ namespace Tests.App
                 Assert.Equal("S1", stored.Name);
                 Assert.Equal(fix.X, stored.Position.X, 6);
                 Assert.Equal(fix.Y, stored.Position.Y, 6);
+            });
+        }
+
+        [Fact]
+        public void TotalStationStakeOutToALineGivesStationOffsetAndHeightAndStoresThePointWithItsObservation()
+        {
+            int points = 0, observations = 0, records = 0;
+            HubDriver.RunRow(this.folder, 2, TotalStationRow, hub =>
+            {
+                // The station (instrument 1.5 m high, oriented to grid north) at (1000, 2000, 50),
+                // 30 m south of the receiver; the line runs north 10 m west of it, from 40 m to 50 m.
+                Receiver.StationSettings station = hub.CurrentContext.Instrument.Station;
+                station.Latitude = Latitude - 30d / 6378137d * 180d / Math.PI;
+                station.Longitude = Longitude;
+                station.Height = Height;
+                station.IsSet = true;
+                hub.Importer.Channel.Origin = new Point2D(1000, 2000, 50, true);
+                hub.Importer.Channel.InstrumentHeight = 1.5f;
+                hub.Importer.Chat.ConfirmSave = true;
+                PickPoint(hub, "A", 990, 2000, 40);
+                PickPoint(hub, "B", 990, 2100, 50);
+                points = hub.Importer.Project.Entries.Count;
+                observations = hub.Importer.Project.Records.Count;
+                records = hub.Importer.Project.Snapshots.Count;
+            }, (hub, screen) =>
+            {
+                Assert.IsType<ItemListScreen>(screen);
+                ((IValueEditor)DialogDriver.Field<ColorScheme>(screen, "theme")).Value = 1.5;
+                HubDriver.WaitUntil(() => hub.CurrentContext.EpochCount > 2);
+                DialogDriver.Call(screen, "ToggleMeasurement");
+                Assert.Equal(30d, Shown(screen, "okButton"), 3);
+                Assert.Equal(10d, Shown(screen, "cancelButton"), 3);
+                Assert.Equal(50d - 43d, Shown(screen, "helpButton"), 3);
+                // The station counted from the end; the height difference to the end's height.
+                DialogDriver.Call(screen, "headerRow_Click");
+                DialogDriver.Call(screen, "footerRow_Click");
+                DialogDriver.Call(screen, "footerRow_Click");
+                Assert.Equal(70d, Shown(screen, "okButton"), 3);
+                Assert.Equal(0d, Shown(screen, "helpButton"), 3);
+                // Store keeps the point, its observation and the stake-out record.
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "SaveAndReset"), dialog =>
+                {
+                    DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text = "S2";
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+                EntryEventArgs stored = (EntryEventArgs)hub.Importer.Project.Entries[0];
+                Assert.Equal("S2", stored.Name);
+                Assert.Equal(1000d, stored.Position.X, 3);
+                Assert.Equal(2030d, stored.Position.Y, 3);
+                Assert.Equal(points + 1, hub.Importer.Project.Entries.Count);
+                Assert.Equal(observations + 1, hub.Importer.Project.Records.Count);
+                Assert.Equal(records + 1, hub.Importer.Project.Snapshots.Count);
+                MarketSnapshot record = (MarketSnapshot)hub.Importer.Project.Snapshots[0];
+                Assert.Equal(MessageCode.Outline, record.Kind);
+                Assert.Equal(70d, record.Open, 3);
             });
         }
 

@@ -49,6 +49,12 @@ namespace Tests.App
             DialogDriver.Field<TouchTextBox>(screen, field).Text = text;
         }
 
+        private static void Leave(Form screen, string field, string text)
+        {
+            Type(screen, field, text);
+            DialogDriver.Call(DialogDriver.Field<TouchTextBox>(screen, field), "OnLeave", EventArgs.Empty);
+        }
+
         private static void Show(Form screen, int mode, int page)
         {
             DialogDriver.Field<AmountComboBox>(screen, "selector").SelectedIndex = mode;
@@ -145,6 +151,13 @@ namespace Tests.App
                 AssertPoint(0, 4, screen.CursorB);
                 AssertPoint(3, 4, screen.CursorA);
                 Assert.NotEqual(refusal, Result(screen));
+                // Left, a negative offset is raised to 0 (the toggle gives the side) and an empty
+                // interval to its least, 0.001.
+                Leave(screen, "sizeBox", "-3");
+                AssertPoint(0, 4, screen.CursorA);
+                Leave(screen, "intervalBox", "");
+                Assert.Equal(0.001, ((IValueEditor)DialogDriver.Field<ValueField>(screen, "intervalBox")).Value, 6);
+                Type(screen, "sizeBox", "3");
 
                 // Round S from P to Q the shorter way is clockwise: the right is inward.
                 Pick(screen, "tertiarySeries", "S");

@@ -62,6 +62,29 @@ namespace Tests.App
             return DialogDriver.Field<double>(DialogDriver.Field<ActionButton2>(screen, button), "value");
         }
 
+        /// <summary>The station (instrument 1.5 m high, oriented to grid north) at (1000, 2000, 50)
+        /// in the drawing, 30 m south of the receiver.</summary>
+        private static void SetUpStation(NavigationForm hub)
+        {
+            Receiver.StationSettings station = hub.CurrentContext.Instrument.Station;
+            station.Latitude = Latitude - 30d / 6378137d * 180d / Math.PI;
+            station.Longitude = Longitude;
+            station.Height = Height;
+            station.IsSet = true;
+            hub.Importer.Channel.Origin = new Point2D(1000, 2000, 50, true);
+            hub.Importer.Channel.InstrumentHeight = 1.5f;
+        }
+
+        /// <summary>Measures with the target height as high as the instrument: the point read
+        /// stands at (1000, 2030, 50).</summary>
+        private static void Measure(NavigationForm hub, Form screen)
+        {
+            Assert.IsType<ItemListScreen>(screen);
+            ((IValueEditor)DialogDriver.Field<ColorScheme>(screen, "theme")).Value = 1.5;
+            HubDriver.WaitUntil(() => hub.CurrentContext.EpochCount > 2);
+            DialogDriver.Call(screen, "ToggleMeasurement");
+        }
+
         [Fact]
         public void GnssStakeOutToALineGivesStationOffsetAndHeightAndStoresTheMeasuredPoint()
         {
@@ -111,15 +134,8 @@ namespace Tests.App
             int points = 0, observations = 0, records = 0;
             HubDriver.RunRow(this.folder, 2, TotalStationRow, hub =>
             {
-                // The station (instrument 1.5 m high, oriented to grid north) at (1000, 2000, 50),
-                // 30 m south of the receiver; the line runs north 10 m west of it, from 40 m to 50 m.
-                Receiver.StationSettings station = hub.CurrentContext.Instrument.Station;
-                station.Latitude = Latitude - 30d / 6378137d * 180d / Math.PI;
-                station.Longitude = Longitude;
-                station.Height = Height;
-                station.IsSet = true;
-                hub.Importer.Channel.Origin = new Point2D(1000, 2000, 50, true);
-                hub.Importer.Channel.InstrumentHeight = 1.5f;
+                // The line runs north 10 m west of the station, from 40 m to 50 m.
+                SetUpStation(hub);
                 hub.Importer.Chat.ConfirmSave = true;
                 PickPoint(hub, "A", 990, 2000, 40);
                 PickPoint(hub, "B", 990, 2100, 50);
@@ -128,10 +144,7 @@ namespace Tests.App
                 records = hub.Importer.Project.Snapshots.Count;
             }, (hub, screen) =>
             {
-                Assert.IsType<ItemListScreen>(screen);
-                ((IValueEditor)DialogDriver.Field<ColorScheme>(screen, "theme")).Value = 1.5;
-                HubDriver.WaitUntil(() => hub.CurrentContext.EpochCount > 2);
-                DialogDriver.Call(screen, "ToggleMeasurement");
+                Measure(hub, screen);
                 Assert.Equal(30d, Shown(screen, "okButton"), 3);
                 Assert.Equal(10d, Shown(screen, "cancelButton"), 3);
                 Assert.Equal(50d - 43d, Shown(screen, "helpButton"), 3);
@@ -157,6 +170,23 @@ namespace Tests.App
                 MarketSnapshot record = (MarketSnapshot)hub.Importer.Project.Snapshots[0];
                 Assert.Equal(MessageCode.Outline, record.Kind);
                 Assert.Equal(70d, record.Open, 3);
+            });
+        }
+
+        [Fact]
+        public void TotalStationStakeOutToAnArcCountsTheStationAlongItAndTheOffsetFromItsRadius()
+        {
+            HubDriver.RunRow(this.folder, 2, TotalStationRow, hub =>
+            {
+                // The arc of radius 20 round the station, counterclockwise from east to west, at 45 m.
+                SetUpStation(hub);
+                hub.Importer.Project.Selections.Add(new CircleEntry { Center = new Point2D(1000, 2000, 45, true), Radius = 20, StartAngle = 0, EndAngle = Math.PI });
+            }, (hub, screen) =>
+            {
+                Measure(hub, screen);
+                Assert.Equal(10 * Math.PI, Shown(screen, "okButton"), 3);
+                Assert.Equal(10d, Shown(screen, "cancelButton"), 3);
+                Assert.Equal(5d, Shown(screen, "helpButton"), 3);
             });
         }
 

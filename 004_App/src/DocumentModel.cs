@@ -241,9 +241,10 @@ namespace App
             return ((int)time.TotalHours).ToString(CultureInfo.InvariantCulture) + ":" + time.Minutes.ToString("00", CultureInfo.InvariantCulture) + ":" + time.Seconds.ToString("00", CultureInfo.InvariantCulture);
         }
 
-        public string FormatDuration(double seconds, bool withUnit)
+        /// <summary>The GNSS stake-out screen's offset (metres) under this name: a length.</summary>
+        public string FormatDuration(double metres, bool withUnit)
         {
-            return this.FormatTime(seconds);
+            return this.FormatLength(metres, withUnit);
         }
 
         public string FormatTime(DateTime time)

@@ -191,6 +191,24 @@ namespace Tests.App
         }
 
         [Fact]
+        public void TotalStationReadingWithoutDistancePlacesNoPointAndOffersNoStore()
+        {
+            HubDriver.RunRow(this.folder, 2, TotalStationRow, hub =>
+            {
+                // The station set up where the receiver stands: its reading has no distance.
+                SetUpStation(hub);
+                hub.CurrentContext.Instrument.Station.Latitude = Latitude;
+                PickPoint(hub, "A", 990, 2000, 40);
+                PickPoint(hub, "B", 990, 2100, 50);
+            }, (hub, screen) =>
+            {
+                Measure(hub, screen);
+                Assert.False(DialogDriver.Field<bool>(screen, "isDirty"));
+                Assert.Equal((short)0, DialogDriver.Field<short>(screen, "pageIndex"));
+            });
+        }
+
+        [Fact]
         public void StakeOutJobRefusesWithNothingPicked()
         {
             NavigationForm hub = new NavigationForm(new DataImporter(this.folder));

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using App;
 using GnssReceiver;
 using Resco.Controls.AdvancedList;
@@ -77,7 +76,7 @@ namespace Tests.App
                 this.session.Open(true, true);
                 HubDriver.WaitUntil(() => this.source.EpochCount > 0);
                 this.session.SetActive(false);
-                Thread.Sleep(60);
+                HubDriver.WaitUntilSettled(() => this.source.EpochCount);
                 System.Windows.Forms.Application.DoEvents();
                 DialogDriver.Call(screen, "OnRefreshTimerTick");
 
@@ -101,7 +100,7 @@ namespace Tests.App
             this.session.Open(true, true);
             HubDriver.WaitUntil(() => this.source.EpochCount >= 5);
             this.session.SetActive(false);
-            Thread.Sleep(60);
+            HubDriver.WaitUntilSettled(() => this.source.EpochCount);
             using (AdvancedListScreen screen = this.Open())
             {
                 ShowPage(screen, 1);

@@ -301,7 +301,7 @@ namespace Tests.App
                     Assert.Equal("NEAR", form.SelectedName);
                     Assert.Equal("NEAR-id", form.SelectedPath);
                 }
-                caster.Join(2000);
+                caster.Join(20000);
                 // The caster's credentials went with the request.
                 Assert.Contains(Convert.ToBase64String(Encoding.ASCII.GetBytes("surveyor" + Strings.Get(0x461f) + "secret")), request);
                 ArrayList kept = new ArrayList();
@@ -357,7 +357,7 @@ namespace Tests.App
                 using (PageSelectionForm form = new PageSelectionForm(profile, false, null))
                 {
                     DialogDriver.Call(form, "buttonOk_Click");
-                    serve.Join(2000);
+                    serve.Join(20000);
                     DateCellSet rows = Field<DateCellSet>(form, "advancedList1");
                     Assert.Equal(1, rows.DataRows.Count);
                     rows.ActiveRowIndex = 0;

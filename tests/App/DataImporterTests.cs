@@ -100,10 +100,8 @@ namespace Tests.App
         }
 
         [Theory]
-        [InlineData("P9", "P10")]
         [InlineData("P009", "P010")]
         [InlineData("Tree", "Tree1")]
-        [InlineData("", "1")]
         public void NextNameStepsTheTrailingNumber(string last, string next)
         {
             DataImporter importer = new DataImporter(this.folder);

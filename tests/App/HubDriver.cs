@@ -123,5 +123,25 @@ namespace Tests.App
             }
             Assert.True(done());
         }
+
+        /// <summary>Lets the background work run until count has stayed the same for half a
+        /// second; fails when it still changes after thirty.</summary>
+        public static void WaitUntilSettled(Func<int> count)
+        {
+            int last = count();
+            DateTime still = DateTime.UtcNow, until = still.AddSeconds(30);
+            while (DateTime.UtcNow - still < TimeSpan.FromMilliseconds(500))
+            {
+                Assert.True(DateTime.UtcNow < until, "the count still changes");
+                Application.DoEvents();
+                Thread.Sleep(20);
+                int now = count();
+                if (now != last)
+                {
+                    last = now;
+                    still = DateTime.UtcNow;
+                }
+            }
+        }
     }
 }

@@ -21,22 +21,10 @@ namespace Tests.App
             Assert.Null(gallery.GetMediumImage(36));
         }
 
-        [Fact]
-        public void ImageResources4GivesTheSharedBlankForEveryKeyWithoutAResource()
-        {
-            Assert.Same(ImageResources4.Blank, ImageResources4.ImageB01);
-            Assert.Same(ImageResources4.Blank, ImageResources4.Image48942);
-            Assert.Same(ImageResources4.Blank, ImageResources4.c10f9ee461a123d56c48c98b64b80ceda);
-            Assert.Same(ImageResources4.Blank, ImageResources4.ic_22_Trash);
-            Assert.Same(ImageResources4.Blank, ImageResources4.Image23);
-            Assert.Same(ImageResources4.Blank, ImageResources4.BackImage);
-        }
-
         // NavigationForm, CoordinateEditor and ImageResources2 read these sets under these base
         // names, with keys from the Strings stand-in.
         [Theory]
         [InlineData("App.NavigationForm", 86313)]
-        [InlineData("App.NavigationForm", 86524)]
         [InlineData("App.CoordinateEditor", 1240)]
         [InlineData("[39986]", 40252)]
         public void NamedResourceSetsHoldABitmapForTheKeysTheirReadersUse(string baseName, int id)

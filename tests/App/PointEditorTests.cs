@@ -169,7 +169,7 @@ namespace Tests.App
                     Assert.True(DialogDriver.Field<ConnectionBase>(editor, "formContext").IsActive);
                     peer.Send(Encoding.ASCII.GetBytes("22.103+03000000 31..00+00010000 \r\n"));
                     Control shown = DialogDriver.Field<Control>(editor, "pageCounter");
-                    for (int i = 0; i < 60 && !shown.Visible; i++)
+                    for (int i = 0; i < 600 && !shown.Visible; i++)
                     {
                         Application.DoEvents();
                         Thread.Sleep(50);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using App;
 using GnssReceiver;
 using Xunit;
@@ -72,11 +71,7 @@ namespace Tests.App
             // Once shut down, no more epochs arrive.
             this.session.Shutdown();
             Assert.False(source.IsActive);
-            Thread.Sleep(60);
-            int count;
-            lock (numbers) count = numbers.Count;
-            Thread.Sleep(100);
-            lock (numbers) Assert.Equal(count, numbers.Count);
+            HubDriver.WaitUntilSettled(() => { lock (numbers) return numbers.Count; });
         }
 
         [Fact]
@@ -132,7 +127,7 @@ namespace Tests.App
             Assert.True(this.session.IsRunning);
             HubDriver.WaitUntil(() => this.session.ReferenceReading.IsValid);
             this.session.SetActive(false);
-            Thread.Sleep(50);
+            HubDriver.WaitUntilSettled(() => this.session.EpochCount);
             this.session.ObservationReceived += delegate (double h, double v, Measurement d) { lock (observed) observed.Add(d.Value); };
             this.session.Stop();
             Assert.False(this.session.IsRunning);
@@ -163,10 +158,7 @@ namespace Tests.App
             HubDriver.WaitUntil(() => this.session.EpochCount > 0);
 
             state.Deactivate();
-            Thread.Sleep(60);
-            int count = this.session.EpochCount;
-            Thread.Sleep(100);
-            Assert.Equal(count, this.session.EpochCount);
+            HubDriver.WaitUntilSettled(() => this.session.EpochCount);
             Assert.False(state.IsConfigured());
         }
     }

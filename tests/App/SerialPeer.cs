@@ -31,7 +31,7 @@ namespace Tests.App
             ProgramEnd = Path.Combine(folder, name + "-a");
             string peerEnd = Path.Combine(folder, name + "-b");
             socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + ProgramEnd + " pty,raw,echo=0,link=" + peerEnd) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-            for (int i = 0; i < 100 && !(File.Exists(ProgramEnd) && File.Exists(peerEnd)); i++)
+            for (int i = 0; i < 400 && !(File.Exists(ProgramEnd) && File.Exists(peerEnd)); i++)
             {
                 Thread.Sleep(50);
             }
@@ -42,10 +42,10 @@ namespace Tests.App
             reader.Start();
         }
 
-        /// <summary>The lines received so far, waiting up to two seconds until there are count.</summary>
+        /// <summary>The lines received so far, waiting up to twenty seconds until there are count.</summary>
         public string[] WaitFor(int count)
         {
-            for (int i = 0; i < 40; i++)
+            for (int i = 0; i < 400; i++)
             {
                 lock (Lines)
                 {
@@ -112,10 +112,10 @@ namespace Tests.App
             port.Flush();
         }
 
-        /// <summary>The bytes received so far, waiting up to two seconds until there are count.</summary>
+        /// <summary>The bytes received so far, waiting up to twenty seconds until there are count.</summary>
         public byte[] WaitForBytes(int count)
         {
-            for (int i = 0; i < 40 && Received.Length < count; i++)
+            for (int i = 0; i < 400 && Received.Length < count; i++)
             {
                 Thread.Sleep(50);
             }

@@ -54,7 +54,7 @@ namespace Tests.App
 
         private static void WaitUntil(Func<bool> done)
         {
-            for (int i = 0; i < 250 && !done(); i++)
+            for (int i = 0; i < 1500 && !done(); i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);

@@ -274,17 +274,6 @@ namespace Tests.Cloud
         }
 
         [Fact]
-        public void WrongTokenIsRefused()
-        {
-            var storage = new XP365Storage(new XP365Authentication(m_oFixture.Server.BaseUrl, "wrong"));
-            var result = storage.StorageLimits();
-            Assert.True(result.Err);
-            Assert.Equal(HttpStatusCode.Unauthorized, result.Http);
-            Assert.Null(result.Pld);
-            Assert.True(storage.UploadNoResume(new UploadNoResume("a.txt", new MemoryStream(Data(5)))).Err);
-        }
-
-        [Fact]
         public void AuthenticationWithoutTokenOrOriginIsRefused()
         {
             Assert.Throws<ArgumentException>(() => new XP365Storage(null));

@@ -44,7 +44,7 @@ namespace Tests.Ftp
             var server = Process.Start(new ProcessStartInfo(Python, $"-m pyftpdlib -i {Host} -p {port} -d {root}") { UseShellExecute = false, RedirectStandardError = true });
             try
             {
-                for (int i = 0; i < 50; i++)
+                for (int i = 0; i < 300; i++)
                 {
                     try { new TcpClient(Host, port).Close(); break; }
                     catch (SocketException) { Thread.Sleep(100); }

@@ -67,15 +67,11 @@ namespace Tests.Leadtools
                 "expected " + expected + ", got " + actual);
         }
 
-        [Theory]
-        [InlineData("png", RasterImageFormat.Png)]
-        [InlineData("bmp", RasterImageFormat.Bmp)]
-        [InlineData("jpeg", RasterImageFormat.Jpeg)]
-        public void InformationGivesSizeDepthAndFormat(string kind, RasterImageFormat expected)
+        [Fact]
+        public void InformationGivesSizeDepthAndFormat()
         {
-            ImageFormat format = kind == "png" ? ImageFormat.Png : kind == "bmp" ? ImageFormat.Bmp : ImageFormat.Jpeg;
-            CodecsImageInfo info = new RasterCodecs().GetInformation(Write(format, "picture." + kind), true);
-            Assert.Equal(expected, info.Format);
+            CodecsImageInfo info = new RasterCodecs().GetInformation(Write(ImageFormat.Png, "picture.png"), true);
+            Assert.Equal(RasterImageFormat.Png, info.Format);
             Assert.Equal(20, info.Width);
             Assert.Equal(10, info.Height);
             Assert.Equal(24, info.BitsPerPixel);

@@ -152,13 +152,13 @@ namespace App
                 // the map and its tools (constructions, measures, rotation, split, routes)
                 new Job(35, 6, hub => CoordinateEditor.MapJob(hub, PageKind.None)),
                 // intersections of circles, rays and lines of the drawing's points
-                new Job(90, 6, hub => new ConfigurationPage(hub.Importer)),
+                new Job(93, 6, hub => new ConfigurationPage(hub.Importer)),
                 // the way from the receiver's position to a point picked from the list
                 new Job(92, 6, hub => CheckoutScreen.NavigateJob(hub)),
                 // a point stationed on a branch (a named line) of the drawing, with the next one giving the direction
                 new Job(98, 0, hub => new EmailEntryDialog(hub.Importer)),
                 // the free station: the station worked out from readings to known points
-                new Job(91, 6, hub => ItemDetailsView.FreeStationJob(hub)),
+                new Job(94, 6, hub => ItemDetailsView.FreeStationJob(hub)),
             },
             // 5: lists and pages
             new Job[]

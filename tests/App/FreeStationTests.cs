@@ -112,7 +112,7 @@ namespace Tests.App
                     hub.Importer.Project.Entries.Add(entry);
                 }
                 object[] page = (object[])((object[])typeof(NavigationForm).GetField("Jobs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[3];
-                int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == 91);
+                int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == 94);
                 DialogDriver.Call(hub, "ShowPage", 3);
                 driver.Start();
                 hub.OpenRow(row);

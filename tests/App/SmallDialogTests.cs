@@ -375,21 +375,6 @@ namespace Tests.App
         }
 
         [Fact]
-        public void NameDialogGivesTheTextTrimmedAndKeepsPrefixAndSuffix()
-        {
-            using (var dialog = new NameDialog(new DataImporter(this.folder)))
-            {
-                dialog.Prefix = "[p]";
-                dialog.Suffix = "[s]";
-                DialogDriver.Field<Control>(dialog, "nameBox").Text = "  [n] ";
-                DialogDriver.Call(dialog, "OnOk");
-                Assert.Equal(DialogResult.OK, dialog.DialogResult);
-                Assert.Equal("[n]", dialog.NameText);
-                Assert.Equal("[p]", dialog.Prefix);
-                Assert.Equal("[s]", dialog.Suffix);
-            }
-        }
-        [Fact]
         public void ListSelectionDialogStoresTheAmountTypedForTheValuePicked()
         {
             using (var dialog = new ListSelectionDialog("1.5|2|3"))

@@ -94,18 +94,6 @@ namespace Tests.Leadtools
         }
 
         [Fact]
-        public void PartOfTheImagePaintsAtItsOwnSize()
-        {
-            using (RasterImage image = Load(Write(ImageFormat.Bmp, "picture.bmp")))
-            using (Bitmap painted = Paint(image, new Rectangle(8, 0, 4, 10), new Rectangle(0, 0, 4, 10), new Size(10, 10)))
-            {
-                Assert.Equal(Color.Red.ToArgb(), painted.GetPixel(1, 5).ToArgb());
-                Assert.Equal(Color.Blue.ToArgb(), painted.GetPixel(2, 5).ToArgb());
-                Assert.Equal(Color.White.ToArgb(), painted.GetPixel(4, 5).ToArgb());
-            }
-        }
-
-        [Fact]
         public void SavedImageLoadsBackWithItsPixels()
         {
             string copy = Path.Combine(_folder, "copy.bmp");

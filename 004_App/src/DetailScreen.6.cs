@@ -18,7 +18,7 @@ namespace App
     internal sealed partial class DetailScreen : ScreenBase
     {
         // The screen's label table.
-        private const int LabelTable = 30;
+        private const int LabelTable = 193;
 
         // The stored texts the display page's second choice offers, in its entries 1 to 4.
         private static readonly int[] SecondaryValueIds = { 5437, 17782, 17951, 3306 };

@@ -25,7 +25,7 @@ namespace App
         internal readonly ControlPointSet FirstVoice = new ControlPointSet(EndIndex);
         internal readonly ControlPointSet SecondVoice = new ControlPointSet(EndIndex);
         internal FileSource Player;
-        private readonly string[] labels = ResourceStrings.GetStrings(178);
+        private readonly string[] labels = ResourceStrings.GetStrings(194);
         private double lastGain;
         private bool loopEnabled = true;
         private int loadCount;

@@ -21,7 +21,7 @@ namespace App
         private const int ExportItem = 4;
 
         private readonly DataImporter context;
-        private readonly string[] labels = ResourceStrings.GetArray(171);
+        private readonly string[] labels = ResourceStrings.GetArray(195);
         private readonly List<Job> rows = new List<Job>();
         private readonly CoordinateSetup coordinates;
         private bool isExpanded;

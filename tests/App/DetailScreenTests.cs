@@ -71,11 +71,11 @@ namespace Tests.App
                 CountField count = Field<CountField>(screen, "valueEdit");
                 CaptionLabel caption = Field<CaptionLabel>(screen, "messageCaption");
                 Assert.Equal(4m, count.Value);
-                Assert.Equal("[30.71]", caption.Text);
+                Assert.Equal("[193.71]", caption.Text);
 
                 mode.SelectedIndex = 3;
                 Assert.Equal(2m, count.Value);
-                Assert.Equal("[30.73]", caption.Text);
+                Assert.Equal("[193.73]", caption.Text);
                 count.Value = 7;
                 Field<ValueField>(screen, "rangeValueField").Text = "12.5";
 

@@ -291,7 +291,7 @@ namespace Tests.App
 
             Assert.False(read.Channel.IsClosed);
             DocumentModel profile = this.importer.Items2;
-            string[] labels = ResourceStrings.GetStrings(178);
+            string[] labels = ResourceStrings.GetStrings(194);
             // Each point: its positions, then its cartesian one beside its grid one, then the
             // offsets of the fitted position from its grid one.
             Observation first = written.Channel.Rows[0];

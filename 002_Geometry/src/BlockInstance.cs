@@ -34,8 +34,6 @@ namespace Geometry
         None = 0,
         Hidden = 1,
         Constant = 2,
-        Verify = 4,
-        Preset = 8
     }
 
     /// <summary>

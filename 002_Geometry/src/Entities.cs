@@ -337,7 +337,6 @@ namespace Geometry
     public enum RecordFlags
     {
         None = 0,
-        HasVertices = 1,
         Closed = 2,
         HasHoles = 4,
         ExternalReference = 8

@@ -63,7 +63,6 @@ namespace Geometry
             this.extendedData = new Dictionary<string, NodeGroup>();
         }
 
-        public EntityKind EntityType => this.entityType;
 
         public ConnectionOptions Layer
         {

@@ -12,7 +12,6 @@ namespace Geometry
         ShowImage = 1,
         ShowImageWhenNotAligned = 2,
         UseClippingBoundary = 4,
-        TransparencyOn = 8
     }
 
     /// <summary>
@@ -32,10 +31,6 @@ namespace Geometry
     {
         None = 0,
         Perspective = 1,
-        FrontClipping = 2,
-        BackClipping = 4,
-        FollowCoordinateSystem = 8,
-        FrontClippingNotAtEye = 16
     }
 
     /// <summary>

@@ -527,8 +527,5 @@ namespace App
             this.thirdButton.Text = ">";
             this.thirdButton.Enabled = this.targets.IndexOf(this.currentEntry2) + 1 < this.targets.Count;
         }
-
-        // What the opener reads.
-        public double LastUpdateTime { get { return this.lastUpdateTime; } }
     }
 }

@@ -2,27 +2,6 @@ namespace App
 {
     public sealed partial class DataImporter
     {
-        /// <summary>
-        /// Copies every record of the open drawing that the import knows into target through
-        /// its ApplyRecordTypeNN handler, each as a new record of target; records of other types
-        /// are stepped over. Gives the highest id copied.
-        /// </summary>
-        public uint CopyRecords(IPathStream target)
-        {
-            uint maxId = 0u;
-            IPathStream source = this.connection;
-            source.ReadFirst();
-            while (!source.AtEnd())
-            {
-                this.ApplyRecord(source.RecordType, source.Offset, source.Version, source.Size, source, target, ref maxId);
-                if (!source.ReadNext())
-                {
-                    break;
-                }
-            }
-            return maxId;
-        }
-
         /// <summary>Routes one record to its handler by its type (the older and newer form of a
         /// kind go to the same one).</summary>
         private void ApplyRecord(short type, long offset, ushort version, uint size, IPathStream source, IPathStream target, ref uint maxId)

@@ -49,7 +49,6 @@ namespace App
         public static bool IsPortrait { get { return screenSize.Height > screenSize.Width; } }
         public static bool PortraitMode { get { return IsPortrait; } }
         public static bool IsLandscape { get { return !IsPortrait; } }
-        public static bool IsWide { get { return Math.Max(LogicalWidth, LogicalHeight) >= 400; } }
 
         public static bool IsHighResolution { get { return factor > 1; } }
         public static bool IsHighRes { get { return IsHighResolution; } }
@@ -64,7 +63,6 @@ namespace App
         /// layouts.</summary>
         public static bool IsCompactLayout { get { return LogicalHeight < 320; } }
         public static bool IsCompact { get { return IsCompactLayout; } }
-        public static bool UseCompactLayout { get { return IsCompactLayout; } }
 
         public static bool IsTablet { get { return mode == DeviceModel.LargeTablet; } }
         public static bool IsLargeScreen { get { return IsTablet || LogicalWidth >= 480; } }

@@ -47,7 +47,6 @@ namespace App
         private string[] labelTexts { get { return this.LabelTexts; } }
 
         // The station page's controls under the names its layout (BuildLayout) gives them.
-        private TouchPanel touchPanelMainPage { get { return this.touchPanelMain; } }
         private GroupPanel topPanel { get { return this.panelMain; } set { this.panelMain = value; } }
         private CaptionLabel captionNear { get { return this.captionMain; } set { this.captionMain = value; } }
         private GroupPanel bottomPanel { get { return this.panelDetails; } set { this.panelDetails = value; } }

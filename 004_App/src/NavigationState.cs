@@ -45,7 +45,6 @@ namespace App
         public Color TitleColor { get; set; }
         public Font TitleFont { get; set; }
         public bool ShowArrow { get; set; }
-        public bool IsExpanded { get { return this.expanded; } }
 
         /// <summary>The readings shown (the latest observation).</summary>
         public string Readings { get { return this.readings; } }

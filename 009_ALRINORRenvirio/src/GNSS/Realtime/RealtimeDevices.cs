@@ -117,15 +117,6 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 		{
 			return m_bConnected;
 		}
-
-		/// <summary>
-		/// Hands on correction data that reached the device.
-		/// </summary>
-		internal void RaiseCorrectionDataReceived(byte[] data, int nLength)
-		{
-			if (OnCorrectionDataReceived != null)
-				OnCorrectionDataReceived(data, nLength);
-		}
 	}
 
 	/// <summary>

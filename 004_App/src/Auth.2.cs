@@ -4,16 +4,12 @@ namespace App
     /// toward, and an entry deleted.</summary>
     public sealed partial class Auth
     {
-        /// <summary>The alignment followed (null: none, or a route that is only a name).</summary>
-        public PendingAction Route { get; private set; }
-
         /// <summary>The point the position is measured toward (null: none).</summary>
         public EntryEventArgs Target { get; set; }
 
         /// <summary>Follows route (null: none); its name is the route in use.</summary>
         public void MoveTo(PendingAction route)
         {
-            this.Route = route;
             this.CurrentRoute = route == null ? "" : route.Name;
         }
 

@@ -5,7 +5,7 @@ namespace App
 {
     /// <summary>
     /// The map view's session (DataImporter.Auth): the view, back button and route field it is
-    /// bound to, the route in use, the user's last activity, and the account signed in. The
+    /// bound to, the route in use, and the account signed in. The
     /// sign-in to the maker's account service is not rebuilt: nobody is ever signed in and no
     /// account is cached, so the screens show their plain captions.
     /// </summary>
@@ -20,7 +20,6 @@ namespace App
         public Auth()
         {
             this.CurrentRoute = "";
-            this.LastActivity = DateTime.Now;
         }
 
         public bool IsSignedIn { get { return false; } }
@@ -33,10 +32,6 @@ namespace App
         /// route picker.</summary>
         public string CurrentRoute { get; set; }
         public bool IsRealTime { get; set; }
-
-        /// <summary>The session's state code (SetState), and when the user acted last.</summary>
-        public int State { get; private set; }
-        public DateTime LastActivity { get; private set; }
 
         public string GetRouteName()
         {
@@ -92,9 +87,10 @@ namespace App
             }
         }
 
+        // SetState and ResetIdleTimer tell the sign-in what the session does and that the user
+        // acted; nobody is ever signed in, so the stand-in keeps neither.
         public void SetState(int state)
         {
-            this.State = state;
         }
 
         /// <summary>Leaves the route and unbinds the view.</summary>
@@ -106,7 +102,6 @@ namespace App
 
         public void ResetIdleTimer()
         {
-            this.LastActivity = DateTime.Now;
         }
 
         /// <summary>A record the user made (a point stored): the user acted.</summary>

@@ -1,3 +1,5 @@
+// Stand-in for the device's native foreground-window call (the handheld's system library, not
+// available here): the window in front is the screen the program opened last.
 using System;
 
 namespace App

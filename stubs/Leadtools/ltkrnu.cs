@@ -1,8 +1,8 @@
-// Stand-in for the toolkit's native kernel library ltkrnu.dll, which can't be had: support unlocking,
-// bitmap memory, pixel and row access, view perspectives and the structure-buffer helpers, done in
-// managed code over NativeBitmap. Compiled into the Leadtools assembly (LEADTOOLS_MANAGED).
+// Stand-in for the toolkit's native kernel library ltkrnu.dll, which can't be had: the support lock
+// (it takes no key, so every feature stays locked), bitmap memory, pixel and row access, view
+// perspectives and the structure-buffer helpers, done in managed code over NativeBitmap. Compiled
+// into the Leadtools assembly (LEADTOOLS_MANAGED).
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -28,22 +28,18 @@ namespace Leadtools
       const int JBIG2_BYTE_OFFSET = 15 * 4;
       const int JBIG2_SIZE = JBIG2_BYTE_OFFSET + 18;
 
-      static readonly HashSet<uint> _unlocked = new HashSet<uint>();
-
       #region Support
 
+      /// <summary>
+      /// The toolkit's licence check stays in force: no key unlocks a feature here.
+      /// </summary>
       public static bool L_IsSupportLocked(uint uType)
       {
-         return !_unlocked.Contains(uType);
+         return true;
       }
 
-      /// <summary>
-      /// The feature counts as unlocked once the program's own unlock call is made with a key.
-      /// </summary>
       public static void L_UnlockSupport(uint uType, string pKey)
       {
-         if (!string.IsNullOrEmpty(pKey))
-            _unlocked.Add(uType);
       }
       #endregion
 

@@ -29,15 +29,11 @@ namespace ALRINOR.Renvirio.Connections.Ras
 	internal class RasEntry
 	{
 		public readonly string Name;
-		public readonly string PhoneNumber;
-		public readonly string DeviceType;
 		public readonly string DeviceName;
 
 		public RasEntry(string strName, string strPhoneNumber, string strDeviceType, string strDeviceName)
 		{
 			Name = strName;
-			PhoneNumber = strPhoneNumber;
-			DeviceType = strDeviceType;
 			DeviceName = strDeviceName;
 		}
 	}

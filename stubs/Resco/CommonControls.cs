@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace Resco.Controls.CommonControls
 {
-    public enum Alignment { TopLeft = 0, TopCenter = 1, TopRight = 2, MiddleLeft = 4, MiddleCenter = 5, MiddleRight = 6, BottomLeft = 8, BottomCenter = 9, BottomRight = 10 }
+    public enum Alignment { TopLeft = 0, TopCenter = 1, TopRight = 2, MiddleLeft = 4, MiddleCenter = 5, MiddleRight = 6, BottomCenter = 9 }
 
     public enum FillDirection { Vertical, Horizontal }
 

@@ -12,7 +12,7 @@ namespace Resco.Controls
 
 namespace Resco.Controls.OutlookControls
 {
-    public enum Alignment { TopLeft = 0, TopCenter = 1, TopRight = 2, MiddleLeft = 4, MiddleCenter = 5, MiddleRight = 6, BottomLeft = 8, BottomCenter = 9, BottomRight = 10 }
+    public enum Alignment { TopCenter = 1, MiddleLeft = 4, MiddleCenter = 5, MiddleRight = 6, BottomCenter = 9 }
 
     /// <summary>A button that draws its image (the pressed or disabled one where set) and text, with a
     /// border in BorderStyle. A CheckBox button toggles Checked on each click; a NoEvents button ignores

@@ -184,15 +184,5 @@ namespace Tests.Leadtools
                 AssertColor(Color.Red, thumbnail.GetPixelColor(20, 10));
             }
         }
-
-        [Fact]
-        public void UnlockCountsOnlyOnceCalledWithAKey()
-        {
-            Assert.True(RasterSupport.IsLocked(RasterSupportType.CadViewPro));
-            RasterSupport.Unlock(RasterSupportType.CadViewPro, "");
-            Assert.True(RasterSupport.IsLocked(RasterSupportType.CadViewPro));
-            RasterSupport.Unlock(RasterSupportType.CadViewPro, "YOUR_LEADTOOLS_UNLOCK_KEY");
-            Assert.False(RasterSupport.IsLocked(RasterSupportType.CadViewPro));
-        }
     }
 }

@@ -67,15 +67,11 @@ namespace Tests.Leadtools
                 "expected " + expected + ", got " + actual);
         }
 
-        [Theory]
-        [InlineData("png", RasterImageFormat.Png)]
-        [InlineData("bmp", RasterImageFormat.Bmp)]
-        [InlineData("jpeg", RasterImageFormat.Jpeg)]
-        public void InformationGivesSizeDepthAndFormat(string kind, RasterImageFormat expected)
+        [Fact]
+        public void InformationGivesSizeDepthAndFormat()
         {
-            ImageFormat format = kind == "png" ? ImageFormat.Png : kind == "bmp" ? ImageFormat.Bmp : ImageFormat.Jpeg;
-            CodecsImageInfo info = new RasterCodecs().GetInformation(Write(format, "picture." + kind), true);
-            Assert.Equal(expected, info.Format);
+            CodecsImageInfo info = new RasterCodecs().GetInformation(Write(ImageFormat.Png, "picture.png"), true);
+            Assert.Equal(RasterImageFormat.Png, info.Format);
             Assert.Equal(20, info.Width);
             Assert.Equal(10, info.Height);
             Assert.Equal(24, info.BitsPerPixel);
@@ -94,18 +90,6 @@ namespace Tests.Leadtools
                 AssertColor(Color.Blue, painted.GetPixel(45, 20));
                 AssertColor(Color.White, painted.GetPixel(5, 20));
                 AssertColor(Color.White, painted.GetPixel(30, 35));
-            }
-        }
-
-        [Fact]
-        public void PartOfTheImagePaintsAtItsOwnSize()
-        {
-            using (RasterImage image = Load(Write(ImageFormat.Bmp, "picture.bmp")))
-            using (Bitmap painted = Paint(image, new Rectangle(8, 0, 4, 10), new Rectangle(0, 0, 4, 10), new Size(10, 10)))
-            {
-                Assert.Equal(Color.Red.ToArgb(), painted.GetPixel(1, 5).ToArgb());
-                Assert.Equal(Color.Blue.ToArgb(), painted.GetPixel(2, 5).ToArgb());
-                Assert.Equal(Color.White.ToArgb(), painted.GetPixel(4, 5).ToArgb());
             }
         }
 

@@ -56,7 +56,6 @@ namespace Geometry
             this.Resolution = new Vector2(1.0, 1.0);
         }
 
-        public string FileName { get; internal set; }
         public int Width { get; internal set; }
         public int Height { get; internal set; }
         public Vector2 Resolution { get; internal set; }

@@ -27,13 +27,5 @@ namespace Privitix.BlueTools
 		{
 			this.errorCode = errorCode;
 		}
-
-		/// <summary>
-		/// Gets the error code of the failure.
-		/// </summary>
-		public ErrorCode ErrorCode
-		{
-			get { return errorCode; }
-		}
 	}
 }

@@ -192,7 +192,6 @@ namespace App
             public LocationOptions Location { get { return this.location; } }
             public DisplayOptions Display { get { return this.display; } }
             public ReceiverOptions Receiver { get { return this.receiver; } }
-            public PositionOptions Last { get { return this.last; } }
             public LanguageInfo Language { get { return this.language; } }
 
             /// <summary>Seconds between the epochs a point is measured with.</summary>

@@ -16,9 +16,6 @@ namespace App
             set { this.InputMode = value; }
         }
 
-        /// <summary>Where the caption stands (LabelKind).</summary>
-        public LabelKind LabelMode { get { return this.LabelKind; } set { this.LabelKind = value; } }
-
         public event EventHandler NumValueChanging;
         public event EventHandler NumValueChanged;
 

@@ -34,9 +34,6 @@ namespace App
         public event EventHandler RefreshRequested;
         public event EventHandler DataChanged;
 
-        /// <summary>What the strip shows.</summary>
-        public string StatusText { get { return this.statusText; } }
-
         /// <summary>Reads the source's status; raises DataChanged when what is shown changes.</summary>
         public void UpdateStatus()
         {

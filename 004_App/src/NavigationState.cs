@@ -46,9 +46,6 @@ namespace App
         public Font TitleFont { get; set; }
         public bool ShowArrow { get; set; }
 
-        /// <summary>The readings shown (the latest observation).</summary>
-        public string Readings { get { return this.readings; } }
-
         private Rectangle ArrowBounds { get { return new Rectangle(this.Width - this.Height, 0, this.Height, this.Height); } }
 
         private void OnObservation(double horizontalAngle, double zenithAngle, Measurement slopeDistance)

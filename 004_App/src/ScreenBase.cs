@@ -31,10 +31,6 @@ namespace App
 
         public static void RaiseDataChanged(object sender) { DataChanged?.Invoke(sender, EventArgs.Empty); }
 
-        public static void RaiseConnectionChanged(object sender) { ConnectionChanged?.Invoke(sender, EventArgs.Empty); }
-
-        public static void RaiseStatusChanged(object sender) { StatusChanged?.Invoke(sender, EventArgs.Empty); }
-
         /// <summary>The background of screens and their panels.</summary>
         public static Color DefaultBackground { get { return ThemeColors.Background; } }
 

@@ -62,31 +62,6 @@ namespace Leadtools.Codecs
          get { return _load; }
       }
 
-      public CodecsJpegOptions Jpeg
-      {
-         get { return _jpeg; }
-      }
-
-      public CodecsGifOptions Gif
-      {
-         get { return _gif; }
-      }
-
-      public CodecsJpeg2000Options Jpeg2000
-      {
-         get { return _jpeg2000; }
-      }
-
-      public CodecsAbcOptions Abc
-      {
-         get { return _abc; }
-      }
-
-      public CodecsJbig2Options Jbig2
-      {
-         get { return _jbig2; }
-      }
-
       /// <summary>
       /// Load option flags live in the native load options' Flags.
       /// </summary>

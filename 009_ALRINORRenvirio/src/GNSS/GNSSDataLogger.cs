@@ -48,12 +48,6 @@ namespace ALRINOR.Renvirio.GNSS
 			set { m_nLoggingRateKinematic = value; }
 		}
 
-		/// <summary>
-		/// The epochs logged while moving.
-		/// </summary>
-		public IList<IGNSSPosition> KinematicEpochs
-		{ get { return m_lstKinematicEpochs; } }
-
 		public bool IsLogging()
 		{
 			return m_bLogging;

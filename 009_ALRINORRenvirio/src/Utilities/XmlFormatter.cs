@@ -62,9 +62,6 @@ namespace ALRINOR.Renvirio.Utilities
 		public XmlWriter Writer
 		{ get { return m_writer; } }
 
-		public XmlReader Reader
-		{ get { return m_reader; } }
-
 		/// <summary>
 		/// Writes the object as an element of the given name.
 		/// </summary>

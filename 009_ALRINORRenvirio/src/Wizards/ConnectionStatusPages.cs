@@ -17,9 +17,6 @@ namespace ALRINOR.Renvirio.Wizards
 		public IWizard Wizard
 		{ get { return null; } }
 
-		public IntPtr WindowHandle
-		{ get { return m_pnlPage.Handle; } }
-
 		public Control Parent
 		{ set { m_pnlPage.Parent = value; } }
 

@@ -182,9 +182,6 @@ namespace ALRINOR.Renvirio.Wizards
 		public virtual IWizard Wizard
 		{ get { return null; } }
 
-		public IntPtr WindowHandle
-		{ get { return m_pnlPage.Handle; } }
-
 		public Control Parent
 		{ set { m_pnlPage.Parent = value; } }
 

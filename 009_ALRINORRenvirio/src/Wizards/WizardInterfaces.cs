@@ -29,8 +29,6 @@ namespace ALRINOR.Renvirio.Wizards
 	{
 		IWizard Wizard { get; }
 
-		IntPtr WindowHandle { get; }
-
 		Control Parent { set; }
 
 		bool HasWizard();

@@ -29,9 +29,6 @@ namespace ALRINOR.Renvirio.GNSS.Devices
 	{
 		private readonly List<IGNSSAntenna> m_lstAntennas = new List<IGNSSAntenna>();
 
-		public List<IGNSSAntenna> Antennas
-		{ get { return m_lstAntennas; } }
-
 		public bool SearchAntennaByName(string strName, out IGNSSAntenna antenna)
 		{
 			antenna = m_lstAntennas.Find(a => a.Name == strName);

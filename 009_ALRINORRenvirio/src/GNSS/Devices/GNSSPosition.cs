@@ -34,10 +34,6 @@ namespace ALRINOR.Renvirio.GNSS.Devices
 
 		string PointID { get; }
 
-		DateTime StartTime { get; }
-
-		DateTime EndTime { get; }
-
 		/// <summary>Every epoch received during the occupation, used or not.</summary>
 		IList<IGNSSPosition> Epochs { get; }
 	}

@@ -9,7 +9,6 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 	/// </summary>
 	internal interface IRealtimeSourceConnection
 	{
-		RealtimeSourceConnectionType Type { get; }
 	}
 
 	/// <summary>
@@ -86,11 +85,6 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 			}
 			set { m_CorrectionSettings = value; }
 		}
-
-		public RealtimeSourceConnectionType Type
-		{
-			get { return RealtimeSourceConnectionType.DialUp; }
-		}
 	}
 
 	/// <summary>
@@ -117,11 +111,6 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 				return m_CorrectionSettings;
 			}
 			set { m_CorrectionSettings = value; }
-		}
-
-		public RealtimeSourceConnectionType Type
-		{
-			get { return RealtimeSourceConnectionType.Radio; }
 		}
 	}
 
@@ -156,18 +145,6 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 	{
 		private string m_strPortName = "COM1";
 		private int m_nBaudRate = 9600;
-
-		public string PortName
-		{
-			get { return m_strPortName; }
-			set { m_strPortName = value; }
-		}
-
-		public int BaudRate
-		{
-			get { return m_nBaudRate; }
-			set { m_nBaudRate = value; }
-		}
 
 		public RealtimeDeviceConnectionType Type
 		{

@@ -147,9 +147,6 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 			m_strSettingsPath = strPath;
 		}
 
-		public List<IRealtimeDevice> Devices
-		{ get { return m_lstDevices; } }
-
 		public void Load()
 		{
 			m_lstDevices = SettingsFile.Load<List<IRealtimeDevice>>(m_strSettingsPath, c_strFile, "RealtimeDeviceDefs") ?? new List<IRealtimeDevice>();

@@ -118,17 +118,11 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 			set { m_Device = value; }
 		}
 
-		internal bool IsActivated
-		{ get { return m_bActivated; } }
-
 		internal string Folder
 		{
 			get { return m_strFolder; }
 			set { m_strFolder = value; }
 		}
-
-		internal string FilePath
-		{ get { return Path.Combine(m_strFolder, m_ID.ToString() + ".xml"); } }
 
 		public void Save()
 		{

@@ -39,7 +39,6 @@ namespace Geometry
     /// </summary>
     public abstract class Entity : NamedEntity, ICloneable
     {
-        private readonly EntityKind entityType;
         protected ConnectionOptions layer;
         protected DiscreteFilter linetype;
         protected DataSource color;
@@ -52,7 +51,6 @@ namespace Geometry
 
         protected Entity(EntityKind kind, string codeName) : base(codeName)
         {
-            this.entityType = kind;
             this.layer = ConnectionOptions.Default;
             this.linetype = DiscreteFilter.ByLayer;
             this.color = DataSource.Inherited;
@@ -62,7 +60,6 @@ namespace Geometry
             this.isVisible = true;
             this.extendedData = new Dictionary<string, NodeGroup>();
         }
-
 
         public ConnectionOptions Layer
         {

@@ -62,12 +62,7 @@ namespace Geometry
     {
         public ModelParseException(int code, string value, string message) : base(message)
         {
-            this.Code = code;
-            this.Value = value;
         }
-
-        public int Code { get; }
-        public string Value { get; }
     }
 
     /// <summary>
@@ -77,10 +72,7 @@ namespace Geometry
     {
         public ParseException(string name, string message) : base(message)
         {
-            this.Name = name;
         }
-
-        public string Name { get; }
     }
 
     /// <summary>

@@ -16,8 +16,6 @@ namespace Privitix.BlueTools
 	/// </summary>
 	public class BlueToolsException : Exception
 	{
-		private ErrorCode errorCode;
-
 		/// <summary>
 		/// Creates a new BlueTools exception...
 		/// </summary>
@@ -25,7 +23,6 @@ namespace Privitix.BlueTools
 		/// <param name="message">Error description</param>
 		public BlueToolsException(ErrorCode errorCode, string message) : base(message)
 		{
-			this.errorCode = errorCode;
 		}
 	}
 }

@@ -13,7 +13,6 @@ namespace App
         public bool IsNew;
 
         public string CreatedBy = "";
-        public string ModifiedBy = "";
 
         public override int GetRecordType()
         {
@@ -32,13 +31,11 @@ namespace App
         public void SetCreatedBy(string user)
         {
             this.CreatedBy = user ?? "";
-            this.ModifiedBy = this.CreatedBy;
             this.IsModified = true;
         }
 
         public void SetModifiedBy(string user)
         {
-            this.ModifiedBy = user ?? "";
             this.IsModified = true;
         }
 

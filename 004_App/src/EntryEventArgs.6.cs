@@ -31,7 +31,6 @@ namespace App
         {
             this.IsDeleted = true;
             this.IsModified = true;
-            this.ModifiedBy = user ?? "";
         }
     }
 }

@@ -3,9 +3,6 @@ namespace ALRINOR.Renvirio.GNSS.NMEA {
     /// A parsed NMEA sentence.
     /// </summary>
     public interface INMEAMessage {
-        NMEAMessageType MessageType { get; }
-
-        string Message { get; }
     }
 
     /// <summary>

@@ -17,9 +17,6 @@ namespace ALRINOR.Renvirio.Connections.Ras
 			m_strAccessPointName = strAccessPointName;
 		}
 
-		public string AccessPointName
-		{ get { return m_strAccessPointName; } }
-
 		/// <summary>
 		/// The modem command, without its "AT", that defines the context.
 		/// </summary>

@@ -55,11 +55,6 @@ namespace ALRINOR.Renvirio.Wizards
 				page.SetObjects(arrObject);
 		}
 
-		public DialogResult Run()
-		{
-			return ShowDialog();
-		}
-
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);

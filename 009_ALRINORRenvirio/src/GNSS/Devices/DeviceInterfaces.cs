@@ -193,7 +193,6 @@ namespace ALRINOR.Renvirio.Ports
 	/// </summary>
 	internal interface IDevicePort
 	{
-		string Name { get; }
 	}
 }
 

@@ -29,11 +29,6 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 			m_lstLoggingPorts = SettingsFile.Load<List<string>>(m_strSettingsPath, c_strFile, "LoggingPorts") ?? new List<string>();
 		}
 
-		public void Save()
-		{
-			SettingsFile.Save(m_strSettingsPath, c_strFile, "LoggingPorts", m_lstLoggingPorts);
-		}
-
 		/// <summary>
 		/// Gets the driver key of the virtual COM port and the first COM port name that is neither
 		/// present on the machine nor used for NMEA output.

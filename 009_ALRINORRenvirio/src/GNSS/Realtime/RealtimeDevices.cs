@@ -140,7 +140,6 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 	{
 		private const string c_strFile = "RealtimeDeviceDefinitions.xml";
 		private readonly string m_strSettingsPath;
-		private List<IRealtimeDevice> m_lstDevices = new List<IRealtimeDevice>();
 
 		public RealtimeDeviceManager(string strPath)
 		{
@@ -149,12 +148,6 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 
 		public void Load()
 		{
-			m_lstDevices = SettingsFile.Load<List<IRealtimeDevice>>(m_strSettingsPath, c_strFile, "RealtimeDeviceDefs") ?? new List<IRealtimeDevice>();
-		}
-
-		public void Save()
-		{
-			SettingsFile.Save(m_strSettingsPath, c_strFile, "RealtimeDeviceDefs", m_lstDevices);
 		}
 	}
 

@@ -12,8 +12,6 @@ namespace App
         /// <summary>Made in this session and not stored yet.</summary>
         public bool IsNew;
 
-        public string CreatedBy = "";
-
         public override int GetRecordType()
         {
             return 300;
@@ -30,7 +28,6 @@ namespace App
 
         public void SetCreatedBy(string user)
         {
-            this.CreatedBy = user ?? "";
             this.IsModified = true;
         }
 

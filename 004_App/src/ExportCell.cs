@@ -11,6 +11,7 @@ namespace App
     {
         public bool IsIncluded;
         public int Depth;
+        public bool IsCollapsed;
         public int Style;
         public double StartValue;
         public double EndValue;
@@ -25,6 +26,7 @@ namespace App
         {
             IsIncluded = true;
             Depth = 0;
+            IsCollapsed = false;
             Style = 1;
             StartValue = 0.0;
             EndValue = 0.0;

@@ -15,8 +15,6 @@ namespace ALRINOR.Renvirio.Ports
 	[Serializable]
 	internal class USBPort : IDevicePort
 	{
-		public string Name
-		{ get { return "USB"; } }
 	}
 }
 

@@ -138,12 +138,8 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 	/// </summary>
 	internal class RealtimeDeviceManager
 	{
-		private const string c_strFile = "RealtimeDeviceDefinitions.xml";
-		private readonly string m_strSettingsPath;
-
 		public RealtimeDeviceManager(string strPath)
 		{
-			m_strSettingsPath = strPath;
 		}
 
 		public void Load()

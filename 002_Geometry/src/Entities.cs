@@ -350,7 +350,16 @@ namespace Geometry
     {
         public Face(Vector2 position, Vector2 direction, Vector2 miter, List<double>[] distances)
         {
+            this.Position = position;
+            this.Direction = direction;
+            this.Miter = miter;
+            this.Distances = distances;
         }
+
+        public Vector2 Position { get; }
+        public Vector2 Direction { get; }
+        public Vector2 Miter { get; }
+        public List<double>[] Distances { get; }
     }
 
     /// <summary>

@@ -39,6 +39,7 @@ namespace Geometry
     /// </summary>
     public abstract class Entity : NamedEntity, ICloneable
     {
+        private readonly EntityKind entityType;
         protected ConnectionOptions layer;
         protected DiscreteFilter linetype;
         protected DataSource color;
@@ -51,6 +52,7 @@ namespace Geometry
 
         protected Entity(EntityKind kind, string codeName) : base(codeName)
         {
+            this.entityType = kind;
             this.layer = ConnectionOptions.Default;
             this.linetype = DiscreteFilter.ByLayer;
             this.color = DataSource.Inherited;
@@ -60,6 +62,7 @@ namespace Geometry
             this.isVisible = true;
             this.extendedData = new Dictionary<string, NodeGroup>();
         }
+
 
         public ConnectionOptions Layer
         {

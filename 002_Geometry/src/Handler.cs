@@ -70,7 +70,10 @@ namespace Geometry
     {
         internal Provider(string imageHandle, string codeName) : base(codeName)
         {
+            this.ImageHandle = imageHandle;
         }
+
+        public string ImageHandle { get; }
     }
 
     /// <summary>
@@ -99,9 +102,13 @@ namespace Geometry
     {
         public ChildNode(double offset)
         {
+            this.Offset = offset;
+            this.Color = DataSource.Inherited;
             this.Filter = DiscreteFilter.ByLayer;
         }
 
+        public double Offset { get; set; }
+        public DataSource Color { get; set; }
         public DiscreteFilter Filter { get; set; }
     }
 
@@ -147,7 +154,10 @@ namespace Geometry
     {
         public ResourceLoader(string handle)
         {
+            this.Handle = handle;
         }
+
+        public string Handle { get; }
     }
 
     /// <summary>

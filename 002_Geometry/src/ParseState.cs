@@ -62,7 +62,12 @@ namespace Geometry
     {
         public ModelParseException(int code, string value, string message) : base(message)
         {
+            this.Code = code;
+            this.Value = value;
         }
+
+        public int Code { get; }
+        public string Value { get; }
     }
 
     /// <summary>
@@ -72,7 +77,10 @@ namespace Geometry
     {
         public ParseException(string name, string message) : base(message)
         {
+            this.Name = name;
         }
+
+        public string Name { get; }
     }
 
     /// <summary>

@@ -16,6 +16,8 @@ namespace Privitix.BlueTools
 	/// </summary>
 	public class BlueToolsException : Exception
 	{
+		private ErrorCode errorCode;
+
 		/// <summary>
 		/// Creates a new BlueTools exception...
 		/// </summary>
@@ -23,6 +25,7 @@ namespace Privitix.BlueTools
 		/// <param name="message">Error description</param>
 		public BlueToolsException(ErrorCode errorCode, string message) : base(message)
 		{
+			this.errorCode = errorCode;
 		}
 	}
 }

@@ -19,6 +19,7 @@ namespace App
         private const double EarthRadius = 6378137.0;
 
         private readonly object sync = new object();
+        private readonly DataImporter importer;
         private readonly Receiver instrument;
         private readonly SessionSettings settings = new SessionSettings();
         private readonly SessionProject project;
@@ -52,6 +53,7 @@ namespace App
 
         public AppContext2(DataImporter importer, Receiver instrument)
         {
+            this.importer = importer;
             this.instrument = instrument;
             this.project = new SessionProject(importer);
             if (importer != null)

@@ -23,8 +23,6 @@ namespace App
             this.DoubleBuffered = true;
         }
 
-        public event EventHandler SelectedIndexChanged;
-
         public List<string> Items { get { return this.items; } }
 
         public Font DataSource { get { return this.Font; } set { this.Font = value; } }
@@ -48,10 +46,6 @@ namespace App
                 }
                 this.selectedIndex = index;
                 this.Invalidate();
-                if (this.SelectedIndexChanged != null)
-                {
-                    this.SelectedIndexChanged(this, EventArgs.Empty);
-                }
             }
         }
 

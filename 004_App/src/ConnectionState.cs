@@ -104,8 +104,11 @@ namespace App
             this.flags &= ~ToggleFlags.Content;
         }
 
+        public bool IsActive { get; private set; }
+
         public void SetActive(bool active)
         {
+            this.IsActive = active;
         }
 
         /// <summary>Whether the receiver is connected.</summary>

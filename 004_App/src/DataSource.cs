@@ -81,6 +81,9 @@ namespace App
         /// <summary>The positioning mode (PositionMode) the session asks the receiver for.</summary>
         public PositionMode Source { get { return this.session == null ? PositionMode.Single : (PositionMode)this.session.GetMode(); } }
 
+        public bool ShowPosition { get; set; }
+        public int SymbolSize { get; set; }
+
         /// <summary>The receiver has no compass, so no orientation is ever read.</summary>
         public CompassSensor Compass { get { return this.compass; } }
 
@@ -279,10 +282,16 @@ namespace App
 
         public bool IsRecording { get { return this.session != null && this.session.IsRecording; } }
 
+        /// <summary>The device and account the recorded epochs are taken for.</summary>
+        public string DeviceId { get; private set; }
+        public string AccountId { get; private set; }
+
         /// <summary>Starts recording for the device and account given, when the device has a
         /// receiver (useReceiver).</summary>
         public void setRecording(string deviceId, string model, string platform, string userName, string accountId, bool useReceiver, string receiverPort)
         {
+            this.DeviceId = deviceId;
+            this.AccountId = accountId;
             if (useReceiver && this.session != null)
             {
                 this.session.SetAutoRecord(true);
@@ -305,6 +314,8 @@ namespace App
             {
                 this.session.Instrument.DeviceSettings.Interval = interval * 1000;
             }
+            this.ShowPosition = showPosition;
+            this.SymbolSize = symbolSize;
         }
 
         /// <summary>Told the program's memory state; the source keeps no cache to release.</summary>

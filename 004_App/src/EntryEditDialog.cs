@@ -17,12 +17,16 @@ namespace App
         private CaptionLabel textLabel;
         private InputBox textBox;
         private ConfirmBox activeBox;
+        private DataImporter dataSource;
+        private IEntryStore store;
         private bool readOnly;
         private string keyPrefix = "";
         private string[] texts;
 
         public EntryEditDialog(DataImporter importer, IEntryStore entryStore, bool readOnly)
         {
+            this.dataSource = importer;
+            this.store = entryStore;
             this.readOnly = readOnly;
             // The dialog's own label table: caption, OK text, captions, the empty-name message.
             this.texts = ResourceStrings.GetTexts(173);

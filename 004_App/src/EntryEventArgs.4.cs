@@ -12,6 +12,9 @@ namespace App
         /// <summary>Made in this session and not stored yet.</summary>
         public bool IsNew;
 
+        public string CreatedBy = "";
+        public string ModifiedBy = "";
+
         public override int GetRecordType()
         {
             return 300;
@@ -28,11 +31,14 @@ namespace App
 
         public void SetCreatedBy(string user)
         {
+            this.CreatedBy = user ?? "";
+            this.ModifiedBy = this.CreatedBy;
             this.IsModified = true;
         }
 
         public void SetModifiedBy(string user)
         {
+            this.ModifiedBy = user ?? "";
             this.IsModified = true;
         }
 

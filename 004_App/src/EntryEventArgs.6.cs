@@ -31,6 +31,7 @@ namespace App
         {
             this.IsDeleted = true;
             this.IsModified = true;
+            this.ModifiedBy = user ?? "";
         }
     }
 }

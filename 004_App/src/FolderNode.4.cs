@@ -14,6 +14,9 @@ namespace App
         public ReceiverModel ReceiverModel;
         public PositionMode Source;
 
+        /// <summary>Whether the point was made without a projection (local grid).</summary>
+        public bool LocalGrid;
+
         /// <summary>The receiver's solution, kept as Mode (a solution without a fix as autonomous).</summary>
         public RecordHeader FixHeader
         {
@@ -42,6 +45,7 @@ namespace App
         /// <summary>Takes the coordinate system of the drawing's header.</summary>
         public void AssignCoordinateSystem(DrawingHeader header)
         {
+            this.LocalGrid = header.UsesLocalGrid;
         }
 
         /// <summary>Binds the point to the drawing of the profile given: the drawing's save writes

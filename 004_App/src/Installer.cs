@@ -16,8 +16,11 @@ namespace App
         // id of the first commit gives.
         private const int FileTypeKey = 100331;
 
+        protected readonly DataImporter context;
+
         public Installer(DataImporter context)
         {
+            this.context = context;
         }
 
         public event ProgressCallback ProgressChanged;

@@ -16,10 +16,12 @@ namespace App
         private InputBox nameBox;
         private CaptionLabel suffixLabel;
         private InputBox suffixBox;
+        private DataImporter session;
         private string[] texts;
 
         public NameDialog(DataImporter session)
         {
+            this.session = session;
             // The dialog's own label table: caption, OK text, the three captions.
             this.texts = ResourceStrings.GetTexts(172);
             this.InitializeComponent();

@@ -44,8 +44,12 @@ namespace App
         public uint DefaultLayer { get; set; }
         public uint ActiveLayer { get; set; }
 
+        /// <summary>Set when a record changed since the drawing was written.</summary>
+        public bool IsModified { get; private set; }
+
         public void MarkModified()
         {
+            this.IsModified = true;
         }
 
         /// <summary>Takes record out of every list; an entry is kept for Flush, which writes it
@@ -60,6 +64,7 @@ namespace App
             {
                 this.removed.Add(record);
             }
+            this.IsModified = true;
         }
 
         /// <summary>Empties every list.</summary>
@@ -70,6 +75,7 @@ namespace App
                 list.Clear();
             }
             this.removed.Clear();
+            this.IsModified = false;
         }
 
         /// <summary>A screen is done with the project: its selection goes; the records stay for

@@ -7,8 +7,11 @@ namespace App
     /// </summary>
     public sealed class ProjectItem : PassRecord
     {
+        public string Owner = "";
+
         public void SetOwner(string user)
         {
+            this.Owner = user ?? "";
         }
     }
 }

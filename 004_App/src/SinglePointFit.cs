@@ -9,6 +9,8 @@ namespace App
     {
         public readonly ReportExporter.Observation Segment = new ReportExporter.Observation();
         public double Scale = 1d;
+        public BoundsInfo Origin;
+        public Point2D GridOrigin;
         public bool IsApplied;
 
         public ReportExporter.Observation Current { get { return this.Segment; } }
@@ -16,6 +18,8 @@ namespace App
 
         public void Apply(ReportExporter.Observation point, bool scaled, double gain)
         {
+            this.Origin = point.Position;
+            this.GridOrigin = point.Target;
             this.Scale = scaled ? gain : 1d;
             this.IsApplied = true;
         }

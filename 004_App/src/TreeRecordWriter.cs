@@ -67,12 +67,18 @@ namespace App
     public partial class TreeNodeRecord
     {
         private readonly List<Point2D> points;
+        public readonly uint LayerId;
+        public readonly int StyleIndex;
+        public readonly short LineStyle;
         public readonly List<int> Vertices = new List<int>();
         public long Timestamp;
 
         public TreeNodeRecord(List<Point2D> points, uint layerId, int styleIndex, short lineStyle)
         {
             this.points = points;
+            this.LayerId = layerId;
+            this.StyleIndex = styleIndex;
+            this.LineStyle = lineStyle;
         }
 
         public void Load(IPathStream stream, long position)

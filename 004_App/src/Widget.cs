@@ -38,6 +38,8 @@ namespace App
     /// </summary>
     public abstract partial class Widget
     {
+        protected DataImporter importer;
+        protected string category;
         protected long startTick;
         protected int layerKind;
         protected bool visible = true;
@@ -53,7 +55,9 @@ namespace App
 
         protected Widget(DataImporter importer, string key, string category)
         {
+            this.importer = importer;
             this.Key = key ?? "";
+            this.category = category ?? "";
         }
 
         /// <summary>The record type the layer is kept under.</summary>

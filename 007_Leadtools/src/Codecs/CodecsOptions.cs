@@ -14,7 +14,10 @@ namespace Leadtools.Codecs
       Ltfil.SaveFileFlags _saveFlags;
       CodecsLoadOptions _load;
       CodecsJpegOptions _jpeg;
+      CodecsGifOptions _gif;
+      CodecsJpeg2000Options _jpeg2000;
       CodecsAbcOptions _abc;
+      CodecsJbig2Options _jbig2;
 
       internal CodecsOptions()
       {
@@ -27,7 +30,10 @@ namespace Leadtools.Codecs
          _saveFlags = Ltfil.SaveFileFlags.None;
          _load = new CodecsLoadOptions();
          _jpeg = new CodecsJpegOptions(this);
+         _gif = new CodecsGifOptions(this);
+         _jpeg2000 = new CodecsJpeg2000Options(this);
          _abc = new CodecsAbcOptions(this);
+         _jbig2 = new CodecsJbig2Options(this);
       }
 
       internal Ltfil.LOADFILEOPTION LoadFileOption

@@ -25,8 +25,11 @@ namespace ALRINOR.Renvirio.Forms
 	/// </summary>
 	internal class GNSSStatusBar : Form
 	{
+		private readonly IntPtr m_hwndParent;
+
 		public GNSSStatusBar(IntPtr hwndParent)
 		{
+			m_hwndParent = hwndParent;
 			FormBorderStyle = FormBorderStyle.None;
 			ShowInTaskbar = false;
 			Control[] arrControls = { new BatteryStatusControl(), new NumUsedSatellitesStatusControl(), new SolutionTypeControl(), new RealtimeSourceControl() };

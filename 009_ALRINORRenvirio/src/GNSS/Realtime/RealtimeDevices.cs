@@ -138,12 +138,18 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 	/// </summary>
 	internal class RealtimeDeviceManager
 	{
+		private const string c_strFile = "RealtimeDeviceDefinitions.xml";
+		private readonly string m_strSettingsPath;
+		private List<IRealtimeDevice> m_lstDevices = new List<IRealtimeDevice>();
+
 		public RealtimeDeviceManager(string strPath)
 		{
+			m_strSettingsPath = strPath;
 		}
 
 		public void Load()
 		{
+			m_lstDevices = SettingsFile.Load<List<IRealtimeDevice>>(m_strSettingsPath, c_strFile, "RealtimeDeviceDefs") ?? new List<IRealtimeDevice>();
 		}
 	}
 

@@ -168,9 +168,6 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 			m_strSettingsPath = strPath;
 		}
 
-		public int Count
-		{ get { return m_slstServers.Count; } }
-
 		public bool IsDirty()
 		{
 			return m_bDirty;

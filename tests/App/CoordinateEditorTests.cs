@@ -17,32 +17,27 @@ namespace Tests.App
     /// map, types into the footer's box, presses its buttons and answers the dialogs the tool
     /// opens, each step once the screen waits for it.
     /// </summary>
-    public class CoordinateEditorTests : IDisposable
+    public class CoordinateEditorTests : HubTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A20-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> messages = new List<string>();
         private readonly Queue<int> choices = new Queue<int>();
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
         private readonly Func<string, string, string[], int> keptChoice = Logger.Choice;
         private readonly List<string[]> menus = new List<string[]>();
         private readonly DataImporter context;
 
         public CoordinateEditorTests()
+            : base("A20-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
             Logger.Choice = (text, caption, answers) => { this.menus.Add(answers); return this.choices.Count > 0 ? this.choices.Dequeue() : -1; };
             this.context = new DataImporter(this.folder);
             Assert.True(this.context.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
             this.context.Dataset.Bounds = Box(-10, -10, 110, 110);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            Logger.Box = this.keptBox;
             Logger.Choice = this.keptChoice;
             this.context.SaveDrawing();
-            Directory.Delete(this.folder, true);
+            base.Dispose();
         }
 
         private static global::App.Resources.BoundingBox Box(double minX, double minY, double maxX, double maxY)

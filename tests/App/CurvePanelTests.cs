@@ -11,23 +11,13 @@ namespace Tests.App
     /// <summary>The line/arc panel (CurvePanel) from the hub's stake-out page, driven through its
     /// own handlers on points of the drawing typed by name, and the solving of a line or arc it
     /// rests on (CircleEntry.TrySolve).</summary>
-    public class CurvePanelTests : IDisposable
+    public class CurvePanelTests : HubTest
     {
         private const int StakeOutPage = 2, CurveRow = 107;
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A18c-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> messages = new List<string>();
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
 
         public CurvePanelTests()
+            : base("A18c-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
-        }
-
-        public void Dispose()
-        {
-            Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
         }
 
         private static void AddPoint(NavigationForm hub, string name, double x, double y, double height, bool hasHeight)

@@ -14,7 +14,7 @@ namespace Tests.App
 {
     /// <summary>The free station (ItemDetailsView) from the hub's computations page: a resection
     /// from three known points, typed reading by reading, worked out and set up as the station.</summary>
-    public class FreeStationTests : IDisposable
+    public class FreeStationTests : HubTest
     {
         // The station (500, 500), its ground mark at height 100, the instrument 1.6 m above it and
         // its circle turned by 0.3 rad; the targets 1.5 m above the points.
@@ -23,20 +23,9 @@ namespace Tests.App
         private static readonly string[] Names = { "P1", "P2", "P3" };
         private static readonly double[] X = { 600, 700, 450 }, Y = { 700, 450, 300 }, Z = { 103.2, 98.7, 101.05 };
 
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A19-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> messages = new List<string>();
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
-
         public FreeStationTests()
+            : base("A19-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
-        }
-
-        public void Dispose()
-        {
-            Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
         }
 
         private static string Degrees(double radians)

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -8,6 +10,33 @@ using Xunit;
 
 namespace Tests.App
 {
+    /// <summary>A test with a fresh data folder (named from prefix) whose messages are kept in
+    /// messages and answered by Answer; the folder and the message box are put back after it.</summary>
+    public abstract class HubTest : IDisposable
+    {
+        protected readonly string folder;
+        protected readonly List<string> messages = new List<string>();
+        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
+
+        protected HubTest(string prefix)
+        {
+            this.folder = Path.Combine(Path.GetTempPath(), prefix + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(this.folder);
+            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return this.Answer(buttons); };
+        }
+
+        protected virtual DialogResult Answer(MessageBoxButtons buttons)
+        {
+            return DialogResult.OK;
+        }
+
+        public virtual void Dispose()
+        {
+            Logger.Box = this.keptBox;
+            Directory.Delete(this.folder, true);
+        }
+    }
+
     /// <summary>Drives the hub as the start makes it: opens a page's row and runs steps on the
     /// screen it shows, and on the dialogs that screen opens, as a user there would.</summary>
     internal static class HubDriver

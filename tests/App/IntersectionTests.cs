@@ -12,22 +12,11 @@ namespace Tests.App
 {
     /// <summary>The intersection screen (ConfigurationPage): opened from the hub's computations
     /// page, driven through its own handlers on points of the drawing.</summary>
-    public class IntersectionTests : IDisposable
+    public class IntersectionTests : HubTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A19-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> messages = new List<string>();
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
-
         public IntersectionTests()
+            : base("A19-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
-        }
-
-        public void Dispose()
-        {
-            Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
         }
 
         private static void AddPoint(DataImporter context, string name, double x, double y)

@@ -13,7 +13,7 @@ namespace Tests.App
     /// <summary>The main map page (MainForm) and the points screen (MainForm2), opened from the
     /// hub over the receiver stand-in set up in the data folder's settings and a drawing with
     /// points, and driven through their own handlers.</summary>
-    public class MainScreensTests : IDisposable
+    public class MainScreensTests : HubTest
     {
         // Where the stand-in's antenna stands; the drawing's projection has its central meridian there.
         private const double Latitude = 47.5, Longitude = 19.0, Height = 120d;
@@ -22,14 +22,9 @@ namespace Tests.App
         // The hub's pages and labels of the two screens' rows.
         private const int NavigationPage = 2, MainFormRow = 90, CollectionPage = 0, MainForm2Row = 91;
 
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A16-" + Guid.NewGuid().ToString("N"));
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
-        private readonly List<string> messages = new List<string>();
-
         public MainScreensTests()
+            : base("A16-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return buttons == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK; };
             DataImporter importer = new DataImporter(this.folder);
             new ReceiverSetup { Latitude = Latitude, Longitude = Longitude, Height = Height, Spread = 0.01, Interval = 20 }.Save(importer.SettingsFile);
             importer.Chat.IsProjectionSet = true;
@@ -38,10 +33,9 @@ namespace Tests.App
             importer.Chat.Save(importer.SettingsFile);
         }
 
-        public void Dispose()
+        protected override DialogResult Answer(MessageBoxButtons buttons)
         {
-            Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
+            return buttons == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
         }
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }

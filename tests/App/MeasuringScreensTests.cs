@@ -10,29 +10,18 @@ namespace Tests.App
 {
     /// <summary>The GNSS measuring screens, opened from the hub's measuring page over the receiver
     /// stand-in set up in the data folder's settings, and driven through their own handlers.</summary>
-    public class MeasuringScreensTests : IDisposable
+    public class MeasuringScreensTests : HubTest
     {
         // Where the stand-in's antenna stands, and the drawing's projection (a transverse
         // Mercator whose central meridian runs through it).
         private const double Latitude = 47.5, Longitude = 19.0, Height = 120d, Spread = 0.01;
         private const double FalseEasting = 500000d, FalseNorthing = 0d;
 
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A17-" + Guid.NewGuid().ToString("N"));
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
-        private readonly System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
-
         public MeasuringScreensTests()
+            : base("A17-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
             string settings = Path.Combine(this.folder, DataImporter.SettingsFileName);
             new ReceiverSetup { Latitude = Latitude, Longitude = Longitude, Height = Height, Spread = Spread, Interval = 20 }.Save(settings);
-        }
-
-        public void Dispose()
-        {
-            Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
         }
 
         private void SetProjection(bool on, bool entryDialog = false)

@@ -14,22 +14,16 @@ namespace Tests.App
     /// <summary>The point editor (PageEditorForm) as the hub's row opens it, driven through its
     /// own handlers: points added through the store-point dialog, renamed, moved and deleted,
     /// and the instrument's reading kept with a point.</summary>
-    public class PointEditorTests : IDisposable
+    public class PointEditorTests : HubTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A21p-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> messages = new List<string>();
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
-
         public PointEditorTests()
+            : base("A21p-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.Yes; };
         }
 
-        public void Dispose()
+        protected override DialogResult Answer(MessageBoxButtons buttons)
         {
-            Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
+            return DialogResult.Yes;
         }
 
         /// <summary>Presses the store-point dialog's OK once the editor opens it (with its name

@@ -12,19 +12,14 @@ namespace Tests.App
     /// <summary>The stake-out and navigation screens, opened from the hub's stake-out page over the
     /// receiver stand-in (standing still, no spread) and the drawing's projection, on targets made
     /// in the drawing; and the rules their values rest on.</summary>
-    public class StakeOutTests : IDisposable
+    public class StakeOutTests : HubTest
     {
         private const double Latitude = 47.5, Longitude = 19.0, Height = 120d;
         private const int EditorRow = 101, TotalStationRow = 102;
 
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A18-" + Guid.NewGuid().ToString("N"));
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
-        private readonly List<string> messages = new List<string>();
-
         public StakeOutTests()
+            : base("A18-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
             string settings = Path.Combine(this.folder, DataImporter.SettingsFileName);
             new ReceiverSetup { Latitude = Latitude, Longitude = Longitude, Height = Height, Spread = 0d, Interval = 20 }.Save(settings);
             DataImporter importer = new DataImporter(this.folder);
@@ -32,12 +27,6 @@ namespace Tests.App
             importer.Chat.CentralMeridian = Longitude;
             importer.Chat.FalseEasting = 500000d;
             importer.Chat.Save(importer.SettingsFile);
-        }
-
-        public void Dispose()
-        {
-            Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
         }
 
         /// <summary>Where the drawing's projection places the receiver's fix.</summary>

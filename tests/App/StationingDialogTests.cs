@@ -10,23 +10,11 @@ namespace Tests.App
 {
     /// <summary>The line style picker and the stationing dialog with its picker, as the hub's
     /// rows and their openers open them, driven through their own handlers.</summary>
-    public class StationingDialogTests : IDisposable
+    public class StationingDialogTests : HubTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A11b-" + Guid.NewGuid().ToString("N"));
-
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
-        private readonly System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
-
         public StationingDialogTests()
+            : base("A11b-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
-        }
-
-        public void Dispose()
-        {
-            Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
         }
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }

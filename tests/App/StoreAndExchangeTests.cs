@@ -11,23 +11,18 @@ namespace Tests.App
 {
     /// <summary>The store-point, new-item and exchange dialogs: their jobs run from the hub's
     /// rows or as the screens open them, driven through their own handlers.</summary>
-    public class StoreAndExchangeTests : IDisposable
+    public class StoreAndExchangeTests : HubTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A12-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> messages = new List<string>();
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
         private DialogResult answer = DialogResult.OK;
 
         public StoreAndExchangeTests()
+            : base("A12-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return this.answer; };
         }
 
-        public void Dispose()
+        protected override DialogResult Answer(MessageBoxButtons buttons)
         {
-            Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
+            return this.answer;
         }
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }

@@ -14,25 +14,15 @@ namespace Tests.App
 {
     /// <summary>The way to a target (CheckoutScreen), from the hub's computations page, over the
     /// receiver stand-in at 47.5 N 19 E and the drawing's points around it.</summary>
-    public class WayToTargetTests : IDisposable
+    public class WayToTargetTests : HubTest
     {
         private const double Latitude = 47.5, Longitude = 19.0;
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A19-" + Guid.NewGuid().ToString("N"));
-        private readonly List<string> messages = new List<string>();
-        private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
 
         public WayToTargetTests()
+            : base("A19-")
         {
-            Directory.CreateDirectory(this.folder);
-            Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return DialogResult.OK; };
             string settings = Path.Combine(this.folder, DataImporter.SettingsFileName);
             new ReceiverSetup { Latitude = Latitude, Longitude = Longitude, Height = 120, Spread = 0.01, Interval = 20 }.Save(settings);
-        }
-
-        public void Dispose()
-        {
-            Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
         }
 
         private void SetProjection()

@@ -61,19 +61,12 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 	}
 
 	/// <summary>
-	/// Corrections from a reference station reached by a dial-up data call.
+	/// A source whose corrections come with their own settings, made with defaults on first read.
 	/// </summary>
 	[Serializable]
-	internal class DialUpConnection : IRealtimeSourceConnection
+	internal abstract class CorrectionSourceConnection : IRealtimeSourceConnection
 	{
-		private DialUpStation m_ReferenceStation;
 		private IRealtimeCorrectionSettings m_CorrectionSettings;
-
-		public DialUpStation ReferenceStation
-		{
-			get { return m_ReferenceStation; }
-			set { m_ReferenceStation = value; }
-		}
 
 		public IRealtimeCorrectionSettings RealtimeCorrectionSettings
 		{
@@ -88,29 +81,32 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 	}
 
 	/// <summary>
+	/// Corrections from a reference station reached by a dial-up data call.
+	/// </summary>
+	[Serializable]
+	internal class DialUpConnection : CorrectionSourceConnection
+	{
+		private DialUpStation m_ReferenceStation;
+
+		public DialUpStation ReferenceStation
+		{
+			get { return m_ReferenceStation; }
+			set { m_ReferenceStation = value; }
+		}
+	}
+
+	/// <summary>
 	/// Corrections received by a radio.
 	/// </summary>
 	[Serializable]
-	internal class RadioConnection : IRealtimeSourceConnection
+	internal class RadioConnection : CorrectionSourceConnection
 	{
 		private RadioDeviceType m_eDeviceType;
-		private IRealtimeCorrectionSettings m_CorrectionSettings;
 
 		public RadioDeviceType DeviceType
 		{
 			get { return m_eDeviceType; }
 			set { m_eDeviceType = value; }
-		}
-
-		public IRealtimeCorrectionSettings RealtimeCorrectionSettings
-		{
-			get
-			{
-				if (m_CorrectionSettings == null)
-					m_CorrectionSettings = new RealtimeCorrectionSettings();
-				return m_CorrectionSettings;
-			}
-			set { m_CorrectionSettings = value; }
 		}
 	}
 

@@ -188,5 +188,17 @@ namespace App
             offset = 0d;
             return false;
         }
+
+        /// <summary>FindNearest of an object that stands at one point: that point, at station 0,
+        /// its distance from (x, y) the offset.</summary>
+        protected static bool NearestAt(Point2D point, double x, double y, out double nearestX, out double nearestY, out Measurement elevation, out double station, out double offset)
+        {
+            nearestX = point.X;
+            nearestY = point.Y;
+            elevation = point.Z;
+            station = 0d;
+            offset = Geometry.CenterDistance(x, y, nearestX, nearestY);
+            return true;
+        }
     }
 }

@@ -166,12 +166,12 @@ namespace App
         }
     }
 
-    /// <summary>A numbered object of the drawing (record 303).</summary>
-    public partial class FileNode : DrawingRecord
+    /// <summary>A numbered object of the drawing: its record holds the number after the header.</summary>
+    public abstract class NumberedNode : DrawingRecord
     {
         public string Number = "";
 
-        public FileNode() : base(303)
+        protected NumberedNode(short recordType) : base(recordType)
         {
         }
 
@@ -186,23 +186,19 @@ namespace App
         }
     }
 
-    /// <summary>A numbered object of the drawing (record 304).</summary>
-    public partial class LinkNode : DrawingRecord
+    /// <summary>A numbered object of the drawing (record 303).</summary>
+    public partial class FileNode : NumberedNode
     {
-        public string Number = "";
+        public FileNode() : base(303)
+        {
+        }
+    }
 
+    /// <summary>A numbered object of the drawing (record 304).</summary>
+    public partial class LinkNode : NumberedNode
+    {
         public LinkNode() : base(304)
         {
-        }
-
-        protected override void ReadFields(IPathStream stream)
-        {
-            this.Number = stream.ReadString();
-        }
-
-        protected override void WriteFields(IPathStream stream)
-        {
-            stream.WriteString(this.Number);
         }
     }
 

@@ -75,12 +75,7 @@ namespace App
 
         public override bool FindNearest(double x, double y, out double nearestX, out double nearestY, out Measurement elevation, out double station, out double offset)
         {
-            nearestX = this.Position.X;
-            nearestY = this.Position.Y;
-            elevation = this.Position.Z;
-            station = 0d;
-            offset = Geometry.CenterDistance(x, y, nearestX, nearestY);
-            return true;
+            return NearestAt(this.Position, x, y, out nearestX, out nearestY, out elevation, out station, out offset);
         }
     }
 }

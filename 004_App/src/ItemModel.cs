@@ -50,14 +50,7 @@ namespace App
 
         private void OnOk(object sender, EventArgs e)
         {
-            if (this.nameBox.Text.Trim().Length == 0)
-            {
-                Logger.ShowMessage(this.texts[3]);
-                this.nameBox.Focus();
-                return;
-            }
-            base.DialogResult = DialogResult.OK;
-            base.Close();
+            this.CloseIfNamed(this.nameBox, this.texts[3]);
         }
 
         /// <summary>After OK: the item given, or a new one, with the name typed (trimmed).</summary>

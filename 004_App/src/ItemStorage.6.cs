@@ -268,11 +268,9 @@ namespace App
             {
                 return;
             }
-            XmlDocument document = new XmlDocument();
-            document.XmlResolver = null;
             try
             {
-                document.Load(folder + Strings.Get(80711));
+                XmlDocument document = OpenSettings(folder);
                 XmlNode node = document.GetElementsByTagName(XmlName(OptionsElement)).Item(0);
                 if (node != null)
                 {
@@ -339,11 +337,9 @@ namespace App
             {
                 return;
             }
-            XmlDocument document = new XmlDocument();
-            document.XmlResolver = null;
             try
             {
-                document.Load(folder + Strings.Get(80711));
+                XmlDocument document = OpenSettings(folder);
                 XmlElement list = FindPages(document, channel);
                 if (list == null)
                 {

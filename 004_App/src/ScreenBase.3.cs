@@ -19,6 +19,20 @@ namespace App
             OkClick += onOk;
         }
 
+        /// <summary>The OK of a dialog that names what it makes: while the name box is blank it
+        /// shows the refusal and goes back to the box, else the dialog closes with OK.</summary>
+        private protected void CloseIfNamed(Control nameBox, string refusal)
+        {
+            if (nameBox.Text.Trim().Length == 0)
+            {
+                Logger.ShowMessage(refusal);
+                nameBox.Focus();
+                return;
+            }
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+
         /// <summary>A caption at the client panel's left, top units down.</summary>
         private protected CaptionLabel AddCaption(string text, int top)
         {

@@ -243,14 +243,7 @@ namespace App
 
         private void OnOk(object sender, EventArgs e)
         {
-            if (this.nameBox.Text.Trim().Length == 0)
-            {
-                Logger.ShowMessage(this.texts[5]);
-                this.nameBox.Focus();
-                return;
-            }
-            base.DialogResult = DialogResult.OK;
-            base.Close();
+            this.CloseIfNamed(this.nameBox, this.texts[5]);
         }
 
         /// <summary>

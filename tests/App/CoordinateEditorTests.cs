@@ -229,11 +229,6 @@ namespace Tests.App
             };
         }
 
-        private static void TypeInto(Form dialog, string box, string text)
-        {
-            DialogDriver.Field<TouchTextBox>(dialog, box).Text = text;
-        }
-
         /// <summary>Reads the lines a result dialog shows, and confirms it.</summary>
         private static Func<bool> Confirm(List<string> shown)
         {
@@ -258,7 +253,7 @@ namespace Tests.App
         {
             return On<Snapshot>(dialog =>
             {
-                TypeInto(dialog, "nameBox", name);
+                DialogDriver.Type(dialog, "nameBox", name);
                 DialogDriver.Call(dialog, "OnOk");
             });
         }
@@ -535,9 +530,9 @@ namespace Tests.App
             this.choices.Enqueue(0); // the other constructions: points, typed
             CoordinateEditor editor = this.Editor();
             this.Run(editor, Key(7),
-                On<Picker>(dialog => { TypeInto(dialog, "nameBox", "P1"); TypeInto(dialog, "eastBox", "12,5"); TypeInto(dialog, "northBox", "7"); DialogDriver.Call(dialog, "OnOk"); }),
-                On<Picker>(dialog => { TypeInto(dialog, "nameBox", "N1"); TypeInto(dialog, "eastBox", "x"); DialogDriver.Call(dialog, "OnOk"); }),
-                On<Picker>(dialog => { TypeInto(dialog, "eastBox", "12,5"); TypeInto(dialog, "heightBox", "101.25"); DialogDriver.Call(dialog, "OnOk"); }),
+                On<Picker>(dialog => { DialogDriver.Type(dialog, "nameBox", "P1"); DialogDriver.Type(dialog, "eastBox", "12,5"); DialogDriver.Type(dialog, "northBox", "7"); DialogDriver.Call(dialog, "OnOk"); }),
+                On<Picker>(dialog => { DialogDriver.Type(dialog, "nameBox", "N1"); DialogDriver.Type(dialog, "eastBox", "x"); DialogDriver.Call(dialog, "OnOk"); }),
+                On<Picker>(dialog => { DialogDriver.Type(dialog, "eastBox", "12,5"); DialogDriver.Type(dialog, "heightBox", "101.25"); DialogDriver.Call(dialog, "OnOk"); }),
                 On<Picker>(dialog => dialog.Close()));
             Assert.Equal(new[] { "[177.8]", "[177.9]" }, this.messages);
             EntryEventArgs point = this.context.Project.Points.Cast<EntryEventArgs>().Single(p => p.Name != "P1"); // P1 was there before
@@ -560,8 +555,8 @@ namespace Tests.App
             this.choices.Enqueue(0); // picked interactively
             CoordinateEditor editor = this.Editor();
             this.Run(editor, Key(7),
-                On<PromptDialog>(dialog => { TypeInto(dialog, "itemBox", " "); DialogDriver.Call(dialog, "OnOk"); }),
-                On<PromptDialog>(dialog => { TypeInto(dialog, "itemBox", "ROAD"); TypeInto(dialog, "nameBox", "R1"); DialogDriver.Call(dialog, "OnOk"); }),
+                On<PromptDialog>(dialog => { DialogDriver.Type(dialog, "itemBox", " "); DialogDriver.Call(dialog, "OnOk"); }),
+                On<PromptDialog>(dialog => { DialogDriver.Type(dialog, "itemBox", "ROAD"); DialogDriver.Type(dialog, "nameBox", "R1"); DialogDriver.Call(dialog, "OnOk"); }),
                 Type(editor, "A"), Type(editor, "B"), Tap(editor, 30, 40), Press(editor, "OnNextClick"));
             Assert.Equal(new[] { "[176.4]" }, this.messages);
             ListRecord record = this.context.Project.Records.Cast<ListRecord>().Single();
@@ -581,7 +576,7 @@ namespace Tests.App
             this.choices.Enqueue(3); // the other constructions: name labels
             CoordinateEditor editor = this.Editor();
             this.Run(editor, Key(7),
-                Type(editor, "A"), On<NameDialog>(dialog => { TypeInto(dialog, "nameBox", " Gate "); TypeInto(dialog, "suffixBox", ">"); DialogDriver.Call(dialog, "OnOk"); }),
+                Type(editor, "A"), On<NameDialog>(dialog => { DialogDriver.Type(dialog, "nameBox", " Gate "); DialogDriver.Type(dialog, "suffixBox", ">"); DialogDriver.Call(dialog, "OnOk"); }),
                 Type(editor, "A"), On<NameDialog>(dialog => DialogDriver.Call(dialog, "OnOk")),
                 Press(editor, "OnNextClick"));
             NameRecord label = this.context.Aggregator.Entries.OfType<NameRecord>().Single();

@@ -20,28 +20,9 @@ namespace Tests.App
         {
         }
 
-        private static void AddPoint(NavigationForm hub, string name, double x, double y, double height, bool hasHeight)
-        {
-            EntryEventArgs entry = new EntryEventArgs { Name = name, Filter = FilterKind.Point, HasPosition = true };
-            entry.Position = new Point2D(x, y, height, hasHeight);
-            hub.Importer.Project.Entries.Add(entry);
-        }
-
-        private static void Pick(Form screen, string field, string name)
-        {
-            CurveSeries box = DialogDriver.Field<CurveSeries>(screen, field);
-            box.Text = name;
-            DialogDriver.Call(box, "OnLeave", EventArgs.Empty);
-        }
-
-        private static void Type(Form screen, string field, string text)
-        {
-            DialogDriver.Field<TouchTextBox>(screen, field).Text = text;
-        }
-
         private static void Leave(Form screen, string field, string text)
         {
-            Type(screen, field, text);
+            DialogDriver.Type(screen, field, text);
             DialogDriver.Call(DialogDriver.Field<TouchTextBox>(screen, field), "OnLeave", EventArgs.Empty);
         }
 
@@ -70,16 +51,16 @@ namespace Tests.App
                 CurvePanel screen = Assert.IsType<CurvePanel>(form);
                 // The arc of radius 50 round (100, 200), counterclockwise from A through B to C,
                 // heights 100 at A and 110 at C.
-                AddPoint(hub, "A", 150, 200, 100, true);
-                AddPoint(hub, "B", 100, 250, 0, false);
-                AddPoint(hub, "C", 50, 200, 110, true);
-                Pick(screen, "primarySeries", "A");
-                Pick(screen, "secondarySeries", "B");
-                Pick(screen, "tertiarySeries", "C");
+                HubDriver.AddPoint(hub.Importer, "A", new Point2D(150, 200, 100, true));
+                HubDriver.AddPoint(hub.Importer, "B", new Point2D(100, 250, 0, false));
+                HubDriver.AddPoint(hub.Importer, "C", new Point2D(50, 200, 110, true));
+                DialogDriver.Pick(screen, "primarySeries", "A");
+                DialogDriver.Pick(screen, "secondarySeries", "B");
+                DialogDriver.Pick(screen, "tertiarySeries", "C");
                 Show(screen, 1, 2);
-                Type(screen, "leadMarker", "10");
-                Type(screen, "sizeBox", "2");
-                Type(screen, "peerMarker", "0.5");
+                DialogDriver.Type(screen, "leadMarker", "10");
+                DialogDriver.Type(screen, "sizeBox", "2");
+                DialogDriver.Type(screen, "peerMarker", "0.5");
 
                 // Station 10 is 0.2 rad round; 2 to the right is outward; the height runs from A
                 // to C along the arc (157.080) and cursor A takes 0.5 more.
@@ -121,23 +102,23 @@ namespace Tests.App
             HubDriver.RunRow(this.folder, StakeOutPage, CurveRow, delegate(NavigationForm hub, Form form)
             {
                 CurvePanel screen = (CurvePanel)form;
-                AddPoint(hub, "P", 0, 0, 0, false);
-                AddPoint(hub, "Q", 0, 10, 0, false);
-                AddPoint(hub, "R", 0, 20, 0, false);
-                AddPoint(hub, "S", 5, 5, 0, false);
+                HubDriver.AddPoint(hub.Importer, "P", new Point2D(0, 0, 0, false));
+                HubDriver.AddPoint(hub.Importer, "Q", new Point2D(0, 10, 0, false));
+                HubDriver.AddPoint(hub.Importer, "R", new Point2D(0, 20, 0, false));
+                HubDriver.AddPoint(hub.Importer, "S", new Point2D(5, 5, 0, false));
                 // A name no point has: no curve, nothing solved, OK refused with a message.
-                Pick(screen, "primarySeries", "P");
-                Pick(screen, "secondarySeries", "X");
+                DialogDriver.Pick(screen, "primarySeries", "P");
+                DialogDriver.Pick(screen, "secondarySeries", "X");
                 Show(screen, 0, 2);
-                Type(screen, "leadMarker", "4");
+                DialogDriver.Type(screen, "leadMarker", "4");
                 string refusal = Result(screen);
                 DialogDriver.Call(screen, "OnOk");
                 Assert.True(screen.Visible);
                 Assert.Equal(new[] { refusal }, this.messages);
 
                 // The line from P north to Q: station 4, 3 to the right is east.
-                Pick(screen, "secondarySeries", "Q");
-                Type(screen, "sizeBox", "3");
+                DialogDriver.Pick(screen, "secondarySeries", "Q");
+                DialogDriver.Type(screen, "sizeBox", "3");
                 AssertPoint(0, 4, screen.CursorB);
                 AssertPoint(3, 4, screen.CursorA);
                 Assert.NotEqual(refusal, Result(screen));
@@ -147,18 +128,18 @@ namespace Tests.App
                 AssertPoint(0, 4, screen.CursorA);
                 Leave(screen, "intervalBox", "");
                 Assert.Equal(0.001, ((IValueEditor)DialogDriver.Field<ValueField>(screen, "intervalBox")).Value, 6);
-                Type(screen, "sizeBox", "3");
+                DialogDriver.Type(screen, "sizeBox", "3");
 
                 // Round S from P to Q the shorter way is clockwise: the right is inward.
-                Pick(screen, "tertiarySeries", "S");
+                DialogDriver.Pick(screen, "tertiarySeries", "S");
                 Show(screen, 2, 2);
-                Type(screen, "leadMarker", "0");
+                DialogDriver.Type(screen, "leadMarker", "0");
                 AssertPoint(0, 0, screen.CursorB);
                 AssertPoint(3 / Math.Sqrt(2), 3 / Math.Sqrt(2), screen.CursorA);
                 Assert.Equal(Math.Sqrt(50) * Math.PI / 2, screen.ComputeValue(), 6);
 
                 // Three points on one line give no arc.
-                Pick(screen, "tertiarySeries", "R");
+                DialogDriver.Pick(screen, "tertiarySeries", "R");
                 Show(screen, 1, 2);
                 Assert.Equal(refusal, Result(screen));
             });

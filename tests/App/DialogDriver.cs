@@ -1,5 +1,7 @@
 using System;
 using System.Reflection;
+using App;
+using Resco.Controls.CommonControls;
 
 namespace Tests.App
 {
@@ -42,6 +44,21 @@ namespace Tests.App
                 }
             }
             throw new MissingMethodException(target.GetType().Name, method);
+        }
+
+        /// <summary>Types text into the dialog's text box of that name.</summary>
+        public static void Type(object dialog, string box, string text)
+        {
+            Field<TouchTextBox>(dialog, box).Text = text;
+        }
+
+        /// <summary>Types a point's name into the screen's point field and leaves it, as a user
+        /// moving on would.</summary>
+        public static void Pick(object screen, string field, string name)
+        {
+            CurveSeries box = Field<CurveSeries>(screen, field);
+            box.Text = name;
+            Call(box, "OnLeave", EventArgs.Empty);
         }
 
         public static T Field<T>(object target, string name)

@@ -33,11 +33,6 @@ namespace Tests.App
             return (radians * 180.0 / Math.PI).ToString("0.#########", CultureInfo.CurrentCulture);
         }
 
-        private static void Type(Form screen, string field, string text)
-        {
-            DialogDriver.Field<TouchTextBox>(screen, field).Text = text;
-        }
-
         /// <summary>Types the reading to point i (the name given) and adds it.</summary>
         private static void Read(Form screen, string name, int i)
         {
@@ -46,70 +41,52 @@ namespace Tests.App
             // The reading's own height difference leaves out the earth's curvature less refraction
             // (coefficient 0.13, radius 6378 km), which the reduction adds.
             double vertical = Z[i] + TargetHeight - (StationHeight + InstrumentHeight) - 0.87 * horizontal * horizontal / (2 * 6378000.0);
-            Type(screen, "pointBox", name);
-            Type(screen, "directionBox", Degrees(bearing - Orientation + 2 * Math.PI));
-            Type(screen, "zenithBox", Degrees(Math.Atan2(horizontal, vertical)));
-            Type(screen, "distanceBox", "");
-            Type(screen, "targetHeightBox", TargetHeight.ToString(CultureInfo.CurrentCulture));
+            DialogDriver.Type(screen, "pointBox", name);
+            DialogDriver.Type(screen, "directionBox", Degrees(bearing - Orientation + 2 * Math.PI));
+            DialogDriver.Type(screen, "zenithBox", Degrees(Math.Atan2(horizontal, vertical)));
+            DialogDriver.Type(screen, "distanceBox", "");
+            DialogDriver.Type(screen, "targetHeightBox", TargetHeight.ToString(CultureInfo.CurrentCulture));
             DialogDriver.Call(screen, "OnAddReading");
         }
 
         [Fact]
         public void ResectionFromThreeKnownPointsSetsTheStationUp()
         {
-            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
-            NavigationForm.Configuration = hub.Importer;
+            NavigationForm hub = null;
             int pageAfterRefusal = -1, rowsAfterRefusal = -1;
             string[] result = null;
             DialogResult closed = DialogResult.None;
-            Timer driver = new Timer { Interval = 50 };
-            driver.Tick += delegate
+            HubDriver.RunRow(this.folder, 3, 94, shown =>
             {
-                Form screen = ScreenBase.ActiveScreen;
-                if (screen is ItemDetailsView && screen.Visible && result == null)
-                {
-                    driver.Stop();
-                    Resco.Controls.CommonControls.TabControl tabs = DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "mainTabs");
-                    // No station is set up: the heights page comes first.
-                    Assert.Equal(1, tabs.SelectedIndex);
-                    Type(screen, "firstValueBox", InstrumentHeight.ToString(CultureInfo.CurrentCulture));
-                    DialogDriver.Call(screen, "OnThirdAction");
-                    Assert.Equal(2, tabs.SelectedIndex);
-                    // A point the drawing lacks is refused; one reading fixes no station.
-                    Read(screen, "P9", 0);
-                    Read(screen, "P1", 0);
-                    DialogDriver.Call(screen, "OnThirdAction");
-                    pageAfterRefusal = tabs.SelectedIndex;
-                    rowsAfterRefusal = DialogDriver.Field<DateCellSet>(screen, "listMain").DataRows.Count;
-                    Read(screen, "P2", 1);
-                    Read(screen, "P3", 2);
-                    DialogDriver.Call(screen, "OnThirdAction");
-                    result = DialogDriver.Field<DateCellSet>(screen, "dateBoxTwo").DataRows.Cast<Row>().Select(r => r.StringData[3]).ToArray();
-                    // Next sets the station up and shows the check page; next again closes.
-                    DialogDriver.Call(screen, "OnThirdAction");
-                    Assert.Equal(4, tabs.SelectedIndex);
-                    DialogDriver.Call(screen, "OnThirdAction");
-                    closed = screen.DialogResult;
-                }
-            };
-            hub.Shown += delegate
-            {
+                hub = shown;
                 for (int i = 0; i < 3; i++)
                 {
-                    EntryEventArgs entry = new EntryEventArgs { Name = Names[i], Filter = FilterKind.Point, HasPosition = true };
-                    entry.Position = new Point2D(X[i], Y[i], Z[i], true);
-                    hub.Importer.Project.Entries.Add(entry);
+                    HubDriver.AddPoint(shown.Importer, Names[i], new Point2D(X[i], Y[i], Z[i], true));
                 }
-                object[] page = (object[])((object[])typeof(NavigationForm).GetField("Jobs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[3];
-                int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == 94);
-                DialogDriver.Call(hub, "ShowPage", 3);
-                driver.Start();
-                hub.OpenRow(row);
-                hub.Close();
-            };
-            ScreenBase.ShowModal(hub);
-            driver.Dispose();
-            hub.Receiver.Dispose();
+            }, (shown, screen) =>
+            {
+                Resco.Controls.CommonControls.TabControl tabs = DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "mainTabs");
+                // No station is set up: the heights page comes first.
+                Assert.Equal(1, tabs.SelectedIndex);
+                DialogDriver.Type(screen, "firstValueBox", InstrumentHeight.ToString(CultureInfo.CurrentCulture));
+                DialogDriver.Call(screen, "OnThirdAction");
+                Assert.Equal(2, tabs.SelectedIndex);
+                // A point the drawing lacks is refused; one reading fixes no station.
+                Read(screen, "P9", 0);
+                Read(screen, "P1", 0);
+                DialogDriver.Call(screen, "OnThirdAction");
+                pageAfterRefusal = tabs.SelectedIndex;
+                rowsAfterRefusal = DialogDriver.Field<DateCellSet>(screen, "listMain").DataRows.Count;
+                Read(screen, "P2", 1);
+                Read(screen, "P3", 2);
+                DialogDriver.Call(screen, "OnThirdAction");
+                result = DialogDriver.Field<DateCellSet>(screen, "dateBoxTwo").DataRows.Cast<Row>().Select(r => r.StringData[3]).ToArray();
+                // Next sets the station up and shows the check page; next again closes.
+                DialogDriver.Call(screen, "OnThirdAction");
+                Assert.Equal(4, tabs.SelectedIndex);
+                DialogDriver.Call(screen, "OnThirdAction");
+                closed = screen.DialogResult;
+            });
 
             Assert.Equal(new[] { "[99.16]", "[99.9]" }, this.messages);
             Assert.Equal(2, pageAfterRefusal);

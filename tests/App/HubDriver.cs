@@ -118,6 +118,14 @@ namespace Tests.App
             Assert.True(ran);
         }
 
+        /// <summary>Adds a point of the drawing with its name and position.</summary>
+        public static void AddPoint(DataImporter context, string name, Point2D position)
+        {
+            EntryEventArgs entry = new EntryEventArgs { Name = name, Filter = FilterKind.Point, HasPosition = true };
+            entry.Position = position;
+            context.Project.Entries.Add(entry);
+        }
+
         /// <summary>Runs steps on the screen shown over the current one while action runs, then
         /// closes it if it is still open.</summary>
         public static void OnDialog(Action action, Action<Form> steps)

@@ -19,25 +19,6 @@ namespace Tests.App
         {
         }
 
-        private static void AddPoint(DataImporter context, string name, double x, double y)
-        {
-            EntryEventArgs entry = new EntryEventArgs { Name = name, Filter = FilterKind.Point, HasPosition = true };
-            entry.Position = new Point2D(x, y, 0.0, false);
-            context.Project.Entries.Add(entry);
-        }
-
-        private static void Pick(Form screen, string field, string name)
-        {
-            CurveSeries box = DialogDriver.Field<CurveSeries>(screen, field);
-            box.Text = name;
-            DialogDriver.Call(box, "OnLeave", EventArgs.Empty);
-        }
-
-        private static void Type(Form screen, string field, string text)
-        {
-            DialogDriver.Field<TouchTextBox>(screen, field).Text = text;
-        }
-
         private static void Tab(Form screen, int index)
         {
             DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "tabControl").SelectedIndex = index;
@@ -52,79 +33,46 @@ namespace Tests.App
         [Fact]
         public void TwoCirclesFromTheHubGiveBothPointsAndTheOneTappedIsStored()
         {
-            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
-            NavigationForm.Configuration = hub.Importer;
+            NavigationForm hub = null;
             string[] first = null, second = null;
             int tabAfterRefusal = -1;
             Point2D target = default(Point2D);
             string targetName = null;
-            Timer driver = new Timer { Interval = 50 };
-            driver.Tick += delegate
+            HubDriver.RunRow(this.folder, 3, 93, shown =>
             {
-                Form screen = ScreenBase.ActiveScreen;
-                if (screen is ConfigurationPage && screen.Visible && first == null)
+                hub = shown;
+                HubDriver.AddPoint(shown.Importer, "A", new Point2D(0.0, 0.0, 0.0, false));
+                HubDriver.AddPoint(shown.Importer, "B", new Point2D(10.0, 0.0, 0.0, false));
+            }, (shown, screen) =>
+            {
+                DialogDriver.Pick(screen, "firstSeries", "A");
+                DialogDriver.Type(screen, "startItem", "5");
+                Tab(screen, 1);
+                DialogDriver.Pick(screen, "titleBox", "B");
+                DialogDriver.Type(screen, "pathBox", "3");
+                // 5 and 3 round points 10 apart do not meet: refused, back to the second page.
+                Tab(screen, 2);
+                tabAfterRefusal = DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "tabControl").SelectedIndex;
+                DialogDriver.Type(screen, "pathBox", "6.7082039");
+                Tab(screen, 2);
+                first = Values(screen);
+                // A tap near the lower point picks it.
+                DialogDriver.Call(screen, "CheckRange", 3.0, -5.0);
+                second = Values(screen);
+                // The list's first button opens the store-point dialog, named and confirmed here.
+                DateCellSet list = DialogDriver.Field<DateCellSet>(screen, "list");
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "OnCellClick", list, new CellEventArgs(null, null, -1, 0)), dialog =>
                 {
-                    Pick(screen, "firstSeries", "A");
-                    Type(screen, "startItem", "5");
-                    Tab(screen, 1);
-                    Pick(screen, "titleBox", "B");
-                    Type(screen, "pathBox", "3");
-                    // 5 and 3 round points 10 apart do not meet: refused, back to the second page.
-                    Tab(screen, 2);
-                    tabAfterRefusal = DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "tabControl").SelectedIndex;
-                    Type(screen, "pathBox", "6.7082039");
-                    Tab(screen, 2);
-                    first = Values(screen);
-                    // A tap near the lower point picks it.
-                    DialogDriver.Call(screen, "CheckRange", 3.0, -5.0);
-                    second = Values(screen);
-                    // The list's first button opens the store-point dialog, named and confirmed here.
-                    Timer store = new Timer { Interval = 50 };
-                    store.Tick += delegate
-                    {
-                        Form dialog = ScreenBase.ActiveScreen;
-                        if (dialog is Snapshot && dialog.Visible)
-                        {
-                            store.Stop();
-                            DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text = "S1";
-                            DialogDriver.Call(dialog, "OnOk");
-                        }
-                    };
-                    store.Start();
-                    DateCellSet list = DialogDriver.Field<DateCellSet>(screen, "list");
-                    DialogDriver.Call(screen, "OnCellClick", list, new CellEventArgs(null, null, -1, 0));
-                    store.Dispose();
-                    // The second button shows the way to the point stored.
-                    Timer way = new Timer { Interval = 50 };
-                    way.Tick += delegate
-                    {
-                        Form shown = ScreenBase.ActiveScreen;
-                        if (shown is CheckoutScreen && shown.Visible)
-                        {
-                            way.Stop();
-                            target = DialogDriver.Field<Point2D>(shown, "Target");
-                            targetName = DialogDriver.Field<string>(shown, "currentKey");
-                            shown.Close();
-                        }
-                    };
-                    way.Start();
-                    DialogDriver.Call(screen, "OnCellClick", list, new CellEventArgs(null, null, -1, 1));
-                    way.Dispose();
-                    screen.Close();
-                }
-            };
-            hub.Shown += delegate
-            {
-                AddPoint(hub.Importer, "A", 0.0, 0.0);
-                AddPoint(hub.Importer, "B", 10.0, 0.0);
-                DialogDriver.Call(hub, "ShowPage", 3);
-                driver.Start();
-                hub.OpenRow(1);
-                driver.Stop();
-                hub.Close();
-            };
-            ScreenBase.ShowModal(hub);
-            driver.Dispose();
+                    DialogDriver.Type(dialog, "nameBox", "S1");
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+                // The second button shows the way to the point stored.
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "OnCellClick", list, new CellEventArgs(null, null, -1, 1)), way =>
+                {
+                    target = DialogDriver.Field<Point2D>(way, "Target");
+                    targetName = DialogDriver.Field<string>(way, "currentKey");
+                });
+            });
 
             DocumentModel format = hub.Importer.Items2;
             Assert.Equal(new[] { "[190.4]" }, this.messages);
@@ -148,16 +96,16 @@ namespace Tests.App
         public void RaysAndLinesMeetWhereTheirOffsetsAndDirectionsPutThem()
         {
             DataImporter context = new DataImporter(this.folder);
-            AddPoint(context, "A", 0.0, 0.0);
-            AddPoint(context, "B", 10.0, 0.0);
-            AddPoint(context, "C", 0.0, 10.0);
-            AddPoint(context, "D", 10.0, 10.0);
+            HubDriver.AddPoint(context, "A", new Point2D(0.0, 0.0, 0.0, false));
+            HubDriver.AddPoint(context, "B", new Point2D(10.0, 0.0, 0.0, false));
+            HubDriver.AddPoint(context, "C", new Point2D(0.0, 10.0, 0.0, false));
+            HubDriver.AddPoint(context, "D", new Point2D(10.0, 10.0, 0.0, false));
             NavigationForm hub = new NavigationForm(context);
             NavigationForm.Configuration = context;
             ConfigurationPage screen = new ConfigurationPage(context);
             AmountComboBox mode = DialogDriver.Field<AmountComboBox>(screen, "comboBox");
-            Pick(screen, "firstSeries", "A");
-            Pick(screen, "titleBox", "B");
+            DialogDriver.Pick(screen, "firstSeries", "A");
+            DialogDriver.Pick(screen, "titleBox", "B");
             Func<Point2D> meet = () =>
             {
                 Assert.Null(DialogDriver.Call(screen, "Intersect"));
@@ -166,21 +114,21 @@ namespace Tests.App
 
             // Rays: bearing 45 from A and 315 from B meet at (5, 5).
             mode.SelectedIndex = 2;
-            Type(screen, "angleEditor", "45");
-            Type(screen, "urlBox", "315");
+            DialogDriver.Type(screen, "angleEditor", "45");
+            DialogDriver.Type(screen, "urlBox", "315");
             Point2D p = meet();
             Assert.Equal(5.0, p.X, 6);
             Assert.Equal(5.0, p.Y, 6);
             // Bearing 225 from A points away: the rays do not meet ahead of their points.
-            Type(screen, "angleEditor", "225");
+            DialogDriver.Type(screen, "angleEditor", "225");
             Assert.Equal("[190.4]", DialogDriver.Call(screen, "Intersect"));
 
             // A circle of 5 round A and the ray north from B, moved 6 west (side box checked):
             // the ray runs up x = 4 and meets the circle ahead of B at (4, 3) only.
             mode.SelectedIndex = 1;
-            Type(screen, "startItem", "5");
-            Type(screen, "urlBox", "0");
-            Type(screen, "extraLabel", "6");
+            DialogDriver.Type(screen, "startItem", "5");
+            DialogDriver.Type(screen, "urlBox", "0");
+            DialogDriver.Type(screen, "extraLabel", "6");
             p = meet();
             Assert.Equal(4.0, p.X, 6);
             Assert.Equal(3.0, p.Y, 6);
@@ -188,16 +136,16 @@ namespace Tests.App
 
             // Lines A-C moved 2 right (east) and B-D... with B-C (the diagonal) unmoved: (2, 8).
             mode.SelectedIndex = 3;
-            Pick(screen, "secondSeries", "C");
-            Pick(screen, "detailBox", "C");
+            DialogDriver.Pick(screen, "secondSeries", "C");
+            DialogDriver.Pick(screen, "detailBox", "C");
             ((ICheckable)DialogDriver.Field<Axis>(screen, "optionsBox")).Checked = false;
-            Type(screen, "endItem", "2");
-            Type(screen, "extraLabel", "0");
+            DialogDriver.Type(screen, "endItem", "2");
+            DialogDriver.Type(screen, "extraLabel", "0");
             p = meet();
             Assert.Equal(2.0, p.X, 6);
             Assert.Equal(8.0, p.Y, 6);
             // A picked point missing is refused.
-            Pick(screen, "detailBox", "nowhere");
+            DialogDriver.Pick(screen, "detailBox", "nowhere");
             Assert.Equal("[190.5]", DialogDriver.Call(screen, "Intersect"));
             screen.Dispose();
             hub.Dispose();

@@ -38,11 +38,6 @@ namespace Tests.App
         // The hub's label of each screen's row on the measuring page.
         private const int MainScreenRow = 50, MainScreen2Row = 51, MeasurementPageRow = 52;
 
-        private static void Type(Form dialog, string box, string text)
-        {
-            DialogDriver.Field<TouchTextBox>(dialog, box).Text = text;
-        }
-
         private static string Status(Form screen)
         {
             return DialogDriver.Field<object>(screen, "currentStatus").ToString();
@@ -77,11 +72,11 @@ namespace Tests.App
                 HubDriver.OnDialog(() => DialogDriver.Call(screen, "saveButton_Click"), dialog =>
                 {
                     Assert.IsType<Snapshot>(dialog);
-                    Type(dialog, "nameBox", " ");
+                    DialogDriver.Type(dialog, "nameBox", " ");
                     DialogDriver.Call(dialog, "OnOk");
                     stayedOpen = dialog.Visible;
-                    Type(dialog, "nameBox", "G1");
-                    Type(dialog, "firstBox", "kerb");
+                    DialogDriver.Type(dialog, "nameBox", "G1");
+                    DialogDriver.Type(dialog, "firstBox", "kerb");
                     DialogDriver.Call(dialog, "OnOk");
                 });
             });
@@ -159,10 +154,10 @@ namespace Tests.App
                 HubDriver.OnDialog(() => DialogDriver.Call(screen, "OnPlayButtonClick"), dialog =>
                 {
                     offered = DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text;
-                    Type(dialog, "nameBox", "");
+                    DialogDriver.Type(dialog, "nameBox", "");
                     DialogDriver.Call(dialog, "OnOk");
                     stayedOpen = dialog.Visible;
-                    Type(dialog, "nameBox", "A12");
+                    DialogDriver.Type(dialog, "nameBox", "A12");
                     DialogDriver.Call(dialog, "OnOk");
                 });
                 template = NavigationForm.Options.NameTemplate;

@@ -27,11 +27,6 @@ namespace Tests.App
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
 
-        private static void Type(Form dialog, string box, string text)
-        {
-            DialogDriver.Field<TouchTextBox>(dialog, box).Text = text;
-        }
-
         private static string Text(Form dialog, string box)
         {
             return DialogDriver.Field<TouchTextBox>(dialog, box).Text;
@@ -51,12 +46,12 @@ namespace Tests.App
             HubDriver.RunRow(this.folder, 0, 25, dialog =>
             {
                 Assert.IsType<Snapshot>(dialog);
-                Type(dialog, "nameBox", "  ");
+                DialogDriver.Type(dialog, "nameBox", "  ");
                 DialogDriver.Call(dialog, "OnOk");
                 stayedOpen = dialog.Visible;
-                Type(dialog, "nameBox", " P7 ");
-                Type(dialog, "firstBox", "TREE");
-                Type(dialog, "secondBox", "oak");
+                DialogDriver.Type(dialog, "nameBox", " P7 ");
+                DialogDriver.Type(dialog, "firstBox", "TREE");
+                DialogDriver.Type(dialog, "secondBox", "oak");
                 DialogDriver.Call(dialog, "OnOk");
             });
 
@@ -82,7 +77,7 @@ namespace Tests.App
             Assert.Equal(2, dialog.LastRow); // easting, northing, height
             dialog.Shown += delegate
             {
-                Type(dialog, "firstBox", "FENCE");
+                DialogDriver.Type(dialog, "firstBox", "FENCE");
                 DialogDriver.Call(dialog, "OnOk");
             };
             Assert.Equal(DialogResult.OK, ScreenBase.ShowModal(dialog));
@@ -116,7 +111,7 @@ namespace Tests.App
                 Assert.Equal(2, dialog.LastRow);
                 Assert.Equal("[24]", dialog.Caption);
 
-                Type(dialog, "secondBox", "float");
+                DialogDriver.Type(dialog, "secondBox", "float");
                 EntryEventArgs point = new EntryEventArgs { Code = "C" };
                 dialog.ReadResult(ref point);
                 Assert.Equal(new[] { "G1", "kerb", "float", "C" }, new[] { point.Name, point.Comment, point.Remark, point.Code });
@@ -132,7 +127,7 @@ namespace Tests.App
                 Assert.IsType<ItemModel>(dialog);
                 DialogDriver.Call(dialog, "OnOk");
                 stayedOpen = dialog.Visible;
-                Type(dialog, "nameBox", "T1 ");
+                DialogDriver.Type(dialog, "nameBox", "T1 ");
                 DialogDriver.Call(dialog, "OnOk");
             });
 
@@ -160,10 +155,10 @@ namespace Tests.App
             // export: an empty name is refused; the name offered writes the file
             DialogResult first = this.RunExchange(context, dialog =>
             {
-                Type(dialog, "fileBox", "");
+                DialogDriver.Type(dialog, "fileBox", "");
                 DialogDriver.Call(dialog, "OnOk");
                 Assert.True(dialog.Visible);
-                Type(dialog, "fileBox", "Drawing.txt");
+                DialogDriver.Type(dialog, "fileBox", "Drawing.txt");
                 DialogDriver.Call(dialog, "OnOk");
             });
             Assert.Equal(DialogResult.OK, first);
@@ -180,10 +175,10 @@ namespace Tests.App
             DialogResult imported = this.RunExchange(context, dialog =>
             {
                 DialogDriver.Field<ComboBox>(dialog, "directionBox").SelectedIndex = 1;
-                Type(dialog, "fileBox", "missing.txt");
+                DialogDriver.Type(dialog, "fileBox", "missing.txt");
                 DialogDriver.Call(dialog, "OnOk");
                 Assert.True(dialog.Visible);
-                Type(dialog, "fileBox", file);
+                DialogDriver.Type(dialog, "fileBox", file);
                 DialogDriver.Call(dialog, "OnOk");
             });
             Assert.Equal(DialogResult.OK, imported);

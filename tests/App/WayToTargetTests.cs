@@ -42,58 +42,21 @@ namespace Tests.App
             toolbar.SelectedIndex = -1;
         }
 
-        private static void WaitUntil(Func<bool> done)
-        {
-            for (int i = 0; i < 1500 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
-
         /// <summary>Opens the hub's row of the way to a target with points A (30 m east and 40 m
         /// north of the receiver) and B, runs steps on the screen and gives back where the
         /// receiver was placed.</summary>
         private Point2D RunRow(Action<Form> steps)
         {
-            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
-            NavigationForm.Configuration = hub.Importer;
             Point2D receiver = default(Point2D);
-            Timer driver = new Timer { Interval = 50 };
-            driver.Tick += delegate
-            {
-                Form screen = ScreenBase.ActiveScreen;
-                if (screen is CheckoutScreen && screen.Visible)
-                {
-                    driver.Stop();
-                    steps(screen);
-                    if (screen.Visible)
-                    {
-                        screen.Close();
-                    }
-                }
-            };
-            hub.Shown += delegate
+            HubDriver.RunRow(this.folder, 3, 92, hub =>
             {
                 Measurement height;
                 hub.Importer.Clock.TryConvert(Latitude * Math.PI / 180.0, Longitude * Math.PI / 180.0, 120, out receiver.X, out receiver.Y, out height);
                 foreach (string name in new[] { "A", "B" })
                 {
-                    EntryEventArgs entry = new EntryEventArgs { Name = name, Filter = FilterKind.Point, HasPosition = true };
-                    entry.Position = name == "A" ? new Point2D(receiver.X + 30, receiver.Y + 40, 0, false) : new Point2D(receiver.X - 50, receiver.Y, 0, false);
-                    hub.Importer.Project.Entries.Add(entry);
+                    HubDriver.AddPoint(hub.Importer, name, name == "A" ? new Point2D(receiver.X + 30, receiver.Y + 40, 0, false) : new Point2D(receiver.X - 50, receiver.Y, 0, false));
                 }
-                object[] page = (object[])((object[])typeof(NavigationForm).GetField("Jobs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[3];
-                int row = Array.FindIndex(page, job => (int)job.GetType().GetField("Label").GetValue(job) == 92);
-                DialogDriver.Call(hub, "ShowPage", 3);
-                driver.Start();
-                hub.OpenRow(row);
-                hub.Close();
-            };
-            ScreenBase.ShowModal(hub);
-            driver.Dispose();
-            hub.Receiver.Dispose();
+            }, (hub, screen) => steps(screen));
             return receiver;
         }
 
@@ -115,26 +78,17 @@ namespace Tests.App
                 DialogDriver.Call(screen, "OnCatalogDoubleClick");
                 Assert.False(DialogDriver.Field<CatalogSource>(screen, "catalogView").Visible);
                 Assert.Equal("A", DialogDriver.Field<CurveSeries>(screen, "curveSeries").Text);
-                WaitUntil(() => DialogDriver.Field<bool>(screen, "isValid") && DialogDriver.Field<ColorScheme>(screen, "colorScheme").Text.Length > 0);
+                HubDriver.WaitUntil(() => DialogDriver.Field<bool>(screen, "isValid") && DialogDriver.Field<ColorScheme>(screen, "colorScheme").Text.Length > 0);
                 distance = ((IValueEditor)DialogDriver.Field<ColorScheme>(screen, "colorScheme")).Value;
                 DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "tabControl").SelectedIndex = 1;
                 details = DialogDriver.Field<DateCellSet>(screen, "detailsList").DataRows.Cast<Row>().Select(r => r.StringData[1]).ToArray();
                 // The second page's last item stores the position as a point (the store-point
                 // dialog, named here).
-                Timer store = new Timer { Interval = 50 };
-                store.Tick += delegate
+                HubDriver.OnDialog(() => Press(screen, 3), dialog =>
                 {
-                    Form dialog = ScreenBase.ActiveScreen;
-                    if (dialog is Snapshot && dialog.Visible)
-                    {
-                        store.Stop();
-                        DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text = "S9";
-                        DialogDriver.Call(dialog, "OnOk");
-                    }
-                };
-                store.Start();
-                Press(screen, 3);
-                store.Dispose();
+                    DialogDriver.Type(dialog, "nameBox", "S9");
+                    DialogDriver.Call(dialog, "OnOk");
+                });
                 stored = DialogDriver.Field<DataImporter>(screen, "presenter").Project.Entries.Cast<object>().OfType<EntryEventArgs>().FirstOrDefault(entry => entry.Name == "S9");
                 Press(screen, 0);
                 Press(screen, 3);
@@ -159,7 +113,7 @@ namespace Tests.App
             DialogResult result = DialogResult.None;
             this.RunRow(screen =>
             {
-                WaitUntil(() => EpochCount(screen) > 0);
+                HubDriver.WaitUntil(() => EpochCount(screen) > 0);
                 Press(screen, 3);
                 result = screen.DialogResult;
             });

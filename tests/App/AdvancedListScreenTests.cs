@@ -9,17 +9,16 @@ namespace Tests.App
 {
     /// <summary>The receiver's information screen over the receiver stand-in: the page shown is
     /// filled from the position source, and again on each tick of its timer.</summary>
-    public class AdvancedListScreenTests : IDisposable
+    public class AdvancedListScreenTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A14-" + Guid.NewGuid().ToString("N"));
         private readonly DataImporter importer;
         private readonly AppContext2 session;
         private readonly DataSource source;
         private readonly ConnectionState state;
 
         public AdvancedListScreenTests()
+            : base("A14-")
         {
-            Directory.CreateDirectory(this.folder);
             this.importer = new DataImporter(this.folder);
             ReceiverSettings device = new ReceiverSettings();
             device.Latitude = 47.5;
@@ -33,10 +32,10 @@ namespace Tests.App
             this.state = new ConnectionState(this.importer, this.session);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             this.session.Shutdown();
-            Directory.Delete(this.folder, true);
+            base.Dispose();
         }
 
         private void Satellites(out short used, out short visible)

@@ -21,9 +21,8 @@ namespace Tests.App
     /// to, a profile set up page by page, and the streams of a caster asked by this device (a
     /// caster on 127.0.0.1) or by the receiver (a socat pseudo-terminal pair).
     /// </summary>
-    public class ChannelWizardTests : IDisposable
+    public class ChannelWizardTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "Channel" + Guid.NewGuid().ToString("N"));
         private readonly string previousFolder = NavigationForm.DataFolder;
         private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> box = Logger.Box;
         private readonly List<string> shown = new List<string>();
@@ -31,8 +30,8 @@ namespace Tests.App
         private readonly bool createdSettingsKey;
 
         public ChannelWizardTests()
+            : base("Channel")
         {
-            Directory.CreateDirectory(folder);
             NavigationForm.DataFolder = folder;
             // The page list's question (group three) is answered No: the receiver clears its settings.
             Logger.Box = (text, caption, buttons, icon) => { shown.Add(text); return buttons == MessageBoxButtons.YesNoCancel ? DialogResult.No : DialogResult.OK; };
@@ -44,14 +43,14 @@ namespace Tests.App
                 Registry.LocalMachine.CreateSubKey(Strings.Get(0x5c5e)).Close();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             hub.Dispose();
             Logger.Box = box;
             if (createdSettingsKey)
                 Registry.LocalMachine.DeleteSubKeyTree(Strings.Get(0x5c5e));
             NavigationForm.DataFolder = previousFolder == NavigationForm.AppPath ? null : previousFolder;
-            Directory.Delete(folder, true);
+            base.Dispose();
         }
 
         private static T Field<T>(object form, string name)

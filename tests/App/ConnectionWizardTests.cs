@@ -12,28 +12,27 @@ namespace Tests.App
     /// catalogue device routes to, and the connection set up, tested against a receiver on a socat
     /// pseudo-terminal pair and saved into the settings file.
     /// </summary>
-    public class ConnectionWizardTests : IDisposable
+    public class ConnectionWizardTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "Connection" + Guid.NewGuid().ToString("N"));
         private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> box = Logger.Box;
         private readonly Func<string, string, string[], int> choice = Logger.Choice;
         private readonly List<string> shown = new List<string>();
         private readonly NavigationForm hub;
 
         public ConnectionWizardTests()
+            : base("Connection")
         {
-            Directory.CreateDirectory(folder);
             Logger.Box = (text, caption, buttons, icon) => { shown.Add(text); return DialogResult.OK; };
             // The finish page shows the offset in the hub's angle unit.
             hub = new NavigationForm(new DataImporter(folder));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             hub.Dispose();
             Logger.Box = box;
             Logger.Choice = choice;
-            Directory.Delete(folder, true);
+            base.Dispose();
         }
 
         private static T Field<T>(object form, string name)

@@ -5,18 +5,11 @@ using Xunit;
 
 namespace Tests.App
 {
-    public class DataImporterTests : IDisposable
+    public class DataImporterTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A07-" + Guid.NewGuid().ToString("N"));
-
         public DataImporterTests()
+            : base("A07-")
         {
-            Directory.CreateDirectory(this.folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(this.folder, true);
         }
 
         [Fact]

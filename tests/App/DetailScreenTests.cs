@@ -9,20 +9,14 @@ namespace Tests.App
 {
     /// <summary>The settings screen's pages, driven through its own handlers: each page's values
     /// go into the context's settings and the settings file on OK.</summary>
-    public class DetailScreenTests : IDisposable
+    public class DetailScreenTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A14-" + Guid.NewGuid().ToString("N"));
         private readonly DataImporter importer;
 
         public DetailScreenTests()
+            : base("A14-")
         {
-            Directory.CreateDirectory(this.folder);
             this.importer = new DataImporter(this.folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(this.folder, true);
         }
 
         private static T Field<T>(DetailScreen screen, string name) { return DialogDriver.Field<T>(screen, name); }

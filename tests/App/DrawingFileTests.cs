@@ -13,18 +13,11 @@ namespace Tests.App
 {
     /// <summary>The drawing file: each kind of record written, the file closed and opened
     /// again, then read back into a new object that must hold the same values.</summary>
-    public class DrawingFileTests : IDisposable
+    public class DrawingFileTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A09-" + Guid.NewGuid().ToString("N"));
-
         public DrawingFileTests()
+            : base("A09-")
         {
-            Directory.CreateDirectory(this.folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(this.folder, true);
         }
 
         private string NewFile()

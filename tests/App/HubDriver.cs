@@ -10,18 +10,33 @@ using Xunit;
 
 namespace Tests.App
 {
-    /// <summary>A test with a fresh data folder (named from prefix) whose messages are kept in
-    /// messages and answered by Answer; the folder and the message box are put back after it.</summary>
-    public abstract class HubTest : IDisposable
+    /// <summary>A test with a fresh data folder (named from prefix), deleted after it.</summary>
+    public abstract class FolderTest : IDisposable
     {
         protected readonly string folder;
+
+        protected FolderTest(string prefix)
+        {
+            this.folder = Path.Combine(Path.GetTempPath(), prefix + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(this.folder);
+        }
+
+        public virtual void Dispose()
+        {
+            Directory.Delete(this.folder, true);
+        }
+    }
+
+    /// <summary>A test with a fresh data folder whose messages are kept in messages and answered
+    /// by Answer; the message box is put back after it.</summary>
+    public abstract class HubTest : FolderTest
+    {
         protected readonly List<string> messages = new List<string>();
         private readonly Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> keptBox = Logger.Box;
 
         protected HubTest(string prefix)
+            : base(prefix)
         {
-            this.folder = Path.Combine(Path.GetTempPath(), prefix + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(this.folder);
             Logger.Box = (text, caption, buttons, icon) => { this.messages.Add(text); return this.Answer(buttons); };
         }
 
@@ -30,10 +45,10 @@ namespace Tests.App
             return DialogResult.OK;
         }
 
-        public virtual void Dispose()
+        public override void Dispose()
         {
             Logger.Box = this.keptBox;
-            Directory.Delete(this.folder, true);
+            base.Dispose();
         }
     }
 

@@ -10,18 +10,11 @@ namespace Tests.App
 {
     /// <summary>The hub's rows of the settings screen's pages, the data transfer panel and the
     /// receiver's information screen open them.</summary>
-    public class HubRowsTests : IDisposable
+    public class HubRowsTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A14-" + Guid.NewGuid().ToString("N"));
-
         public HubRowsTests()
+            : base("A14-")
         {
-            Directory.CreateDirectory(this.folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(this.folder, true);
         }
 
         [Fact]

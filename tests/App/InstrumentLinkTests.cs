@@ -12,22 +12,21 @@ namespace Tests.App
     /// The range/angle instrument's link over a socat pseudo-terminal pair, with a peer that sends
     /// the records the instrument sends.
     /// </summary>
-    public class InstrumentLinkTests : IDisposable
+    public class InstrumentLinkTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "Instrument" + Guid.NewGuid().ToString("N"));
         private readonly SerialPeer peer;
         private readonly List<Measurement[]> readings = new List<Measurement[]>();
 
         public InstrumentLinkTests()
+            : base("Instrument")
         {
-            Directory.CreateDirectory(folder);
             peer = new SerialPeer(folder, "instrument");
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             peer.Dispose();
-            Directory.Delete(folder, true);
+            base.Dispose();
         }
 
         private ConnectionBase Connect(ConnectionBase link)

@@ -9,22 +9,21 @@ namespace Tests.App
 {
     /// <summary>The data transfer and sharing panel, driven through its own handlers: its options
     /// go into the settings file on OK.</summary>
-    public class ItemEditPanelTests : IDisposable
+    public class ItemEditPanelTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A14-" + Guid.NewGuid().ToString("N"));
         private readonly NavigationForm hub;
 
         public ItemEditPanelTests()
+            : base("A14-")
         {
-            Directory.CreateDirectory(this.folder);
             this.hub = new NavigationForm(new DataImporter(this.folder));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             DialogDriver.Call(this.hub, "NavigationForm_Closed");
             this.hub.Dispose();
-            Directory.Delete(this.folder, true);
+            base.Dispose();
         }
 
         private SharingOptions Kept()

@@ -12,18 +12,11 @@ namespace Tests.App
 {
     /// <summary>The list screens (the alignment's elements, the list page, the point editor) as
     /// the hub's rows open them, driven through their own handlers.</summary>
-    public class ListScreensTests : IDisposable
+    public class ListScreensTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A21-" + Guid.NewGuid().ToString("N"));
-
         public ListScreensTests()
+            : base("A21-")
         {
-            Directory.CreateDirectory(this.folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(this.folder, true);
         }
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }

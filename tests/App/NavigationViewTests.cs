@@ -9,21 +9,15 @@ namespace Tests.App
 {
     /// <summary>The navigation view (ChartPanel) from the hub's stake-out page, over the receiver
     /// stand-in at 47.5 N 19 E, 120 m, and a station set up 50 m from it.</summary>
-    public class NavigationViewTests : IDisposable
+    public class NavigationViewTests : FolderTest
     {
         private const double Latitude = 47.5, Longitude = 19.0, EarthRadius = 6378137.0;
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A18b-" + Guid.NewGuid().ToString("N"));
 
         public NavigationViewTests()
+            : base("A18b-")
         {
-            Directory.CreateDirectory(this.folder);
             string settings = Path.Combine(this.folder, DataImporter.SettingsFileName);
             new ReceiverSetup { Latitude = Latitude, Longitude = Longitude, Height = 120, Spread = 0.005, Interval = 20 }.Save(settings);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(this.folder, true);
         }
 
         private static void Set(Form screen, string name, object value)

@@ -10,20 +10,14 @@ namespace Tests.App
 {
     /// <summary>The station's stable reading (StableReadingCollector through its progress
     /// window) and the order of the drawing's points in a list (ItemComparer).</summary>
-    public class ReadingsAndListOrderTests : IDisposable
+    public class ReadingsAndListOrderTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A23-" + Guid.NewGuid().ToString("N"));
         private readonly DataImporter importer;
 
         public ReadingsAndListOrderTests()
+            : base("A23-")
         {
-            Directory.CreateDirectory(this.folder);
             this.importer = new DataImporter(this.folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(this.folder, true);
         }
 
         [Fact]

@@ -9,17 +9,16 @@ namespace Tests.App
 {
     /// <summary>The measuring session over the receiver stand-in, and the position source and
     /// document state over it.</summary>
-    public class ReceiverSessionTests : IDisposable
+    public class ReceiverSessionTests : FolderTest
     {
         private const double Latitude = 47.5, Longitude = 19.05, Height = 120d;
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A08-" + Guid.NewGuid().ToString("N"));
         private readonly DataImporter importer;
         private readonly Receiver receiver;
         private readonly AppContext2 session;
 
         public ReceiverSessionTests()
+            : base("A08-")
         {
-            Directory.CreateDirectory(this.folder);
             this.importer = new DataImporter(this.folder);
             ReceiverSettings device = new ReceiverSettings();
             device.Latitude = Latitude;
@@ -32,10 +31,10 @@ namespace Tests.App
             this.session = new AppContext2(this.importer, this.receiver);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             this.session.Shutdown();
-            Directory.Delete(this.folder, true);
+            base.Dispose();
         }
 
         [Fact]

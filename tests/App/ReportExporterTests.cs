@@ -13,24 +13,23 @@ namespace Tests.App
     /// <summary>ReportExporter's jobs: the parameter file, the parameter packet of a drawing and
     /// the fit it makes, the report of the fit, and a point stationed on a branch of the layer
     /// (GetAngleDistance).</summary>
-    public class ReportExporterTests : IDisposable
+    public class ReportExporterTests : FolderTest
     {
         private const double Bessel = 6377397.155, BesselFlattening = 299.1528128;
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A23-" + Guid.NewGuid().ToString("N"));
         private readonly DataImporter importer;
         private readonly DataImporter keptConfiguration = NavigationForm.Configuration;
 
         public ReportExporterTests()
+            : base("A23-")
         {
-            Directory.CreateDirectory(this.folder);
             this.importer = new DataImporter(this.folder);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             NavigationForm.Configuration = this.keptConfiguration;
             ReportBuilder.Exporting = null;
-            Directory.Delete(this.folder, true);
+            base.Dispose();
         }
 
         private static string N(int id)

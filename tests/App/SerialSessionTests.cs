@@ -10,20 +10,19 @@ namespace Tests.App
     /// The receiver sessions over a socat pseudo-terminal pair, with a peer that answers each
     /// command line. The commands are hidden strings, so they go out as their tokens.
     /// </summary>
-    public class SerialSessionTests : IDisposable
+    public class SerialSessionTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "Receiver" + Guid.NewGuid().ToString("N"));
         private readonly string startFolder = Environment.CurrentDirectory;
 
         public SerialSessionTests()
+            : base("Receiver")
         {
-            Directory.CreateDirectory(folder);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Environment.CurrentDirectory = startFolder;
-            Directory.Delete(folder, true);
+            base.Dispose();
         }
 
         private static ConnectionSettings2 Settings(string port, ConnectionState3 state)

@@ -10,25 +10,24 @@ namespace Tests.App
 {
     /// <summary>The first-run, grid options and page list screens, driven through their own
     /// handlers over a settings file in a folder of their own.</summary>
-    public class SetupScreenTests : IDisposable
+    public class SetupScreenTests : FolderTest
     {
         // Catalogue codes of the groups (ItemStorage.IsGroupOne/IsGroupThree).
         private const int GroupOneCode = 3;
         private const int GroupThreeCode = 6;
 
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "Setup" + Guid.NewGuid().ToString("N"));
         private readonly string previousFolder = NavigationForm.DataFolder;
 
         public SetupScreenTests()
+            : base("Setup")
         {
-            Directory.CreateDirectory(folder);
             NavigationForm.DataFolder = folder;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             NavigationForm.DataFolder = previousFolder == NavigationForm.AppPath ? null : previousFolder;
-            Directory.Delete(folder, true);
+            base.Dispose();
         }
 
         private static OptionsContext Profile(int code)

@@ -11,18 +11,11 @@ using PageSetupDialog = App.PageSetupDialog;
 namespace Tests.App
 {
     /// <summary>The small dialogs' jobs, driven through their own handlers.</summary>
-    public class SmallDialogTests : IDisposable
+    public class SmallDialogTests : FolderTest
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A11-" + Guid.NewGuid().ToString("N"));
-
         public SmallDialogTests()
+            : base("A11-")
         {
-            Directory.CreateDirectory(this.folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(this.folder, true);
         }
 
         private static MouseEventArgs TapAt(int x, int y) { return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0); }
@@ -71,7 +64,6 @@ namespace Tests.App
             NavigationForm.Configuration = null;
             return opened;
         }
-
 
         /// <summary>Runs the action on the next screen of this kind shown modally, as a user there would.</summary>
         private static void WhenShown<T>(Action<T> action) where T : Form

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests.App
 {
-    public class StartTests : IDisposable
+    public class StartTests : FolderTest
     {
         private static readonly int[] Options =
         {
@@ -20,13 +20,12 @@ namespace Tests.App
             AppHost.ListBackgroundOption, AppHost.SkipTrialPrompt, AppHost.VersionFactor
         };
 
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "A06-" + Guid.NewGuid().ToString("N"));
         private readonly List<Type> closed = new List<Type>();
         private readonly Timer closer = new Timer { Interval = 50 };
 
         public StartTests()
+            : base("A06-")
         {
-            Directory.CreateDirectory(this.folder);
             // Closes each prompt or screen shown over the hub, as a user would, noting its kind.
             this.closer.Tick += delegate
             {
@@ -42,10 +41,10 @@ namespace Tests.App
             this.closer.Start();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             this.closer.Dispose();
-            Directory.Delete(this.folder, true);
+            base.Dispose();
         }
 
         private static void AssertEveryModuleOff(AppHost host)

@@ -141,6 +141,23 @@ namespace Tests.App
             context.Project.Entries.Add(entry);
         }
 
+        /// <summary>Runs the action on the next screen of this kind shown modally, as a user
+        /// there would.</summary>
+        public static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                T screen = ScreenBase.ActiveScreen as T;
+                if (screen != null && screen.Visible)
+                {
+                    timer.Dispose();
+                    action(screen);
+                }
+            };
+            timer.Start();
+        }
+
         /// <summary>Runs steps on the screen shown over the current one while action runs, then
         /// closes it if it is still open.</summary>
         public static void OnDialog(Action action, Action<Form> steps)

@@ -65,22 +65,6 @@ namespace Tests.App
             return opened;
         }
 
-        /// <summary>Runs the action on the next screen of this kind shown modally, as a user there would.</summary>
-        private static void WhenShown<T>(Action<T> action) where T : Form
-        {
-            EventHandler idle = null;
-            idle = delegate
-            {
-                T screen = ScreenBase.ActiveScreen as T;
-                if (screen != null && screen.Visible)
-                {
-                    Application.Idle -= idle;
-                    action(screen);
-                }
-            };
-            Application.Idle += idle;
-        }
-
         /// <summary>Collects the messages shown, answering Yes.</summary>
         private static List<string> CollectMessages(out Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> kept)
         {
@@ -245,7 +229,7 @@ namespace Tests.App
                 {
                     DialogDriver.Call(form, "RightButton_Click"); // edit mode
                     // the editor opens modally: an empty name and a name the store has are refused
-                    WhenShown<ItemEditorForm>(editor =>
+                    HubDriver.WhenShown<ItemEditorForm>(editor =>
                     {
                         DialogDriver.Call(editor, "OnOk");
                         DialogDriver.Field<Control>(editor, "nameBox").Text = "P1";
@@ -297,7 +281,7 @@ namespace Tests.App
                     Assert.Equal("G", groups.Text);
 
                     DialogDriver.Call(dialog, "HandleOkClick"); // edit mode
-                    WhenShown<EntryEditDialog>(editor =>
+                    HubDriver.WhenShown<EntryEditDialog>(editor =>
                     {
                         DialogDriver.Call(editor, "OnOk");
                         DialogDriver.Field<Control>(editor, "nameBox").Text = "a";

@@ -100,23 +100,6 @@ namespace Tests.App
             importer.SaveDrawing();
         }
 
-        /// <summary>Runs the action on the next screen of this kind shown modally, as a user
-        /// there would.</summary>
-        private static void WhenShown<T>(Action<T> action) where T : Form
-        {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                T screen = ScreenBase.ActiveScreen as T;
-                if (screen != null && screen.Visible)
-                {
-                    timer.Dispose();
-                    action(screen);
-                }
-            };
-            timer.Start();
-        }
-
         [Fact]
         public void StationingDialogSelectsThePickedPointAndTheNextOneOnTheBranch()
         {
@@ -135,7 +118,7 @@ namespace Tests.App
                 Assert.True(dialog.Visible);
 
                 // choosing a branch opens its points; the second one is tapped
-                WhenShown<DomainPickerDialog>(picker => TapRow(picker, 1, 24));
+                HubDriver.WhenShown<DomainPickerDialog>(picker => TapRow(picker, 1, 24));
                 branches.SelectedIndex = 0;
                 Assert.Equal("2", DialogDriver.Field<TextBox>(dialog, "txtStationing").Text);
                 Assert.Equal("50", DialogDriver.Field<TextBox>(dialog, "txtDistance").Text);
@@ -168,7 +151,7 @@ namespace Tests.App
                 ComboBox branches = DialogDriver.Field<ComboBox>(dialog, "cboBranch");
                 TextBox stationing = DialogDriver.Field<TextBox>(dialog, "txtStationing");
                 TextBox distance = DialogDriver.Field<TextBox>(dialog, "txtDistance");
-                WhenShown<DomainPickerDialog>(picker => picker.Close()); // the picker cancelled
+                HubDriver.WhenShown<DomainPickerDialog>(picker => picker.Close()); // the picker cancelled
                 branches.SelectedIndex = 0;
                 Assert.Equal("", distance.Text);
                 DialogDriver.Call(dialog, "Form_MenuClicked");

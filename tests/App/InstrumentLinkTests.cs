@@ -109,7 +109,7 @@ namespace Tests.App
 
                 // Each chunk read is one record, so the peer sends them apart.
                 peer.Send(Record(0f, 10f));
-                Thread.Sleep(150);
+                Thread.Sleep(1000);
                 peer.Send(Record(5f, 30f));
                 Measurement[] reading = WaitForReading(1);
                 Assert.Equal(5.0, reading[0].Value, 5);

@@ -44,7 +44,7 @@ namespace App
         public static void AddEntry(List<PageEntry2> entries, string line)
         {
             string[] fields = line.Split(';');
-            if (fields.Length < 4 || fields[0] != "STR" || fields[1].Length == 0)
+            if (fields.Length < 4 || fields[0] != Strings.Get(100409) || fields[1].Length == 0)
             {
                 return;
             }

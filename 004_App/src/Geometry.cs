@@ -580,7 +580,7 @@ namespace App
         // Length units by index, in UnitKind's order: 0 metre, 1 foot, 2 US survey foot,
         // 3 kilometre, 4 mile, 5 inch.
         private static readonly double[] metresPerUnit = { 1.0, 0.3048, 1200.0 / 3937.0, 1000.0, 1609.344, 0.0254 };
-        private static readonly string[] lengthSymbols = { "m", "ft", "ft", "km", "mi", "in" };
+        private static readonly string[] lengthSymbols = { Strings.Get(100401), Strings.Get(100402), Strings.Get(100402), Strings.Get(100403), Strings.Get(100404), Strings.Get(100405) };
 
         public static double MetresPer(int unit)
         {
@@ -589,7 +589,7 @@ namespace App
 
         private static string Symbol(int unit)
         {
-            return unit > 0 && unit < lengthSymbols.Length ? lengthSymbols[unit] : "m";
+            return unit > 0 && unit < lengthSymbols.Length ? lengthSymbols[unit] : lengthSymbols[0];
         }
 
         private static string Fixed(double value, int decimals)
@@ -640,7 +640,7 @@ namespace App
 
         private static string AngleSymbol(int unit)
         {
-            return unit == 1 ? " gon" : unit == 2 ? " rad" : "°";
+            return unit == 1 ? " " + Strings.Get(100406) : unit == 2 ? " " + Strings.Get(100407) : "°";
         }
 
         /// <summary>An angle in radians written in unit (0 degrees, 1 gon, 2 radians) with the

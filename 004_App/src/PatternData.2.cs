@@ -4,7 +4,7 @@ namespace App
     public sealed partial class PatternData
     {
         /// <summary>The group the picker shows first, offered even while the store has none.</summary>
-        public static readonly string DefaultGroup = "Default";
+        public static readonly string DefaultGroup = Strings.Get(100408);
 
         /// <summary>The pattern itself, as typed.</summary>
         public string Text = "";

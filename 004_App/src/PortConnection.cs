@@ -102,8 +102,8 @@ namespace App
 
         /// <summary>
         /// Sends command and waits for its answer (text received up to the end that ResponseFilter
-        /// finds, or without a filter up to OK, which is left out). True when a whole answer came
-        /// (with no filter: when it ended in OK); false on ERROR, a time-out or a closed port.
+        /// finds, or without a filter up to the OK word, which is left out). True when a whole answer came
+        /// (with no filter: when it ended in OK); false on the ERROR word, a time-out or a closed port.
         /// </summary>
         public bool SendCommand(string command, out string response)
         {
@@ -146,7 +146,7 @@ namespace App
             if (whole && ResponseFilter == null)
             {
                 string trimmed = response.TrimEnd();
-                response = ok ? trimmed.Substring(0, trimmed.Length - 2) : trimmed;
+                response = ok ? trimmed.Substring(0, trimmed.Length - Strings.Get(100410).Length) : trimmed;
             }
             return whole && ok;
         }
@@ -160,8 +160,9 @@ namespace App
                 return ok;
             }
             string trimmed = text.TrimEnd();
-            ok = trimmed == "OK" || trimmed.EndsWith("\nOK");
-            return ok || trimmed == "ERROR" || trimmed.EndsWith("\nERROR");
+            string okWord = Strings.Get(100410), errorWord = Strings.Get(100411);
+            ok = trimmed == okWord || trimmed.EndsWith("\n" + okWord);
+            return ok || trimmed == errorWord || trimmed.EndsWith("\n" + errorWord);
         }
 
         /// <summary>Sends text; false when the port is closed or the write fails.</summary>

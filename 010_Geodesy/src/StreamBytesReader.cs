@@ -1,5 +1,5 @@
 // Stand-in for the decryptor that EmbeddedStrings calls. The Geodesy string table (a manifest resource)
-// is not in the repository and is not decoded (shared/PLAN.md), so this stand-in decodes nothing: every
+// is not in the repository and is not decoded, so this stand-in decodes nothing: every
 // call fails, and a job that reads a hidden string stops at EmbeddedStrings' type initializer.
 using System;
 using System.IO;

@@ -1,5 +1,5 @@
 // Stand-in for the App.Resources string table (resource keys, control names, form titles and the
-// bitmap ResourceManager's base name). The table is not shipped and not decoded (shared/PLAN.md):
+// bitmap ResourceManager's base name). The table is not shipped and not decoded:
 // every id comes back as the opaque token "[id]".
 namespace App.Resources
 {

@@ -108,7 +108,7 @@ namespace Tests.App
         {
             StringBuilder table = new StringBuilder(Strings.Get(0x63a2) + "\r\n");
             foreach (string mount in mounts)
-                table.Append("STR;" + mount + ";" + mount + "-id;RTCM 3.2;1005(10);2;GPS;NET;DEU;50.1;8.7;0;0;x;none;B;N;9600;\r\n");
+                table.Append(Strings.Get(100409) + ";" + mount + ";" + mount + "-id;RTCM 3.2;1005(10);2;GPS;NET;DEU;50.1;8.7;0;0;x;none;B;N;9600;\r\n");
             return table.Append(Strings.Get(0x63c7)).ToString();
         }
 
@@ -202,7 +202,7 @@ namespace Tests.App
         {
             using (SerialPeer receiver = new SerialPeer(folder, "receiver"))
             {
-                receiver.Answer = line => line.StartsWith(Strings.Get(100343)) ? Table("MOUNT1", "MOUNT2") + "\r\nOK" : line == Strings.Get(100342) ? "OK" : null;
+                receiver.Answer = line => line.StartsWith(Strings.Get(100343)) ? Table("MOUNT1", "MOUNT2") + "\r\n" + Strings.Get(100410) : line == Strings.Get(100342) ? Strings.Get(100410) : null;
                 StoreCaster("caster.example", "2101");
                 OptionsContext profile = new OptionsContext(true);
                 profile.Device.ManualName = receiver.ProgramEnd;

@@ -96,7 +96,7 @@ namespace Tests.App
         {
             using (SerialPeer receiver = new SerialPeer(folder, "receiver"))
             {
-                receiver.Answer = line => line.StartsWith(Strings.Get(35066)) ? "A,B,C,on" : "OK";
+                receiver.Answer = line => line.StartsWith(Strings.Get(35066)) ? "A,B,C,on" : Strings.Get(100410);
                 DataImporter importer = new DataImporter(folder);
                 ConnectionSettings2 stored = new ConnectionSettings2();
                 stored.Port.PortName = receiver.ProgramEnd;

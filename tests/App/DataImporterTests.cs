@@ -89,7 +89,7 @@ namespace Tests.App
             bool invalid;
             Assert.Equal(1000d, global::App.Geometry.ParseLength(text, importer.Items2.Headings.LengthUnit, out invalid), 3);
             Assert.False(invalid);
-            Assert.Equal(text + " ft", importer.Items2.FormatCoordinate(1000d));
+            Assert.Equal(text + " " + Strings.Get(100402), importer.Items2.FormatCoordinate(1000d));
         }
 
         [Theory]

@@ -165,11 +165,11 @@ namespace Tests.App
             try
             {
                 Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-                Assert.Equal("1.000 mi", Geometry.FormatLength(1609.344, 4, 3, true));
+                Assert.Equal("1.000 " + Strings.Get(100404), Geometry.FormatLength(1609.344, 4, 3, true));
                 Assert.Equal("10.00", Geometry.FormatLength(3.048, 1, 2, false));
-                Assert.Equal("1.0 km²", Geometry.FormatArea(1e6, 3, 1, true));
+                Assert.Equal("1.0 " + Strings.Get(100403) + "²", Geometry.FormatArea(1e6, 3, 1, true));
                 Assert.Equal("270.0°", Geometry.FormatAngle(-Math.PI / 2, 0, EditMode.Azimuth, 1, false, true));
-                Assert.Equal("-100.0 gon", Geometry.FormatAngle(-Math.PI / 2, 1, EditMode.Azimuth, 1, true, true));
+                Assert.Equal("-100.0 " + Strings.Get(100406), Geometry.FormatAngle(-Math.PI / 2, 1, EditMode.Azimuth, 1, true, true));
                 Assert.Equal("5.0%", Geometry.FormatSlope(0.05, 0, 0, 1, true));
                 bool invalid;
                 Assert.Equal(30.48, Geometry.ParseLength("100,0", 1, out invalid), 9);

@@ -91,7 +91,7 @@ namespace Tests.App
                 HubDriver.WaitUntil(() => hub.PositionSource.TryGetLastPosition(out accuracy, out placed, out position) && placed && DialogDriver.Field<bool>(screen, "isInitialized"));
                 double x, y;
                 Centre(map, out x, out y);
-                Assert.Equal(FalseEasting, x, 0);
+                Assert.InRange(x - FalseEasting, -0.5, 0.5);
                 Assert.InRange(y - position.Y, -0.5, 0.5);
                 DocumentModel profile = hub.Importer.Items2;
                 Assert.Equal(profile.FormatCoordinate(position.X), DialogDriver.Field<Control>(screen, "subtitleLabel").Text);

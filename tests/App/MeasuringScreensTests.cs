@@ -90,7 +90,7 @@ namespace Tests.App
             Assert.Equal("kerb", point.Comment);
             Assert.True(point.HasProjected && point.HasGeographic);
             // On the central meridian: the false easting, and the meridian's length to the latitude.
-            Assert.Equal(FalseEasting, point.ProjectedPoint.East, 1);
+            Assert.InRange(point.ProjectedPoint.East - FalseEasting, -0.06, 0.06);
             Assert.InRange(point.ProjectedPoint.North - MeridianArc(Latitude), -0.06, 0.06);
             Assert.InRange(point.ProjectedPoint.Elevation.Value, Height - 0.1, Height + 0.1);
             Assert.Equal(Latitude, point.GeoPosition.Latitude * 180 / Math.PI, 5);

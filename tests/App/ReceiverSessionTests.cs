@@ -138,7 +138,7 @@ namespace Tests.App
         public void ASourceTableGivesAnEntryForEachStream()
         {
             List<PageEntry2> entries = new List<PageEntry2>();
-            foreach (string line in new[] { "CAS;caster.example;2101;Caster", "STR;MOUNT1;Budapest;RTCM 3.2;1004(1)", "STR;;x;y", "NET;NETWORK;Operator", "ENDSOURCETABLE" })
+            foreach (string line in new[] { "CAS;caster.example;2101;Caster", Strings.Get(100409) + ";MOUNT1;Budapest;RTCM 3.2;1004(1)", Strings.Get(100409) + ";;x;y", "NET;NETWORK;Operator", "ENDSOURCETABLE" })
                 ConnectionState.AddEntry(entries, line);
             PageEntry2 entry = Assert.Single(entries);
             Assert.Equal("MOUNT1", entry.Name);

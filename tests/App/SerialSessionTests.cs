@@ -46,7 +46,7 @@ namespace Tests.App
                 // working folder, so the program opens it as a relative path.
                 Environment.CurrentDirectory = folder;
                 CreateLink(output.ProgramEnd, Path.Combine(folder, Strings.Get(26398)));
-                receiver.Answer = line => line.StartsWith(Strings.Get(35066)) ? "A,B,C," + Strings.Get(23473) : "OK";
+                receiver.Answer = line => line.StartsWith(Strings.Get(35066)) ? "A,B,C," + Strings.Get(23473) : Strings.Get(100410);
 
                 SerialSession session = new SerialSession(Settings(receiver.ProgramEnd, ConnectionState3.Second));
                 session.Open(false, false);
@@ -113,7 +113,7 @@ namespace Tests.App
         {
             using (SerialPeer modem = new SerialPeer(folder, "modem"))
             {
-                modem.Answer = line => line == "AT+CGSN" ? "\r\n356938035643809\r\n\r\nOK" : line == "AT+X" ? "ERROR" : null;
+                modem.Answer = line => line == "AT+CGSN" ? "\r\n356938035643809\r\n\r\n" + Strings.Get(100410) : line == "AT+X" ? Strings.Get(100411) : null;
                 PortConnection port = new PortConnection();
                 Assert.True(port.Open(modem.ProgramEnd, 19200, 8, 0, 1, "", "", "", Handshake.None, 300, null));
                 string response;

@@ -96,14 +96,15 @@ namespace Tests.App
                 accepted = ((CheckoutScreen)screen).OriginPoint;
             });
 
-            Assert.Equal(50.0, distance, 1);
+            // A fix of the receiver (spread 1 cm) lies well within 10 cm of the antenna's position.
+            Assert.InRange(distance - 50.0, -0.1, 0.1);
             Assert.Equal("A", details[0]);
             Assert.Equal(7, details.Length);
-            Assert.Equal(receiver.X, stored.Position.X, 1);
-            Assert.Equal(receiver.Y, stored.Position.Y, 1);
+            Assert.InRange(stored.Position.X - receiver.X, -0.1, 0.1);
+            Assert.InRange(stored.Position.Y - receiver.Y, -0.1, 0.1);
             Assert.Equal(DialogResult.OK, result);
-            Assert.Equal(receiver.X, accepted.X, 1);
-            Assert.Equal(receiver.Y, accepted.Y, 1);
+            Assert.InRange(accepted.X - receiver.X, -0.1, 0.1);
+            Assert.InRange(accepted.Y - receiver.Y, -0.1, 0.1);
             Assert.Empty(this.messages);
         }
 

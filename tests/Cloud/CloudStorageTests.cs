@@ -22,12 +22,17 @@ namespace Tests.Cloud
 
         public ServerFixture()
         {
+            Server = new StorageServer(FreePort(), Token);
+            Server.Start();
+        }
+
+        public static int FreePort()
+        {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Server = new StorageServer(port, Token);
-            Server.Start();
+            return port;
         }
 
         public void Dispose()
@@ -152,11 +157,40 @@ namespace Tests.Cloud
         }
 
         [Fact]
-        public void DownloadOverEightMebibytesIsByteExact()
+        public void DownloadOverEightMebibytesIsByteExactAndItsProgressCountsOnAcrossChunks()
         {
             byte[] data = Data(9 * 1024 * 1024 + 123);
             string hash = Upload(Folder("big"), "big.bin", data);
-            Assert.Equal(data, Download(hash));
+            var output = new MemoryStream();
+            long last = 0;
+            bool rising = true;
+            var callback = new Callback { OnProgress = n => { rising &= n > last; last = n; } };
+            Assert.False(m_oStorage.FileDownload(new FileDownload(hash, output, 0, null, callback, null)).Err);
+            Assert.Equal(data, output.ToArray());
+            Assert.True(rising);
+            Assert.Equal(data.Length, last);
+        }
+
+        [Fact]
+        public void FileInfoReadsASizeOverTwoGibibytes()
+        {
+            // The stand-in keeps files in memory, so a listener of the test's own answers the HEAD
+            // of a 3 GB file.
+            string origin = "http://127.0.0.1:" + ServerFixture.FreePort();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(origin + "/");
+            listener.Start();
+            var answer = System.Threading.Tasks.Task.Run(() =>
+            {
+                HttpListenerContext c = listener.GetContext();
+                c.Response.Headers.Add("x-pad-365-item-size", "3000000000");
+                c.Response.Close();
+            });
+            var head = new XP365Storage(new XP365Authentication(origin, ServerFixture.Token)).FileInfo(new ItemInfo("big"));
+            answer.Wait();
+            listener.Close();
+            Assert.False(head.Err, head.Msg);
+            Assert.Equal(3000000000L, head.Pld.Size);
         }
 
         [Fact]

@@ -556,7 +556,7 @@ namespace HxClStorage.Api
                         {
                             oDownloadCallback.DoingRequest();
                         }
-                        GetFileStreamResponse response = base.DoDownloadFileChunkOnStream(this.ApiBaseUrl, remoteFile, new long?(end), nullable, output, oDownloadCallback, 0L, dataTotalSize, cancellationToken);
+                        GetFileStreamResponse response = base.DoDownloadFileChunkOnStream(this.ApiBaseUrl, remoteFile, new long?(end), nullable, output, oDownloadCallback, end, dataTotalSize, cancellationToken);
                         if ((error = base.ApplyCancellation<FileDownloadResponse>(cancellationToken)) != null)
                         {
                             return error;

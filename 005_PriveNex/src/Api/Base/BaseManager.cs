@@ -324,10 +324,8 @@ namespace PriveNex.Api.Base
                         }
                         else if (header.Name == HEADER_ITEM_SIZE)
                         {
-                            // int.Parse throws above int.MaxValue, which turns the whole HEAD call
-                            // into a generic error.
                             if (header.Value != null)
-                                oHead.Size = int.Parse(header.Value.ToString());
+                                oHead.Size = long.Parse(header.Value.ToString());
                         }
                         else if (header.Name == HEADER_ITEM_LAST_WRITE_TIME_UTC)
                         {

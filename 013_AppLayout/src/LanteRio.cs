@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 namespace App.Layout
 {
     /// <summary>
@@ -104,13 +105,11 @@ namespace App.Layout
                 // four edges. Any non-zero value, even a negative one, is written.
                 if (MinAltitude != 0.0f)
                 {
-                    // float.ToString uses the current culture, so the decimal separator written
-                    // here follows the machine's regional settings.
-                    writer.WriteElementString(StringTable.GetString(1822), MinAltitude.ToString());
+                    writer.WriteElementString(StringTable.GetString(1822), MinAltitude.ToString(CultureInfo.InvariantCulture));
                 }
                 if (MaxAltitude != 0.0f)
                 {
-                    writer.WriteElementString(StringTable.GetString(1845), MaxAltitude.ToString());
+                    writer.WriteElementString(StringTable.GetString(1845), MaxAltitude.ToString(CultureInfo.InvariantCulture));
                 }
                 writer.WriteEndElement();
                 // clampToGround is the enum's zero value and is never written; only
@@ -166,11 +165,10 @@ namespace App.Layout
         public override void WriteXml(System.Xml.XmlTextWriter writer)
         {
             writer.WriteStartElement(StringTable.GetString(1952));
-            // All three components are always written, including zeros, and use culture-dependent
-            // double formatting.
-            writer.WriteElementString(StringTable.GetString(1060), X.ToString());
-            writer.WriteElementString(StringTable.GetString(1063), Y.ToString());
-            writer.WriteElementString(StringTable.GetString(1963), Z.ToString());
+            // All three components are always written, including zeros.
+            writer.WriteElementString(StringTable.GetString(1060), X.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString(StringTable.GetString(1063), Y.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString(StringTable.GetString(1963), Z.ToString(CultureInfo.InvariantCulture));
             writer.WriteEndElement();
         }
     }
@@ -226,30 +224,30 @@ namespace App.Layout
             // All four hot spots are always written, each with X, Y and both unit kinds, even when
             // a slot was never set; such a slot writes 0, 0 and the zero value of its unit enum.
             writer.WriteStartElement(StringTable.GetString(2019));
-            writer.WriteAttributeString(StringTable.GetString(1060), FirstHotSpot.X.ToString());
-            writer.WriteAttributeString(StringTable.GetString(1063), FirstHotSpot.Y.ToString());
+            writer.WriteAttributeString(StringTable.GetString(1060), FirstHotSpot.X.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(StringTable.GetString(1063), FirstHotSpot.Y.ToString(CultureInfo.InvariantCulture));
             writer.WriteAttributeString(StringTable.GetString(1066), FirstHotSpot.XUnits.ToString());
             writer.WriteAttributeString(StringTable.GetString(1079), FirstHotSpot.YUnits.ToString());
             writer.WriteEndElement();
             writer.WriteStartElement(StringTable.GetString(2038));
-            writer.WriteAttributeString(StringTable.GetString(1060), SecondHotSpot.X.ToString());
-            writer.WriteAttributeString(StringTable.GetString(1063), SecondHotSpot.Y.ToString());
+            writer.WriteAttributeString(StringTable.GetString(1060), SecondHotSpot.X.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(StringTable.GetString(1063), SecondHotSpot.Y.ToString(CultureInfo.InvariantCulture));
             writer.WriteAttributeString(StringTable.GetString(1066), SecondHotSpot.XUnits.ToString());
             writer.WriteAttributeString(StringTable.GetString(1079), SecondHotSpot.YUnits.ToString());
             writer.WriteEndElement();
             writer.WriteStartElement(StringTable.GetString(2055));
-            writer.WriteAttributeString(StringTable.GetString(1060), ThirdHotSpot.X.ToString());
-            writer.WriteAttributeString(StringTable.GetString(1063), ThirdHotSpot.Y.ToString());
+            writer.WriteAttributeString(StringTable.GetString(1060), ThirdHotSpot.X.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(StringTable.GetString(1063), ThirdHotSpot.Y.ToString(CultureInfo.InvariantCulture));
             writer.WriteAttributeString(StringTable.GetString(1066), ThirdHotSpot.XUnits.ToString());
             writer.WriteAttributeString(StringTable.GetString(1079), ThirdHotSpot.YUnits.ToString());
             writer.WriteEndElement();
             writer.WriteStartElement(StringTable.GetString(2076));
-            writer.WriteAttributeString(StringTable.GetString(1060), FourthHotSpot.X.ToString());
-            writer.WriteAttributeString(StringTable.GetString(1063), FourthHotSpot.Y.ToString());
+            writer.WriteAttributeString(StringTable.GetString(1060), FourthHotSpot.X.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(StringTable.GetString(1063), FourthHotSpot.Y.ToString(CultureInfo.InvariantCulture));
             writer.WriteAttributeString(StringTable.GetString(1066), FourthHotSpot.XUnits.ToString());
             writer.WriteAttributeString(StringTable.GetString(1079), FourthHotSpot.YUnits.ToString());
             writer.WriteEndElement();
-            writer.WriteElementString(StringTable.GetString(795), scale.ToString());
+            writer.WriteElementString(StringTable.GetString(795), scale.ToString(CultureInfo.InvariantCulture));
             writer.WriteEndElement();
         }
     }

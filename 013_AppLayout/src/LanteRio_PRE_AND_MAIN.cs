@@ -91,9 +91,7 @@ namespace App.Layout
 			// checking what the reader expects.
 			a.WriteElementString(StringTable.GetString(1381), this.Index.ToString());
 			a.WriteElementString(StringTable.GetString(1400), this.Key.ToString());
-			// double.ToString() uses the current culture, so a comma decimal separator can appear
-			// on some systems; the same applies to every numeric field written in this file.
-			a.WriteElementString(StringTable.GetString(694), this.Weight.ToString());
+			a.WriteElementString(StringTable.GetString(694), this.Weight.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			a.WriteEndElement();
 		}
 	}
@@ -134,14 +132,14 @@ namespace App.Layout
 			a.WriteElementString(StringTable.GetString(1400), this.Key.ToString());
 			a.WriteElementString(StringTable.GetString(1381), this.Index.ToString());
 			// Offset is always written, even at zero, unlike the optional fields below it.
-			a.WriteElementString(StringTable.GetString(1430), this.Offset.ToString());
+			a.WriteElementString(StringTable.GetString(1430), this.Offset.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			if (this.Weight != 0.0)
 			{
-				a.WriteElementString(StringTable.GetString(694), this.Weight.ToString());
+				a.WriteElementString(StringTable.GetString(694), this.Weight.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			}
 			if (this.Tolerance != 0f)
 			{
-				a.WriteElementString(StringTable.GetString(1441), this.Tolerance.ToString());
+				a.WriteElementString(StringTable.GetString(1441), this.Tolerance.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			}
 			if (this.Spacing.Value != 0.0)
 			{

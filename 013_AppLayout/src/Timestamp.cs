@@ -20,9 +20,7 @@ namespace App.Layout
             }
             if (!IsUtc)
             {
-                // The offset is taken for the current time, not for Moment, so the result depends
-                // on when and where it runs.
-                TimeSpan offset = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
+                TimeSpan offset = TimeZone.CurrentTimeZone.GetUtcOffset(Moment);
                 // A positive offset switches the zone prefix. Zero and negative offsets keep the
                 // default prefix.
                 if (offset.TotalMinutes > 0d)

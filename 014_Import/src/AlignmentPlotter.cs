@@ -98,10 +98,10 @@ else if(element.Kind == ElementKind.Marker)
 {
 short markerId = 0;
 surface.DrawPoint(x, y, 0, "", "", default(ReadOptions), (short)0, (short)0, (short)0, (short)1, LineStyle.Solid, TextMode.NoLabel, false, ref markerId);
-// These vertices use Math.Abs(x) with no fallback to 5, so a marker at x = 0 adds both vertices on
-// the marker point itself.
-surface.AddVertex(x + Math.Abs(x) * direction, y + Math.Abs(x) * element.LeftOffset, 0);
-surface.AddVertex(x + Math.Abs(x) * direction, y - Math.Abs(x) * element.RightOffset, 0);
+// The arms' ends, with the same length as in the drawing pass.
+length = x == 0 ? 5 : Math.Abs(x);
+surface.AddVertex(x + length * direction, y + length * element.LeftOffset, 0);
+surface.AddVertex(x + length * direction, y - length * element.RightOffset, 0);
 break;
 }
 }

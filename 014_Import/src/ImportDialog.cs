@@ -203,10 +203,8 @@ namespace Import {
                 }
                 if (dialog != null) {
                     if (dialog.ShowDialog() == DialogResult.OK) {
-                        // Keeps the selected file's folder for the next browse. Replace removes
-                        // every occurrence of the file name, so a folder whose name contains the
-                        // file name is cut too.
-                        initialDirectory = Path.GetFullPath(dialog.SelectedFile).Replace(Path.GetFileName(dialog.SelectedFile), "");
+                        // Keeps the selected file's folder for the next browse.
+                        initialDirectory = Path.GetDirectoryName(Path.GetFullPath(dialog.SelectedFile));
                         bool valid = false;
                         if (mode == ImportMode.Primary) {
                             valid = AcceptAnyFile(dialog.SelectedFile);
@@ -257,7 +255,7 @@ namespace Import {
                 }
                 if (dialog != null) {
                     if (dialog.ShowDialog() == DialogResult.OK) {
-                        initialDirectory = Path.GetFullPath(dialog.SelectedFile).Replace(Path.GetFileName(dialog.SelectedFile), "");
+                        initialDirectory = Path.GetDirectoryName(Path.GetFullPath(dialog.SelectedFile));
                         bool valid = false;
                         if (mode == ImportMode.Primary) {
                             valid = AcceptAnyFile(dialog.SelectedFile);
@@ -288,7 +286,7 @@ namespace Import {
                 }
                 if (dialog != null) {
                     if (dialog.ShowDialog() == DialogResult.OK) {
-                        initialDirectory = Path.GetFullPath(dialog.SelectedFile).Replace(Path.GetFileName(dialog.SelectedFile), "");
+                        initialDirectory = Path.GetDirectoryName(Path.GetFullPath(dialog.SelectedFile));
                         bool valid = false;
                         if (mode == ImportMode.Primary) {
                             valid = AcceptAnyFile(dialog.SelectedFile);
@@ -1272,9 +1270,9 @@ namespace Import {
                     } else {
                         points.Add(new Coordinate(x, y));
                     }
-                    // Column three is read only above 75 characters, although its fields end at
-                    // index 58.
-                    if (line.Length > 75) {
+                    // Column three reads x at 43..49 and y at 51..58, so it needs at least 59
+                    // characters.
+                    if (line.Length >= 59) {
                         xText = line.Substring(43, 7).Trim();
                         yText = line.Substring(51, 8).Trim();
                         x = Shared.ParseDouble(xText, out parseError);
@@ -1288,8 +1286,8 @@ namespace Import {
                         } else {
                             points.Add(new Coordinate(x, y));
                         }
-                        // Column four reads up to index 92 but needs more than 99 characters.
-                        if (line.Length > 99) {
+                        // Column four reads up to index 92, so it needs at least 93 characters.
+                        if (line.Length >= 93) {
                             xText = line.Substring(77, 7).Trim();
                             yText = line.Substring(85, 8).Trim();
                             x = Shared.ParseDouble(xText, out parseError);

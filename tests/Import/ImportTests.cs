@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Import;
 using Xunit;
 
@@ -46,6 +47,17 @@ namespace Tests.Import
                 "point 30 12 NoLabel", "vertex 60 42", "vertex 60 -3", "point 0 0 Default", "line 0 3 0 -3 7 1 DashDot",
             }, right.Calls);
             Assert.Equal(right.Calls.Select(Mirror), left.Calls);
+        }
+
+        [Fact]
+        public void MarkerAtTheOriginHasArmsOfFiveInBothPasses()
+        {
+            var template = new AlignmentPlotter();
+            template.Elements.Add(new AlignmentElement { Kind = ElementKind.Marker, LeftOffset = 1, RightOffset = 0.5f });
+            var surface = new RecordingSurface();
+            template.Draw(surface, null, 1);
+            Assert.Equal(new[] { "line 0 0 5 5 7 2 Solid", "line 0 0 5 -2.5 7 2 Solid", "vertex 0 0", "point 0 0 NoLabel", "vertex 5 5", "vertex 5 -2.5" },
+                surface.Calls.Take(6));
         }
 
         // Negates every x of a recorded call: the first number of a vertex, point or text, the
@@ -111,6 +123,21 @@ namespace Tests.Import
                 // ... after a curve it goes on from the turn the callback gave back.
                 $"element 7 150 True 510 1150 {Math.Atan2(10, 50) + 0.1:F4} 50 200 200",
             }, calls);
+        }
+
+        [Fact]
+        public void SectionLinesOf59And93CharactersGiveTheirThirdAndFourthPairs()
+        {
+            // The browse buttons stop at the hidden string table before a section file is read,
+            // so the line parser is called directly.
+            char[] line = new string(' ', 93).ToCharArray();
+            foreach (var field in new[] { (1, "1.5"), (9, "10.25"), (25, "2.75"), (33, "50.5"), (43, "4.25"), (51, "100.7"), (77, "6.5"), (85, "200.25") })
+                field.Item2.CopyTo(0, line, field.Item1, field.Item2.Length);
+            var dialog = new ImportDialog(folder, false, null, null, null, null, null, null, null, null, id => Enumerable.Range(0, 16).Select(i => id + "." + i).ToArray(), ImportDialog.ImportMode.Primary);
+            MethodInfo parse = typeof(ImportDialog).GetMethod("ParseSectionLine", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<int, IEnumerable<string>> pairs = length => ((List<Coordinate>)parse.Invoke(dialog, new object[] { new string(line, 0, length) })).Select(p => p.X + " " + p.Y);
+            Assert.Equal(new[] { "1.5 10.25", "2.75 50.5", "4.25 100.7", "9999 9999" }, pairs(59));
+            Assert.Equal(new[] { "1.5 10.25", "2.75 50.5", "4.25 100.7", "6.5 200.25" }, pairs(93));
         }
 
         [Fact]

@@ -38,5 +38,24 @@ namespace Tests.Renvirio
             Assert.Equal("", RasClient.GetDialModifier());
             BluetoothStack.Clear();
         }
+
+        [Fact]
+        public void ADialUpCallOverAPhoneSetsItsProtocolsDialModifier()
+        {
+            BluetoothStack.Clear();
+            var phone = new BluetoothDevice("0010c6a1b2c4", "Phone");
+            BluetoothStack.InRange(phone, "1234", BluetoothServices.DialupNetworking);
+            Assert.True(phone.PairDevice("1234"));
+            RasClient.SetDialModifier("+CBST=71,0,1");
+
+            var call = new InternetConnectionDialUp { AccessPoint = new DialUpStation { Name = "T", PhoneNumber = "0800 123", Protocol = DialUpProtocol.P9600V110T } };
+            bool? linkUp = null;
+            call.OnConnectionEstablished += ok => linkUp = ok;
+            call.ActivateConnectionViaBluetooth(new BluetoothConnection { Device = phone });
+            Assert.False(linkUp);
+            Assert.Equal("+CBST=0,0,1", RasClient.GetDialModifier());
+            RasClient.DeleteDialModifier();
+            BluetoothStack.Clear();
+        }
     }
 }

@@ -87,8 +87,11 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
                 }
 
 
-                // Only these two protocols set a dial modifier over Bluetooth. Any other protocol
-                // leaves the previously set modifier in place.
+                // Each protocol sets its dial modifier, as the internal modem's init command does.
+                if (m_AccessPoint.Protocol == DialUpProtocol.P9600V110T)
+                {
+                    RasClient.SetDialModifier("+CBST=0,0,1");
+                }
                 if (m_AccessPoint.Protocol == DialUpProtocol.P9600V110N8S1)
                 {
                     RasClient.SetDialModifier("+CBST=71,0,1");

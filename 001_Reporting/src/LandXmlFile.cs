@@ -1153,8 +1153,9 @@ namespace Reporting {
 		/// <summary>
 		/// Converts degrees-minutes-seconds text to decimal degrees. The part before the last '.'
 		/// or ',' is whole degrees. The first two digits after it are minutes, the next two are
-		/// seconds, and any further digits are dropped. Example: "12.3045" gives 12 + 30/60 +
-		/// 45/3600 = 12.5125 before normalizing, and "12.304599" gives the same.
+		/// seconds, and any further digits are the seconds' decimals. Example: "12.3045" gives 12 +
+		/// 30/60 + 45/3600 = 12.5125 before normalizing, and "12.304599" 12 + 30/60 + 45.99/3600 =
+		/// 12.512775.
 		/// </summary>
 		private double ParseDegreesMinutes(string a){
 			double degrees = 0;
@@ -1177,7 +1178,7 @@ namespace Reporting {
 				fraction = a.Substring(fractionStart,a.Length-fractionStart);
 				minutes = Convert.ToDouble(fraction.Substring(0,2));
 				if (fraction.Length > 2) {
-					seconds = Convert.ToDouble(fraction.Substring(2,2));
+					seconds = Convert.ToDouble(fraction.Substring(2)) / System.Math.Pow(10, fraction.Length - 4);
 				}
 			}
 			// Without a separator the whole text is taken as degrees, and it is still normalized.

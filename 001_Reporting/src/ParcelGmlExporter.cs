@@ -215,10 +215,7 @@ namespace Reporting
           appendAttribute(xd_DOCUMENT, xe_SURFACE, EmbeddedStrings.GetString(1285), EmbeddedStrings.GetString(1300));
 
           XmlElement xe_PATCHES = xd_DOCUMENT.CreateElement(st_GMLPrefix, EmbeddedStrings.GetString(1414), st_GMLNamespace);
-          // Patches is appended to the surface member, the same parent as the surface, rather than
-          // inside the surface, so the polygon ends up next to the surface element and not within
-          // it.
-          xe_SURFACEMEMBER.AppendChild(xe_PATCHES);
+          xe_SURFACE.AppendChild(xe_PATCHES);
 
           XmlElement xe_POLYGONPATCH = xd_DOCUMENT.CreateElement(st_GMLPrefix, EmbeddedStrings.GetString(1429), st_GMLNamespace);
           xe_PATCHES.AppendChild(xe_POLYGONPATCH);

@@ -178,12 +178,11 @@ namespace Reporting
 
                     //Represent our information.
                     datumCountGetter(out count);
-                    // Points are visited from the last index down to zero, so the report lists
-                    // them in reverse index order. The count comes from datumCountGetter, while
-                    // the footer loop takes its count from pointCountGetter.
+                    // Datum records are visited from the last index down to zero, so the report
+                    // lists them in reverse index order.
                     for (int pointIndex = count - 1; pointIndex >= 0; pointIndex--)
                     {
-                        pointDetailedCallback(pointIndex, out itemId, out pointFlags, out code, out name, out description, out pointX, out pointY, out pointZ, out aux1, out aux2, out aux3, out aux4, out aux5, out aux6, out timestamp, out hidden, out closed);
+                        pointRecordCallback(pointIndex, out itemId, out pointFlags, out code, out name, out description, out pointX, out pointY, out pointZ, out aux1, out aux2, out aux3, out aux4, out aux5, out aux6, out timestamp, out hidden, out closed);
                         if (!hidden)
                         {
                             //Write out the point.

@@ -104,8 +104,7 @@ namespace Geometry
         }
 
         /// <summary>
-        /// Reads three points by their code triplets: 13/23/33, 14/24/34 and 15/25/35. Extended
-        /// data is gathered here but never attached to the result.
+        /// Reads three points by their code triplets: 13/23/33, 14/24/34 and 15/25/35.
         /// </summary>
         private RectangleEntity ReadCubicCurve(Vector3 origin)
         {
@@ -192,7 +191,7 @@ namespace Geometry
 
             // The last argument is the distance from the base point to the given origin, not a
             // size taken from the file.
-            return new RectangleEntity(basePoint, firstPoint, secondPoint, Vector3.DistanceTo(basePoint, origin));
+            return new RectangleEntity(basePoint, firstPoint, secondPoint, Vector3.DistanceTo(basePoint, origin)) { ExtendedData = dictionary };
         }
 
         /// <summary>
@@ -304,6 +303,7 @@ namespace Geometry
             var result = new SolidEntity(firstPoint, secondPoint, thirdPoint, origin, Vector3.DistanceTo(thirdPoint, origin));
 
             result.FourthPoint = fourthPoint;
+            result.ExtendedData = dictionary;
 
             return result;
         }
@@ -408,7 +408,7 @@ namespace Geometry
 
             // The center is kept unprojected, while the start point is handed over in rotated,
             // center-relative plane coordinates.
-            return new ArcEntity(center, ptLine2, num, rotation, sweep);
+            return new ArcEntity(center, ptLine2, num, rotation, sweep) { ExtendedData = dictionary };
         }
     }
 }

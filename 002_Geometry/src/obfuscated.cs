@@ -141,8 +141,8 @@ namespace Geometry
                     Vector3 insertionPoint = Geometry2.Transform(position, Normal, Geometry2.Defaults.DefaultOffset, Geometry2.Defaults.DefaultScale);
                     // Converts the rotation from degrees to radians.
                     double sine = System.Math.Sin(rotation * 0.017453292519943295), cosine = System.Math.Cos(rotation * 0.017453292519943295);
-                    double dx = block.Origin.X - definition.Position.X;
-                    double dy = block.Origin.Y - definition.Position.Y;
+                    double dx = (block.Origin.X - definition.Position.X) * scale.X;
+                    double dy = (block.Origin.Y - definition.Position.Y) * scale.Y;
 
                     // Rotates the vector from the definition to the block's base point by the
                     // insert rotation, leaving Z unrotated. At 90 degrees, dx=2 and dy=0 become
@@ -150,13 +150,13 @@ namespace Geometry
                     Vector3 offset =
                         new Vector3(
                             dx * cosine - dy * sine, dx * sine + dy * cosine,
-                            block.Origin.Z - definition.Position.Z);
+                            (block.Origin.Z - definition.Position.Z) * scale.Z);
                     attribute.Position = insertionPoint - offset;
                     attribute.Rotation = definition.Rotation + rotation;
-                    // Text height follows the Y scale and the width factor follows the X scale, so
-                    // non-uniform scaling stretches the text.
+                    // Text height follows the Y scale; the width factor, relative to the height,
+                    // takes the ratio of the X scale to the Y scale.
                     attribute.Height = definition.Height * scale.Y;
-                    attribute.WidthFactor = definition.WidthFactor * scale.X;
+                    attribute.WidthFactor = definition.WidthFactor * scale.X / scale.Y;
                     attribute.Normal = Normal;
                 }
             }

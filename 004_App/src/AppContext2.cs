@@ -352,9 +352,10 @@ namespace App
             }
         }
 
+        /// <summary>The recording mode kept in the settings while recording, else single readings.</summary>
         public RecordMode GetRecordMode()
         {
-            return this.recording ? RecordMode.Continuous : RecordMode.Single;
+            return this.recording ? this.settings.Options.RecordMode : RecordMode.Single;
         }
 
         public bool IsRecording { get { return this.recording; } }

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 
 namespace App
 {
-    internal sealed class ChoiceDialog : ScreenBase
+    internal sealed partial class ChoiceDialog : ScreenBase
     {
         private GroupPanel groupPanel;
         private OptionButton stepsButton;

@@ -78,7 +78,8 @@ namespace App
         /// Opens the drawing file at path for work (a missing one is made) and reads it into the
         /// context: its entries (newest first, deleted ones left out), observations, lines,
         /// traverses, GNSS points and alignments into the project and the alignment layer, its
-        /// line styles into Filter, and its settings records into the parts they belong to.
+        /// line styles into Filter, its raster images into Items, and its settings records into
+        /// the parts they belong to.
         /// Records of other kinds stay in the file as they are. False when the file can't be
         /// opened.
         /// </summary>
@@ -95,6 +96,7 @@ namespace App
             this.FilePath = path;
             this.Project.Reset();
             this.Quest.Clear();
+            this.Items.Clear();
             this.Filter = new KeyNames();
             stream.ReadFirst();
             while (!stream.AtEnd())
@@ -150,6 +152,11 @@ namespace App
                 case 110: this.Channel.Deserialize(stream, position, version); break;
                 case 113: this.Guild.Load(stream, position, version); break;
                 case 350: this.Project.Record.Load(stream, position, version); break;
+                case 108:
+                    ImagePage image = new PathResolvedEntry(this, "");
+                    image.Load(stream, position, version);
+                    this.Items.Add(image);
+                    break;
                 case 601:
                 case 604:
                 case 204:
@@ -239,9 +246,9 @@ namespace App
 
         /// <summary>
         /// Writes the open drawing and closes it: the entries deleted (AddId) or moved (AddEntry)
-        /// meanwhile, every entry, observation, line, traverse, GNSS point and alignment (each into
-        /// its own record, a new one for what is new), and the settings records. Nothing happens
-        /// while no drawing is open.
+        /// meanwhile, every entry, observation, line, traverse, GNSS point, alignment and raster
+        /// image (each into its own record, a new one for what is new), and the settings records.
+        /// Nothing happens while no drawing is open.
         /// </summary>
         public void SaveDrawing()
         {
@@ -270,6 +277,10 @@ namespace App
             for (int i = 0; i < this.Quest.Count; i++)
             {
                 this.SaveAlignment((PendingAction)this.Quest.GetItem(i), stream);
+            }
+            for (int i = 0; i < this.Items.Count; i++)
+            {
+                ((Widget)this.Items.GetItem(i)).Save(stream);
             }
             this.Dataset.Save(stream);
             this.Items2.Save(stream);

@@ -67,10 +67,11 @@ namespace App
             return found;
         }
 
-        /// <summary>Draws the drawing onto the map: every drawn object, picked ones highlighted;
-        /// for navigating, the station set up as well.</summary>
+        /// <summary>Draws the drawing onto the map: its raster images under every drawn object,
+        /// picked ones highlighted; for navigating, the station set up as well.</summary>
         public void Attach(ItemListView view, bool navigate)
         {
+            this.Items.Paint(view, new ArrayList());
             foreach (BrushTool drawn in this.GetDrawnObjects())
             {
                 drawn.Draw(this, view, UpdateMode.Normal);

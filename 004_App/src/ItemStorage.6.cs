@@ -6,7 +6,7 @@ namespace App
 {
     /// <summary>
     /// The rest of ItemStorage: the catalogue's codes and texts, the kind constants the screens
-    /// compare with, the grid options and the page lists kept in the settings file.
+    /// compare with, the grid options, the page lists and the typed items' writer.
     /// </summary>
     internal sealed partial class ItemStorage
     {
@@ -240,7 +240,7 @@ namespace App
         internal static readonly string Category13Item1 = c52e8932b0dbbd207acb5d25aedb21a7c;
 
         // Names in the settings file that only the code below uses: the root of a new file, the
-        // grid options and the page lists.
+        // grid options, the page lists and the typed items' list.
         private const int RootElement = 100101;
         private const int OptionsElement = 100102;
         private const int PagesElement = 100103;
@@ -256,6 +256,8 @@ namespace App
         private const int OptionsSaveError = 100122;
         private const int PagesLoadError = 100123;
         private const int PagesSaveError = 100124;
+        private const int TypedItemsElement = 100112;
+        private const int TypedItemsSaveError = 100125;
 
         /// <summary>
         /// Reads the grid options from the settings file in folder. A missing file, element or
@@ -395,6 +397,46 @@ namespace App
             catch (Exception exception)
             {
                 Logger.Log(Strings.Get(PagesSaveError) + DisplayMetrics.ErrorSeparator + exception.Message);
+            }
+        }
+
+        /// <summary>
+        /// Replaces the typed items kept in the settings file in folder by items (PageEntry
+        /// records), written as LoadTypedItems reads them, making the file first when there is
+        /// none. A failure is logged, and the file stays as it was.
+        /// </summary>
+        public static void SaveTypedItems(string folder, ArrayList items)
+        {
+            try
+            {
+                XmlDocument document = OpenSettings(folder);
+                XmlNode list = document.GetElementsByTagName(XmlName(TypedItemsElement)).Item(0);
+                if (list == null)
+                {
+                    list = document.DocumentElement.AppendChild(document.CreateElement(XmlName(TypedItemsElement)));
+                }
+                list.RemoveAll();
+                System.Globalization.CultureInfo invariant = System.Globalization.CultureInfo.InvariantCulture;
+                foreach (PageEntry item in items)
+                {
+                    XmlElement element = document.CreateElement(XmlName(83820));
+                    element.SetAttribute(XmlName(13839), item.Name);
+                    element.SetAttribute(XmlName(83843), item.Caption);
+                    element.SetAttribute(XmlName(83848), item.Target);
+                    element.SetAttribute(XmlName(83630), item.FileName);
+                    element.SetAttribute(XmlName(83643), item.Folder);
+                    element.SetAttribute(XmlName(83857), ((int)item.Kind).ToString(invariant));
+                    element.SetAttribute(XmlName(83866), item.X.ToString(invariant));
+                    element.SetAttribute(XmlName(83875), item.Y.ToString(invariant));
+                    element.SetAttribute(XmlName(83886), item.Size.ToString(invariant));
+                    element.SetAttribute(XmlName(83895), item.Extra);
+                    list.AppendChild(element);
+                }
+                document.Save(folder + Strings.Get(80711));
+            }
+            catch (Exception exception)
+            {
+                Logger.Log(Strings.Get(TypedItemsSaveError) + DisplayMetrics.ErrorSeparator + exception.Message);
             }
         }
 

@@ -109,7 +109,7 @@ namespace App
                 new Job(25, 5, hub => Snapshot.StorePointJob(hub)),
                 new Job(26, 3, hub => ItemModel.NewItemJob(hub)),
                 // how a track is recorded (steps, GPS, pedestrian) for the route new records go to
-                new Job(60, 0, hub => new ChoiceDialog(hub.Settings.RouteName)),
+                new Job(60, 0, hub => ChooseRecording(hub)),
                 // the drawing's points on a map: add, move, rename, delete; with the instrument's readings
                 new Job(87, 0, hub => new PageEditorForm(hub.Importer, hub.DocumentState, hub.PositionSource, hub.PositionSource.Source)),
                 // the drawing's points on the map and in edit fields, with the menu of new item, report, exchange, settings, delete
@@ -127,7 +127,7 @@ namespace App
                 new Job(52, 5, hub => new MeasurementPage(hub.Importer, hub.CurrentContext)),
                 // a horizontal distance from a slope distance and offset; an offset point; the height split
                 new Job(61, 0, hub => new MeasureDialog(hub.Importer, 0.0)),
-                new Job(62, 0, hub => new PlotDialog(false)),
+                new Job(62, 0, hub => StoreOffsetPoint(hub)),
                 new Job(63, 0, hub => new AmountSplitDialog(hub.DocumentState, hub.PositionSource)),
             },
             // 3: stake-out and navigation
@@ -164,7 +164,7 @@ namespace App
             new Job[]
             {
                 // the drawings (DXF files) of the data folder, to pick from
-                new Job(69, 0, hub => new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi)),
+                new Job(69, 0, hub => LoadDrawings(hub, new SelectionDialog(new List<string>(Array.ConvertAll(Directory.GetFiles(hub.Importer.DataFolder, "*.dxf"), Path.GetFileName)), SelectionDialog.PickMode.Multi))),
                 // the stored coordinate records and the grouped patterns (EntryStore, in the data folder)
                 new Job(70, 0, hub => new ItemSelectionForm(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
                 new Job(71, 0, hub => new EntryPickerDialog(hub.Importer, new EntryStore(hub.Importer.DataFolder))),
@@ -190,7 +190,7 @@ namespace App
                 new Job(41, 2, hub => new ItemEditPanel(LayoutMode2.WholeProject)),
                 new Job(42, 2, hub => new ItemEditPanel(LayoutMode2.FromServer)),
                 // a raster map image of the data folder, placed by its corner and scale
-                new Job(65, 0, hub => new PageSetupDialog(hub.Importer, ChooseImage(hub))),
+                new Job(65, 0, hub => PlaceImage(hub, ChooseImage(hub))),
             },
             // 7: settings
             new Job[]
@@ -203,9 +203,9 @@ namespace App
                 new Job(47, 0, hub => new DetailScreen(hub.importer, hub, 5, true)),
                 new Job(48, 0, hub => new DetailScreen(hub.importer, hub, 6, true)),
                 // the drawing colour, the angle display, a typed item of the settings file
-                new Job(66, 0, hub => new ColorPaletteDialog(0)),
+                new Job(66, 0, hub => ChooseColor()),
                 new Job(67, 0, hub => new DatumForm()),
-                new Job(68, 0, hub => new EntryDialog(null, 0)),
+                new Job(68, 0, hub => EditTypedItem(hub)),
                 // the grid options, the first-run setup, the receiver connection and the receiver profile (its
                 // radio and corrections) in use
                 new Job(72, 2, hub => new CurrencyOptionsForm(OptionsContext.Current)),

@@ -1,9 +1,11 @@
 namespace App
 {
-    /// <summary>How a session records: single readings, or epochs by interval and distance.</summary>
+    /// <summary>How a session records its route (the hub's track recording choice): single
+    /// readings (steps), epochs by interval and distance (GPS), or as a pedestrian.</summary>
     public enum RecordMode
     {
         Single,
-        Continuous
+        Continuous,
+        Pedestrian
     }
 }

@@ -44,6 +44,7 @@ namespace App
                 this.RecordInterval = 1d;
                 this.CurrentState = JobState.Idle;
                 this.DefaultState = JobState.Idle;
+                this.RecordMode = RecordMode.Continuous;
             }
 
             /// <summary>Milliseconds between two refreshes of a screen.</summary>
@@ -56,6 +57,8 @@ namespace App
             public double RecordDistance { get; set; }
 
             public bool AutoRecord { get; set; }
+            /// <summary>How the route is recorded while recording is on (the hub's track recording choice).</summary>
+            public RecordMode RecordMode { get; set; }
             public bool AutoZoom { get; set; }
             public bool ShowTrack { get; set; }
             public JobState CurrentState { get; set; }

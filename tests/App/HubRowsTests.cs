@@ -1,16 +1,20 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using App;
 using Xunit;
+using PageSetupDialog = App.PageSetupDialog;
 
 namespace Tests.App
 {
     /// <summary>The hub's rows of the settings screen's pages, the data transfer panel and the
-    /// receiver's information screen open them.</summary>
-    public class HubRowsTests : FolderTest
+    /// receiver's information screen open them; the rows of the small dialogs keep or use their
+    /// answer.</summary>
+    public class HubRowsTests : HubTest
     {
         public HubRowsTests()
             : base("A14-")
@@ -67,6 +71,156 @@ namespace Tests.App
                 "DetailScreen1", "DetailScreen2", "DetailScreen3", "DetailScreen4", "DetailScreen5", "DetailScreen6",
                 "AdvancedListScreen",
             }, opened);
+        }
+
+        [Fact]
+        public void TheTrackRecordingChoiceIsTheSessionsRecordingModeAndTheRowOpensOnIt()
+        {
+            // page 1, label 60: pedestrian is Retry
+            HubDriver.RunRow(this.folder, 0, 60, screen => DialogDriver.Call(DialogDriver.Field<Control>(screen, "pedestrianButton"), "OnClick", EventArgs.Empty));
+            HubDriver.RunRow(this.folder, 0, 60, (hub, screen) =>
+            {
+                Assert.True(DialogDriver.Field<OptionButton>(screen, "pedestrianButton").IsSelected);
+                Assert.False(DialogDriver.Field<OptionButton>(screen, "gpsButton").IsSelected);
+                hub.CurrentContext.SetAutoRecord(true);
+                Assert.Equal(RecordMode.Pedestrian, hub.CurrentContext.GetRecordMode());
+                hub.CurrentContext.StopRecording();
+            });
+        }
+
+        [Fact]
+        public void TheOffsetPointIsStoredAtTheReceiversPositionMovedByTheOffsets()
+        {
+            DataImporter importer = new DataImporter(this.folder);
+            new ReceiverSetup { Latitude = 47.5, Longitude = 19.0, Height = 120, Spread = 0, Interval = 20 }.Save(importer.SettingsFile);
+            importer.Chat.IsProjectionSet = true;
+            importer.Chat.CentralMeridian = 19.0;
+            importer.Chat.Save(importer.SettingsFile);
+            Point2D receiver = default(Point2D);
+            // page 2, label 62: 5 along (north), 2 across to the left, 1.5 up
+            HubDriver.RunRow(this.folder, 1, 62, (hub, screen) =>
+            {
+                BoundsInfo accuracy;
+                bool placed = false;
+                HubDriver.WaitUntil(() => hub.PositionSource.TryGetLastPosition(out accuracy, out placed, out receiver) && placed);
+                DialogDriver.Field<IValueEditor>(screen, "uBox").Value = 5;
+                DialogDriver.Field<IValueEditor>(screen, "vBox").Value = 2;
+                DialogDriver.Field<IValueEditor>(screen, "altBox").Value = 1.5;
+                ((ICheckable)DialogDriver.Field<Control>(screen, "vAxis")).Checked = false;
+                HubDriver.WhenShown<Snapshot>(store => { DialogDriver.Type(store, "nameBox", "OFF1"); DialogDriver.Call(store, "OnOk"); });
+                DialogDriver.Call(screen, "OnAction");
+            });
+
+            DataImporter reopened = new DataImporter(this.folder);
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            EntryEventArgs stored = (EntryEventArgs)reopened.Project.Entries[0];
+            Assert.Equal("OFF1", stored.Name);
+            Assert.Equal(receiver.X - 2, stored.Position.X, 6);
+            Assert.Equal(receiver.Y + 5, stored.Position.Y, 6);
+            Assert.Equal(receiver.Z.Value + 1.5, stored.Position.Z.Value, 6);
+        }
+
+        [Fact]
+        public void TheDrawingColourIsTheStyleNewEntriesTakeAndTheRowOpensOnIt()
+        {
+            try
+            {
+                // page 7, label 66: a tap on the third swatch of the top row
+                HubDriver.RunRow(this.folder, 6, 66, screen =>
+                {
+                    int f = DisplayMetrics.Factor;
+                    int x = DialogDriver.Field<int>(screen, "iTopA") + 2 * (DialogDriver.Field<int>(screen, "iSqWidth") + 3) * f + f;
+                    int y = DialogDriver.Field<int>(screen, "iTop") + 9 * f;
+                    DialogDriver.Call(screen, "OnMouseDown", screen, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+                });
+                EntryEventArgs entry = new EntryEventArgs();
+                entry.AttachSession(null);
+                Assert.Equal(2, entry.Style);
+                HubDriver.RunRow(this.folder, 6, 66, screen => Assert.Equal(2, ((ColorPaletteDialog)screen).ksnSelectedColor));
+            }
+            finally
+            {
+                DisplayMetrics.DefaultStyle = 0;
+            }
+        }
+
+        [Fact]
+        public void TheTypedItemIsWrittenWhereItemStorageReadsItAndTheRowOpensOnIt()
+        {
+            // page 7, label 68
+            HubDriver.RunRow(this.folder, 6, 68, screen =>
+            {
+                DialogDriver.Field<Control>(screen, "nameBox").Text = "Caster";
+                DialogDriver.Field<Control>(screen, "sourceBox").Text = "12.5";
+                DialogDriver.Field<Control>(screen, "parameter1Box").Text = "3";
+                DialogDriver.Call(screen, "OnOk");
+            });
+            ArrayList items = new ArrayList();
+            ItemStorage.LoadTypedItems(this.folder + Path.DirectorySeparatorChar, items);
+            Assert.Single(items);
+            Assert.Equal("12.5", ((PageEntry)items[0]).Source);
+            HubDriver.RunRow(this.folder, 6, 68, screen => Assert.Equal("Caster", DialogDriver.Field<Control>(screen, "nameBox").Text));
+        }
+
+        [Fact]
+        public void TheDrawingsTickedAreReadAsDxfAndTheStopAtGeometrysHiddenNamesIsShown()
+        {
+            File.WriteAllText(Path.Combine(this.folder, "site.dxf"), "0\nSECTION\n2\nENTITIES\n0\nENDSEC\n0\nEOF\n");
+            var kept = Logger.Choice;
+            try
+            {
+                Logger.Choice = (text, caption, answers) => 0; // every row ticked
+                // page 5, label 69
+                HubDriver.RunRow(this.folder, 4, 69, screen =>
+                {
+                    DialogDriver.Call(screen, "OnListViewEditFormShown");
+                    DialogDriver.Call(screen, "OnToolConfirmChanges");
+                });
+            }
+            finally
+            {
+                Logger.Choice = kept;
+            }
+            Assert.Single(this.messages);
+            Assert.StartsWith("[57531]: ", this.messages[0]);
+            Assert.Contains("Geometry.TextResources", this.messages[0]);
+        }
+
+        [Fact]
+        public void TheRasterImageIsPlacedInTheDrawingAndThereWhenItIsOpenedAgain()
+        {
+            string image = Path.Combine(this.folder, "map.png");
+            using (var bitmap = new System.Drawing.Bitmap(72, 36))
+            {
+                bitmap.SetResolution(72, 72);
+                bitmap.Save(image, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            // the world file: pixel size 0.5, corner 1000 / 2000
+            File.WriteAllLines(Path.Combine(this.folder, "map.pg_ini"), new[] { "0.5", "0", "0", "-0.5", "1000", "2000" });
+            var kept = Logger.Choice;
+            try
+            {
+                Logger.Choice = (text, caption, answers) => 0; // the image is ticked
+                // page 6, label 65: the image is picked, then placed
+                HubDriver.RunRow(this.folder, 5, 65, pick =>
+                {
+                    HubDriver.WhenShown<PageSetupDialog>(setup => DialogDriver.Call(setup, "OnAccept"));
+                    DialogDriver.Call(pick, "OnListViewEditFormShown");
+                    DialogDriver.Call(pick, "OnToolConfirmChanges");
+                });
+            }
+            finally
+            {
+                Logger.Choice = kept;
+            }
+
+            DataImporter reopened = new DataImporter(this.folder);
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            ImagePage placed = Assert.IsAssignableFrom<ImagePage>(Assert.Single(Enumerable.Range(0, reopened.Items.Count).Select(reopened.Items.GetItem)));
+            Assert.Equal(image, placed.Key);
+            Assert.Equal(1000.0, placed.origin.X, 6);
+            Assert.Equal(2000.0, placed.origin.Y, 6);
+            Assert.Equal(0.5, placed.scale, 2);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
@@ -346,7 +347,8 @@ namespace App
         }
 
         /// <summary>The receiver page: the receiver's line (connection, solution, satellites), a
-        /// message while there is no solution, and the dilutions in the footer.</summary>
+        /// message while there is no solution, the satellites in view (SatelliteRows), and the
+        /// dilutions in the footer.</summary>
         private void RefreshFourthTab(bool repaint)
         {
             Status s = this.ReadStatus();
@@ -365,6 +367,24 @@ namespace App
             string message = s.Header == RecordHeader.Default ? this.textBuffer[36] : "";
             repaint |= this.textCellTwentyFirst.CellSource.ConstantData != message;
             this.textCellTwentyFirst.CellSource.ConstantData = message;
+            List<string[]> sky = this.SatelliteRows(s.Header);
+            while (rows.Count > 2 + sky.Count)
+            {
+                rows.RemoveAt(rows.Count - 1);
+                repaint = true;
+            }
+            for (int i = 0; i < sky.Count; i++)
+            {
+                if (rows.Count == 2 + i)
+                {
+                    rows.Add(NewRow(0, sky[i]));
+                    repaint = true;
+                }
+                else
+                {
+                    repaint |= SetRow(rows[2 + i], sky[i]);
+                }
+            }
             string[] footer =
             {
                 this.textBuffer[45] + " " + Number(s.Pdop, 1), this.textBuffer[46] + " " + Number(s.Hdop, 1),
@@ -381,6 +401,50 @@ namespace App
             if (repaint)
             {
                 this.itemViewTertiary.Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// The satellites of the latest epoch in the receiver line's template (LSESatView), by
+        /// system: a row with the system's letter and the count it has in the solution, then one
+        /// row a satellite with its letter and number, its elevation and azimuth, and its signal
+        /// as a bar and in dB-Hz; a satellite in the solution shows the solution's icon.
+        /// </summary>
+        private List<string[]> SatelliteRows(RecordHeader solution)
+        {
+            List<string[]> rows = new List<string[]>();
+            lock (this.dataSource.SyncRoot)
+            {
+                LSESatView view = this.dataSource.Satellites;
+                this.AddSatelliteRows(rows, view, GPSsat_ID_SYS.GpsNAVSTAR, "G", view.GpsUsed, solution);
+                this.AddSatelliteRows(rows, view, GPSsat_ID_SYS.GpsGLONASS, "R", view.GlonassUsed, solution);
+            }
+            return rows;
+        }
+
+        private void AddSatelliteRows(List<string[]> rows, LSESatView view, GPSsat_ID_SYS system, string letter, short used, RecordHeader solution)
+        {
+            int first = rows.Count;
+            for (int number = 1; number <= LSESatView.MAX_SATELLITES; number++)
+            {
+                LSESat satellite = view.Sat[number];
+                if (satellite != null && satellite.GsatSystem == system && satellite.IsVisible)
+                {
+                    rows.Add(new string[]
+                    {
+                        ((int)(satellite.UsedInSolution ? solution : RecordHeader.Default)).ToString(CultureInfo.InvariantCulture),
+                        letter + number.ToString(CultureInfo.InvariantCulture),
+                        "",
+                        this.documentModel.FormatAngle(Geometry.ToRadians(satellite.Elevation)),
+                        this.documentModel.FormatAngle(Geometry.ToRadians(satellite.Azimuth)),
+                        Bar(satellite.SignalStrength / 50d),
+                        satellite.SignalStrength.ToString(CultureInfo.CurrentCulture),
+                    });
+                }
+            }
+            if (rows.Count > first)
+            {
+                rows.Insert(first, new string[] { ((int)RecordHeader.Default).ToString(CultureInfo.InvariantCulture), letter, used.ToString(CultureInfo.CurrentCulture), "", "", "", "" });
             }
         }
 

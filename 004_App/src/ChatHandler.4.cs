@@ -11,5 +11,9 @@ namespace App
         public double OriginLatitude { get; set; }
         public double FalseEasting { get; set; }
         public double FalseNorthing { get; set; }
+
+        /// <summary>The geoid grid file of the data folder heights are reduced with
+        /// (DataImporter.Guild); none: heights stay ellipsoidal.</summary>
+        public string GeoidFile { get; set; }
     }
 }

@@ -41,6 +41,10 @@ namespace App
         public string DeviceId { get; set; }
         public string Model { get; set; }
         public string Platform { get; set; }
+
+        /// <summary>Whether the device has the Leadtools imaging toolkit, which then reads the
+        /// map's raster images (DisplayMetrics.UseLeadtools); else the system's imaging does.</summary>
+        public bool UseLeadtools { get; set; }
         public bool HasGps { get; set; }
         public bool IsEmulator { get; set; }
         public string GpsPort { get; set; }

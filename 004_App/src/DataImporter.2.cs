@@ -45,8 +45,14 @@ namespace App
             this.FilePath = "";
             this.items2.Load(this.SettingsFile);
             this.chat.Load(this.SettingsFile);
+            DisplayMetrics.UseLeadtools = this.chat.UseLeadtools;
+            if (!string.IsNullOrEmpty(this.chat.GeoidFile))
+            {
+                this.guild.GeoidModel.Load(Path.Combine(this.dataFolder, this.chat.GeoidFile));
+            }
             this.Dataset.Load(this.SettingsFile);
             this.exportColumns.Load(this.SettingsFile);
+            this.userSession.Load(this.SettingsFile);
         }
 
         /// <summary>The folder the settings and the drawings are kept in, with the separator at

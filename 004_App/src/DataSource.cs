@@ -19,6 +19,7 @@ namespace App
         private readonly DataImporter importer;
         private readonly List<Epoch> window = new List<Epoch>();
         private readonly CompassSensor compass = new CompassSensor();
+        private readonly LSESatView satellites = new LSESatView();
         private EpochCallback epochReceived;
         private BoundsInfo position;
         private bool hasPosition;
@@ -131,7 +132,7 @@ namespace App
             }
         }
 
-        /// <summary>Whether the rotation of the view follows a compass: never, there is none.</summary>
+        /// <summary>Whether the view turns with the device's heading: never, the receiver gives none (see Compass).</summary>
         public bool IsRotated()
         {
             return false;
@@ -196,7 +197,7 @@ namespace App
                 endTime = this.window.Count > 0 ? this.window[this.window.Count - 1].Time : DateTime.MinValue;
             }
             stationId = 0;
-            correctionAge = 0;
+            correctionAge = epoch == null || double.IsNaN(epoch.CorrectionAge) ? (short)0 : (short)Math.Min(short.MaxValue, Math.Round(epoch.CorrectionAge));
             tdop = 0f;
             if (epoch == null)
             {
@@ -318,9 +319,18 @@ namespace App
             this.SymbolSize = symbolSize;
         }
 
-        /// <summary>Told the program's memory state; the source keeps no cache to release.</summary>
+        /// <summary>Told the program's memory state as a screen starts: while memory is low (on
+        /// battery), or where the session releases memory on a screen's start, the epochs kept
+        /// since the source was started are let go, all but the latest.</summary>
         public void RegisterMemoryObserver(int imageCache, int datasetCache, int layerCache, long memoryUsage, long memoryLimit, bool isLowMemory, bool releaseOnInit)
         {
+            if (isLowMemory || releaseOnInit)
+            {
+                lock (this.sync)
+                {
+                    this.window.RemoveRange(0, Math.Max(0, this.window.Count - 1));
+                }
+            }
         }
 
         /// <summary>The name of a unit of the records (UnitKind).</summary>
@@ -342,6 +352,7 @@ namespace App
                 this.latest = epoch;
                 this.position = ToBounds(epoch);
                 this.hasPosition = true;
+                this.ShowSatellites(epoch);
             }
             ActionCallback action = this.ActionRequested;
             if (action != null && (before == null || (before.Quality == FixKind.None) != (epoch.Quality == FixKind.None)))
@@ -353,6 +364,27 @@ namespace App
             {
                 received((short)epoch.Number);
             }
+        }
+
+        /// <summary>The satellites of the latest epoch, per system, with their use, elevation,
+        /// azimuth and signal (for a sky view); read under SyncRoot.</summary>
+        public LSESatView Satellites { get { return this.satellites; } }
+
+        public object SyncRoot { get { return this.sync; } }
+
+        private void ShowSatellites(Epoch epoch)
+        {
+            foreach (GnssReceiver.Satellite satellite in epoch.Satellites ?? new GnssReceiver.Satellite[0])
+            {
+                this.satellites.AddSatellite(ToSystem(satellite.System), satellite.Number, satellite.Used, satellite.Elevation, satellite.Azimuth, satellite.Signal);
+            }
+            this.satellites.CompleteUpdate(GPSsat_ID_SYS.GpsNAVSTAR);
+            this.satellites.CompleteUpdate(GPSsat_ID_SYS.GpsGLONASS);
+        }
+
+        private static GPSsat_ID_SYS ToSystem(GnssReceiver.SatelliteSystem system)
+        {
+            return system == GnssReceiver.SatelliteSystem.Glonass ? GPSsat_ID_SYS.GpsGLONASS : GPSsat_ID_SYS.GpsNAVSTAR;
         }
 
         private static BoundsInfo ToBounds(Epoch epoch)

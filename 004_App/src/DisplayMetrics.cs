@@ -40,6 +40,8 @@ namespace App
 
         public static Size ScreenSize { get { return screenSize; } }
 
+        /// <summary>Whether the Leadtools toolkit reads the raster images (ImagePage); the
+        /// context sets it from the options (ChatHandler.UseLeadtools) when it is made.</summary>
         public static bool UseLeadtools;
 
         // Layout: the profile's screen in layout units (pixels divided by the factor).

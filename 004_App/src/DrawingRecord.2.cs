@@ -93,8 +93,7 @@ namespace App
             }
         }
 
-        /// <summary>The arc's plan coordinates are those of the drawing, which system holds; the
-        /// arc keeps them as they are.</summary>
+        /// <summary>Brings the arc into the system given: it is cut from a line of the drawing, already in the drawing's plan coordinates, so it keeps them.</summary>
         public void Transform(DrawingHeader system)
         {
         }

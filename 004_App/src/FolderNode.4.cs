@@ -48,8 +48,7 @@ namespace App
             this.LocalGrid = header.UsesLocalGrid;
         }
 
-        /// <summary>Binds the point to the drawing of the profile given: the drawing's save writes
-        /// every GNSS point of Project.Records, so nothing more is needed.</summary>
+        /// <summary>Binds the record to the drawing of the profile given: nothing to do, the drawing's save writes every GNSS point of Project.Records.</summary>
         public void BindSession(DocumentModel profile)
         {
         }

@@ -41,7 +41,7 @@ namespace App
             return vertical;
         }
 
-        /// <summary>GeodeticMath keeps no running filter of readings, so there is none to reset.</summary>
+        /// <summary>Resets the filter of readings: the program keeps none (readings are taken as measured), so there is nothing to reset.</summary>
         public static void ResetFilter()
         {
         }

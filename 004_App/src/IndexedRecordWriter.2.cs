@@ -13,8 +13,7 @@ namespace App
             return 200;
         }
 
-        /// <summary>The stretch's plan coordinates are those of the drawing, which system holds;
-        /// it keeps them as they are.</summary>
+        /// <summary>Brings the stretch into the system given: it is cut from a line of the drawing, already in the drawing's plan coordinates, so it keeps them.</summary>
         public void Transform(DrawingHeader system)
         {
         }

@@ -125,6 +125,8 @@ namespace App
                 new Job(51, 5, hub => new MainScreen2(hub.Importer, hub.CurrentContext)),
                 // the grid of points between two corners: their count, the distance read from the receiver
                 new Job(52, 5, hub => new MeasurementPage(hub.Importer, hub.CurrentContext)),
+                // readings at the station until one agrees with an earlier one, kept as its observations (a window of its own)
+                new Job(53, 5, hub => { new StableReadingCollector(hub.CurrentContext, hub.Importer).Start(); return null; }),
                 // a horizontal distance from a slope distance and offset; an offset point; the height split
                 new Job(61, 0, hub => new MeasureDialog(hub.Importer, 0.0)),
                 new Job(62, 0, hub => new PlotDialog(false)),
@@ -490,9 +492,38 @@ namespace App
             this.refreshTimer.Enabled = true;
             base.ActiveControl = this.itemList;
             string drawing = Path.Combine(this.importer.DataFolder, DrawingName + "." + DataImporter.MessageText1);
-            if (!this.importer.OpenDrawing(drawing))
+            if (!this.OpenOrRepair(drawing))
             {
                 Logger.Log(drawing);
+            }
+        }
+
+        /// <summary>Opens the drawing; one that can't be read (a record cut short) is repaired
+        /// (DatabaseRepairer: its records copied again, a damaged alignment record left out, the
+        /// original put back where another record is damaged) and opened again.</summary>
+        private bool OpenOrRepair(string drawing)
+        {
+            try
+            {
+                return this.importer.OpenDrawing(drawing);
+            }
+            catch (EndOfStreamException)
+            {
+            }
+            if (!new DatabaseRepairer(this.importer, drawing).Repair())
+            {
+                return false;
+            }
+            // The repair starts the context's profile and paper record anew; their settings are read again.
+            this.importer.Items2.Load(this.importer.SettingsFile);
+            this.importer.Dataset.Load(this.importer.SettingsFile);
+            try
+            {
+                return this.importer.OpenDrawing(drawing);
+            }
+            catch (EndOfStreamException)
+            {
+                return false;
             }
         }
 

@@ -33,7 +33,7 @@ namespace App
             }
         }
 
-        /// <summary>The tracking device used where there is no receiver: the program has none.</summary>
+        /// <summary>The tracking device used where there is no receiver: none, the program always has its receiver (Receiver).</summary>
         public Receiver Tracker { get { return null; } }
 
         /// <summary>The measuring session over the receiver.</summary>

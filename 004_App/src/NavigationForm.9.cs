@@ -26,8 +26,7 @@ namespace App
             return (Image)ImageResources4.ResourceManager.GetObject("CenterImageCompact");
         }
 
-        /// <summary>The hub's map view. The hub shows no map of its own, so it is never active and
-        /// a screen that stores a point draws it in its own view.</summary>
+        /// <summary>The hub's map view: never active, the hub shows no map of its own (a screen that stores a point draws it in its own view).</summary>
         internal HubMapView MapView { get { return this.mapView; } }
 
         internal sealed class ButtonImages

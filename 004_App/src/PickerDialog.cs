@@ -38,8 +38,9 @@ namespace App
         /// <summary>The value picked, null while none is.</summary>
         public ConfigEntry SelectedItem { get; private set; }
 
-        /// <summary>Whether another databook was chosen: the window shows only its own.</summary>
-        public bool ListSelected { get { return false; } }
+        /// <summary>Whether the value came from the databook: one was picked from the list since
+        /// the window was last listed.</summary>
+        public bool ListSelected { get { return this.SelectedItem != null; } }
 
         /// <summary>Whether the window is shown over the whole screen.</summary>
         public bool Maximized { get; private set; }
@@ -51,6 +52,7 @@ namespace App
             set
             {
                 this.searchText = value ?? "";
+                this.SelectedItem = null;
                 this.FillList();
             }
         }

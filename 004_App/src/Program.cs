@@ -36,7 +36,10 @@ namespace App
             AppHost.Current = CheckLicense(license);
             DataImporter importer = new DataImporter(folder);
             NavigationForm.Configuration = importer;
-            Application.Run(new NavigationForm(importer));
+            NavigationForm hub = new NavigationForm(importer);
+            Application.Run(hub);
+            // The receiver ends what runs beside it (its caster link) with the program.
+            hub.Receiver.Dispose();
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ namespace App
         private readonly TriggerSettings config = new TriggerSettings();
         private readonly MeasureSettings settings = new MeasureSettings();
         private readonly StationSettings station = new StationSettings();
+        private ServerConnection corrections;
 
         public Receiver(ReceiverSettings deviceSettings)
         {
@@ -45,11 +46,32 @@ namespace App
         public void Disconnect()
         {
             this.device.Disconnect();
+            this.StopCorrections();
         }
 
         public void Dispose()
         {
             this.device.Dispose();
+            this.StopCorrections();
+        }
+
+        /// <summary>Takes what the caster link receives as the receiver's corrections, until
+        /// another link is given or the receiver is disconnected, which ends the link.</summary>
+        public void TakeCorrections(ServerConnection link)
+        {
+            this.StopCorrections();
+            this.corrections = link;
+            link.DataReceived += this.device.TakeCorrections;
+        }
+
+        private void StopCorrections()
+        {
+            ServerConnection link = this.corrections;
+            this.corrections = null;
+            if (link != null)
+            {
+                link.Dispose();
+            }
         }
 
         /// <summary>How a measurement is taken and corrected.</summary>

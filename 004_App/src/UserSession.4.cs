@@ -8,9 +8,12 @@ namespace App
         public double CancelCode { get { return 0d; } }
         public double HelpCode { get { return 0d; } }
 
-        /// <summary>The session is kept for the run only: nothing of it goes to the settings file.</summary>
+        /// <summary>Writes the session's view state (zoom, clock, line and pointer sizes, the
+        /// image beside the list, the memory limits) to the settings file at path, where the
+        /// context reads it again at the next start.</summary>
         public void Store(string path)
         {
+            this.Save(path);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace App
     /// clock, fonts and zoom of the screens, memory use, and the length conversion between the
     /// display unit and the internal unit (metres).
     /// </summary>
-    public sealed partial class UserSession
+    public sealed partial class UserSession : SettingsChapter
     {
         private readonly DataImporter owner;
         private readonly DateTime startTime = DateTime.Now;
@@ -26,13 +26,15 @@ namespace App
             this.ImagePath = "";
         }
 
-        /// <summary>What the user may do.</summary>
+        /// <summary>What the user may do (not kept in the settings file).</summary>
+        [System.Xml.Serialization.XmlIgnore]
         public Access AccessRights { get; set; }
         public Access Rights { get { return this.AccessRights; } }
 
         // The clock shown on the screens.
         public bool ShowClock { get; set; }
         public bool ClockEnabled { get; set; }
+        [System.Xml.Serialization.XmlIgnore]
         public string TimeZone { get; set; }
         public TimeSpan UtcOffset { get { return System.TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now); } }
         public DateTime StartTime { get { return this.startTime; } }

@@ -63,6 +63,33 @@ namespace Geodesy
             this.stream = null;
         }
 
+        /// <summary>The grid's first node (x, y), its cell size and its counts of columns and rows;
+        /// zeros while the file is not valid.</summary>
+        public double MinX { get { return this.GridConstants.MinX; } }
+        public double MinY { get { return this.GridConstants.MinY; } }
+        public double CellWidth { get { return this.GridConstants.CellWidth; } }
+        public double CellHeight { get { return this.GridConstants.CellHeight; } }
+        public int ColumnCount { get { return this.GridConstants.ColumnCount; } }
+        public int RowCount { get { return this.GridConstants.RowCount; } }
+
+        /// <summary>The two values of the node in column (from MinX) and row (from MinY); false
+        /// when the node holds no data or lies outside the grid.</summary>
+        public bool TryReadNode(int column, int row, out double x, out double y)
+        {
+            x = 0;
+            y = 0;
+            GridHeader grid = this.GridConstants;
+            if (!this.IsValid() || column < 0 || row < 0 || column >= grid.ColumnCount || row >= grid.RowCount)
+            {
+                return false;
+            }
+            this.stream.Seek(grid.HeaderSize + ((long)row * grid.ColumnCount + column) * 17, SeekOrigin.Begin);
+            bool valid = this.reader.ReadBoolean();
+            x = this.reader.ReadDouble();
+            y = this.reader.ReadDouble();
+            return valid;
+        }
+
         public virtual bool TryInterpolate(double pointX, double pointY, out double x, out double y)
         {
             x = 0;

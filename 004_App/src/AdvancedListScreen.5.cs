@@ -435,8 +435,8 @@ namespace App
                         ((int)(satellite.UsedInSolution ? solution : RecordHeader.Default)).ToString(CultureInfo.InvariantCulture),
                         letter + number.ToString(CultureInfo.InvariantCulture),
                         "",
-                        this.documentModel.FormatAngle(Geometry.ToRadians(satellite.Elevation)),
-                        this.documentModel.FormatAngle(Geometry.ToRadians(satellite.Azimuth)),
+                        this.documentModel.FormatHorizontalAngle(Geometry.ToRadians(satellite.Elevation), true),
+                        this.documentModel.FormatHorizontalAngle(Geometry.ToRadians(satellite.Azimuth), true),
                         Bar(satellite.SignalStrength / 50d),
                         satellite.SignalStrength.ToString(CultureInfo.CurrentCulture),
                     });

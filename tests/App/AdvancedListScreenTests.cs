@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using App;
 using GnssReceiver;
 using Resco.Controls.AdvancedList;
@@ -122,6 +123,34 @@ namespace Tests.App
                 ShowPage(screen, 4);
                 Assert.Equal(this.source.EpochCount.ToString(), Row(screen, "itemViewQuaternary", 4)[1]);
                 Assert.NotEqual("", Row(screen, "itemViewQuaternary", 1)[1]);
+            }
+        }
+
+        [Fact]
+        public void ReceiverPageListsTheSatellitesOfTheLatestEpochBySystem()
+        {
+            this.session.Open(true, true);
+            HubDriver.WaitUntil(() => this.source.EpochCount >= 2);
+            this.session.SetActive(false);
+            HubDriver.WaitUntilSettled(() => this.source.EpochCount);
+            using (AdvancedListScreen screen = this.Open())
+            {
+                ShowPage(screen, 3);
+                short used, visible;
+                this.Satellites(out used, out visible);
+                RowCollection rows = DialogDriver.Field<AdvancedList>(screen, "itemViewTertiary").DataRows;
+                LSESatView view = this.source.Satellites;
+                Assert.Equal(used, view.UsedInSolutionCount);
+                // Under the receiver's line and the message: each system's letter and count in the
+                // solution, then its satellites with their elevation, azimuth and signal.
+                Assert.Equal(new[] { "G", view.GpsUsed.ToString() }, rows[2].StringData.Skip(1).Take(2));
+                string[] first = rows[3].StringData;
+                LSESat satellite = view.Sat[int.Parse(first[1].Substring(1))];
+                Assert.Equal(this.importer.Items2.FormatHorizontalAngle(satellite.Elevation * Math.PI / 180, true), first[3]);
+                Assert.Equal(this.importer.Items2.FormatHorizontalAngle(satellite.Azimuth * Math.PI / 180, true), first[4]);
+                Assert.Equal(satellite.SignalStrength.ToString(), first[6]);
+                Assert.InRange(satellite.Elevation, 0f, 90f);
+                Assert.Equal(visible, rows.Cast<Row>().Skip(2).Count(r => r.StringData[1].Length > 1));
             }
         }
 

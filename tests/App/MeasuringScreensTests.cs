@@ -36,7 +36,7 @@ namespace Tests.App
         }
 
         // The hub's label of each screen's row on the measuring page.
-        private const int MainScreenRow = 50, MainScreen2Row = 51, MeasurementPageRow = 52;
+        private const int MainScreenRow = 50, MainScreen2Row = 51, MeasurementPageRow = 52, StableReadingRow = 53;
 
         private static string Status(Form screen)
         {
@@ -108,6 +108,49 @@ namespace Tests.App
             Assert.True(quality.EpochCount > 1 && quality.EndTime > quality.StartTime);
             Assert.Equal(ChannelFlags.Base | ChannelFlags.Projected | ChannelFlags.Referenced | ChannelFlags.Stored, quality.Flags);
             Assert.Equal(Latitude, quality.ReferencePosition.Latitude * 180 / Math.PI, 5);
+            reopened.SaveDrawing();
+        }
+
+        [Fact]
+        public void WithTheGeoidOnTheReferenceTakesItsHeightOverTheGeoidOfTheGridFileTheOptionsName()
+        {
+            // A grid file of its own (Geodesy's layout): the geoid 40 m over the ellipsoid at 18°E
+            // 47°N, rising 2 m a degree east and 1 m a degree north, so 42.5 m under the receiver.
+            using (BinaryWriter grid = new BinaryWriter(File.Create(Path.Combine(this.folder, "geoid.grd"))))
+            {
+                foreach (double value in new[] { 18.0, 20.0, 47.0, 48.0, 0.25, 0.25 })
+                    grid.Write(value);
+                for (double latitude = 47.0; latitude <= 48.0; latitude += 0.25)
+                    for (double longitude = 18.0; longitude <= 20.0; longitude += 0.25)
+                    {
+                        grid.Write(true);
+                        grid.Write(40 + 2 * (longitude - 18) + (latitude - 47));
+                        grid.Write(0.0);
+                    }
+            }
+            this.SetProjection(true);
+            DataImporter options = new DataImporter(this.folder);
+            options.Chat.GeoidFile = "geoid.grd";
+            options.Chat.Save(options.SettingsFile);
+            ConnectionState.StateSettings state = new ConnectionState.StateSettings();
+            state.Load(options.SettingsFile);
+            state.Receiver.GeoidEnabled = true;
+            state.Save(options.SettingsFile);
+            HubDriver.RunRow(this.folder, 1, MainScreenRow, (hub, screen) =>
+            {
+                hub.Importer.Channel.StationName = "BASE";
+                HubDriver.WaitUntil(() => Status(screen) == "Placed");
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "saveButton_Click"), dialog =>
+                {
+                    DialogDriver.Type(dialog, "nameBox", "G1");
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+            });
+
+            DataImporter reopened = this.Reopen();
+            EntryEventArgs reference = reopened.Project.Points.Cast<EntryEventArgs>().Single(p => p.Kind == FilterKind.Reference);
+            Assert.InRange(reference.GeoPosition.Height, Height - 42.5 - 0.1, Height - 42.5 + 0.1);
+            Assert.InRange(reopened.Project.Records.Cast<FolderNode>().Single().ReferencePosition.Height, Height - 42.6, Height - 42.4);
             reopened.SaveDrawing();
         }
 
@@ -271,6 +314,32 @@ namespace Tests.App
             Assert.StartsWith("20", headingShown);
             Assert.Equal("", blanked);
             Assert.False(countShownInThirdMode);
+        }
+
+        [Fact]
+        public void TheStableReadingRowKeepsTheReadingsAtTheStationTakenBeforeOneAgreed()
+        {
+            DataImporter context = new DataImporter(this.folder);
+            NavigationForm.Configuration = context;
+            NavigationForm hub = new NavigationForm(context);
+            hub.Shown += delegate
+            {
+                DialogDriver.Call(hub, "ShowPage", 1);
+                context.Channel.StationName = "BASE";
+                hub.OpenRow(HubDriver.RowOf(hub, StableReadingRow));
+                hub.Close();
+            };
+            ScreenBase.ShowModal(hub);
+            hub.Receiver.Dispose();
+            NavigationForm.Configuration = null;
+
+            PageRecord[] readings = this.Reopen().Project.Measurements.Cast<PageRecord>().ToArray();
+            Assert.NotEmpty(readings);
+            Assert.All(readings, reading =>
+            {
+                Assert.Equal("BASE", reading.StationName);
+                Assert.Equal(Latitude, reading.Value, 5);
+            });
         }
     }
 }

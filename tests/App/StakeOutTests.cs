@@ -213,5 +213,26 @@ namespace Tests.App
                 hub.Dispose();
             }
         }
+
+        [Fact]
+        public void TheGnssStakeOutLetsTheEpochsGoAsTheSessionSaysAndKeepsTheSessionForTheNextStart()
+        {
+            DataImporter importer = new DataImporter(this.folder);
+            importer.UserSession.ReleaseOnInit = true;
+            importer.UserSession.Save(importer.SettingsFile);
+            int kept = 0;
+            HubDriver.RunRow(this.folder, 2, EditorRow, hub =>
+            {
+                Assert.True(hub.Importer.UserSession.ReleaseOnInit);
+                Point2D fix = Fix(hub);
+                PickPoint(hub, "A", fix.X - 10, fix.Y - 30, 100);
+                PickPoint(hub, "B", fix.X - 10, fix.Y + 70, 110);
+                HubDriver.WaitUntil(() => hub.PositionSource.EpochCount > 150);
+                hub.Importer.UserSession.ZoomLevel = 2.5f;
+            }, (hub, screen) => kept = hub.PositionSource.EpochCount);
+
+            Assert.InRange(kept, 1, 100);
+            Assert.Equal(2.5f, new DataImporter(this.folder).UserSession.ZoomLevel);
+        }
     }
 }

@@ -139,5 +139,44 @@ namespace Tests.App
             Assert.False(hub.Visible);
             Assert.Null(NavigationForm.Instance);
         }
+
+        [Fact]
+        public void AHubStartOnADrawingItCannotReadRepairsItAndOpensWhatIsLeft()
+        {
+            // A drawing of two points and an alignment whose record was cut short by hand (its
+            // last byte taken away, the record's length made to fit).
+            string path = Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1);
+            DataImporter maker = new DataImporter(this.folder);
+            IPathStream stream = new IPathStream(DataImporter.DefaultChunkSize);
+            Assert.True(stream.Open(path, true));
+            new EntryEventArgs { Name = "P1", HasPosition = true }.Save(stream);
+            PendingAction alignment = new PendingAction(maker, "A1");
+            alignment.Write(stream);
+            new CircularMotionState(alignment.Id2) { Length = 10 }.Save(stream);
+            new EntryEventArgs { Name = "P2", HasPosition = true }.Save(stream);
+            stream.Close();
+            List<byte> bytes = new List<byte>(File.ReadAllBytes(path));
+            int at = 14;
+            while (BitConverter.ToInt16(bytes.ToArray(), at) != 400)
+            {
+                at += 12 + BitConverter.ToInt32(bytes.ToArray(), at + 8);
+            }
+            int length = BitConverter.ToInt32(bytes.ToArray(), at + 8);
+            bytes.RemoveAt(at + 12 + length - 1);
+            bytes.RemoveRange(at + 8, 4);
+            bytes.InsertRange(at + 8, BitConverter.GetBytes(length - 1));
+            File.WriteAllBytes(path, bytes.ToArray());
+            Assert.Throws<EndOfStreamException>(() => new DataImporter(this.folder).OpenDrawing(path));
+
+            DataImporter importer = new DataImporter(this.folder);
+            NavigationForm hub = new NavigationForm(importer);
+            hub.Shown += delegate { hub.Close(); };
+            ScreenBase.ShowModal(hub);
+
+            Assert.Equal(new[] { "P2", "P1" }, importer.Project.Entries.Cast<EntryEventArgs>().Select(e => e.Name));
+            Assert.Equal(0, importer.Quest.Count);
+            Assert.True(new DataImporter(this.folder).OpenDrawing(path));
+            Assert.Equal(new[] { path }, Directory.GetFiles(this.folder, "*.lseld"));
+        }
     }
 }

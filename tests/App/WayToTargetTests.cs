@@ -125,5 +125,69 @@ namespace Tests.App
         {
             return DialogDriver.Field<DataSource>(screen, "navigator").EpochCount;
         }
+
+        [Fact]
+        public void TheWayToATargetLinksTheCasterTheOptionsNameToTheReceiverWhichGivesTheCorrectionsAge()
+        {
+            // The caster client's log switch is read under the machine's settings key, which the
+            // device always has; it is made here when missing.
+            string parent = Strings.Get(0x5c5e);
+            bool madeKey;
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(parent))
+                madeKey = key == null;
+            if (madeKey)
+                Microsoft.Win32.Registry.LocalMachine.CreateSubKey(parent).Close();
+            // A caster on 127.0.0.1: it answers the login with the reply token, then sends a
+            // correction frame every 200 ms.
+            System.Net.Sockets.TcpListener caster = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            caster.Start();
+            string request = "";
+            Thread peer = new Thread(delegate ()
+            {
+                try
+                {
+                    using (System.Net.Sockets.Socket client = caster.AcceptSocket())
+                    {
+                        byte[] buffer = new byte[2048];
+                        request = System.Text.Encoding.ASCII.GetString(buffer, 0, client.Receive(buffer));
+                        client.Send(System.Text.Encoding.ASCII.GetBytes(Strings.Get(0x6446) + "\r\n"));
+                        while (true)
+                        {
+                            Thread.Sleep(200);
+                            client.Send(new byte[] { 0xD3, 0x00, 0x01, 0x3E });
+                        }
+                    }
+                }
+                catch (System.Net.Sockets.SocketException)
+                {
+                }
+            });
+            peer.IsBackground = true;
+            peer.Start();
+            DataImporter options = new DataImporter(this.folder);
+            options.Chat.ServerName = "127.0.0.1";
+            options.Chat.ServerPort = ((System.Net.IPEndPoint)caster.LocalEndpoint).Port;
+            options.Chat.ResourceName = "MOUNT1";
+            options.Chat.UserName = "surveyor";
+            options.Chat.Password = "secret";
+            options.Chat.Save(options.SettingsFile);
+            try
+            {
+                List<double> ages = new List<double>();
+                HubDriver.RunRow(this.folder, 3, 92, (hub, screen) =>
+                {
+                    hub.Receiver.EpochReady += (receiver, epoch) => { lock (ages) ages.Add(epoch.CorrectionAge); };
+                    HubDriver.WaitUntil(() => { lock (ages) return ages.Count(age => age < 1) > 3; });
+                });
+                Assert.StartsWith(Strings.Get(0x66b7) + "MOUNT1", request);
+                Assert.True(double.IsNaN(ages[0]) || ages[0] < 1);
+            }
+            finally
+            {
+                caster.Stop();
+                if (madeKey)
+                    Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(parent);
+            }
+        }
     }
 }

@@ -128,7 +128,9 @@ namespace App
                 case 301:
                     ListRecord line = new ListRecord();
                     line.Load(stream, position, version);
-                    this.Project.Batches.Insert(0, line);
+                    // A completed line record is kept with the records, as the map's line-record
+                    // tool keeps it (CoordinateEditor.CreateRecord); a line still being built is a batch.
+                    (line.Completed ? this.Project.Records : this.Project.Batches).Insert(0, line);
                     break;
                 case 312:
                     PassRecord traverse = new PassRecord();

@@ -18,6 +18,7 @@ namespace App
             this.LayerName = "";
             this.LayerCode = "";
             this.RouteName = "";
+            this.InputMode = ResourceStrings.WithName;
         }
 
         /// <summary>The language id (ResourceStrings.DefaultLanguage or LocalLanguage).</summary>

@@ -16,15 +16,7 @@ namespace App
         {
             dx = dy = dlat = dlon = De = Dn = Delat = Delon = 0d;
             plus = false;
-            ListRecord line = null;
-            foreach (ListRecord candidate in layer.Batches)
-            {
-                if (candidate.Name == branch)
-                {
-                    line = candidate;
-                    break;
-                }
-            }
+            ListRecord line = DisplayMetrics.FindBranchByName(layer, branch);
             int number;
             if (line == null || !int.TryParse(pointNumber, NumberStyles.None, CultureInfo.InvariantCulture, out number) || number < 1 || number > line.Points.Count)
             {

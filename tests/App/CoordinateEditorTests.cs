@@ -569,6 +569,37 @@ namespace Tests.App
         }
 
         [Fact]
+        public void LineRecordMadeOnTheMapIsABranchOfTheStationingDialogBeforeAndAfterSaving()
+        {
+            this.Point("A", 0, 0);
+            this.Point("B", 30, 0);
+            this.choices.Enqueue(2); // the other constructions: line records
+            this.choices.Enqueue(0); // picked interactively
+            CoordinateEditor editor = this.Editor();
+            new NavigationForm(this.context).Dispose(); // the hub's options: records take the name typed
+            this.Run(editor, Key(7),
+                On<PromptDialog>(dialog => { DialogDriver.Type(dialog, "itemBox", "ROAD"); DialogDriver.Type(dialog, "nameBox", "R1"); DialogDriver.Call(dialog, "OnOk"); }),
+                Type(editor, "A"), Type(editor, "B"), Press(editor, "OnNextClick"));
+            Assert.Equal(new[] { "R1" }, Branches(this.context));
+            this.context.SaveDrawing();
+
+            DataImporter reopened = new DataImporter(this.folder);
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.Equal(new[] { "R1" }, Branches(reopened));
+            reopened.SaveDrawing();
+        }
+
+        /// <summary>The branches the stationing dialog offers on the hub made over context.</summary>
+        private static string[] Branches(DataImporter context)
+        {
+            new NavigationForm(context).Dispose();
+            using (EmailEntryDialog dialog = new EmailEntryDialog(context))
+            {
+                return DialogDriver.Field<ComboBox>(dialog, "cboBranch").Items.Cast<object>().Select(item => item.ToString()).ToArray();
+            }
+        }
+
+        [Fact]
         public void NameLabelsAreWrittenAtThePickedPointsWithTheirPrefixAndSuffix()
         {
             this.Point("A", 5, 5);
@@ -884,7 +915,7 @@ namespace Tests.App
             Assert.Equal("<Gate>", reopened.Aggregator.Entries.OfType<NameRecord>().Single().Label);
             EntryEventArgs point;
             Assert.True(reopened.Project.TryFindByName("X1", true, true, out point));
-            Assert.Equal(2, reopened.Project.Batches.Cast<ListRecord>().Single().PointCount);
+            Assert.Equal(2, reopened.Project.Records.Cast<ListRecord>().Single().PointCount);
             reopened.SaveDrawing();
             Assert.True(this.context.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
         }

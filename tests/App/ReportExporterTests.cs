@@ -329,10 +329,10 @@ namespace Tests.App
             this.importer.Chat.CentralMeridian = 19;
             this.importer.Chat.FalseEasting = 500000;
             NavigationForm.Configuration = this.importer;
-            ListRecord branch = new ListRecord { Name = "B1" };
+            ListRecord branch = new ListRecord { Name = "B1", Completed = true };
             branch.Points.Add(new PathSegment { Center = new Point2D(500100, 5260000, 0, false) });
             branch.Points.Add(new PathSegment { Center = new Point2D(500130, 5260040, 0, false) });
-            this.importer.Project.Batches.Add(branch);
+            this.importer.Project.Records.Add(branch);
             double dx, dy, dlat, dlon, de, dn, delat, delon;
             bool plus;
 

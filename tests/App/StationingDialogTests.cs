@@ -44,11 +44,11 @@ namespace Tests.App
             Assert.Equal(1, picked);
         }
 
-        /// <summary>A line of the drawing named name through the vertices given (east, north,
-        /// radius of the arc to the next).</summary>
+        /// <summary>A line record of the drawing named name through the vertices given (east,
+        /// north, radius of the arc to the next).</summary>
         private static ListRecord Branch(string name, params double[] vertices)
         {
-            ListRecord line = new ListRecord { Name = name };
+            ListRecord line = new ListRecord { Name = name, Completed = true };
             for (int i = 0; i < vertices.Length; i += 3)
             {
                 line.Add(new PathSegment { Center = new Point2D(vertices[i], vertices[i + 1], 0, false), Radius = vertices[i + 2] });
@@ -94,9 +94,9 @@ namespace Tests.App
             importer.Chat.FalseEasting = 500000;
             importer.Chat.Save(importer.SettingsFile);
             Assert.True(importer.OpenDrawing(this.DrawingPath));
-            importer.Project.Batches.Insert(0, Branch("B1", 500000, 5500000, 0, 500030, 5500040, 10, 500050, 5500040, 0, 500050, 5500100, 0));
-            importer.Project.Batches.Insert(0, Branch("B2", 500000, 5500000, 0, 500100, 5500000, 0));
-            importer.Project.Batches.Insert(0, Branch("", 500000, 5500000, 0, 500000, 5500100, 0));
+            importer.Project.Records.Insert(0, Branch("B1", 500000, 5500000, 0, 500030, 5500040, 10, 500050, 5500040, 0, 500050, 5500100, 0));
+            importer.Project.Records.Insert(0, Branch("B2", 500000, 5500000, 0, 500100, 5500000, 0));
+            importer.Project.Records.Insert(0, Branch("", 500000, 5500000, 0, 500000, 5500100, 0));
             importer.SaveDrawing();
         }
 

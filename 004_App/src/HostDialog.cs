@@ -81,6 +81,7 @@ namespace App
         private void BindList()
         {
             importer.Attach(itemList);
+            itemList.ZoomToExtent();
         }
 
         private void ItemList_ItemActivated(object sender, EventArgs e)

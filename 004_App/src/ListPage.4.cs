@@ -234,7 +234,7 @@ namespace App
         }
 
         /// <summary>
-        /// Shows the view of ActiveTheme (the points at first): the map, drawn again, or the list
+        /// Shows the view of ActiveTheme (the points at first): the map, drawn on its items' extent, or the list
         /// of alignments; then the item's readings.
         /// </summary>
         private void UpdateGeoView()
@@ -261,7 +261,7 @@ namespace App
             {
                 this.Scroller.PaintPoints -= new CallbackQueue(this.OnPaintItems);
                 this.Scroller.PaintPoints += new CallbackQueue(this.OnPaintItems);
-                this.Scroller.Redraw();
+                this.Scroller.ZoomToExtent();
             }
             this.UpdateReadings();
         }

@@ -165,6 +165,24 @@ namespace Tests.App
         }
 
         [Fact]
+        public void TheEntriesAndTheListPageOpenOnTheDrawingsExtent()
+        {
+            BoundingBox points;
+            points.MinX = 500000d;
+            points.MinY = 5500000d;
+            points.MaxX = 500050d;
+            points.MaxY = 5500100d;
+            foreach (string map in new[] { "itemList", "Scroller" }) // HostDialog's, ListPage's
+            {
+                HubDriver.RunRow(this.folder, 4, map == "itemList" ? 76 : 86, hub =>
+                {
+                    HubDriver.AddPoint(hub.Importer, "F1", new Point2D(points.MinX, points.MinY, 0d, false));
+                    HubDriver.AddPoint(hub.Importer, "F2", new Point2D(points.MaxX, points.MaxY, 0d, false));
+                }, (hub, screen) => Assert.True(Inside(points, DialogDriver.Field<ItemListView>(screen, map).GetVisibleBounds())));
+            }
+        }
+
+        [Fact]
         public void ThePickedPointsDistanceDirectionAndOffsetsFromThePositionAreShown()
         {
             // A drawing projected in transverse Mercator, and a point 30 m north, 40 m east and

@@ -30,8 +30,9 @@ namespace App
         public MapState Map { get { return this.map; } }
         public SaveRecord ViewState { get { return this.Dataset; } }
 
-        /// <summary>Every drawn object of the drawing: the project's entries, records and lines,
-        /// the objects still to be written (circles, arcs, labels) and the alignments' elements.</summary>
+        /// <summary>Every drawn object of the drawing: the project's entries (with the arcs an
+        /// exchange file brought), records and lines, the objects still to be written (circles,
+        /// arcs, labels) and the alignments' elements.</summary>
         public List<BrushTool> GetDrawnObjects()
         {
             List<BrushTool> found = this.Project.GetDrawnObjects();
@@ -42,7 +43,7 @@ namespace App
                     found.Add(drawn);
                 }
             }
-            foreach (RecordList list in new RecordList[] { this.Aggregator.Entries })
+            foreach (RecordList list in new RecordList[] { this.Aggregator.Entries, this.Project.Entries })
             {
                 foreach (object item in list)
                 {

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 
 namespace App
 {
@@ -65,18 +66,19 @@ namespace App
             }
         }
 
-        /// <summary>The traverses, then the arcs: each with the name of its kind (VU) and the
-        /// names of its three points (U1..U3), as Import reads them.</summary>
+        /// <summary>The traverses, then the arcs through three points (imported, or read back
+        /// with the drawing's constructions): each with the name of its kind (VU) and the names
+        /// of its three points (U1..U3), as Import reads them.</summary>
         private void WriteLines()
         {
             foreach (object item in host.Project.Items)
             {
                 WriteGroup((PassRecord)item);
             }
-            foreach (object item in host.Project.Entries)
+            foreach (object item in host.Project.Entries.Cast<object>().Concat(host.Aggregator.Entries.Cast<object>()))
             {
                 PointEntry arc = item as PointEntry;
-                if (arc != null)
+                if (arc != null && arc.ThirdId != 0u)
                 {
                     string kind = arc.Index >= 0 && arc.Index < host.Replay.Names.Count ? host.Replay.Names[arc.Index] : "";
                     writer.WriteLine(ArcTag + ",VU" + kind + ",U1" + GetEntryName(arc.FirstId) + ",U2" + GetEntryName(arc.SecondId) + ",U3" + GetEntryName(arc.ThirdId));
@@ -86,9 +88,9 @@ namespace App
 
         private void WriteAreas()
         {
-            foreach (object item in host.Project.Records)
+            foreach (FolderNode node in host.Project.Records.OfType<FolderNode>())
             {
-                WriteReport((FolderNode)item);
+                WriteReport(node);
             }
         }
 

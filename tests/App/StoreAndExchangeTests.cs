@@ -189,6 +189,41 @@ namespace Tests.App
             context.SaveDrawing();
         }
 
+        [Fact]
+        public void AnImportedArcIsDrawnAndExportedBeforeAndAfterTheDrawingIsSaved()
+        {
+            DataImporter context = this.Reopen();
+            foreach (string[] p in new[] { new[] { "A", "0", "0" }, new[] { "B", "10", "10" }, new[] { "C", "20", "0" } })
+            {
+                EntryEventArgs entry = new EntryEventArgs { Name = p[0], Position = new Point2D(double.Parse(p[1]), double.Parse(p[2]), 0, false) };
+                entry.Store(context.Storage);
+                context.Project.Entries.Insert(0, entry);
+            }
+            context.Project.Records.Insert(0, new ListRecord { Name = "R1", Completed = true }); // a line record of the map
+            File.WriteAllText(Path.Combine(this.folder, "arc.txt"), "RT7,VU,U1A,U2B,U3C\r\n");
+            Assert.Equal(DialogResult.OK, this.RunExchange(context, dialog =>
+            {
+                DialogDriver.Field<ComboBox>(dialog, "directionBox").SelectedIndex = 1;
+                DialogDriver.Type(dialog, "fileBox", "arc.txt");
+                DialogDriver.Call(dialog, "OnOk");
+            }));
+            Assert.Single(context.GetDrawnObjects().OfType<PointEntry>()); // on the map
+            string[] arcAndEnd = new[] { "RT7,VU,U1A,U2B,U3C", "RT8" };
+            Assert.Equal(arcAndEnd, this.ExportedLines(context).Skip(5));
+            context.SaveDrawing();
+            DataImporter reopened = this.Reopen();
+            Assert.Equal(arcAndEnd, this.ExportedLines(reopened).Skip(5));
+            reopened.SaveDrawing();
+        }
+
+        /// <summary>The lines of the drawing exported as the exchange does.</summary>
+        private string[] ExportedLines(DataImporter context)
+        {
+            string file = Path.Combine(this.folder, "export.txt");
+            context.RemoveFile(file);
+            return File.ReadAllLines(file);
+        }
+
         private DialogResult RunExchange(DataImporter context, Action<ExchangeForm> steps)
         {
             using (ExchangeForm dialog = new ExchangeForm(context, false, ExchangeMode.Default))

@@ -177,15 +177,16 @@ namespace App
 				this.CenterVector.Location = new Point(0, this.TitleLine.Bottom);
 				this.ScrollVector.Location = new Point(0, this.CenterVector.Bottom - 1);
 				this.DragVector.Location = new Point(0, this.ScrollVector.Bottom - 1);
-				this.Selector.Location = new Point(this.DragVector.Right - 1, clientRectangle.Top);
+				// The list starts under the view buttons, which would hide its first row.
+				this.Selector.Location = new Point(this.DragVector.Right - 1, this.TitleLine.Bottom);
 				// Width is the client width minus the button column and the 50-unit layout engine
 				// strip, plus 2 units so the 1-pixel borders overlap. For example, with Factor 2,
 				// a width of 480 and a 60-pixel button, the result is 480 - 60 - 100 + 4 = 324.
 				this.Selector.Size = new Size(clientRectangle.Width - this.ScrollVector.Width - 50 * DisplayMetrics.Factor + 2 * DisplayMetrics.Factor, this.DragVector.Bottom - this.Selector.Top);
 				this.LayoutEngine.Location = new Point(clientRectangle.Right - 50 * DisplayMetrics.Factor, clientRectangle.Top);
 				this.LayoutEngine.Size = new Size(50 * DisplayMetrics.Factor, this.DragVector.Bottom - this.LayoutEngine.Top);
-				// Selector and Scroller get identical bounds on purpose. Only one of them is
-				// visible, depending on ActiveTheme, so they share the slot.
+				// Selector and Scroller share the slot (the list from under the view buttons). Only
+				// one of them is visible, depending on ActiveTheme.
 				this.Scroller.Location = new Point(this.CenterVector.Right - 1, clientRectangle.Top);
 				this.Scroller.Size = new Size(clientRectangle.Width - this.ScrollVector.Width - 50 * DisplayMetrics.Factor + 2 * DisplayMetrics.Factor, this.DragVector.Bottom - this.Scroller.Top);
 				// Recomputed because the Clock is anchored to the Selector's bottom edge. It must

@@ -21,8 +21,10 @@ namespace Tests.App
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
 
-        /// <summary>A drawing with an active alignment: a straight of 100 m east from the origin,
-        /// an arc of radius 200 and 50 m, a transition from straight to radius 200 over 40 m.</summary>
+        /// <summary>A drawing with an active alignment, written through the program's record
+        /// writers (the program makes none itself): a straight of 100 m east from the origin, an
+        /// arc of radius 200 and 50 m, a transition from straight to radius 200 over 40 m, and a
+        /// grade over 190 m.</summary>
         private void SaveAlignment()
         {
             DataImporter context = new DataImporter(this.folder);
@@ -48,6 +50,9 @@ namespace Tests.App
             transition.Length = 40d;
             transition.EndRadius = 200d;
             alignment.Horizontal.AddRange(new object[] { straight, arc, transition });
+            StraightTrackSegment grade = new StraightTrackSegment(alignment.Id2);
+            grade.Length = 190d;
+            alignment.Vertical.Add(grade);
             this.SaveEntries(context);
             context.SaveDrawing();
             DataImporter again = new DataImporter(this.folder);
@@ -107,6 +112,22 @@ namespace Tests.App
         }
 
         [Fact]
+        public void TheVerticalRowAndTheMainMapsAlignmentButtonListTheActiveAlignmentsElements()
+        {
+            SaveAlignment();
+            HubDriver.RunRow(this.folder, 4, 85, screen =>
+                Assert.IsType<StraightTrackSegment>(DialogDriver.Field<DateCellSet>(screen, "recordList").DataRows.Cast<Row>().Single().Tag));
+            int listed = 0;
+            HubDriver.RunRow(this.folder, 2, 90, screen =>
+            {
+                DialogDriver.Field<Resco.Controls.CommonControls.ToolbarControl>(screen, "toolbar").SelectedIndex = 3; // the alignment
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "OnToolbarItemClick"),
+                    elements => listed = DialogDriver.Field<DateCellSet>(elements, "recordList").DataRows.Count);
+            });
+            Assert.Equal(3, listed);
+        }
+
+        [Fact]
         public void AnAlignmentWithoutElementsShowsTheMessageRow()
         {
             string[] labels = ResourceStrings.GetStrings(127);
@@ -161,6 +182,7 @@ namespace Tests.App
                 Assert.True(objects.Visible);
                 Assert.False(map.Visible);
                 Assert.Equal(new[] { "A1" }, objects.Items);
+                Assert.True(objects.Top >= DialogDriver.Field<Control>(page, "FooterLine").Bottom); // not under the view buttons
             });
         }
 

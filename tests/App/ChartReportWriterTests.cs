@@ -77,6 +77,41 @@ namespace Tests.App
         }
 
         [Fact]
+        public void EachReportOfTheMenuWritesItsFileOrStopsAtReportingsHiddenStrings()
+        {
+            HubDriver.RunRow(this.folder, 0, 26, dialog => { DialogDriver.Type(dialog, "nameBox", "T1"); DialogDriver.Call(dialog, "OnOk"); }); // new item
+            List<ReportBuilder> built = new List<ReportBuilder>();
+            var keptChoice = Logger.Choice;
+            var keptDialog = NavigationForm.SaveDialog;
+            try
+            {
+                ReportBuilder.Exporting = built.Add;
+                HubDriver.RunRow(this.folder, 5, 22, hub => hub.Importer.Project.Measurements.Insert(0, new PageRecord { Name = "M1", Position = At(5, 6, 7) }), (hub, screen) =>
+                {
+                    for (int choice = 1; choice <= 5; choice++)
+                    {
+                        int picked = choice - 1;
+                        Logger.Choice = (text, caption, answers) => picked;
+                        NavigationForm.SaveDialog = options => { options.FileName = this.folder + "report" + (picked + 1); return DialogResult.OK; };
+                        DialogDriver.Call(screen, "OnMenuClicked");
+                    }
+                });
+            }
+            finally
+            {
+                ReportBuilder.Exporting = null;
+                Logger.Choice = keptChoice;
+                NavigationForm.SaveDialog = keptDialog;
+            }
+            // The traverse report, its data and the two readings reports are built and stop
+            // before their files; the coordinate tables are written.
+            Assert.Equal(4, built.Count);
+            Assert.Contains(Rows(built[0]), row => row.Contains("T1"));
+            Assert.Equal(new[] { this.folder + "report5" }, Directory.GetFiles(this.folder, "report*"));
+            Assert.Contains(File.ReadAllLines(this.folder + "report5"), line => line.StartsWith("M1"));
+        }
+
+        [Fact]
         public void ReadingsReportGroupsThePointsByNameAndAveragesTheGroups()
         {
             foreach (var reading in new[] { Tuple.Create("A", 10.0, 2.0), Tuple.Create("B", 9.0, 1.0), Tuple.Create("A", 14.0, 4.0) })

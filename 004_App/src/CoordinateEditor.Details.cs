@@ -157,9 +157,8 @@ namespace App
                             }
                             lines.Add("");
                             // Radius times sweep is the arc length when sweep is in radians, e.g.
-                            // radius 10 with a sweep of 0.5 gives 5, although it is formatted with
-                            // FormatArea and LengthDecimals.
-                            lines.Add(resourceStrings[123] + Geometry.FormatArea(Math.Abs(circle.Radius * sweep), AppContext.Profile.Headings.LengthUnit, (int)AppContext.Profile.Metrics.LengthDecimals, true));
+                            // radius 10 with a sweep of 0.5 gives 5.
+                            lines.Add(resourceStrings[123] + Geometry.FormatLength(Math.Abs(circle.Radius * sweep), AppContext.Profile.Headings.LengthUnit, (int)AppContext.Profile.Metrics.LengthDecimals, true));
                             title = resourceStrings[124];
                         }
                         else if (item.GetKind() == 202)

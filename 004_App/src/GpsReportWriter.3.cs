@@ -17,26 +17,24 @@ namespace App
 				{
 					var sb2 = sb.Append(Strings.Get(22490));
 					this.writer.WriteLine(sb.ToString());
-					// GPS week and seconds-of-week are counted from the GPS epoch, 6 Jan 1980.
-					// Example: 20 days after it gives week 20/7 = 2 with 6 days left, so 6*86400 =
-					// 518400 seconds before the offset.
-					var timeSpan = node.StartTime.Subtract(new DateTime(1980, 1, 6));
+					// GPS week and seconds-of-week are counted from the GPS epoch, 6 Jan 1980, with the
+					// fixed 16 seconds added first, so a time in a week's last 16 s rolls into the next
+					// week. Example: 20 days after it gives week 20/7 = 2 with 6 days left, so 6*86400
+					// + 16 = 518416 seconds.
+					var timeSpan = node.StartTime.Subtract(new DateTime(1980, 1, 6)).Add(TimeSpan.FromSeconds(16));
 					// Integer division keeps only whole weeks; the remainder days stay in timeSpan
 					// and become seconds-of-week below.
 					var num = timeSpan.Days / 7;
 					var timeSpan2 = new TimeSpan(num * 7, 0, 0, 0);
 					timeSpan = timeSpan.Subtract(timeSpan2);
-					// The fixed 16 seconds is added to the seconds-of-week but never carried into
-					// the week number, so a value near the end of a week can exceed 604800 instead
-					// of rolling into the next week.
-					var num2 = (int)timeSpan.TotalSeconds + 16;
+					var num2 = (int)timeSpan.TotalSeconds;
 					// The end time repeats the same week/seconds split on its own, so start and
 					// end may land in different weeks.
-					timeSpan = node.EndTime.Subtract(new DateTime(1980, 1, 6));
+					timeSpan = node.EndTime.Subtract(new DateTime(1980, 1, 6)).Add(TimeSpan.FromSeconds(16));
 					var num3 = timeSpan.Days / 7;
 					timeSpan2 = new TimeSpan(num3 * 7, 0, 0, 0);
 					timeSpan = timeSpan.Subtract(timeSpan2);
-					var num4 = (int)timeSpan.TotalSeconds + 16;
+					var num4 = (int)timeSpan.TotalSeconds;
 					// The single builder is reused for every report line; resetting Length here
 					// and before each later line keeps text from the previous line out of the next
 					// WriteLine.

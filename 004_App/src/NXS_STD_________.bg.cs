@@ -340,10 +340,10 @@ namespace App
                                 len = l.Parameter.Value;
                                 double gradovi = (Math.Atan(grade));
                                 double gradovi2 = (Math.Atan(gr));
-                                // The length is split so the two tangent parts are in the ratio of
-                                // the grade cosines; with equal grades A and B are both half the
-                                // length.
-                                double A = len / ((Math.Cos(gradovi) / (Math.Cos(gradovi2)) + 1));
+                                // The length is split so A : B is cos(grade) : cos(gr) and both
+                                // tangents are equally long; with equal grades A and B are both half
+                                // the length.
+                                double A = len / ((Math.Cos(gradovi2) / (Math.Cos(gradovi)) + 1));
                                 double B = len - A;
                                 gr1 = l.X2 - A;
                                 gr2 = l.Y2 - A * grade;

@@ -417,13 +417,13 @@ namespace App
 		/// Splits Length into two runs along the start and end tangents so both tangent lengths
 		/// match, since equal tangents from a shared corner put the end on a circle touching both
 		/// lines. Example: StartAngle 0 and EndAngle 1 give cosines 1 and about 0.7071, so Length
-		/// 10 splits into about 4.14 and 5.86.
+		/// 10 splits into about 5.86 and 4.14.
 		/// </summary>
 		private void SplitLength(out double firstPart, out double secondPart)
 		{
 			double startHeading = Math.Atan(this.StartAngle);
 			double endHeading = Math.Atan(this.EndAngle);
-			firstPart = Length / (Math.Cos(startHeading) / Math.Cos(endHeading) + 1.0);
+			firstPart = Length / (Math.Cos(endHeading) / Math.Cos(startHeading) + 1.0);
 			secondPart = Length - firstPart;
 		}
 

@@ -70,6 +70,7 @@ namespace Geodesy
 					if (!flag2)
 					{
 						flag = false;
+						this.cellIndices[5] = -1;
 						break;
 					}
 				}

@@ -454,9 +454,7 @@ namespace Import {
                         line = reader.ReadLine();
                         while (line != null) {
                             read = read + line.Length + 2;
-                            // read is an int, so 100 * read overflows once read passes about 21
-                            // MB, and the progress value turns negative.
-                            alignmentProgress.Value = (int)(100 * read / length);
+                            alignmentProgress.Value = (int)(100L * read / length);
                             Application.DoEvents();
                             string[] columns = line.Split(new char[] { ',' });
                             if (columns.Length == 6) {
@@ -547,7 +545,7 @@ namespace Import {
                         line = reader.ReadLine();
                         while (line != null) {
                             read = read + line.Length + 2;
-                            profileProgress.Value = (int)(100 * read / length);
+                            profileProgress.Value = (int)(100L * read / length);
                             Application.DoEvents();
                             string[] columns = line.Split(new char[] { ',' });
                             if (columns.Length == 3) {
@@ -651,7 +649,7 @@ namespace Import {
                         line = reader.ReadLine();
                         while (line != null) {
                             read = read + line.Length + 2;
-                            sectionProgress.Value = (int)(100 * read / length);
+                            sectionProgress.Value = (int)(100L * read / length);
                             Application.DoEvents();
                             string[] columns = line.Split(new char[] { ',' });
                             if (columns.Length == 2) {
@@ -671,7 +669,7 @@ namespace Import {
                                             break;
                                         }
                                         read = read + line.Length + 2;
-                                        sectionProgress.Value = (int)(100 * read / length);
+                                        sectionProgress.Value = (int)(100L * read / length);
                                         Application.DoEvents();
                                         string[] values = line.Split(new char[] { ',' });
                                         if (values.Length == 3) {
@@ -756,7 +754,7 @@ namespace Import {
                         if (inTable) {
                             fields.Clear();
                             read = read + line.Length + 2;
-                            alignmentProgress.Value = (int)(100 * read / length);
+                            alignmentProgress.Value = (int)(100L * read / length);
                             Application.DoEvents();
                             // The six fields are read at fixed offsets 22, 35, 48, 61, 74 and 87,
                             // each 12 characters wide. A row shorter than 99 characters throws,
@@ -869,7 +867,7 @@ namespace Import {
                             fields.Clear();
                             bool parseError = false;
                             read = read + line.Length + 2;
-                            profileProgress.Value = (int)(100 * read / length);
+                            profileProgress.Value = (int)(100L * read / length);
                             Application.DoEvents();
                             // A row must be at least 88 characters long for the first five fields,
                             // or Substring throws and the whole profile import fails.
@@ -965,7 +963,7 @@ namespace Import {
                     line = reader.ReadLine();
                     while (line != null) {
                         read = read + line.Length + 2;
-                        sectionProgress.Value = (int)(100 * read / length);
+                        sectionProgress.Value = (int)(100L * read / length);
                         Application.DoEvents();
                         // Same block structure as the split reader: a header, nine skipped lines,
                         // then point lines until a line of three characters or fewer.
@@ -979,7 +977,7 @@ namespace Import {
                             object section = resolveSection(stationPoint, Path.GetFileNameWithoutExtension(sectionPath));
                             while (line != null && line.Length > 3) {
                                 read = read + line.Length + 2;
-                                sectionProgress.Value = (int)(100 * read / length);
+                                sectionProgress.Value = (int)(100L * read / length);
                                 Application.DoEvents();
                                 xText = line.Substring(1, 7).Trim();
                                 yText = line.Substring(9, 8).Trim();
@@ -1095,7 +1093,7 @@ namespace Import {
                     line = reader.ReadLine();
                     while (line != null) {
                         read = read + line.Length + 2;
-                        sectionProgress.Value = (int)(100 * read / length);
+                        sectionProgress.Value = (int)(100L * read / length);
                         Application.DoEvents();
                         // A header line sets inSection and skips nine lines, so the first
                         // non-empty line after that starts the point block. The block runs until a
@@ -1113,7 +1111,7 @@ namespace Import {
                                 // so it is counted twice for progress. The progress value can
                                 // therefore run slightly ahead.
                                 read = read + line.Length + 2;
-                                sectionProgress.Value = (int)(100 * read / length);
+                                sectionProgress.Value = (int)(100L * read / length);
                                 Application.DoEvents();
                                 linePoints = ParseSectionLine(line);
                                 // A line that yields at least one point is expected to yield four.

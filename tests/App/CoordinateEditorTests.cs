@@ -660,18 +660,22 @@ namespace Tests.App
         }
 
         [Fact]
-        public void DetailsOfACircleShowItsRadiusAreaAndPerimeter()
+        public void DetailsOfACircleShowItsRadiusAreaAndPerimeterAndOfAnArcItsLength()
         {
             PointEntry circle = new PointEntry { Radius = 3 };
             circle.Center = new Point2D(50, 50, 0, false);
             this.context.Aggregator.Entries.Add(circle);
+            CircleEntry arc = new CircleEntry { Radius = 10, StartAngle = 0, EndAngle = Math.PI };
+            arc.Center = new Point2D(20, 20, 0, false);
+            this.context.Aggregator.Entries.Add(arc);
             List<string> shown = new List<string>();
             CoordinateEditor editor = this.Editor();
             Func<bool> back = () => { if (!Waiting(editor)) return false; DialogDriver.Call(editor, "OnScreenKeyDown", editor, new KeyEventArgs(Keys.Escape)); return true; };
-            this.Run(editor, Key(1), Tap(editor, 53, 50), Read(shown), back);
+            this.Run(editor, Key(1), Tap(editor, 53, 50), Read(shown), Tap(editor, 20, 30), Read(shown), back);
             DocumentModel profile = this.context.Profile;
             Assert.Contains("[175.127]" + global::App.Geometry.FormatArea(9 * Math.PI, profile.Headings.LengthUnit, (int)profile.Metrics.AreaDecimals, true), shown);
             Assert.Contains("[175.128]" + global::App.Geometry.FormatLength(6 * Math.PI, profile.Headings.LengthUnit, (int)profile.Metrics.LengthDecimals, true), shown);
+            Assert.Contains("[175.123]" + global::App.Geometry.FormatLength(10 * Math.PI, profile.Headings.LengthUnit, (int)profile.Metrics.LengthDecimals, true), shown);
             Assert.False(circle.Selected);
         }
 

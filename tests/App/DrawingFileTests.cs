@@ -265,6 +265,19 @@ namespace Tests.App
         }
 
         [Fact]
+        public void AVerticalCurveGivenByItsLengthEndsOnTheCircleTouchingBothGrades()
+        {
+            // Grades 0 and 1 over a run of 10: runs of 5.86 and 4.14 along them make equal tangents.
+            IPathStream stream = new IPathStream(DataImporter.DefaultChunkSize);
+            Assert.True(stream.Open(this.NewFile(), true));
+            CurvedTrackSegment curve = new CurvedTrackSegment(0) { StartAngle = 0, EndAngle = 1, Length = 10 };
+            curve.WriteSegment(stream);
+            stream.Close();
+            Assert.Equal(10 - 10 / (1 + Math.Sqrt(0.5)), curve.End.Y, 9);
+            Assert.Equal(curve.Radius, global::App.Geometry.CenterDistance(curve.Center.X, curve.Center.Y, curve.End.X, curve.End.Y), 9);
+        }
+
+        [Fact]
         public void ARecordCutShortCannotBeReadPastNorSteppedOver()
         {
             string path = this.NewFile();

@@ -49,8 +49,8 @@ namespace Tests.App
             traverse.Entries.AddRange(new uint[] { 20, 99 });
             importer.Project.Items.Add(traverse);
             FolderNode fix = new FolderNode { Name = "G1", ItemType = Enumerable.Range(0, 1000).First(ItemStorage.IsGroupOne) };
-            fix.StartTime = new DateTime(1980, 1, 26);
-            fix.EndTime = new DateTime(1980, 1, 27, 0, 0, 10);
+            fix.StartTime = new DateTime(1980, 1, 19, 23, 59, 50);
+            fix.EndTime = new DateTime(1980, 1, 26, 23, 59, 50);
             importer.Project.Records.Add(fix);
             importer.Project.Records.Add(new FolderNode { Name = "empty", IsEmpty = true });
             importer.Items2.Metrics.K0 = 2;
@@ -69,10 +69,10 @@ namespace Tests.App
             Assert.Single(lines, l => l.StartsWith(Strings.Get(22336)));
             Assert.Single(lines, l => l.StartsWith(Strings.Get(22483) + Strings.Get(22135) + Strings.Get(22343) + Strings.Get(22189) + "T1"));
             Assert.Single(lines, "RT7,VUkerb,U1P1,U2P2,U3P3");
-            // The empty GNSS point writes nothing; the other one its GPS weeks and seconds
-            // (20 days after the epoch: week 2, 6 days in, plus 16 s).
+            // The empty GNSS point writes nothing; the other one its GPS weeks and seconds: the
+            // 16 s roll the last 10 s of weeks 1 and 2 into weeks 2 and 3, 6 s in.
             Assert.Single(lines, l => l.StartsWith(Strings.Get(20822)));
-            Assert.Contains(Strings.Get(22519) + Strings.Get(22542) + "2" + Strings.Get(22563) + "518416" + Strings.Get(22584) + "3" + Strings.Get(22605) + "26", lines);
+            Assert.Contains(Strings.Get(22519) + Strings.Get(22542) + "2" + Strings.Get(22563) + "6" + Strings.Get(22584) + "3" + Strings.Get(22605) + "6", lines);
 
             importer.Project.Entries.RemoveAt(3);
             importer.DeleteFileCallback(null, export);

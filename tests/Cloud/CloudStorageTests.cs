@@ -151,6 +151,22 @@ namespace Tests.Cloud
             Assert.Equal(data.Skip(100).Take(200), part.ToArray());
         }
 
+        // A stream that gives at most 1000 bytes a read, as network and compressed streams may.
+        private sealed class ShortReadStream : MemoryStream
+        {
+            public ShortReadStream(byte[] data) : base(data) { }
+            public override int Read(byte[] buffer, int offset, int count) { return base.Read(buffer, offset, Math.Min(count, 1000)); }
+        }
+
+        [Fact]
+        public void UploadFromAStreamWithShortReadsSendsEveryByte()
+        {
+            byte[] data = Data(50000);
+            var result = m_oStorage.UploadNoResume(new UploadNoResume("short.bin", Folder("short"), new ShortReadStream(data)));
+            Assert.False(result.Err, result.Msg);
+            Assert.Equal(data, Download(result.Pld.Value.Added[0].Id));
+        }
+
         [Fact]
         public void DownloadOverEightMebibytesIsByteExact()
         {

@@ -65,7 +65,7 @@ namespace Tests.GNSS
         }
 
         [Fact]
-        public void GstReadsTheDeviationsInSentenceOrderAndRejectsLongTimes()
+        public void GstReadsTheDeviationsInSentenceOrderAndCutsLongTimes()
         {
             var gst = new GSTMessage(Sentence("GPGST,172814.00,0.006,0.023,0.020,273.6,0.031,0.045,0.052"));
             Assert.Equal(0.006, gst.StdDevRangeInputs, 6);
@@ -77,7 +77,9 @@ namespace Tests.GNSS
             Assert.Equal(0.052, gst.StdDevHeight, 6);
             Assert.Equal(new TimeSpan(17, 28, 14), gst.PositionTime.TimeOfDay);
 
-            Assert.False(new GSTMessage().IsValid(Sentence("GPGST,172814.000,0.006,0.023,0.020,273.6,0.031,0.045,0.052")));
+            // Three fraction digits are cut to hundredths, as GLL and RMC do.
+            Assert.True(gst.IsValid(Sentence("GPGST,172814.129,0.006,0.023,0.020,273.6,0.031,0.045,0.052")));
+            Assert.Equal(new TimeSpan(0, 17, 28, 14, 120), gst.PositionTime.TimeOfDay);
         }
 
         [Fact]

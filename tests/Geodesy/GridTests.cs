@@ -47,6 +47,12 @@ namespace Tests.Geodesy
                 Assert.False(grid.TryInterpolate(16.2, 46.85, out _, out _));
                 Assert.False(grid.TryInterpolate(18.3, 48.3, out _, out _));
             }
+            // A cell whose stencil holds a node without data is refused on every call, not read from the cache.
+            using (var grid = new GeoidGridInterpolator(WriteLinearGrid(16, 45, 0.5, 10, 8, 4, 3)))
+            {
+                Assert.False(grid.TryInterpolate(17.6, 46.2, out _, out _));
+                Assert.False(grid.TryInterpolate(17.6, 46.2, out _, out _));
+            }
         }
 
         [Fact]

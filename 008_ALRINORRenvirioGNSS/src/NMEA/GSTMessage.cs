@@ -28,8 +28,8 @@ namespace ALRINOR.Renvirio.GNSS.NMEA {
                 string[] strArray = strMsg.Split(',', '*');
                 if (!NMEAMessage.CheckMessageIdentifier(strArray[0], GSTMessage.MessageIdentifier) || !NMEAMessage.CheckChecksum(strMsg, strArray[strArray.Length - 1]))
                     return false;
-                // Unlike the other sentences, the time here is not cut to nine characters, so more
-                // than two fraction digits make ParseExact throw and the sentence invalid.
+                if (strArray[1].Length > 9)
+                    strArray[1] = strArray[1].Remove(9, strArray[1].Length - 9);
                 this.m_dtPositionTime = strArray[1] == "" ? System.DateTime.UtcNow : System.DateTime.ParseExact(strArray[1], "HHmmss.ff", (System.IFormatProvider)null);
                 // Fields follow sentence order: range RMS, semi-major and semi-minor error,
                 // semi-major orientation, then latitude, longitude and height deviations; empty

@@ -465,9 +465,8 @@ namespace PriveNex.Api.Base
             // stream sends 50000 bytes. Length requires a seekable stream.
             long totalBytesToRead = (iBytesToRead < 0 ) ? oContent.Length : iBytesToRead;
 
-            // The cast truncates lengths above int.MaxValue, so uploads over about 2 GB in one
-            // call would get a wrong count.
-            iBytesToRead = (int)totalBytesToRead;
+            // The remaining count stays a long, so uploads over 2 GB in one call keep their count.
+            long bytesLeft = totalBytesToRead;
 
             // The writer runs when the request is executed, not here, so it reads from the
             // caller's stream at its current position at that time.
@@ -480,9 +479,9 @@ namespace PriveNex.Api.Base
 
                 // Each read is capped at the remaining count so a chunk never sends more than
                 // requested; e.g. 5000 bytes wanted reads 5000, not 16384.
-                if (iBytesToRead > 0 && iBytesToRead < bytesToRead)
+                if (bytesLeft > 0 && bytesLeft < bytesToRead)
                 {
-                    bytesToRead = iBytesToRead;
+                    bytesToRead = (int)bytesLeft;
                 }
 
                 while ((bytesRead = oContent.Read(buffer, 0, bytesToRead)) > 0)
@@ -492,29 +491,26 @@ namespace PriveNex.Api.Base
                     output.Flush();
 
                     totalRead += bytesRead;
-                    iBytesToRead -= bytesRead;
+                    bytesLeft -= bytesRead;
 
                     if (oUploadCallback != null)
                     {
 
                         // Progress is counted against the requested total, not the stream length;
                         // e.g. 40000 of 100000 after three reads.
-                        oUploadCallback.Progress(totalBytesToRead - iBytesToRead, totalBytesToRead);
+                        oUploadCallback.Progress(totalBytesToRead - bytesLeft, totalBytesToRead);
 
                     }
 
-                    if (iBytesToRead <= 0)
-                        break;
-
-                    // A short read is taken as the end of the stream, so the loop stops even if
-                    // bytes remain to send.
-                    if (bytesRead < bytesToRead)
+                    // A short read is no end of the stream: only a read of 0 or the full count ends
+                    // the loop.
+                    if (bytesLeft <= 0)
                         break;
 
                     // The last read shrinks to the remainder so the next chunk's bytes in the
                     // stream are left untouched.
-                    if (iBytesToRead < bytesToRead)
-                        bytesToRead = iBytesToRead;
+                    if (bytesLeft < bytesToRead)
+                        bytesToRead = (int)bytesLeft;
                 }
  
             

@@ -112,7 +112,7 @@ namespace App
                         // Only columns 3..8 hold bottom swatches, mapped to 249..254; taps in
                         // columns 0..2 or 9 and beyond leave the dialog open. Column 9 would give
                         // 255, which OnPaint never draws.
-                        if (result >= 3 && result <= 9)
+                        if (result >= 3 && result <= 8)
                         {
                             MaxColor = result - 3 + 249;
                             Invalidate();

@@ -247,12 +247,9 @@ namespace App
 						{
 							string name = session.GetNextName () ;
 							// A new point is made for the first corner only when it did not come
-							// from an existing entry. In the else branch entries[0] is cleared, so
-							// the outline stores that corner with id 0.
+							// from an existing entry; a picked entry keeps its id in the outline.
 							if ( entries[0] == null )
 								entries[0] = CreateUniqueLayer ( ref name , corners[0] , false ) ;
-							else
-								entries[0] = null ;
 							entries[1] = CreateUniqueLayer ( ref name , corners[1] , false ) ;
 							entries[2] = CreateUniqueLayer ( ref name , corners[2] , false ) ;
 							entries[3] = CreateUniqueLayer ( ref name , corners[3] , false ) ;

@@ -24,9 +24,7 @@ namespace App
 				// group's client area and not the page's.
 				bounds = primaryGroup.ClientRectangle;
 				firstValueLabel = new CaptionLabel(true);
-				// This row's top comes from MaxTabIndex scaled by Factor, while every other row
-				// uses a literal offset. Changing MaxTabIndex moves this label.
-				firstValueLabel.Location = new System.Drawing.Point(6 * DisplayMetrics.Factor, MaxTabIndex * DisplayMetrics.Factor);
+				firstValueLabel.Location = new System.Drawing.Point(6 * DisplayMetrics.Factor, 10 * DisplayMetrics.Factor);
 				firstValueLabel.Size = new System.Drawing.Size(90 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
 				firstValueLabel.Text = labels[49];
 				firstValueBox = new InputBox(firstValueLabel);
@@ -130,7 +128,7 @@ namespace App
 				firstAmountLabel = new CaptionLabel(true);
 				// Unlike the primary panel, rows here add bounds.Top, so they follow the group's
 				// client top.
-				firstAmountLabel.Location = new System.Drawing.Point(6 * DisplayMetrics.Factor, bounds.Top + MaxTabIndex * DisplayMetrics.Factor);
+				firstAmountLabel.Location = new System.Drawing.Point(6 * DisplayMetrics.Factor, bounds.Top + 10 * DisplayMetrics.Factor);
 				firstAmountLabel.Size = new System.Drawing.Size(120 * DisplayMetrics.Factor, 16 * DisplayMetrics.Factor);
 				firstAmountLabel.Text = labels[85];
 				firstAmountEditor = new LabelledEditor(firstAmountLabel);

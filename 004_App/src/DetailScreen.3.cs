@@ -39,9 +39,7 @@ namespace App
                 r = groupPanel.ClientRectangle;
 
                 lTimeWork = new CaptionLabel(true);
-                // The Y position comes from MaxTabIndex and not from a fixed offset like the other
-                // labels.
-                lTimeWork.Location = new Point(6*x, MaxTabIndex*x);
+                lTimeWork.Location = new Point(6*x, 10*x);
                 lTimeWork.Size = new Size(120*x, 16*x);
                 lTimeWork.Text = labels[64];
 

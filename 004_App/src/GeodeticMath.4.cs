@@ -88,7 +88,8 @@ namespace App
             {
                 Point2D candidate = i == 0 ? a : b;
                 double seen = Geometry.NormalizeAngle(Geometry.Bearing(candidate.X, candidate.Y, x2, y2) - Geometry.Bearing(candidate.X, candidate.Y, x1, y1));
-                double miss = Math.Abs(Geometry.NormalizeAngle(seen - angle, ExponentKind.SphericalSurface));
+                double miss = Geometry.NormalizeAngle(seen - angle);
+                miss = Math.Min(miss, 2.0 * Math.PI - miss);
                 // Only the sense of the angle picks the crossing; with two distances its size
                 // need not match the directions.
                 if (miss < Math.PI / 2.0 && miss < best)

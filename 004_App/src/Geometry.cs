@@ -31,18 +31,14 @@ namespace App
             return wrapped < 0.0 ? wrapped + TwoPi : wrapped;
         }
 
-        /// <summary>Wraps an angle into [0, 2π) (FullCircle and the other kinds), (0, 2π]
-        /// (Positive, so that a full turn stays a full turn) or (−π, π] (SphericalSurface).</summary>
+        /// <summary>Wraps an angle into [0, 2π) (FullCircle, SphericalSurface and the other kinds)
+        /// or (0, 2π] (Positive, so that a full turn stays a full turn).</summary>
         public static double NormalizeAngle(double angle, ExponentKind range)
         {
             double wrapped = NormalizeAngle(angle);
             if (range == ExponentKind.Positive && wrapped == 0.0)
             {
                 return TwoPi;
-            }
-            if (range == ExponentKind.SphericalSurface && wrapped > Math.PI)
-            {
-                return wrapped - TwoPi;
             }
             return wrapped;
         }

@@ -120,9 +120,9 @@ namespace App {
             line.Append("RT1");
             line.Append(',');
             line.Append("U1.0=");
-            // The version value is the constant 1.0 formatted with five decimals, so it always
-            // reads 1.00000.
-            line.Append((1.0f).ToString("0.00000"));
+            // The version value is the constant 1.0 formatted with five decimals in the invariant
+            // culture, so it always reads 1.00000.
+            line.Append((1.0f).ToString("0.00000", System.Globalization.CultureInfo.InvariantCulture));
             line.Append(',');
             line.Append("NT=");
             // Date and time come from two separate reads of DateTime.Now. A save that runs across
@@ -183,27 +183,27 @@ namespace App {
             line.Append("RT3");
             line.Append(',');
             line.Append("K0=");
-            // These values use the default ToString, so the decimal separator depends on the
-            // device's current culture, unlike the fixed format used for the header version.
-            line.Append(host.Items2.Metrics.K0.ToString());
+            // These values are written with the invariant culture, so a comma culture does not
+            // split a field.
+            line.Append(host.Items2.Metrics.K0.ToString(System.Globalization.CultureInfo.InvariantCulture));
             line.Append(',');
             line.Append("Y0=");
-            line.Append(host.Items2.Metrics.Y0.ToString());
+            line.Append(host.Items2.Metrics.Y0.ToString(System.Globalization.CultureInfo.InvariantCulture));
             line.Append(',');
             line.Append("X0=");
-            line.Append(host.Items2.Metrics.X0.ToString());
+            line.Append(host.Items2.Metrics.X0.ToString(System.Globalization.CultureInfo.InvariantCulture));
             line.Append(',');
             line.Append("K1=");
-            line.Append(host.Items2.Metrics.K1.ToString());
+            line.Append(host.Items2.Metrics.K1.ToString(System.Globalization.CultureInfo.InvariantCulture));
             line.Append(',');
             line.Append("Y1=");
-            line.Append(host.Items2.Metrics.Y1.ToString());
+            line.Append(host.Items2.Metrics.Y1.ToString(System.Globalization.CultureInfo.InvariantCulture));
             line.Append(',');
             line.Append("X1=");
-            line.Append(host.Items2.Metrics.X1.ToString());
+            line.Append(host.Items2.Metrics.X1.ToString(System.Globalization.CultureInfo.InvariantCulture));
             line.Append(',');
             line.Append("K2=");
-            line.Append(host.Items2.Metrics.K2.ToString());
+            line.Append(host.Items2.Metrics.K2.ToString(System.Globalization.CultureInfo.InvariantCulture));
             writer.WriteLine(line.ToString());
             line.Length = 0;
             line.Append("RT4");

@@ -117,9 +117,7 @@ internal sealed partial class ItemDetailsView : ScreenBase
                             if (secondAngle < -3.1415926535897931d)
                                 secondAngle = secondAngle + 6.2831853071795862d;
                         }
-                        // Only the magnitudes of the two angles are passed, so the sign from the
-                        // fold is dropped.
-                        if (GeodeticMath.TryIntersectBearings(angleOnly[0].Position.X, angleOnly[0].Position.Y, angleOnly[1].Position.X, angleOnly[1].Position.Y, angleOnly[2].Position.X, angleOnly[2].Position.Y, global::System.Math.Abs(firstAngle), global::System.Math.Abs(secondAngle), out this.result.X, out this.result.Y))
+                        if (GeodeticMath.TryIntersectBearings(angleOnly[0].Position.X, angleOnly[0].Position.Y, angleOnly[1].Position.X, angleOnly[1].Position.Y, angleOnly[2].Position.X, angleOnly[2].Position.Y, firstAngle, secondAngle, out this.result.X, out this.result.Y))
                         {
                             found = true;
                         }

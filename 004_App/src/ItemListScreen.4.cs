@@ -40,10 +40,11 @@ namespace App
 					double dx, dy, angle1, angle2, angle3, scale;
 					if (itemSource == RenderMode.Normal)
 					{
-						// Unlike the draw above, this mode change is not undone, so the selection
-						// stays in mode 0 after a busy redraw.
+						// As in the draw above, the mode is forced to 0 for this draw and restored.
+						short savedMode = selection.Mode;
 						selection.Mode = 0;
 						selection.Draw(context, itemFormatter, UpdateMode.Overlay);
+						selection.Mode = savedMode;
 					}
 					else if (itemSource == RenderMode.Outline)
 					{

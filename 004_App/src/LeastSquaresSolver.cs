@@ -207,7 +207,8 @@ namespace App
                 this.SetDerivatives(unknowns, design, i, backsight, -by / b2, bx / b2);
                 this.SetDerivatives(unknowns, design, i, station, -fy / f2 + by / b2, fx / f2 - bx / b2);
                 double computed = Geometry.Bearing(station.X, station.Y, target.X, target.Y) - Geometry.Bearing(station.X, station.Y, backsight.X, backsight.Y);
-                misclosure[i] = Geometry.NormalizeAngle(row.Value - computed, ExponentKind.SphericalSurface);
+                misclosure[i] = Geometry.NormalizeAngle(row.Value - computed);
+                misclosure[i] = misclosure[i] > Math.PI ? misclosure[i] - 2.0 * Math.PI : misclosure[i];
             }
             return true;
         }

@@ -265,8 +265,8 @@ namespace App {
 			}
 			bool v;
 			// This is the reference line. With direction 1 it ends at y = 5. With direction -1 it
-			// ends at y = -1.
-			v = this.preview.DrawLine(0.000000000000000, 0.000000000000000, 0.000000000000000, 0.000000000000000, 3.000000000000000 * (double)this.direction + 2.000000000000000, 0.000000000000000, (short)7, 0, 1, 1f, UpdateMode.None);
+			// ends at y = -5.
+			v = this.preview.DrawLine(0.000000000000000, 0.000000000000000, 0.000000000000000, 0.000000000000000, 5.000000000000000 * (double)this.direction, 0.000000000000000, (short)7, 0, 1, 1f, UpdateMode.None);
 			bool v2;
 			v2 = this.preview.DrawLine(0.000000000000000, 0.000000000000000, 0.000000000000000, 0.000000000000000, 3.000000000000000 * (double)this.direction + uSign, 0.000000000000000, (short)7, 0, 2, 1f, UpdateMode.None);
 			bool v3;

@@ -115,10 +115,8 @@ namespace App
                     testGalGeoDAD.Value = 0;
                     testGalGeoDAD.IsValid = false;
                     gal_dx.Value = 0;
-                    // Without valid heights, the distance row is blanked. The height offset stays
-                    // valid at 0, so the offset, angle and slope rows still show a value based on
-                    // zero height.
-                    gal_dx.IsValid = true;
+                    // Without valid heights, the distance, offset, angle and slope rows are blanked.
+                    gal_dx.IsValid = false;
                 }
 
                 int i = 0;

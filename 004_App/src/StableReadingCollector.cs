@@ -65,9 +65,7 @@ namespace App
                             Thread.Sleep(200);
                             attempts++;
                             this.ShowStatus(channel, this.labels[5] + Strings.Get(28286) + attempts + DisplayMetrics.TextSeparator + this.labels[6]);
-                            // If this read fails, the loop still stores a record using the
-                            // latitude left over from the last successful read, or 0.0 if there
-                            // has been none.
+                            // A failed read stores nothing; the loop asks again.
                             if (!this.cancelled && this.context.TryGetReading(false, out latitude, out longitude, out accuracyType))
                             {
                                 if (isFirst)
@@ -80,6 +78,8 @@ namespace App
                                     isStable = this.IsStable(firstLatitude, latitude);
                                 }
                             }
+                            else
+                                continue;
                             if (!this.cancelled && !isStable)
                             {
                                 // The reading that turns out stable is not stored; only readings

@@ -588,18 +588,22 @@ namespace Tests.App
         [Fact]
         public void RectangleFromCornerHeadingLengthAndWidthOnThePickedSide()
         {
-            this.Point("A", 0, 0);
+            EntryEventArgs a = this.Point("A", 0, 0);
+            a.Id = 17;
             this.Point("B", 10, 0);
             CoordinateEditor editor = this.Editor();
             this.Run(editor, Key(8),
                 Type(editor, "A"), Type(editor, "B"), Type(editor, "10"), Type(editor, "4"),
-                Press(editor, "OnNextClick"), Tap(editor, 5, -2), Press(editor, "OnStartClick"),
+                Press(editor, "OnStartClick"), Tap(editor, 5, -2), Press(editor, "OnStartClick"),
                 Press(editor, "OnNextClick"));
             ListRecord outline = this.context.Project.Batches.Cast<ListRecord>().Single();
             Assert.Equal(205, outline.GetKind());
             Assert.True(outline.IsClosed);
             double[][] corners = outline.Points.Cast<PathSegment>().Select(p => new[] { Math.Round(p.Center.X, 9), Math.Round(p.Center.Y, 9) }).ToArray();
             Assert.Equal(new[] { new[] { 0.0, 0.0 }, new[] { 10.0, 0.0 }, new[] { 10.0, -4.0 }, new[] { 0.0, -4.0 }, new[] { 0.0, 0.0 } }, corners);
+            // The corners are stored as points; the first, picked on A, stays tied to it.
+            Assert.Equal(17u, outline.Points.Cast<PathSegment>().First().Flags);
+            Assert.Equal(17u, outline.Points.Cast<PathSegment>().Last().Flags);
             double area, length;
             Measurement height;
             Point2D centre;

@@ -17,11 +17,12 @@ namespace Tests.App
     public class FreeStationTests : HubTest
     {
         // The station (500, 500), its ground mark at height 100, the instrument 1.6 m above it and
-        // its circle turned by 0.3 rad; the targets 1.5 m above the points.
+        // its circle turned by 0.3 rad; the targets 1.5 m above the points. From P2 to P3 the
+        // direction turns back (counterclockwise).
         private const double StationX = 500, StationY = 500, StationHeight = 100, Orientation = 0.3;
         private const double InstrumentHeight = 1.6, TargetHeight = 1.5;
         private static readonly string[] Names = { "P1", "P2", "P3" };
-        private static readonly double[] X = { 600, 700, 450 }, Y = { 700, 450, 300 }, Z = { 103.2, 98.7, 101.05 };
+        private static readonly double[] X = { 600, 450, 690 }, Y = { 700, 300, 650 }, Z = { 103.2, 98.7, 101.05 };
 
         public FreeStationTests()
             : base("A19-")
@@ -129,6 +130,11 @@ namespace Tests.App
             Assert.Equal(format.FormatDistance(Math.Sqrt(2500 + 2.1 * 2.1)), value(1));
             Assert.Equal(format.FormatGalDistance(-2.1), value(2));
             Assert.Equal(format.FormatAngle(Math.Atan2(40, 30)), value(4));
+            // From a station without a height the rows that rest on heights stay blank.
+            context.Channel.Origin = new Point2D(StationX, StationY, 0, false);
+            DialogDriver.Call(screen, "Check", Math.Atan2(30, 40) - Orientation, Math.Atan2(50, 2), new Measurement(Math.Sqrt(2504), true), TargetHeight);
+            Assert.Equal(format.FormatDistance(50), value(0));
+            Assert.All(new[] { 1, 2, 5, 6 }, row => Assert.Equal("", value(row)));
             // The coordinates page of the list shows where the point is (outside UTM, Y first).
             DialogDriver.Field<AmountComboBox>(screen, "dropdownMain").SelectedIndex = 1;
             Assert.Equal(format.FormatCoordinate(StationY + 40), value(6));

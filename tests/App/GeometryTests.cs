@@ -66,7 +66,6 @@ namespace Tests.App
             Assert.Equal(0, Geometry.HeadingToAngle(Math.PI / 2), 9);
             Assert.Equal(3 * Math.PI / 2, Geometry.NormalizeAngle(-Math.PI / 2, ExponentKind.FullCircle), 9);
             Assert.Equal(2 * Math.PI, Geometry.NormalizeAngle(0, ExponentKind.Positive), 9);
-            Assert.Equal(-Math.PI / 2, Geometry.NormalizeAngle(3 * Math.PI / 2, ExponentKind.SphericalSurface), 9);
             // Turned clockwise from the first point (north) to the second (east): a quarter turn.
             var station = new Point2D(0, 0, 0, false);
             Assert.Equal(Math.PI / 2, Geometry.AngleBetween(station, new Point2D(0, 5, 0, false), new Point2D(5, 0, 0, false)), 9);

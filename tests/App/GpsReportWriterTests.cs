@@ -53,15 +53,19 @@ namespace Tests.App
             fix.EndTime = new DateTime(1980, 1, 26, 23, 59, 50);
             importer.Project.Records.Add(fix);
             importer.Project.Records.Add(new FolderNode { Name = "empty", IsEmpty = true });
-            importer.Items2.Metrics.K0 = 2;
+            importer.Items2.Metrics.K0 = 0.9996;
 
+            // Numbers are written the same under a culture whose decimal separator is a comma.
             string export = this.folder + "site.pgd";
-            importer.RemoveFile(export);
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { importer.RemoveFile(export); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
             string[] lines = File.ReadAllLines(export);
 
             Assert.StartsWith("RT1,U1.0=1.00000,NT=", lines[0]);
             Assert.EndsWith(",IN=site.lseld,Z0=0.000,Z1=0.000", lines[0]);
-            Assert.StartsWith("RT3,K0=2,", lines[2]);
+            Assert.StartsWith("RT3,K0=0.9996,", lines[2]);
             Assert.Equal("RT5,WC=1-7", lines[4]);
             Assert.Equal("RT8", lines.Last());
             // The deleted observation is left out; the traverse holds the one observation found.

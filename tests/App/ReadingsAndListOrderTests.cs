@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using App;
 using GnssReceiver;
 using Xunit;
@@ -45,6 +47,52 @@ namespace Tests.App
             Assert.InRange(reading.Value, 47.5 - 1e-5, 47.5 + 1e-5);
             Assert.Equal("S1", reading.StationName);
             Assert.False(reading.Height.IsSet);
+        }
+
+        /// <summary>A session whose reads give the latitudes listed in turn; NaN is a read that
+        /// gets nothing.</summary>
+        private sealed class ScriptedSession : AppContext2
+        {
+            private readonly ReceiverSettings device;
+            private readonly Queue<double> latitudes;
+
+            public ScriptedSession(DataImporter importer, ReceiverSettings device, params double[] latitudes)
+                : base(importer, new Receiver(device))
+            {
+                this.device = device;
+                this.latitudes = new Queue<double>(latitudes);
+            }
+
+            public override bool TryRead(bool wait)
+            {
+                double latitude = this.latitudes.Dequeue(), longitude;
+                Measurement height;
+                bool reads = !double.IsNaN(latitude);
+                this.SetActive(reads);
+                if (reads)
+                    this.device.Latitude = latitude;
+                // Lets an epoch begun before the change pass, then drops what was taken so far.
+                Thread.Sleep(50);
+                this.TryGetReading(false, out latitude, out longitude, out height);
+                return base.TryRead(reads);
+            }
+        }
+
+        [Fact]
+        public void AFailedReadStoresNothing()
+        {
+            ReceiverSettings device = new ReceiverSettings { Longitude = 19.05, Height = 120d, Spread = 0, Interval = 20 };
+            ScriptedSession session = new ScriptedSession(this.importer, device, 48.1, double.NaN, 48.1);
+            session.Open(true, true);
+            try
+            {
+                new StableReadingCollector(session, this.importer).Start();
+            }
+            finally
+            {
+                session.Shutdown();
+            }
+            Assert.Equal(48.1, ((PageRecord)Assert.Single(this.importer.Project.Measurements.Cast<object>())).Value, 9);
         }
 
         [Fact]

@@ -52,9 +52,10 @@ namespace Tests.App
         private static Job Target()
         {
             Job job = new Job { Label = "T1", Weight = 1.5f };
-            // Face II reads the horizontal angle half a turn on and the zenith angle mirrored.
-            job.Steps.Add(Reading(1, 1, 0.5, Math.PI / 2, 100.0));
-            job.Steps.Add(Reading(2, 1, 0.5 + Math.PI + 0.002, 2 * Math.PI - Math.PI / 2 - 0.002, 100.02));
+            // Face II reads the horizontal angle half a turn on (past a full turn here) and the
+            // zenith angle mirrored.
+            job.Steps.Add(Reading(1, 1, 0.5 + Math.PI, Math.PI / 2, 100.0));
+            job.Steps.Add(Reading(2, 1, 0.502, 2 * Math.PI - Math.PI / 2 - 0.002, 100.02));
             job.Steps.Add(Reading(1, 2, 0.9, 1.0, 99.0));
             job.Steps[2].IsIncluded = false;
             return job;
@@ -73,18 +74,18 @@ namespace Tests.App
 
             Menu(screen, 2);
 
-            Assert.Equal(0.501, job.Duration, 9);
+            Assert.Equal(0.501 + Math.PI, job.Duration, 9);
             Assert.Equal(Math.PI / 2 + 0.001, job.Deadline, 9);
             Assert.Equal(100.01, job.Elapsed, 9);
             Assert.Equal(0.002, job.Margin - job.Distance, 9);
             Assert.Equal(0.02, job.Tolerance - job.Rate, 9);
             // The two readings taken in are stored, each with the target's mean point: on the
-            // bearing 0.501 from the station, at the mean distance reduced to the horizontal.
+            // bearing 0.501 + pi from the station, at the mean distance reduced to the horizontal.
             Assert.Equal(2, this.importer.Project.Measurements.Count);
             PageRecord stored = (PageRecord)this.importer.Project.Measurements[0];
             double horizontal = 100.01 * Math.Sin(Math.PI / 2 + 0.001);
-            Assert.Equal(1000 + horizontal * Math.Sin(0.501), stored.Position.X, 6);
-            Assert.Equal(2000 + horizontal * Math.Cos(0.501), stored.Position.Y, 6);
+            Assert.Equal(1000 + horizontal * Math.Sin(0.501 + Math.PI), stored.Position.X, 6);
+            Assert.Equal(2000 + horizontal * Math.Cos(0.501 + Math.PI), stored.Position.Y, 6);
             Assert.Equal(100.02, stored.SlopeDistance.Value, 9);
             Assert.NotEqual(0L, stored.RecordId);
             EntryEventArgs point = (EntryEventArgs)this.importer.Project.Entries[0];
@@ -111,8 +112,8 @@ namespace Tests.App
             string[] labels = DialogDriver.Field<string[]>(screen, "labels");
             List<string[]> rows = ChartReportWriterTests.Rows(builder);
             Assert.Equal(2, rows.Count(r => r.Length == 4 && (r[0] == labels[84] || r[0] == labels[85])));
-            Assert.Contains(new[] { labels[85], profile.FormatHorizontalAngle(0.5 + Math.PI + 0.002, false), profile.FormatVerticalAngle(2 * Math.PI - Math.PI / 2 - 0.002, false), profile.FormatDistance(100.02, false) }, rows);
-            Assert.Contains(new[] { labels[90], profile.FormatHorizontalAngle(0.501, false), profile.FormatVerticalAngle(Math.PI / 2 + 0.001, false), profile.FormatDistance(100.01, false) }, rows);
+            Assert.Contains(new[] { labels[85], profile.FormatHorizontalAngle(0.502, false), profile.FormatVerticalAngle(2 * Math.PI - Math.PI / 2 - 0.002, false), profile.FormatDistance(100.02, false) }, rows);
+            Assert.Contains(new[] { labels[90], profile.FormatHorizontalAngle(0.501 + Math.PI, false), profile.FormatVerticalAngle(Math.PI / 2 + 0.001, false), profile.FormatDistance(100.01, false) }, rows);
             Assert.Equal(profile.FormatDistance(0.02, false), rows.Single(r => r.Length == 4 && r[0] == labels[88])[3]);
             screen.Dispose();
         }

@@ -90,6 +90,13 @@ namespace Tests.App
                     shown = picture.GetPixel(tap.X, tap.Y);
                 }
 
+                // The bottom row's swatches stand in columns 3 to 8, (width + 3) units apart from 146
+                // units below the top: a tap in column 9 picks nothing and leaves the dialog open.
+                int bottomColumn = (DisplayMetrics.IsSmallScreen ? 24 : 32) + 3;
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { new MouseEventArgs(MouseButtons.Left, 1, left + 9 * bottomColumn * factor + factor, top + 150 * factor, 0) });
+                Assert.Equal(0, dialog.ksnSelectedColor);
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+
                 typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { new MouseEventArgs(MouseButtons.Left, 1, tap.X, tap.Y, 0) });
 
                 // Column 2, shade 3.

@@ -477,6 +477,19 @@ namespace Tests.App
                     DialogDriver.Field<IValueEditor>(dialog, "uBox").Value = 5;
                     DialogDriver.Field<IValueEditor>(dialog, "vBox").Value = 2;
                     DialogDriver.Field<IValueEditor>(dialog, "altBox").Value = 1.5;
+                    // Reversed, the preview's reference line runs down past the arrow (-2.75) and the
+                    // target (-2) to -5, as it runs up to 5 forward.
+                    ((ICheckable)DialogDriver.Field<Control>(dialog, "uAxis")).Checked = true;
+                    ItemListView preview = DialogDriver.Field<ItemListView>(dialog, "preview");
+                    DialogDriver.Call(dialog, "ZoomPreview");
+                    int lineX, lineY;
+                    preview.ToScreen(0.0, -4.2, 0.0, out lineX, out lineY);
+                    using (Bitmap picture = new Bitmap(preview.Width, preview.Height))
+                    {
+                        using (Graphics graphics = Graphics.FromImage(picture))
+                            preview.Render(graphics);
+                        Assert.Equal(unchecked((int)ItemListView.Colors[7]), picture.GetPixel(lineX, lineY).ToArgb());
+                    }
                     ((ICheckable)DialogDriver.Field<Control>(dialog, "uAxis")).Checked = false;
                     ((ICheckable)DialogDriver.Field<Control>(dialog, "altToggle")).Checked = false;
                     Assert.Equal("[88.7]", DialogDriver.Field<Control>(dialog, "uLabel").Text);

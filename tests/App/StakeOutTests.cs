@@ -180,6 +180,30 @@ namespace Tests.App
         }
 
         [Fact]
+        public void TotalStationStakeOutToAPickedLineLeavesItsTintAsItWas()
+        {
+            ListRecord line = new ListRecord { Mode = 3 };
+            short tint = -1;
+            HubDriver.RunRow(this.folder, 2, TotalStationRow, hub =>
+            {
+                SetUpStation(hub);
+                line.Add(new PathSegment { Center = new Point2D(990, 2000, 40, true) });
+                line.Add(new PathSegment { Center = new Point2D(990, 2100, 50, true) });
+                hub.Importer.Project.Batches.Add(line);
+                hub.Importer.Project.Selections.Add(line);
+            }, (hub, screen) =>
+            {
+                Measure(hub, screen);
+                Assert.Equal(30d, Shown(screen, "okButton"), 3);
+                // The map shows the line and the point measured on it, drawn in the overlay's style.
+                DialogDriver.Call(screen, "selectedRow_Click", null, EventArgs.Empty);
+                DialogDriver.Call(screen, "DrawOverlay");
+                tint = line.Mode;
+            });
+            Assert.Equal(3, tint);
+        }
+
+        [Fact]
         public void TotalStationReadingWithoutDistancePlacesNoPointAndOffersNoStore()
         {
             HubDriver.RunRow(this.folder, 2, TotalStationRow, hub =>

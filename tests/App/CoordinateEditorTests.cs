@@ -619,18 +619,22 @@ namespace Tests.App
         [Fact]
         public void RectangleFromCornerHeadingLengthAndWidthOnThePickedSide()
         {
-            this.Point("A", 0, 0);
+            EntryEventArgs a = this.Point("A", 0, 0);
+            a.Id = 17;
             this.Point("B", 10, 0);
             CoordinateEditor editor = this.Editor();
             this.Run(editor, Key(8),
                 Type(editor, "A"), Type(editor, "B"), Type(editor, "10"), Type(editor, "4"),
-                Press(editor, "OnNextClick"), Tap(editor, 5, -2), Press(editor, "OnStartClick"),
+                Press(editor, "OnStartClick"), Tap(editor, 5, -2), Press(editor, "OnStartClick"),
                 Press(editor, "OnNextClick"));
             ListRecord outline = this.context.Project.Batches.Cast<ListRecord>().Single();
             Assert.Equal(205, outline.GetKind());
             Assert.True(outline.IsClosed);
             double[][] corners = outline.Points.Cast<PathSegment>().Select(p => new[] { Math.Round(p.Center.X, 9), Math.Round(p.Center.Y, 9) }).ToArray();
             Assert.Equal(new[] { new[] { 0.0, 0.0 }, new[] { 10.0, 0.0 }, new[] { 10.0, -4.0 }, new[] { 0.0, -4.0 }, new[] { 0.0, 0.0 } }, corners);
+            // The corners are stored as points; the first, picked on A, stays tied to it.
+            Assert.Equal(17u, outline.Points.Cast<PathSegment>().First().Flags);
+            Assert.Equal(17u, outline.Points.Cast<PathSegment>().Last().Flags);
             double area, length;
             Measurement height;
             Point2D centre;
@@ -691,18 +695,22 @@ namespace Tests.App
         }
 
         [Fact]
-        public void DetailsOfACircleShowItsRadiusAreaAndPerimeter()
+        public void DetailsOfACircleShowItsRadiusAreaAndPerimeterAndOfAnArcItsLength()
         {
             PointEntry circle = new PointEntry { Radius = 3 };
             circle.Center = new Point2D(50, 50, 0, false);
             this.context.Aggregator.Entries.Add(circle);
+            CircleEntry arc = new CircleEntry { Radius = 10, StartAngle = 0, EndAngle = Math.PI };
+            arc.Center = new Point2D(20, 20, 0, false);
+            this.context.Aggregator.Entries.Add(arc);
             List<string> shown = new List<string>();
             CoordinateEditor editor = this.Editor();
             Func<bool> back = () => { if (!Waiting(editor)) return false; DialogDriver.Call(editor, "OnScreenKeyDown", editor, new KeyEventArgs(Keys.Escape)); return true; };
-            this.Run(editor, Key(1), Tap(editor, 53, 50), Read(shown), back);
+            this.Run(editor, Key(1), Tap(editor, 53, 50), Read(shown), Tap(editor, 20, 30), Read(shown), back);
             DocumentModel profile = this.context.Profile;
             Assert.Contains("[175.127]" + global::App.Geometry.FormatArea(9 * Math.PI, profile.Headings.LengthUnit, (int)profile.Metrics.AreaDecimals, true), shown);
             Assert.Contains("[175.128]" + global::App.Geometry.FormatLength(6 * Math.PI, profile.Headings.LengthUnit, (int)profile.Metrics.LengthDecimals, true), shown);
+            Assert.Contains("[175.123]" + global::App.Geometry.FormatLength(10 * Math.PI, profile.Headings.LengthUnit, (int)profile.Metrics.LengthDecimals, true), shown);
             Assert.False(circle.Selected);
         }
 

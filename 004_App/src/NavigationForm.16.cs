@@ -128,13 +128,18 @@ namespace App
         }
 
         /// <summary>The raster image picked: on OK it is placed by the dialog's corner and scale as
-        /// an image layer of the drawing, which the map draws and the drawing saves.</summary>
+        /// an image layer of the drawing, which the map draws and the drawing saves. With no image
+        /// picked nothing opens.</summary>
         private static PageSetupDialog PlaceImage(NavigationForm hub, string path)
         {
+            if (path.Length == 0)
+            {
+                return null;
+            }
             PageSetupDialog dialog = new PageSetupDialog(hub.Importer, path);
             dialog.FormClosed += delegate
             {
-                if (dialog.DialogResult != DialogResult.OK || path.Length == 0)
+                if (dialog.DialogResult != DialogResult.OK)
                 {
                     return;
                 }

@@ -69,6 +69,7 @@ namespace App
                 setupPicker = new DomainTextBox();
                 setupPicker.Location = new Point((92) * DisplayMetrics.Factor, (74) * DisplayMetrics.Factor);
                 setupPicker.Size = new Size(bounds.Width - (98) * DisplayMetrics.Factor, (24) * DisplayMetrics.Factor);
+                setupPicker.ButtonType = ButtonDisplayMode.EllipsisButton;
                 setupPicker.ButtonClick += new TouchTextBoxButtonEventHandler(OnSetupPickerButtonClick);
 
                 summaryText = new CaptionLabel(true);

@@ -55,8 +55,8 @@ namespace App
 
         /// <summary>
         /// The next button: the first page sets the receiver's kind from the chosen list, category
-        /// and device; the last writes the pages into the profile and closes with OK; any other
-        /// page goes on as back would come back.
+        /// and device; the last writes the pages into the profile, saves it in the settings file
+        /// and closes with OK; any other page goes on as back would come back.
         /// </summary>
         private void OnActionClicked(object sender, EventArgs e)
         {
@@ -68,6 +68,7 @@ namespace App
             if (page == TabIndexFinish)
             {
                 ApplyFormToProfile(settings);
+                settings.Save(NavigationForm.StoreDirectory + DataImporter.SettingsFileName);
                 DialogResult = DialogResult.OK;
                 Close();
                 return;
@@ -574,16 +575,10 @@ namespace App
             {
                 return;
             }
+            // Written as the last next will write the profile: its name (the list is kept under
+            // it), the device picked from the list or named by hand, the access and the caster.
             OptionsContext probe = new OptionsContext(true);
-            // Named as ApplyFormToProfile will name it, so the list is kept for the profile.
-            probe.Name = bandSelector.Text.Trim().Length == 0 ? bandHighValue.Text + Strings.Get(6642) + bandStepValue.Text : bandSelector.Text;
-            probe.Storage = bandMode;
-            if (regionValue != null && regionValue.SelectedIndex == 1)
-            {
-                probe.Device.ManualName = regionNoteValue.Text;
-            }
-            probe.Correction.Server.CopyFrom((FlagItemRecord)skippedChannels[setupValue.SelectedIndex]);
-            probe.Correction.Stream.CopyFrom((PageEntry)pendingChannels[setupUnitValue.SelectedIndex]);
+            ApplyFormToProfile(probe);
             using (PageSelectionForm form = new PageSelectionForm(probe, false, null))
             {
                 if (ScreenBase.ShowModal(form) == DialogResult.OK && form.SelectedName.Length > 0)

@@ -47,6 +47,7 @@ namespace App
             this.chat.Load(this.SettingsFile);
             this.Dataset.Load(this.SettingsFile);
             this.exportColumns.Load(this.SettingsFile);
+            OptionsContext.Current.Load(this.SettingsFile);
         }
 
         /// <summary>The folder the settings and the drawings are kept in, with the separator at

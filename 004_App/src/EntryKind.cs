@@ -1,7 +1,7 @@
 namespace App
 {
     /// <summary>The kind of a typed entry (PageEntry.Kind, TargetSettings.Kind), stored as its number.</summary>
-    internal enum EntryKind
+    public enum EntryKind
     {
         Default,
         Secondary,

@@ -1,7 +1,7 @@
 namespace App
 {
     /// <summary>One switchable item of the settings file (ItemStorage.LoadFlagItems/SaveFlagItems).</summary>
-    internal sealed class FlagItemRecord
+    public sealed class FlagItemRecord
     {
         public string Name = "";
         public string Title = "";

@@ -5,19 +5,20 @@ namespace App
     /// receiver's catalogue code (Storage, which the grid options and page list screens read as
     /// Group and SourceType) and list (Direction), the Bluetooth device, the correction source and
     /// the fix settings. The wizard reads some parts under other names than it writes them: the
-    /// properties of each part give both.
+    /// properties of each part give both. Kept in the settings file as one chapter.
     /// </summary>
-    public sealed class OptionsContext
+    public sealed class OptionsContext : SettingsChapter
     {
         public string BandLabel = "";
         public DirectionKind Direction = DirectionKind.Alpha;
         public int Storage = ItemStorage.None;
         public readonly DeviceSettings Device = new DeviceSettings();
-        internal readonly CorrectionSettings Correction = new CorrectionSettings();
+        public readonly CorrectionSettings Correction = new CorrectionSettings();
         public readonly FixSettings GpsFix;
         public readonly StepSettings Step = new StepSettings();
 
-        /// <summary>The profile in use, which the settings screens show and the channel wizard edits.</summary>
+        /// <summary>The profile in use, which the settings screens show and the channel wizard edits;
+        /// the context (DataImporter) reads it from the settings file at start.</summary>
         public static readonly OptionsContext Current = new OptionsContext(true);
 
         /// <summary>A profile with the defaults (the flag says so; no other profile is made).</summary>
@@ -49,7 +50,7 @@ namespace App
         /// <summary>Where corrections come from (a caster's access and stream, a radio channel, a
         /// serial port) and in which format; the channel page reads it as SettingsRoot's
         /// ReceiverOptions, under the names below.</summary>
-        internal sealed class CorrectionSettings
+        public sealed class CorrectionSettings
         {
             public PageKind Source;
             public readonly FlagItemRecord Server = new FlagItemRecord();

@@ -5,7 +5,7 @@ namespace App
     /// same slots under its own names: Source to Parameter3 are Caption to Folder, and Choice1 to
     /// Choice3 are X, Y and Size.
     /// </summary>
-    internal sealed class PageEntry
+    public sealed class PageEntry
     {
         public string Name = "";
         public string Caption = "";

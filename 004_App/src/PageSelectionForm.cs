@@ -63,6 +63,8 @@ namespace App
             iconCell.Location = new Point(2 * factor, 2 * factor);
             iconCell.Size = new Size(32 * factor, 32 * factor);
             iconCell.AutoResize = true;
+            // Each cell shows the column of the row's data at its own place (rowAdding).
+            iconCell.CellSource.ColumnIndex = 0;
 
             nameCell = new LabelCell();
             nameCell.Alignment = Alignment.TopRight;
@@ -70,6 +72,7 @@ namespace App
             nameCell.Location = new Point(36 * factor, 0);
             nameCell.Size = new Size(-1, 16 * factor);
             nameCell.TextFont = DisplayMetrics.BoldFont;
+            nameCell.CellSource.ColumnIndex = 1;
 
             firstDetailCell = new LabelCell();
             firstDetailCell.Alignment = Alignment.TopRight;
@@ -77,6 +80,7 @@ namespace App
             firstDetailCell.Location = new Point(36 * factor, 16 * factor);
             firstDetailCell.Size = new Size(100 * factor, 12 * factor);
             firstDetailCell.TextFont = DisplayMetrics.SmallFont;
+            firstDetailCell.CellSource.ColumnIndex = 2;
 
             secondDetailCell = new LabelCell();
             secondDetailCell.Alignment = Alignment.TopRight;
@@ -84,6 +88,7 @@ namespace App
             secondDetailCell.Location = new Point(138 * factor, 16 * factor);
             secondDetailCell.Size = new Size(100 * factor, 12 * factor);
             secondDetailCell.TextFont = DisplayMetrics.SmallFont;
+            secondDetailCell.CellSource.ColumnIndex = 3;
 
             thirdDetailCell = new LabelCell();
             thirdDetailCell.Alignment = Alignment.TopRight;
@@ -91,6 +96,7 @@ namespace App
             thirdDetailCell.Location = new Point(36 * factor, 28 * factor);
             thirdDetailCell.Size = new Size(100 * factor, 12 * factor);
             thirdDetailCell.TextFont = DisplayMetrics.SmallFont;
+            thirdDetailCell.CellSource.ColumnIndex = 4;
 
             fourthDetailCell = new LabelCell();
             fourthDetailCell.Alignment = Alignment.TopRight;
@@ -98,6 +104,7 @@ namespace App
             fourthDetailCell.Location = new Point(138 * factor, 28 * factor);
             fourthDetailCell.Size = new Size(100 * factor, 12 * factor);
             fourthDetailCell.TextFont = DisplayMetrics.SmallFont;
+            fourthDetailCell.CellSource.ColumnIndex = 5;
 
             rowTemplate = new DividerLine();
             rowTemplate.CellTemplates.Add(iconCell);
@@ -118,6 +125,7 @@ namespace App
             messageCell.Location = new Point(0, 0);
             messageCell.Alignment = Alignment.TopLeft;
             messageCell.TextFont = DisplayMetrics.NormalFont;
+            messageCell.CellSource.ColumnIndex = 0;
 
             messageTemplate = new DividerLine();
             messageTemplate.CellTemplates.Add(messageCell);

@@ -5,7 +5,7 @@ namespace App
     /// output, or one of the wizard's numbered ports, which the receiver's power-save settings NONE,
     /// ON and STATIC name (ChannelWizardForm).
     /// </summary>
-    internal enum PortMode
+    public enum PortMode
     {
         None,
         Standard,

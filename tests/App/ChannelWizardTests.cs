@@ -46,6 +46,7 @@ namespace Tests.App
         public override void Dispose()
         {
             hub.Dispose();
+            ResetProfile();
             Logger.Box = box;
             if (createdSettingsKey)
                 Registry.LocalMachine.DeleteSubKeyTree(Strings.Get(0x5c5e));
@@ -102,6 +103,14 @@ namespace Tests.App
                 entry.SetAttribute(XmlConvert.EncodeLocalName(value[0]), value[1]);
             document.DocumentElement.AppendChild(entry);
             document.Save(file);
+        }
+
+        /// <summary>Puts the profile in use back at its defaults, as a new start finds it.</summary>
+        private void ResetProfile()
+        {
+            string defaults = Path.Combine(folder, "defaults.xml");
+            new OptionsContext(true).Save(defaults);
+            OptionsContext.Current.Load(defaults);
         }
 
         private static string Table(params string[] mounts)
@@ -198,14 +207,50 @@ namespace Tests.App
         }
 
         [Fact]
+        public void FinishedProfileIsKeptInTheSettingsFileAndReadAtTheStart()
+        {
+            StoreCaster("caster.example", "2101");
+            HubDriver.RunRow(folder, 6, 75, screen =>
+            {
+                ChannelWizardForm form = (ChannelWizardForm)screen;
+                // The internal receiver with the internet: a caster's stream.
+                Choose(form, 0, ItemStorage.Category2, ItemStorage.Category2Item1);
+                Field<InputBox>(form, "bandSelector").Text = "Rover";
+                Next(form);
+                List(form, "channelValue").SelectedIndex = 1;
+                Next(form);
+                Pick(List(form, "setupValue"), "Access");
+                Pick(List(form, "setupUnitValue"), "Caster");
+                Field<DomainTextBox>(form, "setupPicker").Text = "MOUNT1";
+                Next(form);
+                Next(form);
+                ((IValueEditor)Field<ValueField>(form, "stepGrid")).Value = 1.85;
+                Next(form);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            });
+            // A new start: the profile in use at its defaults until the context reads the data folder.
+            ResetProfile();
+            new DataImporter(folder);
+            OptionsContext kept = OptionsContext.Current;
+            Assert.Equal("Rover", kept.Name);
+            Assert.Equal(ItemStorage.Internal, kept.Kind);
+            Assert.Equal(PageKind.Internet, kept.Correction.Source);
+            Assert.Equal("Access", kept.Correction.Server.Name);
+            Assert.Equal("caster.example", kept.Correction.Stream.Source);
+            Assert.Equal("MOUNT1", kept.Correction.StreamName);
+            Assert.Equal(1.85, kept.Step.Height, 3);
+        }
+
+        [Fact]
         public void ReceiverModemListsTheCastersStreamsForTheChannelPage()
         {
             using (SerialPeer receiver = new SerialPeer(folder, "receiver"))
             {
                 receiver.Answer = line => line.StartsWith(Strings.Get(100343)) ? Table("MOUNT1", "MOUNT2") + "\r\nOK" : line == Strings.Get(100342) ? "OK" : null;
                 StoreCaster("caster.example", "2101");
+                // The receiver is a Bluetooth device kept in the settings file, its address and PIN beside it.
+                ItemStorage.SaveItems(NavigationForm.StoreDirectory, new ArrayList { new ItemRecord { Name = receiver.ProgramEnd, Path = "00A0F1020304", Value = "1234" } });
                 OptionsContext profile = new OptionsContext(true);
-                profile.Device.ManualName = receiver.ProgramEnd;
                 using (System.Windows.Forms.Timer picker = new System.Windows.Forms.Timer { Interval = 50 })
                 using (ChannelWizardForm form = new ChannelWizardForm(profile, true))
                 {
@@ -226,7 +271,7 @@ namespace Tests.App
                         // Group three: the list's first device.
                         Choose(form, 0, ItemStorage.Category1, ItemStorage.Category1Item11);
                         Next(form);
-                        Assert.Equal(1, List(form, "regionValue").SelectedIndex);
+                        Assert.Equal(0, List(form, "regionValue").SelectedIndex);
                         Assert.Equal(receiver.ProgramEnd, List(form, "regionNoteValue").Text);
                         Next(form);
                         List(form, "channelValue").SelectedIndex = 2;
@@ -235,10 +280,14 @@ namespace Tests.App
                         Assert.Equal(3, Page(form));
                         Pick(List(form, "setupValue"), "Access");
                         Pick(List(form, "setupUnitValue"), "Caster");
+                        // The stream field's button opens the list.
+                        DomainTextBox stream = Field<DomainTextBox>(form, "setupPicker");
+                        Control button = stream.Controls[0];
+                        Assert.True(button.Visible);
                         picker.Start();
-                        DialogDriver.Call(form, "OnSetupPickerButtonClick", null, new Resco.Controls.CommonControls.TouchTextBoxButtonEventArgs());
+                        DialogDriver.Call(button, "OnClick", EventArgs.Empty);
                         picker.Stop();
-                        Assert.Equal("MOUNT2", Field<DomainTextBox>(form, "setupPicker").Text);
+                        Assert.Equal("MOUNT2", stream.Text);
                         List(form, "summaryNoteValue").SelectedIndex = 2;
                         Next(form);
                         Next(form);
@@ -256,7 +305,8 @@ namespace Tests.App
                 Assert.Equal("caster.example", profile.Correction.Stream.Source);
                 Assert.Equal("MOUNT2", profile.Correction.StreamName);
                 Assert.Equal(DeviceStatus.PUBLISH, profile.Correction.Status);
-                Assert.Equal(receiver.ProgramEnd, profile.Device.ManualName);
+                Assert.Equal(receiver.ProgramEnd, profile.Device.Name);
+                Assert.Equal("1234", profile.Device.Pin);
             }
             // The list loaded is kept for the profile.
             ArrayList kept = new ArrayList();
@@ -296,6 +346,8 @@ namespace Tests.App
                     DialogDriver.Call(form, "buttonOk_Click");
                     DateCellSet rows = Field<DateCellSet>(form, "advancedList1");
                     Assert.Equal(2, rows.DataRows.Count);
+                    // Each row shows the stream's name.
+                    Assert.Equal("NEAR", rows.DataRows[0].StringData[Field<Resco.Controls.AdvancedList.Cell>(form, "nameCell").CellSource.ColumnIndex]);
                     rows.ActiveRowIndex = 0;
                     Assert.Equal("NEAR", form.SelectedName);
                     Assert.Equal("NEAR-id", form.SelectedPath);

@@ -417,30 +417,31 @@ captions[29];
 			// Both arguments are null, which the handler never reads.
 			this.OnPrimaryToggled(null, null);
 			
-			// Each stored value is cast to double because the indicator's Value is a double.
+			// Each stored value is shown as the number it is (the indicator's Value is an angle in
+			// radians), as SaveSettings reads it back.
 			this.firstIndicator.
-				Value = (double) 
+				Text = 
 					this.pageData.
 					Alerts.
-					FirstValue;
+					FirstValue.ToString();
 			
 			this.secondIndicator.
-				Value = (double) 
+				Text = 
 					this.pageData.
 					Alerts.
-					SecondValue;
+					SecondValue.ToString();
 			
 			this.thirdIndicator.
-				Value = (double) 
+				Text = 
 					this.pageData.
 					Alerts.
-					ThirdValue;
+					ThirdValue.ToString();
 			
 			this.fourthIndicator.
-				Value = (double) 
+				Text = 
 					this.pageData.
 					Alerts.
-					FourthValue;
+					FourthValue.ToString();
 		}
 		
 		 

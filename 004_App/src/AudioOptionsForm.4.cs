@@ -262,10 +262,10 @@ namespace App
 
             bool connection = this.firstIndicator != null;
             target.Alerts.Enabled = connection ? this.options.Checked : this.pageData.Alerts.Enabled;
-            target.Alerts.FirstValue = connection ? (int)Math.Round(this.firstIndicator.Value) : this.pageData.Alerts.FirstValue;
-            target.Alerts.SecondValue = connection ? (int)Math.Round(this.secondIndicator.Value) : this.pageData.Alerts.SecondValue;
-            target.Alerts.ThirdValue = connection ? (int)Math.Round(this.thirdIndicator.Value) : this.pageData.Alerts.ThirdValue;
-            target.Alerts.FourthValue = connection ? (int)Math.Round(this.fourthIndicator.Value) : this.pageData.Alerts.FourthValue;
+            target.Alerts.FirstValue = connection ? (int)Math.Round(DisplayMetrics.ParseDouble(this.firstIndicator.Text)) : this.pageData.Alerts.FirstValue;
+            target.Alerts.SecondValue = connection ? (int)Math.Round(DisplayMetrics.ParseDouble(this.secondIndicator.Text)) : this.pageData.Alerts.SecondValue;
+            target.Alerts.ThirdValue = connection ? (int)Math.Round(DisplayMetrics.ParseDouble(this.thirdIndicator.Text)) : this.pageData.Alerts.ThirdValue;
+            target.Alerts.FourthValue = connection ? (int)Math.Round(DisplayMetrics.ParseDouble(this.fourthIndicator.Text)) : this.pageData.Alerts.FourthValue;
 
             bool range = this.lowerField != null;
             target.Range.Enabled = range ? this.secondaryOption.Checked : this.pageData.Range.Enabled;

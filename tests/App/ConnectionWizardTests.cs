@@ -116,7 +116,9 @@ namespace Tests.App
                     // The test is offered once the options box is ticked.
                     Field<ConfirmBox>(form, "options").Checked = true;
                     Assert.Equal(Field<string[]>(form, "captions")[29], form.MenuButtonText);
-                    Field<AngleIndicator>(form, "firstIndicator").Value = 3;
+                    // The first value typed into its box, which is then left.
+                    DialogDriver.Type(form, "firstIndicator", "3");
+                    DialogDriver.Call(Field<AngleIndicator>(form, "firstIndicator"), "OnLeave", EventArgs.Empty);
                     Logger.Choice = (text, caption, answers) => 0;
                     DialogDriver.Call(form, "OnConnectionTestRequested");
                     Next(form);
@@ -154,6 +156,15 @@ namespace Tests.App
                 Assert.Equal(3, saved.Alerts.FirstValue);
                 Assert.True(saved.Range.Enabled);
                 Assert.Equal(new[] { 2.0, 7.0 }, new[] { saved.Range.Lower, saved.Range.Upper });
+
+                // Opened again, the box shows the value kept.
+                using (AudioOptionsForm again = (AudioOptionsForm)AudioOptionsForm.Open(importer))
+                {
+                    DialogDriver.Call(again, "OnFormLoad");
+                    Next(again);
+                    Next(again);
+                    Assert.Equal("3", Field<AngleIndicator>(again, "firstIndicator").Text);
+                }
             }
         }
 

@@ -53,6 +53,7 @@ namespace App
             this.Dataset.Load(this.SettingsFile);
             this.exportColumns.Load(this.SettingsFile);
             this.userSession.Load(this.SettingsFile);
+            OptionsContext.Current.Load(this.SettingsFile);
         }
 
         /// <summary>The folder the settings and the drawings are kept in, with the separator at

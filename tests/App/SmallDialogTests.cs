@@ -82,7 +82,7 @@ namespace Tests.App
             {
                 typeof(ChoiceDialog), typeof(MeasureDialog), typeof(PlotDialog), typeof(AmountSplitDialog),
                 typeof(SelectionDialog), typeof(ItemSelectionForm), typeof(EntryPickerDialog), typeof(HostDialog), typeof(ListSelectionDialog),
-                typeof(SelectionDialog), typeof(PageSetupDialog), // the image to place is picked first
+                typeof(SelectionDialog), // the image to place is picked first: with none picked nothing more opens
                 typeof(ColorPaletteDialog), typeof(DatumForm), typeof(EntryDialog),
             };
             Assert.Equal(small, OpenHubRows().Where(t => small.Contains(t)));

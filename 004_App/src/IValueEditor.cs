@@ -67,6 +67,9 @@ namespace App
         public bool AllowNegative { get; set; } = true;
         public bool AllowEmpty { get; set; }
 
+        /// <summary>Whether the box takes any text, kept as typed (a name rather than a number).</summary>
+        public bool TakesText { get; set; }
+
         public double Minimum { get; set; }
         public bool UseMinimum { get; set; }
         public bool MinimumEnabled { get { return UseMinimum; } set { UseMinimum = value; } }
@@ -111,7 +114,7 @@ namespace App
         {
             char key = e.KeyChar;
             bool separator = key == '.' || key == ',';
-            if (!char.IsControl(key) && !char.IsDigit(key)
+            if (!TakesText && !char.IsControl(key) && !char.IsDigit(key)
                 && !(separator && AllowFloat) && !(key == '-' && AllowNegative))
             {
                 e.Handled = true;
@@ -131,7 +134,7 @@ namespace App
 
         protected override void OnLeave(EventArgs e)
         {
-            if (!(AllowEmpty && Text.Trim().Length == 0))
+            if (!TakesText && !(AllowEmpty && Text.Trim().Length == 0))
             {
                 Value = Bounded(Value);
             }

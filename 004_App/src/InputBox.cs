@@ -6,7 +6,7 @@ namespace App
     // and its side button.
     internal partial class InputBox : ControlExtension
     {
-        /// <summary>What the box takes (DomainTextBox.InputMode): a number, or any text.</summary>
+        /// <summary>The box's input mode (DomainTextBox.InputMode): numeric or normal, either taking any text.</summary>
         public LabelKind LabelMode
         {
             get { return this.InputMode is LabelKind ? (LabelKind)this.InputMode : LabelKind.Normal; }

@@ -46,6 +46,8 @@ namespace App
         private void OnScreenLoad(object sender, EventArgs e)
         {
             this.BuildLayout();
+            // The box takes the text a point's name is made from, letters too, as typed.
+            this.trackList.TakesText = true;
             this.itemsView.PaintPoints += new CallbackQueue(this.DrawPoints);
             this.UpdateSourceCatalog();
             this.isInitialized = true;

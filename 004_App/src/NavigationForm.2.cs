@@ -489,6 +489,8 @@ namespace App
         {
             this.refreshTimer.Enabled = true;
             base.ActiveControl = this.itemList;
+            // The receiver's session starts with the hub, so a row's position is there when it opens.
+            this.CreateSession();
             string drawing = Path.Combine(this.importer.DataFolder, DrawingName + "." + DataImporter.MessageText1);
             if (!this.importer.OpenDrawing(drawing))
             {

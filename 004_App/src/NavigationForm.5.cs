@@ -27,6 +27,7 @@ namespace App
                         setup.Load(this.importer.SettingsFile);
                     }
                     this.receiver = new Receiver(setup.ToDevice());
+                    this.receiver.Config.Options = this.importer?.ExportColumns;
                     this.receiver.Connect();
                 }
                 return this.receiver;

@@ -70,9 +70,18 @@ namespace App
 
         public sealed class TriggerSettings
         {
-            /// <summary>Automatic: a measurement averages the epochs at hand; Manual: it runs until
-            /// the user stops it.</summary>
-            public TriggerMode TriggerMode { get; set; }
+            private TriggerMode triggerMode;
+
+            /// <summary>The receiver page's options (settings screen) the trigger is chosen on.</summary>
+            public ExportColumns Options { get; set; }
+
+            /// <summary>Automatic: a measurement averages the epochs at hand; Manual (also where the
+            /// receiver page chooses the manual receiver): it runs until the user stops it.</summary>
+            public TriggerMode TriggerMode
+            {
+                get { return this.Options != null && this.Options.DVP == ReceiverModel.Manual ? TriggerMode.Manual : this.triggerMode; }
+                set { this.triggerMode = value; }
+            }
 
             /// <summary>The azimuth tolerance a measurement is reduced with.</summary>
             public double Correction { get; set; }

@@ -50,6 +50,10 @@ namespace App
         public static bool PortraitMode { get { return IsPortrait; } }
         public static bool IsLandscape { get { return !IsPortrait; } }
 
+        /// <summary>VGA-wide screens (480 pixels or more across, portrait or landscape): room for the
+        /// longer menus; QVGA ones are narrow.</summary>
+        public static bool IsWide { get { return screenSize.Width >= 480; } }
+
         public static bool IsHighResolution { get { return factor > 1; } }
         public static bool IsHighRes { get { return IsHighResolution; } }
         public static bool IsHiRes { get { return IsHighResolution; } }
@@ -68,7 +72,9 @@ namespace App
         public static bool IsLargeScreen { get { return IsTablet || LogicalWidth >= 480; } }
         public static bool IsLargeLayout { get { return IsLargeScreen; } }
         public static bool IsLarge { get { return IsLargeScreen; } }
-        public static bool IsSmallScreen { get { return Math.Min(LogicalWidth, LogicalHeight) < 240; } }
+        /// <summary>Screens 240 units wide (portrait): the layouts' rows and palettes fit 240 units
+        /// there, 320 elsewhere.</summary>
+        public static bool IsSmallScreen { get { return LogicalWidth < 320; } }
 
         public static bool IsSmartphone
         {

@@ -9,14 +9,14 @@ namespace App {
         /// </summary>
         private void ShowActionMenu() {
             Resco.Controls.MessageBox.MenuItem[] items;
-            // Portrait screens get six entries, including the list/detail toggle. Landscape ones get
-            // five and have no toggle at all, so command 4 can only be returned in portrait.
-            if (DisplayMetrics.IsPortrait) {
+            // Wide displays get six entries, including the list/detail toggle. Narrow displays get
+            // five and have no toggle at all, so command 4 can only be returned on wide displays.
+            if (DisplayMetrics.IsWide) {
                 items = new Resco.Controls.MessageBox.MenuItem[6];
             } else {
                 items = new Resco.Controls.MessageBox.MenuItem[5];
             }
-            if (DisplayMetrics.IsPortrait) {
+            if (DisplayMetrics.IsWide) {
                 items[0] = new Resco.Controls.MessageBox.MenuItem(labelTexts[66], 1);
                 items[1] = new Resco.Controls.MessageBox.MenuItem(labelTexts[45], 6);
                 items[2] = new Resco.Controls.MessageBox.MenuItem(labelTexts[67], 2);
@@ -28,7 +28,7 @@ namespace App {
                 } else {
                     items[4] = new Resco.Controls.MessageBox.MenuItem(labelTexts[69], 4);
                 }
-                // In the portrait layout the access entry (id 5) is at index 5, but in the landscape
+                // In the wide layout the access entry (id 5) is at index 5, but in the narrow
                 // layout it is at index 4. The Image assignments below must follow these indexes.
                 items[5] = new Resco.Controls.MessageBox.MenuItem(labelTexts[70], 5);
                 if (DisplayMetrics.UseLargeIcons) {

@@ -88,6 +88,7 @@ namespace App
             this.tabControl = new TabControl();
             this.tabControl.Location = new Point(0, b.Top);
             this.tabControl.Size = new Size(b.Width, b.Height);
+            this.tabControl.ToolbarSize = new Size(b.Width, 28 * DisplayMetrics.Factor);
             this.tabControl.TabPages.Add(this.tabPage);
             this.tabControl.TabPages.Add(this.tabPage2);
             base.Controls.Add(this.tabControl);

@@ -113,10 +113,10 @@ namespace App
         public string CurrentUser { get { return this.chat.UserName ?? ""; } }
         public string Owner { get { return this.CurrentUser; } }
 
-        /// <summary>The drawing's file name.</summary>
+        /// <summary>The name the stake-out store offers: the next point's, as the other stores offer.</summary>
         public string GetFileName()
         {
-            return Path.GetFileName(this.FilePath);
+            return this.NextPointName();
         }
 
         /// <summary>The drawing's title: its file name without the extension.</summary>

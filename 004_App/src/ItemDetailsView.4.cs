@@ -277,21 +277,32 @@ namespace App
             int f = DisplayMetrics.Factor;
             Rectangle bounds = this.tabPageThree.ClientRectangle;
             this.tabPageThree.BackColor = ScreenBase.DefaultBackground;
+            // Landscape has room for three rows: two columns (point, direction, zenith; distance,
+            // target height and the add button) leave the list the rest of the height.
+            bool twoColumns = !DisplayMetrics.IsPortrait;
+            int rows = twoColumns ? 3 : 5, captionWidth = twoColumns ? 58 : 88;
             this.panelCards = new GroupPanel();
             this.panelCards.Location = new Point(2 * f, bounds.Top + 2 * f);
-            this.panelCards.Size = new Size(bounds.Width - 4 * f, 172 * f);
-            int width = this.panelCards.ClientRectangle.Width;
-            this.pointBox = new CurveSeries(this.AppContext, this.AddCaption(this.LabelTexts[10], 6));
-            this.directionBox = new AngleIndicator(this.AddCaption(this.LabelTexts[11], 40));
-            this.zenithBox = new AngleIndicator(this.AddCaption(this.LabelTexts[12], 74));
+            this.panelCards.Size = new Size(bounds.Width - 4 * f, (2 + 34 * rows) * f);
+            int width = this.panelCards.ClientRectangle.Width, column = twoColumns ? width / 2 : width;
+            CaptionLabel[] captions = new CaptionLabel[5];
+            for (int i = 0; i < captions.Length; i++)
+            {
+                captions[i] = this.AddCaption(this.LabelTexts[10 + i], 6 + 34 * (i % rows));
+                captions[i].Left += (i / rows) * column;
+                captions[i].Width = captionWidth * f;
+            }
+            this.pointBox = new CurveSeries(this.AppContext, captions[0]);
+            this.directionBox = new AngleIndicator(captions[1]);
+            this.zenithBox = new AngleIndicator(captions[2]);
             this.zenithBox.Mode = EditMode.Vertical;
-            this.distanceBox = new ValueField(this.AddCaption(this.LabelTexts[13], 108));
-            this.targetHeightBox = new ValueField(this.AddCaption(this.LabelTexts[14], 142));
+            this.distanceBox = new ValueField(captions[3]);
+            this.targetHeightBox = new ValueField(captions[4]);
             Control[] boxes = { this.pointBox, this.directionBox, this.zenithBox, this.distanceBox, this.targetHeightBox };
             for (int i = 0; i < boxes.Length; i++)
             {
-                boxes[i].Location = new Point(96 * f, (2 + 34 * i) * f);
-                boxes[i].Size = new Size(width - 102 * f, 24 * f);
+                boxes[i].Location = new Point((i / rows) * column + (captionWidth + 8) * f, (2 + 34 * (i % rows)) * f);
+                boxes[i].Size = new Size(column - (captionWidth + 14) * f, 24 * f);
                 this.panelCards.Controls.Add(boxes[i]);
             }
             foreach (AngleIndicator angle in new[] { this.directionBox, this.zenithBox })
@@ -312,13 +323,19 @@ namespace App
             this.boxFar.Text = this.LabelTexts[15];
             this.boxFar.Location = new Point(2 * f, this.panelCards.Bottom + 2 * f);
             this.boxFar.Size = new Size(bounds.Width - 4 * f, 26 * f);
+            if (twoColumns)
+            {
+                this.boxFar.Bounds = new Rectangle(this.panelCards.Left + column + 6 * f, this.panelCards.Top + 70 * f, column - 12 * f, 26 * f);
+            }
             this.boxFar.Click += new EventHandler(this.OnAddReading);
-            Rectangle listArea = new Rectangle(0, this.boxFar.Bottom + 2 * f, bounds.Width, bounds.Bottom - this.boxFar.Bottom - 2 * f);
+            int listTop = Math.Max(this.boxFar.Bottom, this.panelCards.Bottom) + 2 * f;
+            Rectangle listArea = new Rectangle(0, listTop, bounds.Width, bounds.Bottom - listTop);
             this.listMain = this.BuildList(this.tabPageThree, listArea);
             this.listMain.ButtonClick += new ButtonEventHandler(this.OnReadingCellClick);
             this.recordList = new ArrayList();
             this.tabPageThree.Controls.Add(this.panelCards);
             this.tabPageThree.Controls.Add(this.boxFar);
+            this.boxFar.BringToFront();
         }
 
         private CaptionLabel AddCaption(string text, int top)

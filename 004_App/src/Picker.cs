@@ -7,7 +7,7 @@ namespace App
     /// The point dialog (NavigationForm.PointPicker): the name, code and coordinates (east, north
     /// and an optional height) of the point entry it is prepared with. OK writes them into the
     /// entry; an empty name, a name another point has (for a new point) and coordinates that are
-    /// no number are refused.
+    /// no number are refused. A new point's name is kept as the last point's.
     /// </summary>
     internal sealed class Picker : ScreenBase
     {
@@ -119,6 +119,11 @@ namespace App
             this.entry.Position.Y = north;
             this.entry.Position.Z = new Measurement(height, hasHeight);
             this.entry.HasPosition = true;
+            if (this.isNew)
+            {
+                // The next point is offered the name after this one, as the store-point dialog does.
+                this.session.Items2.LastPoint.PointName = name;
+            }
             base.DialogResult = DialogResult.OK;
             base.Close();
         }

@@ -185,12 +185,27 @@ namespace App
                     break;
                 case StoreItem:
                     ComputeAllStatistics();
+                    AddTargetPoints();
                     BuildRows();
                     break;
                 case ExportItem:
                     ComputeAllStatistics();
                     ExportToFile();
                     break;
+            }
+        }
+
+        /// <summary>A target no point is named after gets a new point of its name, which BuildRows
+        /// places at the target's mean and stores.</summary>
+        private void AddTargetPoints()
+        {
+            EntryEventArgs entry;
+            foreach (Job job in rows)
+            {
+                if (job.IsActive && !context.Project.TryFind(job.Label, true, false, out entry))
+                {
+                    context.Project.Entries.Insert(0, new EntryEventArgs { Name = job.Label, Filter = FilterKind.Point, HasPosition = true });
+                }
             }
         }
 
@@ -205,6 +220,8 @@ namespace App
             {
                 currentJob = new Job();
                 currentJob.Label = context.NextPointName();
+                // The next target (or point) is offered the name after this one.
+                context.Items2.LastPoint.PointName = currentJob.Label;
                 rows.Add(currentJob);
             }
             ExportCell step = new ExportCell();

@@ -69,7 +69,8 @@ namespace Resco.Controls.MessageBox
 
 namespace Resco.Controls.ProgressBar
 {
-    /// <summary>A bar filled by Value up to Maximum, with the percentage written on it while ShowText.</summary>
+    /// <summary>A bar filled by Value up to Maximum, with its Text (where set, else the percentage) written on
+    /// it while ShowText.</summary>
     public class ProgressBar : Control
     {
         int value, maximum = 100;
@@ -99,8 +100,10 @@ namespace Resco.Controls.ProgressBar
             int span = Math.Max(1, maximum);
             Draw.Fill(e.Graphics, SystemColors.Highlight, new Rectangle(0, 0, Width * value / span, Height));
             e.Graphics.DrawRectangle(SystemPens.ControlDark, 0, 0, Width - 1, Height - 1);
-            if (ShowText) Draw.Text(e.Graphics, (100 * value / span) + "%", Font, ForeColor, ClientRectangle, 5);
+            if (ShowText) Draw.Text(e.Graphics, string.IsNullOrEmpty(Text) ? (100 * value / span) + "%" : Text, Font, ForeColor, ClientRectangle, 5);
         }
+
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); Invalidate(); }
     }
 }
 

@@ -66,7 +66,6 @@ namespace Tests.App
             this.importer.Channel.Origin = ChartReportWriterTests.At(1000, 2000, 100);
             this.importer.Channel.InstrumentHeight = 1.5f;
             this.importer.Chat.ScaleFactor = 0;
-            this.importer.Project.Entries.Add(new EntryEventArgs { Name = "T1" });
             ReportExporter2 screen = new ReportExporter2(this.importer);
             Job job = Target();
             DialogDriver.Field<List<Job>>(screen, "rows").Add(job);
@@ -87,7 +86,10 @@ namespace Tests.App
             Assert.Equal(2000 + horizontal * Math.Cos(0.501), stored.Position.Y, 6);
             Assert.Equal(100.02, stored.SlopeDistance.Value, 9);
             Assert.NotEqual(0L, stored.RecordId);
-            EntryEventArgs point = (EntryEventArgs)this.importer.Project.Entries[0];
+            // The target had no point: a new one of its name is stored at its mean.
+            EntryEventArgs point = (EntryEventArgs)this.importer.Project.Entries.Cast<object>().Single();
+            Assert.Equal("T1", point.Name);
+            Assert.True(point.HasPosition);
             Assert.Equal(stored.Position.X, point.Position.X, 9);
             screen.Dispose();
         }

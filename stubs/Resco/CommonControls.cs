@@ -45,30 +45,31 @@ namespace Resco.Controls.CommonControls
         ToolbarItemSizeType itemSizeType;
         bool enabled = true, visible = true, autoTransparent;
 
-        T Set<T>(T value) { Owner?.LayoutItems(); return value; }
+        // The value is kept first, so the owner lays its items out with it.
+        void Set<T>(ref T field, T value) { field = value; Owner?.LayoutItems(); }
 
-        public string Text { get => text; set => text = Set(value); }
-        public string Name { get => name; set => name = Set(value); }
-        public Font Font { get => font; set => font = Set(value); }
-        public Font FocusedFont { get => focusedFont; set => focusedFont = Set(value); }
-        public Color ForeColor { get => foreColor; set => foreColor = Set(value); }
-        public Color FocusedForeColor { get => focusedForeColor; set => focusedForeColor = Set(value); }
-        public Color BackColor { get => backColor; set => backColor = Set(value); }
-        public Color FocusedColor { get => focusedColor; set => focusedColor = Set(value); }
-        public Image ImageDefault { get => imageDefault; set => imageDefault = Set(value); }
-        public Image ImagePressed { get => imagePressed; set => imagePressed = Set(value); }
-        public Image ImageDisabled { get => imageDisabled; set => imageDisabled = Set(value); }
-        public Image ImageDefaultVGA { get => imageDefaultVGA; set => imageDefaultVGA = Set(value); }
-        public Image ImagePressedVGA { get => imagePressedVGA; set => imagePressedVGA = Set(value); }
-        public Image ImageDisabledVGA { get => imageDisabledVGA; set => imageDisabledVGA = Set(value); }
-        public Alignment ImageAlignment { get => imageAlignment; set => imageAlignment = Set(value); }
-        public Alignment TextAlignment { get => textAlignment; set => textAlignment = Set(value); }
-        public Size CustomSize { get => customSize; set => customSize = Set(value); }
-        public ToolbarItemSizeType ItemSizeType { get => itemSizeType; set => itemSizeType = Set(value); }
+        public string Text { get => text; set => Set(ref text, value); }
+        public string Name { get => name; set => Set(ref name, value); }
+        public Font Font { get => font; set => Set(ref font, value); }
+        public Font FocusedFont { get => focusedFont; set => Set(ref focusedFont, value); }
+        public Color ForeColor { get => foreColor; set => Set(ref foreColor, value); }
+        public Color FocusedForeColor { get => focusedForeColor; set => Set(ref focusedForeColor, value); }
+        public Color BackColor { get => backColor; set => Set(ref backColor, value); }
+        public Color FocusedColor { get => focusedColor; set => Set(ref focusedColor, value); }
+        public Image ImageDefault { get => imageDefault; set => Set(ref imageDefault, value); }
+        public Image ImagePressed { get => imagePressed; set => Set(ref imagePressed, value); }
+        public Image ImageDisabled { get => imageDisabled; set => Set(ref imageDisabled, value); }
+        public Image ImageDefaultVGA { get => imageDefaultVGA; set => Set(ref imageDefaultVGA, value); }
+        public Image ImagePressedVGA { get => imagePressedVGA; set => Set(ref imagePressedVGA, value); }
+        public Image ImageDisabledVGA { get => imageDisabledVGA; set => Set(ref imageDisabledVGA, value); }
+        public Alignment ImageAlignment { get => imageAlignment; set => Set(ref imageAlignment, value); }
+        public Alignment TextAlignment { get => textAlignment; set => Set(ref textAlignment, value); }
+        public Size CustomSize { get => customSize; set => Set(ref customSize, value); }
+        public ToolbarItemSizeType ItemSizeType { get => itemSizeType; set => Set(ref itemSizeType, value); }
         public ToolbarItemBehaviorType ToolbarItemBehavior { get; set; }
-        public bool Enabled { get => enabled; set => enabled = Set(value); }
-        public bool Visible { get => visible; set => visible = Set(value); }
-        public bool AutoTransparent { get => autoTransparent; set => autoTransparent = Set(value); }
+        public bool Enabled { get => enabled; set => Set(ref enabled, value); }
+        public bool Visible { get => visible; set => Set(ref visible, value); }
+        public bool AutoTransparent { get => autoTransparent; set => Set(ref autoTransparent, value); }
 
         internal bool Sticky => ToolbarItemBehavior == ToolbarItemBehaviorType.Tab || ToolbarItemBehavior == ToolbarItemBehaviorType.TabSwitcher
             || ToolbarItemBehavior == ToolbarItemBehaviorType.Single || ToolbarItemBehavior == ToolbarItemBehaviorType.Standard;

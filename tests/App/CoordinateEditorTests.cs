@@ -529,12 +529,14 @@ namespace Tests.App
             this.Point("P1", 0, 0);
             this.choices.Enqueue(0); // the other constructions: points, typed
             CoordinateEditor editor = this.Editor();
+            string offered = null;
             this.Run(editor, Key(7),
                 On<Picker>(dialog => { DialogDriver.Type(dialog, "nameBox", "P1"); DialogDriver.Type(dialog, "eastBox", "12,5"); DialogDriver.Type(dialog, "northBox", "7"); DialogDriver.Call(dialog, "OnOk"); }),
                 On<Picker>(dialog => { DialogDriver.Type(dialog, "nameBox", "N1"); DialogDriver.Type(dialog, "eastBox", "x"); DialogDriver.Call(dialog, "OnOk"); }),
                 On<Picker>(dialog => { DialogDriver.Type(dialog, "eastBox", "12,5"); DialogDriver.Type(dialog, "heightBox", "101.25"); DialogDriver.Call(dialog, "OnOk"); }),
-                On<Picker>(dialog => dialog.Close()));
+                On<Picker>(dialog => { offered = DialogDriver.Field<InputBox>(dialog, "nameBox").Text; dialog.Close(); }));
             Assert.Equal(new[] { "[177.8]", "[177.9]" }, this.messages);
+            Assert.Equal("N2", offered); // the next point is offered the name after the one stored
             EntryEventArgs point = this.context.Project.Points.Cast<EntryEventArgs>().Single(p => p.Name != "P1"); // P1 was there before
             Assert.Equal("N1", point.Name);
             Assert.Equal(12.5, point.Position.X);

@@ -151,6 +151,8 @@ namespace Tests.App
                 hub.Importer.Channel.InstrumentHeight = 1.5f;
                 HubDriver.WaitUntil(() => hub.CurrentContext.EpochCount > 3);
                 DialogDriver.Field<TouchTextBox>(screen, "trackList").Text = " 12 ";
+                // Left, the box keeps the text as typed (no number format).
+                DialogDriver.Call(DialogDriver.Field<TouchTextBox>(screen, "trackList"), "OnLeave", EventArgs.Empty);
                 HubDriver.OnDialog(() => DialogDriver.Call(screen, "OnPlayButtonClick"), dialog =>
                 {
                     offered = DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text;
@@ -195,7 +197,8 @@ namespace Tests.App
             bool[] whileRunning = null;
             HubDriver.RunRow(this.folder, 1, MainScreen2Row, (hub, screen) =>
             {
-                hub.CurrentContext.Instrument.Config.TriggerMode = TriggerMode.Manual;
+                // The settings screen's receiver page chooses the manual receiver.
+                hub.Importer.ExportColumns.DVP = ReceiverModel.Manual;
                 HubDriver.WaitUntil(() => hub.CurrentContext.IsReady());
                 DialogDriver.Call(screen, "OnPlayButtonClick");
                 Assert.True(hub.CurrentContext.IsRunning);

@@ -106,6 +106,15 @@ namespace App
             this.m_FormLocation = base.ContentArea;
             base.Caption = this.resourceStrings[0];
             this.InitializeLayout();
+            // The footer's buttons are laid out for 320 units: on a narrower screen they share its width.
+            int footer = this.nextButton.Right;
+            foreach (Control button in new Control[] { this.closeButton, this.cancelButton, this.startButton, this.nextButton })
+            {
+                if (footer > this.contentPanel.Width)
+                {
+                    button.Bounds = new Rectangle(button.Left * this.contentPanel.Width / footer, button.Top, button.Width * this.contentPanel.Width / footer, button.Height);
+                }
+            }
             // A prompt reads the buttons' Tags as numbers; none is pressed yet.
             this.closeButton.Tag = 0;
             this.cancelButton.Tag = 0;

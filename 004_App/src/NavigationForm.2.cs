@@ -232,6 +232,19 @@ namespace App
             this.LabelTexts = ResourceStrings.GetStrings(LabelTable);
             this.InitializeComponent();
             this.itemList.PreviewKeyDown += new PreviewKeyDownEventHandler(this.ItemList_PreviewKeyDown);
+            // The bottom toolbar's items are sized for a 320-unit bar: a narrower one shares its width among them.
+            int total = 0;
+            foreach (ToolbarItem item in this.bottomToolbar.Items)
+            {
+                total += item.CustomSize.Width;
+            }
+            foreach (ToolbarItem item in this.bottomToolbar.Items)
+            {
+                if (total > this.bottomToolbar.Width)
+                {
+                    item.CustomSize = new System.Drawing.Size(item.CustomSize.Width * this.bottomToolbar.Width / total, item.CustomSize.Height);
+                }
+            }
         }
 
         // The static facade

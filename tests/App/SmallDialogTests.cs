@@ -179,7 +179,10 @@ namespace Tests.App
                     return !e.Handled;
                 };
                 Assert.True(takes('a'));
+                // The numeric input mode refuses no key: the map's prompts take point names in it.
                 box.InputMode = LabelKind.Numeric;
+                Assert.True(takes('7') && takes('K'));
+                box.InputMode = ViewState.Numeric;
                 Assert.True(takes('7') && takes(',') && takes('-'));
                 Assert.False(takes('a'));
                 box.InputMode = ViewState.Digits;

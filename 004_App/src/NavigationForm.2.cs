@@ -234,6 +234,19 @@ namespace App
             this.LabelTexts = ResourceStrings.GetStrings(LabelTable);
             this.InitializeComponent();
             this.itemList.PreviewKeyDown += new PreviewKeyDownEventHandler(this.ItemList_PreviewKeyDown);
+            // The bottom toolbar's items are sized for a 320-unit bar: a narrower one shares its width among them.
+            int total = 0;
+            foreach (ToolbarItem item in this.bottomToolbar.Items)
+            {
+                total += item.CustomSize.Width;
+            }
+            foreach (ToolbarItem item in this.bottomToolbar.Items)
+            {
+                if (total > this.bottomToolbar.Width)
+                {
+                    item.CustomSize = new System.Drawing.Size(item.CustomSize.Width * this.bottomToolbar.Width / total, item.CustomSize.Height);
+                }
+            }
         }
 
         // The static facade
@@ -491,6 +504,8 @@ namespace App
         {
             this.refreshTimer.Enabled = true;
             base.ActiveControl = this.itemList;
+            // The receiver's session starts with the hub, so a row's position is there when it opens.
+            this.CreateSession();
             string drawing = Path.Combine(this.importer.DataFolder, DrawingName + "." + DataImporter.MessageText1);
             if (!this.OpenOrRepair(drawing))
             {

@@ -105,19 +105,17 @@ namespace Geodesy
             double fx = (pointX - grid.MinX) / grid.CellWidth - column;
             double fy = (pointY - grid.MinY) / grid.CellHeight - row;
             double[] weights = { (1 - fx) * (1 - fy), fx * (1 - fy), (1 - fx) * fy, fx * fy };
-            int first = row * grid.ColumnCount + column;
-            int[] nodes = { first, first + 1, first + grid.ColumnCount, first + grid.ColumnCount + 1 };
             double sumX = 0;
             double sumY = 0;
             for (int i = 0; i < 4; i++)
             {
-                this.stream.Seek(grid.HeaderSize + (long)nodes[i] * 17, SeekOrigin.Begin);
-                if (!this.reader.ReadBoolean())
+                double nodeX, nodeY;
+                if (!this.TryReadNode(column + i % 2, row + i / 2, out nodeX, out nodeY))
                 {
                     return false;
                 }
-                sumX += weights[i] * this.reader.ReadDouble();
-                sumY += weights[i] * this.reader.ReadDouble();
+                sumX += weights[i] * nodeX;
+                sumY += weights[i] * nodeY;
             }
             x = sumX;
             y = sumY;

@@ -46,6 +46,7 @@ namespace App
             this.items2.Load(this.SettingsFile);
             this.chat.Load(this.SettingsFile);
             DisplayMetrics.UseLeadtools = this.chat.UseLeadtools;
+            DisplayMetrics.DefaultStyle = this.items2.Display.DefaultStyle;
             if (!string.IsNullOrEmpty(this.chat.GeoidFile))
             {
                 this.guild.GeoidModel.Load(Path.Combine(this.dataFolder, this.chat.GeoidFile));

@@ -490,6 +490,9 @@ namespace App
             // The decimals of the lengths the plot dialogs edit.
             public int LengthDecimals { get; set; }
             public int Length { get { return this.LengthDecimals; } }
+            /// <summary>The style (colour index) new entries of the drawing take
+            /// (DisplayMetrics.DefaultStyle while the program runs).</summary>
+            public int DefaultStyle { get; set; }
 
             public DisplayOptions()
             {
@@ -554,7 +557,9 @@ namespace App
             public string LastName { get; set; }
             public string LastEntryName { get; set; }
             public string LastLayerName { get; set; }
-            public string PointName { get; set; }
+            /// <summary>The last point's name under the name the point stores give it (LastName).</summary>
+            [XmlIgnore]
+            public string PointName { get { return this.LastName; } set { this.LastName = value; } }
             public string PointComment { get; set; }
             public int LastNumber { get; set; }
 
@@ -566,7 +571,6 @@ namespace App
                 this.LastName = "";
                 this.LastEntryName = "";
                 this.LastLayerName = "";
-                this.PointName = "";
                 this.PointComment = "";
                 this.Format = "";
             }

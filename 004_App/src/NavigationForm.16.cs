@@ -59,15 +59,17 @@ namespace App
             return Snapshot.ForPoint(hub.Importer, known && placed, position);
         }
 
-        /// <summary>The drawing colour: the style new entries of the drawing take.</summary>
-        private static ColorPaletteDialog ChooseColor()
+        /// <summary>The drawing colour: the style new entries of the drawing take, kept with the
+        /// profile's display options in the settings file.</summary>
+        private static ColorPaletteDialog ChooseColor(NavigationForm hub)
         {
             ColorPaletteDialog dialog = new ColorPaletteDialog(DisplayMetrics.DefaultStyle);
             dialog.FormClosed += delegate
             {
                 if (dialog.DialogResult == DialogResult.OK)
                 {
-                    DisplayMetrics.DefaultStyle = dialog.ksnSelectedColor;
+                    DisplayMetrics.DefaultStyle = hub.Importer.Items2.Display.DefaultStyle = dialog.ksnSelectedColor;
+                    hub.Importer.Items2.Save(hub.Importer.SettingsFile);
                 }
             };
             return dialog;

@@ -205,7 +205,7 @@ namespace App
                 new Job(47, 0, hub => new DetailScreen(hub.importer, hub, 5, true)),
                 new Job(48, 0, hub => new DetailScreen(hub.importer, hub, 6, true)),
                 // the drawing colour, the angle display, a typed item of the settings file
-                new Job(66, 0, hub => ChooseColor()),
+                new Job(66, 0, hub => ChooseColor(hub)),
                 new Job(67, 0, hub => new DatumForm()),
                 new Job(68, 0, hub => EditTypedItem(hub)),
                 // the grid options, the first-run setup, the receiver connection and the receiver profile (its
@@ -546,6 +546,8 @@ namespace App
         {
             this.refreshTimer.Enabled = false;
             this.importer.SaveDrawing();
+            // The profile keeps the names used last (the next point's name is made from them).
+            this.importer.Items2.Save(this.importer.SettingsFile);
         }
 
         private void NavigationForm_Closed(object sender, EventArgs e)

@@ -121,7 +121,7 @@ namespace Tests.App
         }
 
         [Fact]
-        public void TheDrawingColourIsTheStyleNewEntriesTakeAndTheRowOpensOnIt()
+        public void TheDrawingColourIsTheStyleNewEntriesTakeAndTheRowOpensOnItAfterARestart()
         {
             try
             {
@@ -133,10 +133,12 @@ namespace Tests.App
                     int y = DialogDriver.Field<int>(screen, "iTop") + 9 * f;
                     DialogDriver.Call(screen, "OnMouseDown", screen, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
                 });
+                // started again: the colour comes from the settings file
+                DisplayMetrics.DefaultStyle = 0;
+                HubDriver.RunRow(this.folder, 6, 66, screen => Assert.Equal(2, ((ColorPaletteDialog)screen).ksnSelectedColor));
                 EntryEventArgs entry = new EntryEventArgs();
                 entry.AttachSession(null);
                 Assert.Equal(2, entry.Style);
-                HubDriver.RunRow(this.folder, 6, 66, screen => Assert.Equal(2, ((ColorPaletteDialog)screen).ksnSelectedColor));
             }
             finally
             {

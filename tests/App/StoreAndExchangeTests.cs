@@ -40,7 +40,7 @@ namespace Tests.App
         }
 
         [Fact]
-        public void HubStorePointRowRefusesAnEmptyNameAndStoresThePointInTheDrawing()
+        public void HubStorePointRowRefusesAnEmptyNameStoresThePointInTheDrawingAndAfterARestartOffersTheNextName()
         {
             bool stayedOpen = false;
             HubDriver.RunRow(this.folder, 0, 25, dialog =>
@@ -63,6 +63,8 @@ namespace Tests.App
             Assert.Equal(FilterKind.Point, entry.Filter);
             Assert.False(entry.HasPosition); // the receiver gave no position the drawing could place
             reopened.SaveDrawing();
+            // started again (the hub closed), the name offered moves on from the point stored
+            HubDriver.RunRow(this.folder, 0, 25, dialog => Assert.Equal("P8", Text(dialog, "nameBox")));
         }
 
         [Fact]

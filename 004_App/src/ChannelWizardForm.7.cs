@@ -185,6 +185,8 @@ namespace App
         private static GroupPanel AddGroup(Resco.Controls.CommonControls.TabPage page, int top, int rows)
         {
             page.BackColor = ScreenBase.DefaultBackground;
+            // A group taller than the page (six rows in landscape) scrolls, as the content panels of the other pages do.
+            page.AutoScroll = true;
             GroupPanel group = new GroupPanel();
             group.Location = new Point(2 * DisplayMetrics.Factor, page.ClientRectangle.Top + top + 2 * DisplayMetrics.Factor);
             group.Size = new Size(page.ClientRectangle.Width - 4 * DisplayMetrics.Factor, (rows * 34 + 4) * DisplayMetrics.Factor);

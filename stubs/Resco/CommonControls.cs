@@ -423,6 +423,9 @@ namespace Resco.Controls.CommonControls
         // Below 1 the button is as wide as the box is high.
         public int ButtonSpace { get => buttonSpace; set { buttonSpace = value; button.Width = value > 0 ? value : Height; } }
 
+        // The box's height changes once its font is known (inherited when it is placed): the button follows it.
+        protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); ButtonSpace = buttonSpace; }
+
         public bool MultiLine { get => Multiline; set => Multiline = value; }
 
         // The margin inside the border, kept as the box's Padding.

@@ -451,7 +451,8 @@ namespace Resco.Controls.AdvancedList
         {
             if (scrollBar == null || IsUpdating) return;
             int count = RowCountForScroll, shown = 0;
-            foreach (var row in ShownRows()) shown++;
+            // A row cut off at the bottom is not shown: the bar lets it be scrolled into view.
+            foreach (var row in ShownRows()) if (row.bounds.Bottom <= RowArea.Bottom) shown++;
             scrollBar.Visible = count > shown || topRow > 0;
             scrollBar.Maximum = Math.Max(0, count - 1);
             scrollBar.LargeChange = Math.Max(1, shown);

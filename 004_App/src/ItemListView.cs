@@ -136,6 +136,8 @@ namespace App
         private int drawnCount;
         private readonly List<Shape> temporary = new List<Shape>();
         private readonly List<Shape> positionShapes = new List<Shape>();
+        private readonly List<Shape> penLines = new List<Shape>();
+        private bool penOnly;
         private readonly List<double[]> items = new List<double[]>();
         private int selectedIndex = -1;
         private readonly Dictionary<int, Font> fonts = new Dictionary<int, Font>();
@@ -488,6 +490,7 @@ namespace App
             {
                 return;
             }
+            penOnly = false;
             if (AsyncRepaint)
             {
                 Invalidate();
@@ -519,6 +522,7 @@ namespace App
         {
             if (!rendering)
             {
+                penOnly = false;
                 Invalidate();
             }
         }
@@ -616,12 +620,21 @@ namespace App
                 {
                     ReleaseImages();
                     buffer = new Bitmap(size.Width, size.Height);
+                    penOnly = false;
                 }
-                using (Graphics graphics = Graphics.FromImage(buffer))
+                if (!penOnly)
                 {
-                    Render(graphics);
+                    penLines.Clear();
+                    using (Graphics graphics = Graphics.FromImage(buffer))
+                    {
+                        Render(graphics);
+                    }
                 }
+                penOnly = false;
                 e.Graphics.DrawImage(buffer, 0, 0);
+                canvas = e.Graphics;
+                penLines.ForEach(Paint);
+                canvas = null;
             }
             base.OnPaint(e);
         }
@@ -1079,9 +1092,28 @@ namespace App
             return Add(Line(x1, y1, x2, y2, color, style, width, lineScale, mode), false);
         }
 
+        /// <summary>A line of the inverting pen the heading lines are drawn with: shown over the
+        /// picture without making it again, taken off when drawn again or when the picture is made
+        /// again (the screens then draw it anew).</summary>
         public bool DrawLine(double x1, double y1, double x2, double y2, short color, short width, PenStyle pen)
         {
-            return Add(Line(x1, y1, x2, y2, color, 0, width, 1f, UpdateMode.Normal), false);
+            Shape line = Line(x1, y1, x2, y2, color, 0, width, 1f, UpdateMode.Normal);
+            if (rendering || boundsOnly)
+            {
+                return Add(line, false);
+            }
+            int drawn = penLines.FindIndex(s => s.Color == color && s.Width == width && s.Points[0] == x1 && s.Points[1] == y1 && s.Points[2] == x2 && s.Points[3] == y2);
+            if (drawn >= 0)
+            {
+                penLines.RemoveAt(drawn);
+            }
+            else
+            {
+                penLines.Add(line);
+            }
+            penOnly = true;
+            Invalidate();
+            return true;
         }
 
         public bool DrawLine(double x1, double y1, double z1, double x2, double y2, double z2, short color, short width)

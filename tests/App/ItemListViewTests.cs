@@ -139,6 +139,44 @@ namespace Tests.App
             }
         }
 
+        private sealed class ShownView : ItemListView
+        {
+            public ShownView() : base(OptionLimit.None, PlotUnit.Meter) { }
+
+            public Bitmap Screen()
+            {
+                Bitmap screen = new Bitmap(Width, Height);
+                using (Graphics graphics = Graphics.FromImage(screen))
+                {
+                    OnPaint(new PaintEventArgs(graphics, ClientRectangle));
+                }
+                return screen;
+            }
+        }
+
+        /// <summary>The navigation map moves its heading line by drawing the old one again, and
+        /// draws it anew after the picture is made again (its paint callbacks reset it).</summary>
+        [Fact]
+        public void AnInvertingPenLineGoesWhenDrawnAgainOrWhenThePictureIsMadeAgain()
+        {
+            using (ShownView view = new ShownView { Size = new Size(200, 100), ShowGrid = false, ShowHeader = false })
+            {
+                view.ZoomTo(0.0, 0.0, 100.0, 100.0);
+                int x, y;
+                view.ToScreen(50.0, 50.0, 0.0, out x, out y);
+                Func<bool> shown = () => { using (Bitmap screen = view.Screen()) { return IsPalette(screen.GetPixel(x, y), 4); } };
+                Assert.False(shown());
+                view.DrawLine(0.0, 50.0, 100.0, 50.0, 4, 1, PenStyle.Solid);
+                Assert.True(shown());
+                view.DrawLine(0.0, 50.0, 100.0, 50.0, 4, 1, PenStyle.Solid);
+                Assert.False(shown());
+                view.DrawLine(0.0, 50.0, 100.0, 50.0, 4, 1, PenStyle.Solid);
+                Assert.True(shown());
+                view.Redraw();
+                Assert.False(shown());
+            }
+        }
+
         [Fact]
         public void ZoomToExtentShowsEverythingTheCallbacksDraw()
         {

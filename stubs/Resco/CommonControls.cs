@@ -126,7 +126,12 @@ namespace Resco.Controls.CommonControls
         {
             Items = new ToolbarItemCollection(this);
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor | ControlStyles.Selectable, true);
-            repeatTimer.Tick += delegate { if (pressedIndex >= 0) OnItemEntered(EventArgs.Empty); };
+            // Fires again only while the item is held: a release that a screen the item opened took ends it.
+            repeatTimer.Tick += delegate
+            {
+                if (MouseButtons == MouseButtons.None) { repeatTimer.Stop(); pressedIndex = -1; Invalidate(); }
+                else if (pressedIndex >= 0) OnItemEntered(EventArgs.Empty);
+            };
         }
 
         public ToolbarItemCollection Items { get; }

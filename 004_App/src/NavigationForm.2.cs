@@ -325,7 +325,14 @@ namespace App
             using (Form screen = job.Open(this))
             {
                 // A job that refuses (nothing to open it on) opens no screen.
-                return screen == null ? DialogResult.None : ScreenBase.ShowModal(screen);
+                DialogResult result = screen == null ? DialogResult.None : ScreenBase.ShowModal(screen);
+                // The free station and the GNSS stake-out stop the session's epochs as they close;
+                // the hub's session, which the other rows read, takes them again.
+                if (this.currentContext != null)
+                {
+                    this.currentContext.SetActive(true);
+                }
+                return result;
             }
         }
 

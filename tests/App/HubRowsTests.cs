@@ -73,6 +73,46 @@ namespace Tests.App
             }, opened);
         }
 
+        /// <summary>The free station stops the session's epochs as it closes; the hub's session,
+        /// whose position store point and the measuring rows read, takes them again.</summary>
+        [Fact]
+        public void TheHubsSessionTakesEpochsAgainAfterTheFreeStationCloses()
+        {
+            new ReceiverSetup { Latitude = 47.5, Longitude = 19.0, Height = 120, Spread = 0, Interval = 20 }.Save(Path.Combine(this.folder, DataImporter.SettingsFileName));
+            NavigationForm hub = new NavigationForm(new DataImporter(this.folder));
+            int before = 0, after = 0;
+            Timer closer = new Timer { Interval = 50 };
+            closer.Tick += delegate
+            {
+                Form screen = ScreenBase.ActiveScreen;
+                if (screen != null && screen != hub && screen.Visible)
+                {
+                    screen.Close();
+                }
+            };
+            hub.Shown += delegate
+            {
+                closer.Start();
+                DialogDriver.Call(hub, "ShowPage", 3);
+                hub.OpenRow(HubDriver.RowOf(hub, 94));
+                closer.Stop();
+                before = hub.CurrentContext.EpochCount;
+                for (int i = 0; i < 50; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                after = hub.CurrentContext.EpochCount;
+                hub.Receiver.Disconnect();
+                hub.Close();
+            };
+
+            ScreenBase.ShowModal(hub);
+            closer.Dispose();
+
+            Assert.True(after > before, before + " epochs, then " + after);
+        }
+
         [Fact]
         public void TheTrackRecordingChoiceIsTheSessionsRecordingModeAndTheRowOpensOnIt()
         {

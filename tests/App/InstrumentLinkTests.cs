@@ -61,9 +61,12 @@ namespace Tests.App
                         return readings[count - 1];
                     }
                 }
+                // The link hands its data to the hub's thread when a hub is there (as the program
+                // has it): this thread takes that hub's place.
+                System.Windows.Forms.Application.DoEvents();
                 Thread.Sleep(50);
             }
-            throw new TimeoutException("no reading " + count);
+            throw new TimeoutException("no reading " + count + (NavigationForm.Instance == null ? "" : ", a hub is open"));
         }
 
         [Fact]

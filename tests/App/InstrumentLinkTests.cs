@@ -16,6 +16,7 @@ namespace Tests.App
     {
         private readonly SerialPeer peer;
         private readonly List<Measurement[]> readings = new List<Measurement[]>();
+        private NavigationForm hub;
 
         public InstrumentLinkTests()
             : base("Instrument")
@@ -26,11 +27,17 @@ namespace Tests.App
         public override void Dispose()
         {
             peer.Dispose();
+            hub?.Dispose();
             base.Dispose();
         }
 
         private ConnectionBase Connect(ConnectionBase link)
         {
+            // The program opens the link under its hub, which then gets the link's data on its
+            // thread: this test's own hub, on this thread, so that no hub an earlier test left
+            // (on another thread) is the one handed the data.
+            hub = new NavigationForm(new DataImporter(folder));
+            Assert.NotEqual(IntPtr.Zero, hub.Handle);
             link.ValuesReceived += delegate(Measurement first, Measurement second)
             {
                 lock (readings)
@@ -61,12 +68,11 @@ namespace Tests.App
                         return readings[count - 1];
                     }
                 }
-                // The link hands its data to the hub's thread when a hub is there (as the program
-                // has it): this thread takes that hub's place.
+                // The link hands its data to the hub's thread: this one.
                 System.Windows.Forms.Application.DoEvents();
                 Thread.Sleep(50);
             }
-            throw new TimeoutException("no reading " + count + (NavigationForm.Instance == null ? "" : ", a hub is open"));
+            throw new TimeoutException("no reading " + count);
         }
 
         [Fact]

@@ -64,6 +64,9 @@ namespace App
                     entryBox.Heading = AppContext.Profile.Headings.Distance;
                     entryBox.KeyPress += EntryBox_KeyPress;
                     contentPanel.Controls.Add(entryBox);
+                    // Added after the prompt label, which spans the footer and covered all but its
+                    // top 4 pixels, it goes in front of it, as the input box added before it is.
+                    entryBox.BringToFront();
                 }
 
                 busyPanel.Visible = false;

@@ -200,6 +200,23 @@ namespace Tests.App
             };
         }
 
+        /// <summary>Notes, once the prompt's value box shows, whether it shows whole: no control
+        /// in front of it in the footer covers it.</summary>
+        private static Func<bool> BoxShown(CoordinateEditor editor, List<bool> whole)
+        {
+            return () =>
+            {
+                ValueField box = DialogDriver.Field<ValueField>(editor, "entryBox");
+                if (!Waiting(editor) || box == null || !box.Visible)
+                {
+                    return false;
+                }
+                Control.ControlCollection footer = box.Parent.Controls;
+                whole.Add(!footer.Cast<Control>().Any(c => c.Visible && footer.GetChildIndex(c) < footer.GetChildIndex(box) && c.Bounds.IntersectsWith(box.Bounds)));
+                return true;
+            };
+        }
+
         /// <summary>Presses a footer button: OnStartClick, OnNextClick, OnCancelClick.</summary>
         private static Func<bool> Press(CoordinateEditor editor, string handler)
         {
@@ -402,9 +419,12 @@ namespace Tests.App
             this.Point("P2", 8, 0);
             this.choices.Enqueue(1); // the command menu's second entry: two circles
             CoordinateEditor editor = this.Editor();
+            List<bool> whole = new List<bool>();
             this.Run(editor, Key(0),
-                Type(editor, "P1"), Type(editor, "5"), Type(editor, "P2"), Type(editor, "5"),
+                Type(editor, "P1"), BoxShown(editor, whole), Type(editor, "5"), Type(editor, "P2"), Type(editor, "5"),
                 Tap(editor, 4, -3.5), Press(editor, "OnStartClick"), Store("X1"));
+            // The radius box is not hidden behind the prompt's label.
+            Assert.Equal(new[] { true }, whole);
             EntryEventArgs crossing = this.Stored("X1");
             Near(4, crossing.Position.X);
             Near(-3, crossing.Position.Y);

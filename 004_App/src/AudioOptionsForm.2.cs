@@ -125,6 +125,9 @@ namespace App {
           // The group panel goes into the content panel, which was already added to the page and
           // is registered with AddPage last.
           finishPanel.Controls.Add(optionsPanel);
+          // The check box and the angle row lie below the group's bottom: its content scrolls, as
+          // the profile wizard's pages do (set once the group is placed, so its scroll bar shows).
+          optionsPanel.AutoScroll = true;
           this.AddPage(finishPanel);
         }
         // Values are loaded after the layout is built, and UpdateState runs after loading so that

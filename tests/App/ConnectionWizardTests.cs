@@ -128,6 +128,14 @@ namespace Tests.App
                     Field<ValueField>(form, "upperField").Value = 7;
                     Next(form);
                     Assert.Equal(4, Page(form));
+                    // The check box and the angle row, below the group's bottom, scroll into view.
+                    GroupPanel group = Field<GroupPanel>(form, "optionsPanel");
+                    foreach (string row in new[] { "confirmBox", "angleIndicator" })
+                    {
+                        Control control = Field<Control>(form, row);
+                        group.ScrollControlIntoView(control);
+                        Assert.True(group.ClientRectangle.Contains(control.Bounds), row);
+                    }
                     AmountComboBox baud = Field<AmountComboBox>(form, "secondBox");
                     baud.SelectedIndex = baud.Items.IndexOf("38400");
                     Field<AmountComboBox>(form, "fourthBox").SelectedIndex = 2;

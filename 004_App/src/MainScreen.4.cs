@@ -121,7 +121,11 @@ namespace App
             this.UpdateState(true);
             if (this.currentStatus == StatusCode.Placed)
             {
-                this.ShowEditor();
+                // A point stored is let go: the next one is a new point.
+                if (this.ShowEditor())
+                {
+                    this.pendingMeasure = null;
+                }
                 this.colorPalette.Redraw();
             }
         }

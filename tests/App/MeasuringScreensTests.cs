@@ -79,14 +79,17 @@ namespace Tests.App
                     DialogDriver.Type(dialog, "firstBox", "kerb");
                     DialogDriver.Call(dialog, "OnOk");
                 });
+                // a second point in the same visit is a point of its own
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "saveButton_Click"), dialog => DialogDriver.Call(dialog, "OnOk"));
             });
 
             Assert.True(stayedOpen);
             Assert.Equal(new[] { "[180.5]" }, this.messages);
             DataImporter reopened = new DataImporter(this.folder);
             Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
-            EntryEventArgs point = reopened.Project.Points.Cast<EntryEventArgs>().Single(p => p.Kind == FilterKind.Measured);
-            Assert.Equal("G1", point.Name);
+            EntryEventArgs[] points = reopened.Project.Points.Cast<EntryEventArgs>().Where(p => p.Kind == FilterKind.Measured).ToArray();
+            Assert.Equal(new[] { "G1", "G2" }, points.Select(p => p.Name));
+            EntryEventArgs point = points[0];
             Assert.Equal("kerb", point.Comment);
             Assert.True(point.HasProjected && point.HasGeographic);
             // On the central meridian: the false easting, and the meridian's length to the latitude.
@@ -97,8 +100,9 @@ namespace Tests.App
             EntryEventArgs reference = reopened.Project.Points.Cast<EntryEventArgs>().Single(p => p.Kind == FilterKind.Reference);
             Assert.Equal("BASE", reference.Name);
 
-            FolderNode quality = reopened.Project.Records.Cast<FolderNode>().Single();
-            Assert.Equal("G1", quality.Name);
+            FolderNode[] records = reopened.Project.Records.Cast<FolderNode>().ToArray();
+            Assert.Equal(new[] { "G1", "G2" }, records.Select(r => r.Name));
+            FolderNode quality = records[0];
             Assert.Equal(point.Remark, quality.Remark);
             Assert.StartsWith("Fixed 12/14", point.Remark);
             Assert.Equal(FixMode.RtkFixed, quality.Mode);

@@ -68,6 +68,9 @@ namespace App
             container.Location = area.Location;
             container.Size = area.Size;
             BuildLayout();
+            // The readings are typed to the decimals the profile shows them with.
+            titleEditor.Decimals = subtitleEditor.Decimals = context.Items2.Metrics.AngleDecimals;
+            detailEditor.Decimals = context.Items2.Metrics.DistanceDecimals;
 
             moveCell = new LabelCell();
             moveCell.CellSource.ColumnIndex = 0;

@@ -43,7 +43,8 @@ namespace App
         // The menu bar
         public bool ShowToolbar { get { return ShowMenuBar; } set { ShowMenuBar = value; } }
         public bool IsFullScreen { get { return !ShowMenuBar; } set { ShowMenuBar = !value; } }
-        public bool SetDefaultSoftKeyViews { get { return MenuEnabled; } set { MenuEnabled = value; } }
+        // The whole menu bar: the three soft keys at once.
+        public bool SetDefaultSoftKeyViews { get { return MenuEnabled && BackEnabled && RightButtonEnabled; } set { MenuEnabled = BackEnabled = RightButtonEnabled = value; } }
 
         // The left soft key (cancel, back)
         public string LeftButton { get { return LeftButtonText; } set { LeftButtonText = value; } }

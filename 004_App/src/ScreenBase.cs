@@ -249,7 +249,7 @@ namespace App
 
         public bool RightButtonEnabled { get { return right.Enabled; } set { right.Enabled = value; InvalidateMenuBar(); } }
 
-        /// <summary>False greys the whole menu bar and ignores its taps.</summary>
+        /// <summary>False greys the menu button and ignores its taps; the other soft keys keep their own state.</summary>
         public bool MenuEnabled { get { return menuEnabled; } set { menuEnabled = value; InvalidateMenuBar(); } }
 
         /// <summary>A tap on the left soft key; with no handler it closes the screen with Cancel.</summary>
@@ -279,7 +279,7 @@ namespace App
 
         private bool IsLive(SoftKey key)
         {
-            return IsShown(key) && key.Enabled && menuEnabled && busyCount == 0;
+            return IsShown(key) && key.Enabled && (key != menu || menuEnabled) && busyCount == 0;
         }
 
         /// <summary>Runs a soft key's tap; false when it is hidden, disabled or the screen is busy.</summary>

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using App;
+using Resco.Controls.AdvancedList;
 using Xunit;
 using ReportExporter2 = App.ReportExporter2;
 
@@ -124,9 +126,9 @@ namespace Tests.App
         public void ReadingsTypedInGoToTheCurrentTargetByFaceAndSet()
         {
             ReportExporter2 screen = new ReportExporter2(this.importer);
-            DialogDriver.Field<LabelledEditor>(screen, "titleEditor").Value = 90;
+            DialogDriver.Field<LabelledEditor>(screen, "titleEditor").Value = 225.001;
             DialogDriver.Field<LabelledEditor>(screen, "subtitleEditor").Value = 45;
-            DialogDriver.Field<ValueField>(screen, "detailEditor").Value = 12.5;
+            DialogDriver.Field<ValueField>(screen, "detailEditor").Value = 12.501;
             Menu(screen, 0);
             DialogDriver.Field<AmountComboBox>(screen, "selectionCombo").SelectedIndex = 1;
             Menu(screen, 0);
@@ -135,8 +137,31 @@ namespace Tests.App
             Job job = DialogDriver.Field<List<Job>>(screen, "rows").Single();
             Assert.Equal(new[] { 1, 2, 2 }, job.Steps.Select(s => s.Style));
             Assert.Equal(new[] { 1, 1, 2 }, job.Steps.Select(s => s.Depth));
-            Assert.Equal(Math.PI / 2, job.Steps[0].StartValue, 9);
-            Assert.Equal(12.5, job.Steps[2].Limit.Value, 9);
+            Assert.Equal(225.001 * Math.PI / 180, job.Steps[0].StartValue, 9);
+            Assert.Equal(12.501, job.Steps[2].Limit.Value, 9);
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void ATappedTargetShowsItsSetsWhoseTickTakesOneOutAndTheRightSoftKeyGoesBack()
+        {
+            ReportExporter2 screen = new ReportExporter2(this.importer);
+            Job job = Target();
+            job.Steps[2].IsIncluded = true;
+            DialogDriver.Field<List<Job>>(screen, "rows").Add(job);
+            DialogDriver.Call(screen, "LoadTargets");
+            DateCellSet list = DialogDriver.Field<DateCellSet>(screen, "listView");
+
+            list.ActiveRowIndex = 0;
+            Assert.Equal(new[] { "1", "2" }, list.DataRows.Cast<Row>().Select(r => r.StringData[0]));
+            Assert.False(screen.MenuEnabled || screen.BackEnabled);
+            DialogDriver.Call(screen, "OnToggleClicked", list, new CellEventArgs(list.DataRows[1], null, 1, 0));
+            Assert.False(job.Steps[2].IsIncluded);
+
+            DialogDriver.Call(screen, "OnKeyDown", new KeyEventArgs(Keys.F2)); // the right soft key
+            Assert.True(screen.MenuEnabled && screen.BackEnabled);
+            Assert.Equal("T1", list.DataRows.Cast<Row>().Single().StringData[0]);
+            Assert.Equal(DialogResult.None, screen.DialogResult);
             screen.Dispose();
         }
     }

@@ -283,6 +283,7 @@ namespace App
                 dialog.Fill(ref entry);
                 entry.HasPosition = hasPosition;
                 entry.Filter = FilterKind.Point;
+                entry.Style = DisplayMetrics.DefaultStyle;
                 if (context.Storage != null)
                 {
                     entry.Store(context.Storage);

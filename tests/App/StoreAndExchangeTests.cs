@@ -82,9 +82,18 @@ namespace Tests.App
                 DialogDriver.Type(dialog, "firstBox", "FENCE");
                 DialogDriver.Call(dialog, "OnOk");
             };
-            Assert.Equal(DialogResult.OK, ScreenBase.ShowModal(dialog));
+            DisplayMetrics.DefaultStyle = 39; // the drawing colour picked on page 7
+            try
+            {
+                Assert.Equal(DialogResult.OK, ScreenBase.ShowModal(dialog));
+            }
+            finally
+            {
+                DisplayMetrics.DefaultStyle = 0;
+            }
 
             EntryEventArgs entry = (EntryEventArgs)context.Project.Entries[0];
+            Assert.Equal(39, entry.Style);
             Assert.True(entry.HasPosition);
             Assert.Equal(point.Easting, entry.Position.Easting);
             Assert.Equal(312.125, entry.Position.Elevation.Value);

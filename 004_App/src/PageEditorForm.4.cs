@@ -361,10 +361,12 @@ namespace App
             EntryEventArgs other;
             if (name.Length == 0 || (this.presenter.Project.TryFindEntry(name, true, true, out other) && other != picked))
             {
-                Logger.ShowMessage(name.Length == 0 ? this.resourceNames[4] : this.resourceNames[5] + name);
                 this.isUpdatingText = false;
                 this.headerStyle.Text = picked.Name;
                 this.isUpdatingText = true;
+                // The old name is back before the message takes the focus, so the box's leaving
+                // finds nothing to refuse again.
+                Logger.ShowMessage(name.Length == 0 ? this.resourceNames[4] : this.resourceNames[5] + name);
                 return;
             }
             picked.Name = name;

@@ -105,9 +105,22 @@ namespace Tests.App
                 EntryEventArgs b = Picked(editor);
                 Assert.Equal("B", b.Name);
 
+                // the message box takes the focus from the name box, whose leaving commits the name
+                bool focused = false;
+                Logger.Box = (text, caption, buttons, icon) =>
+                {
+                    this.messages.Add(text);
+                    if (focused)
+                    {
+                        focused = false;
+                        DialogDriver.Call(editor, "OnHeaderLostFocus");
+                    }
+                    return DialogResult.OK;
+                };
                 foreach (string refused in new[] { " ", "a" })
                 {
                     Field(editor, "headerStyle").Text = refused;
+                    focused = true;
                     Enter(editor, "OnHeaderKeyDown");
                     Assert.Equal("B", b.Name);
                     Assert.Equal("B", Field(editor, "headerStyle").Text);

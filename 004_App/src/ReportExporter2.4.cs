@@ -207,7 +207,7 @@ namespace App
             {
                 if (job.IsActive && !context.Project.TryFind(job.Label, true, false, out entry))
                 {
-                    context.Project.Entries.Insert(0, new EntryEventArgs { Name = job.Label, Filter = FilterKind.Point, HasPosition = true });
+                    context.Project.Entries.Insert(0, new EntryEventArgs { Name = job.Label, Filter = FilterKind.Point, HasPosition = true, Style = DisplayMetrics.DefaultStyle });
                 }
             }
         }

@@ -112,14 +112,15 @@ namespace App
         }
     }
 
-    /// <summary>The value button of the list page's side bar: 30 units wide, as its layout
-    /// counts it; three of them under the view buttons leave the footer's two lines (32 units)
-    /// under the map on the landscape page too.</summary>
+    /// <summary>The value button of the list page's side bar: as wide as a value button of the
+    /// side column (90 units, the three view buttons above it), so its value shows; three of them
+    /// under the view buttons leave the footer's two lines (32 units) under the map on the
+    /// landscape page too.</summary>
     internal class ActionButton3 : ActionButton2
     {
         public ActionButton3(Font style, Image normal, Image pressed, Image disabled) : base(style, normal, pressed, disabled)
         {
-            Size = new Size(30 * DisplayMetrics.Factor, 27 * DisplayMetrics.Factor);
+            Height = 27 * DisplayMetrics.Factor;
         }
     }
 }

@@ -341,7 +341,7 @@ namespace App
                 bearing += 2.0 * Math.PI;
             }
             this.ZoomRange.Text = profile.FormatDistance(Math.Sqrt(north * north + east * east));
-            this.AngleRange.Text = profile.FormatAngle(bearing);
+            this.AngleRange.Text = profile.FormatAngle(Geometry.HeadingToAngle(bearing));
             this.CenterVector.SetValue(north, profile.FormatDistance(north));
             this.ScrollVector.SetValue(east, profile.FormatDistance(east));
             if (target.Z.IsSet && position.Z.IsSet)

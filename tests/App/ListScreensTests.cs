@@ -240,10 +240,14 @@ namespace Tests.App
                 DialogDriver.Call(screen, "OnScrollerPointSelected", map, 0);
 
                 Assert.Equal(profile.FormatDistance(50.0), DialogDriver.Field<Control>(screen, "ZoomRange").Text);
-                Assert.Equal(profile.FormatAngle(Math.Atan2(40.0, 30.0)), DialogDriver.Field<Control>(screen, "AngleRange").Text);
+                // the bearing from north by hand: atan(40 / 30) = 53.130102 degrees
+                Assert.Equal(profile.FormatHorizontalAngle(53.130102 * Math.PI / 180.0, true), DialogDriver.Field<Control>(screen, "AngleRange").Text);
                 Assert.Equal(profile.FormatDistance(30.0), DialogDriver.Field<string>(DialogDriver.Field<object>(screen, "CenterVector"), "valueText"));
                 Assert.Equal(profile.FormatDistance(40.0), DialogDriver.Field<string>(DialogDriver.Field<object>(screen, "ScrollVector"), "valueText"));
                 Assert.Equal(profile.FormatHeight(2.0), DialogDriver.Field<string>(DialogDriver.Field<object>(screen, "DragVector"), "valueText"));
+                // the value buttons are wide enough for their value's number
+                ActionButton2 east = DialogDriver.Field<ActionButton2>(screen, "ScrollVector");
+                Assert.True(TextRenderer.MeasureText(profile.FormatDistance(40.0, false), east.Style).Width < east.Width);
             });
         }
 

@@ -17,6 +17,7 @@ namespace App
         private readonly string path;
         private readonly ArrayList records = new ArrayList();
         private readonly SortedList groups = new SortedList();
+        private ArrayList handedOut = new ArrayList();
 
         public EntryStore(string folder)
         {
@@ -86,6 +87,7 @@ namespace App
         {
             ArrayList list = new ArrayList(GroupList(group));
             list.Sort(new ItemKeyComparer());
+            this.handedOut = list;
             return list;
         }
 
@@ -100,19 +102,26 @@ namespace App
             Save();
         }
 
+        /// <summary>Removes the row picked: of the entries with the key, the one the list handed
+        /// out last no longer holds (a dialog takes it out of its list first), else the first.</summary>
         public bool Remove(string group, string key)
         {
             ArrayList list = GroupList(group);
+            PatternData picked = null;
             foreach (PatternData entry in list)
             {
-                if (entry.Key == key)
+                if (entry.Key == key && (picked == null || this.handedOut.Contains(picked)))
                 {
-                    list.Remove(entry);
-                    Save();
-                    return true;
+                    picked = entry;
                 }
             }
-            return false;
+            if (picked == null)
+            {
+                return false;
+            }
+            list.Remove(picked);
+            Save();
+            return true;
         }
 
         private ArrayList GroupList(string group)

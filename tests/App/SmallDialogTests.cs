@@ -312,6 +312,33 @@ namespace Tests.App
         }
 
         [Fact]
+        public void EntryPickerDialogDeletesTheRowPickedOfTwoWithTheSameKey()
+        {
+            Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult> kept;
+            CollectMessages(out kept); // the deletion is confirmed
+            try
+            {
+                var store = new EntryStore(this.folder);
+                store.Add("G", new PatternData { Key = "k", Text = "[first]", IsActive = true });
+                store.Add("G", new PatternData { Key = "k", Text = "[second]", IsActive = true });
+                using (var dialog = new EntryPickerDialog(new DataImporter(this.folder), store))
+                {
+                    DialogDriver.Call(dialog, "HandleLoad");
+                    DialogDriver.Field<Resco.Controls.AdvancedComboBox.AdvancedComboBox>(dialog, "groupComboBox").SelectedIndex = 1;
+                    DialogDriver.Call(dialog, "HandleOkClick"); // edit mode
+                    var rows = DialogDriver.Field<DateCellSet>(dialog, "entryList").DataRows;
+                    int second = ((PatternData)rows[0].Tag).Text == "[second]" ? 0 : 1;
+                    DialogDriver.Call(dialog, "HandleButtonClick", null, new Resco.Controls.AdvancedList.CellEventArgs(rows[second], null, second, 4));
+                }
+                Assert.Equal("[first]", ((PatternData)Assert.Single(new EntryStore(this.folder).GetEntries("G"))).Text);
+            }
+            finally
+            {
+                Logger.Box = kept;
+            }
+        }
+
+        [Fact]
         public void EntryEditDialogKeepsTheKeysPrefixAndReadOnlyShowsWithoutOk()
         {
             using (var dialog = new EntryEditDialog(null, null, false))

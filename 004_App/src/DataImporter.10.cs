@@ -9,10 +9,11 @@ namespace App
             ScreenBase.RaiseDataChanged(this);
         }
 
-        /// <summary>Draws the drawing onto a list view (the entries dialog's), as the map draws it.</summary>
+        /// <summary>Draws the drawing onto a list view (the entries dialog's) on each of its
+        /// paints, as the map draws it: the raster images under the objects.</summary>
         public void Attach(ItemListView view)
         {
-            this.Attach(view, false);
+            view.FocusRequested += delegate { this.Attach(view, false); };
         }
     }
 }

@@ -234,6 +234,10 @@ namespace Tests.App
             string image = Path.Combine(this.folder, "map.png");
             using (var bitmap = new System.Drawing.Bitmap(72, 36))
             {
+                using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(System.Drawing.Color.Lime);
+                }
                 bitmap.SetResolution(72, 72);
                 bitmap.Save(image, System.Drawing.Imaging.ImageFormat.Png);
             }
@@ -263,6 +267,22 @@ namespace Tests.App
             Assert.Equal(1000.0, placed.origin.X, 6);
             Assert.Equal(2000.0, placed.origin.Y, 6);
             Assert.Equal(0.5, placed.scale, 2);
+
+            // the drawing's entries (page 5) paint it on each paint: its middle has the image's colour
+            HubDriver.RunRow(this.folder, 4, 76, screen =>
+            {
+                ItemListView view = DialogDriver.Field<ItemListView>(screen, "itemList");
+                int x, y;
+                view.ToScreen(1018.0, 1991.0, 0.0, out x, out y);
+                using (var picture = new System.Drawing.Bitmap(view.Width, view.Height))
+                {
+                    using (var graphics = System.Drawing.Graphics.FromImage(picture))
+                    {
+                        view.Render(graphics);
+                    }
+                    Assert.Equal(System.Drawing.Color.Lime.ToArgb(), picture.GetPixel(x, y).ToArgb());
+                }
+            });
         }
     }
 }

@@ -96,7 +96,9 @@ namespace App
             string unit = split > 0 ? valueText.Substring(split) : "";
             Size numberSize = TextRenderer.MeasureText(graphics, number, Style, Size.Empty, TextFormatFlags.NoPadding);
             Size unitSize = TextRenderer.MeasureText(graphics, unit, Font, Size.Empty, TextFormatFlags.NoPadding);
-            int left = (Width - numberSize.Width - unitSize.Width) / 2;
+            // Centred; where the text is wider than the button, the number starts right of the
+            // arrow and the unit is cut at the right.
+            int left = System.Math.Max((Width - numberSize.Width - unitSize.Width) / 2, 12 * DisplayMetrics.Factor);
             int top = Height - numberSize.Height - 4 * DisplayMetrics.Factor;
             TextRenderer.DrawText(graphics, number, Style, new Point(left, top), valueColor, TextFormatFlags.NoPadding);
             TextRenderer.DrawText(graphics, unit, Font, new Point(left + numberSize.Width, top + numberSize.Height - unitSize.Height), unitColor, TextFormatFlags.NoPadding);

@@ -256,7 +256,7 @@ namespace App
 
         /// <summary>Writes the records the map's tools keep beside the entries: the project's
         /// records (GNSS points, line records, and the stretches and arcs a line was split into,
-        /// here and in the aggregator) and the entries its layers hold that are new or changed.</summary>
+        /// here and in the aggregator); the points they make are entries, which Flush writes.</summary>
         private void SaveMapRecords(IPathStream stream)
         {
             foreach (RecordList list in new RecordList[] { this.Project.Records, this.Aggregator.Records })
@@ -279,14 +279,6 @@ namespace App
                     {
                         ((DrawingRecord)record).Save(stream);
                     }
-                }
-            }
-            foreach (object item in this.Project.Layers)
-            {
-                EntryEventArgs entry = item as EntryEventArgs;
-                if (entry != null && (entry.IsModified || entry.Timestamp == 0L))
-                {
-                    entry.Save(stream);
                 }
             }
         }

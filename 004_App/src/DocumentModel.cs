@@ -556,10 +556,12 @@ namespace App
         {
             public string LastName { get; set; }
             public string LastEntryName { get; set; }
-            public string LastLayerName { get; set; }
-            /// <summary>The last point's name under the name the point stores give it (LastName).</summary>
+            /// <summary>The last point's name under the names the point stores and the map's
+            /// tools (whose layers are points) give it (LastName).</summary>
             [XmlIgnore]
             public string PointName { get { return this.LastName; } set { this.LastName = value; } }
+            [XmlIgnore]
+            public string LastLayerName { get { return this.LastName; } set { this.LastName = value; } }
             public string PointComment { get; set; }
             public int LastNumber { get; set; }
 
@@ -570,7 +572,6 @@ namespace App
             {
                 this.LastName = "";
                 this.LastEntryName = "";
-                this.LastLayerName = "";
                 this.PointComment = "";
                 this.Format = "";
             }

@@ -50,10 +50,10 @@ namespace App
         {
             foreach (object item in host.Project.Layers)
             {
-                Widget layer = item as Widget;
+                EntryEventArgs layer = item as EntryEventArgs;
                 if (layer != null)
                 {
-                    writer.WriteLine(LayerTag + ",LN=" + EscapeText(layer.Key) + ",LV=" + (layer.Visible ? "1" : "0"));
+                    writer.WriteLine(LayerTag + ",LN=" + EscapeText(layer.Key) + ",LV=" + (layer.IsVisible ? "1" : "0"));
                 }
             }
         }

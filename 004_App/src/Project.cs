@@ -12,7 +12,6 @@ namespace App
     {
         private readonly RecordList entries = new RecordList();
         private readonly RecordList records = new RecordList();
-        private readonly RecordList layers = new RecordList();
         private readonly RecordList items = new RecordList();
         private readonly RecordList batches = new RecordList();
         private readonly RecordList snapshots = new RecordList();
@@ -24,10 +23,11 @@ namespace App
 
         public RecordList Entries { get { return this.entries; } }
         public RecordList c2cacd4fcdbdc8b6ef56a130bfe8b4793 { get { return this.entries; } }
-        /// <summary>The entries are the drawing's points (record 300): one list under both names.</summary>
+        /// <summary>The entries are the drawing's points (record 300), those the map's tools make
+        /// (its layers) too, as the drawing reads them back: one list under all three names.</summary>
         public RecordList Points { get { return this.entries; } }
         public RecordList Records { get { return this.records; } }
-        public RecordList Layers { get { return this.layers; } }
+        public RecordList Layers { get { return this.entries; } }
         public RecordList Items { get { return this.items; } }
         public RecordList Batches { get { return this.batches; } }
         public RecordList Snapshots { get { return this.snapshots; } }
@@ -103,7 +103,7 @@ namespace App
         /// <summary>The layer named name.</summary>
         public bool FindLayer(string name, bool ignoreCase, bool skipDeleted, out EntryEventArgs layer)
         {
-            return Find(this.layers, name, ignoreCase, skipDeleted, out layer);
+            return Find(this.entries, name, ignoreCase, skipDeleted, out layer);
         }
 
         /// <summary>The point, or else the entry, named name.</summary>
@@ -130,7 +130,7 @@ namespace App
 
         private RecordList[] Lists()
         {
-            return new RecordList[] { this.entries, this.records, this.layers, this.items, this.batches, this.snapshots, this.measurements, this.messages, this.selections };
+            return new RecordList[] { this.entries, this.records, this.items, this.batches, this.snapshots, this.measurements, this.messages, this.selections };
         }
     }
 }

@@ -258,10 +258,11 @@ namespace Tests.App
             });
         }
 
+        /// <summary>The point stored under the name, found as the screens find a typed name.</summary>
         private EntryEventArgs Stored(string name)
         {
             EntryEventArgs entry;
-            Assert.True(this.context.Project.FindLayer(name, true, true, out entry), name + " was not stored");
+            Assert.True(this.context.Project.TryFindByName(name, true, true, out entry), name + " was not stored");
             return entry;
         }
 
@@ -398,17 +399,27 @@ namespace Tests.App
         [Fact]
         public void TwoCirclesGiveTheCrossingPickedSideWhichIsStored()
         {
-            this.Point("P1", 0, 0);
-            this.Point("P2", 8, 0);
+            this.Point("1", 0, 0);
+            this.Point("2", 8, 0);
+            this.context.Items2.LastPoint.PointName = "2";
             this.choices.Enqueue(1); // the command menu's second entry: two circles
             CoordinateEditor editor = this.Editor();
+            string offered = null;
             this.Run(editor, Key(0),
-                Type(editor, "P1"), Type(editor, "5"), Type(editor, "P2"), Type(editor, "5"),
-                Tap(editor, 4, -3.5), Press(editor, "OnStartClick"), Store("X1"));
-            EntryEventArgs crossing = this.Stored("X1");
+                Type(editor, "1"), Type(editor, "5"), Type(editor, "2"), Type(editor, "5"),
+                Tap(editor, 4, -3.5), Press(editor, "OnStartClick"), On<Snapshot>(dialog =>
+                {
+                    offered = DialogDriver.Field<InputBox>(dialog, "nameBox").Text;
+                    DialogDriver.Call(dialog, "OnOk");
+                }));
+            // Offered the name after the last point's, the crossing is a point of the drawing at
+            // once, and the next store offers the name after it.
+            Assert.Equal("3", offered);
+            EntryEventArgs crossing = this.Stored("3");
             Near(4, crossing.Position.X);
             Near(-3, crossing.Position.Y);
             Assert.Equal(FilterKind.Standard, crossing.Filter);
+            Assert.Equal("4", this.context.NextPointName());
         }
 
         [Fact]
@@ -419,7 +430,7 @@ namespace Tests.App
             this.choices.Enqueue(1);
             CoordinateEditor editor = this.Editor();
             this.Run(editor, Key(0), Type(editor, "P1"), Type(editor, "1"), Type(editor, "P2"), Type(editor, "1"));
-            Assert.Empty(this.context.Project.Layers);
+            Assert.Equal(2, this.context.Project.Layers.Count); // P1 and P2
         }
 
         [Fact]

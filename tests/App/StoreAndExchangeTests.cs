@@ -210,11 +210,12 @@ namespace Tests.App
                 DialogDriver.Call(dialog, "OnOk");
             }));
             Assert.Single(context.GetDrawnObjects().OfType<PointEntry>()); // on the map
-            string[] arcAndEnd = new[] { "RT7,VU,U1A,U2B,U3C", "RT8" };
-            Assert.Equal(arcAndEnd, this.ExportedLines(context).Skip(5));
+            // The points (the layers, newest first), the arc and the end.
+            string[] layersArcAndEnd = new[] { "RT6,LN=C,LV=1", "RT6,LN=B,LV=1", "RT6,LN=A,LV=1", "RT7,VU,U1A,U2B,U3C", "RT8" };
+            Assert.Equal(layersArcAndEnd, this.ExportedLines(context).Skip(5));
             context.SaveDrawing();
             DataImporter reopened = this.Reopen();
-            Assert.Equal(arcAndEnd, this.ExportedLines(reopened).Skip(5));
+            Assert.Equal(layersArcAndEnd, this.ExportedLines(reopened).Skip(5));
             reopened.SaveDrawing();
         }
 

@@ -167,15 +167,15 @@ namespace App {
         Standard = 3,
         Secondary = 4,
         // The modes CoordinateEditor's prompts take: which footer buttons a prompt enables.
-        // Extended enables start, next and cancel; the prompts that step back on cancel ask with
-        // it under their own names.
+        // Extended (Full where TryRunStep asks) enables start, next and cancel; the prompts that
+        // step back on cancel ask with it under their own names.
         Extended = Secondary,
+        Full = Secondary,
         Cancelable = Secondary,
         Alternate = Secondary,
         Default = Secondary,
         Basic = 5,
         Reduced = 6,
-        Full = 7,
         Minimal = 8,
         Search = 9
     }

@@ -405,8 +405,9 @@ namespace Tests.App
             this.choices.Enqueue(1); // the command menu's second entry: two circles
             CoordinateEditor editor = this.Editor();
             string offered = null;
+            // Cancel at the choice of crossing asks the second radius again.
             this.Run(editor, Key(0),
-                Type(editor, "1"), Type(editor, "5"), Type(editor, "2"), Type(editor, "5"),
+                Type(editor, "1"), Type(editor, "5"), Type(editor, "2"), Type(editor, "9"), Press(editor, "OnCancelClick"), Type(editor, "5"),
                 Tap(editor, 4, -3.5), Press(editor, "OnStartClick"), On<Snapshot>(dialog =>
                 {
                     offered = DialogDriver.Field<InputBox>(dialog, "nameBox").Text;

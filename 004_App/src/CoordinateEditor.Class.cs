@@ -65,6 +65,10 @@ namespace App
 									useGeometry = true ;
 									if ( headingText.Length > 0 )
 										heading = Geometry.ParseAngle ( headingText , session.Items2.Headings.AngleUnit , session.Items2.Headings.AngleFormat , false , out useGeometry ) ;
+									// A typed heading is read as FormatAngle shows it: from north
+									// clockwise with AngleOrigin 1.
+									if ( !useGeometry && session.Items2.Headings.AngleOrigin == 1 )
+										heading = Math.PI / 2d - heading ;
 									if ( useGeometry )
 									{
 										// Without a typed angle the heading comes from the corner

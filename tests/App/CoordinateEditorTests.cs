@@ -658,6 +658,20 @@ namespace Tests.App
         }
 
         [Fact]
+        public void RectangleReadsATypedHeadingAsItShowsIt()
+        {
+            // Shown from north clockwise (AngleOrigin 1), 90 is east: the length goes along x.
+            this.Point("A", 0, 0);
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(8),
+                Type(editor, "A"), Type(editor, "90"), Type(editor, "10"), Type(editor, "4"),
+                Press(editor, "OnNextClick"), Tap(editor, 5, 2), Press(editor, "OnStartClick"), Press(editor, "OnNextClick"));
+            ListRecord outline = this.context.Project.Batches.Cast<ListRecord>().Single();
+            double[][] corners = outline.Points.Cast<PathSegment>().Select(p => new[] { Math.Round(p.Center.X, 9), Math.Round(p.Center.Y, 9) }).ToArray();
+            Assert.Equal(new[] { new[] { 0.0, 0.0 }, new[] { 10.0, 0.0 }, new[] { 10.0, 4.0 }, new[] { 0.0, 4.0 }, new[] { 0.0, 0.0 } }, corners);
+        }
+
+        [Fact]
         public void RouteCaptureGivesTheCentreOfTwoChordsWhichIsStored()
         {
             this.Point("P", 60, 50);

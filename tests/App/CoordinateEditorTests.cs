@@ -275,10 +275,11 @@ namespace Tests.App
             });
         }
 
+        /// <summary>The point stored under the name, found as the screens find a typed name.</summary>
         private EntryEventArgs Stored(string name)
         {
             EntryEventArgs entry;
-            Assert.True(this.context.Project.FindLayer(name, true, true, out entry), name + " was not stored");
+            Assert.True(this.context.Project.TryFindByName(name, true, true, out entry), name + " was not stored");
             return entry;
         }
 
@@ -415,20 +416,31 @@ namespace Tests.App
         [Fact]
         public void TwoCirclesGiveTheCrossingPickedSideWhichIsStored()
         {
-            this.Point("P1", 0, 0);
-            this.Point("P2", 8, 0);
+            this.Point("1", 0, 0);
+            this.Point("2", 8, 0);
+            this.context.Items2.LastPoint.PointName = "2";
             this.choices.Enqueue(1); // the command menu's second entry: two circles
             CoordinateEditor editor = this.Editor();
+            string offered = null;
             List<bool> whole = new List<bool>();
+            // Cancel at the choice of crossing asks the second radius again.
             this.Run(editor, Key(0),
-                Type(editor, "P1"), BoxShown(editor, whole), Type(editor, "5"), Type(editor, "P2"), Type(editor, "5"),
-                Tap(editor, 4, -3.5), Press(editor, "OnStartClick"), Store("X1"));
+                Type(editor, "1"), BoxShown(editor, whole), Type(editor, "5"), Type(editor, "2"), Type(editor, "9"), Press(editor, "OnCancelClick"), Type(editor, "5"),
+                Tap(editor, 4, -3.5), Press(editor, "OnStartClick"), On<Snapshot>(dialog =>
+                {
+                    offered = DialogDriver.Field<InputBox>(dialog, "nameBox").Text;
+                    DialogDriver.Call(dialog, "OnOk");
+                }));
             // The radius box is not hidden behind the prompt's label.
             Assert.Equal(new[] { true }, whole);
-            EntryEventArgs crossing = this.Stored("X1");
+            // Offered the name after the last point's, the crossing is a point of the drawing at
+            // once, and the next store offers the name after it.
+            Assert.Equal("3", offered);
+            EntryEventArgs crossing = this.Stored("3");
             Near(4, crossing.Position.X);
             Near(-3, crossing.Position.Y);
             Assert.Equal(FilterKind.Standard, crossing.Filter);
+            Assert.Equal("4", this.context.NextPointName());
         }
 
         [Fact]
@@ -439,7 +451,7 @@ namespace Tests.App
             this.choices.Enqueue(1);
             CoordinateEditor editor = this.Editor();
             this.Run(editor, Key(0), Type(editor, "P1"), Type(editor, "1"), Type(editor, "P2"), Type(editor, "1"));
-            Assert.Empty(this.context.Project.Layers);
+            Assert.Equal(2, this.context.Project.Layers.Count); // P1 and P2
         }
 
         [Fact]
@@ -663,6 +675,20 @@ namespace Tests.App
             Assert.True(outline.TryGetMeasures(out area, out length, out height, out centre));
             Near(40, area);
             Near(28, length);
+        }
+
+        [Fact]
+        public void RectangleReadsATypedHeadingAsItShowsIt()
+        {
+            // Shown from north clockwise (AngleOrigin 1), 90 is east: the length goes along x.
+            this.Point("A", 0, 0);
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, Key(8),
+                Type(editor, "A"), Type(editor, "90"), Type(editor, "10"), Type(editor, "4"),
+                Press(editor, "OnNextClick"), Tap(editor, 5, 2), Press(editor, "OnStartClick"), Press(editor, "OnNextClick"));
+            ListRecord outline = this.context.Project.Batches.Cast<ListRecord>().Single();
+            double[][] corners = outline.Points.Cast<PathSegment>().Select(p => new[] { Math.Round(p.Center.X, 9), Math.Round(p.Center.Y, 9) }).ToArray();
+            Assert.Equal(new[] { new[] { 0.0, 0.0 }, new[] { 10.0, 0.0 }, new[] { 10.0, 4.0 }, new[] { 0.0, 4.0 }, new[] { 0.0, 0.0 } }, corners);
         }
 
         [Fact]

@@ -37,8 +37,11 @@ namespace App
         private const int NoNumberText = 90;
         private const int AddText = 42;
 
-        /// <summary>The drawing's points, in its order: the map's items and the detail pages.</summary>
+        /// <summary>The drawing's points, in its order: the detail pages.</summary>
         private readonly List<EntryEventArgs> points = new List<EntryEventArgs>();
+
+        /// <summary>The points drawn at the map's last paint, in order: the view's items.</summary>
+        private readonly List<EntryEventArgs> drawn = new List<EntryEventArgs>();
 
         /// <summary>The point the detail page shows and the list has picked.</summary>
         private int currentPage;
@@ -117,6 +120,7 @@ namespace App
         private void DrawPoints()
         {
             this.LoadItems();
+            this.drawn.Clear();
             short id = 0;
             foreach (EntryEventArgs point in this.points)
             {
@@ -124,6 +128,7 @@ namespace App
                 {
                     this.contentPanel.DrawPoint(point.Position.X, point.Position.Y, 0d, point.Name, point.Code, point.Position.Z,
                         PointSize, point == this.CurrentPoint ? (short)0 : PointColor, -1, 1, UpdateMode.Normal, DrawMode.Normal, false, ref id);
+                    this.drawn.Add(point);
                 }
             }
         }
@@ -475,15 +480,17 @@ namespace App
 
         // The map's items
 
-        /// <summary>A point picked: it is the project's selection, the session's target and the
-        /// detail page's point.</summary>
+        /// <summary>A point picked (the view's item tapped): it is the project's selection, the
+        /// session's target and the detail page's point. The view lets its item go, so that the
+        /// next tap on it, after the points have changed, picks again.</summary>
         private void OnListSelectionChanged(object sender, EventArgs e)
         {
             int index = this.contentPanel.SelectedIndex;
-            if (index < 0 || index >= this.points.Count || !this.SaveFields())
+            if (index < 0 || index >= this.drawn.Count || !this.SaveFields())
             {
                 return;
             }
+            EntryEventArgs point = this.drawn[index];
             foreach (object item in this.appHost.Project.Selections)
             {
                 EntryEventArgs picked = item as EntryEventArgs;
@@ -493,8 +500,8 @@ namespace App
                 }
             }
             this.appHost.Project.Selections.Clear();
-            this.currentPage = index;
-            EntryEventArgs point = this.points[index];
+            this.contentPanel.ResetSelection();
+            this.currentPage = this.points.IndexOf(point);
             point.Kind = FilterKind.Selected;
             this.appHost.Project.Selections.Add(point);
             this.appHost.Auth.Target = point;

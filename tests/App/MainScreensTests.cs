@@ -40,16 +40,20 @@ namespace Tests.App
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
 
-        /// <summary>Writes a drawing with the points given (name, east, north).</summary>
+        /// <summary>Writes a drawing with the points given (name, east, north; a name alone: a
+        /// point without a position).</summary>
         private void WriteDrawing(params object[][] points)
         {
             DataImporter importer = new DataImporter(this.folder);
             Assert.True(importer.OpenDrawing(this.DrawingPath));
             foreach (object[] p in points)
             {
-                EntryEventArgs entry = new EntryEventArgs { Name = (string)p[0], HasPosition = true, Filter = FilterKind.Point };
-                entry.Position.X = (double)p[1];
-                entry.Position.Y = (double)p[2];
+                EntryEventArgs entry = new EntryEventArgs { Name = (string)p[0], HasPosition = p.Length > 1, Filter = FilterKind.Point };
+                if (entry.HasPosition)
+                {
+                    entry.Position.X = (double)p[1];
+                    entry.Position.Y = (double)p[2];
+                }
                 importer.Project.Entries.Add(entry);
             }
             importer.SaveDrawing();
@@ -136,17 +140,19 @@ namespace Tests.App
         [Fact]
         public void MainForm2ListsTheDrawingsPointsAndATapPicksOne()
         {
-            this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d }, new object[] { "C", 90d, 260d });
+            // N has no position, so it is not drawn: the map's items are C, B, A.
+            this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d }, new object[] { "C", 90d, 260d }, new object[] { "N" });
             HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
             {
                 Assert.IsType<MainForm2>(screen);
                 List<EntryEventArgs> points = DialogDriver.Field<List<EntryEventArgs>>(screen, "points");
-                Assert.Equal(new[] { "C", "B", "A" }, points.Select(p => p.Name));
+                Assert.Equal(new[] { "N", "C", "B", "A" }, points.Select(p => p.Name));
                 Shot("mainform2");
-                TapPoint(screen, points[1]);
-                Assert.Equal(1, DialogDriver.Field<int>(screen, "currentPage"));
-                Assert.Same(points[1], hub.Importer.Project.Selections.Cast<EntryEventArgs>().Single());
-                Assert.Equal(FilterKind.Selected, points[1].Kind);
+                TapPoint(screen, points[2]);
+                Assert.Equal(2, DialogDriver.Field<int>(screen, "currentPage"));
+                Assert.Same(points[2], hub.Importer.Project.Selections.Cast<EntryEventArgs>().Single());
+                Assert.Equal(FilterKind.Selected, points[2].Kind);
+                Assert.Same(points[2], hub.Importer.Auth.Target);
             });
         }
     

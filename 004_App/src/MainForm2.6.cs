@@ -8,8 +8,9 @@ namespace App
 {
     /// <summary>
     /// The points screen's work. The list page shows the drawing's points on the map (the view's
-    /// items, in the drawing's order); a tap on one picks it (the project's selection, the
-    /// session's target), a tap elsewhere is where the next point goes; the footer's fields are
+    /// items, in the drawing's order); a tap on one picks it (the project's selection, after the
+    /// point picked before, and the session's target), a tap elsewhere is where the next point
+    /// goes; the footer's fields are
     /// the layer new points go to and the route, its button stores a point there (or at the
     /// receiver's position) through the store-point dialog. The detail page shows one point at
     /// a time in edit fields (name, code, description, comment, remark, height), paged with the
@@ -480,9 +481,10 @@ namespace App
 
         // The map's items
 
-        /// <summary>A point picked (the view's item tapped): it is the project's selection, the
-        /// session's target and the detail page's point. The view lets its item go, so that the
-        /// next tap on it, after the points have changed, picks again.</summary>
+        /// <summary>A point picked (the view's item tapped): it is the project's selection after
+        /// the point picked before it (two points: the stake-out's line from the first to the
+        /// second), the session's target and the detail page's point. The view lets its item go,
+        /// so that the next tap on it, after the points have changed, picks again.</summary>
         private void OnListSelectionChanged(object sender, EventArgs e)
         {
             int index = this.contentPanel.SelectedIndex;
@@ -490,16 +492,21 @@ namespace App
             {
                 return;
             }
-            EntryEventArgs point = this.drawn[index];
+            EntryEventArgs point = this.drawn[index], previous = null;
             foreach (object item in this.appHost.Project.Selections)
             {
                 EntryEventArgs picked = item as EntryEventArgs;
                 if (picked != null && picked.Kind == FilterKind.Selected)
                 {
                     picked.Kind = FilterKind.Standard;
+                    previous = picked;
                 }
             }
             this.appHost.Project.Selections.Clear();
+            if (previous != null && previous != point)
+            {
+                this.appHost.Project.Selections.Add(previous);
+            }
             this.contentPanel.ResetSelection();
             this.currentPage = this.points.IndexOf(point);
             point.Kind = FilterKind.Selected;

@@ -155,6 +155,25 @@ namespace Tests.App
                 Assert.Same(points[2], hub.Importer.Auth.Target);
             });
         }
+
+        [Fact]
+        public void MainForm2sLastTwoPicksAreTheStakeOutsLineAndTheLastIsTheOneDeleted()
+        {
+            this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d }, new object[] { "C", 90d, 260d });
+            HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
+            {
+                List<EntryEventArgs> points = DialogDriver.Field<List<EntryEventArgs>>(screen, "points");
+                TapPoint(screen, points[2]);
+                Assert.Null(StakeOutTarget.FromSelection(hub.Importer));
+                TapPoint(screen, points[1]);
+                TapPoint(screen, points[0]);
+                StakeOutTarget line = StakeOutTarget.FromSelection(hub.Importer);
+                Assert.Equal(RenderMode.Outline, line.Mode);
+                Assert.Equal(new[] { 140d, 230d, 90d, 260d }, new[] { line.Start.X, line.Start.Y, line.End.X, line.End.Y });
+                Menu(screen, 3);
+                Assert.Equal("[87.86]: C", this.messages.Single());
+            });
+        }
     
         // The action menu's commands and their places in the portrait menu.
         private static readonly Dictionary<int, int> MenuPlace = new Dictionary<int, int> { { 1, 0 }, { 6, 1 }, { 2, 2 }, { 3, 3 }, { 4, 4 }, { 5, 5 } };

@@ -530,7 +530,9 @@ namespace App
         private void OnItemEdited() { this.FillList(true); }
         private void OnItemMoved() { this.FillList(true); }
         private void OnListCleared(object sender, EventArgs e) { this.ClearReadings(); }
-        private void OnListRefreshed(object sender, EventArgs e) { this.UpdateToolbar(); }
+        // The map drawn again (after a delete, an exchange): the points read again, and the
+        // detail page shows the one in the current place unless an edit is pending.
+        private void OnListRefreshed(object sender, EventArgs e) { if (!this.isDirty) { this.LoadItems(); this.FillList(false); } this.UpdateToolbar(); }
 
         private void OnRowTapped(out int value)
         {

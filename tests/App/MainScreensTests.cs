@@ -238,21 +238,23 @@ namespace Tests.App
         }
 
         [Fact]
-        public void MainForm2DeletesThePointPickedAfterAskingAndSaysWhenNoneIs()
+        public void MainForm2DeletesThePointPickedAfterAskingThenShowsTheNextAndSaysWhenNoneIs()
         {
             this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d });
             HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
             {
                 List<EntryEventArgs> points = DialogDriver.Field<List<EntryEventArgs>>(screen, "points");
-                TapPoint(screen, points.Single(p => p.Name == "A"));
+                TapPoint(screen, points.Single(p => p.Name == "B"));
+                Menu(screen, 4);
                 Menu(screen, 3);
-                Assert.Equal("[87.86]: A", this.messages.Single());
-                Assert.Equal(new[] { "B" }, hub.Importer.Project.Points.Cast<EntryEventArgs>().Select(p => p.Name));
+                Assert.Equal("[87.86]: B", this.messages.Single());
+                Assert.Equal(new[] { "A" }, hub.Importer.Project.Points.Cast<EntryEventArgs>().Select(p => p.Name));
+                Assert.Equal("A", DialogDriver.Field<InputBox>(screen, "headerPanel").Text); // the next point
                 Menu(screen, 3);
                 Assert.Equal("[87.87]", this.messages[1]);
             });
 
-            Assert.Equal(new[] { "B" }, this.Reopen().Project.Points.Cast<EntryEventArgs>().Select(p => p.Name));
+            Assert.Equal(new[] { "A" }, this.Reopen().Project.Points.Cast<EntryEventArgs>().Select(p => p.Name));
         }
 
         [Fact]

@@ -8,8 +8,9 @@ namespace App
 {
     /// <summary>
     /// The points screen's work. The list page shows the drawing's points on the map (the view's
-    /// items, in the drawing's order); a tap on one picks it (the project's selection, the
-    /// session's target), a tap elsewhere is where the next point goes; the footer's fields are
+    /// items, in the drawing's order); a tap on one picks it (the project's selection, after the
+    /// point picked before, and the session's target), a tap elsewhere is where the next point
+    /// goes; the footer's fields are
     /// the layer new points go to and the route, its button stores a point there (or at the
     /// receiver's position) through the store-point dialog. The detail page shows one point at
     /// a time in edit fields (name, code, description, comment, remark, height), paged with the
@@ -37,8 +38,11 @@ namespace App
         private const int NoNumberText = 90;
         private const int AddText = 42;
 
-        /// <summary>The drawing's points, in its order: the map's items and the detail pages.</summary>
+        /// <summary>The drawing's points, in its order: the detail pages.</summary>
         private readonly List<EntryEventArgs> points = new List<EntryEventArgs>();
+
+        /// <summary>The points drawn at the map's last paint, in order: the view's items.</summary>
+        private readonly List<EntryEventArgs> drawn = new List<EntryEventArgs>();
 
         /// <summary>The point the detail page shows and the list has picked.</summary>
         private int currentPage;
@@ -117,6 +121,7 @@ namespace App
         private void DrawPoints()
         {
             this.LoadItems();
+            this.drawn.Clear();
             short id = 0;
             foreach (EntryEventArgs point in this.points)
             {
@@ -124,6 +129,7 @@ namespace App
                 {
                     this.contentPanel.DrawPoint(point.Position.X, point.Position.Y, 0d, point.Name, point.Code, point.Position.Z,
                         PointSize, point == this.CurrentPoint ? (short)0 : PointColor, -1, 1, UpdateMode.Normal, DrawMode.Normal, false, ref id);
+                    this.drawn.Add(point);
                 }
             }
         }
@@ -475,26 +481,34 @@ namespace App
 
         // The map's items
 
-        /// <summary>A point picked: it is the project's selection, the session's target and the
-        /// detail page's point.</summary>
+        /// <summary>A point picked (the view's item tapped): it is the project's selection after
+        /// the point picked before it (two points: the stake-out's line from the first to the
+        /// second), the session's target and the detail page's point. The view lets its item go,
+        /// so that the next tap on it, after the points have changed, picks again.</summary>
         private void OnListSelectionChanged(object sender, EventArgs e)
         {
             int index = this.contentPanel.SelectedIndex;
-            if (index < 0 || index >= this.points.Count || !this.SaveFields())
+            if (index < 0 || index >= this.drawn.Count || !this.SaveFields())
             {
                 return;
             }
+            EntryEventArgs point = this.drawn[index], previous = null;
             foreach (object item in this.appHost.Project.Selections)
             {
                 EntryEventArgs picked = item as EntryEventArgs;
                 if (picked != null && picked.Kind == FilterKind.Selected)
                 {
                     picked.Kind = FilterKind.Standard;
+                    previous = picked;
                 }
             }
             this.appHost.Project.Selections.Clear();
-            this.currentPage = index;
-            EntryEventArgs point = this.points[index];
+            if (previous != null && previous != point)
+            {
+                this.appHost.Project.Selections.Add(previous);
+            }
+            this.contentPanel.ResetSelection();
+            this.currentPage = this.points.IndexOf(point);
             point.Kind = FilterKind.Selected;
             this.appHost.Project.Selections.Add(point);
             this.appHost.Auth.Target = point;
@@ -516,7 +530,9 @@ namespace App
         private void OnItemEdited() { this.FillList(true); }
         private void OnItemMoved() { this.FillList(true); }
         private void OnListCleared(object sender, EventArgs e) { this.ClearReadings(); }
-        private void OnListRefreshed(object sender, EventArgs e) { this.UpdateToolbar(); }
+        // The map drawn again (after a delete, an exchange): the points read again, and the
+        // detail page shows the one in the current place unless an edit is pending.
+        private void OnListRefreshed(object sender, EventArgs e) { if (!this.isDirty) { this.LoadItems(); this.FillList(false); } this.UpdateToolbar(); }
 
         private void OnRowTapped(out int value)
         {

@@ -78,11 +78,11 @@ namespace App
             this.IsModified = false;
         }
 
-        /// <summary>A screen is done with the project: its selection goes; the records stay for
-        /// the drawing, which writes them when it is saved.</summary>
+        /// <summary>A screen is done with the project: the records stay for the drawing, which
+        /// writes them when it is saved, and the selection for the next screen (the stake-out
+        /// opens on the points picked on the points screen).</summary>
         public void Close()
         {
-            this.selections.Clear();
         }
 
         // Finding records by name: in any case when ignoreCase is set; one marked deleted is

@@ -172,6 +172,12 @@ namespace Tests.App
                 Assert.Equal(new[] { 140d, 230d, 90d, 260d }, new[] { line.Start.X, line.Start.Y, line.End.X, line.End.Y });
                 Menu(screen, 3);
                 Assert.Equal("[87.86]: C", this.messages.Single());
+                // B and then A picked make the line that page 3's stake-out opens on once the screen closes.
+                TapPoint(screen, points.Find(p => p.Name == "B"));
+                TapPoint(screen, points.Find(p => p.Name == "A"));
+                screen.Close();
+                line = StakeOutTarget.FromSelection(hub.Importer);
+                Assert.Equal(new[] { 140d, 230d, 100d, 200d }, new[] { line.Start.X, line.Start.Y, line.End.X, line.End.Y });
             });
         }
     

@@ -230,10 +230,12 @@ namespace App
             entry.Remark = this.secondBox.Text.Trim();
         }
 
-        /// <summary>The entry as stored: the next point set up here is offered its code.</summary>
+        /// <summary>The entry as stored: the next point set up here is offered its code, and the
+        /// store dialogs the name after its name.</summary>
         public void Update(EntryEventArgs entry)
         {
             this.lastCode = entry.Code;
+            this.context.Items2.LastPoint.PointName = entry.Name;
         }
 
         private void Snapshot_Load(object sender, EventArgs e)
@@ -290,7 +292,6 @@ namespace App
                 }
                 context.Project.Entries.Insert(0, entry);
                 dialog.Update(entry);
-                context.Items2.LastPoint.PointName = entry.Name;
             };
             return dialog;
         }

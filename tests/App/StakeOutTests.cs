@@ -144,15 +144,17 @@ namespace Tests.App
                 Assert.Equal(70d, Shown(screen, "okButton"), 3);
                 Assert.Equal(0d, Shown(screen, "helpButton"), 3);
                 // Store keeps the point, its observation and the stake-out record.
-                string offered = null;
+                string offered = null, next = hub.Importer.NextPointName();
                 HubDriver.OnDialog(() => DialogDriver.Call(screen, "SaveAndReset"), dialog =>
                 {
                     offered = DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text;
                     DialogDriver.Field<TouchTextBox>(dialog, "nameBox").Text = "S2";
                     DialogDriver.Call(dialog, "OnOk");
                 });
-                // The next point's name was offered, as the other stores offer it.
-                Assert.Equal(hub.Importer.NextPointName(), offered);
+                // The next point's name was offered, as the other stores offer it, and the name
+                // after the one stored is offered next.
+                Assert.Equal(next, offered);
+                Assert.Equal("S3", hub.Importer.NextPointName());
                 EntryEventArgs stored = (EntryEventArgs)hub.Importer.Project.Entries[0];
                 Assert.Equal("S2", stored.Name);
                 Assert.Equal(1000d, stored.Position.X, 3);

@@ -110,7 +110,7 @@ namespace App
             PatternData picked = null;
             foreach (PatternData entry in list)
             {
-                if (entry.Key == key && (picked == null || this.handedOut.Contains(picked)))
+                if (entry.Key == key && (picked == null || !this.handedOut.Contains(entry)))
                 {
                     picked = entry;
                 }

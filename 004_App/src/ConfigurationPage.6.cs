@@ -32,6 +32,7 @@ namespace App
 						entry.Position = leftPage;
 					else
 						entry.Position = endRange;
+					entry.HasPosition = true;
 
 					if (context.Clock.IsActive())
 					{

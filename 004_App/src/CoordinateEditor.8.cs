@@ -145,6 +145,7 @@ namespace App
 				snapshot.ReadInto(ref layer);
 				layer.IsVisible = true;
 				layer.Position = point;
+				layer.HasPosition = true;
 				layer.Filter = FilterKind.Standard;
 				layer.SetModifiedBy(this.session.CurrentUser);
 				// The layer goes in at index 0 so it sits first in the list before Apply and Draw
@@ -181,6 +182,7 @@ namespace App
 			layer.Name = uniqueName;
 			layer.IsVisible = true;
 			layer.Position = position;
+			layer.HasPosition = true;
 			layer.Filter = FilterKind.Standard;
 			layer.SetCreatedBy(this.session.CurrentUser);
 			this.session.Project.Layers.InsertAt(0, layer);

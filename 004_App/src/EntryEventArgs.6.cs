@@ -25,6 +25,10 @@ namespace App
 
         public ref Point2D Location { get { return ref this.Position; } }
 
+        /// <summary>The point's own kind while it is picked (Kind Selected): given back when it
+        /// is no longer picked, and the kind its record keeps meanwhile.</summary>
+        public FilterKind OwnKind;
+
         /// <summary>Closes the entry for deleting by user: marked deleted, so its record is
         /// written so.</summary>
         public void Close(string user)

@@ -92,7 +92,7 @@ namespace App
                 stream.WriteBounds(this.GeoPosition);
                 stream.WriteUInt32(this.Layer);
                 stream.WriteInt32(this.Number);
-                stream.WriteInt16((short)this.Filter);
+                stream.WriteInt16((short)(this.Filter == FilterKind.Selected ? this.OwnKind : this.Filter));
                 stream.WriteInt32(this.Style);
                 stream.WriteInt32(this.Phase);
                 stream.WriteUInt32(this.GroupId);

@@ -48,6 +48,9 @@ namespace App
         private int currentPage;
         private bool paintAttached;
 
+        /// <summary>A detail field typed in: an edit pending (isDirty is the place tapped).</summary>
+        private bool isEdited;
+
         private EntryEventArgs CurrentPoint
         {
             get { return this.currentPage >= 0 && this.currentPage < this.points.Count ? this.points[this.currentPage] : null; }
@@ -109,12 +112,18 @@ namespace App
             {
                 this.fieldItems[i].Text = texts[i] ?? "";
             }
-            this.exportOptions.Text = point != null && point.Position.Z.IsSet ? this.localeInfo.FormatHeight(point.Position.Z.Value, false) : "";
+            this.exportOptions.Text = this.HeightText(point);
             this.previousItem.Text = point != null && point.HasPosition
                 ? this.localeInfo.FormatCoordinate(point.Position.X) + "  " + this.localeInfo.FormatCoordinate(point.Position.Y) : "";
             this.selectedItem.Text = point == null ? "" : (this.currentPage + 1) + "/" + this.points.Count;
             this.showGrid = kept;
-            this.isDirty = false;
+            this.isEdited = false;
+        }
+
+        /// <summary>The height field's text for the point: its height as shown, kept unless typed over.</summary>
+        private string HeightText(EntryEventArgs point)
+        {
+            return point != null && point.Position.Z.IsSet ? this.localeInfo.FormatHeight(point.Position.Z.Value, false) : "";
         }
 
         /// <summary>Draws the drawing's points as they are now (read again: the view's items).</summary>
@@ -134,12 +143,12 @@ namespace App
             }
         }
 
-        /// <summary>Writes the detail page's edit back into its point: refused (false) when the
-        /// name is empty or another point's.</summary>
+        /// <summary>Writes the detail page's edit back into its point (the height where it was
+        /// typed over): refused (false) when the name is empty or another point's.</summary>
         private bool SaveFields()
         {
             EntryEventArgs point = this.CurrentPoint;
-            if (!this.isDirty || point == null || this.headerPanel == null)
+            if (!this.isEdited || point == null || this.headerPanel == null)
             {
                 return true;
             }
@@ -170,10 +179,13 @@ namespace App
             point.Description = this.fieldItems[1].Text.Trim();
             point.Comment = this.fieldItems[2].Text.Trim();
             point.Remark = this.fieldItems[3].Text.Trim();
-            point.Position.Z = new Measurement(height, hasHeight);
+            if (this.exportOptions.Text != this.HeightText(point))
+            {
+                point.Position.Z = new Measurement(height, hasHeight);
+            }
             point.IsModified = true;
             this.appHost.Project.MarkModified();
-            this.isDirty = false;
+            this.isEdited = false;
             return true;
         }
 
@@ -483,7 +495,8 @@ namespace App
 
         /// <summary>A point picked (the view's item tapped): it is the project's selection after
         /// the point picked before it (two points: the stake-out's line from the first to the
-        /// second), the session's target and the detail page's point. The view lets its item go,
+        /// second), the session's target and the detail page's point; the point picked before
+        /// gets its own kind back. The view lets its item go,
         /// so that the next tap on it, after the points have changed, picks again.</summary>
         private void OnListSelectionChanged(object sender, EventArgs e)
         {
@@ -498,7 +511,7 @@ namespace App
                 EntryEventArgs picked = item as EntryEventArgs;
                 if (picked != null && picked.Kind == FilterKind.Selected)
                 {
-                    picked.Kind = FilterKind.Standard;
+                    picked.Kind = picked.OwnKind;
                     previous = picked;
                 }
             }
@@ -509,6 +522,7 @@ namespace App
             }
             this.contentPanel.ResetSelection();
             this.currentPage = this.points.IndexOf(point);
+            point.OwnKind = point.Kind;
             point.Kind = FilterKind.Selected;
             this.appHost.Project.Selections.Add(point);
             this.appHost.Auth.Target = point;
@@ -532,7 +546,7 @@ namespace App
         private void OnListCleared(object sender, EventArgs e) { this.ClearReadings(); }
         // The map drawn again (after a delete, an exchange): the points read again, and the
         // detail page shows the one in the current place unless an edit is pending.
-        private void OnListRefreshed(object sender, EventArgs e) { if (!this.isDirty) { this.LoadItems(); this.FillList(false); } this.UpdateToolbar(); }
+        private void OnListRefreshed(object sender, EventArgs e) { if (!this.isEdited) { this.LoadItems(); this.FillList(false); } this.UpdateToolbar(); }
 
         private void OnRowTapped(out int value)
         {
@@ -551,7 +565,7 @@ namespace App
         {
             if (this.showGrid)
             {
-                this.isDirty = true;
+                this.isEdited = true;
             }
         }
 

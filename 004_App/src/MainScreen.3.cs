@@ -20,6 +20,7 @@ public sealed partial class MainScreen : ScreenBase {
       pendingMeasure.HasProjected = true;
       pendingMeasure.ProjectedPoint = endPoint;
     }
+    pendingMeasure.HasPosition = true;
     // Geographic coordinates are derived only when a projection exists and no local grid is used;
     // if the conversion fails, HasGeographic keeps its previous value.
     if (appContext.Clock.HasProjection()) {
@@ -139,6 +140,7 @@ public sealed partial class MainScreen : ScreenBase {
             // The projected flag follows the conversion result, so a failed or unavailable
             // projection leaves the reference point with geographic coordinates only.
             referenceEntry.HasProjected = projected;
+            referenceEntry.HasPosition = projected;
             if (projected) {
               referenceEntry.ProjectedPoint = node.ReferencePoint;
             }

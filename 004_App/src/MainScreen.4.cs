@@ -221,7 +221,7 @@ namespace App
             foreach (object item in this.appContext.Project.Points)
             {
                 EntryEventArgs point = item as EntryEventArgs;
-                if (point != null && point.HasProjected)
+                if (point != null && point.HasPosition)
                 {
                     this.colorPalette.ExtendBounds(point.ProjectedPoint.East, point.ProjectedPoint.North, 0d);
                 }
@@ -234,7 +234,7 @@ namespace App
             foreach (object item in this.appContext.Project.Points)
             {
                 EntryEventArgs point = item as EntryEventArgs;
-                if (point != null && point.HasProjected && !point.IsDeleted)
+                if (point != null && point.HasPosition && !point.IsDeleted)
                 {
                     this.colorPalette.DrawPoint(point.ProjectedPoint.East, point.ProjectedPoint.North, 0d, point.Name, point.Code, point.ProjectedPoint.Elevation,
                         PointSize, point.Kind == FilterKind.Reference ? ReferenceColor : PointColor, -1, 1, UpdateMode.Normal,

@@ -40,8 +40,8 @@ namespace Tests.App
 
         private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
 
-        /// <summary>Writes a drawing with the points given (name, east, north; a name alone: a
-        /// point without a position).</summary>
+        /// <summary>Writes a drawing with the points given (name, east, north, height where
+        /// given; a name alone: a point without a position).</summary>
         private void WriteDrawing(params object[][] points)
         {
             DataImporter importer = new DataImporter(this.folder);
@@ -53,6 +53,10 @@ namespace Tests.App
                 {
                     entry.Position.X = (double)p[1];
                     entry.Position.Y = (double)p[2];
+                }
+                if (p.Length > 3)
+                {
+                    entry.Position.Z = new Measurement((double)p[3], true);
                 }
                 importer.Project.Entries.Add(entry);
             }
@@ -244,6 +248,31 @@ namespace Tests.App
         }
 
         [Fact]
+        public void MainForm2sTapsAfterTheDetailPageWriteNoPointBackAndAPickLeavesThePointsKind()
+        {
+            this.WriteDrawing(new object[] { "A", 100d, 200d, 149.2109 }, new object[] { "B", 140d, 230d, 150.30167 }, new object[] { "C", 90d, 260d, 150.55195 });
+            HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
+            {
+                List<EntryEventArgs> points = DialogDriver.Field<List<EntryEventArgs>>(screen, "points");
+                Menu(screen, 4);
+                Menu(screen, 4);
+                foreach (EntryEventArgs point in points.OrderBy(p => p.Name))
+                {
+                    TapPoint(screen, point);
+                }
+                Assert.Equal(new[] { FilterKind.Point, FilterKind.Point, FilterKind.Selected }, points.OrderBy(p => p.Name).Select(p => p.Kind).ToArray());
+                // A name typed for the point picked: written with its own kind and its height as it was.
+                Menu(screen, 4);
+                DialogDriver.Field<InputBox>(screen, "headerPanel").Text = "C7";
+                PageForward(screen);
+            });
+
+            Dictionary<string, EntryEventArgs> stored = this.Reopen().Project.Points.Cast<EntryEventArgs>().ToDictionary(p => p.Name);
+            Assert.Equal(new[] { 149.2109, 150.30167, 150.55195 }, new[] { "A", "B", "C7" }.Select(n => stored[n].Position.Z.Value));
+            Assert.All(stored.Values, p => Assert.Equal(FilterKind.Point, p.Kind));
+        }
+
+        [Fact]
         public void MainForm2DeletesThePointPickedAfterAskingThenShowsTheNextAndSaysWhenNoneIs()
         {
             this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d });
@@ -279,6 +308,31 @@ namespace Tests.App
             Assert.Equal(new[] { typeof(ItemModel), typeof(ChartReportWriter), typeof(DetailScreen), typeof(ExchangeForm) }, opened);
         }
     
+        [Fact]
+        public void PointsMadeByAMapToolAndStoredByTheGnssScreenAreDrawnOnThePointsScreen()
+        {
+            this.WriteDrawing(new object[] { "A", 100d, 200d });
+            HubDriver.RunRow(this.folder, 3, 35, screen => HubDriver.OnDialog(() => DialogDriver.Call(screen, "EditLayerProperties", new Point2D(120d, 220d, 0d, false)), dialog =>
+            {
+                DialogDriver.Type(dialog, "nameBox", "M1");
+                DialogDriver.Call(dialog, "OnOk");
+            }));
+            HubDriver.RunRow(this.folder, 1, 50, screen =>
+            {
+                HubDriver.WaitUntil(() => DialogDriver.Field<object>(screen, "currentStatus").ToString() == "Placed");
+                HubDriver.OnDialog(() => DialogDriver.Call(screen, "saveButton_Click"), dialog =>
+                {
+                    DialogDriver.Type(dialog, "nameBox", "G1");
+                    DialogDriver.Call(dialog, "OnOk");
+                });
+            });
+            HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, screen =>
+            {
+                Pump();
+                Assert.Superset(new HashSet<string> { "M1", "G1" }, new HashSet<string>(DialogDriver.Field<List<EntryEventArgs>>(screen, "drawn").Select(p => p.Name)));
+            });
+        }
+
         [Fact]
         public void MainForm2StoresANewPointWhereTheMapWasTapped()
         {

@@ -124,7 +124,8 @@ namespace App
             this.inputTimer.Interval = 1000;
             this.inputTimer.Tick += new EventHandler(this.OnInputTimerTick);
             this.inputTimer.Enabled = true;
-            this.document.ZoomTo(session.Dataset.Bounds, true, false);
+            // The map opens on what the drawing holds now (the stored view is written only when the map closes).
+            this.document.ZoomTo(this.document.GetExtent(), true, false);
         }
 
         /// <summary>The hub's map jobs: the screen on the page kind, with the hub's document

@@ -774,6 +774,17 @@ namespace Tests.App
         }
 
         [Fact]
+        public void MapOpensOnPointsAddedAfterItsViewWasStored()
+        {
+            this.Point("1", 503767.178, 5262841.079);
+            this.Point("2", 503773.178, 5262836.079);
+            CoordinateEditor editor = this.Editor();
+            this.Run(editor, e => { });
+            global::App.Resources.BoundingBox shown = View(editor).GetVisibleBounds();
+            Assert.True(shown.MinX < 503767.178 && shown.MaxX > 503773.178 && shown.MinY < 5262836.079 && shown.MaxY > 5262841.079);
+        }
+
+        [Fact]
         public void HubMapRowsOpenTheScreen()
         {
             NavigationForm hub = new NavigationForm(this.context);

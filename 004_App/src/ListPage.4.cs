@@ -129,8 +129,8 @@ namespace App
 
         /// <summary>
         /// The buttons that choose the view stand over the map's corner. On a narrow screen the
-        /// map, the list of objects, the status strip and the offset button take the height down
-        /// to the readings panel, which keeps its 90 units at the bottom of the tab.
+        /// map, the list of objects and the status strip take the height down to the readings panel,
+        /// which keeps its 90 units at the bottom of the tab.
         /// </summary>
         private void FinishLayout()
         {
@@ -146,7 +146,7 @@ namespace App
             {
                 return;
             }
-            foreach (Control control in new Control[] { this.Scroller, this.Selector, this.LayoutEngine, this.DragVector })
+            foreach (Control control in new Control[] { this.Scroller, this.Selector, this.LayoutEngine })
             {
                 control.Height += spare;
             }

@@ -248,6 +248,8 @@ namespace Tests.App
                 // the value buttons are wide enough for their value's number
                 ActionButton2 east = DialogDriver.Field<ActionButton2>(screen, "ScrollVector");
                 Assert.True(TextRenderer.MeasureText(profile.FormatDistance(40.0, false), east.Style).Width < east.Width);
+                // the north, east and up value buttons are alike
+                Assert.All(new[] { "CenterVector", "DragVector" }, name => Assert.Equal(east.Size, DialogDriver.Field<Control>(screen, name).Size));
             });
         }
 

@@ -311,6 +311,8 @@ namespace App
             this.previousItem.Location = new Point(2 * f, box.Y + 6 * RowHeight * f);
             this.previousItem.Size = new Size(b.Width - 4 * f, 24 * f);
             this.detailTab.Controls.Add(this.previousItem);
+            // The landscape page is lower than the rows: it scrolls to the height and the coordinates.
+            this.detailTab.AutoScroll = true;
             if (this.editPanel == null)
             {
                 this.CreateEditPanel(b);

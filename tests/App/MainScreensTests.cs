@@ -214,32 +214,44 @@ namespace Tests.App
         public void MainForm2WritesAFieldEditedOnTheDetailPageBackAndRefusesAnEmptyOrTakenNameOrAWrongHeight()
         {
             this.WriteDrawing(new object[] { "A", 100d, 200d }, new object[] { "B", 140d, 230d });
-            HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
+            // On the landscape page, lower than its rows.
+            DisplayMetrics.Initialize(DeviceModel.Landscape, 640, 480, 2);
+            try
             {
-                Menu(screen, 4);
-                Assert.Equal(1, DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "mainTabs").SelectedIndex);
-                InputBox name = DialogDriver.Field<InputBox>(screen, "headerPanel");
-                HistoryTextBox[] texts = DialogDriver.Field<HistoryTextBox[]>(screen, "fieldItems");
-                Control height = DialogDriver.Field<Control>(screen, "exportOptions");
-                Assert.Equal("B", name.Text);
-                Shot("mainform2-detail");
-                name.Text = " ";
-                PageForward(screen);
-                Assert.Equal(new[] { "[87.88]" }, this.messages);
-                Assert.Equal(0, DialogDriver.Field<int>(screen, "currentPage"));
-                name.Text = "A";
-                PageForward(screen);
-                Assert.Equal("[87.89]: A", this.messages[1]);
-                name.Text = "B7";
-                texts[1].Text = "kerb";
-                height.Text = "1x";
-                PageForward(screen);
-                Assert.Equal("[87.90]", this.messages[2]);
-                height.Text = "12.5";
-                PageForward(screen);
-                Assert.Equal(1, DialogDriver.Field<int>(screen, "currentPage"));
-                Assert.Equal("A", name.Text);
-            });
+                HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
+                {
+                    Menu(screen, 4);
+                    Assert.Equal(1, DialogDriver.Field<Resco.Controls.CommonControls.TabControl>(screen, "mainTabs").SelectedIndex);
+                    InputBox name = DialogDriver.Field<InputBox>(screen, "headerPanel");
+                    HistoryTextBox[] texts = DialogDriver.Field<HistoryTextBox[]>(screen, "fieldItems");
+                    Control height = DialogDriver.Field<Control>(screen, "exportOptions");
+                    Assert.Equal("B", name.Text);
+                    Shot("mainform2-detail");
+                    name.Text = " ";
+                    PageForward(screen);
+                    Assert.Equal(new[] { "[87.88]" }, this.messages);
+                    Assert.Equal(0, DialogDriver.Field<int>(screen, "currentPage"));
+                    name.Text = "A";
+                    PageForward(screen);
+                    Assert.Equal("[87.89]: A", this.messages[1]);
+                    name.Text = "B7";
+                    texts[1].Text = "kerb";
+                    height.Text = "1x";
+                    PageForward(screen);
+                    Assert.Equal("[87.90]", this.messages[2]);
+                    height.Text = "12.5";
+                    // The page scrolls to the height field.
+                    ((ScrollableControl)height.Parent).ScrollControlIntoView(height);
+                    Assert.True(height.Parent.ClientRectangle.Contains(height.Bounds));
+                    PageForward(screen);
+                    Assert.Equal(1, DialogDriver.Field<int>(screen, "currentPage"));
+                    Assert.Equal("A", name.Text);
+                });
+            }
+            finally
+            {
+                DisplayMetrics.Initialize(DeviceModel.Vga, 480, 640, 2);
+            }
 
             EntryEventArgs point = this.Reopen().Project.Points.Cast<EntryEventArgs>().Single(p => p.Name == "B7");
             Assert.Equal("kerb", point.Description);

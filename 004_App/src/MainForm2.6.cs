@@ -498,8 +498,8 @@ namespace App
         /// <summary>A point picked (the view's item tapped): it is the project's selection after
         /// the point picked before it (two points: the stake-out's line from the first to the
         /// second), the session's target and the detail page's point; the point picked before
-        /// gets its own kind back. The view lets its item go,
-        /// so that the next tap on it, after the points have changed, picks again.</summary>
+        /// gets its own kind back. The view lets its item go, so that the next tap on it, after
+        /// the points have changed, picks again.</summary>
         private void OnListSelectionChanged(object sender, EventArgs e)
         {
             int index = this.contentPanel.SelectedIndex;

@@ -3,8 +3,9 @@ namespace App
     /// <summary>
     /// An entry as the points screen uses it: as the template of the next point, the layer and
     /// route it goes to and where it goes (PointSource); as a picked point, where the session
-    /// measures toward (Location); and its closing when it is deleted. None of these is kept in
-    /// the record.
+    /// measures toward (Location) and its own kind (OwnKind, which the record keeps while the
+    /// kind is Selected); and its closing when it is deleted. The others are not kept in the
+    /// record.
     /// </summary>
     public partial class EntryEventArgs
     {

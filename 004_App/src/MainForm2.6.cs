@@ -91,10 +91,11 @@ namespace App
             this.FillList(true);
         }
 
-        /// <summary>Draws the map again (toMap) and shows the current point in the detail page's
-        /// fields, with no edit pending.</summary>
+        /// <summary>Writes an edit pending back (or refuses it), draws the map again (toMap) and
+        /// shows the current point in the detail page's fields, with no edit pending.</summary>
         private void FillList(bool toMap)
         {
+            this.SaveFields();
             if (toMap && this.contentPanel != null)
             {
                 this.contentPanel.Redraw();
@@ -459,7 +460,9 @@ namespace App
             this.refreshTimer.Enabled = false;
             if (release)
             {
+                // Closed and Disposed both come here: the edit is written back or refused once.
                 this.SaveFields();
+                this.isEdited = false;
             }
         }
 

@@ -260,6 +260,32 @@ namespace Tests.App
         }
 
         [Fact]
+        public void MainForm2WritesAnEditBackWhenTheMenuShowsTheMapAndRefusesAnEmptyNameOnce()
+        {
+            this.WriteDrawing(new object[] { "A", 100d, 200d, 149.2109 }, new object[] { "B", 140d, 230d, 150.30167 });
+            HubDriver.RunRow(this.folder, CollectionPage, MainForm2Row, (hub, screen) =>
+            {
+                Menu(screen, 4);
+                DialogDriver.Field<HistoryTextBox[]>(screen, "fieldItems")[0].Text = "b-code";
+                DialogDriver.Field<Control>(screen, "exportOptions").Text = "151.5";
+                Menu(screen, 4);
+                Menu(screen, 4);
+                Assert.Equal("b-code", DialogDriver.Field<HistoryTextBox[]>(screen, "fieldItems")[0].Text);
+                DialogDriver.Field<InputBox>(screen, "headerPanel").Text = "";
+                Menu(screen, 4);
+                Assert.Equal(new[] { "[87.88]" }, this.messages);
+                Menu(screen, 4);
+                DialogDriver.Field<InputBox>(screen, "headerPanel").Text = "";
+            });
+
+            // The empty name typed last is refused once as the screen closes.
+            Assert.Equal(new[] { "[87.88]", "[87.88]" }, this.messages);
+            Dictionary<string, EntryEventArgs> stored = this.Reopen().Project.Points.Cast<EntryEventArgs>().ToDictionary(p => p.Name);
+            Assert.Equal(new[] { "", "b-code" }, new[] { stored["A"].Code ?? "", stored["B"].Code });
+            Assert.Equal(new[] { 149.2109, 151.5 }, new[] { stored["A"].Position.Z.Value, stored["B"].Position.Z.Value });
+        }
+
+        [Fact]
         public void MainForm2sTapsAfterTheDetailPageWriteNoPointBackAndAPickLeavesThePointsKind()
         {
             this.WriteDrawing(new object[] { "A", 100d, 200d, 149.2109 }, new object[] { "B", 140d, 230d, 150.30167 }, new object[] { "C", 90d, 260d, 150.55195 });

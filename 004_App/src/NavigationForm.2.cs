@@ -322,18 +322,19 @@ namespace App
         internal DialogResult OpenRow(int row)
         {
             Job job = (Job)this.itemList.DataRows[row].Tag;
+            DialogResult result;
             using (Form screen = job.Open(this))
             {
                 // A job that refuses (nothing to open it on) opens no screen.
-                DialogResult result = screen == null ? DialogResult.None : ScreenBase.ShowModal(screen);
-                // The free station and the GNSS stake-out stop the session's epochs as they close;
-                // the hub's session, which the other rows read, takes them again.
-                if (this.currentContext != null)
-                {
-                    this.currentContext.SetActive(true);
-                }
-                return result;
+                result = screen == null ? DialogResult.None : ScreenBase.ShowModal(screen);
             }
+            // The free station stops the session's epochs as it closes, the GNSS stake-out as it
+            // is disposed; the hub's session, which the other rows read, takes them again.
+            if (this.currentContext != null)
+            {
+                this.currentContext.SetActive(true);
+            }
+            return result;
         }
 
         // The view

@@ -30,6 +30,22 @@ namespace Tests.App
             return DialogDriver.Field<double>(DialogDriver.Field<ActionButton2>(screen, button), "value");
         }
 
+        /// <summary>The station stands 40 m south and 30 m west of the antenna, at (1000, 2000, 100)
+        /// on the drawing and oriented to north, so the position is (1030, 2040, 100); the target
+        /// lies 10 m beyond the position along the sight and 5 m right of it, 1.5 m higher.</summary>
+        private static void SetUpStationAndTarget(NavigationForm hub)
+        {
+            Receiver.StationSettings station = hub.Receiver.Station;
+            station.Latitude = Latitude - 40.0 / EarthRadius * 180.0 / Math.PI;
+            station.Longitude = Longitude - 30.0 / (EarthRadius * Math.Cos(station.Latitude * Math.PI / 180.0)) * 180.0 / Math.PI;
+            station.Height = 120;
+            station.IsSet = true;
+            hub.Importer.Channel.Choices = new Point2D(1000, 2000, 100, true);
+            EntryEventArgs target = new EntryEventArgs { Name = "T", Filter = FilterKind.Point, HasPosition = true };
+            target.Position = new Point2D(1040, 2045, 101.5, true);
+            hub.Importer.Auth.Target = target;
+        }
+
         [Fact]
         public void TheWayToThePointMeasuredTowardIsShown()
         {
@@ -37,18 +53,7 @@ namespace Tests.App
             double distance = 0, right = 0, farther = 0, up = 0;
             HubDriver.RunRow(this.folder, 2, 106, (hub, screen) =>
             {
-                // The station stands 40 m south and 30 m west of the antenna, at (1000, 2000, 100)
-                // on the drawing and oriented to north, so the position is (1030, 2040, 100).
-                Receiver.StationSettings station = hub.Receiver.Station;
-                station.Latitude = Latitude - 40.0 / EarthRadius * 180.0 / Math.PI;
-                station.Longitude = Longitude - 30.0 / (EarthRadius * Math.Cos(station.Latitude * Math.PI / 180.0)) * 180.0 / Math.PI;
-                station.Height = 120;
-                station.IsSet = true;
-                hub.Importer.Channel.Choices = new Point2D(1000, 2000, 100, true);
-                // The target lies 10 m beyond the position along the sight and 5 m right of it, 1.5 m higher.
-                EntryEventArgs target = new EntryEventArgs { Name = "T", Filter = FilterKind.Point, HasPosition = true };
-                target.Position = new Point2D(1040, 2045, 101.5, true);
-                hub.Importer.Auth.Target = target;
+                SetUpStationAndTarget(hub);
                 CatalogSource gauge = DialogDriver.Field<CatalogSource>(screen, "formatter");
                 HubDriver.WaitUntil(() => Math.Abs(DialogDriver.Field<double>(screen, "balance") - 11.18) < 0.05);
                 distance = DialogDriver.Field<double>(screen, "balance");
@@ -62,6 +67,27 @@ namespace Tests.App
             Assert.InRange(right, 4.95, 5.05);
             Assert.InRange(farther, 9.95, 10.05);
             Assert.InRange(up, 1.45, 1.55);
+        }
+
+        /// <summary>The GNSS stake-out, opened on a line and closed, leaves the session taking
+        /// the readings the navigation view opened after it shows.</summary>
+        [Fact]
+        public void TheNavigationViewTakesReadingsAfterTheGnssStakeOutCloses()
+        {
+            HubDriver.RunRow(this.folder, 2, 106, hub =>
+            {
+                foreach (double y in new[] { 0.0, 100.0 })
+                {
+                    EntryEventArgs point = new EntryEventArgs { Name = "L" + y, Filter = FilterKind.Point, HasPosition = true, Position = new Point2D(0, y, 0, true) };
+                    hub.Importer.Project.Entries.Add(point);
+                    hub.Importer.Project.Selections.Add(point);
+                }
+                HubDriver.OnDialog(() => hub.OpenRow(HubDriver.RowOf(hub, 101)), screen => Assert.IsType<EditorDialog>(screen));
+            }, (hub, screen) =>
+            {
+                SetUpStationAndTarget(hub);
+                HubDriver.WaitUntil(() => Math.Abs(DialogDriver.Field<double>(screen, "balance") - 11.18) < 0.05);
+            });
         }
 
         /// <summary>The gauge rescales when the distance leaves the middle of its range (15% to

@@ -210,6 +210,7 @@ namespace Reporting {
 								for (int j = 0; j < xmlNode10.ChildNodes.Count; ++j) {
 									XmlNode xmlNode14 = xmlNode10.ChildNodes.Item(j);
 									LabelStyle pt = new LabelStyle();
+									SkipIt=false;
 									
 									pt.Reset();
 									
@@ -445,7 +446,7 @@ namespace Reporting {
 							Lat_ScanIndex=-1;
 							Lon_ScanIndex=-1;
 							Depth_ScanIndex=-1;
-							int TotalPt = TglNodeList[0].ChildNodes.Count;
+							int TotalPt = TglNodeList.Count > 0 ? TglNodeList[0].ChildNodes.Count : 0;
 							int ind;
 							int found;
 							SampleRange Lat_cc, Lon_cc, Depth_cc;
@@ -946,6 +947,7 @@ namespace Reporting {
 					alignmentVertexCallback(alignmentId, pt, four);
 				}else if (a.ChildNodes[jj].Name == EmbeddedStrings.GetString(8441)){
 					lineGroup = a.ChildNodes[jj];
+					pt.Clear();
 					for (int j = 0; j < lineGroup.ChildNodes.Count; ++j) {
 						if (lineGroup.ChildNodes[j].Name==EmbeddedStrings.GetString(8358)) {		
 							List<PointXY> coordinates=ParseCoordinateList(lineGroup.ChildNodes[j].InnerText);
@@ -1175,7 +1177,7 @@ namespace Reporting {
 				}
 			}
 			if (pointDec) {
-				fraction = a.Substring(fractionStart,a.Length-fractionStart);
+				fraction = a.Substring(fractionStart,a.Length-fractionStart).PadRight(4,'0');
 				minutes = Convert.ToDouble(fraction.Substring(0,2));
 				if (fraction.Length > 2) {
 					seconds = Convert.ToDouble(fraction.Substring(2)) / System.Math.Pow(10, fraction.Length - 4);
@@ -1252,7 +1254,7 @@ namespace Reporting {
 			List<PointXY> upL=new List<PointXY>();
 			string[] array=a.Trim().Split(' ');
 			PointXY pt;
-			for (int i = 0; i < array.Length; ) {
+			for (int i = 0; i + 1 < array.Length; ) {
 				pt=new PointXY();
 				pt.X=ParseValue(array[i++]);
 				pt.Y=ParseValue(array[i++]);
@@ -1362,11 +1364,15 @@ namespace Reporting {
 								surveyElement = xmlDoc.CreateElement(SurveyElement);
 								xmlElement1.AppendChild(surveyElement);
 								WriteSurveyHeader(1,ref surveyElement,ref xmlDoc);
-								WriteProfiles(ref surveyElement, ref xmlDoc);
+								if (measurementDetailsGetter!=null) {
+									WriteProfiles(ref surveyElement, ref xmlDoc);
+								}
 								// WriteStyle must run before WriteObservations, which stamps every
 								// observation with the returned style id.
 								string styleId = WriteStyle(1,penColor,backColor,hatchColor,ref surveyElement,ref xmlDoc);
-								WriteObservations(styleId, ref surveyElement, ref xmlDoc);
+								if (gnssMeasurementCallback!=null) {
+									WriteObservations(styleId, ref surveyElement, ref xmlDoc);
+								}
 							}
 						}
 						XmlElement xmlElement6;

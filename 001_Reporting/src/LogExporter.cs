@@ -47,10 +47,11 @@ namespace Reporting
 					// succeeds or throws.
 					Cursor oldc = Cursor.Current;
 					Cursor.Current = Cursors.WaitCursor;
-					// Creates or overwrites the file and writes UTF-8 without a byte order mark.
-					StreamWriter sw = new StreamWriter( sfile );
+					StreamWriter sw = null;
 					try
 					{
+						// Creates or overwrites the file and writes UTF-8 without a byte order mark.
+						sw = new StreamWriter( sfile );
 						double dblLineLat, dblLineLong, dblLineAlt, dblLineHeight, dblLineSpeed, dblLineBearing, dblLineWpDist;
 						int iCurrMsgId;
 						string strExtData, strMsg;
@@ -105,6 +106,10 @@ namespace Reporting
 					}
 					catch( Exception ex )
 					{
+						if( sw != null )
+						{
+							try { sw.Dispose(); } catch( IOException ) { }
+						}
 						_ = MessageBox.Show( ex.Message );
 					}
 					finally

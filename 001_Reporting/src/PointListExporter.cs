@@ -45,14 +45,15 @@ namespace Reporting
             System.Windows.Forms.Cursor.Current;
           System.Windows.Forms.Cursor.Current = 
             System.Windows.Forms.Cursors.WaitCursor;
-          // Creating the writer happens outside the try, so a bad path throws to the caller and
-          // bypasses the message box.
+          // Creating the writer happens inside the try, so a bad path is shown in the message box.
           System.IO.StreamWriter myStreamWriter = 
-            new System.IO.StreamWriter(myFileName);
+            null;
           try
           {
             try
             {
+              myStreamWriter = 
+                new System.IO.StreamWriter(myFileName);
               string pointName;
               string pointCode;
               string str = 
@@ -190,7 +191,10 @@ namespace Reporting
             // failure.
             System.Windows.Forms.Cursor.Current = 
               OldCursor;
-            myStreamWriter.Close();
+            if (myStreamWriter != null)
+            {
+              myStreamWriter.Close();
+            }
             myStreamWriter = 
               null;
           }

@@ -147,6 +147,7 @@ namespace Reporting
                 }
                 finally
                 {
+                    if (w != null) w.Dispose();
                     System.Windows.Forms.Cursor.Current = cursor;
                 }
             }

@@ -695,6 +695,8 @@ namespace Reporting {
 									this.document.AddRow();
 									this.document.AddCell(ValueKind.String,EmbeddedStrings.GetString(14116),titleColumn,45);
 									this.document.AddRow();
+								} else {
+									this.document.AddRow();
 								}
 								// Differences here are point minus datum record, the opposite
 								// direction from the reference section. For example, x 500.000

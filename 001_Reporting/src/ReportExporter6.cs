@@ -198,9 +198,9 @@ namespace Reporting
                             // skipped nor excluded. Neither kind of record updates lastGroup.
                             if (skip == false && isExcluded == false)
                             {
-                                if (group != lastGroup)
+                                if (isGnss == false && group != lastGroup)
                                 {
-                                    // This runs for GNSS and point records too, even though they
+                                    // This runs for point records too, even though they
                                     // write no group line. Point records never set a group, so a
                                     // detail record that follows one gets its group line written
                                     // again, even if it shares the group of an earlier detail

@@ -852,7 +852,7 @@ namespace Reporting
                                     this.WriteDetailHeader();
                                 }
                                 // Precision comes from the measurements that the resolver links to
-                                // firstId. A null resolver throws here, and the catch below then
+                                // firstId and secondId. A null resolver throws here, and the catch below then
                                 // ends the section.
                                 this.AveragePrecision(firstId, secondId, out horizontal,
                                     out vertical);
@@ -1174,9 +1174,10 @@ namespace Reporting
                 count++;
             }
 
-            if (references.Count == 1)
+            ArrayList secondReferences = this.pointReferenceResolver(secondId, true);
+            if (secondReferences.Count == 1)
             {
-                this.gnssMeasurement(Convert.ToInt32(references[0]), true, out id,
+                this.gnssMeasurement(Convert.ToInt32(secondReferences[0]), true, out id,
                     out name, out code, out description, out note, out setupName,
                     out baseX, out baseY, out baseZ, out pointX, out pointY, out pointZ,
                     out value7, out value8, out value9, out value10, out value11, out value12,

@@ -102,11 +102,12 @@ namespace Reporting
             bool success = true;
 
             //Create the output file.
-            StreamWriter writer = new StreamWriter(fileName);
+            StreamWriter writer = null;
             // Export catches any exception thrown while writing, shows its message in a box, and
             // reports false instead of letting the exception propagate.
             try
             {
+                writer = new StreamWriter(fileName);
                 //This is the actual saving of the file.
                 success = WriteReport(writer, sourceName, date, includeHistory, unit);
             }
@@ -120,7 +121,8 @@ namespace Reporting
                 Cursor.Current = oldCursor;
                 // Closing in the finally flushes and releases the file on both paths. After a
                 // failure, whatever had been written so far stays in the file.
-                writer.Close();
+                if (writer != null)
+                    writer.Close();
             }
 
             return success;
@@ -220,6 +222,9 @@ namespace Reporting
                                     // Export.
                                     writer.Write(EmbeddedStrings.GetString(1914) + key + EmbeddedStrings.GetString(1909) + boundaryPoint.X.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + boundaryPoint.Y.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + boundaryPoint.Z.Value.ToString(EmbeddedStrings.GetString(4)) + LineBreaks.NewLine);
 
+                                    string boundaryKey = key;
+                                    double boundaryMeasure = measure;
+
                                     // A null member list still writes the boundary line and the
                                     // summary line, just with no member lines.
                                     if (memberIds != null)
@@ -230,18 +235,17 @@ namespace Reporting
                                             member = idValueProvider(memberIds[memberIndex]);
                                             // This read overwrites key, measure, closed and
                                             // boundaryPoint with the member's values. The summary
-                                            // line below therefore uses what the last member left
-                                            // in them, or the boundary's own values when there are
-                                            // no members.
+                                            // line below therefore uses the boundary's own key and
+                                            // measure saved before this loop.
                                             measurementDetailsGetter(member, true, out itemId, out parentId, out label, out title, out key, out description, out angleA, out angleB, out valueA, out valueB, out measure, out measureExtra, out closed, out hidden, out timestamp, out boundaryPoint, out memberPoint, out group, out level, out moveX, out moveY, out moveZ, out extraId);
 
                                             writer.Write(EmbeddedStrings.GetString(1914) + label + EmbeddedStrings.GetString(1909) + memberPoint.X.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1921) + memberPoint.Y.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + memberPoint.Z.Value.ToString(EmbeddedStrings.GetString(4)) + LineBreaks.NewLine);
                                         }//End of for.
                                     }
 
-                                    // With members present, key and measure here hold the values
-                                    // from the last member read in the loop above.
-                                    writer.Write(EmbeddedStrings.GetString(1928) + key + EmbeddedStrings.GetString(1935) + measure.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + LineBreaks.NewLine);
+                                    // The boundary's own key and measure were saved before the
+                                    // member loop above.
+                                    writer.Write(EmbeddedStrings.GetString(1928) + boundaryKey + EmbeddedStrings.GetString(1935) + boundaryMeasure.ToString(EmbeddedStrings.GetString(4)) + EmbeddedStrings.GetString(1909) + LineBreaks.NewLine);
                                     if (memberIds != null)
                                     {
                                         //Write out locations.

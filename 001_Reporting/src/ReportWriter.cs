@@ -264,25 +264,28 @@ namespace Reporting
                         // never opens a folder, so those placemarks sit directly in Tracklog.
                         if (sStation != oStation)
                         {
-                            // oStation is empty only before the first station folder is opened.
+                            // oStation is empty only while no station folder is open.
                             // That folder must be closed before the next one opens.
                             if (oStation != "")
                                 writer.WriteLine(@"</Folder>");	// gpstrack
 
-                            writer.WriteLine(@"<Folder>");				// gpstrack
-                            // The time offset and HRMS written here come from the first
-                            // measurement of the station run.
-                            writer.WriteLine(EmbeddedStrings.GetString(5559) + TimeOffs.ToString());
-                            writer.WriteLine(EmbeddedStrings.GetString(5578) + sStation + EmbeddedStrings.GetString(3093));
-                            writer.WriteLine(EmbeddedStrings.GetString(5599) + HRMS.ToString(EmbeddedStrings.GetString(2330)));
-                            writer.WriteLine(@"<visibility>1</visibility><open>1</open>");									// folder
+                            if (sStation != "")
+                            {
+                                writer.WriteLine(@"<Folder>");				// gpstrack
+                                // The time offset and HRMS written here come from the first
+                                // measurement of the station run.
+                                writer.WriteLine(EmbeddedStrings.GetString(5559) + TimeOffs.ToString());
+                                writer.WriteLine(EmbeddedStrings.GetString(5578) + sStation + EmbeddedStrings.GetString(3093));
+                                writer.WriteLine(EmbeddedStrings.GetString(5599) + HRMS.ToString(EmbeddedStrings.GetString(2330)));
+                                writer.WriteLine(@"<visibility>1</visibility><open>1</open>");									// folder
 
-                            // Detailed output refers to the gpstrack style. Otherwise it uses one
-                            // of the line styles defined in the header.
-                            if (detailed)
-                                writer.WriteLine(@"<styleUrl>#gpstrack</styleUrl>");	// style url 
-                            else
-                                writer.WriteLine(@"<styleUrl>#N100-400-Gradient-Highway</styleUrl>");	// style url 
+                                // Detailed output refers to the gpstrack style. Otherwise it uses one
+                                // of the line styles defined in the header.
+                                if (detailed)
+                                    writer.WriteLine(@"<styleUrl>#gpstrack</styleUrl>");	// style url 
+                                else
+                                    writer.WriteLine(@"<styleUrl>#N100-400-Gradient-Highway</styleUrl>");	// style url 
+                            }
                             // Remembering the station lets the following measurements of the same
                             // run land in this folder.
                             oStation = sStation;

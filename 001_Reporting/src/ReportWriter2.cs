@@ -92,7 +92,7 @@ namespace Reporting
           {
             DialogResult dr = MessageBox.Show(exc.Message);
           }
-          finally { Cursor.Current = cursor; }
+          finally { Cursor.Current = cursor; fs.Dispose(); }
 
         }
       }
@@ -346,7 +346,7 @@ namespace Reporting
           {
             DialogResult dr = MessageBox.Show(exc.Message);
           }
-          finally { Cursor.Current = cursor; }
+          finally { Cursor.Current = cursor; fs.Dispose(); }
 
         }
       }

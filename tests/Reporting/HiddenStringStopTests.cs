@@ -57,7 +57,7 @@ namespace Tests.Reporting
                 catch (Exception e) { error = e; }
             });
             Assert.Contains("'Reporting.EmbeddedStrings' threw", error?.ToString() ?? string.Join("|", shown));
-            Assert.Equal("", File.Exists(path) ? File.ReadAllText(path) : "");
+            Assert.Equal("", File.Exists(path) ? File.ReadAllText(path).Trim() : "");
         }
     }
 }

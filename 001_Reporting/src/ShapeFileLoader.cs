@@ -41,7 +41,7 @@ namespace Reporting
                     // reading throws.
                     Cursor previousCursor = Cursor.Current;
                     Cursor.Current = Cursors.WaitCursor;
-                    // Any exception, including a bad header or a failed cast below, is swallowed;
+                    // Any exception, including a bad header or a failed cast below, is rethrown;
                     // handlers may already have received part of the file when reading stops.
                     try
                     {
@@ -89,7 +89,7 @@ namespace Reporting
                                         MultiKeyRecord polygonRecord = record as MultiKeyRecord;
                                         // Only this branch checks the cast result; in the other
                                         // branches a record whose type does not match its declared
-                                        // kind throws and ends the whole read silently.
+                                        // kind throws and ends the whole read.
                                         if (polygonRecord != null)
                                         {
                                             foreach (PointXY[] part in polygonRecord.Parts)
@@ -186,6 +186,7 @@ namespace Reporting
                     }
                     catch
                     {
+                        throw;
                     }
                     finally
                     {

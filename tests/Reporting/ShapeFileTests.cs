@@ -40,9 +40,9 @@ namespace Tests.Reporting
 
         static readonly object[] Box = { 0.0, 0.0, 9.0, 9.0 };
 
-        static List<string> Load(string path)
+        static List<string> Load(string path, List<string> calls = null)
         {
-            var calls = new List<string>();
+            calls = calls ?? new List<string>();
             new ShapeFileLoader(path).ReadShapes(
                 (n, c, d, x, y, z, lat, lon, h) => calls.Add($"point {x} {y} {z}"),
                 (xs, ys, closed) => calls.Add($"line {string.Join(",", xs.Cast<double>().Zip(ys.Cast<double>(), (x, y) => x + " " + y))} {closed}"),
@@ -71,9 +71,12 @@ namespace Tests.Reporting
         [Fact]
         public void ReadingStopsAtARecordWhoseLengthDoesNotMatchItsCounts()
         {
-            // The polyline claims 3 points but holds 2, so it and everything after it are dropped.
+            // The polyline claims 3 points but holds 2, so it and everything after it are dropped,
+            // and the error reaches the caller.
             string path = Write(Record(1, 1.0, 2.0), Record(3, Box.Concat(new object[] { 1, 3, 0, 0.0, 0.0, 1.0, 1.0 }).ToArray()), Record(1, 3.0, 4.0));
-            Assert.Equal(new[] { "point 1 2 0" }, Load(path));
+            var calls = new List<string>();
+            Assert.ThrowsAny<Exception>(() => Load(path, calls));
+            Assert.Equal(new[] { "point 1 2 0" }, calls);
         }
     }
 }

@@ -467,7 +467,7 @@ namespace Reporting
     public sealed class YdeExporter
     {
         public const string FileExtension = ".yde";
-        public const string FileFilter = "NetCadYDE file (*.yde)|*.ncn|NetCadYDE file (*.yde)|*.Yde|NetCadYDE file (*.yde)|*.YDE";
+        public const string FileFilter = "NetCadYDE file (*.yde)|*.yde|NetCadYDE file (*.yde)|*.Yde|NetCadYDE file (*.yde)|*.YDE";
         private const double ZeroValue = 0.0;
         private string fileName; 
         private MeasurementCountGetter countGetter;
@@ -487,7 +487,7 @@ namespace Reporting
             detailsGetter = null;
         }
         /// <summary>
-        /// Always returns false, even when the file was written. Errors are shown in a message box
+        /// Returns true when the file was written, and false otherwise. Errors are shown in a message box
         /// and not rethrown.
         /// </summary>
         public bool Export(MeasurementCountGetter measurementCount, MeasurementStateGetter measurementState, MeasurementDetailsGetter measurementDetails)
@@ -576,6 +576,7 @@ namespace Reporting
                                 }
                             }
                         }
+                        result = true;
                     }
                     catch (Exception e)
                     {

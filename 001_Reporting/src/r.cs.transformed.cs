@@ -69,10 +69,11 @@ namespace Reporting
             int flags;
             int extra1;
             int extra2;
-            StreamWriter writer = new StreamWriter(outputFile);
+            StreamWriter writer = null;
 
             try
             {
+                writer = new StreamWriter(outputFile);
                 uint id;
                 string stationName;
                 string text1;
@@ -195,10 +196,11 @@ namespace Reporting
             uint id1;
             uint id2;
 
-            StreamWriter writer = new StreamWriter(outputFile);
+            StreamWriter writer = null;
 
             try
             {
+                writer = new StreamWriter(outputFile);
                 // A single header line naming the job comes before all observation rows.
                 line.Length = 0;
                 line.Append("Topcon Coordinate file for ").Append(jobName);
@@ -270,7 +272,7 @@ namespace Reporting
 
                             // The field is padded to 15 characters, the same width as the first
                             // angle in the other branches.
-                            line.Append((degrees.ToString(" ##0") + "d" + minutes.ToString(" ##0").PadLeft(2, '0') + secondsText).PadRight(15, ' '));
+                            line.Append((degrees.ToString(" ##0") + "d" + minutes.ToString("##0").PadLeft(2, '0') + secondsText).PadRight(15, ' '));
                             line.Append(@"	");
                             AngleFormatter.SplitAngle(secondAngle * 3.1415926535897931 / 200.0, 6, out degrees, out minutes, out seconds);
                             secondsText = seconds.ToString(@"0.#####");
@@ -284,7 +286,7 @@ namespace Reporting
                             }
                             // The field is padded to 14 characters, matching the second angle
                             // column elsewhere.
-                            line.Append((degrees.ToString(" ##0") + "d" + minutes.ToString(" ##0").PadLeft(2, '0') + secondsText).PadRight(14, ' '));
+                            line.Append((degrees.ToString(" ##0") + "d" + minutes.ToString("##0").PadLeft(2, '0') + secondsText).PadRight(14, ' '));
                         }
                         else
                         {

@@ -46,7 +46,7 @@ namespace Tests.Reporting
                 "P0\t100.500\t200.250\t10.000\t0.0100\tbase\t" + Time.ToShortDateString() + "\t" + Time.ToShortTimeString(),
             }, File.ReadAllLines(Path.Combine(folder, "jobSM.TXT")));
             // 100.5 gon = 90°27'00", 50 gon = 45°00'00"; flag 4 adds the StationID line with the station value.
-            string row = "\t1.500      \t 90d 270       \t 45d 00       \t 12.346    ";
+            string row = "\t1.500      \t 90d270        \t 45d000       \t 12.346    ";
             Assert.Equal(new[]
             {
                 "Topcon Coordinate file for job",

@@ -23,11 +23,11 @@ namespace Geometry
             }
         }
         /// <summary>
-        /// Uses ordinal ==, so names that differ only in case do not match.
+        /// Compares names ignoring case, so names that differ only in case match.
         /// </summary>
         public bool Matches(CaseInsensitiveTag other)
         {
-            return other.Name == this.Name;
+            return string.Equals(other.Name, this.Name, System.StringComparison.InvariantCultureIgnoreCase);
         }
         public override bool Equals(object obj)
         {
@@ -38,7 +38,7 @@ namespace Geometry
         /// </summary>
         public override int GetHashCode()
         {
-            return this.Name.GetHashCode();
+            return System.StringComparer.InvariantCultureIgnoreCase.GetHashCode(this.Name);
         }
     }
 }

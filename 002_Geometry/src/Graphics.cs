@@ -111,7 +111,7 @@ namespace Geometry {
         public float Brightness {
             get { return brightness; }
             set {
-                if (value < 0f && value > 100f) {
+                if (value < 0f || value > 100f) {
                     throw new ArgumentOutOfRangeException(TextResources.GetText(1), TextResources.GetText(7922));
                 }
                 brightness = value;
@@ -121,7 +121,7 @@ namespace Geometry {
         public float Contrast {
             get { return contrast; }
             set {
-                if (value < 0f && value > 100f) {
+                if (value < 0f || value > 100f) {
                     throw new ArgumentOutOfRangeException(TextResources.GetText(1), TextResources.GetText(8017));
                 }
                 contrast = value;
@@ -131,7 +131,7 @@ namespace Geometry {
         public float Fade {
             get { return fade; }
             set {
-                if (value < 0f && value > 100f) {
+                if (value < 0f || value > 100f) {
                     throw new ArgumentOutOfRangeException(TextResources.GetText(1), TextResources.GetText(8108));
                 }
                 fade = value;

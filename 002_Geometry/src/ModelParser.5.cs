@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Geometry
 {
@@ -32,7 +33,7 @@ namespace Geometry
                         currentToken = ReadToken();
                         break;
                     case 40:
-                        localElevation = double.Parse(currentToken.Value);
+                        localElevation = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 10:
@@ -41,11 +42,14 @@ namespace Geometry
                         currentToken = ReadToken();
                         break;
                     case 11:
-                        // No NextToken here: ReadEntries consumes the vertex block itself,
-                        // starting at this 11 token, and returns with the token after it current.
+                        // ReadEntries consumes the vertex block itself, starting at this 11 token,
+                        // and returns with the token after it current. With no vertices to read,
+                        // the 11 token is skipped here.
                         // numVertices, numFaces and localExtrusion are taken as already read, so
                         // codes 72, 73 and 210..230 must come before 11 in the stream.
                         localVertices = ReadEntries(numVertices, numFaces, localExtrusion, out cLocalThicknessDefault);
+                        if (numVertices <= 0)
+                            currentToken = ReadToken();
                         break;
                     case 70:
                         localFlag = (ElementKind)(int.Parse(currentToken.Value));
@@ -64,15 +68,15 @@ namespace Geometry
                         currentToken = ReadToken();
                         break;
                     case 210:
-                        localExtrusion.X = double.Parse(currentToken.Value);
+                        localExtrusion.X = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 220:
-                        localExtrusion.Y = double.Parse(currentToken.Value);
+                        localExtrusion.Y = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 230:
-                        localExtrusion.Z = double.Parse(currentToken.Value);
+                        localExtrusion.Z = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 38:
@@ -154,27 +158,27 @@ namespace Geometry
             for (var i = 0; i < numVertices; i++)
             {
                 var P = default(Vector3);
-                P.X = double.Parse(currentToken.Value);
+                P.X = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                 currentToken = ReadToken();
-                P.Y = double.Parse(currentToken.Value);
+                P.Y = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                 currentToken = ReadToken();
-                P.Z = double.Parse(currentToken.Value);
+                P.Z = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                 currentToken = ReadToken();
 
                 var lineColor = default(Vector3);
-                lineColor.X = double.Parse(currentToken.Value);
+                lineColor.X = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                 currentToken = ReadToken();
-                lineColor.Y = double.Parse(currentToken.Value);
+                lineColor.Y = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                 currentToken = ReadToken();
-                lineColor.Z = double.Parse(currentToken.Value);
+                lineColor.Z = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                 currentToken = ReadToken();
 
                 var fillColor = default(Vector3);
-                fillColor.X = double.Parse(currentToken.Value);
+                fillColor.X = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                 currentToken = ReadToken();
-                fillColor.Y = double.Parse(currentToken.Value);
+                fillColor.Y = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                 currentToken = ReadToken();
-                fillColor.Z = double.Parse(currentToken.Value);
+                fillColor.Z = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                 currentToken = ReadToken();
 
 
@@ -190,7 +194,7 @@ namespace Geometry
                     currentToken = ReadToken();
                     for (var k = 0; k < numEdges; k++)
                     {
-                        edges.Add(double.Parse(currentToken.Value));
+                        edges.Add(double.Parse(currentToken.Value, CultureInfo.InvariantCulture));
                         currentToken = ReadToken();
                     }
                     // Ignored values
@@ -198,7 +202,7 @@ namespace Geometry
                     currentToken = ReadToken();
                     for (var k = 0; k < magicNumber; k++)
                     {
-                        var magicDouble = double.Parse(currentToken.Value);
+                        var magicDouble = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                     }
                 }
@@ -253,11 +257,11 @@ namespace Geometry
                         localBulge2.StartWidth = cLocalStartWidth;
                         localBulge2.EndWidth = cLocalStartWidth;
                         localBulge = localBulge2;
-                        localNumVerts = double.Parse(currentToken.Value);
+                        localNumVerts = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 20:
-                        var localY = double.Parse(currentToken.Value);
+                        var localY = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         // The segment is added on its Y coordinate, not its X. A 10 without a
                         // following 20 is never added.
                         localBulge.Position = new Vector2(localNumVerts, localY);
@@ -268,39 +272,39 @@ namespace Geometry
                         // Width and bulge codes change the segment already added, since Segment is
                         // a reference object. Before any 10 they change a placeholder segment that
                         // never reaches the list.
-                        localBulge.StartWidth = double.Parse(currentToken.Value);
+                        localBulge.StartWidth = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken(); // start width for vertex
                         break;
                     case 41:
-                        localBulge.EndWidth = double.Parse(currentToken.Value);
+                        localBulge.EndWidth = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken(); // end width for vertex
                         break;
                     case 42:
-                        localBulge.Bulge = double.Parse(currentToken.Value);
+                        localBulge.Bulge = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();   // bulge
                         break;
                     case 210:
-                        localExtrusion.X = double.Parse(currentToken.Value);
+                        localExtrusion.X = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 220:
-                        localExtrusion.Y = double.Parse(currentToken.Value);
+                        localExtrusion.Y = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 230:
-                        localExtrusion.Z = double.Parse(currentToken.Value);
+                        localExtrusion.Z = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 38:
-                        result.Elevation = double.Parse(currentToken.Value);
+                        result.Elevation = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();   // local elevation
                         break;
                     case 39:
-                        result.Thickness = double.Parse(currentToken.Value);
+                        result.Thickness = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 43:
-                        cLocalStartWidth = double.Parse(currentToken.Value);
+                        cLocalStartWidth = double.Parse(currentToken.Value, CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 70:

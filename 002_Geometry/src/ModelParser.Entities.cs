@@ -37,79 +37,79 @@ namespace Geometry
 				{
 					if ((code == 10))
 					{
-						first.X = double.Parse(this.currentToken.Value);
+						first.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 20))
 					{
-						first.Y = double.Parse(this.currentToken.Value);
+						first.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 30))
 					{
-						first.Z = double.Parse(this.currentToken.Value);
+						first.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 11))
 					{
-						second.X = double.Parse(this.currentToken.Value);
+						second.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 21))
 					{
-						second.Y = double.Parse(this.currentToken.Value);
+						second.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 31))
 					{
-						second.Z = double.Parse(this.currentToken.Value);
+						second.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 12))
 					{
-						third.X = double.Parse(this.currentToken.Value);
+						third.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 22))
 					{
-						third.Y = double.Parse(this.currentToken.Value);
+						third.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 32))
 					{
-						third.Z = double.Parse(this.currentToken.Value);
+						third.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 13))
 					{
-						fourth.X = double.Parse(this.currentToken.Value);
+						fourth.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 23))
 					{
-						fourth.Y = double.Parse(this.currentToken.Value);
+						fourth.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 33))
 					{
-						fourth.Z = double.Parse(this.currentToken.Value);
+						fourth.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 70))
 					{
-						flags = double.Parse(this.currentToken.Value);
+						flags = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
@@ -118,19 +118,19 @@ namespace Geometry
 				{
 					if ((code == 210))
 					{
-						normal.X = double.Parse(this.currentToken.Value);
+						normal.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 220))
 					{
-						normal.Y = double.Parse(this.currentToken.Value);
+						normal.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 230))
 					{
-						normal.Z = double.Parse(this.currentToken.Value);
+						normal.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
@@ -211,19 +211,19 @@ namespace Geometry
 				{
 					if ((code == 10))
 					{
-						x = double.Parse(this.currentToken.Value);
+						x = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 20))
 					{
-						y = double.Parse(this.currentToken.Value);
+						y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 30))
 					{
-						z = double.Parse(this.currentToken.Value);
+						z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						// Z closes a control point, so 10 and 20 must come before 30; X and Y
 						// carry over from the previous point if they are missing.
 						if ((weight.Equals(-1) == true))
@@ -234,6 +234,7 @@ namespace Geometry
 						else
 						{
 							controlPoints.Add(new PathSegment(x, y, z, weight));
+							weight = -1;
 							// The point already has its weight, so a following 41 belongs to the
 							// next point and must not overwrite this one.
 							lastPointIndex = -1;
@@ -245,22 +246,26 @@ namespace Geometry
 					{
 						// ReadNumbers consumes the whole run of 40 codes and leaves the cursor
 						// past it, so no ReadNextToken here. Code 72 must come before the first
-						// 40, otherwise knotCount is still 0 and an empty array is read. For
-						// example, with 72 = 8 the next eight tokens must all be 40.
+						// 40, otherwise knotCount is still 0, an empty array is read and this token
+						// is skipped. For example, with 72 = 8 the next eight tokens must all be 40.
 						knots = this.ReadNumbers(knotCount);
+						if ((knotCount == 0))
+						{
+							this.currentToken = this.ReadToken();
+						}
 						continue;
 					}
 					if ((code == 41))
 					{
 						if ((lastPointIndex.Equals(-1) == true))
 						{
-							weight = double.Parse(this.currentToken.Value);
+							weight = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						}
 						else
 						{
 							// A weight after the point's 30 is attached to that point. Resetting
 							// the pending weight to -1 makes the next point wait for its own 41.
-							controlPoints[lastPointIndex].Weight = double.Parse(this.currentToken.Value);
+							controlPoints[lastPointIndex].Weight = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 							weight = -1;
 						}
 						this.currentToken = this.ReadToken();
@@ -268,19 +273,19 @@ namespace Geometry
 					}
 					if ((code == 11))
 					{
-						fitX = double.Parse(this.currentToken.Value);
+						fitX = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 21))
 					{
-						fitY = double.Parse(this.currentToken.Value);
+						fitY = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 31))
 					{
-						fitZ = double.Parse(this.currentToken.Value);
+						fitZ = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						// Like a control point, a fit point is added when its Z arrives.
 						fitPoints.Add(new Geometry.Vector3(fitX, fitY, fitZ));
 						this.currentToken = this.ReadToken();
@@ -288,57 +293,57 @@ namespace Geometry
 					}
 					if ((code == 12))
 					{
-						tangentX = double.Parse(this.currentToken.Value);
+						tangentX = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 22))
 					{
-						tangentY = double.Parse(this.currentToken.Value);
+						tangentY = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 32))
 					{
-						tangentZ = double.Parse(this.currentToken.Value);
+						tangentZ = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						Geometry.Vector3? startTangent = new Geometry.Vector3(tangentX, tangentY, tangentZ);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 13))
 					{
-						double endTangentX = double.Parse(this.currentToken.Value);
+						double endTangentX = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 23))
 					{
-						double endTangentY = double.Parse(this.currentToken.Value);
+						double endTangentY = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 33))
 					{
-						double endTangentZ = double.Parse(this.currentToken.Value);
+						double endTangentZ = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						Geometry.Vector3? endTangent = new Geometry.Vector3(tangentX, tangentY, tangentZ);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 42))
 					{
-						double knotTolerance = double.Parse(this.currentToken.Value);
+						double knotTolerance = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 43))
 					{
-						double controlPointTolerance = double.Parse(this.currentToken.Value);
+						double controlPointTolerance = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 44))
 					{
-						double fitTolerance = double.Parse(this.currentToken.Value);
+						double fitTolerance = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
@@ -377,19 +382,19 @@ namespace Geometry
 				{
 					if ((code == 210))
 					{
-						normal.X = double.Parse(this.currentToken.Value);
+						normal.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 220))
 					{
-						normal.Y = double.Parse(this.currentToken.Value);
+						normal.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
 					if ((code == 230))
 					{
-						normal.Z = double.Parse(this.currentToken.Value);
+						normal.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 						this.currentToken = this.ReadToken();
 						continue;
 					}
@@ -437,7 +442,7 @@ namespace Geometry
 				{
 					throw new Geometry.ConfigException(string.Concat(Geometry.TextResources.GetText(3925), count, Geometry.TextResources.GetText(3978)));
 				}
-				values.Add(double.Parse(this.currentToken.Value));
+				values.Add(double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture));
 				this.currentToken = this.ReadToken();
 			}
 			return values.ToArray();

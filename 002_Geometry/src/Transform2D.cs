@@ -109,7 +109,7 @@ namespace Geometry
             // about Z by rotation.
             Matrix3x3 matrix = Geometry2.ArbitraryAxis(normal);
             Matrix3x3 transform = Matrix3x3.RotationZ(rotation);
-            transform = Matrix3x3.Multiply(matrix, transform);
+            transform = Matrix3x3.Multiply(transform, matrix);
             Transform2D result = new Transform2D(name);
             result.origin = origin;
             // Row 1 becomes X, row 2 becomes Y and row 3 becomes Z. Swapping them would change the

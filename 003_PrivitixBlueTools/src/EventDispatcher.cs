@@ -87,8 +87,15 @@ namespace Privitix.BlueTools
 				// its loop. The native dispatcher is destroyed only after the thread signals that
 				// it has stopped using the sink.
 				eventSink.ReleaseEvent();
-				// Wait for the event dispatch thread...
-				m_thread_ready_ev.WaitOne();
+				// Wait for the event dispatch thread... On the GUI thread pending invokes are
+				// processed while waiting, since the dispatch thread may be blocked in Invoke.
+				if (invoker != null && !invoker.InvokeRequired)
+				{
+					while (!m_thread_ready_ev.WaitOne(50, false))
+						Application.DoEvents();
+				}
+				else
+					m_thread_ready_ev.WaitOne();
 				// Dispose the native dispatcher
 				EventDispatcher_Destroy(nativeEventDispatcher);
 			}
@@ -103,13 +110,13 @@ namespace Privitix.BlueTools
 			set 
 			{ // Setting a parent when none was set creates a new event queue...
 				Control oldInvoker = invoker;
-				invoker = value; 
 				if (oldInvoker == null)
 				{
 					// Replacing one parent with another keeps the existing queue, so a queue
 					// exists whenever invoker is non-null.
 					eventQueue = new ArrayList();
 				}
+				invoker = value; 
 			}
 		}
 

@@ -49,7 +49,7 @@ namespace App
 					// The last list entry is not backed by selectedChannels, so choosing it, like
 					// any out-of-range index, clears the device fields instead of indexing the
 					// list.
-					if (this.regionNoteValue.SelectedIndex < this.regionNoteValue.Items.Count - 1)
+					if (this.regionNoteValue.SelectedIndex >= 0 && this.regionNoteValue.SelectedIndex < this.regionNoteValue.Items.Count - 1)
 					{
 						b.Device.Name = this.regionNoteValue.Text;
 						ItemRecord record = (ItemRecord)this.selectedChannels[this.regionNoteValue.SelectedIndex];
@@ -118,7 +118,7 @@ namespace App
 				b.Correction.Source = pageKind;
 				if (this.channelValue != null)
 				{
-					if (this.channelValue.SelectedIndex == 1)
+					if (this.channelValue.SelectedIndex == 1 && this.setupValue.SelectedIndex >= 0 && this.setupUnitValue.SelectedIndex >= 0)
 					{
 						b.Correction.Server.CopyFrom((FlagItemRecord)this.skippedChannels[this.setupValue.SelectedIndex]);
 						b.Correction.Stream.CopyFrom((PageEntry)this.pendingChannels[this.setupUnitValue.SelectedIndex]);

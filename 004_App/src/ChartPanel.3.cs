@@ -17,6 +17,10 @@ internal sealed partial class ChartPanel : ScreenBase
 						Point2D destCoord;
 						bool x = GeodeticMath.Propagate(context.Channel.Choices, context.Channel.BaseHeight, GetOffset(), b.Angle, context.Channel.Azimuth, c.Angle, 100, true, context.Chat.HorizontalTolerance, context.Chat.VerticalTolerance, fixSource.DisplayUnitSys.System.AzimuthTolerance, out destCoord);
 						bool y = GeodeticMath.SwapFilterEnabled(true);
+						if (!x)
+						{
+							return;
+						}
 						// The projector is built on first use and then reused for later fixes.
 						if (layoutOptions == null)
 						{

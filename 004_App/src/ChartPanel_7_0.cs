@@ -16,7 +16,7 @@ namespace App {
                             if (state == InternalState.Graph) {
                                 canvas.DrawLine(defaultPoint.X, defaultPoint.Y, 0d, dragStart.X, dragStart.Y, context.Chat.LineWidth * 2f, true, false);
                             } else if (state == InternalState.Secondary) {
-                                canvas.DrawLine(baseOffset, defaultPoint.Extras.Value - baseline.Value, 0d, leftOffset, tickInterval, context.Chat.LineWidth * 2f, true, false);
+                                canvas.DrawLine(baseOffset, mode == CorrectionSource.Candle ? defaultPoint.Extras.Value - baseline.Value : defaultPoint.Extras.Value, 0d, leftOffset, tickInterval, context.Chat.LineWidth * 2f, true, false);
                             }
                         }
                     }
@@ -32,10 +32,11 @@ namespace App {
                     if (mode == CorrectionSource.Edit || mode == CorrectionSource.Candle || mode == CorrectionSource.Bar || mode == CorrectionSource.Area) {
                         // Rescales when the value leaves the middle band of the gauge; with Scale
                         // 100, a balance of 90 sets Scale to 99, putting the needle near 91%.
-                        if (balance <= formatter.Scale * 0.15 || balance >= formatter.Scale * 0.85) {
-                            // A balance of zero sets Scale to zero, and a negative balance always
-                            // passes the first test, so this branch compares the signed value.
-                            formatter.Scale = balance * 1.1;
+                        double balanceMagnitude = Math.Abs(balance);
+                        if (balanceMagnitude > 0d && (balanceMagnitude <= formatter.Scale * 0.15 || balanceMagnitude >= formatter.Scale * 0.85)) {
+                            // The magnitude is compared, so a negative balance keeps a positive
+                            // scale and a zero balance keeps the current one.
+                            formatter.Scale = balanceMagnitude * 1.1;
                         }
                         if (fixSource.Settings.Display.Inverted || context.Chat.Trace == TraceMode.Enabled) {
                             // Inverted display or enabled trace flips the sign of volume and
@@ -49,7 +50,7 @@ namespace App {
                         // Line mode rescales on magnitude, so negative balances keep a positive
                         // scale: -50 with Scale 40 gives Scale 55.
                         double magnitude = Math.Abs(balance);
-                        if (magnitude <= formatter.Scale * 0.15 || magnitude >= formatter.Scale * 0.85) {
+                        if (magnitude > 0d && (magnitude <= formatter.Scale * 0.15 || magnitude >= formatter.Scale * 0.85)) {
                             formatter.Scale = magnitude * 1.1;
                         }
                         formatter.DrawGauge(0d, 0d, balance, balance, 0d, context.Items2.FormatValue(balance), true);

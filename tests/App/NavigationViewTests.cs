@@ -91,7 +91,7 @@ namespace Tests.App
         }
 
         /// <summary>The gauge rescales when the distance leaves the middle of its range (15% to
-        /// 85%): by the signed distance in the modes of the two offsets, by its size in Line mode.</summary>
+        /// 85%), by the distance's size in every mode.</summary>
         [Fact]
         public void TheGaugeRescalesOutsideTheMiddleOfItsRange()
         {
@@ -111,7 +111,7 @@ namespace Tests.App
                 Assert.Equal(100, rescale(100, 50, CorrectionSource.Edit));
                 Assert.Equal(99, rescale(100, 90, CorrectionSource.Edit), 6);
                 Assert.Equal(11, rescale(100, 10, CorrectionSource.Edit), 6);
-                Assert.Equal(-55, rescale(40, -50, CorrectionSource.Edit), 6);
+                Assert.Equal(55, rescale(40, -50, CorrectionSource.Edit), 6);
                 Assert.Equal(55, rescale(40, -50, CorrectionSource.Line), 6);
                 Assert.Equal(40, rescale(40, -20, CorrectionSource.Line));
             });

@@ -220,8 +220,9 @@ namespace App
                     builder.FileName = fileName;
                     builder.Write(target);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Logger.ShowError(ex.Message);
                 }
             }
             finally

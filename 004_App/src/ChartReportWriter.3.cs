@@ -74,16 +74,14 @@ namespace App
 				builder.AddCell(CellKind2.Text, pass.StationName, textColumn, 30);
 				builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(pass.Station.Voltage), valueColumn, 30);
 				builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(pass.Station.Current), valueColumn, 30);
-				// Station elevation is read with Value, which throws if the station has no
-				// elevation.
-				builder.AddCell(CellKind2.Text, AppContext.Profile.FormatLength(pass.Station.Elevation.Value), valueColumn, 30);
+				builder.AddCell(CellKind2.Text, pass.Station.Elevation.HasValue ? AppContext.Profile.FormatLength(pass.Station.Elevation.Value) : "", valueColumn, 30);
 			}
 			else
 			{
 				builder.AddCell(CellKind2.Text, pass.StationName, textColumn, 30);
 				builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(pass.Station.Current), valueColumn, 30);
 				builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(pass.Station.Voltage), valueColumn, 30);
-				builder.AddCell(CellKind2.Text, AppContext.Profile.FormatLength(pass.Station.Elevation.Value), valueColumn, 30);
+				builder.AddCell(CellKind2.Text, pass.Station.Elevation.HasValue ? AppContext.Profile.FormatLength(pass.Station.Elevation.Value) : "", valueColumn, 30);
 			}
 			if (pass.Unit == RangeUnit.Loop || pass.Unit == RangeUnit.Point || pass.Unit == RangeUnit.Bearing || pass.Unit == RangeUnit.Line)
 			{
@@ -249,14 +247,14 @@ namespace App
 							builder.AddCell(CellKind2.Text, selection.Name, textColumn, 30);
 							builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(selection.Position.Voltage), valueColumn, 30);
 							builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(selection.Position.Current), valueColumn, 30);
-							builder.AddCell(CellKind2.Text, AppContext.Profile.FormatLength(selection.Position.Elevation.Value), valueColumn, 30);
+							builder.AddCell(CellKind2.Text, selection.Position.Elevation.HasValue ? AppContext.Profile.FormatLength(selection.Position.Elevation.Value) : "", valueColumn, 30);
 						}
 						else
 						{
 							builder.AddCell(CellKind2.Text, selection.Name, textColumn, 30);
 							builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(selection.Position.Current), valueColumn, 30);
 							builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(selection.Position.Voltage), valueColumn, 30);
-							builder.AddCell(CellKind2.Text, AppContext.Profile.FormatLength(selection.Position.Elevation.Value), valueColumn, 30);
+							builder.AddCell(CellKind2.Text, selection.Position.Elevation.HasValue ? AppContext.Profile.FormatLength(selection.Position.Elevation.Value) : "", valueColumn, 30);
 						}
 					}
 					// A Point pass shows only its first entry. Any further entries are not listed.
@@ -361,7 +359,7 @@ namespace App
 					builder.AddCell(CellKind2.Text, pass.StationName, textColumn, 30);
 					builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(pass.Station.Voltage), valueColumn, 30);
 					builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(pass.Station.Current), valueColumn, 30);
-					builder.AddCell(CellKind2.Text, AppContext.Profile.FormatLength(pass.Station.Elevation.Value), valueColumn, 30);
+					builder.AddCell(CellKind2.Text, pass.Station.Elevation.HasValue ? AppContext.Profile.FormatLength(pass.Station.Elevation.Value) : "", valueColumn, 30);
 					// Returning here skips the other axis order. The row after this branch writes
 					// the station name without a width argument, unlike the VoltageFirst branch.
 					return;
@@ -369,7 +367,7 @@ namespace App
 				builder.AddCell(CellKind2.Text, pass.StationName, textColumn);
 				builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(pass.Station.Current), valueColumn, 30);
 				builder.AddCell(CellKind2.Text, AppContext.Profile.FormatCoordinate(pass.Station.Voltage), valueColumn, 30);
-				builder.AddCell(CellKind2.Text, AppContext.Profile.FormatLength(pass.Station.Elevation.Value), valueColumn, 30);
+				builder.AddCell(CellKind2.Text, pass.Station.Elevation.HasValue ? AppContext.Profile.FormatLength(pass.Station.Elevation.Value) : "", valueColumn, 30);
 			}
 		}
 	}

@@ -151,8 +151,9 @@ namespace App
                 builder.Title = title;
                 builder.Export(target);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Logger.ShowError(ex.Message);
             }
             finally
             {

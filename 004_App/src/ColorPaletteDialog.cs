@@ -73,11 +73,14 @@ namespace App
             // and 146 units), so drawing and hit-testing must change together.
             if (y >= 0 && y < iSqWidth * DisplayMetrics.Factor)
             {
-                // No upper bound on x here, so a tap right of the ninth swatch yields an index
-                // above 8 that falls into the grid range.
-                MaxColor = (x / ((iSqWidth + 3) * DisplayMetrics.Factor));
-                Invalidate();
-                bRes = true;
+                // Only columns 0..8 hold top-row swatches; taps beyond them leave the dialog open.
+                int column = x / ((iSqWidth + 3) * DisplayMetrics.Factor);
+                if (column >= 0 && column <= 8)
+                {
+                    MaxColor = column;
+                    Invalidate();
+                    bRes = true;
+                }
             }
             else
             {
@@ -97,9 +100,12 @@ namespace App
                     // Grid index is column * 10 + logical row + 9, so the 240 grid cells take
                     // 9..248 after the nine top-row entries 0..8. Example: column 2, logical row 3
                     // gives 2 * 10 + 3 + 9 = 32.
-                    MaxColor = residue * 10 + second + 9;
-                    Invalidate();
-                    bRes = true;
+                    if (residue >= 0 && residue < 24)
+                    {
+                        MaxColor = residue * 10 + second + 9;
+                        Invalidate();
+                        bRes = true;
+                    }
                 }
                 else
                 {

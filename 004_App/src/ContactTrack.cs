@@ -386,13 +386,13 @@ namespace App {
                     {
                         dDir -= 2 * Math.PI;
                     }
-                    // An entry that has a measurement matches when the sideways offset sin(span)
-                    // times its value is no more than 0.05. For example, a value of 10 allows a
-                    // span of about 0.005 radians.
+                    // An entry that has a measurement matches when the span faces forward and the
+                    // sideways offset sin(span) times its value is no more than 0.05. For example,
+                    // a value of 10 allows a span of about 0.005 radians.
                     if (pPatch.Measure.Exists)
                     {
                         double dSpan = Math.Abs(azimuth - dDir);
-                        if (Math.Abs(Math.Sin(dSpan) * pPatch.Measure.Value) <= 0.05)//高差
+                        if (Math.Cos(dSpan) > 0 && Math.Abs(Math.Sin(dSpan) * pPatch.Measure.Value) <= 0.05)//高差
                         {
                             bChk = true;
                             break;

@@ -196,16 +196,18 @@ namespace App
                             if ((int)startButton.Tag == 1)
                             {
                                 bool failed;
-                                distance = DisplayMetrics.ParseDouble(busyPanel.Text, out failed);
+                                double parsed = DisplayMetrics.ParseDouble(busyPanel.Text, out failed);
                                 // Text that cannot be parsed gives a warning and the prompt keeps
                                 // waiting, so the user can correct it and press start again.
                                 if (failed)
                                 {
                                     Logger.Warn(resourceStrings[137]);
+                                    startButton.Tag = 0;
                                     done = false;
                                     accepted = false;
                                     continue;
                                 }
+                                distance = parsed;
                                 done = true;
                                 accepted = true;
                                 continue;

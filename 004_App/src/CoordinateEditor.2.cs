@@ -38,7 +38,8 @@ namespace App
 					PageKind.CandidatesStrict || currentPage ==
 					PageKind.Candidates || currentPage ==
 					PageKind.Step || currentPage ==
-					PageKind.TwoPoints)
+					PageKind.TwoPoints || currentPage ==
+					PageKind.Feature)
 				{
 					toolbar.Visible = false;
 					// The document is resized against the content area minus the toolbar height
@@ -148,7 +149,8 @@ namespace App
 				PageKind.CandidatesStrict || currentPage == 
 				PageKind.Candidates || currentPage == 
 				PageKind.Step || currentPage == 
-				PageKind.TwoPoints)
+				PageKind.TwoPoints || currentPage == 
+				PageKind.Feature)
 			{
 				document.PositionEnabled = false;
 				// The timer is created once and reused; re-adding the Tick handler on each load

@@ -259,7 +259,7 @@ namespace App
 									// A cancel button tagged 1 means go back and pick another
 									// feature rather than leave the tool.
 									if ((int)this.cancelButton.Tag == 1)
-										done = false;
+										break;
 								}
 							}
 							else
@@ -274,7 +274,7 @@ namespace App
 						{
 							// This drops the feature that was just shown, so the next
 							// FindCandidates call starts from a list without it.
-							this.results.RemoveAt(this.results.Count - 1);
+							this.results.RemoveAt(0);
 							this.activeSurface = null;
 							this.document.Refresh();
 						}

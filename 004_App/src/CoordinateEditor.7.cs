@@ -433,8 +433,10 @@ namespace App
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                Cursor.Current = Cursors.Default;
+                Logger.ShowError(ex.Message);
             }
         }
 

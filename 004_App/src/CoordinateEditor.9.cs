@@ -239,6 +239,7 @@ namespace App
                         {
                             if (!this.session.Project.TryFindByName(name, true, true, out entry))
                             {
+                                this.startButton.Tag = 0;
                                 // Inside a do-while, continue jumps to the condition. With done
                                 // still false, an unknown name keeps the prompt open rather than
                                 // ending it.

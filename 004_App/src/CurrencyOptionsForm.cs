@@ -93,11 +93,12 @@ namespace App
             {
                 this.standardList.SelectedIndex = 2;
             }
-            else if (options.Standard == 1)
+            else if (options.Standard == 1 &&
+                    this.standardList.Items.Count > 1)
             {
                 this.standardList.SelectedIndex = 1;
             }
-            else
+            else if (this.standardList.Items.Count > 0)
             {
                 this.standardList.SelectedIndex = 0;
             }
@@ -240,7 +241,7 @@ namespace App
                 this.lengthLabel.Visible = false;
                 this.lengthList.Visible = false;
                 top = top - 34;
-                this.contentPanel.Height = this.contentPanel.Height - 68;
+                this.contentPanel.Height = this.contentPanel.Height - DisplayMetrics.Factor * 34;
             }
 
             this.horizontalScaleLabel = new CaptionLabel(true);

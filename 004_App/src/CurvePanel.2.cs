@@ -19,9 +19,9 @@ namespace App
             mainPanel.Location = new Point(2 * DisplayMetrics.Factor, rect.Top + 2 * DisplayMetrics.Factor);
             mainPanel.Size = new Size(rect.Width - 4 * DisplayMetrics.Factor, 240 * DisplayMetrics.Factor);
 
-            // Child positions and widths below are measured against contentPanel's client area,
-            // not mainPanel's, so their right edges follow contentPanel's width.
-            rect = contentPanel.ClientRectangle;
+            // Child positions and widths below are measured against mainPanel's client area,
+            // so their right edges follow mainPanel's width.
+            rect = mainPanel.ClientRectangle;
 
             titleLabel = new CaptionLabel(true);
             titleLabel.Location = new Point(6 * DisplayMetrics.Factor, 6 * DisplayMetrics.Factor);

@@ -110,7 +110,6 @@ namespace App
             base.Controls.Add(this.tabControl);
             ((System.ComponentModel.ISupportInitialize)this.tabControl).EndInit();
             this.BuildLayout3();
-            // BuildLayout measures its rows against contentPanel, which BuildLayout2 makes.
             this.BuildLayout2();
             this.BuildLayout();
             this.resultLabel = new CaptionLabel(false);

@@ -240,6 +240,7 @@ namespace App
 		{
 			if (dialog != null)
 				dialog.Dispose();
+			base.Dispose(disposing);
 		}
 		/// <summary>
 		/// Key up event override

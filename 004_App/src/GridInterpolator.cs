@@ -127,14 +127,12 @@ namespace App
 			double minLatitude = this.StartLatitude * 3.1415926535897931 / 180.0;
 			maxLongitude = minLongitude + this.LongitudeStep * (double)(this.LongitudeCount - 1);
 			double maxLatitude = minLatitude + this.LatitudeStep * (double)(this.LatitudeCount - 1);
-			// Values above pi are shifted by one full turn to fall into the range -pi to pi.
-			if (minLatitude > 3.1415926535897931)
+			// A grid that starts above pi is shifted by one full turn to fall into the range -pi to
+			// pi; one that crosses pi keeps its bounds in order.
+			if (minLongitude > 3.1415926535897931)
 			{
-				minLatitude -= 2.0 * 3.1415926535897931;
-			}
-			if (maxLatitude > 3.1415926535897931)
-			{
-				maxLatitude -= 2.0 * 3.1415926535897931;
+				minLongitude -= 2.0 * 3.1415926535897931;
+				maxLongitude -= 2.0 * 3.1415926535897931;
 			}
 			this.primaryCell.LatitudeStep = this.LatitudeStep;
 			this.primaryCell.LongitudeStep = this.LongitudeStep;
@@ -156,13 +154,10 @@ namespace App
 			double minLatitude = this.SecondStartLatitude * 3.1415926535897931 / 180.0;
 			maxLongitude = minLongitude + this.SecondLongitudeStep * (double)(this.SecondLongitudeCount - 1);
 			double maxLatitude = minLatitude + this.SecondLatitudeStep * (double)(this.SecondLatitudeCount - 1);
-			if (minLatitude > 3.1415926535897931)
+			if (minLongitude > 3.1415926535897931)
 			{
-				minLatitude -= 2.0 * 3.1415926535897931;
-			}
-			if (maxLatitude > 3.1415926535897931)
-			{
-				maxLatitude -= 2.0 * 3.1415926535897931;
+				minLongitude -= 2.0 * 3.1415926535897931;
+				maxLongitude -= 2.0 * 3.1415926535897931;
 			}
 			this.secondaryCell.LatitudeStep = this.SecondLatitudeStep;
 			this.secondaryCell.LongitudeStep = this.SecondLongitudeStep;

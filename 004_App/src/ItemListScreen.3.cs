@@ -171,6 +171,11 @@ namespace App
 						backupPath.Extras.Value = Geometry.Interpolate(0.0, origin.Extras.Value, arcLength, target.Extras.Value, currentMeasure.Value);
 						backupPath.Extras.HasValue = true;
 					}
+					else
+					{
+						backupPath.Extras.Value = 0.0;
+						backupPath.Extras.HasValue = false;
+					}
 					if (unitSystem == Toggle.End)
 					{
 						currentMeasure.Value = arcLength - currentMeasure.Value;

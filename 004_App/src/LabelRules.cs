@@ -231,12 +231,15 @@ namespace App
 
         public override void Save(IPathStream stream)
         {
-            base.Save(stream);
-            // The record is closed only when the base Save actually positioned the stream and
-            // wrote the fields.
-            if (this.IsValid)
+            lock (stream.SyncRoot)
             {
-                stream.EndRecord();
+                base.Save(stream);
+                // The record is closed only when the base Save actually positioned the stream and
+                // wrote the fields.
+                if (this.IsValid)
+                {
+                    stream.EndRecord();
+                }
             }
             // Recomputed after saving, so EndPoint and Progress always reflect the saved fields.
             bool updated = this.UpdateEndPoint();

@@ -468,10 +468,13 @@ namespace App
 				sortPanel.Height = checkPanel.Height;
 
 				// In landscape the tool buttons are placed inside the side menu. apCommandPanel is
-				// null if neither loader exists, in which case this throws.
-				apCommandPanel.Controls.Add(checkPanel);
-				apCommandPanel.Controls.Add(filterPanel);
-				apCommandPanel.Controls.Add(sortPanel);
+				// null if neither loader exists, in which case no side menu receives them.
+				if (apCommandPanel != null)
+				{
+					apCommandPanel.Controls.Add(checkPanel);
+					apCommandPanel.Controls.Add(filterPanel);
+					apCommandPanel.Controls.Add(sortPanel);
+				}
 
 				syncManager.Height = 16 * DisplayMetrics.Factor;
 				// The progress strip becomes 16 units tall and sits level with the second label

@@ -193,7 +193,7 @@ namespace App
                 {
                     for (int i = 0; i < advancedList1.DataRows.Count; i++)
                     {
-                        if (advancedList1.DataRows[i].StringData[1] == value)
+                        if (advancedList1.DataRows[i].TemplateIndex != 2 && advancedList1.DataRows[i].StringData[1] == value)
                         {
                             advancedList1.ActiveRowIndex = i;
                             break;

@@ -30,10 +30,11 @@ namespace App {
         public event System.EventHandler Ready;
 
         /// <summary>
-        /// Shutdown runs before ReleaseResources. In the binary connection, this can raise Ready
-        /// from the finalizer thread.
+        /// Shutdown runs before ReleaseResources. isActive is cleared first, so Ready is not
+        /// raised from the finalizer thread.
         /// </summary>
         ~ConnectionBase() {
+            isActive = false;
             Shutdown();
             ReleaseResources(
                 false);
@@ -382,7 +383,7 @@ namespace App {
                 // Index 3 is TypeIndex and 1 is ExpectedType. Offsets 0x13 and 0x17 are
                 // MagnitudeOffset (19) and AngleOffset (23). The floats are read in the platform's
                 // byte order.
-                if (b[3] == 1)
+                if (c >= 27 && b[3] == 1)
                 {
                     // A zero magnitude is skipped, so no values are raised for it.
                     if (System.BitConverter.ToSingle(b, 0x13) != 0)

@@ -379,12 +379,13 @@ namespace App
                             else
                                 strNrthDel = this.labels[30];
 
-                            // The result of TryProject is never checked. If projection fails, the
-                            // out values are what the call leaves behind, and the grid cells and
-                            // offsets below are printed from those values anyway.
+                            // If projection fails, the point is skipped, so no grid cells or
+                            // offsets are printed from the out values the call leaves behind.
                             bool geoMatInvertSuccess = Channel.TryProject(t.Position.Longitude,
                                                                           t.Position.Latitude, t.Position.Height,
                                                                           out dGeoMsEasting, out dGeoMsNorthing, out dGeoMsElev);
+                            if (!geoMatInvertSuccess)
+                                continue;
 
                             double _Easting;
                             double _Northing;

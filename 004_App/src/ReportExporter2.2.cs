@@ -49,6 +49,20 @@ namespace App
                             horizontal = Geometry.NormalizeAngle(job.Steps[index].StartValue - 3.141592653589793d, App.ExponentKind.SphericalSurface);
                             vertical = Geometry.NormalizeAngle(6.283185307179586d - job.Steps[index].EndValue, App.ExponentKind.SphericalSurface);
                         }
+                        // As in ComputeStatistics, a horizontal reading is kept within half a turn
+                        // of the set's readings before it, so a set on both sides of zero has a
+                        // small spread.
+                        if (count > 0)
+                        {
+                            if (horizontal - minHorizontal > 3.141592653589793d)
+                            {
+                                horizontal = horizontal - 6.283185307179586d;
+                            }
+                            else if (maxHorizontal - horizontal > 3.141592653589793d)
+                            {
+                                horizontal = horizontal + 6.283185307179586d;
+                            }
+                        }
                         minHorizontal = System.Math.Min(minHorizontal, horizontal);
                         minVertical = System.Math.Min(minVertical, vertical);
                         minDistance = System.Math.Min(minDistance, job.Steps[index].Limit.Value);
@@ -106,7 +120,7 @@ namespace App
             int stepIndex;
             while (rowIndex < this.rows.Count)
             {
-                if (this.rows[rowIndex].IsActive)
+                if (this.rows[rowIndex].IsActive && !AllStepsExcluded(this.rows[rowIndex]))
                 {
                     // The row's averaged angles (Deadline, Elapsed) and its target height (Weight)
                     // are turned into coordinates from the station origin, height and orientation.
@@ -176,6 +190,20 @@ namespace App
             this.context.Flush();
         }
 
+        private static bool AllStepsExcluded(App.Job job)
+        {
+            int index = 0;
+            while (index < job.Steps.Count)
+            {
+                if (job.Steps[index].IsIncluded)
+                {
+                    return false;
+                }
+                index++;
+            }
+            return job.Steps.Count > 0;
+        }
+
         private void ComputeAllStatistics()
         {
             int index = 0;
@@ -227,6 +255,20 @@ namespace App
                             horizontal = Geometry.NormalizeAngle(cell.StartValue - 3.141592653589793d, App.ExponentKind.SphericalSurface);
                             vertical = Geometry.NormalizeAngle(6.283185307179586d - cell.EndValue, App.ExponentKind.SphericalSurface);
                         }
+                        // Horizontal readings are kept within half a turn of the first included
+                        // reading, so readings on both sides of zero average correctly.
+                        if (count > 0)
+                        {
+                            double reference = (double)horizontalValues[0];
+                            if (horizontal - reference > 3.141592653589793d)
+                            {
+                                horizontal = horizontal - 6.283185307179586d;
+                            }
+                            else if (reference - horizontal > 3.141592653589793d)
+                            {
+                                horizontal = horizontal + 6.283185307179586d;
+                            }
+                        }
                         horizontalValues.Add(horizontal);
                         verticalValues.Add(vertical);
                         distanceValues.Add(cell.Limit.Value);
@@ -245,8 +287,16 @@ namespace App
                 }
                 // If Steps is non-empty but none of them is included, count stays zero. The
                 // averages then come out as NaN and the min and max fields keep their 1e11
-                // starting values.
+                // starting values, so such a target is left out (AllStepsExcluded).
                 job.Duration = sumHorizontal / (double)count;
+                if (job.Duration < 0d)
+                {
+                    job.Duration = job.Duration + 6.283185307179586d;
+                }
+                else if (job.Duration >= 6.283185307179586d)
+                {
+                    job.Duration = job.Duration - 6.283185307179586d;
+                }
                 job.Deadline = sumVertical / (double)count;
                 job.Elapsed = sumDistance / (double)count;
                 job.Distance = minHorizontal;
@@ -296,8 +346,8 @@ namespace App
                 {
                     try
                     {
-                        // Any export failure is swallowed. Because the finally block still runs,
-                        // the information message is shown even when nothing was written.
+                        // Any export failure is reported to the user. The information message is
+                        // shown only after the report has been saved.
                         try
                         {
                             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
@@ -332,9 +382,11 @@ namespace App
                             {
                                 report.Save(App.ExportTarget.Data);
                             }
+                            App.Logger.ShowInfo(this.labels[71]);
                         }
-                        catch
+                        catch (System.Exception ex)
                         {
+                            App.Logger.ShowError(ex.Message);
                         }
                     }
                     finally
@@ -342,7 +394,6 @@ namespace App
                         // The cursor is reset in finally so that it never stays on wait after an
                         // error.
                         System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
-                        App.Logger.ShowInfo(this.labels[71]);
                     }
                 }
             }

@@ -205,7 +205,7 @@ namespace App
             EntryEventArgs entry;
             foreach (Job job in rows)
             {
-                if (job.IsActive && !context.Project.TryFind(job.Label, true, false, out entry))
+                if (job.IsActive && !AllStepsExcluded(job) && !context.Project.TryFind(job.Label, true, false, out entry))
                 {
                     context.Project.Entries.Insert(0, new EntryEventArgs { Name = job.Label, Filter = FilterKind.Point, HasPosition = true, Style = DisplayMetrics.DefaultStyle });
                 }

@@ -179,6 +179,10 @@ namespace App
                     bool propagated = GeodeticMath.Propagate(context.Channel.Position, context.Channel.InstrumentHeight, job.Weight, job.Duration, context.Channel.Orientation, job.Deadline, job.Elapsed, true, context.Chat.ScaleCorrection, context.Chat.RefractionCorrection, coordinates.ActiveProject.Settings.HeightCorrection, out point);
                     b.NewRow();
                     b.AddCell(CellKind2.Text, (job.Label), labelColumn);
+                    if (!propagated)
+                    {
+                        continue;
+                    }
                     if (context.Items2.Axes.NorthFirst)
                     {
                         b.AddCell(CellKind2.Number, (context.Items2.FormatCoordinate(((point.Northing)), false)), coordinateColumn);

@@ -87,11 +87,10 @@ namespace App {
                         tertiaryCombo.SelectedIndex = index;  
                     } 
                 }
-                else
+                else if(secondaryCombo.Items.Count > 0)
                 {
                     // When the saved host is not listed, the first entry is selected instead. If
-                    // the second list is empty, index 0 is out of range, so this relies on the
-                    // stored data yielding at least one entry.
+                    // the second list is empty, it is left with no selection.
                     secondaryCombo.SelectedIndex = 0; 
                 } 
             }

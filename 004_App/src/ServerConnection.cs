@@ -56,7 +56,7 @@ namespace App
 
         ~ServerConnection()
         {
-            this.ReleaseResources(true);
+            this.ReleaseResources(false);
         }
 
         public void Dispose()
@@ -77,16 +77,16 @@ namespace App
         {
             if (!this.disposed)
             {
-                this.Log(Strings.Get(0x5c09));
                 if (disposing)
                 {
+                    this.Log(Strings.Get(0x5c09));
                     this.Disconnect();
                 }
                 if (this.timer != null)
                 {
                     this.timer.GetElapsed();
                 }
-                if (this.logWriter != null)
+                if (disposing && (this.logWriter != null))
                 {
                     this.logWriter.Close();
                 }
@@ -160,7 +160,7 @@ namespace App
                         this.socket.Shutdown(SocketShutdown.Both);
                         this.connected = false;
                     }
-                    if (this.receiveThread.Join(0x1388))
+                    if (!this.receiveThread.Join(0x1388))
                     {
                         try
                         {
@@ -601,7 +601,7 @@ namespace App
         private bool IsLoggingEnabled()
         {
             bool enabled = false;
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(Strings.Get(0x5c43), true);
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(Strings.Get(0x5c43), false);
             if (key == null)
             {
                 key = Registry.LocalMachine.OpenSubKey(Strings.Get(0x5c5e), true);

@@ -274,8 +274,11 @@ namespace App
                     Application.DoEvents();
                     installer.Install(this.mTargetPath, this.chkFileTypes.Checked, this.chkVerify.Checked);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Logger.ShowError(ex.Message);
+                    this.DialogResult = DialogResult.Abort;
+                    this.Close();
                 }
             }
             else
@@ -287,8 +290,11 @@ namespace App
                     Application.DoEvents();
                     installer.Install(this.mTargetPath, this.chkFileTypes.Checked, this.chkVerify.Checked);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Logger.ShowError(ex.Message);
+                    this.DialogResult = DialogResult.Abort;
+                    this.Close();
                 }
             }
         }

@@ -271,11 +271,9 @@ namespace Leadtools.Codecs
 
          try
          {
-            _options.LoadFlags |= Ltfil.LoadFileFlags.LOADFILE_ALLOCATE | Ltfil.LoadFileFlags.LOADFILE_STORE;
-
             // Call L_StartFeedLoad
             System.IntPtr feedHandle = System.IntPtr.Zero;
-            int result = Ltfil.L_StartFeedLoad(handle, Leadtools.Internal.BitmapHandle.SizeOf, bitsPerPixel, (int)order, (uint)_options.LoadFlags,
+            int result = Ltfil.L_StartFeedLoad(handle, Leadtools.Internal.BitmapHandle.SizeOf, bitsPerPixel, (int)order, (uint)loadFlags,
                System.IntPtr.Zero, System.IntPtr.Zero, out feedHandle, _options.LoadFileOption, System.IntPtr.Zero);
             Lterr.CheckError(result);
             // The handle is stored only after the start succeeds. On failure, the cancel below

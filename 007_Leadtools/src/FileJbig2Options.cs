@@ -287,7 +287,7 @@ namespace Leadtools
       {
          // The test follows the same all-bits rule as IsImageFlagged and reads the member named by
          // the constant on this line.
-         int flags = Ltkrn.L_CFHelperGetFileJBIG2OptionsMemberInt(_struct, Ltkrn.FILEJBIG2OPTIONS_INT_MEMBERS.FILEJBIG2OPTIONS_INT_IMAGEFLAGS);
+         int flags = Ltkrn.L_CFHelperGetFileJBIG2OptionsMemberInt(_struct, Ltkrn.FILEJBIG2OPTIONS_INT_MEMBERS.FILEJBIG2OPTIONS_INT_TEXTFLAGS);
          return (flags & (int)flag) == (int)flag;
       }
       /// <summary>
@@ -316,14 +316,14 @@ namespace Leadtools
       {
          get
          {
-            // This reads the general flags word through IsFlagged.
-            return IsFlagged(Ltfil.FLAG_JBIG2.JBIG2_TEXT_REMOVEUNREPEATEDSYM);
+            // This reads the text flags word through IsTextFlagged.
+            return IsTextFlagged(Ltfil.FLAG_JBIG2.JBIG2_TEXT_REMOVEUNREPEATEDSYM);
          }
          set
          {
-            // This changes one bit in the general flags word and leaves the other bits as they
+            // This changes one bit in the text flags word and leaves the other bits as they
             // are.
-            SetFlag(Ltfil.FLAG_JBIG2.JBIG2_TEXT_REMOVEUNREPEATEDSYM, value);
+            SetTextFlag(Ltfil.FLAG_JBIG2.JBIG2_TEXT_REMOVEUNREPEATEDSYM, value);
          }
       }
       /// <summary>
@@ -335,12 +335,12 @@ namespace Leadtools
          {
             // When this flag is clear, the summary says that narrow symbols are dropped during
             // encoding.
-            return IsFlagged(Ltfil.FLAG_JBIG2.JBIG2_TEXT_KEEPALLSYM);
+            return IsTextFlagged(Ltfil.FLAG_JBIG2.JBIG2_TEXT_KEEPALLSYM);
          }
          set
          {
-            // This changes one bit in the general flags word through SetFlag.
-            SetFlag(Ltfil.FLAG_JBIG2.JBIG2_TEXT_KEEPALLSYM, value);
+            // This changes one bit in the text flags word through SetTextFlag.
+            SetTextFlag(Ltfil.FLAG_JBIG2.JBIG2_TEXT_KEEPALLSYM, value);
          }
       }
       /// <summary>

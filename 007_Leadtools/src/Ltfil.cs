@@ -41,11 +41,11 @@ namespace Leadtools
         public static extern int L_GetJ2KOptions ([In, Out] byte[] pOptions, uint uStructSize);
 
 		/// <summary>
-		/// Width and height are declared as plain UInt32 values, not ref or out, so whatever the
-		/// native side writes back to them does not reach the caller through these two parameters.
+		/// Width and height are passed by reference, so whatever the native side writes back to
+		/// them reaches the caller through these two parameters.
 		/// </summary>
 		[DllImport("ltfilu.dll", EntryPoint = "L_GetLoadResolution", CharSet = CharSet.Unicode)]
-        public static extern int L_GetLoadResolution (int nFormat, [In, Out] UInt32 pWidth, [In, Out] UInt32 pHeight, [In, Out] LOADFILEOPTION pLoadOptions);
+        public static extern int L_GetLoadResolution (int nFormat, ref UInt32 pWidth, ref UInt32 pHeight, [In, Out] LOADFILEOPTION pLoadOptions);
 
 		[DllImport("ltfilu.dll", EntryPoint = "L_SetLoadResolution", CharSet = CharSet.Unicode)]
         public static extern int L_SetLoadResolution (int nFormat, uint nWidth, uint nHeight);

@@ -34,8 +34,8 @@ namespace ALRINOR.Renvirio.GNSS.Controls
 		}
 
         /// <summary>
-        /// The finalizer unhooks the device events, but while those subscriptions exist the device
-        /// holds a reference to this control, so it cannot be collected before then.
+        /// Dispose unhooks the device events, which otherwise keep this control alive; the
+        /// finalizer unhooks them too.
         /// </summary>
         ~NumUsedSatellitesStatusControl()
         {
@@ -86,6 +86,8 @@ namespace ALRINOR.Renvirio.GNSS.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                DetachDeviceEvents();
             if (disposing && (components != null))
             {
                 components.Dispose();

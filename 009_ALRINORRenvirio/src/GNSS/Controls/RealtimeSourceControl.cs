@@ -150,9 +150,8 @@ namespace ALRINOR.Renvirio.GNSS.Controls
         /// </summary>
         ~RealtimeSourceControl()
         {
-            // Unsubscribing in the finalizer matters because the static engine events and the
-            // profile manager hold references to this control. While those subscriptions exist,
-            // the finalizer will not run.
+            // The static engine events and the profile manager hold references to this control
+            // while it is subscribed; Dispose unsubscribes it, and so does this finalizer.
             DetachDeviceEvents();
 
             if (m_evhCurrentProfileChanged != null)
@@ -186,6 +185,33 @@ namespace ALRINOR.Renvirio.GNSS.Controls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                DetachDeviceEvents();
+
+                if (m_evhCurrentProfileChanged != null)
+                {
+                    m_rtProfileManager.OnCurrentProfileChanged -= m_evhCurrentProfileChanged;
+                }
+
+                if (m_evhOnRTKConnected != null)
+                {
+                    GNSSMeasurementEngine.OnRTKConnected -= m_evhOnRTKConnected;
+                }
+
+                if (m_evhOnRTKDisconnected != null)
+                {
+                    GNSSMeasurementEngine.OnRTKDisconnected -= m_evhOnRTKDisconnected;
+                }
+
+                if (m_evhCorrDataReceived != null && m_rtDevice != null)
+                {
+                    m_rtDevice.OnCorrectionDataReceived -= m_evhCorrDataReceived;
+                }
+
+                m_timer.Enabled = false;
+                m_timer.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -58,7 +58,7 @@ namespace ALRINOR.Renvirio.GNSS.Controls
         ~SolutionTypeControl()
         {
             // Runs on the finalizer thread; the device's events keep a reference to this control,
-            // so unsubscribing must be done explicitly through Device or this method.
+            // so unsubscribing must be done explicitly through Device, Dispose or this method.
             this.DetachDeviceEvents();
         }
 
@@ -276,6 +276,8 @@ namespace ALRINOR.Renvirio.GNSS.Controls
         {
             if( disposing )
             {
+                this.DetachDeviceEvents();
+
                 if(components != null)
                 {
                     components.Dispose();

@@ -1263,8 +1263,8 @@ namespace ALRINOR.Renvirio.GNSS
 			{
 				IGNSSDevice device = Device;
 				
-				if ((m_eProductType == ProductType.MincomGNSS) ||
-					(m_eProductType == ProductType.RoverGNSS && Settings.General.LogRawData))
+				if ((m_eApplicationType == ProductType.MincomGNSS) ||
+					(m_eApplicationType == ProductType.RoverGNSS && Settings.General.LogRawData))
 				{
 					if (device is IGNSSDataLoggingSystem)
 					{

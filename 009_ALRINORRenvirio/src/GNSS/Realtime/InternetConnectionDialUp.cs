@@ -30,6 +30,8 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
         private bool m_bInternetConnEstablished;
         [XmlIgnore()]
         private ALRINOR.Renvirio.Connections.Ras.RasConnection m_rasConnection = null;
+        [XmlIgnore()]
+        private readonly object m_objDialSync = new object();
 
         [XmlElement(ElementName = "AccessPoint")]
         private DialUpStation m_AccessPoint;
@@ -129,13 +131,18 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
                     // activations of this instance.
                     m_nDialTimeout = 90000;
                     TimerCallback timerDelegate = new TimerCallback(OnTimerTick);
-                    // If Dial has not returned when the timer fires, the worker is aborted and the
-                    // link is torn down. Join waits for the same span, so both cut-offs line up.
-                    m_thrdTimer = new Timer(OnTimerTick, null, m_nDialTimeout, m_nDialTimeout);
-                    m_bRasDialReturned = false;
-                    m_thrdWorkerThread = new Thread(Dial);
-                    m_thrdWorkerThread.Start();
-                    m_thrdWorkerThread.Join(m_nDialTimeout);
+                    // The timer is created and disposed while the dial lock is held, so a tick that
+                    // fires during Join does nothing and this method alone tears down a timed-out dial.
+                    lock (m_objDialSync)
+                    {
+                        m_thrdTimer = new Timer(OnTimerTick, null, m_nDialTimeout, m_nDialTimeout);
+                        m_bRasDialReturned = false;
+                        m_thrdWorkerThread = new Thread(Dial);
+                        m_thrdWorkerThread.Start();
+                        m_thrdWorkerThread.Join(m_nDialTimeout);
+                        m_thrdTimer.Dispose();
+                        m_thrdTimer = null;
+                    }
                 }
                 #endregion
 
@@ -238,11 +245,16 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
                 {
                     m_nDialTimeout = 90000;
                     TimerCallback timerDelegate = new TimerCallback(OnTimerTick);
-                    m_thrdTimer = new Timer(OnTimerTick, null, m_nDialTimeout, m_nDialTimeout);
-                    m_bRasDialReturned = false;
-                    m_thrdWorkerThread = new Thread(Dial);
-                    m_thrdWorkerThread.Start();
-                    m_thrdWorkerThread.Join(m_nDialTimeout);
+                    lock (m_objDialSync)
+                    {
+                        m_thrdTimer = new Timer(OnTimerTick, null, m_nDialTimeout, m_nDialTimeout);
+                        m_bRasDialReturned = false;
+                        m_thrdWorkerThread = new Thread(Dial);
+                        m_thrdWorkerThread.Start();
+                        m_thrdWorkerThread.Join(m_nDialTimeout);
+                        m_thrdTimer.Dispose();
+                        m_thrdTimer = null;
+                    }
                 }
                 #endregion
 
@@ -390,19 +402,23 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
             }
         }
         /// <summary>
-        /// Runs on a timer thread while the caller may still be blocked in Join.
+        /// Runs on a timer thread; it waits for the dial lock, which the caller holds until Join
+        /// returns and the timer is gone.
         /// </summary>
         private void OnTimerTick(object objStateInfo)
         {
             try
             {
-                if (!m_bRasDialReturned)
+                lock (m_objDialSync)
                 {
-                    if (m_thrdWorkerThread != null)
+                    if (!m_bRasDialReturned && m_thrdTimer != null)
                     {
-                        m_thrdWorkerThread.Abort();
+                        if (m_thrdWorkerThread != null)
+                        {
+                            m_thrdWorkerThread.Abort();
+                        }
+                        Disconnect();
                     }
-                    Disconnect();
                 }
             }
             catch
@@ -419,7 +435,9 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 
         public object Clone()
         {
-            return (MemberwiseClone());
+            InternetConnectionDialUp clone = (InternetConnectionDialUp)MemberwiseClone();
+            clone.m_rasConnection = null;
+            return clone;
         }
         #endregion
     }

@@ -403,6 +403,21 @@ namespace ALRINOR.Renvirio.Wizards.Bluetooth
                 }
 
                 m_lstBtDevices.RemoveAt(nIndex);
+
+                // drop the removed device from the selection and the paired set
+                if (m_btDevice != null && m_btDevice.Address == btDevice.Address)
+                    m_btDevice = null;
+
+                if (m_arrPairedBTDevices != null)
+                {
+                    List<BluetoothDevice> lstPaired = new List<BluetoothDevice>();
+                    foreach (BluetoothDevice pairedDevice in m_arrPairedBTDevices)
+                    {
+                        if (pairedDevice.Address != btDevice.Address)
+                            lstPaired.Add(pairedDevice);
+                    }
+                    m_arrPairedBTDevices = lstPaired.ToArray();
+                }
             }
             catch (Exception)
             {

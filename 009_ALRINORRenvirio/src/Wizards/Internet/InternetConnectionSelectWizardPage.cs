@@ -19,7 +19,7 @@ namespace ALRINOR.Renvirio.Wizards.Internet
 		{
             InitializeComponent();
             // Checking this fires rbtNewConn_CheckedChanged, but m_rtDevice is still null before
-            // SetObjects runs, so no source connection is assigned here.
+            // SetObjects runs, so SetObjects assigns the source connection.
             rbtNewConn.Checked = true;
 		}
 
@@ -146,6 +146,8 @@ namespace ALRINOR.Renvirio.Wizards.Internet
                     m_settings = (NewProfile.NewProfileWizard.Settings)obj;
                 }
 			}
+
+			SetConnectionType();
 		}
 
 		/// <summary>

@@ -257,6 +257,9 @@ namespace Geodesy
                 y = -y;
                 x = -x;
             }
+
+            x = x + this.falseEasting;
+            y = y + this.falseNorthing;
             return true;
         }
 
@@ -307,6 +310,9 @@ namespace Geodesy
         public override bool TryInverse(double x, double y, double height,
                                                   out double latitude, out double longitude, out double outHeight)
         {
+            x = x - this.falseEasting;
+            y = y - this.falseNorthing;
+
             // Sign flip comes first so that the correction sees the same signs the forward path
             // produced.
             if (this.scaleFactor < 0)

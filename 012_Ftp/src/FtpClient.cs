@@ -80,14 +80,14 @@ namespace Ftp
 			controlSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 			try
 			{
-				// A literal address is tried first. Otherwise the first DNS entry is used.
+				// A literal address is tried first. Otherwise the first IPv4 DNS entry is used.
 				ips = IPAddress.Parse(server);
 			}
 			catch(FormatException exc)
 			{
 				try
 				{
-					ips = Dns.GetHostEntry(server).AddressList[0];
+					ips = Array.Find(Dns.GetHostEntry(server).AddressList, a => a.AddressFamily == AddressFamily.InterNetwork);
 				}
 				catch(SocketException exc2)
 				{
@@ -252,6 +252,8 @@ namespace Ftp
 			reply = SendCommand(Strings.Get(135) + remoteFile);
 			if(reply.Code != 150 && reply.Code != 125)
 			{
+				st.Close();
+				socketData.Close();
 				if(throwExceptions)
 				{
 					throw new IOException(reply.Message);
@@ -324,6 +326,8 @@ namespace Ftp
 					reply = SendCommand(Strings.Get(157) + Path.GetFileName(remoteFile));
 					if(reply.Code != 125 && reply.Code != 150)
 					{
+						st.Close();
+						socketData.Close();
 						if(throwExceptions)
 						{
 							throw new FtpException(reply.Message);
@@ -403,6 +407,7 @@ namespace Ftp
 			{
 				socketData.Close();
 			}
+			r = ReadReply();
 			return ReturnData.ToString();
 		}
 		
@@ -463,7 +468,14 @@ namespace Ftp
 							{
 								continue;
 							}
-							FileSize = System.Convert.ToInt32(AllData[loopa].Substring(0, subLength));
+							try
+							{
+								FileSize = System.Convert.ToInt32(AllData[loopa].Substring(0, subLength));
+							}
+							catch(Exception exc)
+							{
+								continue;
+							}
 							AllData[loopa] = AllData[loopa].Substring(subLength).Trim();
 						}
 						if(fileType == ItemKind.Directory && (filter == ListingFilter.Directory || filter == ListingFilter.All) || fileType == ItemKind.File && (filter == ListingFilter.File || filter == ListingFilter.All))
@@ -499,7 +511,7 @@ namespace Ftp
 			case ListingFormat.Dos:
 				for(int counter = 0; counter < AllData.Length; counter++)
 				{
-					if(AllData[counter].Length == 0)
+					if(AllData[counter].Length < 30)
 					{
 						continue;
 					}

@@ -69,7 +69,7 @@ namespace App.Layout
             }
             if (Notes.Length > 0)
             {
-                writer.WriteElementString("Snippet", Notes);
+                writer.WriteElementString("styleUrl", Notes);
             }
             // Overlays are written after the notes and before the period.
             foreach (Feature overlay in Overlays)

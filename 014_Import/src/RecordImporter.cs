@@ -211,8 +211,39 @@ namespace Import
             }
           }
 
+          // Complete the last record
+          if (c_nrec > 0)
+          {
+            if (nrec == 0)
+            {
+              nrec = alignmentIdHandler(f0, seg_from);
+            }
+
+            if (subRoad)
+            {
+              deviationHandler(nrec,
+                new ReadOptions(seg_from, true),
+                x1_, y1_,
+                  cum_, seg_to - seg_from, q_, q_, 0, out to_);
+              cum_ = cum_ + to_;
+            }
+            else
+            {
+              MathUtil.ComputeOffsets(x1_, y1_, x2, y2,
+                out dx, out dy,
+                out x3, out y3, out len);
+
+              cum_ = MathUtil.Magnitude(dx, dy);
+
+              deviationHandler(nrec,
+                 new ReadOptions(seg_from, true),
+                 x1_, y1_,
+                 cum_, seg_to - seg_from, 0, 0, 0, out to_);
+            }
+          }
+
           // Second if we have records to add
-          if (lse_list.Count > 1)
+          if (lse_list.Count > 0)
           {
             vertexListHandler(nrec, lse_list, true);
           }

@@ -23,9 +23,9 @@ namespace Import
 
 			List<AlignmentPlotter> Templates = new List<AlignmentPlotter>();
 
-			// CodeBase is a URI-style string, so this is the folder of the running assembly as
-			// returned by GetDirectoryName on it.
-			string ExecutingPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			// CodeBase is a URI-style string, so it is turned into a local path before
+			// GetDirectoryName takes the folder of the running assembly from it.
+			string ExecutingPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 			string TemplatesPath = ExecutingPath + StringTable.GetString(1191);
 			if (!Directory.Exists(TemplatesPath))
 			{
@@ -66,7 +66,7 @@ namespace Import
 			Name = Path.GetFileName(Name);
 			Name = Path.GetFileNameWithoutExtension(Name);
 
-			string ExecutingPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			string ExecutingPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 			string TemplatesPath = ExecutingPath + StringTable.GetString(1191);
 			string FulPath = TemplatesPath + Name + StringTable.GetString(1225);
 
@@ -140,7 +140,7 @@ namespace Import
 		public void SaveTemplate(string Name, AlignmentPlotter Style)
 		{
 
-			string ExecutingPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			string ExecutingPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 			string TemplatesPath = ExecutingPath + StringTable.GetString(1191);
 			if (!Directory.Exists(TemplatesPath))
 			{
@@ -222,7 +222,7 @@ namespace Import
 		public void DeleteTemplateFile(string Name)
 		{
 
-			string ExecutingPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			string ExecutingPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 			string TemplatesPath = ExecutingPath + StringTable.GetString(1191);
 			if (!Directory.Exists(TemplatesPath))
 			{

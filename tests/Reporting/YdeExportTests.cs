@@ -27,5 +27,12 @@ namespace Tests.Reporting
                 "        P0090 00 00,0000-045 00 00,0000    12.346     1.500",
             }, File.ReadAllLines(path));
         }
+
+        [Fact]
+        public void ExportReturnsTrueWhenTheFileIsWritten()
+        {
+            string path = Path.GetTempFileName();
+            Assert.True(new YdeExporter(path, ExportFormat.Default, AngleUnit.DegreesMinutesSeconds, DecimalFormat.Comma).Export(Fakes.Count(2), Fakes.Kind(306), Observation));
+        }
     }
 }

@@ -67,13 +67,12 @@ namespace Reporting
             System.Windows.Forms.Cursor oldCursor = Cursor.Current;
             Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
-            // The writer is opened outside the try block, so a constructor failure reaches the
-            // caller without a message box and the result is never set.
             bool result = true;
-            StreamWriter writer = new StreamWriter(m_savePath);
+            StreamWriter writer = null;
 
             try
             {
+                writer = new StreamWriter(m_savePath);
                 // When a required delegate is null this returns false, but the file has already
                 // been created and is left empty.
                 result = WriteData(writer);
@@ -88,7 +87,8 @@ namespace Reporting
             finally
             {
                 Cursor.Current = oldCursor;
-                writer.Close();
+                if (writer != null)
+                    writer.Close();
             }
 
             return result;

@@ -45,12 +45,12 @@ namespace Reporting
                 {
                     System.Windows.Forms.Cursor oldCursor = Cursor.Current;
                     Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-                    // The writer is opened before the try block, so a bad path throws straight to
-                    // the caller with no message box. An existing file at the path is overwritten.
-                    StreamWriter writer = new StreamWriter(m_savePath);
+                    StreamWriter writer = null;
 
                     try
                     {
+                        // An existing file at the path is overwritten.
+                        writer = new StreamWriter(m_savePath);
                         string stringName;
                         string stringLine = "";
                         PointXYZ objectSector;
@@ -106,7 +106,7 @@ namespace Reporting
                     {
                         // The cursor is restored before the writer is closed.
                         Cursor.Current = oldCursor;
-                        writer.Close(); writer = null;
+                        if (writer != null) writer.Close(); writer = null;
                     }
                 }
             }

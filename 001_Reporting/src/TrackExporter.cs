@@ -32,15 +32,13 @@ namespace Reporting
 					Cursor oldCursor = Cursor.Current;
 					Cursor.Current = Cursors.WaitCursor;
 
-					// The writer is created before the try block, so a bad path throws out of this
-					// method instead of reaching the message box, and the wait cursor is not
-					// restored.
-					StreamWriter writer = new StreamWriter(fileName);
+					StreamWriter writer = null;
 
 					try
 					{
 						try
 						{
+							writer = new StreamWriter(fileName);
 							WriteTrack(writer);
 							if (writer != null)
 							{
@@ -51,8 +49,8 @@ namespace Reporting
 						}
 						catch (Exception ex)
 						{
-							// On failure the writer is not closed here, and false is returned
-							// after the message is shown.
+							// False is returned after the message is shown.
+							if (writer != null) writer.Dispose();
 							MessageBox.Show(ex.Message);
 						}
 					}

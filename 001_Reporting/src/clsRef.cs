@@ -54,17 +54,15 @@ namespace Reporting
             System.Windows.Forms.Cursor.Current;
           System.Windows.Forms.Cursor.Current = 
             System.Windows.Forms.Cursors.WaitCursor;
-          // The file is created or overwritten before the try, so an invalid path throws to the
-          // caller and is not shown in a message box.
           System.IO.StreamWriter Writer = 
-            new System.IO.StreamWriter(myFileName);
+            null;
           try
           {
             try
             {
+              Writer = 
+                new System.IO.StreamWriter(myFileName);
               WriteObservations(Writer, aAngleUnit);
-              // The writer is closed only on success; after an exception it is left open, so the
-              // file handle may stay held until collection.
               if (Writer != null)
               {
                 Writer.Close();
@@ -75,6 +73,10 @@ namespace Reporting
             }
             catch (System.Exception ee)
             {
+              if (Writer != null)
+              {
+                Writer.Dispose();
+              }
               System.Windows.Forms.MessageBox.Show(ee.Message);
             }
           }

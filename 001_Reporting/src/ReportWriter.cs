@@ -71,12 +71,11 @@ namespace Reporting
                     Cursor previousCursor = Cursor.Current;
                     Cursor.Current = Cursors.WaitCursor;
 
-                    // The file is opened outside the try, so an exception from opening it reaches
-                    // the caller instead of the message box.
-                    System.IO.StreamWriter sw = new System.IO.StreamWriter(outputPath);
+                    System.IO.StreamWriter sw = null;
 
                     try
                     {
+                        sw = new System.IO.StreamWriter(outputPath);
                         // The order matters: the header opens the Document element, and the
                         // waypoint and track folders are written inside it.
                         WriteHeader(sw, angleUnit);					// Save header

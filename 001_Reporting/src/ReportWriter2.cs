@@ -66,11 +66,10 @@ namespace Reporting
 
           StringBuilder ret = new StringBuilder();
 
-          // The writer is opened before the try block. If the file cannot be opened, the exception
-          // goes to the caller instead of the message box, and the method does not return false.
-          StreamWriter fs = new StreamWriter(filePath);
+          StreamWriter fs = null;
           try
           {
+            fs = new StreamWriter(filePath);
             // Write out the properties of the data.
             WriteHeader(fs);
 
@@ -92,7 +91,7 @@ namespace Reporting
           {
             DialogResult dr = MessageBox.Show(exc.Message);
           }
-          finally { Cursor.Current = cursor; fs.Dispose(); }
+          finally { Cursor.Current = cursor; if (fs != null) fs.Dispose(); }
 
         }
       }
@@ -326,9 +325,10 @@ namespace Reporting
 
           StringBuilder ret = new StringBuilder();
 
-          StreamWriter fs = new StreamWriter(filePath);
+          StreamWriter fs = null;
           try
           {
+            fs = new StreamWriter(filePath);
             // Write out the records.
             WriteRecords(fs);
 
@@ -346,7 +346,7 @@ namespace Reporting
           {
             DialogResult dr = MessageBox.Show(exc.Message);
           }
-          finally { Cursor.Current = cursor; fs.Dispose(); }
+          finally { Cursor.Current = cursor; if (fs != null) fs.Dispose(); }
 
         }
       }

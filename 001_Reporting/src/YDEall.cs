@@ -114,9 +114,10 @@ namespace Reporting
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
             bool result = true;
-            System.IO.StreamWriter sw = new System.IO.StreamWriter(fileName);
+            System.IO.StreamWriter sw = null;
             try
             {
+                sw = new System.IO.StreamWriter(fileName);
                 result = writePolylinesToTextFile(sw);
             }
             catch (Exception e)
@@ -129,7 +130,7 @@ namespace Reporting
                 // The cursor is restored and the writer closed on both success and failure, so a
                 // failed export can leave a partly written file.
                 System.Windows.Forms.Cursor.Current = originalCursor;
-                sw.Close();
+                if (sw != null) sw.Close();
             }
             return result;
         }
@@ -502,9 +503,10 @@ namespace Reporting
                 {
                     System.Windows.Forms.Cursor originalCursor = System.Windows.Forms.Cursor.Current;
                     System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-                    System.IO.StreamWriter sw = new System.IO.StreamWriter(fileName);
+                    System.IO.StreamWriter sw = null;
                     try
                     {
+                        sw = new System.IO.StreamWriter(fileName);
                         string pointName, sMethod, holeName, sDescription, sUTM_N;
                         double dNorthing, dEasting, dElevation, dDepth, dHeight, dAzim,
                             dX, dY, dZ, dM;
@@ -584,8 +586,6 @@ namespace Reporting
                     }
                     finally
                     {
-                        // The writer is created before the try, so when closing is reached sw is
-                        // never null.
                         if (sw != null) sw.Close();
                         System.Windows.Forms.Cursor.Current = originalCursor;
                     }

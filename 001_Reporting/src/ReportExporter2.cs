@@ -66,11 +66,10 @@ namespace Reporting
 				{
 					Cursor previousCursor=Cursor.Current;
 			        Cursor.Current=Cursors.WaitCursor;
-			        // The writer is created before the try, so a failure to open the output path
-			        // is neither caught nor reported in a message box.
-			        StreamWriter writer = new StreamWriter(outputPath);
+			        StreamWriter writer = null;
 			        try
 			            {
+			            writer = new StreamWriter(outputPath);
 			            WriteReport(writer);
 			            
 					    if (writer!=null)
@@ -81,6 +80,7 @@ namespace Reporting
 			            }
 					catch (Exception exception)
 						{
+						if (writer!=null) writer.Dispose();
 						MessageBox.Show(exception.Message);
 						}
 			        finally

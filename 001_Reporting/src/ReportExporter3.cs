@@ -52,9 +52,10 @@ namespace Reporting
 					Cursor.Current = Cursors.WaitCursor;
 					// Overwrites any existing file and writes UTF-16 little-endian with a byte
 					// order mark.
-					StreamWriter sw = new StreamWriter( sfile, false, System.Text.Encoding.Unicode );
+					StreamWriter sw = null;
 					try
 					{
+						sw = new StreamWriter( sfile, false, System.Text.Encoding.Unicode );
 
 						// The header is written once, before any entry. The GPS ID line always
 						// ends empty because an empty string is passed.
@@ -133,6 +134,10 @@ namespace Reporting
 					}
 					catch( Exception ex )
 					{
+						if( sw != null )
+						{
+							try { sw.Dispose(); } catch( IOException ) { }
+						}
 						_ = MessageBox.Show( ex.Message );
 					}
 					finally

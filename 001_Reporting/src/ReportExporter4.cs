@@ -34,10 +34,11 @@ namespace Reporting
 
                 // Any existing file is overwritten. Encoding.Unicode writes UTF-16 little-endian
                 // with a byte order mark.
-                StreamWriter w = new StreamWriter(this.outputPath, false, Encoding.Unicode);
+                StreamWriter w = null;
 
                 try
                 {
+                    w = new StreamWriter(this.outputPath, false, Encoding.Unicode);
                     short eventCode;
                     bool isNull;
                     bool isDetail;

@@ -52,10 +52,11 @@ namespace Reporting
                     Cursor previousCursor = Cursor.Current;
                     Cursor.Current = Cursors.WaitCursor;
 
-                    StreamWriter writer = new StreamWriter(filePath);
+                    StreamWriter writer = null;
 
                     try
                     {
+                        writer = new StreamWriter(filePath);
                         string line = "";
                         string lastGroup = "";
 
@@ -264,7 +265,7 @@ namespace Reporting
                     {
                         // Whatever was written before the failure stays in the file, so a false
                         // result can leave a partial export behind.
-                        writer.Dispose();
+                        if (writer != null) writer.Dispose();
                         DialogResult result;
                         result = MessageBox.Show(ex.Message);
                     }

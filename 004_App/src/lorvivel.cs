@@ -201,11 +201,14 @@ namespace App
 
 		public override void WriteSegment(IPathStream stream)
 		{
-			base.WriteSegment(stream);
-			if (IsLoaded)
+			lock (stream.SyncRoot)
 			{
-				stream.WriteMeasurement(ExtraData);
-				stream.EndRecord();
+				base.WriteSegment(stream);
+				if (IsLoaded)
+				{
+					stream.WriteMeasurement(ExtraData);
+					stream.EndRecord();
+				}
 			}
 			// Runs even when the record could not be written, so End always follows Start, Length
 			// and EndAngle.
@@ -322,11 +325,14 @@ namespace App
 
 		public override void WriteSegment(IPathStream stream)
 		{
-			base.WriteSegment(stream);
-			if (this.IsLoaded)
+			lock (stream.SyncRoot)
 			{
-				stream.WriteDouble(this.Radius);
-				stream.EndRecord();
+				base.WriteSegment(stream);
+				if (this.IsLoaded)
+				{
+					stream.WriteDouble(this.Radius);
+					stream.EndRecord();
+				}
 			}
 			bool updated = this.UpdateGeometry();
 		}

@@ -360,6 +360,11 @@ namespace App
                         this.viewOffset.Z.Value = Geometry.Interpolate(0.0, this.minimumBounds.Z.Value, arcTotal, this.maximumBounds.Z.Value, this.currentMeasure.Value);
                         this.viewOffset.Z.IsValid = true;
                     }
+                    else
+                    {
+                        this.viewOffset.Z.Value = 0.0;
+                        this.viewOffset.Z.IsValid = false;
+                    }
                     if (this.primaryScheme == Toggle.Inverted)
                     {
                         // The station is counted from the far end when inverted. For example, with

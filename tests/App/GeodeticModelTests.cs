@@ -122,6 +122,37 @@ namespace Tests.App
             Assert.True(grid.TryInterpolate(longitude, latitude, out value));
             Assert.Equal(Linear(longitude, latitude) + 1.0 + longitude, value, 9);
         }
+
+        [Fact]
+        public void GridsGivenPast180DegreesEastAreFoundAtWestLongitudes()
+        {
+            // Both grids start at 350 degrees east, which is 10 degrees west.
+            GridInterpolator grid = new GridInterpolator();
+            grid.Reset();
+            grid.StartLongitude = grid.SecondStartLongitude = 350.0;
+            grid.StartLatitude = grid.SecondStartLatitude = 45.0;
+            grid.LongitudeStep = grid.LatitudeStep = grid.SecondLongitudeStep = grid.SecondLatitudeStep = Step;
+            grid.LongitudeCount = grid.SecondLongitudeCount = 5;
+            grid.LatitudeCount = grid.SecondLatitudeCount = 4;
+            double minLongitude = -10.0 * Math.PI / 180.0, minLatitude = 45.0 * Math.PI / 180.0;
+            double maxLongitude = minLongitude + 4 * Step;
+            grid.PrimaryValues = new double[20];
+            grid.SecondaryValues = new double[20];
+            for (int i = 0; i < 5; i++)
+                for (int j = 0; j < 4; j++)
+                {
+                    grid.PrimaryValues[j + i * 4] = Linear(maxLongitude - i * Step, minLatitude + j * Step);
+                    grid.SecondaryValues[j + i * 4] = 1.0;
+                }
+            grid.Mode = InterpolationMode.Combined;
+            grid.SetPrimaryCell();
+            grid.SetSecondaryCell();
+
+            double value;
+            double longitude = minLongitude + 1.3 * Step, latitude = minLatitude + 2.6 * Step;
+            Assert.True(grid.TryInterpolate(longitude, latitude, out value));
+            Assert.Equal(Linear(longitude, latitude) + 1.0, value, 9);
+        }
     }
 
     public class LSESatViewTests

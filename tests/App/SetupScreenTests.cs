@@ -87,6 +87,17 @@ namespace Tests.App
                 Assert.Equal(50, form.IndexToAmount(form.AmountToIndex(50)));
             }
         }
+
+        [Fact]
+        public void GridOptionsOpenForAReceiverOutsideTheFourGroups()
+        {
+            // The internal receiver is in none of the groups, so no standard is offered.
+            using (CurrencyOptionsForm form = new CurrencyOptionsForm(Profile(ItemStorage.Internal)))
+            {
+                Assert.Equal(0, List(form, "standardList").Items.Count);
+                Assert.Equal(9, List(form, "scaleList").Items.Count);
+            }
+        }
         [Fact]
         public void TheHubsSettingsPageOpensTheGridOptionsAndTheThreeWizards()
         {

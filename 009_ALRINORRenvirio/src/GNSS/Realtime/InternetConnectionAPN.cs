@@ -29,6 +29,8 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
         private bool m_bInternetConnEstablished;
         [XmlIgnore()]
         private ALRINOR.Renvirio.Connections.Ras.RasConnection m_rasConnection = null;
+        [XmlIgnore()]
+        private readonly object m_objDialSync = new object();
 
         [XmlElement(ElementName = "AccessPointName")]
         private string m_strAPN;
@@ -159,11 +161,16 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
                     Console.WriteLine("[DEBUG][Internet Connection][ActivateConnectionViaBluetooth] Establish Internet Connection...");                
 #endif                    
                     TimerCallback timerDelegate = new TimerCallback(OnTimerTick);
-                    m_thrdTimer = new Timer(OnTimerTick, null, m_nDialTimeout, m_nDialTimeout);
-                    m_bRasDialReturned = false;
-                    m_thrdWorkerThread = new Thread(Dial);
-                    m_thrdWorkerThread.Start();
-                    m_thrdWorkerThread.Join(m_nDialTimeout);
+                    lock (m_objDialSync)
+                    {
+                        m_thrdTimer = new Timer(OnTimerTick, null, m_nDialTimeout, m_nDialTimeout);
+                        m_bRasDialReturned = false;
+                        m_thrdWorkerThread = new Thread(Dial);
+                        m_thrdWorkerThread.Start();
+                        m_thrdWorkerThread.Join(m_nDialTimeout);
+                        m_thrdTimer.Dispose();
+                        m_thrdTimer = null;
+                    }
                 }
                 #endregion
 
@@ -268,11 +275,16 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
                 if (!m_rasConnection.IsConnected())
                 {
                     TimerCallback timerDelegate = new TimerCallback(OnTimerTick);
-                    m_thrdTimer = new Timer(OnTimerTick, null, m_nDialTimeout, m_nDialTimeout);
-                    m_bRasDialReturned = false;
-                    m_thrdWorkerThread = new Thread(Dial);
-                    m_thrdWorkerThread.Start();
-                    m_thrdWorkerThread.Join(m_nDialTimeout);
+                    lock (m_objDialSync)
+                    {
+                        m_thrdTimer = new Timer(OnTimerTick, null, m_nDialTimeout, m_nDialTimeout);
+                        m_bRasDialReturned = false;
+                        m_thrdWorkerThread = new Thread(Dial);
+                        m_thrdWorkerThread.Start();
+                        m_thrdWorkerThread.Join(m_nDialTimeout);
+                        m_thrdTimer.Dispose();
+                        m_thrdTimer = null;
+                    }
                 }
                 #endregion
 
@@ -410,13 +422,16 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
         {
             try
             {
-                if (!m_bRasDialReturned)
+                lock (m_objDialSync)
                 {
-                    if (m_thrdWorkerThread != null)
+                    if (!m_bRasDialReturned && m_thrdTimer != null)
                     {
-                        m_thrdWorkerThread.Abort();
+                        if (m_thrdWorkerThread != null)
+                        {
+                            m_thrdWorkerThread.Abort();
+                        }
+                        Disconnect();
                     }
-                    Disconnect();
                 }
             }
             catch
@@ -435,7 +450,9 @@ namespace ALRINOR.Renvirio.GNSS.Realtime
 
         public object Clone()
         {
-            return (MemberwiseClone());
+            InternetConnectionAPN clone = (InternetConnectionAPN)MemberwiseClone();
+            clone.m_rasConnection = null;
+            return clone;
         }
         #endregion
     }

@@ -37,6 +37,8 @@ namespace ALRINOR.Renvirio.GNSS.Controls
             {
                 components.Dispose();
             }
+            if (disposing)
+                m_timer.Dispose();
             base.Dispose(disposing);
         }
 

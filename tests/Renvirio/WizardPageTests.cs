@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ALRINOR.Renvirio.Connections.Bluetooth;
 using ALRINOR.Renvirio.GNSS;
@@ -95,6 +96,34 @@ namespace Tests.Renvirio
         }
 
         [Fact]
+        public void ARemovedModemIsNeitherChosenNorTakenAsPaired()
+        {
+            BluetoothStack.Clear();
+            var phone = new BluetoothDevice("0010c6a1b2c5", "Phone");
+            BluetoothStack.InRange(phone, null, BluetoothServices.DialupNetworking);
+            Assert.True(phone.PairDevice(""));
+            try
+            {
+                var connection = new BluetoothConnection();
+                using (var page = new BTDevicesWizardPage())
+                {
+                    page.SetObjects(new object[] { Profile(RealtimeProfileType.DialUp_GSM, connection) });
+                    Devices(page).SelectedIndex = 0;
+                    typeof(BTDevicesWizardPage).GetMethod("btnRemove_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null, EventArgs.Empty });
+                    Assert.Empty(Devices(page).Items);
+
+                    Assert.True(page.Deactivate(PageNavigationType.Next));
+                    Assert.Null(connection.Device);
+                    Assert.False(((BTResultWizardPage)((Wizard)page.Wizard).Pages.Single()).ConnectionSuccess);
+                }
+            }
+            finally
+            {
+                BluetoothStack.Clear();
+            }
+        }
+
+        [Fact]
         public void TheInternetPageSetsTheChosenSourceAndLeadsOnToTheConnectionType()
         {
             var device = new RealtimeDevice { SourceConnection = new InternetConnectionAPN() };
@@ -110,6 +139,20 @@ namespace Tests.Renvirio
                 Assert.IsType<InternetConnectionAPN>(device.SourceConnection);
 
                 Assert.True(page.HasWizard());
+                Assert.IsType<ConnectionTypeWizardPage>(((Wizard)page.Wizard).Pages.Single());
+            }
+        }
+
+        [Fact]
+        public void TheInternetPageGivesADeviceWithoutASourceTheNewConnection()
+        {
+            var device = new RealtimeDevice();
+            IRealtimeProfile profile = GNSSMeasurementEngine.ProfileManager.CreateProfile();
+            profile.Device = device;
+            using (var page = new InternetConnectionSelectWizardPage())
+            {
+                page.SetObjects(new object[] { profile });
+                Assert.IsType<InternetConnectionAPN>(device.SourceConnection);
                 Assert.IsType<ConnectionTypeWizardPage>(((Wizard)page.Wizard).Pages.Single());
             }
         }

@@ -77,7 +77,7 @@ namespace App
             b.AddCell(CellKind2.Text, ((labels[79])), labelColumn);
             foreach (Job job in rows)
             {
-                if (job.IsActive)
+                if (job.IsActive && !AllStepsExcluded(job))
                 {
                     // Two NewRow calls leave a blank line between job blocks.
                     b.NewRow();
@@ -171,7 +171,7 @@ namespace App
             b.AddCell(CellKind2.Text, (context.Items2.Axes.ElevationLabel), labelColumn);
             foreach (Job job in rows)
             {
-                if (job.IsActive)
+                if (job.IsActive && !AllStepsExcluded(job))
                 {
                     // Each point is derived from the station position, instrument height and
                     // orientation, plus the job's readings, with the scale, refraction and project

@@ -98,6 +98,43 @@ namespace Tests.App
         }
 
         [Fact]
+        public void ATargetReadAcrossZeroAveragesToItsDirection()
+        {
+            ReportExporter2 screen = new ReportExporter2(this.importer);
+            Job job = new Job { Label = "T1" };
+            // Face I just short of a full turn, face II (half a turn on) just past it.
+            job.Steps.Add(Reading(1, 1, 2 * Math.PI - 0.001, Math.PI / 2, 50.0));
+            job.Steps.Add(Reading(2, 1, Math.PI + 0.003, 3 * Math.PI / 2, 50.0));
+            DialogDriver.Field<List<Job>>(screen, "rows").Add(job);
+
+            Menu(screen, 2);
+
+            Assert.Equal(0.001, job.Duration, 9);
+            Assert.Equal(0.004, job.Margin - job.Distance, 9);
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void ATargetWithEveryReadingLeftOutIsNotStored()
+        {
+            this.importer.Channel.Origin = ChartReportWriterTests.At(1000, 2000, 100);
+            ReportExporter2 screen = new ReportExporter2(this.importer);
+            Job left = new Job { Label = "T2" };
+            left.Steps.Add(Reading(1, 1, 0.5, 1.5, 20.0));
+            left.Steps[0].IsIncluded = false;
+            DialogDriver.Field<List<Job>>(screen, "rows").Add(Target());
+            DialogDriver.Field<List<Job>>(screen, "rows").Add(left);
+
+            Menu(screen, 2);
+
+            EntryEventArgs point = (EntryEventArgs)this.importer.Project.Entries.Cast<object>().Single();
+            Assert.Equal("T1", point.Name);
+            Assert.False(double.IsNaN(point.Position.X));
+            Assert.Equal(2, this.importer.Project.Measurements.Count);
+            screen.Dispose();
+        }
+
+        [Fact]
         public void ReportDetailShowsEachIncludedReadingAndTheTargetsMeansAndSpread()
         {
             ReportExporter2 screen = new ReportExporter2(this.importer);

@@ -124,7 +124,7 @@ namespace Geometry
 					break;
 				}
 				case 48:
-					scale = double.Parse(currentToken.Value);
+					scale = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				}
 				currentToken = ReadToken();
@@ -143,7 +143,7 @@ namespace Geometry
 					mode = (Mode)int.Parse(currentToken.Value);
 					break;
 				case 50:
-					rotation = double.Parse(currentToken.Value);
+					rotation = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 72:
 					horizontalCode = int.Parse(currentToken.Value);
@@ -152,13 +152,13 @@ namespace Geometry
 					verticalCode = int.Parse(currentToken.Value);
 					break;
 				case 210:
-					normal.X = double.Parse(currentToken.Value);
+					normal.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 220:
-					normal.Y = double.Parse(currentToken.Value);
+					normal.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 230:
-					normal.Z = double.Parse(currentToken.Value);
+					normal.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 1:
 					value = currentToken.Value;
@@ -176,28 +176,28 @@ namespace Geometry
 					settings = ResolveSettings(currentToken.Value);
 					break;
 				case 10:
-					firstPoint.X = double.Parse(currentToken.Value);
+					firstPoint.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 20:
-					firstPoint.Y = double.Parse(currentToken.Value);
+					firstPoint.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 30:
-					firstPoint.Z = double.Parse(currentToken.Value);
+					firstPoint.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 11:
-					secondPoint.X = double.Parse(currentToken.Value);
+					secondPoint.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 21:
-					secondPoint.Y = double.Parse(currentToken.Value);
+					secondPoint.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 31:
-					secondPoint.Z = double.Parse(currentToken.Value);
+					secondPoint.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 40:
-					height = double.Parse(currentToken.Value);
+					height = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case 41:
-					widthFactor = double.Parse(currentToken.Value);
+					widthFactor = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				}
 				currentToken = ReadToken();
@@ -311,7 +311,7 @@ namespace Geometry
 					break;
 				}
 				case 48:
-					scale = double.Parse(currentToken.Value);
+					scale = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				}
 				currentToken = ReadToken();

@@ -23,19 +23,19 @@ namespace Geometry
                 switch (this.currentToken.Code)
                 {
                     case 15:
-                        // Parsing uses the current culture and throws on malformed numbers rather
+                        // Parsing uses the invariant culture and throws on malformed numbers rather
                         // than defaulting them.
-                        secondPoint.X = double.Parse(this.currentToken.Value);
+                        secondPoint.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 25:
-                        secondPoint.Y = double.Parse(this.currentToken.Value);
+                        secondPoint.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 35:
-                        secondPoint.Z = double.Parse(this.currentToken.Value);
+                        secondPoint.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
@@ -121,47 +121,47 @@ namespace Geometry
                 switch (this.currentToken.Code)
                 {
                     case 13:
-                        firstPoint.X = double.Parse(this.currentToken.Value);
+                        firstPoint.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 23:
-                        firstPoint.Y = double.Parse(this.currentToken.Value);
+                        firstPoint.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 33:
-                        firstPoint.Z = double.Parse(this.currentToken.Value);
+                        firstPoint.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 14:
-                        secondPoint.X = double.Parse(this.currentToken.Value);
+                        secondPoint.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 24:
-                        secondPoint.Y = double.Parse(this.currentToken.Value);
+                        secondPoint.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 34:
-                        secondPoint.Z = double.Parse(this.currentToken.Value);
+                        secondPoint.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 15:
-                        basePoint.X = double.Parse(this.currentToken.Value);
+                        basePoint.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 25:
-                        basePoint.Y = double.Parse(this.currentToken.Value);
+                        basePoint.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 35:
-                        basePoint.Z = double.Parse(this.currentToken.Value);
+                        basePoint.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
@@ -215,62 +215,62 @@ namespace Geometry
                 switch (this.currentToken.Code)
                 {
                     case 13:
-                        firstPoint.X = double.Parse(this.currentToken.Value);
+                        firstPoint.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 23:
-                        firstPoint.Y = double.Parse(this.currentToken.Value);
+                        firstPoint.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 33:
-                        firstPoint.Z = double.Parse(this.currentToken.Value);
+                        firstPoint.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 14:
-                        secondPoint.X = double.Parse(this.currentToken.Value);
+                        secondPoint.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 24:
-                        secondPoint.Y = double.Parse(this.currentToken.Value);
+                        secondPoint.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 34:
-                        secondPoint.Z = double.Parse(this.currentToken.Value);
+                        secondPoint.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 15:
-                        thirdPoint.X = double.Parse(this.currentToken.Value);
+                        thirdPoint.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 25:
-                        thirdPoint.Y = double.Parse(this.currentToken.Value);
+                        thirdPoint.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 35:
-                        thirdPoint.Z = double.Parse(this.currentToken.Value);
+                        thirdPoint.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 16:
-                        fourthPoint.X = double.Parse(this.currentToken.Value);
+                        fourthPoint.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 26:
-                        fourthPoint.Y = double.Parse(this.currentToken.Value);
+                        fourthPoint.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 36:
-                        fourthPoint.Z = double.Parse(this.currentToken.Value);
+                        fourthPoint.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
@@ -325,32 +325,32 @@ namespace Geometry
                 switch (this.currentToken.Code)
                 {
                     case 13:
-                        firstPoint.X = double.Parse(this.currentToken.Value);
+                        firstPoint.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 23:
-                        firstPoint.Y = double.Parse(this.currentToken.Value);
+                        firstPoint.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 33:
-                        firstPoint.Z = double.Parse(this.currentToken.Value);
+                        firstPoint.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 14:
-                        secondPoint.X = double.Parse(this.currentToken.Value);
+                        secondPoint.X = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 24:
-                        secondPoint.Y = double.Parse(this.currentToken.Value);
+                        secondPoint.Y = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 
                     case 34:
-                        secondPoint.Z = double.Parse(this.currentToken.Value);
+                        secondPoint.Z = double.Parse(this.currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         this.currentToken = this.ReadToken();
                         break;
 

@@ -37,43 +37,43 @@ namespace Geometry
                         currentToken = ReadToken();
                         break;
                     case 10:
-                        position.X = double.Parse(currentToken.Value);
+                        position.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 20:
-                        position.Y = double.Parse(currentToken.Value);
+                        position.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 30:
-                        position.Z = double.Parse(currentToken.Value);
+                        position.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 41:
-                        scale.X = double.Parse(currentToken.Value);
+                        scale.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 42:
-                        scale.Y = double.Parse(currentToken.Value);
+                        scale.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 43:
-                        scale.Z = double.Parse(currentToken.Value);
+                        scale.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 50:
-                        rotation = double.Parse(currentToken.Value);
+                        rotation = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 210:
-                        normal.X = double.Parse(currentToken.Value);
+                        normal.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 220:
-                        normal.Y = double.Parse(currentToken.Value);
+                        normal.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 230:
-                        normal.Z = double.Parse(currentToken.Value);
+                        normal.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     // This case does not advance currentToken. The next pass of the loop sees
@@ -211,43 +211,43 @@ namespace Geometry
                 switch (currentToken.Code)
                 {
                     case 10:
-                        startPoint.X = double.Parse(currentToken.Value);
+                        startPoint.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 20:
-                        startPoint.Y = double.Parse(currentToken.Value);
+                        startPoint.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 30:
-                        startPoint.Z = double.Parse(currentToken.Value);
+                        startPoint.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 11:
-                        endPoint.X = double.Parse(currentToken.Value);
+                        endPoint.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 21:
-                        endPoint.Y = double.Parse(currentToken.Value);
+                        endPoint.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 31:
-                        endPoint.Z = double.Parse(currentToken.Value);
+                        endPoint.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 39:
-                        thickness = double.Parse(currentToken.Value);
+                        thickness = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 210:
-                        normal.X = double.Parse(currentToken.Value);
+                        normal.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 220:
-                        normal.Y = double.Parse(currentToken.Value);
+                        normal.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 230:
-                        normal.Z = double.Parse(currentToken.Value);
+                        normal.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     // Same rule as in ReadMesh: currentToken is not advanced here, and groups
@@ -304,27 +304,27 @@ namespace Geometry
                 switch (currentToken.Code)
                 {
                     case 10:
-                        origin.X = double.Parse(currentToken.Value);
+                        origin.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 20:
-                        origin.Y = double.Parse(currentToken.Value);
+                        origin.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 30:
-                        origin.Z = double.Parse(currentToken.Value);
+                        origin.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 11:
-                        direction.X = double.Parse(currentToken.Value);
+                        direction.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 21:
-                        direction.Y = double.Parse(currentToken.Value);
+                        direction.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 31:
-                        direction.Z = double.Parse(currentToken.Value);
+                        direction.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     // The group is merged by application name, and the token is not advanced here,
@@ -379,27 +379,27 @@ namespace Geometry
                 switch (currentToken.Code)
                 {
                     case 10:
-                        origin.X = double.Parse(currentToken.Value);
+                        origin.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 20:
-                        origin.Y = double.Parse(currentToken.Value);
+                        origin.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 30:
-                        origin.Z = double.Parse(currentToken.Value);
+                        origin.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 11:
-                        direction.X = double.Parse(currentToken.Value);
+                        direction.X = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 21:
-                        direction.Y = double.Parse(currentToken.Value);
+                        direction.Y = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     case 31:
-                        direction.Z = double.Parse(currentToken.Value);
+                        direction.Z = double.Parse(currentToken.Value, System.Globalization.CultureInfo.InvariantCulture);
                         currentToken = ReadToken();
                         break;
                     // Groups that repeat an application name are appended to the first group with

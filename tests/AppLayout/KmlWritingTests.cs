@@ -32,6 +32,14 @@ namespace Tests.AppLayout
         }
 
         [Fact]
+        public void NotesAndUrlGoUnderElementsOfTheirOwn()
+        {
+            var xml = Write(new Folder { Id = "f2", Url = "short text", Notes = "#points" });
+            Assert.Equal("short text", (string)Assert.Single(xml.Elements("Snippet")));
+            Assert.Equal("#points", (string)xml.Element("styleUrl"));
+        }
+
+        [Fact]
         public void BalloonStyleWritesOnlyChangedColours()
         {
             var style = new OutlineStyle { Id = "b", Label = "x" };

@@ -51,5 +51,27 @@ namespace Tests.BlueTools
                 DisposeWithin(dispatcher);
             }
         }
+
+        [Fact]
+        public void DisposeOnTheParentsThreadDeliversAPendingEventAndReturns()
+        {
+            bool received = false;
+            var ui = new Thread(() =>
+            {
+                using (var form = new Form())
+                {
+                    var handle = form.Handle;
+                    var dispatcher = new EventDispatcher(new IntPtr(103)) { Parent = form };
+                    dispatcher.OnNativeEvent += e => received = true;
+                    NativeEventQueue.Of(new IntPtr(103)).Post(new Event());
+                    // The dispatch thread now waits for this thread to run the event.
+                    Thread.Sleep(500);
+                    dispatcher.Dispose();
+                }
+            }) { IsBackground = true };
+            ui.Start();
+            Assert.True(ui.Join(5000), "Dispose did not return");
+            Assert.True(received);
+        }
     }
 }

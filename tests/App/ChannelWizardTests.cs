@@ -207,6 +207,28 @@ namespace Tests.App
         }
 
         [Fact]
+        public void InternetProfileWithNoAccessOrCasterPickedIsStillWritten()
+        {
+            OptionsContext profile = new OptionsContext(true);
+            using (ChannelWizardForm form = new ChannelWizardForm(profile, true))
+            {
+                DialogDriver.Call(form, "OnFormLoad");
+                // The internal receiver with the internet, its channel page left as it opens.
+                Choose(form, 0, ItemStorage.Category2, ItemStorage.Category2Item1);
+                Next(form);
+                List(form, "channelValue").SelectedIndex = 1;
+                Next(form);
+                Assert.Equal(-1, List(form, "setupValue").SelectedIndex);
+                Next(form);
+                Next(form);
+                Next(form);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+            Assert.Equal(PageKind.Internet, profile.Correction.Source);
+            Assert.Equal("", profile.Correction.StreamName);
+        }
+
+        [Fact]
         public void FinishedProfileIsKeptInTheSettingsFileAndReadAtTheStart()
         {
             StoreCaster("caster.example", "2101");

@@ -81,11 +81,14 @@ namespace Tests.App
         {
             HubDriver.RunRow(this.folder, 0, 26, dialog => { DialogDriver.Type(dialog, "nameBox", "T1"); DialogDriver.Call(dialog, "OnOk"); }); // new item
             List<ReportBuilder> built = new List<ReportBuilder>();
+            List<string> shown = new List<string>();
             var keptChoice = Logger.Choice;
             var keptDialog = NavigationForm.SaveDialog;
+            var keptBox = Logger.Box;
             try
             {
                 ReportBuilder.Exporting = built.Add;
+                Logger.Box = (text, caption, buttons, icon) => { shown.Add(text); return DialogResult.OK; };
                 HubDriver.RunRow(this.folder, 5, 22, hub => hub.Importer.Project.Measurements.Insert(0, new PageRecord { Name = "M1", Position = At(5, 6, 7) }), (hub, screen) =>
                 {
                     for (int choice = 1; choice <= 5; choice++)
@@ -102,10 +105,12 @@ namespace Tests.App
                 ReportBuilder.Exporting = null;
                 Logger.Choice = keptChoice;
                 NavigationForm.SaveDialog = keptDialog;
+                Logger.Box = keptBox;
             }
             // The traverse report, its data and the two readings reports are built and stop
-            // before their files; the coordinate tables are written.
+            // before their files, each saying so; the coordinate tables are written.
             Assert.Equal(4, built.Count);
+            Assert.Equal(4, shown.Count);
             Assert.Contains(Rows(built[0]), row => row.Contains("T1"));
             Assert.Equal(new[] { this.folder + "report5" }, Directory.GetFiles(this.folder, "report*"));
             Assert.Contains(File.ReadAllLines(this.folder + "report5"), line => line.StartsWith("M1"));

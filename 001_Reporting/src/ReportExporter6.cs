@@ -52,10 +52,11 @@ namespace Reporting
                     Cursor previousCursor = Cursor.Current;
                     Cursor.Current = Cursors.WaitCursor;
 
-                    StreamWriter writer = new StreamWriter(filePath);
+                    StreamWriter writer = null;
 
                     try
                     {
+                        writer = new StreamWriter(filePath);
                         string line = "";
                         string lastGroup = "";
 
@@ -198,9 +199,9 @@ namespace Reporting
                             // skipped nor excluded. Neither kind of record updates lastGroup.
                             if (skip == false && isExcluded == false)
                             {
-                                if (group != lastGroup)
+                                if (isGnss == false && group != lastGroup)
                                 {
-                                    // This runs for GNSS and point records too, even though they
+                                    // This runs for point records too, even though they
                                     // write no group line. Point records never set a group, so a
                                     // detail record that follows one gets its group line written
                                     // again, even if it shares the group of an earlier detail
@@ -264,7 +265,7 @@ namespace Reporting
                     {
                         // Whatever was written before the failure stays in the file, so a false
                         // result can leave a partial export behind.
-                        writer.Dispose();
+                        if (writer != null) writer.Dispose();
                         DialogResult result;
                         result = MessageBox.Show(ex.Message);
                     }

@@ -114,9 +114,10 @@ namespace Reporting
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
             bool result = true;
-            System.IO.StreamWriter sw = new System.IO.StreamWriter(fileName);
+            System.IO.StreamWriter sw = null;
             try
             {
+                sw = new System.IO.StreamWriter(fileName);
                 result = writePolylinesToTextFile(sw);
             }
             catch (Exception e)
@@ -129,7 +130,7 @@ namespace Reporting
                 // The cursor is restored and the writer closed on both success and failure, so a
                 // failed export can leave a partly written file.
                 System.Windows.Forms.Cursor.Current = originalCursor;
-                sw.Close();
+                if (sw != null) sw.Close();
             }
             return result;
         }
@@ -467,7 +468,7 @@ namespace Reporting
     public sealed class YdeExporter
     {
         public const string FileExtension = ".yde";
-        public const string FileFilter = "NetCadYDE file (*.yde)|*.ncn|NetCadYDE file (*.yde)|*.Yde|NetCadYDE file (*.yde)|*.YDE";
+        public const string FileFilter = "NetCadYDE file (*.yde)|*.yde|NetCadYDE file (*.yde)|*.Yde|NetCadYDE file (*.yde)|*.YDE";
         private const double ZeroValue = 0.0;
         private string fileName; 
         private MeasurementCountGetter countGetter;
@@ -487,7 +488,7 @@ namespace Reporting
             detailsGetter = null;
         }
         /// <summary>
-        /// Always returns false, even when the file was written. Errors are shown in a message box
+        /// Returns true when the file was written, and false otherwise. Errors are shown in a message box
         /// and not rethrown.
         /// </summary>
         public bool Export(MeasurementCountGetter measurementCount, MeasurementStateGetter measurementState, MeasurementDetailsGetter measurementDetails)
@@ -502,9 +503,10 @@ namespace Reporting
                 {
                     System.Windows.Forms.Cursor originalCursor = System.Windows.Forms.Cursor.Current;
                     System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-                    System.IO.StreamWriter sw = new System.IO.StreamWriter(fileName);
+                    System.IO.StreamWriter sw = null;
                     try
                     {
+                        sw = new System.IO.StreamWriter(fileName);
                         string pointName, sMethod, holeName, sDescription, sUTM_N;
                         double dNorthing, dEasting, dElevation, dDepth, dHeight, dAzim,
                             dX, dY, dZ, dM;
@@ -576,6 +578,7 @@ namespace Reporting
                                 }
                             }
                         }
+                        result = true;
                     }
                     catch (Exception e)
                     {
@@ -583,8 +586,6 @@ namespace Reporting
                     }
                     finally
                     {
-                        // The writer is created before the try, so when closing is reached sw is
-                        // never null.
                         if (sw != null) sw.Close();
                         System.Windows.Forms.Cursor.Current = originalCursor;
                     }

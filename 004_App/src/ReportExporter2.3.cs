@@ -77,7 +77,7 @@ namespace App
             b.AddCell(CellKind2.Text, ((labels[79])), labelColumn);
             foreach (Job job in rows)
             {
-                if (job.IsActive)
+                if (job.IsActive && !AllStepsExcluded(job))
                 {
                     // Two NewRow calls leave a blank line between job blocks.
                     b.NewRow();
@@ -171,7 +171,7 @@ namespace App
             b.AddCell(CellKind2.Text, (context.Items2.Axes.ElevationLabel), labelColumn);
             foreach (Job job in rows)
             {
-                if (job.IsActive)
+                if (job.IsActive && !AllStepsExcluded(job))
                 {
                     // Each point is derived from the station position, instrument height and
                     // orientation, plus the job's readings, with the scale, refraction and project
@@ -179,6 +179,10 @@ namespace App
                     bool propagated = GeodeticMath.Propagate(context.Channel.Position, context.Channel.InstrumentHeight, job.Weight, job.Duration, context.Channel.Orientation, job.Deadline, job.Elapsed, true, context.Chat.ScaleCorrection, context.Chat.RefractionCorrection, coordinates.ActiveProject.Settings.HeightCorrection, out point);
                     b.NewRow();
                     b.AddCell(CellKind2.Text, (job.Label), labelColumn);
+                    if (!propagated)
+                    {
+                        continue;
+                    }
                     if (context.Items2.Axes.NorthFirst)
                     {
                         b.AddCell(CellKind2.Number, (context.Items2.FormatCoordinate(((point.Northing)), false)), coordinateColumn);

@@ -1,4 +1,4 @@
-// Moved here from ReportExporter2.3.cs, which is not in the build yet (ScreenBase): Job.Steps holds
+// Moved here from ReportExporter2.Sections.cs, which is not in the build yet (ScreenBase): Job.Steps holds
 // these.
 namespace App
 {

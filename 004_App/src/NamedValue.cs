@@ -1,4 +1,4 @@
-// Moved here from LorviVel.3.cs, which is not in the build yet (its delegates need EntryEventArgs,
+// Moved here from LorviVel.Types.cs, which is not in the build yet (its delegates need EntryEventArgs,
 // PlotUnit and RecordHeader): MeasurementComparer sorts it.
 namespace App {
     using System;

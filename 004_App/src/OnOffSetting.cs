@@ -1,5 +1,5 @@
-// Moved here from LorviVel.3.cs, which is not in the build yet (its delegates need EntryEventArgs,
-// PlotUnit and RecordHeader): CoordinateRecord's Format (GpsToolsNET.Designer.cs) uses it.
+// Moved here from LorviVel.Types.cs, which is not in the build yet (its delegates need EntryEventArgs,
+// PlotUnit and RecordHeader): CoordinateRecord's Format (CoordinateRecord.cs) uses it.
 namespace App {
     public enum OnOffSetting
     {

@@ -14,7 +14,7 @@ namespace App
     /// itself and raises the screens' events when they are tapped. Screens lay out in
     /// WorkingArea, what the bars leave. Screens open each other through ShowModal, which keeps
     /// the stack of open screens. The other names the screens use for these members are in
-    /// ScreenBase.2.cs.
+    /// ScreenBase.Members.cs.
     /// </summary>
     public partial class ScreenBase : Form
     {

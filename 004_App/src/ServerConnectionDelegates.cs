@@ -1,4 +1,4 @@
-// Moved here from LorviVel.3.cs, which is not in the build yet (its other delegates need
+// Moved here from LorviVel.Types.cs, which is not in the build yet (its other delegates need
 // EntryEventArgs, PlotUnit and RecordHeader): the events of ServerConnection.
 namespace App {
     public delegate string StringProvider();

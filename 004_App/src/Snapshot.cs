@@ -16,7 +16,7 @@ namespace App
     /// point's name, comment and remark instead (Initialize, with its own rows) and reads those
     /// back (ReadResult). An empty name is refused; a name already used is taken as typed, the
     /// screens make names unique only when they store without the dialog. The other names the
-    /// screens use for these members are in Snapshot.2.cs.
+    /// screens use for these members are in Snapshot.OtherNames.cs.
     /// </summary>
     internal sealed partial class Snapshot : ScreenBase
     {

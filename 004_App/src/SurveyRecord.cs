@@ -1,4 +1,4 @@
-// Moved here from LorviVel.3.cs, which is not in the build yet (its delegates need EntryEventArgs,
+// Moved here from LorviVel.Types.cs, which is not in the build yet (its delegates need EntryEventArgs,
 // PlotUnit and RecordHeader). Its lines are as they were; the grid-cell fields that
 // GridInterpolator writes in SetPrimaryCell/SetSecondaryCell and reads in its lookups are added at
 // the end.

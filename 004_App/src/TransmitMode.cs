@@ -1,4 +1,4 @@
-// Moved here from LorviVel.3.cs, which is not in the build yet: the transmit modes of the app
+// Moved here from LorviVel.Types.cs, which is not in the build yet: the transmit modes of the app
 // context's options. Their lines are as they were.
 namespace App {
 

@@ -1,7 +1,7 @@
-// Moved here from LorviVel.3.cs (its delegates and StationInfo need EntryEventArgs, PlotUnit,
+// Moved here from LorviVel.Types.cs (its delegates and StationInfo need EntryEventArgs, PlotUnit,
 // RecordHeader and Vector3) and LorviVel.Data.cs (FailureEventArgs needs LoadResult), which are
 // not in the build yet: the types ItemStorage and its settings records use. Their lines are as
-// they were, except the fields of the fix record that ItemStorage.2 writes, added at the end of
+// they were, except the fields of the fix record that ItemStorage.FixElements writes, added at the end of
 // GpsFixRecord.
 namespace App {
     using System;

@@ -1,6 +1,0 @@
-namespace App
-{
-    public sealed partial class DataImporter
-    {
-    }
-}

@@ -8,7 +8,7 @@ using App.Resources;
 namespace Examples
 {
 	/// <summary>
-	/// 011_AppResources.
+	/// App.Resources.
 	///   checkpoint SOURCE STEP MARK STEP2 MARK2   plays SOURCE (a file, or bytes such as 1,2,3) a step at a time:
 	///                                            captures a Checkpoint, moves on with STEP2 and MARK2, applies it
 	///   icons [LIST:INDEX...]                    (under Xvfb) the icon lists of ImageResourceForm (LIST 16, 32, 36,

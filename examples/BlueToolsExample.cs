@@ -7,7 +7,7 @@ using Privitix.BlueTools;
 namespace Examples
 {
 	/// <summary>
-	/// 003_PrivitixBlueTools: makes an event dispatcher with a receiver that prints each event it gets,
+	/// Privitix.BlueTools: makes an event dispatcher with a receiver that prints each event it gets,
 	/// has the Bluetooth stack (its stand-in queue) raise the events named on the command line, then
 	/// disposes the dispatcher and raises one more, which reaches nobody.
 	/// Args: [parent] EVENT...   with "parent" the events are handed to a control of this thread (under Xvfb).

@@ -9,7 +9,7 @@ using PriveNex.Api;
 namespace Examples
 {
 	/// <summary>
-	/// 005_PriveNex and 006_HxClStorage, against the storage at BASE_URL with TOKEN:
+	/// PriveNex and HxClStorage, against the storage at BASE_URL with TOKEN:
 	///   FILE [OUT_DIR]                   uploads FILE to the root folder, lists that folder and downloads the
 	///                                    file back into OUT_DIR (default: a new temporary folder)
 	///   quota | mkdir NAME [PARENT] | tree [FOLDER] | info HASH | rm HASH

@@ -3,7 +3,7 @@ using Geometry;
 
 namespace Examples
 {
-	/// <summary>002_Geometry: loads the DXF drawing IN, tells what it holds and saves it as OUT.</summary>
+	/// <summary>Geometry: loads the DXF drawing IN, tells what it holds and saves it as OUT.</summary>
 	public static class Dxf
 	{
 		public static int Run(string[] args)

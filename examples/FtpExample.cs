@@ -4,7 +4,7 @@ using Ftp;
 namespace Examples
 {
 	/// <summary>
-	/// 012_Ftp: connects to HOST PORT, logs in as USER with PASSWORD (default anonymous) and prints every
+	/// Ftp: connects to HOST PORT, logs in as USER with PASSWORD (default anonymous) and prints every
 	/// command sent, every reply line taken and the login result.
 	/// </summary>
 	public static class Ftp

@@ -6,7 +6,7 @@ using Geodesy;
 namespace Examples
 {
 	/// <summary>
-	/// 010_Geodesy (angles in degrees).
+	/// Geodesy (angles in degrees).
 	///   PROJECTION LAT LON     projects the point and back: lambert (the oblique Mercator of LambertConformalTransform),
 	///                          transverse (TransverseMercator on WGS84, central meridian of LON's 6-degree zone),
 	///                          oblique (ObliqueConformal on Bessel, without and with its correction), stereo

@@ -9,7 +9,7 @@ using Import;
 namespace Examples
 {
 	/// <summary>
-	/// 014_Import (run under Xvfb).
+	/// Import (run under Xvfb).
 	///   dialog FOLDER [SECONDS]    opens the import dialog on FOLDER, prints its parts and closes it after SECONDS (default 3)
 	///   sketch ELEMENT...          draws a template and its mirror (direction -1) and prints each drawing call;
 	///                              ELEMENT is line:X,Y  arc:X,GRADE  or marker:LEFT,RIGHT

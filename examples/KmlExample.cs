@@ -4,7 +4,7 @@ using App.Layout;
 
 namespace Examples
 {
-	/// <summary>013_AppLayout: writes a KML folder with the given name and description to standard output.</summary>
+	/// <summary>App.Layout: writes a KML folder with the given name and description to standard output.</summary>
 	public static class Kml
 	{
 		public static void Run(string[] args)

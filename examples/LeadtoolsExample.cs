@@ -6,7 +6,7 @@ using Leadtools.Codecs;
 namespace Examples
 {
 	/// <summary>
-	/// 007_Leadtools: prints the information of the image file given first, loads it and saves a copy, to the second
+	/// Leadtools: prints the information of the image file given first, loads it and saves a copy, to the second
 	/// file if one is given (its extension picks the format: bmp, png, jpg, gif or tif), else beside it as BMP.
 	/// </summary>
 	public static class Raster

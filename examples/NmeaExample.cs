@@ -5,7 +5,7 @@ using ALRINOR.Renvirio.GNSS.NMEA;
 
 namespace Examples
 {
-	/// <summary>008_ALRINORRenvirioGNSS: parses the NMEA sentences (GLL, GST, GSV, RMC, VTG) of a file and prints their fields.</summary>
+	/// <summary>ALRINOR.Renvirio.GNSS: parses the NMEA sentences (GLL, GST, GSV, RMC, VTG) of a file and prints their fields.</summary>
 	public static class Nmea
 	{
 		public static void Run(string[] args)

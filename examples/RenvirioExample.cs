@@ -17,7 +17,7 @@ using ALRINOR.Renvirio.Wizards.Internet;
 namespace Examples
 {
 	/// <summary>
-	/// 009_ALRINORRenvirio: starts the GNSS engine (settings under the application-data folder), lists
+	/// ALRINOR.Renvirio: starts the GNSS engine (settings under the application-data folder), lists
 	/// and saves the realtime profiles, then measures a point on the simulated receiver.
 	/// Arguments: [solution type, e.g. DifferentialRTK_Fixed] [seconds of occupation].
 	/// With "statusbar" first, it shows the engine's status bar instead (see ShowStatusBar); with "stations",

@@ -10,7 +10,7 @@ using Reporting;
 namespace Examples
 {
 	/// <summary>
-	/// 001_Reporting (run under Xvfb: the jobs set the wait cursor and show their errors in message
+	/// Reporting (run under Xvfb: the jobs set the wait cursor and show their errors in message
 	/// boxes, which this example closes and prints).
 	///   shapes FILE.shp                 prints each point and each line or area part the shapefile load reports
 	///   topcon RECORDS RAWFILE UNIT     writes RAWFILE's SM.TXT and IN.TXT (UNIT: sxgrad, sxgon200, Degrees…)

@@ -16,7 +16,7 @@ namespace App
         public const int DefaultChunkSize = 4096;
 
         /// <summary>The extension of a drawing file.</summary>
-        public const string MessageText1 = "lseld";
+        public const string DrawingExtension = "lseld";
 
         /// <summary>The extension of the backup copy kept beside a drawing.</summary>
         public const string BackupExtension = "bak";

@@ -112,7 +112,7 @@ namespace App
                 // restore in the finally block copies the backup to this new path, not to the
                 // original path.
                 this.filePath = Path.ChangeExtension(
-                                       this.filePath, DataImporter.MessageText1);
+                                       this.filePath, DataImporter.DrawingExtension);
 
                 if (File.Exists(this.filePath)) 
                    File.Delete(this.filePath);

@@ -188,9 +188,9 @@ namespace App
                 new Job(22, 2, hub => new ChartReportWriter(hub.importer)),
                 new Job(27, 4, hub => new ExchangeForm(hub.Importer, false, ExchangeMode.Default)),
                 // the project's data transfer and sharing options: alone, with the share folder, from the server
-                new Job(40, 2, hub => new ItemEditPanel(LayoutMode2.DataSources)),
-                new Job(41, 2, hub => new ItemEditPanel(LayoutMode2.WholeProject)),
-                new Job(42, 2, hub => new ItemEditPanel(LayoutMode2.FromServer)),
+                new Job(40, 2, hub => new ItemEditPanel(SharingMode.DataSources)),
+                new Job(41, 2, hub => new ItemEditPanel(SharingMode.WholeProject)),
+                new Job(42, 2, hub => new ItemEditPanel(SharingMode.FromServer)),
                 // a raster map image of the data folder, placed by its corner and scale
                 new Job(65, 0, hub => PlaceImage(hub, ChooseImage(hub))),
             },
@@ -514,7 +514,7 @@ namespace App
             base.ActiveControl = this.itemList;
             // The receiver's session starts with the hub, so a row's position is there when it opens.
             this.CreateSession();
-            string drawing = Path.Combine(this.importer.DataFolder, DrawingName + "." + DataImporter.MessageText1);
+            string drawing = Path.Combine(this.importer.DataFolder, DrawingName + "." + DataImporter.DrawingExtension);
             if (!this.OpenOrRepair(drawing))
             {
                 Logger.Log(drawing);

@@ -29,7 +29,7 @@ namespace Tests.App
         {
             Logger.Choice = (text, caption, answers) => { this.menus.Add(answers); return this.choices.Count > 0 ? this.choices.Dequeue() : -1; };
             this.context = new DataImporter(this.folder);
-            Assert.True(this.context.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.True(this.context.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension)));
             this.context.Dataset.Bounds = Box(-10, -10, 110, 110);
         }
 
@@ -618,7 +618,7 @@ namespace Tests.App
             this.context.SaveDrawing();
 
             DataImporter reopened = new DataImporter(this.folder);
-            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension)));
             Assert.Equal(new[] { "R1" }, Branches(reopened));
             reopened.SaveDrawing();
         }
@@ -973,7 +973,7 @@ namespace Tests.App
             this.context.SaveDrawing();
 
             DataImporter reopened = new DataImporter(this.folder);
-            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension)));
             Assert.Equal(4, reopened.Aggregator.Entries.OfType<PointEntry>().Single().Radius);
             Assert.Equal(7u, reopened.Aggregator.Entries.OfType<PointEntry>().Single().Group);
             CircleEntry arcBack = reopened.Aggregator.Entries.OfType<CircleEntry>().Single();
@@ -984,7 +984,7 @@ namespace Tests.App
             Assert.True(reopened.Project.TryFindByName("X1", true, true, out point));
             Assert.Equal(2, reopened.Project.Records.Cast<ListRecord>().Single().PointCount);
             reopened.SaveDrawing();
-            Assert.True(this.context.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.True(this.context.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension)));
         }
     }
 }

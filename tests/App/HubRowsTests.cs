@@ -152,7 +152,7 @@ namespace Tests.App
             });
 
             DataImporter reopened = new DataImporter(this.folder);
-            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension)));
             EntryEventArgs stored = (EntryEventArgs)reopened.Project.Entries[0];
             Assert.Equal("OFF1", stored.Name);
             Assert.Equal(receiver.X - 2, stored.Position.X, 6);
@@ -261,7 +261,7 @@ namespace Tests.App
             }
 
             DataImporter reopened = new DataImporter(this.folder);
-            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension)));
             ImagePage placed = Assert.IsAssignableFrom<ImagePage>(Assert.Single(Enumerable.Range(0, reopened.Items.Count).Select(reopened.Items.GetItem)));
             Assert.Equal(image, placed.Key);
             Assert.Equal(1000.0, placed.origin.X, 6);

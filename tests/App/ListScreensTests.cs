@@ -19,7 +19,7 @@ namespace Tests.App
         {
         }
 
-        private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
+        private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension); } }
 
         /// <summary>A drawing with an active alignment, written through the program's record
         /// writers (the program makes none itself): a straight of 100 m east from the origin, an

@@ -38,7 +38,7 @@ namespace Tests.App
             return buttons == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
         }
 
-        private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
+        private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension); } }
 
         /// <summary>Writes a drawing with the points given (name, east, north, height where
         /// given; a name alone: a point without a position).</summary>

@@ -86,7 +86,7 @@ namespace Tests.App
             Assert.True(stayedOpen);
             Assert.Equal(new[] { "[180.5]" }, this.messages);
             DataImporter reopened = new DataImporter(this.folder);
-            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension)));
             EntryEventArgs[] points = reopened.Project.Points.Cast<EntryEventArgs>().Where(p => p.Kind == FilterKind.Measured).ToArray();
             Assert.Equal(new[] { "G1", "G2" }, points.Select(p => p.Name));
             EntryEventArgs point = points[0];
@@ -171,7 +171,7 @@ namespace Tests.App
             });
 
             DataImporter reopened = new DataImporter(this.folder);
-            reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1));
+            reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension));
             Assert.Empty(reopened.Project.Points);
             Assert.Empty(reopened.Project.Records);
             reopened.SaveDrawing();
@@ -180,7 +180,7 @@ namespace Tests.App
         private DataImporter Reopen()
         {
             DataImporter reopened = new DataImporter(this.folder);
-            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension)));
             return reopened;
         }
 

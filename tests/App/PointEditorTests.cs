@@ -135,7 +135,7 @@ namespace Tests.App
                 Assert.Equal("fence", b.Description);
             });
             DataImporter reopened = new DataImporter(this.folder);
-            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1)));
+            Assert.True(reopened.OpenDrawing(Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension)));
             EntryEventArgs stored;
             Assert.True(reopened.Project.TryFindEntry("C", false, true, out stored));
             Assert.Equal("fence", stored.Description);

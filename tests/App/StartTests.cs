@@ -145,7 +145,7 @@ namespace Tests.App
         {
             // A drawing of two points and an alignment whose record was cut short by hand (its
             // last byte taken away, the record's length made to fit).
-            string path = Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1);
+            string path = Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension);
             DataImporter maker = new DataImporter(this.folder);
             IPathStream stream = new IPathStream(DataImporter.DefaultChunkSize);
             Assert.True(stream.Open(path, true));

@@ -17,7 +17,7 @@ namespace Tests.App
         {
         }
 
-        private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
+        private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension); } }
 
         [Fact]
         public void ListPickerListsTheDrawingsLineStylesAndGivesTheOneTapped()

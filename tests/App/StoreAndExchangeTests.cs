@@ -25,7 +25,7 @@ namespace Tests.App
             return this.answer;
         }
 
-        private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.MessageText1); } }
+        private string DrawingPath { get { return Path.Combine(this.folder, "Drawing." + DataImporter.DrawingExtension); } }
 
         private static string Text(Form dialog, string box)
         {

@@ -6,7 +6,7 @@ namespace App
 {
     /// <summary>What the data transfer and sharing panel shows above the data sources: nothing,
     /// the whole project's share folder and switch, or the server's pull-all button.</summary>
-    internal enum LayoutMode2
+    internal enum SharingMode
     {
         DataSources,
         WholeProject,
@@ -47,7 +47,7 @@ namespace App
         // The panel's label table.
         private const int LabelTable = 34;
 
-        private readonly LayoutMode2 currentMode;
+        private readonly SharingMode currentMode;
         private readonly string[] LabelTexts;
         private readonly SharingOptions options = new SharingOptions();
 
@@ -69,7 +69,7 @@ namespace App
         private CaptionLabel deGzDfLabel;
         private ValueField deriveArchiveMaterialDataSourceControl;
 
-        public ItemEditPanel(LayoutMode2 mode)
+        public ItemEditPanel(SharingMode mode)
         {
             this.currentMode = mode;
             this.LabelTexts = ResourceStrings.GetStrings(LabelTable);

@@ -35,7 +35,7 @@ namespace App
             // Stays 0 when the mode is neither WholeProject nor FromServer, so the first editor
             // row starts at the top of the box.
             int top = 0;
-            if (currentMode == LayoutMode2.WholeProject)
+            if (currentMode == SharingMode.WholeProject)
             {
                 shareProjectFilesLabel = new CaptionLabel(true);
                 shareProjectFilesLabel.Location = new Point(6 * DisplayMetrics.Factor, 7 * DisplayMetrics.Factor);
@@ -71,7 +71,7 @@ namespace App
                 // is shown only on phones.
                 top = 56;
             }
-            else if (currentMode == LayoutMode2.FromServer)
+            else if (currentMode == SharingMode.FromServer)
             {
                 pullAllButton = new ImageButton();
                 // Centering on the next line reads pullAllButton.Width, so this call must come

@@ -38,7 +38,7 @@ namespace Tests.App
         [Fact]
         public void WholeProjectPanelKeepsItsValuesAndTheShareFolder()
         {
-            ItemEditPanel panel = new ItemEditPanel(LayoutMode2.WholeProject);
+            ItemEditPanel panel = new ItemEditPanel(SharingMode.WholeProject);
             panel.Shown += delegate
             {
                 Field<ValueEditor>(panel, "transferDataMaterialDataSourceControl").Text = "90";
@@ -63,7 +63,7 @@ namespace Tests.App
         [Fact]
         public void ShareSwitchOffLocksTheFolderAndIsKept()
         {
-            using (ItemEditPanel panel = new ItemEditPanel(LayoutMode2.WholeProject))
+            using (ItemEditPanel panel = new ItemEditPanel(SharingMode.WholeProject))
             {
                 ImageButton share = Field<ImageButton>(panel, "shareProjectFilesButton");
                 share.Checked = false;
@@ -80,7 +80,7 @@ namespace Tests.App
             SharingOptions stored = new SharingOptions();
             stored.GpsCoordinates = 3.5;
             stored.Save(this.hub.Importer.SettingsFile);
-            using (ItemEditPanel panel = new ItemEditPanel(LayoutMode2.FromServer))
+            using (ItemEditPanel panel = new ItemEditPanel(SharingMode.FromServer))
             {
                 ValueField length = Field<ValueField>(panel, "globalDataGPSCoordinatesComboBox");
                 Assert.Equal(3.5, length.Value);

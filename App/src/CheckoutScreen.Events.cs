@@ -34,12 +34,12 @@ namespace App {
        currentKey = key;
        Target = target;
        selectedItem = bounds;
-       currentEntry2 = entry;
+       currentEntry = entry;
        isReadOnly = readOnly;
        // The control may not exist yet when Configure runs before the layout is built, so
        // visibility is also set again when tab 0 is shown.
        if (curveSeries != null) {
-          curveSeries.Visible = !(currentEntry2 == null);
+          curveSeries.Visible = !(currentEntry == null);
        }
        // In this mode the editor is reset from the current translations and both its point and
        // Target are zeroed, so no coordinates from an earlier session leak into the new one.
@@ -136,7 +136,7 @@ namespace App {
        // Called directly because setting SelectedIndex to its current value may not raise the
        // event, and the first tab's layout has to be built here.
        TabControl_SelectedIndexChanged((Object) null,(EventArgs) null);
-       curveSeries.SelectedEntry = currentEntry2;
+       curveSeries.SelectedEntry = currentEntry;
        WizardHost.cdaf7e6ab8d91aaeff716c1b95df53924();
        WizardHost.Invalidate();
        // When the check fails, reopenPending makes Screen_Closed run the matching cleanup with
@@ -331,7 +331,7 @@ namespace App {
              BuildLayout();
              return;
              }
-          curveSeries.Visible = !(currentEntry2 == null);
+          curveSeries.Visible = !(currentEntry == null);
           UpdateToolbar(true);
           WizardHost.RefreshView();
           StartUpdates(false);

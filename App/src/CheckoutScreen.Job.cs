@@ -61,7 +61,7 @@ namespace App
         // What Configure sets up: the mode, the entry and key the screen is for, the target, the
         // place given, whether the list of targets is filtered and refreshes are allowed.
         private ErrorLevel viewMode;
-        private EntryEventArgs currentEntry2;
+        private EntryEventArgs currentEntry;
         private string currentKey = "";
         private Point2D Target;
         private BoundsInfo selectedItem;
@@ -149,7 +149,7 @@ namespace App
         {
             this.targetsShown = true;
             this.catalogView.SetItems(this.targets.ConvertAll(entry => entry.Name));
-            this.catalogView.SelectedIndex = this.targets.IndexOf(this.currentEntry2);
+            this.catalogView.SelectedIndex = this.targets.IndexOf(this.currentEntry);
             this.WizardHost.Clear();
             short id = 0;
             foreach (EntryEventArgs entry in this.targets)
@@ -168,13 +168,13 @@ namespace App
         /// <summary>Whether there is a target: an entry, a named place, or the origin of a local grid.</summary>
         private bool HasTarget
         {
-            get { return this.currentEntry2 != null || !string.IsNullOrEmpty(this.currentKey) || this.viewMode == ErrorLevel.LocalGrid || this.Target.X != 0.0 || this.Target.Y != 0.0; }
+            get { return this.currentEntry != null || !string.IsNullOrEmpty(this.currentKey) || this.viewMode == ErrorLevel.LocalGrid || this.Target.X != 0.0 || this.Target.Y != 0.0; }
         }
 
         /// <summary>Makes entry the target (null: none, the target stays where it is).</summary>
         private void SelectTarget(EntryEventArgs entry)
         {
-            this.currentEntry2 = entry;
+            this.currentEntry = entry;
             if (entry != null)
             {
                 this.Target = entry.Position;
@@ -382,7 +382,7 @@ namespace App
             DocumentModel format = this.presenter.Items2;
             this.detailsList.BeginUpdate();
             this.detailsList.DataRows.Clear();
-            this.AddDetail(this.labels[12], this.currentEntry2 == null ? this.currentKey : this.currentEntry2.Name);
+            this.AddDetail(this.labels[12], this.currentEntry == null ? this.currentKey : this.currentEntry.Name);
             this.AddDetail(this.labels[13], format.FormatCoordinate(this.Target.X));
             this.AddDetail(this.labels[14], format.FormatCoordinate(this.Target.Y));
             if (this.isValid && this.HasTarget)
@@ -416,7 +416,7 @@ namespace App
         private void OnCurveSeriesValueChanged(object sender, EventArgs e)
         {
             EntryEventArgs entry;
-            if (this.presenter.Project.TryFindPoint(this.curveSeries.Text.Trim(), true, true, out entry) && entry != this.currentEntry2)
+            if (this.presenter.Project.TryFindPoint(this.curveSeries.Text.Trim(), true, true, out entry) && entry != this.currentEntry)
             {
                 this.SelectTarget(entry);
             }
@@ -490,7 +490,7 @@ namespace App
 
         private void OnFirstButtonClick(object sender, EventArgs e)
         {
-            int index = this.targets.IndexOf(this.currentEntry2);
+            int index = this.targets.IndexOf(this.currentEntry);
             if (index > 0)
             {
                 this.SelectTarget(this.targets[index - 1]);
@@ -504,7 +504,7 @@ namespace App
 
         private void OnThirdButtonClick(object sender, EventArgs e)
         {
-            int index = this.targets.IndexOf(this.currentEntry2);
+            int index = this.targets.IndexOf(this.currentEntry);
             if (index + 1 < this.targets.Count)
             {
                 this.SelectTarget(this.targets[index + 1]);
@@ -514,7 +514,7 @@ namespace App
         private void UpdateFirstButton()
         {
             this.firstButton.Text = "<";
-            this.firstButton.Enabled = this.targets.IndexOf(this.currentEntry2) > 0;
+            this.firstButton.Enabled = this.targets.IndexOf(this.currentEntry) > 0;
         }
 
         private void UpdateSecondButton()
@@ -525,7 +525,7 @@ namespace App
         private void UpdateThirdButton()
         {
             this.thirdButton.Text = ">";
-            this.thirdButton.Enabled = this.targets.IndexOf(this.currentEntry2) + 1 < this.targets.Count;
+            this.thirdButton.Enabled = this.targets.IndexOf(this.currentEntry) + 1 < this.targets.Count;
         }
     }
 }

@@ -166,8 +166,8 @@ namespace App
 			progressIndicator.Visible = false;
 			firstTabPage.Controls.Add(headerBar);
 			// The picker is positioned in every case but is added to the page only when
-			// currentEntry2 is set.
-			if (currentEntry2 != null)
+			// currentEntry is set.
+			if (currentEntry != null)
 			{
 				firstTabPage.Controls.Add(curveSeries);
 			}
@@ -227,7 +227,7 @@ namespace App
 				firstTabPage.Controls.Add(footerPanel);
 				// Same condition as on the page, so the picker is re-parented only when it was
 				// shown there.
-				if (currentEntry2 != null)
+				if (currentEntry != null)
 				{
 					footerPanel.Controls.Add(curveSeries);
 				}

@@ -138,8 +138,7 @@ namespace App
             initPt.Y = this.EndPoint.Y;
             initPt.Elevation.HasValue = false;
             initPt.Elevation.Value = 0.0;
-            BoundingBox bounds = Geometry.BoundsFromPoints(startPt, initPt);
-            return bounds;
+            return Geometry.BoundsFromPoints(startPt, initPt);
         }
 
         public override bool FindNearest(double x, double y, out double nearestX, out double nearestY, out Measurement elevation, out double station, out double offset)

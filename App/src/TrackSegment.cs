@@ -159,8 +159,7 @@ namespace App
 			end.Y = this.End.Y;
 			end.Elevation.IsSet = false;
 			end.Elevation.Value = 0.0;
-			BoundingBox bounds = Geometry.GetBoundingBox(start, end);
-			return bounds;
+			return Geometry.GetBoundingBox(start, end);
 		}
 	}
 

@@ -388,7 +388,7 @@ namespace HxClStorage.Api
                                         // bytes locally resumes from byte 39760; files shorter
                                         // than that restart at 0.
                                         long num4 = info.Length - 0x2800L;
-                                        stream.SetLength((num4 < 0L) ? ((long) 0) : num4);
+                                        stream.SetLength((num4 < 0L) ? 0L : num4);
                                         stream.Close();
                                     }
                                     finally

@@ -313,7 +313,7 @@ namespace App
 								double angleDifference = Geometry.NormalizeAngle(pass.Bearing - (((PageRecord)(object)firstEntry).Direction + ((PageRecord)(object)firstEntry).DirectionCorrection), ExponentKind.Positive);
 								// Only values above π are moved; exactly π stays positive, so the
 								// range is half-open on the negative side.
-								if (angleDifference > 3.141592653589793)
+								if (angleDifference > Math.PI)
 								{
 									angleDifference -= 6.283185307179586;
 								}

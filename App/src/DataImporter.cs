@@ -43,7 +43,7 @@ namespace App {
             record.Timestamp = 0L;
             // An angle above pi is wrapped by subtracting 2*pi into the range (-pi, pi]; for
             // example 4.0 becomes about -2.283. A value of exactly pi is left as it is.
-            bool flag1 = record.Orientation.Angle > 3.141592653589793;
+            bool flag1 = record.Orientation.Angle > System.Math.PI;
             if (flag1) {
                 record.Orientation.Angle = record.Orientation.Angle - 6.283185307179586;
                 // Only a wrapped record is written back through this.connection, before the copy
@@ -84,7 +84,7 @@ namespace App {
             record.RecordId = 0L;
             // Same wrap as for the type 05 record: angles above pi lose 2*pi, and only a changed
             // record is saved to this.connection before the target.
-            bool flag1 = record.Orientation.Angle > 3.141592653589793;
+            bool flag1 = record.Orientation.Angle > System.Math.PI;
             if (flag1) {
                 record.Orientation.Angle = record.Orientation.Angle - 6.283185307179586;
                 record.Save(this.connection);

@@ -719,7 +719,7 @@ namespace App
             // An angle above pi is moved into the range (-pi, pi] by subtracting 2*pi, so 4.0
             // becomes about -2.283. When that happens the record is saved twice, once inside this
             // branch and again below.
-            if (record.Geometry.Angle > 3.141592653589793) 
+            if (record.Geometry.Angle > Math.PI) 
             {
                 record.Geometry.Angle = record.Geometry.Angle - 6.283185307179586; 
                 record.Save(writer);
@@ -772,7 +772,7 @@ namespace App
 
             // This uses the same wrap to (-pi, pi] as in ReadChain. A wrapped ellipse is also
             // written twice.
-            if (record.Shape.Angle > 3.141592653589793) 
+            if (record.Shape.Angle > Math.PI) 
             {
                 record.Shape.Angle = record.Shape.Angle - 6.283185307179586; 
                 record.Save(writer);

@@ -88,9 +88,9 @@ namespace App
 					// Latitude and longitude are held in radians and converted to degrees for this
 					// section only. Example: 0.5 rad * 180 / pi is about 28.6479 degrees. The
 					// common section further down writes the same values unconverted, in radians.
-					var sb34 = sb.Append((node.Position.Latitude * 180.0 / 3.1415926535897931).ToString(Strings.Get(15835)));
+					var sb34 = sb.Append((node.Position.Latitude * 180.0 / Math.PI).ToString(Strings.Get(15835)));
 					var sb35 = sb.Append(Strings.Get(21953));
-					var sb36 = sb.Append((node.Position.Longitude * 180.0 / 3.1415926535897931).ToString(Strings.Get(15835)));
+					var sb36 = sb.Append((node.Position.Longitude * 180.0 / Math.PI).ToString(Strings.Get(15835)));
 					var sb37 = sb.Append(Strings.Get(21960));
 					var sb38 = sb.Append(node.Position.Height.ToString(Strings.Get(5542)));
 					var sb39 = sb.Append(Strings.Get(22985));

@@ -122,17 +122,17 @@ namespace App
 			// Start positions are degrees; steps are already radians, so only the starts are
 			// converted. Example: start 10 degrees, step 0.001, count 5 gives min 0.174533 and max
 			// 0.178533 radians.
-			double minLongitude = this.StartLongitude * 3.1415926535897931 / 180.0;
+			double minLongitude = this.StartLongitude * Math.PI / 180.0;
 			double maxLongitude;
-			double minLatitude = this.StartLatitude * 3.1415926535897931 / 180.0;
+			double minLatitude = this.StartLatitude * Math.PI / 180.0;
 			maxLongitude = minLongitude + this.LongitudeStep * (double)(this.LongitudeCount - 1);
 			double maxLatitude = minLatitude + this.LatitudeStep * (double)(this.LatitudeCount - 1);
 			// A grid that starts above pi is shifted by one full turn to fall into the range -pi to
 			// pi; one that crosses pi keeps its bounds in order.
-			if (minLongitude > 3.1415926535897931)
+			if (minLongitude > Math.PI)
 			{
-				minLongitude -= 2.0 * 3.1415926535897931;
-				maxLongitude -= 2.0 * 3.1415926535897931;
+				minLongitude -= 2.0 * Math.PI;
+				maxLongitude -= 2.0 * Math.PI;
 			}
 			this.primaryCell.LatitudeStep = this.LatitudeStep;
 			this.primaryCell.LongitudeStep = this.LongitudeStep;
@@ -149,15 +149,15 @@ namespace App
 
 		public void SetSecondaryCell()
 		{
-			double minLongitude = this.SecondStartLongitude * 3.1415926535897931 / 180.0;
+			double minLongitude = this.SecondStartLongitude * Math.PI / 180.0;
 			double maxLongitude;
-			double minLatitude = this.SecondStartLatitude * 3.1415926535897931 / 180.0;
+			double minLatitude = this.SecondStartLatitude * Math.PI / 180.0;
 			maxLongitude = minLongitude + this.SecondLongitudeStep * (double)(this.SecondLongitudeCount - 1);
 			double maxLatitude = minLatitude + this.SecondLatitudeStep * (double)(this.SecondLatitudeCount - 1);
-			if (minLongitude > 3.1415926535897931)
+			if (minLongitude > Math.PI)
 			{
-				minLongitude -= 2.0 * 3.1415926535897931;
-				maxLongitude -= 2.0 * 3.1415926535897931;
+				minLongitude -= 2.0 * Math.PI;
+				maxLongitude -= 2.0 * Math.PI;
 			}
 			this.secondaryCell.LatitudeStep = this.SecondLatitudeStep;
 			this.secondaryCell.LongitudeStep = this.SecondLongitudeStep;

@@ -101,20 +101,20 @@ internal sealed partial class ItemDetailsView : ScreenBase
                         // Folds the difference into -pi..pi, so two directions either side of
                         // zero, e.g. 0.1 and 6.2, give an angle of about 0.18 rather than 6.1.
                         firstAngle = angleOnly[1].Direction - angleOnly[0].Direction;
-                        if (firstAngle > 3.1415926535897931d)
+                        if (firstAngle > System.Math.PI)
                             firstAngle = firstAngle - 6.2831853071795862d;
                         else
                         {
-                            if (firstAngle < -3.1415926535897931d)
+                            if (firstAngle < -System.Math.PI)
                                 firstAngle = firstAngle + 6.2831853071795862d;
                         }
                         double secondAngle;
                         secondAngle = angleOnly[2].Direction - angleOnly[1].Direction;
-                        if (secondAngle > 3.1415926535897931d)
+                        if (secondAngle > System.Math.PI)
                             secondAngle = secondAngle - 6.2831853071795862d;
                         else
                         {
-                            if (secondAngle < -3.1415926535897931d)
+                            if (secondAngle < -System.Math.PI)
                                 secondAngle = secondAngle + 6.2831853071795862d;
                         }
                         if (GeodeticMath.TryIntersectBearings(angleOnly[0].Position.X, angleOnly[0].Position.Y, angleOnly[1].Position.X, angleOnly[1].Position.Y, angleOnly[2].Position.X, angleOnly[2].Position.Y, firstAngle, secondAngle, out this.result.X, out this.result.Y))
@@ -145,7 +145,7 @@ internal sealed partial class ItemDetailsView : ScreenBase
                                 // into -pi..pi before averaging.
                                 error = Geometry.Bearing(this.result.X, this.result.Y, entry.Position.X, entry.Position.Y) - entry.Direction;
                                 error = Geometry.NormalizeAngle(error, ExponentKind.FullCircle);
-                                if (error > 3.1415926535897931d)
+                                if (error > System.Math.PI)
                                     error = error - 6.2831853071795862d;
                                 count = count + 1;
                                 this.meanHeadingError = this.meanHeadingError + error;

@@ -39,14 +39,14 @@ namespace App
                         // horizontal 3.5 and vertical 4.5 become roughly 0.358 and 1.783. Without
                         // this, readings of both faces would be mixed and the spread would be
                         // close to pi.
-                        if (job.Steps[index].EndValue < 3.141592653589793d)
+                        if (job.Steps[index].EndValue < System.Math.PI)
                         {
                             horizontal = job.Steps[index].StartValue;
                             vertical = job.Steps[index].EndValue;
                         }
                         else
                         {
-                            horizontal = Geometry.NormalizeAngle(job.Steps[index].StartValue - 3.141592653589793d, App.ExponentKind.SphericalSurface);
+                            horizontal = Geometry.NormalizeAngle(job.Steps[index].StartValue - System.Math.PI, App.ExponentKind.SphericalSurface);
                             vertical = Geometry.NormalizeAngle(6.283185307179586d - job.Steps[index].EndValue, App.ExponentKind.SphericalSurface);
                         }
                         // As in ComputeStatistics, a horizontal reading is kept within half a turn
@@ -54,11 +54,11 @@ namespace App
                         // small spread.
                         if (count > 0)
                         {
-                            if (horizontal - minHorizontal > 3.141592653589793d)
+                            if (horizontal - minHorizontal > System.Math.PI)
                             {
                                 horizontal = horizontal - 6.283185307179586d;
                             }
-                            else if (maxHorizontal - horizontal > 3.141592653589793d)
+                            else if (maxHorizontal - horizontal > System.Math.PI)
                             {
                                 horizontal = horizontal + 6.283185307179586d;
                             }
@@ -245,14 +245,14 @@ namespace App
                         // The second face is folded into first face in the same way as in
                         // LoadSector, so that the averages and the spread shown in the list are
                         // worked out from the same values.
-                        if (cell.EndValue < 3.141592653589793d)
+                        if (cell.EndValue < System.Math.PI)
                         {
                             horizontal = cell.StartValue;
                             vertical = cell.EndValue;
                         }
                         else
                         {
-                            horizontal = Geometry.NormalizeAngle(cell.StartValue - 3.141592653589793d, App.ExponentKind.SphericalSurface);
+                            horizontal = Geometry.NormalizeAngle(cell.StartValue - System.Math.PI, App.ExponentKind.SphericalSurface);
                             vertical = Geometry.NormalizeAngle(6.283185307179586d - cell.EndValue, App.ExponentKind.SphericalSurface);
                         }
                         // Horizontal readings are kept within half a turn of the first included
@@ -260,11 +260,11 @@ namespace App
                         if (count > 0)
                         {
                             double reference = (double)horizontalValues[0];
-                            if (horizontal - reference > 3.141592653589793d)
+                            if (horizontal - reference > System.Math.PI)
                             {
                                 horizontal = horizontal - 6.283185307179586d;
                             }
-                            else if (reference - horizontal > 3.141592653589793d)
+                            else if (reference - horizontal > System.Math.PI)
                             {
                                 horizontal = horizontal + 6.283185307179586d;
                             }

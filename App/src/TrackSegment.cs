@@ -356,8 +356,8 @@ namespace App
 				double startHeading = Math.Atan(this.StartAngle);
 				// Steps Radius from Start along the normal of the start heading, so the centre
 				// lies on the line perpendicular to the start tangent.
-				this.Center.X = this.Start.X + Math.Sin(startHeading - 3.1415926535897931) * Math.Abs(this.Radius) * (double)direction;
-				this.Center.Y = this.Start.Y - Math.Cos(startHeading - 3.1415926535897931) * Math.Abs(this.Radius) * (double)direction;
+				this.Center.X = this.Start.X + Math.Sin(startHeading - Math.PI) * Math.Abs(this.Radius) * (double)direction;
+				this.Center.Y = this.Start.Y - Math.Cos(startHeading - Math.PI) * Math.Abs(this.Radius) * (double)direction;
 				double turnAngle = Math.Abs(Math.Atan(this.EndAngle) - Math.Atan(this.StartAngle));
 				// Tangent length from each end to the corner where the two tangents meet is
 				// R·tan(θ/2). Example: a 90° turn at radius 10 gives 10, so End is 10 along each
@@ -378,11 +378,11 @@ namespace App
 				double heading = Math.Atan(this.StartAngle);
 				// A point 100 units along the start normal; only its direction matters for the
 				// line intersection.
-				double normalStartX = this.Start.X + Math.Sin(heading - 3.1415926535897931) * Math.Abs(100.0);
-				double normalStartY = this.Start.Y - Math.Cos(heading - 3.1415926535897931) * Math.Abs(100.0);
+				double normalStartX = this.Start.X + Math.Sin(heading - Math.PI) * Math.Abs(100.0);
+				double normalStartY = this.Start.Y - Math.Cos(heading - Math.PI) * Math.Abs(100.0);
 				heading = Math.Atan(this.EndAngle);
-				double normalEndX = this.End.X + Math.Sin(heading - 3.1415926535897931) * Math.Abs(100.0);
-				double normalEndY = this.End.Y - Math.Cos(heading - 3.1415926535897931) * Math.Abs(100.0);
+				double normalEndX = this.End.X + Math.Sin(heading - Math.PI) * Math.Abs(100.0);
+				double normalEndY = this.End.Y - Math.Cos(heading - Math.PI) * Math.Abs(100.0);
 				double centerX;
 				double centerY;
 				bool parallel;

@@ -103,7 +103,7 @@ public sealed class LambertConformalTransform : ProjectionBase
 
 	private double DegreesToRadians(double degrees)
 	{
-		double num = degrees * 3.1415926535897931;
+		double num = degrees * Math.PI;
 		return num / 180.0;
 	}
 }

@@ -92,7 +92,7 @@ namespace Geometry
 
             // AngleBetween is converted from radians to degrees with the literal pi; a segment
             // from (0,0) to (1,1) in the plane would give 45.
-            var num2 = Vector2.AngleBetween(line, line2) * (180.0 / 3.1415926535897931);
+            var num2 = Vector2.AngleBetween(line, line2) * (180.0 / Math.PI);
 
             // The entity is placed at the midpoint of the two ends, so a segment from (0,0,0) to
             // (4,0,0) is centred on (2,0,0) with length 4.

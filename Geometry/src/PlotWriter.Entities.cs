@@ -17,8 +17,8 @@ namespace Geometry
                     double scale = drawing.Scale;
                     double angle = line.Angle + drawing.Angle;
                     this.Emit(0x35, angle);
-                    double sin = Math.Sin((drawing.Angle * 3.1415926535897931) / 180.0);
-                    double cos = Math.Cos((drawing.Angle * 3.1415926535897931) / 180.0);
+                    double sin = Math.Sin((drawing.Angle * Math.PI) / 180.0);
+                    double cos = Math.Cos((drawing.Angle * Math.PI) / 180.0);
                     // Origin is rotated by the drawing angle only, while the offset below is
                     // rotated by the combined line angle; both are multiplied by the drawing
                     // scale. Example: angle 90, scale 2, origin (1, 0) gives (0, 2) up to
@@ -28,8 +28,8 @@ namespace Geometry
                     this.Emit(0x2c, origin.Y);
                     // Uses the combined angle from above, so the offset follows the direction of
                     // this line rather than the drawing as a whole.
-                    double offsetSin = Math.Sin((angle * 3.1415926535897931) / 180.0);
-                    double offsetCos = Math.Cos((angle * 3.1415926535897931) / 180.0);
+                    double offsetSin = Math.Sin((angle * Math.PI) / 180.0);
+                    double offsetCos = Math.Cos((angle * Math.PI) / 180.0);
                     Vector2 offset = new Vector2(((offsetCos * line.Delta.X) * scale) - ((offsetSin * line.Delta.Y) * scale), ((offsetSin * line.Delta.X) * scale) + ((offsetCos * line.Delta.Y) * scale));
                     this.Emit(0x2d, offset.X);
                     this.Emit(0x2e, offset.Y);
@@ -223,14 +223,14 @@ namespace Geometry
             // The u vector is the size of one pixel across: width divided by image width, rotated
             // by the marker angle in degrees, then taken into the plane of the normal. Example:
             // width 10 over 100 pixels at angle 0 gives (0.1, 0).
-            Vector2 uDirection = Geometry2.Transform(new Vector2(marker.Width / ((double) marker.Definition.Width), 0.0), (marker.Rotation * 3.1415926535897931) / 180.0, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
+            Vector2 uDirection = Geometry2.Transform(new Vector2(marker.Width / ((double) marker.Definition.Width), 0.0), (marker.Rotation * Math.PI) / 180.0, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
             Vector3 uVector = Geometry2.Transform(new Vector3(uDirection.X, uDirection.Y, 0.0), marker.Normal, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
             this.Emit(11, uVector.X);
             this.Emit(0x15, uVector.Y);
             this.Emit(0x1f, uVector.Z);
             // The v vector is built the same way from height divided by image height, so a zero
             // pixel count gives an infinite or NaN vector.
-            Vector2 vDirection = Geometry2.Transform(new Vector2(0.0, marker.Height / ((double) marker.Definition.Height)), (marker.Rotation * 3.1415926535897931) / 180.0, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
+            Vector2 vDirection = Geometry2.Transform(new Vector2(0.0, marker.Height / ((double) marker.Definition.Height)), (marker.Rotation * Math.PI) / 180.0, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
             Vector3 vVector = Geometry2.Transform(new Vector3(vDirection.X, vDirection.Y, 0.0), marker.Normal, Geometry2.Defaults.DefaultScale, Geometry2.Defaults.DefaultOffset);
             this.Emit(12, vVector.X);
             this.Emit(0x16, vVector.Y);

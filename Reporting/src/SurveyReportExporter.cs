@@ -255,7 +255,7 @@ namespace Reporting
                             line.Append(@"	");
                             // Gon is converted to radians (x·π/200) before splitting. For example,
                             // 100 gon becomes π/2.
-                            AngleFormatter.SplitAngle(firstAngle * 3.1415926535897931 / 200.0, 6, out degrees, out minutes, out seconds);
+                            AngleFormatter.SplitAngle(firstAngle * Math.PI / 200.0, 6, out degrees, out minutes, out seconds);
                             secondsText = seconds.ToString(@"0.#####");
                             // A decimal point at position 1 means the seconds have a single
                             // integer digit. A leading "0" keeps two digits before the point is
@@ -274,7 +274,7 @@ namespace Reporting
                             // angle in the other branches.
                             line.Append((degrees.ToString(" ##0") + "d" + minutes.ToString("##0").PadLeft(2, '0') + secondsText).PadRight(15, ' '));
                             line.Append(@"	");
-                            AngleFormatter.SplitAngle(secondAngle * 3.1415926535897931 / 200.0, 6, out degrees, out minutes, out seconds);
+                            AngleFormatter.SplitAngle(secondAngle * Math.PI / 200.0, 6, out degrees, out minutes, out seconds);
                             secondsText = seconds.ToString(@"0.#####");
                             if (secondsText.IndexOf('.') == 1)
                             {

@@ -152,6 +152,11 @@ namespace ALRINOR.Renvirio.GNSS.Controls
         {
             // The static engine events and the profile manager hold references to this control
             // while it is subscribed; Dispose unsubscribes it, and so does this finalizer.
+            DetachAllEvents();
+        }
+
+        private void DetachAllEvents()
+        {
             DetachDeviceEvents();
 
             if (m_evhCurrentProfileChanged != null)
@@ -188,28 +193,7 @@ namespace ALRINOR.Renvirio.GNSS.Controls
             }
             if (disposing)
             {
-                DetachDeviceEvents();
-
-                if (m_evhCurrentProfileChanged != null)
-                {
-                    m_rtProfileManager.OnCurrentProfileChanged -= m_evhCurrentProfileChanged;
-                }
-
-                if (m_evhOnRTKConnected != null)
-                {
-                    GNSSMeasurementEngine.OnRTKConnected -= m_evhOnRTKConnected;
-                }
-
-                if (m_evhOnRTKDisconnected != null)
-                {
-                    GNSSMeasurementEngine.OnRTKDisconnected -= m_evhOnRTKDisconnected;
-                }
-
-                if (m_evhCorrDataReceived != null && m_rtDevice != null)
-                {
-                    m_rtDevice.OnCorrectionDataReceived -= m_evhCorrDataReceived;
-                }
-
+                DetachAllEvents();
                 m_timer.Enabled = false;
                 m_timer.Dispose();
             }

@@ -41,7 +41,7 @@ namespace Reporting
                     // reading throws.
                     Cursor previousCursor = Cursor.Current;
                     Cursor.Current = Cursors.WaitCursor;
-                    // Any exception, including a bad header or a failed cast below, is rethrown;
+                    // Any exception, including a bad header or a failed cast below, reaches the caller;
                     // handlers may already have received part of the file when reading stops.
                     try
                     {
@@ -183,10 +183,6 @@ namespace Reporting
                         // Close is only reached on success; after an exception the reader is not
                         // closed here.
                         reader.Close();
-                    }
-                    catch
-                    {
-                        throw;
                     }
                     finally
                     {

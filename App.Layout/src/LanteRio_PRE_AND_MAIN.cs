@@ -367,7 +367,10 @@ namespace App.Layout
 		public override void WriteXml(System.Xml.XmlTextWriter a)
 		{
 			a.WriteStartElement(StringTable.GetString(1665));
-			this.Shape.WriteXml(a);
+			if (this.Shape != null)
+			{
+				this.Shape.WriteXml(a);
+			}
 			a.WriteEndElement();
 		}
 	}

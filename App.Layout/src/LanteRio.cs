@@ -111,13 +111,13 @@ namespace App.Layout
                 {
                     writer.WriteElementString(StringTable.GetString(1845), MaxAltitude.ToString(CultureInfo.InvariantCulture));
                 }
-                writer.WriteEndElement();
                 // clampToGround is the enum's zero value and is never written; only
                 // relativeToGround or absolute produce an element.
                 if (AltitudeClamp != AltitudeMode.clampToGround)
                 {
                     writer.WriteElementString(StringTable.GetString(711), AltitudeClamp.ToString());
                 }
+                writer.WriteEndElement();
             }
         }
         public sealed class LodSettings : GeoElement

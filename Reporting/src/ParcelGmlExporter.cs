@@ -150,8 +150,9 @@ namespace Reporting
       // The root's gml id is written with an empty value.
       appendAttribute(xd_DOCUMENT, xe_COLLECTION, st_GMLPrefix, st_IDName, st_GMLNamespace, "");
 
-      // All parcels share this single member element, which is appended even when there are no
-      // parcels, so an empty export still produces a collection with one empty member.
+      // The first parcel goes into this member element, which is appended even when there are no
+      // parcels, so an empty export still produces a collection with one empty member. Each
+      // further parcel gets a member element of its own, as a member holds one feature.
       XmlElement xe_MEMBER = xd_DOCUMENT.CreateElement(st_GMLPrefix, EmbeddedStrings.GetString(1011), st_GMLNamespace);
       xe_COLLECTION.AppendChild(xe_MEMBER);
 
@@ -173,6 +174,11 @@ namespace Reporting
             continue;
 
           // Parcel
+          if (xe_MEMBER.HasChildNodes)
+          {
+            xe_MEMBER = xd_DOCUMENT.CreateElement(st_GMLPrefix, EmbeddedStrings.GetString(1011), st_GMLNamespace);
+            xe_COLLECTION.AppendChild(xe_MEMBER);
+          }
           XmlElement xe_PARCEL = xd_DOCUMENT.CreateElement(st_CPPrefix, EmbeddedStrings.GetString(1043), st_CPNamespace);
           xe_MEMBER.AppendChild(xe_PARCEL);
           // The parcel id is written as the gml id attribute and also forms the suffixes of the

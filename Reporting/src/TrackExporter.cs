@@ -93,8 +93,8 @@ namespace Reporting
 						// fields line up, for example 7 minutes becoming 07.
 						line.Append(EmbeddedStrings.GetString(3093)).Append(Math.Abs(degrees).ToString(EmbeddedStrings.GetString(4783))).Append(EmbeddedStrings.GetString(19126)).Append(Math.Abs(minutes).ToString(EmbeddedStrings.GetString(4783)).PadLeft(2, '0')).Append(EmbeddedStrings.GetString(19131)).Append(Math.Abs(seconds).ToString(EmbeddedStrings.GetString(4753)).PadLeft(8, '0')).Append(EmbeddedStrings.GetString(3093)).Append(EmbeddedStrings.GetString(3093)).Append(EmbeddedStrings.GetString(15));
 						// The hemisphere letter follows the sign of the angle itself, as the
-						// degrees of a latitude under one degree are zero.
-						if (latitude > 0)
+						// degrees of a latitude under one degree are zero; zero itself counts as north and east.
+						if (latitude >= 0)
 						{
 							line.Append(EmbeddedStrings.GetString(19136));
 						}
@@ -105,7 +105,7 @@ namespace Reporting
 						line.Append(EmbeddedStrings.GetString(3093)).Append(EmbeddedStrings.GetString(1));
 						AngleFormatter.SplitAngle(longitude, 5, out degrees, out minutes, out seconds);
 						line.Append(EmbeddedStrings.GetString(3093)).Append(Math.Abs(degrees).ToString(EmbeddedStrings.GetString(4783))).Append(EmbeddedStrings.GetString(19126)).Append(Math.Abs(minutes).ToString(EmbeddedStrings.GetString(4783)).PadLeft(2, '0')).Append(EmbeddedStrings.GetString(19131)).Append(Math.Abs(seconds).ToString(EmbeddedStrings.GetString(4753)).PadLeft(8, '0')).Append(EmbeddedStrings.GetString(3093)).Append(EmbeddedStrings.GetString(3093)).Append(EmbeddedStrings.GetString(15));
-						if (longitude > 0)
+						if (longitude >= 0)
 						{
 							line.Append(EmbeddedStrings.GetString(13853));
 						}

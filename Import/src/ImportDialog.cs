@@ -1199,9 +1199,8 @@ namespace Import {
         /// </summary>
         private List<Coordinate> TakeNextGroup(List<Coordinate> points, out bool more) {
             List<Coordinate> group = new List<Coordinate>();
-            // Skips placeholders only when both X and Y are MissingValue; a point with just one of
-            // them equal to MissingValue is neither skipped here nor taken by the next loop.
-            while (points.Count > 0 && points[0].X == MissingValue && points[0].Y == MissingValue) {
+            // Skips every point whose X or Y is MissingValue, the same points that end a run below.
+            while (points.Count > 0 && (points[0].X == MissingValue || points[0].Y == MissingValue)) {
                 points.RemoveAt(0);
             }
             // The run stops on a point where either coordinate equals MissingValue, so such a

@@ -141,6 +141,19 @@ namespace Tests.Import
         }
 
         [Fact]
+        public void SectionPointWithOneCoordinateAtTheGapValueSplitsItsColumn()
+        {
+            var dialog = new ImportDialog(folder, false, null, null, null, null, null, null, null, null, id => Enumerable.Range(0, 16).Select(i => id + "." + i).ToArray(), ImportDialog.ImportMode.Primary);
+            MethodInfo take = typeof(ImportDialog).GetMethod("TakeNextGroup", BindingFlags.NonPublic | BindingFlags.Instance);
+            object[] args = { new List<Coordinate> { new Coordinate(1, 2), new Coordinate(9999, 5), new Coordinate(3, 4) }, null };
+            var groups = new List<string>();
+            // AddSectionGroups calls it again while more is true.
+            for (int call = 0; call < 5 && (call == 0 || (bool)args[1]); call++)
+                groups.Add(take.Invoke(dialog, args) is List<Coordinate> group ? string.Join(", ", group.Select(p => p.X + " " + p.Y)) : "none");
+            Assert.Equal(new[] { "1 2", "3 4" }, groups);
+        }
+
+        [Fact]
         public void RecordFileAndTemplatesStopAtTheHiddenStringTable()
         {
             string path = Path.Combine(folder, "road.lse");

@@ -1221,7 +1221,8 @@ namespace Import {
 
         /// <summary>
         /// Splits one fixed-width line of the column layout into exactly four points when the line
-        /// is not cut short, one per column, in column order. A column that is missing or fails to
+        /// is not cut short, one per column, in column order; a cut line with a column that fails
+        /// to parse gives none. Otherwise a column that is missing or fails to
         /// parse becomes a (MissingValue, MissingValue) placeholder. This keeps the four column
         /// lists aligned row by row and lets gaps split a column into separate groups.
         /// </summary>
@@ -1239,9 +1240,8 @@ namespace Import {
                 x = Shared.ParseDouble(xText, out parseError);
                 y = Shared.ParseDouble(yText, out parseError);
                 // A parse failure on a line whose length is exactly 40, 75 or 110 sets lineEnded
-                // instead of adding a placeholder. That line then returns fewer than four points.
-                // The caller reads index 0 to 3 whenever the count is above zero, so a short
-                // result throws there.
+                // instead of adding a placeholder. That line then returns no points, and the
+                // caller skips it.
                 if (parseError) {
                     if (IsFullWidthLine(line)) {
                         lineEnded = true;
@@ -1316,7 +1316,7 @@ namespace Import {
                 points.Add(new Coordinate(MissingValue, MissingValue));
                 points.Add(new Coordinate(MissingValue, MissingValue));
             }
-            return points;
+            return lineEnded ? new List<Coordinate>() : points;
         }
 
         /// <summary>

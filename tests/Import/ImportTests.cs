@@ -141,6 +141,19 @@ namespace Tests.Import
         }
 
         [Fact]
+        public void SectionLineOf75Or110CharactersWithABadColumnGivesNoPointsNotTooFew()
+        {
+            // The caller takes index 0 to 3 of any line that gives a point.
+            char[] line = new string(' ', 110).ToCharArray();
+            foreach (var field in new[] { (1, "1.5"), (9, "10.25"), (25, "x"), (33, "y"), (43, "4.25"), (51, "100.7"), (77, "6.5"), (85, "200.25") })
+                field.Item2.CopyTo(0, line, field.Item1, field.Item2.Length);
+            var dialog = new ImportDialog(folder, false, null, null, null, null, null, null, null, null, id => Enumerable.Range(0, 16).Select(i => id + "." + i).ToArray(), ImportDialog.ImportMode.Primary);
+            MethodInfo parse = typeof(ImportDialog).GetMethod("ParseSectionLine", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.Empty((List<Coordinate>)parse.Invoke(dialog, new object[] { new string(line, 0, 75) }));
+            Assert.Empty((List<Coordinate>)parse.Invoke(dialog, new object[] { new string(line) }));
+        }
+
+        [Fact]
         public void SectionPointWithOneCoordinateAtTheGapValueSplitsItsColumn()
         {
             var dialog = new ImportDialog(folder, false, null, null, null, null, null, null, null, null, id => Enumerable.Range(0, 16).Select(i => id + "." + i).ToArray(), ImportDialog.ImportMode.Primary);

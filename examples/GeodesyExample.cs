@@ -66,7 +66,7 @@ namespace Examples
 						foreach (bool correct in new[] { false, true })
 						{
 							Console.Write(correct ? "with its correction: " : "");
-							Project(new ObliqueConformal(6377397.155, 299.1528128, 49.5 * Degree, 24.8333333 * Degree, 78.5 * Degree,
+							Project(new ObliqueConformal(6377397.155, 299.1528128, 49.5 * Degree, (24 + 50 / 60.0) * Degree, 78.5 * Degree,
 								(30 + 17 / 60.0 + 17.30311 / 3600) * Degree, 0, 0, 0.9999, correct), values[0], values[1]);
 						}
 						return 0;

@@ -97,7 +97,7 @@ namespace Geodesy
             var northing = falseNorthing;
 
             this.originLatitude = originLat;
-            this.centralMeridian = 0.43342343091192514;
+            this.centralMeridian = centreLongitude;
             this.centreLatitude = centreLat;
             this.centreAzimuth = azimuth;
             this.scaleFactor = scale;
@@ -189,7 +189,7 @@ namespace Geodesy
             y = 0;
             outHeight = 0;
 
-            // Δλ is taken from the fixed centralMeridian.
+            // Δλ is taken from the centre longitude.
             var deltaLongitude = longitude - this.centralMeridian;
             var phi = latitude;
 
@@ -394,7 +394,7 @@ namespace Geodesy
                 }
             } while (--iterations >= 0);
 
-            // Reverses the forward scaling by alpha and restores the fixed central meridian.
+            // Reverses the forward scaling by alpha and restores the centre longitude.
             longitude = deltaLongitude + this.centralMeridian;
             latitude = latitudeEstimate;
             outHeight = height;

@@ -59,5 +59,19 @@ namespace Tests.Geodesy
             AssertRoundTrip(make(false), 48.6, 51, 12.1, 18.8);
             AssertRoundTrip(make(true), 48.6, 51, 12.1, 18.8);
         }
+
+        [Fact]
+        public void ObliqueConformalCountsLongitudeFromTheCentreLongitudeGiven()
+        {
+            // The same grid on Ferro longitudes, 17°40' west of Greenwich: centre 42°30' instead of 24°50'.
+            Func<double, ObliqueConformal> make = centre => new ObliqueConformal(6377397.155, 299.1528128, 49.5 * Degree, centre * Degree,
+                78.5 * Degree, (30 + 17 / 60.0 + 17.30311 / 3600) * Degree, 0, 0, 0.9999, false);
+            Assert.True(make(24 + 50 / 60.0).TryForward(50.2 * Degree, 16.85 * Degree, 0, out double x, out double y, out _));
+            Assert.True(make(42.5).TryForward(50.2 * Degree, (16.85 + 17 + 40 / 60.0) * Degree, 0, out double ferroX, out double ferroY, out _));
+            Assert.Equal(x, ferroX, 3);
+            Assert.Equal(y, ferroY, 3);
+            Assert.True(make(42.5).TryInverse(x, y, 0, out _, out double longitude, out _));
+            Assert.Equal(16.85 + 17 + 40 / 60.0, longitude / Degree, 9);
+        }
     }
 }

@@ -293,6 +293,11 @@ namespace Leadtools
          DisableEvents();
          try
          {
+            // The count colors of palette go to the entries from startIndex on; the others keep
+            // their colors, or black where the image had no palette.
+            System.Drawing.Color[] colors = palette == null ? null : (Palette ?? new System.Drawing.Color[256]);
+            if (colors != null)
+               Array.Copy(palette, 0, colors, startIndex, count);
             // The old palette memory is freed and cleared before a new one is attached. A null
             // palette leaves the image with no palette.
             if (_bitmapHandle.pPalette != IntPtr.Zero)
@@ -302,7 +307,7 @@ namespace Leadtools
             }
             if (palette != null)
             {
-               IntPtr hPalette = Tools.ColorsToPalettePtr(palette);
+               IntPtr hPalette = Tools.ColorsToPalettePtr(colors);
                _bitmapHandle.pPalette = hPalette;
             }
          }

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Linq;
 using Leadtools;
 using Xunit;
 
@@ -58,6 +59,17 @@ namespace Tests.Leadtools
                 Assert.Equal(Color.Red.ToArgb(), image.GetPixelColor(0, 3).ToArgb());
                 Assert.Equal(Color.Black.ToArgb(), image.GetPixelColor(0, 2).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), image.Palette[3].ToArgb());
+            }
+        }
+
+        [Fact]
+        public void SetPaletteChangesOnlyTheEntriesFromStartIndex()
+        {
+            Color[] palette = { Color.Black, Color.White, Color.Red, Color.Blue };
+            using (var image = new RasterImage(RasterMemoryFlags.Conventional, 5, 1, 4, RasterByteOrder.Bgr, RasterViewPerspective.TopLeft, palette, null))
+            {
+                image.SetPalette(new[] { Color.Lime }, 2, 1);
+                Assert.Equal(new[] { Color.Black, Color.White, Color.Lime, Color.Blue }.Select(c => c.ToArgb()), image.Palette.Take(4).Select(c => c.ToArgb()));
             }
         }
 

@@ -1199,9 +1199,8 @@ namespace Import {
         /// </summary>
         private List<Coordinate> TakeNextGroup(List<Coordinate> points, out bool more) {
             List<Coordinate> group = new List<Coordinate>();
-            // Skips placeholders only when both X and Y are MissingValue; a point with just one of
-            // them equal to MissingValue is neither skipped here nor taken by the next loop.
-            while (points.Count > 0 && points[0].X == MissingValue && points[0].Y == MissingValue) {
+            // Skips every point whose X or Y is MissingValue, the same points that end a run below.
+            while (points.Count > 0 && (points[0].X == MissingValue || points[0].Y == MissingValue)) {
                 points.RemoveAt(0);
             }
             // The run stops on a point where either coordinate equals MissingValue, so such a
@@ -1222,7 +1221,8 @@ namespace Import {
 
         /// <summary>
         /// Splits one fixed-width line of the column layout into exactly four points when the line
-        /// is not cut short, one per column, in column order. A column that is missing or fails to
+        /// is not cut short, one per column, in column order; a cut line with a column that fails
+        /// to parse gives none. Otherwise a column that is missing or fails to
         /// parse becomes a (MissingValue, MissingValue) placeholder. This keeps the four column
         /// lists aligned row by row and lets gaps split a column into separate groups.
         /// </summary>
@@ -1240,9 +1240,8 @@ namespace Import {
                 x = Shared.ParseDouble(xText, out parseError);
                 y = Shared.ParseDouble(yText, out parseError);
                 // A parse failure on a line whose length is exactly 40, 75 or 110 sets lineEnded
-                // instead of adding a placeholder. That line then returns fewer than four points.
-                // The caller reads index 0 to 3 whenever the count is above zero, so a short
-                // result throws there.
+                // instead of adding a placeholder. That line then returns no points, and the
+                // caller skips it.
                 if (parseError) {
                     if (IsFullWidthLine(line)) {
                         lineEnded = true;
@@ -1317,7 +1316,7 @@ namespace Import {
                 points.Add(new Coordinate(MissingValue, MissingValue));
                 points.Add(new Coordinate(MissingValue, MissingValue));
             }
-            return points;
+            return lineEnded ? new List<Coordinate>() : points;
         }
 
         /// <summary>

@@ -141,6 +141,32 @@ namespace Tests.Import
         }
 
         [Fact]
+        public void SectionLineOf75Or110CharactersWithABadColumnGivesNoPointsNotTooFew()
+        {
+            // The caller takes index 0 to 3 of any line that gives a point.
+            char[] line = new string(' ', 110).ToCharArray();
+            foreach (var field in new[] { (1, "1.5"), (9, "10.25"), (25, "x"), (33, "y"), (43, "4.25"), (51, "100.7"), (77, "6.5"), (85, "200.25") })
+                field.Item2.CopyTo(0, line, field.Item1, field.Item2.Length);
+            var dialog = new ImportDialog(folder, false, null, null, null, null, null, null, null, null, id => Enumerable.Range(0, 16).Select(i => id + "." + i).ToArray(), ImportDialog.ImportMode.Primary);
+            MethodInfo parse = typeof(ImportDialog).GetMethod("ParseSectionLine", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.Empty((List<Coordinate>)parse.Invoke(dialog, new object[] { new string(line, 0, 75) }));
+            Assert.Empty((List<Coordinate>)parse.Invoke(dialog, new object[] { new string(line) }));
+        }
+
+        [Fact]
+        public void SectionPointWithOneCoordinateAtTheGapValueSplitsItsColumn()
+        {
+            var dialog = new ImportDialog(folder, false, null, null, null, null, null, null, null, null, id => Enumerable.Range(0, 16).Select(i => id + "." + i).ToArray(), ImportDialog.ImportMode.Primary);
+            MethodInfo take = typeof(ImportDialog).GetMethod("TakeNextGroup", BindingFlags.NonPublic | BindingFlags.Instance);
+            object[] args = { new List<Coordinate> { new Coordinate(1, 2), new Coordinate(9999, 5), new Coordinate(3, 4) }, null };
+            var groups = new List<string>();
+            // AddSectionGroups calls it again while more is true.
+            for (int call = 0; call < 5 && (call == 0 || (bool)args[1]); call++)
+                groups.Add(take.Invoke(dialog, args) is List<Coordinate> group ? string.Join(", ", group.Select(p => p.X + " " + p.Y)) : "none");
+            Assert.Equal(new[] { "1 2", "3 4" }, groups);
+        }
+
+        [Fact]
         public void RecordFileAndTemplatesStopAtTheHiddenStringTable()
         {
             string path = Path.Combine(folder, "road.lse");

@@ -892,6 +892,20 @@ namespace Tests.App
         }
 
         [Fact]
+        public void AnArcTooSmallToStray1CmIsExportedAsOneChord()
+        {
+            PathSegment start = new PathSegment { Center = new Point2D(0, 0, 0, false), Radius = 0.004 };
+            PathSegment end = new PathSegment { Center = new Point2D(0.006, 0, 0, false) };
+            // A full buffer stops an export that never ends.
+            MemoryStream bytes = new MemoryStream(new byte[4096]);
+            using (StreamWriter writer = new StreamWriter(bytes))
+            {
+                end.ExportArc(start, writer, "L", false, this.context);
+            }
+            Assert.Single(System.Text.Encoding.UTF8.GetString(bytes.ToArray()).Split('\n'), line => line.TrimEnd('\r') == "L");
+        }
+
+        [Fact]
         public void BoxesPickByWindowOrCrossingAndOnlyTheKindsAsked()
         {
             ListRecord line = this.Line(false, 0, 0, 100, 0);

@@ -13,7 +13,7 @@ namespace App
         public string OutputPath;
         public CorrectionFormat Correction;
         public short Port;
-        public short BaudRate;
+        public int BaudRate;
         public short DataBits;
         public short StopBits;
         public string DeviceName;
@@ -33,7 +33,7 @@ namespace App
         public string Caption { get { return OutputPath; } }
         public CorrectionFormat Layout { get { return Correction; } }
         public short Scale { get { return Port; } }
-        public short MinValue { get { return BaudRate; } }
+        public int MinValue { get { return BaudRate; } }
         public short MaxValue { get { return DataBits; } }
         public short DefaultValue { get { return StopBits; } }
         public string Prefix { get { return DeviceName; } }

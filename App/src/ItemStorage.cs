@@ -82,13 +82,13 @@ namespace App
             // as they are and not rejected.
             c.Correction = (CorrectionFormat) DisplayMetrics.ParseInt(b.Attributes.GetNamedItem(Strings.Get(82754)).Value);
 
-            // Port, baud rate, data bits, stop bits and timeout are narrowed to short the same
-            // way. Baud rates above 32767 wrap, so 38400 is stored as -27136.
+            // Port, data bits, stop bits and timeout are narrowed to short the same way; the baud
+            // rate, 38400 or 115200 for instance, is kept whole.
             if (b.Attributes.GetNamedItem(Strings.Get(82783)) != null)
                 c.Port = (short)DisplayMetrics.ParseInt(b.Attributes.GetNamedItem(Strings.Get(82783)).Value);
 
             if (b.Attributes.GetNamedItem(Strings.Get(82808)) != null)
-                c.BaudRate = (short)DisplayMetrics.ParseInt(b.Attributes.GetNamedItem(Strings.Get(82808)).Value);
+                c.BaudRate = DisplayMetrics.ParseInt(b.Attributes.GetNamedItem(Strings.Get(82808)).Value);
 
             if (b.Attributes.GetNamedItem(Strings.Get(82827)) != null)
                 c.DataBits = (short)DisplayMetrics.ParseInt(b.Attributes.GetNamedItem(Strings.Get(82827)).Value);

@@ -122,8 +122,9 @@ namespace App
                     Logger.Log(this.labels[7] + DisplayMetrics.ErrorSeparator + this.labels[8] + this.samples.Count);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.Error(this.labels[1] + DisplayMetrics.ErrorSeparator + ex.Message);
             }
         }
 

@@ -49,13 +49,10 @@ namespace App
                 EntryEventArgs entry = new EntryEventArgs();
                 currentItem.Fill(ref entry);
                 // With the dialog shown the user may have edited the name, so the uniqueness check
-                // is repeated only when no dialog was involved.
-                if (!host.Chat.ShowEntryDialog)
+                // is repeated for the name confirmed.
+                if (host.Project.TryFindPoint(entry.Name, true, true, out existing))
                 {
-                    if (host.Project.TryFindPoint(entry.Name, true, true, out existing))
-                    {
-                        entry.Name = host.GetUniqueName(entry.Name);
-                    }
+                    entry.Name = host.GetUniqueName(entry.Name);
                 }
                 // The position is attached only while isBusy is set; otherwise the entry is stored
                 // without coordinates.

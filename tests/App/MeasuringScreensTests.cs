@@ -238,6 +238,29 @@ namespace Tests.App
         }
 
         [Fact]
+        public void MainScreen2GivesANameTypedAgainInTheDialogTheNextFreeName()
+        {
+            this.SetProjection(true, true);
+            HubDriver.RunRow(this.folder, 1, MainScreen2Row, (hub, screen) =>
+            {
+                HubDriver.WaitUntil(() => hub.CurrentContext.EpochCount > 3);
+                for (int i = 0; i < 2; i++)
+                {
+                    HubDriver.OnDialog(() => DialogDriver.Call(screen, "OnPlayButtonClick"), dialog =>
+                    {
+                        DialogDriver.Type(dialog, "nameBox", "P1");
+                        DialogDriver.Call(dialog, "OnOk");
+                    });
+                }
+            });
+
+            DataImporter reopened = this.Reopen();
+            Assert.Equal(new[] { "P2", "P1" }, reopened.Project.Points.Cast<EntryEventArgs>().Select(p => p.Name));
+            Assert.Equal(new[] { "P2", "P1" }, reopened.Project.Measurements.Cast<PageRecord>().Select(r => r.Name));
+            reopened.SaveDrawing();
+        }
+
+        [Fact]
         public void MainScreen2ManualMeasurementRunsUntilStopAndWithoutAProjectionStoresNoPosition()
         {
             this.SetProjection(false);

@@ -87,7 +87,7 @@ namespace App
                             // from the reference point. The user can still edit it before
                             // accepting.
                             distance = Geometry.CenterDistance(x, y, reference.X, reference.Y);
-                            entryBox.Value = distance;
+                            entryBox.Value = AppContext.UserSession.ToDisplayUnits(distance);
                         }
                     }
                     else

@@ -529,6 +529,16 @@ namespace Tests.App
         }
 
         [Fact]
+        public void MeasuringPromptGivesTheTappedDistanceInMetresWithFeetShown()
+        {
+            this.context.Items2.Headings.LengthUnit = 1;
+            CoordinateEditor editor = this.Editor();
+            object[] args = { "", global::App.ErrorCode.Standard, 0d, true, new Point2D(20, 20, 0, false) };
+            this.Run(editor, e => DialogDriver.Call(e, "PromptForPoint", args), Tap(editor, 20, 30), Press(editor, "OnStartClick"));
+            Near(10, (double)args[2], View(editor).PixelsToUnits(1));
+        }
+
+        [Fact]
         public void CircleAndArcThroughThreePoints()
         {
             this.Point("A", 10, 0);

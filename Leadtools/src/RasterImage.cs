@@ -295,8 +295,8 @@ namespace Leadtools
          {
             // The count colors of palette go to the entries from startIndex on; the others keep
             // their colors, or black where the image had no palette.
-            System.Drawing.Color[] colors = palette == null ? null : (Palette ?? new System.Drawing.Color[256]);
-            if (colors != null)
+            System.Drawing.Color[] colors = Palette ?? new System.Drawing.Color[256];
+            if (palette != null)
                Array.Copy(palette, 0, colors, startIndex, count);
             // The old palette memory is freed and cleared before a new one is attached. A null
             // palette leaves the image with no palette.

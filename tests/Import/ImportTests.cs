@@ -126,11 +126,11 @@ namespace Tests.Import
         }
 
         [Fact]
-        public void SectionLinesOf59And93CharactersGiveTheirThirdAndFourthPairs()
+        public void SectionLinesGiveFourPairsAndACutLineWithABadColumnNone()
         {
             // The browse buttons stop at the hidden string table before a section file is read,
             // so the line parser is called directly.
-            char[] line = new string(' ', 93).ToCharArray();
+            char[] line = new string(' ', 110).ToCharArray();
             foreach (var field in new[] { (1, "1.5"), (9, "10.25"), (25, "2.75"), (33, "50.5"), (43, "4.25"), (51, "100.7"), (77, "6.5"), (85, "200.25") })
                 field.Item2.CopyTo(0, line, field.Item1, field.Item2.Length);
             var dialog = new ImportDialog(folder, false, null, null, null, null, null, null, null, null, id => Enumerable.Range(0, 16).Select(i => id + "." + i).ToArray(), ImportDialog.ImportMode.Primary);
@@ -138,19 +138,12 @@ namespace Tests.Import
             Func<int, IEnumerable<string>> pairs = length => ((List<Coordinate>)parse.Invoke(dialog, new object[] { new string(line, 0, length) })).Select(p => p.X + " " + p.Y);
             Assert.Equal(new[] { "1.5 10.25", "2.75 50.5", "4.25 100.7", "9999 9999" }, pairs(59));
             Assert.Equal(new[] { "1.5 10.25", "2.75 50.5", "4.25 100.7", "6.5 200.25" }, pairs(93));
-        }
-
-        [Fact]
-        public void SectionLineOf75Or110CharactersWithABadColumnGivesNoPointsNotTooFew()
-        {
-            // The caller takes index 0 to 3 of any line that gives a point.
-            char[] line = new string(' ', 110).ToCharArray();
-            foreach (var field in new[] { (1, "1.5"), (9, "10.25"), (25, "x"), (33, "y"), (43, "4.25"), (51, "100.7"), (77, "6.5"), (85, "200.25") })
-                field.Item2.CopyTo(0, line, field.Item1, field.Item2.Length);
-            var dialog = new ImportDialog(folder, false, null, null, null, null, null, null, null, null, id => Enumerable.Range(0, 16).Select(i => id + "." + i).ToArray(), ImportDialog.ImportMode.Primary);
-            MethodInfo parse = typeof(ImportDialog).GetMethod("ParseSectionLine", BindingFlags.NonPublic | BindingFlags.Instance);
-            Assert.Empty((List<Coordinate>)parse.Invoke(dialog, new object[] { new string(line, 0, 75) }));
-            Assert.Empty((List<Coordinate>)parse.Invoke(dialog, new object[] { new string(line) }));
+            // A line of 75 or 110 characters whose second column fails counts as cut there; the
+            // caller takes index 0 to 3 of any line that gives a point, so it gives none.
+            "x".CopyTo(0, line, 25, 1);
+            "y".CopyTo(0, line, 33, 1);
+            Assert.Empty(pairs(75));
+            Assert.Empty(pairs(110));
         }
 
         [Fact]

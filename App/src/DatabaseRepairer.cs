@@ -100,8 +100,9 @@ namespace App
             reader.Closed += new ClosedHandler(DataImporter.OnClosed);
 
             // If the backup cannot be opened nothing is written or restored, the backup file is
-            // left on disk, and the method still returns true.
+            // left on disk, and the repair has failed.
             bool opened = reader.Open(backupPath, false);
+            result = opened;
 
             if (opened)
             {

@@ -413,6 +413,10 @@ namespace Tests.App
             Assert.Equal(damaged, File.ReadAllBytes(path));
             string backup = Directory.GetFiles(this.folder, "BCKP TEMP *_site.lseld").Single();
             Assert.Equal(damaged, File.ReadAllBytes(backup));
+
+            // A copy whose file header is cut short can't be opened: nothing is repaired.
+            File.WriteAllBytes(path, bytes.Take(10).ToArray());
+            Assert.False(new DatabaseRepairer(importer, path).Repair());
         }
 
         [Fact]

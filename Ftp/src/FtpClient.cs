@@ -834,9 +834,14 @@ namespace Ftp
 				FtpReply rl = new FtpReply();
 				int BytesRead = 0;
 				string s = "";
-				// There is no blocking read. Whatever has arrived after 750 ms is treated as the
-				// whole reply. If nothing has arrived, the result is Code 0 with an empty Message.
+				// Whatever has arrived after 750 ms is treated as the whole reply. A reply not begun
+				// by then is waited for up to Timeout; if none comes, the result is Code 0 with an
+				// empty Message.
 				Thread.Sleep(750);
+				if(controlSocket.Available == 0)
+				{
+					controlSocket.Poll(timeout * 1000, SelectMode.SelectRead);
+				}
 				// Get the response from the Server.
 				while(controlSocket.Available > 0)
 				{

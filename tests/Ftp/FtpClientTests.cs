@@ -74,9 +74,10 @@ namespace Tests.Ftp
         public void LoginTakesTheFirstLineOfEachReplyAndListsTheLsLayout()
         {
             using (var peer = new ScriptedFtpPeer("220-Welcome\r\n220-to the test\r\n220 ready\r\n",
-                "331 Password required\r\n", "230 Logged in\r\n", "215 " + Strings.Get(32) + " system\r\n",
+                "331 Password required\r\n", "{late}230 Logged in\r\n", "215 " + Strings.Get(32) + " system\r\n",
                 "227 Entering Passive Mode ({pasv})\r\n", "150 Here it comes{send}\r\n"))
             {
+                // The login's reply comes after the client's first look at 750 ms; it is waited for.
                 // The client strips a hidden separator before splitting lines on '\r'; lines here end in '\r' alone.
                 peer.Payload = "drwxr-xr-x   1 owner    group           0 Jan 10  2023 photos\r"
                              + "-rw-r--r--   1 owner    group        1024 Mar 05 14:30 notes.txt\r"

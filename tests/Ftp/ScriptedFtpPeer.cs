@@ -13,7 +13,8 @@ namespace Tests.Ftp
     /// for each command that arrives, whatever the command says (the client's command words are
     /// string-table tokens). "{pasv}" in a reply becomes the address of its data listener. After a
     /// reply holding "{send}" it sends Payload over the data connection, after "{receive}" it
-    /// stores what arrives in Received; either way it then sends "226 Transfer complete.".
+    /// stores what arrives in Received; either way it then sends "226 Transfer complete.". A reply
+    /// holding "{late}" is sent 1.5 s after its command.
     /// </summary>
     sealed class ScriptedFtpPeer : IDisposable
     {
@@ -49,7 +50,9 @@ namespace Tests.Ftp
                             this.Commands.Add(Encoding.ASCII.GetString(buffer, 0, count));
                         int port = ((IPEndPoint)this.data.LocalEndpoint).Port;
                         string text = reply.Replace("{pasv}", "127,0,0,1," + (port >> 8) + "," + (port & 255));
-                        client.Send(Encoding.ASCII.GetBytes(text.Replace("{send}", "").Replace("{receive}", "")));
+                        if (reply.Contains("{late}"))
+                            Thread.Sleep(1500);
+                        client.Send(Encoding.ASCII.GetBytes(text.Replace("{send}", "").Replace("{receive}", "").Replace("{late}", "")));
                         if (reply.Contains("{send}") || reply.Contains("{receive}"))
                         {
                             using (Socket transfer = this.data.AcceptSocket())

@@ -652,6 +652,8 @@ namespace PriveNex.Api.Base
                             {
                                 sFileName = sFileName.Substring(0, sFileName.IndexOf(';'));
                             }
+                            // A quoted name ("a.txt") loses its quotes.
+                            sFileName = sFileName.Trim('"');
 
                             break;
                         }
